@@ -1,0 +1,17 @@
+using Modelo._Util;
+using Modelo.Cadastro.Exceptions;
+
+namespace Modelo.API
+{
+    /// <summary>
+    /// Outcome of a connection test: a result code and a message.
+    /// </summary>
+    public class RetornoTesteAPIBradatro
+    {
+        #region "Propriedades"
+        public Result Resultado { get; set; }
+        public string Mensagem { get; set; }
+        #endregion
+
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+
+namespace Modelo.Cadastro
+{
+    /// <summary>
+    /// NCM is a public field, not a property, and is left null until assigned.
+    /// </summary>
+    public class Cest
+    {
+        public string Codigo { get; set; }
+        public string Descricao { get; set; }
+        public DateTime Validade { get; set; }
+        public List<NCM> NCM;
+    }
+}

@@ -1,0 +1,21 @@
+namespace Modelo.Cadastro
+{
+  public class FormatoSubFuncao
+  {
+    public FormatoSubFuncao()
+    {
+      Formato = "";
+      Ordem = 0;
+      SubFuncao = "";
+      SubFuncoes = [];
+    }
+
+    public string Formato { get; set; }
+    public int Ordem { get; set; }
+    public string SubFuncao { get; set; }
+    /// <summary>
+    /// Static, so this list is shared by all instances, and every new instance resets it to empty.
+    /// </summary>
+    static public Tupla[] SubFuncoes;
+  }
+}

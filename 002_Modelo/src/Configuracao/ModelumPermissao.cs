@@ -1,0 +1,21 @@
+using Modelo.Cadastro;
+using Modelo.Cadastro.Interface;
+using Modelo.XML.NFeEvento.Envio;
+using Modelo.Cadastro.ERP;
+
+namespace Modelo.Configuracao
+{
+    /// <summary>
+    /// Links a model code to a security rule.
+    /// </summary>
+    public class ModelumPermissao
+    {
+        public string Modelo { get; set; }
+        public string RegraSeguranca { get; set; }
+        public ModelumPermissao()
+        {
+            Modelo = "";
+            RegraSeguranca = "";
+        }
+    }
+}

@@ -1,0 +1,368 @@
+using System;
+using Modelo.Calnelio;
+using Microsoft.Data.SqlClient;
+using System.Data;
+using System.Collections.Generic;
+using FiscalBr.EFDFiscal.BlocoC;
+using Modelo;
+using FiscalBr.EFDFiscal;
+using FiscalBr.Common.Sped;
+using FiscalBr.Common;
+
+namespace Persistencia.Calnelio.SpedFiscal
+{
+    public class SpfRegC425DAL
+    {
+
+
+		/// <summary>
+		/// Builds one SpfRegC425 from a row, which must contain every column this method reads by
+		/// name.
+		/// </summary>
+		public static SpfRegC425 ParseSpfRegC425(System.Data.DataRow row)
+		{	decimal? w_QTD = null;
+			// Nullable numeric columns become null when the column holds DBNull, and are parsed
+			// through their string form otherwise. Parsing that string follows the current
+			// culture, so a decimal separator the culture does not expect can make it fail.
+			if (row["QTD"] != System.DBNull.Value)
+				w_QTD = decimal.Parse(row["QTD"].ToString());
+			decimal? w_VL_ITEM = null;
+			if (row["VL_ITEM"] != System.DBNull.Value)
+				w_VL_ITEM = decimal.Parse(row["VL_ITEM"].ToString());
+			decimal? w_VL_PIS = null;
+			if (row["VL_PIS"] != System.DBNull.Value)
+				w_VL_PIS = decimal.Parse(row["VL_PIS"].ToString());
+			decimal? w_VL_COFINS = null;
+			if (row["VL_COFINS"] != System.DBNull.Value)
+				w_VL_COFINS = decimal.Parse(row["VL_COFINS"].ToString());
+
+			SpfRegC425 w_SpfRegC425 = new SpfRegC425()
+			{			ID = long.Parse(row["ID"].ToString()),
+						ID_PAI = long.Parse(row["ID_PAI"].ToString()),
+						LINHA = long.Parse(row["LINHA"].ToString()),
+						HASH = long.Parse(row["HASH"].ToString()),
+						REG = row["REG"].ToString(),
+						COD_ITEM = row["COD_ITEM"].ToString(),
+						QTD = w_QTD,
+						UNID = row["UNID"].ToString(),
+						VL_ITEM = w_VL_ITEM,
+						VL_PIS = w_VL_PIS,
+						VL_COFINS = w_VL_COFINS,
+			};
+			return w_SpfRegC425;
+		}
+
+	    /// <summary>
+	    /// Inserts the record and returns the generated ID. The ID property of the argument is not
+	    /// sent and is not updated.
+	    /// </summary>
+	    public static long Incluir(SpfRegC425 _SpfRegC425)
+		{
+			using (SqlConnection w_Connection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+            {
+                using(SqlCommand w_Command = new SqlCommand())
+                {
+                    w_Command.Connection = w_Connection;
+                    w_Command.Connection.Open();
+                    try
+                    {
+						w_Command.CommandText = @"INSERT INTO [dbo].[SpfRegC425]
+					(
+						[dbo].[SpfRegC425].[ID_PAI],
+						[dbo].[SpfRegC425].[LINHA],
+						[dbo].[SpfRegC425].[HASH],
+						[dbo].[SpfRegC425].[REG],
+						[dbo].[SpfRegC425].[COD_ITEM],
+						[dbo].[SpfRegC425].[QTD],
+						[dbo].[SpfRegC425].[UNID],
+						[dbo].[SpfRegC425].[VL_ITEM],
+						[dbo].[SpfRegC425].[VL_PIS],
+						[dbo].[SpfRegC425].[VL_COFINS]
+					)
+					VALUES
+					(
+						@p_ID_PAI,
+						@p_LINHA,
+						@p_HASH,
+						@p_REG,
+						@p_COD_ITEM,
+						@p_QTD,
+						@p_UNID,
+						@p_VL_ITEM,
+						@p_VL_PIS,
+						@p_VL_COFINS
+					);
+					SELECT CONVERT(bigint, scope_identity())";
+
+			            w_Command.Parameters.Add("@p_ID_PAI", SqlDbType.BigInt).Value = _SpfRegC425.ID_PAI;
+			            w_Command.Parameters.Add("@p_LINHA", SqlDbType.BigInt).Value = _SpfRegC425.LINHA;
+			            w_Command.Parameters.Add("@p_HASH", SqlDbType.BigInt).Value = _SpfRegC425.HASH;
+			            // The sizes 4, 60 and 6 set the length of each NVarChar parameter; longer
+			            // strings are cut to that size when sent.
+			            w_Command.Parameters.Add("@p_REG", SqlDbType.NVarChar, 4).Value = (_SpfRegC425.REG == null) ? System.DBNull.Value : _SpfRegC425.REG;
+			            w_Command.Parameters.Add("@p_COD_ITEM", SqlDbType.NVarChar, 60).Value = (_SpfRegC425.COD_ITEM == null) ? System.DBNull.Value : _SpfRegC425.COD_ITEM;
+			            // Decimal parameters get no precision or scale here, so the provider
+			            // infers them from each value. For example, 12.345 is sent with scale 3.
+			            w_Command.Parameters.Add("@p_QTD", SqlDbType.Decimal).Value = _SpfRegC425.QTD == null ? System.DBNull.Value : _SpfRegC425.QTD;
+			            w_Command.Parameters.Add("@p_UNID", SqlDbType.NVarChar, 6).Value = (_SpfRegC425.UNID == null) ? System.DBNull.Value : _SpfRegC425.UNID;
+			            w_Command.Parameters.Add("@p_VL_ITEM", SqlDbType.Decimal).Value = _SpfRegC425.VL_ITEM == null ? System.DBNull.Value : _SpfRegC425.VL_ITEM;
+			            w_Command.Parameters.Add("@p_VL_PIS", SqlDbType.Decimal).Value = _SpfRegC425.VL_PIS == null ? System.DBNull.Value : _SpfRegC425.VL_PIS;
+			            w_Command.Parameters.Add("@p_VL_COFINS", SqlDbType.Decimal).Value = _SpfRegC425.VL_COFINS == null ? System.DBNull.Value : _SpfRegC425.VL_COFINS;
+					
+						// The batch ends with a SELECT of scope_identity converted to bigint, so
+						// the scalar is a boxed long and the cast below is valid. That value is
+						// the ID generated by this insert only, not by any trigger.
+						object w_Value = w_Command.ExecuteScalar();
+						return (long)w_Value;
+					}
+					catch (Exception ex)
+                    {
+						// The new exception keeps only the original message; the inner exception
+						// and its stack trace are lost.
+						throw new Exception("[dbo].[SpfRegC425]DAL - Falha na inclusão no banco. \n" + ex.Message);
+					}
+				}
+			}
+		}
+
+        public static SpfRegC425 Ler(long SpfRegC425ID)
+		{
+			SpfRegC425 w_SpfRegC425 = new SpfRegC425();
+			DataSet w_DataSet = new System.Data.DataSet();
+
+			using (SqlConnection w_Connection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+			{
+				using (SqlCommand w_Command = new SqlCommand())
+				{
+					w_Command.Connection = w_Connection;
+					w_Command.Connection.Open();
+
+					// TOP 1 limits the result to one row even if the ID were duplicated; an empty
+					// result yields null instead of an object.
+					w_Command.CommandText = @"SELECT TOP 1 * FROM [dbo].[SpfRegC425] WHERE [dbo].[SpfRegC425].[ID] = @p_ID";
+					w_Command.Parameters.Add("@p_ID", SqlDbType.BigInt).Value = SpfRegC425ID;
+
+					SqlDataAdapter w_DataAdapter = new SqlDataAdapter(w_Command);
+					w_DataAdapter.Fill(w_DataSet);
+					// The connection is also closed when the using block is left; closing it here
+					// releases it before the row is converted.
+					w_Command.Connection.Close();  
+					if (w_DataSet.Tables[0].Rows.Count == 0)
+						return null;
+
+					// passar para a classe
+					w_SpfRegC425 = ParseSpfRegC425(w_DataSet.Tables[0].Rows[0]);
+
+					return w_SpfRegC425;
+				}
+			}
+		}
+
+	    public static bool Alterar(SpfRegC425 _SpfRegC425)
+		{
+			// The existence check opens its own connection before the update runs. A missing ID
+			// returns false without running the UPDATE, and no exception is thrown.
+			if (Ler(_SpfRegC425.ID) != null)
+			{
+				using (SqlConnection w_Connection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+				{
+					using (SqlCommand w_Command = new SqlCommand())
+					{
+						w_Command.Connection = w_Connection;
+						w_Command.Connection.Open();
+						try
+						{
+                            w_Command.CommandText = @"UPDATE [dbo].[SpfRegC425]
+					SET
+						[dbo].[SpfRegC425].[ID_PAI] = @p_ID_PAI,
+						[dbo].[SpfRegC425].[LINHA] = @p_LINHA,
+						[dbo].[SpfRegC425].[HASH] = @p_HASH,
+						[dbo].[SpfRegC425].[REG] = @p_REG,
+						[dbo].[SpfRegC425].[COD_ITEM] = @p_COD_ITEM,
+						[dbo].[SpfRegC425].[QTD] = @p_QTD,
+						[dbo].[SpfRegC425].[UNID] = @p_UNID,
+						[dbo].[SpfRegC425].[VL_ITEM] = @p_VL_ITEM,
+						[dbo].[SpfRegC425].[VL_PIS] = @p_VL_PIS,
+						[dbo].[SpfRegC425].[VL_COFINS] = @p_VL_COFINS
+					WHERE [dbo].[SpfRegC425].[ID] = @p_ID";
+
+							w_Command.Parameters.Add("@p_ID", SqlDbType.BigInt).Value = _SpfRegC425.ID;
+							w_Command.Parameters.Add("@p_ID_PAI", SqlDbType.BigInt).Value = _SpfRegC425.ID_PAI;
+							w_Command.Parameters.Add("@p_LINHA", SqlDbType.BigInt).Value = _SpfRegC425.LINHA;
+							w_Command.Parameters.Add("@p_HASH", SqlDbType.BigInt).Value = _SpfRegC425.HASH;
+							w_Command.Parameters.Add("@p_REG", SqlDbType.NVarChar, 4).Value = (_SpfRegC425.REG == null) ? System.DBNull.Value : _SpfRegC425.REG;
+							w_Command.Parameters.Add("@p_COD_ITEM", SqlDbType.NVarChar, 60).Value = (_SpfRegC425.COD_ITEM == null) ? System.DBNull.Value : _SpfRegC425.COD_ITEM;
+							w_Command.Parameters.Add("@p_QTD", SqlDbType.Decimal).Value = _SpfRegC425.QTD == null ? System.DBNull.Value : _SpfRegC425.QTD;
+							w_Command.Parameters.Add("@p_UNID", SqlDbType.NVarChar, 6).Value = (_SpfRegC425.UNID == null) ? System.DBNull.Value : _SpfRegC425.UNID;
+							w_Command.Parameters.Add("@p_VL_ITEM", SqlDbType.Decimal).Value = _SpfRegC425.VL_ITEM == null ? System.DBNull.Value : _SpfRegC425.VL_ITEM;
+							w_Command.Parameters.Add("@p_VL_PIS", SqlDbType.Decimal).Value = _SpfRegC425.VL_PIS == null ? System.DBNull.Value : _SpfRegC425.VL_PIS;
+							w_Command.Parameters.Add("@p_VL_COFINS", SqlDbType.Decimal).Value = _SpfRegC425.VL_COFINS == null ? System.DBNull.Value : _SpfRegC425.VL_COFINS;
+
+							int numeroLinhasAlteradas = w_Command.ExecuteNonQuery();
+							// Only exactly one changed row counts as success. If ID were not
+							// unique, a match on two rows would report false even though both rows
+							// were updated.
+							return numeroLinhasAlteradas == 1 ? true : false;
+						}
+						catch (Exception ex)
+						{
+							throw new Exception("[dbo].[SpfRegC425]DAL - Falha na alteração no banco. \n" + ex.Message);
+						}
+					}
+				}
+			}
+			return false;
+		}
+
+	public static bool Excluir(long SpfRegC425ID)
+		{
+			// As in Alterar, a missing ID returns false and the DELETE is never sent.
+			if (Ler(SpfRegC425ID) != null)
+			{
+				using (SqlConnection w_Connection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+				{
+					using (SqlCommand w_Command = new SqlCommand())
+					{
+						w_Command.Connection = w_Connection;
+						w_Command.Connection.Open();
+						try
+						{
+							w_Command.CommandText = @"DELETE FROM [dbo].[SpfRegC425] WHERE [dbo].[SpfRegC425].[ID] = @p_ID";
+							w_Command.Parameters.Add("@p_ID", SqlDbType.BigInt).Value = SpfRegC425ID;
+							int numeroLinhasAlteradas = w_Command.ExecuteNonQuery();
+							w_Command.Connection.Close();
+							return numeroLinhasAlteradas == 1 ? true : false;
+						}
+						catch (Exception ex)
+						{
+							// This message repeats the text used for updates, so a failed delete
+							// is reported as a failed change in the database.
+							throw new Exception("[dbo].[SpfRegC425]DAL - Falha na alteração no banco. \n" + ex.Message);
+						}
+					}
+				}
+			}
+			return false;
+		}
+        /// <summary>
+        /// Returns every row, converted with ParseSpfRegC425; if the query matches nothing, the
+        /// list is empty, never null.
+        /// </summary>
+        public static List<SpfRegC425> LerTodos(string whereOrder=null)
+        {
+        	List<SpfRegC425> listSpfRegC425 = new List<SpfRegC425>();
+            SqlDataAdapter w_DataAdapter;
+            DataSet w_DataSet = new DataSet();
+
+	        using (SqlConnection w_Connection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+	        {
+	            using (SqlCommand w_Command = new SqlCommand())
+	            {
+	            	w_Command.Connection = w_Connection;
+					w_Command.Connection.Open();
+	                w_Command.CommandText = @"SELECT * FROM [dbo].[SpfRegC425]";
+	                // whereOrder is appended to the SQL text as it stands, without parameters, so
+	                // it must be a complete clause that starts with WHERE or ORDER BY. For
+	                // example, passing "WHERE ID_PAI = 5 ORDER BY LINHA" produces one statement.
+	                if (whereOrder != null)
+	                    w_Command.CommandText += " " + whereOrder;
+
+	                w_DataAdapter = new SqlDataAdapter(w_Command);
+	                w_DataAdapter.Fill(w_DataSet);
+	                w_Command.Connection.Close();
+
+				foreach (DataRow row in w_DataSet.Tables[0].Rows)
+				{
+						listSpfRegC425.Add(ParseSpfRegC425(row));
+				}
+				return listSpfRegC425;
+			}
+		}
+}
+
+		public static int LerCount()
+		{
+			using (SqlConnection w_Connection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+			{
+				using (SqlCommand w_Command = new SqlCommand())
+				{
+	                w_Command.Connection = w_Connection;
+					w_Command.Connection.Open();
+	                w_Command.CommandText = @"SELECT COUNT(*) FROM [dbo].[SpfRegC425]";
+	                // COUNT(*) returns int in SQL Server, so the unboxing cast matches the
+	                // scalar's type. Tables with more than int.MaxValue rows would need COUNT_BIG
+	                // and a cast to long.
+	                int NumeroLinhas = (int)w_Command.ExecuteScalar();
+	                w_Command.Connection.Close();
+	                return NumeroLinhas;
+				}
+			}
+		}
+
+    }
+
+    /// <summary>
+    /// Holds one stock-conversion record of the tax file, linked to its parent record through
+    /// ID_PAI and to its position in the file through LINHA.
+    /// </summary>
+    public class SpfRegC430
+    {
+
+        // Atributos
+        public long ID { get; set; }
+        public long ID_PAI { get; set; }
+        public long LINHA { get; set; }
+        public long HASH { get; set; }
+        public string? REG { get; set; }
+        public string? COD_MOT_REST_COMPL { get; set; }
+        public decimal? QUANT_CONV { get; set; }
+        public string? UNID { get; set; }
+        public decimal? VL_UNIT_CONV { get; set; }
+        public decimal? VL_UNIT_ICMS_NA_OPERACAO_CONV { get; set; }
+        public decimal? VL_UNIT_ICMS_OP_CONV { get; set; }
+        public decimal? VL_UNIT_BC_ICMS_ST_ESTOQUE_CONV { get; set; }
+        public decimal? VL_UNIT_ICMS_ST_ESTOQUE_CONV { get; set; }
+        public decimal? VL_UNIT_FCP_ICMS_ST_ESTOQUE_CONV { get; set; }
+        public decimal? VL_UNIT_ICMS_ST_CONV_REST { get; set; }
+        public decimal? VL_UNIT_FCP_ST_CONV_REST { get; set; }
+        public decimal? VL_UNIT_ICMS_ST_CONV_COMPL { get; set; }
+        public decimal? VL_UNIT_FCP_ST_CONV_COMPL { get; set; }
+        public string? CST_ICMS { get; set; }
+        public string? CFOP { get; set; }
+
+        // Construtor vazio
+        public SpfRegC430() { }
+
+        // Construtor com parâmetros
+        public SpfRegC430(RegistroC430 spedObj, long idPai, long hash, long linha)
+        {
+            // ID starts at 0; the key the database assigns is not known when the object is built
+            // from the parsed file.
+            ID = 0;
+            ID_PAI = idPai;
+            LINHA = linha;
+            HASH = hash;
+            REG = Convert.ToString(spedObj.Reg);
+            // Convert.ToString turns a null source value into an empty string, so REG and the
+            // other text fields set here never hold null after this constructor.
+            COD_MOT_REST_COMPL = Convert.ToString(spedObj.CodMotRestCompl);
+            // Convert.ToDecimal maps a null source value to 0, so a missing quantity or value
+            // reaches the nullable properties as 0 rather than null.
+            QUANT_CONV = Convert.ToDecimal(spedObj.QuantConv);
+            UNID = Convert.ToString(spedObj.Unid);
+            VL_UNIT_CONV = Convert.ToDecimal(spedObj.VlUnitConv);
+            VL_UNIT_ICMS_NA_OPERACAO_CONV = Convert.ToDecimal(spedObj.VlUnitIcmsNaOperacaoConv);
+            VL_UNIT_ICMS_OP_CONV = Convert.ToDecimal(spedObj.VlUnitIcmsOpConv);
+            // This field is always set to 0, whatever the parsed record holds.
+            VL_UNIT_BC_ICMS_ST_ESTOQUE_CONV = 0;
+            VL_UNIT_ICMS_ST_ESTOQUE_CONV = Convert.ToDecimal(spedObj.VlUnitIcmsStEstoqueConv);
+            VL_UNIT_FCP_ICMS_ST_ESTOQUE_CONV = Convert.ToDecimal(spedObj.VlUnitFcpIcmsStEstoqueConv);
+            VL_UNIT_ICMS_ST_CONV_REST = Convert.ToDecimal(spedObj.VlUnitIcmsStConvRest);
+            VL_UNIT_FCP_ST_CONV_REST = Convert.ToDecimal(spedObj.VlUnitFcpStConvRest);
+            VL_UNIT_ICMS_ST_CONV_COMPL = Convert.ToDecimal(spedObj.VlUnitIcmsStConvCompl);
+            VL_UNIT_FCP_ST_CONV_COMPL = Convert.ToDecimal(spedObj.VlUnitFcpStConvCompl);
+            CST_ICMS = Convert.ToString(spedObj.CstIcms);
+            CFOP = Convert.ToString(spedObj.Cfop);
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using System;
+using Modelo.Atributos;
+using FiscalBr.EFDFiscal;
+using FiscalBr.EFDFiscal.Bloco9;
+
+namespace Persistencia.Calnelio.SpedFiscal
+{
+    public class SpfReg9900 
+    {
+
+	/// <summary>
+	/// ID is 0 until the DAL insert sets it from the identity column.
+	/// </summary>
+	public System.Int64 ID { get; set; }
+	public System.Int64 ID_PAI { get; set; }
+	public System.Int64 LINHA { get; set; }
+	public System.Int64 HASH { get; set; }
+	public string REG { get; set; }
+	public System.String SpfRegBLC { get; set; }
+	public System.String QTD_SpfRegBLC { get; set; }
+
+
+        public SpfReg9900()
+        {
+
+        }
+
+        /// <summary>
+        /// Carrega a com base em um Registro9900 do SpedFiscal
+        /// </summary>
+        /// <param name="spedObj"></param>
+        public SpfReg9900(Registro9900 spedObj, Int64 idPai, Int64 hash, Int64 linha)
+        {
+            this.ID = 0;
+            this.ID_PAI = idPai;
+            this.LINHA = linha;
+            this.HASH = hash;
+            this.REG = Convert.ToString(spedObj.Reg);
+            // Both block fields start as empty strings rather than null, whatever the source
+            // record holds.
+            this.SpfRegBLC = string.Empty;
+            this.QTD_SpfRegBLC = string.Empty;
+        }
+
+    }
+
+}

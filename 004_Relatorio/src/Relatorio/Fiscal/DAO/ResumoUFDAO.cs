@@ -1,0 +1,46 @@
+using System;
+using System.Linq;
+using System.Reflection;
+
+namespace Relatorio.Fiscal.DAO {
+    /// <summary>
+    /// One summary row per state, with the same totals layout as the CFOP summary. Keeping the two
+    /// in step lets one report layout serve both. String fields start null.
+    /// </summary>
+    public class ResumoUFDAO {
+        public string UF { get; set; }
+        public string UFNome { get; set; }
+        public decimal ValorContabil { get; set; }
+        public string CodigoFiscalICMS { get; set; }
+        public decimal BaseCalculoICMS { get; set; }
+        public decimal ImpostoCreditadoICMS { get; set; }
+        public string CodigoFiscalIPI { get; set; }
+        public decimal BaseCalculoIPI { get; set; }
+        public decimal ImpostoCreditadoIPI { get; set; }
+        public decimal TotalBaseCalculoICMS1 { get; set; }
+        public decimal TotalImpostoCreditadoICMS1 { get; set; }
+        public decimal TotalBaseCalculoICMS2 { get; set; }
+        public decimal TotalImpostoCreditadoICMS2 { get; set; }
+        public decimal TotalBaseCalculoICMS3 { get; set; }
+        public decimal TotalImpostoCreditadoICMS3 { get; set; }
+        public decimal TotalBaseCalculoIPI1 { get; set; }
+        public decimal TotalImpostoCreditadoIPI1 { get; set; }
+        public decimal TotalBaseCalculoIPI2 { get; set; }
+        public decimal TotalImpostoCreditadoIPI2 { get; set; }
+        public decimal TotalBaseCalculoIPI3 { get; set; }
+        public decimal TotalImpostoCreditadoIPI3 { get; set; }
+
+        /// <summary>
+        /// Columns come from reflection, so renaming a Total property breaks any report bound to
+        /// the old name.
+        /// </summary>
+        public string XMLReport() {
+            var props = GetType().GetProperties();
+            // e = element (linq). Retorna uma linha para cada propriedade em forma de funcao lambda
+            var join = String.Join(Environment.NewLine, props.Select(
+                e => $"<Column Name=\"{e.Name}\" DataType=\"{e.PropertyType.FullName}\" />"));
+            return join;
+        }
+
+    }
+}

@@ -1,0 +1,7 @@
+namespace TortaVio.Movimentacao
+{
+    partial class FmMVEntrada
+    {
+
+    }
+}
