@@ -1,4 +1,3 @@
-using Apresentacao;
 using Modelo.Cadastro;
 using Modelo.Configuracao;
 using Servico.Cadastro;

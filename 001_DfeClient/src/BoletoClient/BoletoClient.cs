@@ -9,10 +9,8 @@ using Modelo.Financeiro;
 using System.Text.Json;
 using Modelo.Cadastro;
 using Modelo;
-using Modelo.Nfs;
 using Modelo.API;
 using System.Xml.Serialization;
-using Modelo.Financeiro.ACBr;
 using System.Threading.Tasks;
 
 namespace DfeClient.BoletoClient

@@ -1,4 +1,3 @@
-using Modelo.PIX;
 using System;
 using System.Collections.Generic;
 using System.Text.Json;

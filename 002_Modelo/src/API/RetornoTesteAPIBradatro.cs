@@ -1,5 +1,4 @@
 using Modelo._Util;
-using Modelo.Cadastro.Exceptions;
 
 namespace Modelo.API
 {

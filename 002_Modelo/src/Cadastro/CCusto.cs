@@ -3,13 +3,13 @@ using System;
 namespace Modelo.Cadastro
 {
     /// <summary>
-    /// Cost center. Code and name both default to Modelo.Generico.CCusto, and the branch code is
+    /// Cost center. Code and name both default to Modelo.Cadastro.Generico.CCusto, and the branch code is
     /// taken from Comum.CodFilial when the object is built.
     /// </summary>
     public class CCusto
     {
-        public String Codigo { get; set; } = Modelo.Generico.CCusto;
-        public String Nome { get; set; } = Modelo.Generico.CCusto;
+        public String Codigo { get; set; } = Modelo.Cadastro.Generico.CCusto;
+        public String Nome { get; set; } = Modelo.Cadastro.Generico.CCusto;
         public String NomeReduzido { get; set; } = "";
         public Decimal Limite { get; set; } = 0;
         /// <summary>
@@ -32,6 +32,14 @@ namespace Modelo.Cadastro
 
         public CCusto()
         {
+        }
+
+        /// <summary>
+        /// Code and name of the cost center, for lists.
+        /// </summary>
+        public static explicit operator Configuracao.CodigoNomeModelo(CCusto c)
+        {
+            return new Configuracao.CodigoNomeModelo(c.Codigo, c.Nome);
         }
 
         /// <summary>

@@ -4,7 +4,7 @@ namespace Modelo.Cadastro
 {
     /// <summary>
     /// Payment holder record. The parameterless constructor yields the default "Própria" holder, a
-    /// legal-entity bank, keyed by Modelo.Generico.Carteira.
+    /// legal-entity bank, keyed by Modelo.Cadastro.Generico.Carteira.
     /// </summary>
     public class Carteira
     {
@@ -30,7 +30,7 @@ namespace Modelo.Cadastro
 
         public Carteira()
         {
-            this.Codigo = Modelo.Generico.Carteira;
+            this.Codigo = Modelo.Cadastro.Generico.Carteira;
             this.Nome = "Própria";
             this.NomeReduzido = "";
             this.Pessoa = "J";

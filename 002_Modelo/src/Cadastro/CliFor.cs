@@ -98,18 +98,18 @@ namespace Modelo.Cadastro
 
         /// <summary>
         /// Builds the generic customer, an active individual in "MG", with group codes taken from
-        /// Modelo.Generico.
+        /// Modelo.Cadastro.Generico.
         /// </summary>
         public CliFor()
         {
-            this.Codigo = Modelo.Generico.Cliente;
+            this.Codigo = Modelo.Cadastro.Generico.Cliente;
             this.Nome = "";
             this.NomeReduzido = "";
             this.CNPJ = "";
             this.InscricaoEstadual = "";
             this.TipoDocumento = "";
             this.Documento = "";
-            this.CodCarteira = Modelo.Generico.Carteira;
+            this.CodCarteira = Modelo.Cadastro.Generico.Carteira;
             // TipoContribuinte and several other fields are assigned twice in this body; the later
             // assignment is the one that stays.
             this.TipoContribuinte = "1";
@@ -121,11 +121,11 @@ namespace Modelo.Cadastro
             this.StatusNome = "Ativo";
             this.Vendedor = new Vendedor();
             this.VendedorLista = "";
-            this.CodPromotor = Modelo.Generico.Vendedor;
-            this.CodEquipe = Modelo.Generico.Equipe;
-            this.CodTerritorio = Modelo.Generico.Territorio;
-            this.CodGrupoImposto = Modelo.Generico.GrupoImpostos;
-            this.CodGrupoPreco = Modelo.Generico.GrupoPrecos;
+            this.CodPromotor = Modelo.Cadastro.Generico.Vendedor;
+            this.CodEquipe = Modelo.Cadastro.Generico.Equipe;
+            this.CodTerritorio = Modelo.Cadastro.Generico.Territorio;
+            this.CodGrupoImposto = Modelo.Cadastro.Generico.GrupoImpostos;
+            this.CodGrupoPreco = Modelo.Cadastro.Generico.GrupoPrecos;
             this.Estado = "MG";
             this.CNPJ = "";
             // "ISENTO" is used as the state registration of a customer without one.
@@ -136,7 +136,7 @@ namespace Modelo.Cadastro
             this.XComissao = 1;
             this.RegimeTributario = "3";
             this.TipoContribuinte = "1";
-            this.CodCatCredito = Modelo.Generico.CatCredito;
+            this.CodCatCredito = Modelo.Cadastro.Generico.CatCredito;
             this.CodContabil = "";
             this.Secundario = new Modelo.Cadastro.CliforEndereco();
             this.Renda = 0;
@@ -201,7 +201,7 @@ namespace Modelo.Cadastro
             this.InscricaoEstadual = "ISENTO";
             this.TipoDocumento = "";
             this.Documento = "";
-            this.CodCarteira = Modelo.Generico.Carteira;
+            this.CodCarteira = Modelo.Cadastro.Generico.Carteira;
             this.TipoContribuinte = "1";
             // The new record names its own code as centralizer, not the parent customer's code.
             this.CodCentralizadora = secundario.Id;
@@ -311,7 +311,7 @@ namespace Modelo.Cadastro
             result.InscricaoEstadual = pessoa.Tipo == "J" ? pessoa.RGIE : "ISENTO";
             result.TipoDocumento = "RG";
             result.Documento = pessoa.RGIE;
-            result.CodCarteira = Modelo.Generico.Carteira;
+            result.CodCarteira = Modelo.Cadastro.Generico.Carteira;
             // Legal entity without IE gives "9", legal entity with IE gives "1", and any other
             // person gives "2".
             result.TipoContribuinte = pessoa.Tipo == "J" && Modelo._Util.Util.StringVaziaNulaEmBranco(pessoa.RGIE) ? "9" : pessoa.Tipo == "J" && !Modelo._Util.Util.StringVaziaNulaEmBranco(pessoa.RGIE) ? "1" : "2";
@@ -333,7 +333,7 @@ namespace Modelo.Cadastro
             result.XComissao = 1;
             result.RegimeTributario = "";
             result.CodPerfil = "1";
-            result.CodCatCredito = Modelo.Generico.CatCredito;
+            result.CodCatCredito = Modelo.Cadastro.Generico.CatCredito;
             result.CodContabil = "";
             Modelo.API.V1.EnderecoAPI endPrincipal = pessoa.Endereco;
             Modelo.API.V1.EnderecoAPI endEntrega = pessoa.EnderecoEntrega;

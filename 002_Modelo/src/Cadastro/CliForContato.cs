@@ -24,7 +24,7 @@ namespace Modelo.Cadastro
 
         public CliForContato()
         {
-            this.Codigo = Modelo.Generico.Cliente;
+            this.Codigo = Modelo.Cadastro.Generico.Cliente;
             this.Nome = "";
             this.ClienteCodigo = "";
             this.ClienteNome = "";

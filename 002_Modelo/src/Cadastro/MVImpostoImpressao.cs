@@ -54,7 +54,7 @@ namespace Modelo.Cadastro
 
         /// <summary>
         /// Defaults differ from the empty MVImposto: the CST starts at "10" instead of "", and the
-        /// CFOP comes from Modelo.Generico.CfopEntDentro.
+        /// CFOP comes from Modelo.Cadastro.Generico.CfopEntDentro.
         /// </summary>
         public MVImpostoImpressao()
         {
@@ -62,7 +62,7 @@ namespace Modelo.Cadastro
             ImpostosFlagDevido = "N";
             ImpostosSeq = 0;
             ImpostosSeqItem = 0;
-            ImpostosCodCFOP = Modelo.Generico.CfopEntDentro;
+            ImpostosCodCFOP = Modelo.Cadastro.Generico.CfopEntDentro;
             ImpostosVrBase = decimal.Zero;
             ImpostosValor = decimal.Zero;
             ImpostosAliquota = decimal.Zero;
@@ -126,7 +126,7 @@ namespace Modelo.Cadastro
             retorno.ImpostosFlagDevido = "N";
             retorno.ImpostosSeq = 0;
             retorno.ImpostosSeqItem = 0;
-            retorno.ImpostosCodCFOP = Modelo.Generico.CfopEntDentro;
+            retorno.ImpostosCodCFOP = Modelo.Cadastro.Generico.CfopEntDentro;
             retorno.ImpostosVrBase = decimal.Zero;
             retorno.ImpostosValor = decimal.Zero;
             retorno.ImpostosAliquota = decimal.Zero;

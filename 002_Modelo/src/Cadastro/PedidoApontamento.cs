@@ -1,6 +1,3 @@
-using Framework.Utilitario;
-using Integrations.Constants;
-using Modelo.Cadastro.Nota;
 using System.Diagnostics;
 
 namespace Modelo.Cadastro;

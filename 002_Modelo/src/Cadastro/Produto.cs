@@ -1,4 +1,3 @@
-using Modelo.Banco;
 using Modelo.Producao;
 using Newtonsoft.Json;
 using System;

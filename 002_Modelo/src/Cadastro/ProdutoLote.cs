@@ -62,10 +62,10 @@ namespace Modelo.Cadastro
         /// Display pairs and the valid-code list must be kept in step; adding a code to one without
         /// the other breaks selection or validation.
         /// </summary>
-        public static object Liberacoes = new Dicionario<string, string>[]
+        public static object Liberacoes = new Tupla<string, string>[]
         {
-            new Dicionario<string, string>( "Liberado", "S" ),
-            new Dicionario<string, string>( "Não Liberado", "N" )
+            new Tupla<string, string>( "Liberado", "S" ),
+            new Tupla<string, string>( "Não Liberado", "N" )
         };
 
         public static string[] LiberacaoesValidas = new string[]
@@ -77,11 +77,11 @@ namespace Modelo.Cadastro
         /// <summary>
         /// Status codes L, R and Q here must match StatussValidos below.
         /// </summary>
-        public static object Statuss = new Dicionario<string, string>[]
+        public static object Statuss = new Tupla<string, string>[]
         {
-            new Dicionario<string, string>( "Liberado", "L" ),
-            new Dicionario<string, string>( "Rejeitado", "R" ),
-            new Dicionario<string, string>( "Quarentena", "Q" )
+            new Tupla<string, string>( "Liberado", "L" ),
+            new Tupla<string, string>( "Rejeitado", "R" ),
+            new Tupla<string, string>( "Quarentena", "Q" )
         };
 
         public static string[] StatussValidos = new string[]

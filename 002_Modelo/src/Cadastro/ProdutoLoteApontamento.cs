@@ -22,16 +22,16 @@ namespace Modelo.Cadastro
         /// Two-letter codes read as source then target state, e.g. "QB" moves quarantine to
         /// blocked; "IN" and "LD" break that pattern.
         /// </summary>
-        public static object Eventos = new Dicionario<string, string>[]
+        public static object Eventos = new Tupla<string, string>[]
         {
-            new Dicionario<string, string>( "Liberado para Quarentena", "LQ" ),
-            new Dicionario<string, string>( "Liberado para Bloqueado", "LB" ),
-            new Dicionario<string, string>( "Quarentena para Liberado", "QL" ),
-            new Dicionario<string, string>( "Quarentena para Bloqueado", "QB" ),
-            new Dicionario<string, string>( "Bloqueado para Liberado", "BL" ),
-            new Dicionario<string, string>( "Bloqueado para Quarentena", "BQ" ),
-            new Dicionario<string, string>( "Bloqueado para Incineração", "IN" ),
-            new Dicionario<string, string>( "Laudo", "LD" )
+            new Tupla<string, string>( "Liberado para Quarentena", "LQ" ),
+            new Tupla<string, string>( "Liberado para Bloqueado", "LB" ),
+            new Tupla<string, string>( "Quarentena para Liberado", "QL" ),
+            new Tupla<string, string>( "Quarentena para Bloqueado", "QB" ),
+            new Tupla<string, string>( "Bloqueado para Liberado", "BL" ),
+            new Tupla<string, string>( "Bloqueado para Quarentena", "BQ" ),
+            new Tupla<string, string>( "Bloqueado para Incineração", "IN" ),
+            new Tupla<string, string>( "Laudo", "LD" )
         };
 
         /// <summary>

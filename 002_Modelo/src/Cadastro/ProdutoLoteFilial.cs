@@ -29,7 +29,7 @@ namespace Modelo.Cadastro
                CodLote = "00001";
                // Read at construction time, so the branch is the one current when the object is
                // created, not when it is saved.
-               CodFilial = Global.Comum.CodFilial;
+               CodFilial = Comum.CodFilial;
              Entradas=0;
                Saidas=0;
                Saldo=0;

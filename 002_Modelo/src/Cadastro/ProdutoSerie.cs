@@ -35,10 +35,10 @@ namespace Modelo.Cadastro
         /// <summary>
         /// Keep in step with EmEstoquesValidos.
         /// </summary>
-        public static object EmEstoques = new Dicionario<string, string>[]
+        public static object EmEstoques = new Tupla<string, string>[]
         {
-            new Dicionario<string, string>( "Dentro", "D" ),
-            new Dicionario<string, string>( "Fora", "F" )
+            new Tupla<string, string>( "Dentro", "D" ),
+            new Tupla<string, string>( "Fora", "F" )
         };
 
         public static string[] EmEstoquesValidos = new string[]

@@ -26,11 +26,11 @@ namespace Modelo.Cadastro
         public decimal Saldo { get => saldo; set => saldo = value; }
         public decimal Preco { get => preco; set => preco = value; }
 
-        public static object Tipos = new Dicionario<string, string>[]
+        public static object Tipos = new Tupla<string, string>[]
         {
-            new Dicionario<string, string>( "Ambos", "A" ),
-            new Dicionario<string, string>( "Material", "M" ),
-            new Dicionario<string, string>( "Fiscal", "F" )
+            new Tupla<string, string>( "Ambos", "A" ),
+            new Tupla<string, string>( "Material", "M" ),
+            new Tupla<string, string>( "Fiscal", "F" )
         };
 
         public static string[] TiposValidos = new string[]

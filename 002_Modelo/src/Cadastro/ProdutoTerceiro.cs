@@ -1,4 +1,3 @@
-using EntidadeTabela.Cadastro;
 
 namespace Modelo.Cadastro
 {

@@ -176,25 +176,25 @@ namespace Modelo.Cadastro
         /// <summary>
         /// Keep in step with FatosValidos; first letter tells outgoing or incoming.
         /// </summary>
-        public static object Fatos = new Dicionario<string, string>[]
+        public static object Fatos = new Tupla<string, string>[]
         {
-            new Dicionario<string, string>( "Saída", "SAI" ),
-            new Dicionario<string, string>( "Saída Interna", "SIN" ),
-            new Dicionario<string, string>( "Saída Transferência", "STF" ),
-            new Dicionario<string, string>( "Entrada", "ENT" ),
-            new Dicionario<string, string>( "Entrada Interna", "EIN" ),
-            new Dicionario<string, string>( "Entrada Transferência", "ETF" )
+            new Tupla<string, string>( "Saída", "SAI" ),
+            new Tupla<string, string>( "Saída Interna", "SIN" ),
+            new Tupla<string, string>( "Saída Transferência", "STF" ),
+            new Tupla<string, string>( "Entrada", "ENT" ),
+            new Tupla<string, string>( "Entrada Interna", "EIN" ),
+            new Tupla<string, string>( "Entrada Transferência", "ETF" )
         };
 
         public static string[] FatosValidos = new string[] { "SAI", "SIN", "STF", "ENT", "EIN", "ETF" };
 
-        public static object Impostos = new Dicionario<string, string>[]
+        public static object Impostos = new Tupla<string, string>[]
         {
-            new Dicionario<string, string>( "IPI", "IPI"),
-            new Dicionario<string, string>( "ICMS", "ICMS"),
-            new Dicionario<string, string>( "PIS", "PIS"),
-            new Dicionario<string, string>( "COFINS", "COFINS"),
-            new Dicionario<string, string>( "ISS", "ISS")
+            new Tupla<string, string>( "IPI", "IPI"),
+            new Tupla<string, string>( "ICMS", "ICMS"),
+            new Tupla<string, string>( "PIS", "PIS"),
+            new Tupla<string, string>( "COFINS", "COFINS"),
+            new Tupla<string, string>( "ISS", "ISS")
         };
 
         /// <summary>

@@ -1,6 +1,5 @@
 using Modelo.API.V1;
 using Modelo.Cadastro;
-using Modelo.Cadastro.Produto;
 using System.Text.Json.Serialization;
 
 namespace Modelo.Cadastro

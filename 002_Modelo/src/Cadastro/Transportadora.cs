@@ -1,4 +1,3 @@
-using Modelo.Cadastro.Exceptions;
 using System;
 using System.Text.Json.Serialization;
 

@@ -1,5 +1,3 @@
-using Modelo.Cadastro.Exceptions;
-using Modelo.Cadastro.NotaFiscal;
 using System;
 
 namespace Modelo.Cadastro

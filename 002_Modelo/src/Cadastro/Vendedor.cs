@@ -1,4 +1,3 @@
-using Modelo.Cadastro.Exceptions;
 
 namespace Modelo.Cadastro
 {

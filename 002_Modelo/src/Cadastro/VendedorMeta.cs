@@ -1,4 +1,3 @@
-using Modelo.Cadastro.Exceptions;
 using System;
 
 namespace Modelo.Cadastro

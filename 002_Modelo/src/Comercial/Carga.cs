@@ -1,5 +1,4 @@
 using Modelo.Cadastro;
-using Modelo.gestao;
 using System;
 using System.Collections.Generic;
 

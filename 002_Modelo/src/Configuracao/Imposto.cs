@@ -1,18 +1,9 @@
 using Modelo.Cadastro;
 
-using Modelo.Permissao;
-using Modelo.Cadastro.Interface;
-using Modelo.XML;
-using Modelo.XML.NFeEvento;
-using Modelo.XML.NFeEvento.Envio;
-using Modelo.Extensoes;
 
 using Modelo._Util;
-using Modelo._Util.Excessao;
 using System.Text.Json.Serialization;
-using System.Reflection.Metadata.Ecma335;
 using Modelo.Financeiro;
-using Modelo.Cadastro.ERP;
 
 namespace Modelo.Configuracao
 {

@@ -1,8 +1,4 @@
 using Modelo.Cadastro;
-using Modelo.Cadastro.ConexaoDados;
-using Modelo.Cadastro.ERP;
-using Modelo.Cadastro.Interface;
-using Modelo.XML.NFeEvento.Envio;
 using Modelo._Util;
 
 namespace Modelo.Configuracao

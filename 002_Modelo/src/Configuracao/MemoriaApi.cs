@@ -1,7 +1,4 @@
 using Modelo.Cadastro;
-using Modelo.Cadastro.ERP;
-using Modelo.Cadastro.Interface;
-using Modelo.XML.NFeEvento.Envio;
 using System;
 
 namespace Modelo.Configuracao

@@ -1,6 +1,4 @@
 using Modelo.Cadastro;
-using Modelo.Cadastro.Interface;
-using Modelo.XML.NFeEvento.Envio;
 
 namespace Modelo.Configuracao
 {

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Modelo.Cadastro.Interface;
-using Modelo.XML.NFeEvento.Envio;
 using Modelo.Cadastro;
 
 namespace Modelo.Configuracao

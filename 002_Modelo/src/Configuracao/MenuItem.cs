@@ -1,5 +1,3 @@
-using Modelo.Cadastro.Interface;
-using Modelo.XML.NFeEvento.Envio;
 using Modelo.Cadastro;
 
 namespace Modelo.Configuracao

@@ -1,11 +1,7 @@
 using Modelo.Cadastro;
-using Modelo.Cadastro.Interface;
-using Modelo.XML.NFeEvento.Envio;
-using Modelo.XML;
 using System.Collections.Generic;
 using Modelo.Configuracao.Enums;
 using Modelo._Util;
-using Modelo.Cadastro.ERP;
 
 namespace Modelo.Configuracao
 {
@@ -52,7 +48,7 @@ namespace Modelo.Configuracao
         /// <summary>
         /// Anonymous-type array held as object. Valor is an enum value, not a string.
         /// </summary>
-        public static object Origens = new[] { new { Nome = "Nota Fiscal", Valor = EnumModelumOrigem.NOTA }, new { Nome = "Pedido de Venda", Valor = EnumModelumOrigem.PEDIDO }, new { Nome = "Orçamento", Valor = EnumModelumOrigem.ORCAMENTO }, new { Nome = "Conta a Receber", Valor = EnumModelumOrigem.CONTAS }, new { Nome = "Ordem de Servikço/Cedula", Valor = EnumModelumOrigem.ORDEM }, new { Nome = "Fase da Ordem", Valor = EnumModelumOrigem.FASE } };
+        public static object Origens = new[] { new { Nome = "Nota Fiscal", Valor = EnumModelumOrigem.NOTA }, new { Nome = "Pedido de Venda", Valor = EnumModelumOrigem.PEDIDO }, new { Nome = "Orçamento", Valor = EnumModelumOrigem.ORCAMENTO }, new { Nome = "Conta a Receber", Valor = EnumModelumOrigem.CONTA }, new { Nome = "Ordem de Servikço/Cedula", Valor = EnumModelumOrigem.ORDEM }, new { Nome = "Fase da Ordem", Valor = EnumModelumOrigem.FASE } };
         public static List<CodigoNomeModelo> ListaOrigens;
         public static List<CodigoNomeModelo> ListaTipos;
         public static List<CodigoNomeDescricaoModelo> ListaTotalizadoresNova;

@@ -1,9 +1,6 @@
 using Modelo.Cadastro;
-using Modelo.Cadastro.Interface;
-using Modelo.XML.NFeEvento.Envio;
 using System;
 using System.Collections.Generic;
-using Modelo.Cadastro.ERP;
 
 namespace Modelo.Configuracao
 {

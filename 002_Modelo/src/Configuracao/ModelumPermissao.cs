@@ -1,7 +1,4 @@
 using Modelo.Cadastro;
-using Modelo.Cadastro.Interface;
-using Modelo.XML.NFeEvento.Envio;
-using Modelo.Cadastro.ERP;
 
 namespace Modelo.Configuracao
 {

@@ -1,6 +1,4 @@
-using Modelo.Cadastro.Interface;
 using Modelo.Configuracao.Enums;
-using Modelo.XML.NFeEvento.Envio;
 using System;
 
 namespace Modelo.Configuracao

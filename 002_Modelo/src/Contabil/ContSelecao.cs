@@ -3,8 +3,6 @@ using Newtonsoft.Json;
 using Modelo.Cadastro;
 
 using Modelo.Contabil;
-using Modelo.Internet;
-using Modelo.Seguranca;
 
 namespace Modelo.Contabil
 {

@@ -4,7 +4,6 @@ using System.IO.Compression;
 using System.Linq;
 using Modelo.Cadastro;
 using Modelo.Configuracao;
-using Modelo._Util.Code;
 using Modelo._Util.Enums;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
@@ -66,8 +65,8 @@ namespace Modelo.Financeiro
         public ACBRBoleto(CNABContrato cnab, Modelo.Cadastro.Carteira carteira, List<Conta> listaContas, EnumCobrancaOperacaoBoleto operacao = EnumCobrancaOperacaoBoleto.Consulta)
         {
             // Only the exact library name "boletoPadraoAPI" selects API. Any other value,
-            // including null, selects Boleto.
-            TipoTransmissao = cnab.BibliotecaEmUso == "boletoPadraoAPI" ? TipoTranmissaoBoletoACBR.API : TipoTranmissaoBoletoACBR.Boleto;
+            // including null, selects Padrao.
+            TipoTransmissao = cnab.BibliotecaEmUso == "boletoPadraoAPI" ? TipoTranmissaoBoletoACBR.API : TipoTranmissaoBoletoACBR.Padrao;
             Cedente = new ACBRBoletoCedente(cnab);
             // One title per account, all sharing the same wallet and contract and an empty fourth
             // argument.
@@ -77,7 +76,7 @@ namespace Modelo.Financeiro
 
         public ACBRBoleto(CNABContrato cnab, Modelo.Cadastro.Carteira carteira, List<ACBRBoletoTitulo> listaContas)
         {
-            TipoTransmissao = cnab.BibliotecaEmUso == "boletoPadraoAPI" ? TipoTranmissaoBoletoACBR.API : TipoTranmissaoBoletoACBR.Boleto;
+            TipoTransmissao = cnab.BibliotecaEmUso == "boletoPadraoAPI" ? TipoTranmissaoBoletoACBR.API : TipoTranmissaoBoletoACBR.Padrao;
             Cedente = new ACBRBoletoCedente(cnab);
             // The caller's list is stored as is, so later changes to it also change ListaBoletos.
             ListaBoletos = listaContas;
@@ -86,7 +85,7 @@ namespace Modelo.Financeiro
 
         public ACBRBoleto(CNABContrato cnab, Modelo.Cadastro.Carteira carteira, Conta conta, EnumCobrancaOperacaoBoleto operacao = EnumCobrancaOperacaoBoleto.Consulta)
         {
-            TipoTransmissao = cnab.BibliotecaEmUso == "boletoPadraoAPI" ? TipoTranmissaoBoletoACBR.API : TipoTranmissaoBoletoACBR.Boleto;
+            TipoTransmissao = cnab.BibliotecaEmUso == "boletoPadraoAPI" ? TipoTranmissaoBoletoACBR.API : TipoTranmissaoBoletoACBR.Padrao;
             Cedente = new ACBRBoletoCedente(cnab);
             ListaBoletos = new List<ACBRBoletoTitulo>() { new ACBRBoletoTitulo(conta, carteira, cnab, "", operacao) };
             ValidaDados();
@@ -98,7 +97,7 @@ namespace Modelo.Financeiro
         /// </summary>
         public ACBRBoleto(CNABContrato cnab)
         {
-            TipoTransmissao = cnab.BibliotecaEmUso == "boletoPadraoAPI" ? TipoTranmissaoBoletoACBR.API : TipoTranmissaoBoletoACBR.Boleto;
+            TipoTransmissao = cnab.BibliotecaEmUso == "boletoPadraoAPI" ? TipoTranmissaoBoletoACBR.API : TipoTranmissaoBoletoACBR.Padrao;
             Cedente = new ACBRBoletoCedente(cnab);
             ListaBoletos = new List<ACBRBoletoTitulo>();
         }

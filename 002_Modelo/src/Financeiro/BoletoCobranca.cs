@@ -304,7 +304,7 @@ namespace Modelo.Financeiro
         /// </summary>
         public string AdicionaErro(string mensagem)
         {
-            if (Modelo._Util.Util.StringVaziaNulaEmBranco())
+            if (Modelo._Util.Util.StringVaziaNulaEmBranco(mensagem))
                 return "";
             else
             {

@@ -11,7 +11,7 @@ public class CNABContrato{
  /// Built once, when the type is first used, from ACBRBoleto.listaBancosConfigurados and sorted by
  /// name. Banks configured later do not appear until the process restarts.
  /// </summary>
- static public object Bancos=ACBRBoleto.listaBancosConfigurados.Select(banco=>new d<string,string>(banco.Nome,banco.Codigo)).OrderBy(x=>x.nome).ToArray();
+ static public object Bancos=ACBRBoleto.listaBancosConfigurados.Select(banco=>new Tupla<string,string>(banco.Nome,banco.Codigo)).OrderBy(x=>x.nome).ToArray();
  /// <summary>
  /// Taken from the same source as Bancos, but holds only the codes and keeps the source order. It
  /// is also fixed when the type is first used.
@@ -20,44 +20,44 @@ public class CNABContrato{
  /// <summary>
  /// Each portfolio pair holds a display label and the code that is stored in CarteiraPadrao.
  /// </summary>
- static public object CarteirasBanrisul=new[]{new d<string,string>("Carteira 1","1")};
- static public object CarteirasBradesco=new[]{new d<string,string>("Carteira 09","09")};
- static public object CarteirasBrasil=new[]{new d<string,string>("Carteira 17","17")};
- static public object CarteirasCaixa=new[]{new d<string,string>("Carteira SIG14","SIG14")};
- static public object CarteirasItau=new[]{new d<string,string>("Carteira 109","109"),new d<string,string>("Carteira 112","112")};
- static public object CarteirasSafra=new[]{new d<string,string>("Carteira 1","1"),new d<string,string>("Carteira 2","2")};
- static public object CarteirasSantander=new[]{new d<string,string>("Carteira 101","101")};
- static public object CarteirasSicoob=new[]{new d<string,string>("Carteira 1-01","1")};
- static public object VariacaoBrasil=new[]{new d<string,string>("Variação 019","019"),new d<string,string>("Variação 027","027"),new d<string,string>("Variação 035","035")};
+ static public object CarteirasBanrisul=new[]{new Tupla<string,string>("Carteira 1","1")};
+ static public object CarteirasBradesco=new[]{new Tupla<string,string>("Carteira 09","09")};
+ static public object CarteirasBrasil=new[]{new Tupla<string,string>("Carteira 17","17")};
+ static public object CarteirasCaixa=new[]{new Tupla<string,string>("Carteira SIG14","SIG14")};
+ static public object CarteirasItau=new[]{new Tupla<string,string>("Carteira 109","109"),new Tupla<string,string>("Carteira 112","112")};
+ static public object CarteirasSafra=new[]{new Tupla<string,string>("Carteira 1","1"),new Tupla<string,string>("Carteira 2","2")};
+ static public object CarteirasSantander=new[]{new Tupla<string,string>("Carteira 101","101")};
+ static public object CarteirasSicoob=new[]{new Tupla<string,string>("Carteira 1-01","1")};
+ static public object VariacaoBrasil=new[]{new Tupla<string,string>("Variação 019","019"),new Tupla<string,string>("Variação 027","027"),new Tupla<string,string>("Variação 035","035")};
  /// <summary>
  /// Check codes for the Banco do Brasil variation. When an option is added to VariacaoBrasil,
  /// update this array too.
  /// </summary>
  static public string[] TiposVariacaoBrasil=new[]{"019","027","35"};
- static public object VariacaoSantander=new[]{new d<string,string>("Sem Variacao","000"),new d<string,string>("Carteira 101","101")};
- static public object SemVariacao=new[]{ new d<string,string>("Sem Variacao","000") };
+ static public object VariacaoSantander=new[]{new Tupla<string,string>("Sem Variacao","000"),new Tupla<string,string>("Carteira 101","101")};
+ static public object SemVariacao=new[]{ new Tupla<string,string>("Sem Variacao","000") };
  static public string[] TiposSemVariacao=new[]                {"000"};
  /// <summary>
  /// Labels for TipoCarteiraPadrao. The stored value is the numeric form of the code, from 1 to 9.
  /// </summary>
- static public object TiposCarteirasPadrao=new[]{new d<string,string>("Simples","1"),new d<string,string>("Vinculada","2"),new d<string,string>("Caucionada","3"),new d<string,string>("Descontada","4"),new d<string,string>("Vendor","5"),new d<string,string>("Direta","6"),new d<string,string>("Simples Rapida Registro","7"),new d<string,string>("Caucionada Rapida Registro","8"),new d<string,string>("Direta Especial","9") };
+ static public object TiposCarteirasPadrao=new[]{new Tupla<string,string>("Simples","1"),new Tupla<string,string>("Vinculada","2"),new Tupla<string,string>("Caucionada","3"),new Tupla<string,string>("Descontada","4"),new Tupla<string,string>("Vendor","5"),new Tupla<string,string>("Direta","6"),new Tupla<string,string>("Simples Rapida Registro","7"),new Tupla<string,string>("Caucionada Rapida Registro","8"),new Tupla<string,string>("Direta Especial","9") };
  /// <summary>
  /// Must list the same codes as TiposCarteirasPadrao. Any code missing here is rejected even if it
  /// appears on screen.
  /// </summary>
  static public string[] TiposCarteirasPadraoValidos=new[]       {"1","2","3","4","5","6","7","8","9"};
- static public object TiposFormasCadastramento =new[]{ new d<string,string>("Com Registro","1"),new d<string,string>("Sem Registro","2"),new d<string,string>("Débito Automático","3") };
+ static public object TiposFormasCadastramento =new[]{ new Tupla<string,string>("Com Registro","1"),new Tupla<string,string>("Sem Registro","2"),new Tupla<string,string>("Débito Automático","3") };
  static public string[] TiposFormasCadastramentoValidos=new[]   {"1","2","3"};
  /// <summary>
  /// Code 6 does not exist in this list, so the matching valid array also skips it.
  /// </summary>
- static public object TiposImpressao = new[]{ new d<string,string>("Banco","1"),new d<string,string>("Empresa","2"),new d<string,string>("Banco pré emite, Cliente complementa","3"),new d<string,string>("Banco Reemite","4"),new d<string,string>("Banco Não Reemite","5"),new d<string,string>("Banco Emitente Aberta","7"),new d<string,string>("Banco Emitente AutoEnvelopável","8") };
+ static public object TiposImpressao = new[]{ new Tupla<string,string>("Banco","1"),new Tupla<string,string>("Empresa","2"),new Tupla<string,string>("Banco pré emite, Cliente complementa","3"),new Tupla<string,string>("Banco Reemite","4"),new Tupla<string,string>("Banco Não Reemite","5"),new Tupla<string,string>("Banco Emitente Aberta","7"),new Tupla<string,string>("Banco Emitente AutoEnvelopável","8") };
  static public string[] TiposImpressaoValidos=new[]             {"1","2","3","4","5","7","8"};
 
  /// <summary>
  /// Only the 240 and 400 layouts are offered, and new contracts start with 240.
  /// </summary>
- static public object Layoutes=new[]{ new d<string,string>("240 Posições","240"),new d<string,string>("400 Posições","400") };
+ static public object Layoutes=new[]{ new Tupla<string,string>("240 Posições","240"),new Tupla<string,string>("400 Posições","400") };
  static public string[] LayoutesValidos=new string[]            {"240","400"};
 
  public string Codigo {get;set;}

@@ -1,6 +1,4 @@
 using System;
-using Modelo.Base;
-using Modelo.Cadastros;
 
 namespace Modelo.Financeiro
 {

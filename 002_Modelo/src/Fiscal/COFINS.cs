@@ -1,4 +1,3 @@
-using Cadastro;
 
 namespace Modelo.Fiscal
 {

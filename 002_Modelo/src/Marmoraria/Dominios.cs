@@ -4,8 +4,6 @@ using System.ComponentModel;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
-using Funcoes;
-using Cadastro;
 using Modelo.Cadastro;
 
 namespace Modelo.Marmoraria

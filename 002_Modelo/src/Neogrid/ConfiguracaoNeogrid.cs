@@ -1,4 +1,3 @@
-using Cadastro;
 using System.Collections.Generic;
 
 namespace Modelo.Neogrid

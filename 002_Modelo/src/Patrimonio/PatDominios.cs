@@ -1,6 +1,4 @@
 using System.Windows;
-using Funcoes;
-using Cadastro;
 
 namespace Modelo.Patrimonio
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
-using static Modelo._Util.Enums;
+using Modelo._Util.Enums;
 
 namespace Modelo.Pesquisa
 {

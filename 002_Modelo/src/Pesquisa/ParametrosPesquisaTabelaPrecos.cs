@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using static Modelo._Util.Enums;
+using Modelo._Util.Enums;
 using Modelo._Util;
 
 namespace Modelo.Pesquisa

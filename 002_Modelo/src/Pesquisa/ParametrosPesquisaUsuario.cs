@@ -1,5 +1,5 @@
 using System;
-using static Modelo._Util.Enums;
+using Modelo._Util.Enums;
 
 namespace Modelo.Pesquisa
 {

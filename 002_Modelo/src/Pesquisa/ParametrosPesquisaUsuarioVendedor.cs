@@ -1,4 +1,4 @@
-using static Modelo._Util.Enums;
+using Modelo._Util.Enums;
 
 namespace Modelo.Pesquisa
 {

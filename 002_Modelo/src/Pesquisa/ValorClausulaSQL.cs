@@ -319,7 +319,7 @@ namespace Modelo.Pesquisa
 
             }
 
-            Valores = Util.StringVaziaNulaEmBranco(valoresComSeparacao) || "*" == valoresComSeparacao ? new List<string> { } : valoresComSeparacao.Split(separador, StringSplitOptions.TrimEntries).ToList();
+            Valores = Util.StringVaziaNulaEmBranco(valoresComSeparacao) || "*" == valoresComSeparacao ? new List<string> { } : valoresComSeparacao.Split(separador).Select(x => x.Trim()).ToList();
         }
 
         public static string GeraVerificaCampo(string coluna, string valoresComSeparacao, EnumSQLClausulaOperador clausula)

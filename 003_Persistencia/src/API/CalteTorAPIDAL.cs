@@ -1627,7 +1627,7 @@ namespace Persistencia.API
                             while (reader.Read())
                             {
                                 empresas.Add(new CodigoDescricaoModelo(codigo: Util.ConverteParaString(reader["CNPJ"]),
-                                                                       nome: Util.ConverteParaString(reader["Nome"])));
+                                                                       descricao: Util.ConverteParaString(reader["Nome"])));
                             }
 
                             return empresas;

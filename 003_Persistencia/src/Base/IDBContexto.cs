@@ -1,6 +1,5 @@
 namespace Persistencia.Base
 {
-    using Modelo.Base;
     using System.Collections.Concurrent;
 
     /// <summary>

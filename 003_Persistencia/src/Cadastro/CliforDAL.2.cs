@@ -23,7 +23,7 @@ namespace Persistencia.Cadastro
         {
             try
             {
-                using (SqlConnection conexao = new(Configuracao.RegraNegocio.Conexao))
+                using (SqlConnection conexao = new(Modelo.Configuracao.RegraNegocio.Conexao))
                 {
 
                     string query = "";
@@ -387,7 +387,7 @@ namespace Persistencia.Cadastro
             try
             {
 
-                using (SqlConnection conexao = new(Configuracao.RegraNegocio.Conexao))
+                using (SqlConnection conexao = new(Modelo.Configuracao.RegraNegocio.Conexao))
                 {
 
                     using (SqlCommand cmd = new())
@@ -450,11 +450,11 @@ namespace Persistencia.Cadastro
         /// Returns one Codigo/Nome pair per link between a route and a record. The query has no
         /// DISTINCT, so a route used by several records appears once for each of them.
         /// </summary>
-        public static List<Configuracao.CodigoNomeModelo> ListarRotasEmUso(ParametrosPesquisaClifor filtros = null)
+        public static List<Modelo.Configuracao.CodigoNomeModelo> ListarRotasEmUso(ParametrosPesquisaClifor filtros = null)
         {
             try
             {
-                using (SqlConnection conexao = new(Configuracao.RegraNegocio.Conexao))
+                using (SqlConnection conexao = new(Modelo.Configuracao.RegraNegocio.Conexao))
                 {
 
                     // The join to Clifor is there so the customer filters applied by FiltraQuery
@@ -467,7 +467,7 @@ INNER JOIN rotas ON Rotas.Codigo = RotasCliFor.Rota
 INNER JOIN Clifor ON clifor.Codigo = RotasCliFor.CliFor
 WHERE 1 = 1";
 
-                    List<Configuracao.CodigoNomeModelo> informacoes = new();
+                    List<Modelo.Configuracao.CodigoNomeModelo> informacoes = new();
 
                     using (SqlCommand cmd = conexao.CreateCommand())
                     {
@@ -478,11 +478,11 @@ WHERE 1 = 1";
 
                         using (SqlDataReader reader = cmd.ExecuteReader())
                         {
-                            if (reader is null) return new List<Configuracao.CodigoNomeModelo>();
+                            if (reader is null) return new List<Modelo.Configuracao.CodigoNomeModelo>();
 
                             while (reader.Read())
                             {
-                                Configuracao.CodigoNomeModelo modelo = new();
+                                Modelo.Configuracao.CodigoNomeModelo modelo = new();
                                 modelo.Codigo = Util.ConverteParaString(reader["Codigo"]);
                                 modelo.Nome = Util.ConverteParaString(reader["Nome"]);
 
@@ -507,7 +507,7 @@ WHERE 1 = 1";
         {
             try
             {
-                using (SqlConnection conexao = new(Configuracao.RegraNegocio.Conexao))
+                using (SqlConnection conexao = new(Modelo.Configuracao.RegraNegocio.Conexao))
                 {
 
                     // DISTINCT returns each price group in use only once. A NULL group comes back
@@ -559,7 +559,7 @@ WHERE 1 = 1";
         {
             try
             {
-                using (SqlConnection conexao = new(Configuracao.RegraNegocio.Conexao))
+                using (SqlConnection conexao = new(Modelo.Configuracao.RegraNegocio.Conexao))
                 {
 
                     string query = "";

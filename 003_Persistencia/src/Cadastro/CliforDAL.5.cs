@@ -2,17 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Modelo.Cadastro;
-using Modelo.Acesso;
 using Persistencia.Base;
 using Microsoft.Data.SqlClient;
 using Modelo;
 using Modelo.Configuracao;
 using Persistencia._Util;
 using Modelo._Util;
-using Modelo._Util.Query;
 using Modelo.Pesquisa;
 using Modelo._Util.Enums;
-using Modelo.Servicos;
 using System.Text.RegularExpressions;
 
 namespace Persistencia.Cadastro
@@ -38,36 +35,36 @@ namespace Persistencia.Cadastro
                 status.Add("I");
             // Status takes "A" when active records are requested and "I" when inactive ones are.
             // With both flags off the list is empty and is handed on as such.
-            UtilPersistencia.FiltraQuery("Clifor.Status", status, EnumSQLClausulaOperador.igual, command, "and");
+            UtilPersistencia.FiltraQuery("Clifor.Status", status, EnumSQLClausulaOperador.Equals, command, "and");
 
             List<string> pessoa = new List<string>();
             if (parametros.MostrarPessoaFisica)
                 pessoa.Add("F");
-            if (parametros.MostrarPessoaFisica)
+            if (parametros.MostrarPessoaJuridica)
                 pessoa.Add("J");
-            UtilPersistencia.FiltraQuery("Clifor.Pessoa", pessoa, EnumSQLClausulaOperador.igual, command, "and");
+            UtilPersistencia.FiltraQuery("Clifor.Pessoa", pessoa, EnumSQLClausulaOperador.Equals, command, "and");
 
             
 
-            UtilPersistencia.FiltraQuery("Clifor.Codigo", parametros.Codigo.Valores, EnumSQLClausulaOperador.IN, command, "and");
-            UtilPersistencia.FiltraQuery("Clifor.Nome", parametros.Nome.Valores, EnumSQLClausulaOperador.like, command, "and");
-            UtilPersistencia.FiltraQuery("Clifor.NomeReduzido", parametros.NomeReduzido.Valores, EnumSQLClausulaOperador.like, command, "and");
+            UtilPersistencia.FiltraQuery("Clifor.Codigo", parametros.Codigo.Valores, EnumSQLClausulaOperador.In, command, "and");
+            UtilPersistencia.FiltraQuery("Clifor.Nome", parametros.Nome.Valores, EnumSQLClausulaOperador.Like, command, "and");
+            UtilPersistencia.FiltraQuery("Clifor.NomeReduzido", parametros.NomeReduzido.Valores, EnumSQLClausulaOperador.Like, command, "and");
             // These three calls share the same phone values and form one group. The first opens a
             // parenthesis after "and", the middle one joins with "or", and the last closes it. A
             // value can then match telephone, mobile or fax, while the group as a whole stays
             // AND-ed with the other filters.
-            UtilPersistencia.FiltraQuery("Clifor.Telefone", parametros.Telefone.Valores, EnumSQLClausulaOperador.like, command, "and (");
-            UtilPersistencia.FiltraQuery("Clifor.Celular", parametros.Telefone.Valores, EnumSQLClausulaOperador.like, command, " or ");
+            UtilPersistencia.FiltraQuery("Clifor.Telefone", parametros.Telefone.Valores, EnumSQLClausulaOperador.Like, command, "and (");
+            UtilPersistencia.FiltraQuery("Clifor.Celular", parametros.Telefone.Valores, EnumSQLClausulaOperador.Like, command, " or ");
             // The trailing " )" closes the group opened two lines above. Removing or reordering
             // any of the three calls leaves the parenthesis unbalanced.
-            UtilPersistencia.FiltraQuery("Clifor.Fax", parametros.Telefone.Valores, EnumSQLClausulaOperador.like, command, " or ",  " )");
-            UtilPersistencia.FiltraQuery("Clifor.CNPJ", parametros.CNPJ.Valores, EnumSQLClausulaOperador.like, command, "and");
-            UtilPersistencia.FiltraQuery("Clifor.InscEstadual", parametros.InscEstadual.Valores, EnumSQLClausulaOperador.like, command, "and");
-            UtilPersistencia.FiltraQuery("Clifor.Endereco", parametros.Endereco.Valores, EnumSQLClausulaOperador.like, command, "and");
-            UtilPersistencia.FiltraQuery("Clifor.Bairro", parametros.Bairro.Valores, EnumSQLClausulaOperador.like, command, "and");
-            UtilPersistencia.FiltraQuery("Clifor.Cidade", parametros.Cidade.Valores, EnumSQLClausulaOperador.like, command, "and");
-            UtilPersistencia.FiltraQuery("Clifor.Estado", parametros.Estado.Valores, EnumSQLClausulaOperador.like, command, "and");
-            UtilPersistencia.FiltraQuery("Clifor.Territorio", parametros.Territorio.Valores, EnumSQLClausulaOperador.IN, command, "and");
+            UtilPersistencia.FiltraQuery("Clifor.Fax", parametros.Telefone.Valores, EnumSQLClausulaOperador.Like, command, " or ",  " )");
+            UtilPersistencia.FiltraQuery("Clifor.CNPJ", parametros.CNPJ.Valores, EnumSQLClausulaOperador.Like, command, "and");
+            UtilPersistencia.FiltraQuery("Clifor.InscEstadual", parametros.InscEstadual.Valores, EnumSQLClausulaOperador.Like, command, "and");
+            UtilPersistencia.FiltraQuery("Clifor.Endereco", parametros.Endereco.Valores, EnumSQLClausulaOperador.Like, command, "and");
+            UtilPersistencia.FiltraQuery("Clifor.Bairro", parametros.Bairro.Valores, EnumSQLClausulaOperador.Like, command, "and");
+            UtilPersistencia.FiltraQuery("Clifor.Cidade", parametros.Cidade.Valores, EnumSQLClausulaOperador.Like, command, "and");
+            UtilPersistencia.FiltraQuery("Clifor.Estado", parametros.Estado.Valores, EnumSQLClausulaOperador.Like, command, "and");
+            UtilPersistencia.FiltraQuery("Clifor.Territorio", parametros.Territorio.Valores, EnumSQLClausulaOperador.In, command, "and");
             UtilPersistencia.FiltraQuery("Clifor.GrupoImpostos", parametros.GrupoImpostos, command, "and");
             UtilPersistencia.FiltraQuery("Clifor.GrupoPrecos", parametros.GrupoPrecos, command, "and");
             UtilPersistencia.FiltraQuery("Clifor.CategoriaCredito", parametros.CategoriaCredito, command, "and");

@@ -389,7 +389,7 @@ namespace Persistencia.Cadastro
 " from Despesas " +
 " order by Codigo ";
 
-            Persistencia.PesquisaDAL.Pesquisar(csComando, dsRetorno, null);
+            Persistencia.Cadastro.PesquisaDAL.Pesquisar(csComando, dsRetorno, null);
             return dsRetorno;
         }
 

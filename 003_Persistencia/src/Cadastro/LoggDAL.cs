@@ -266,7 +266,7 @@ namespace Persistencia.Cadastro {
 
 
         /// <summary>Inclusão de um log</summary>
-        public static string Incluir(string tabela, string codigo, string operacao, string complemento) {
+        public static string Incluir(string tabela, string codigo, string operacao, string complemento = "") {
             // Validation failures return the message instead of throwing, so callers like
             // IntermediadorDAL that ignore the return value silently skip the log entry.
             string mensagem = Consistir(tabela, codigo, operacao, complemento);

@@ -2,7 +2,7 @@ using System;
 
 namespace Persistencia.Cadastro
 {
-    public class MVDAL
+    public partial class MVDAL
     {
         public static string Calculo(Modelo.Cadastro.MV nota, string formaCalculo)
         {

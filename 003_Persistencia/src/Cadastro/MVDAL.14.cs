@@ -14,7 +14,7 @@ namespace Persistencia.Cadastro
     /// Data access for fiscal movement documents (table mv). It only builds and runs the
     /// printed-listing search.
     /// </summary>
-    public class MVDAL
+    public partial class MVDAL
     {
         #region LoadPrintListing
         /// <summary>
@@ -289,7 +289,7 @@ namespace Persistencia.Cadastro
                     // EntSai
                     if ((parametros.FatoSAI == true) || (parametros.FatoENT == true))
                     {
-                        filtroCliFor += new ValorClausulaSQL(parametros.CliFor, EnumSQLClausulaOperador.Igual)
+                        filtroCliFor += new ValorClausulaSQL(parametros.CliFor, EnumSQLClausulaOperador.Equals)
                           .GeraQueryCampo("MVClifor.Clifor", "", "", "or");
                     }
                     // Entrada Saída Interna
@@ -299,7 +299,7 @@ namespace Persistencia.Cadastro
                         // partner piece already exists. Otherwise the clause would begin with
                         // "or".
                         if (!filtroCliFor.Equals(""))
-                            filtroCentroCusto += new ValorClausulaSQL(parametros.CliFor, EnumSQLClausulaOperador.Igual)
+                            filtroCentroCusto += new ValorClausulaSQL(parametros.CliFor, EnumSQLClausulaOperador.Equals)
                              .GeraQueryCampo("MVInternos.CCusto", "or", "", "or");
                     }
                     // Entrada Saída Transferência
@@ -307,7 +307,7 @@ namespace Persistencia.Cadastro
                     {
                         if (!filtroCliFor.Equals("") || !(filtroCliFor.Equals("")) || !filtroCentroCusto.Equals(""))
 
-                            filtroFilial += new ValorClausulaSQL(parametros.CliFor, EnumSQLClausulaOperador.Igual)
+                            filtroFilial += new ValorClausulaSQL(parametros.CliFor, EnumSQLClausulaOperador.Equals)
                              .GeraQueryCampo("MVTransferencias.Filial", "or", "", "or");
 
 
@@ -327,7 +327,7 @@ namespace Persistencia.Cadastro
 
                 UtilPersistencia.FiltraQuery(
                     $"MV.DataEmissao",
-                    new ValorClausulaSQL(parametros.DataEmissao, EnumSQLClausulaOperador.Entre),
+                    new ValorClausulaSQL(parametros.DataEmissao, EnumSQLClausulaOperador.Between),
                     command,
                     "and");
 
@@ -335,68 +335,68 @@ namespace Persistencia.Cadastro
                 // above.
                 UtilPersistencia.FiltraQuery(
                     $"MV.dataentsai",
-                    new ValorClausulaSQL(parametros.DataEntradaSaida, EnumSQLClausulaOperador.Entre, "", Util.FormatoDataHoraInternacionalSemTraco()),
+                    new ValorClausulaSQL(parametros.DataEntradaSaida, EnumSQLClausulaOperador.Between, "", Util.FormatoDataHoraInternacionalSemTraco()),
                     command,
                     "and");
 
                 UtilPersistencia.FiltraQuery(
                     $"MVItens.Produto",
-                    new ValorClausulaSQL(parametros.Produto, EnumSQLClausulaOperador.Igual),
+                    new ValorClausulaSQL(parametros.Produto, EnumSQLClausulaOperador.Equals),
                     command,
                     "and");
 
                 UtilPersistencia.FiltraQuery(
                     $"MV.Tic",
-                    new ValorClausulaSQL(parametros.TIC, EnumSQLClausulaOperador.Igual),
+                    new ValorClausulaSQL(parametros.TIC, EnumSQLClausulaOperador.Equals),
                     command,
                     "and");
 
                 UtilPersistencia.FiltraQuery(
                     $"MV.Filial",
-                    new ValorClausulaSQL(parametros.Filial, EnumSQLClausulaOperador.Igual),
+                    new ValorClausulaSQL(parametros.Filial, EnumSQLClausulaOperador.Equals),
                     command,
                     "and");
 
                 UtilPersistencia.FiltraQuery(
                     $"MV.CCusto",
-                    new ValorClausulaSQL(parametros.CentroCusto, EnumSQLClausulaOperador.Igual),
+                    new ValorClausulaSQL(parametros.CentroCusto, EnumSQLClausulaOperador.Equals),
                     command,
                     "and");
 
                 UtilPersistencia.FiltraQuery(
                     $"MVItens.CFOP",
-                    new ValorClausulaSQL(parametros.CFOP, EnumSQLClausulaOperador.Igual),
+                    new ValorClausulaSQL(parametros.CFOP, EnumSQLClausulaOperador.Equals),
                     command,
                     "and");
 
                 UtilPersistencia.FiltraQuery(
                     $"MV.CPG",
-                    new ValorClausulaSQL(parametros.CPG, EnumSQLClausulaOperador.Igual),
+                    new ValorClausulaSQL(parametros.CPG, EnumSQLClausulaOperador.Equals),
                     command,
                     "and");
 
                 UtilPersistencia.FiltraQuery(
                     $"Pedidos.Numero",
-                    new ValorClausulaSQL(parametros.Pedido, EnumSQLClausulaOperador.Igual),
+                    new ValorClausulaSQL(parametros.Pedido, EnumSQLClausulaOperador.Equals),
                     command,
                     "and");
 
 
                 UtilPersistencia.FiltraQuery(
                     $"MV.Natureza",
-                    new ValorClausulaSQL(parametros.Natureza, EnumSQLClausulaOperador.Igual),
+                    new ValorClausulaSQL(parametros.Natureza, EnumSQLClausulaOperador.Equals),
                     command,
                     "and");
 
                 UtilPersistencia.FiltraQuery(
                     $"MV.Serie",
-                    new ValorClausulaSQL(parametros.Serie, EnumSQLClausulaOperador.Igual),
+                    new ValorClausulaSQL(parametros.Serie, EnumSQLClausulaOperador.Equals),
                     command,
                     "and");
 
                 UtilPersistencia.FiltraQuery(
                      $"MV.Numero",
-                     new ValorClausulaSQL(parametros.Numero, EnumSQLClausulaOperador.Igual),
+                     new ValorClausulaSQL(parametros.Numero, EnumSQLClausulaOperador.Equals),
                      command,
                      "and");
 
@@ -406,31 +406,31 @@ namespace Persistencia.Cadastro
                 // have a partner.
                 UtilPersistencia.FiltraQuery(
                     $"Clifor.Territorio",
-                    new ValorClausulaSQL(parametros.Territorio, EnumSQLClausulaOperador.Igual),
+                    new ValorClausulaSQL(parametros.Territorio, EnumSQLClausulaOperador.Equals),
                     command,
                     "and");
 
                 UtilPersistencia.FiltraQuery(
                     $"MVItens.Vendedor",
-                    new ValorClausulaSQL(parametros.VendedorComprador, EnumSQLClausulaOperador.Igual),
+                    new ValorClausulaSQL(parametros.VendedorComprador, EnumSQLClausulaOperador.Equals),
                     command,
                     "and");
 
                 UtilPersistencia.FiltraQuery(
                     $"Clifor.Centralizadora",
-                    new ValorClausulaSQL(parametros.Centralizadora, EnumSQLClausulaOperador.Igual),
+                    new ValorClausulaSQL(parametros.Centralizadora, EnumSQLClausulaOperador.Equals),
                     command,
                     "and");
 
                 UtilPersistencia.FiltraQuery(
                     $"MV.Operacao",
-                    new ValorClausulaSQL(parametros.Operacao, EnumSQLClausulaOperador.Igual),
+                    new ValorClausulaSQL(parametros.Operacao, EnumSQLClausulaOperador.Equals),
                     command,
                     "and");
 
                 UtilPersistencia.FiltraQuery(
                     $"MV.EspecieNota",
-                    new ValorClausulaSQL(parametros.EspecieNota, EnumSQLClausulaOperador.Igual),
+                    new ValorClausulaSQL(parametros.EspecieNota, EnumSQLClausulaOperador.Equals),
                     command,
                     "and");
 
@@ -438,13 +438,13 @@ namespace Persistencia.Cadastro
                 // with a matching carrier row.
                 UtilPersistencia.FiltraQuery(
                     $"MVTransportadoras.Codigo",
-                    new ValorClausulaSQL(parametros.Transportadora, EnumSQLClausulaOperador.Igual),
+                    new ValorClausulaSQL(parametros.Transportadora, EnumSQLClausulaOperador.Equals),
                     command,
                     "and");
 
                 UtilPersistencia.FiltraQuery(
                     $"MV.Seq",
-                    new ValorClausulaSQL(parametros.SeqNota, EnumSQLClausulaOperador.Igual),
+                    new ValorClausulaSQL(parametros.SeqNota, EnumSQLClausulaOperador.Equals),
                     command,
                     "and");
 
@@ -456,7 +456,7 @@ namespace Persistencia.Cadastro
                 if (parametros.StatusCancelado) status.Add("C");
                 UtilPersistencia.FiltraQuery(
                      $"MV.Status",
-                     new ValorClausulaSQL(status, EnumSQLClausulaOperador.Em),
+                     new ValorClausulaSQL(status, EnumSQLClausulaOperador.In),
                      command,
                      "and");
 
@@ -466,7 +466,7 @@ namespace Persistencia.Cadastro
                 if (parametros.TipoSimbolica) tipo.Add("S");
                 UtilPersistencia.FiltraQuery(
                      $"MV.TipoNota",
-                     new ValorClausulaSQL(tipo, EnumSQLClausulaOperador.Em),
+                     new ValorClausulaSQL(tipo, EnumSQLClausulaOperador.In),
                      command,
                      "and");
 
@@ -476,7 +476,7 @@ namespace Persistencia.Cadastro
                 if (parametros.DestinacaoRevenda) destinacao.Add("R");
                 UtilPersistencia.FiltraQuery(
                      $"MV.Destinacao",
-                     new ValorClausulaSQL(destinacao, EnumSQLClausulaOperador.Em),
+                     new ValorClausulaSQL(destinacao, EnumSQLClausulaOperador.In),
                      command,
                      "and");
 
@@ -491,7 +491,7 @@ namespace Persistencia.Cadastro
                 if (parametros.FatoETF) fatos.Add("ETF");
                 UtilPersistencia.FiltraQuery(
                     $"MV.Fato",
-                    new ValorClausulaSQL(fatos, EnumSQLClausulaOperador.Em),
+                    new ValorClausulaSQL(fatos, EnumSQLClausulaOperador.In),
                     command,
                     "and");
                 // ORDER BY is appended after every filter, so it stays at the end of the

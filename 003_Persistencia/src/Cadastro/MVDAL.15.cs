@@ -2,7 +2,6 @@ using Microsoft.Data.SqlClient;
 using Modelo._Util;
 using Modelo.Cadastro;
 using Modelo.Pesquisa;
-using Modelo.Util;
 using System;
 using System.Collections.Generic;
 using System.Data.Common;

@@ -114,13 +114,13 @@ WHERE mv.Seq > 0";
                     // the closing parenthesis keeps the group separate from the AND filters that
                     // follow.
                     command.CommandText += " and  ( 1 = 0 ";
-                    UtilPersistencia.FiltraQuery("MVClifor.Clifor", new ValorClausulaSQL(parametros.CliFor, EnumSQLClausulaOperador.CONTEM_TEXTO), command, "or");
+                    UtilPersistencia.FiltraQuery("MVClifor.Clifor", new ValorClausulaSQL(parametros.CliFor, EnumSQLClausulaOperador.Like), command, "or");
                     // These columns exist only when their joins were added above. Referencing them
                     // without the join would fail in SQL.
                     if (bolClifor)
-                        UtilPersistencia.FiltraQuery("MVInternos.CCusto", new ValorClausulaSQL(parametros.CliFor, EnumSQLClausulaOperador.CONTEM_TEXTO), command, "or");
+                        UtilPersistencia.FiltraQuery("MVInternos.CCusto", new ValorClausulaSQL(parametros.CliFor, EnumSQLClausulaOperador.Like), command, "or");
                     if (bolFirma)
-                        UtilPersistencia.FiltraQuery("MVTransferencias.Filial", new ValorClausulaSQL(parametros.CliFor, EnumSQLClausulaOperador.CONTEM_TEXTO), command, "or");
+                        UtilPersistencia.FiltraQuery("MVTransferencias.Filial", new ValorClausulaSQL(parametros.CliFor, EnumSQLClausulaOperador.Like), command, "or");
                     command.CommandText += " )  ";
                 }
 
@@ -137,20 +137,20 @@ WHERE mv.Seq > 0";
 
             if (Util.ConverteParaBool(parametros.StatusNormal)) ListaCompare.Add("N");
             if (Util.ConverteParaBool(parametros.StatusCancelado)) ListaCompare.Add("C");
-            UtilPersistencia.FiltraQuery("MV.Status", new ValorClausulaSQL(ListaCompare, EnumSQLClausulaOperador.IGUAL_LISTA), command, "and");
+            UtilPersistencia.FiltraQuery("MV.Status", new ValorClausulaSQL(ListaCompare, EnumSQLClausulaOperador.In), command, "and");
 
 
             ListaCompare = new List<String>();
             if (Util.ConverteParaBool(parametros.TipoNormal)) ListaCompare.Add("N");
             if (Util.ConverteParaBool(parametros.TipoRemessa)) ListaCompare.Add("R");
             if (Util.ConverteParaBool(parametros.TipoSimbolica)) ListaCompare.Add("S");
-            UtilPersistencia.FiltraQuery("MV.TipoNota", new ValorClausulaSQL(ListaCompare, EnumSQLClausulaOperador.IGUAL_LISTA), command, "and");
+            UtilPersistencia.FiltraQuery("MV.TipoNota", new ValorClausulaSQL(ListaCompare, EnumSQLClausulaOperador.In), command, "and");
 
             ListaCompare = new List<String>();
             if (Util.ConverteParaBool(parametros.DestinacaoConsumo)) ListaCompare.Add("C");
             if (Util.ConverteParaBool(parametros.DestinacaoIndustrializacao)) ListaCompare.Add("I");
             if (Util.ConverteParaBool(parametros.DestinacaoRevenda)) ListaCompare.Add("R");
-            UtilPersistencia.FiltraQuery("MV.Destinacao", new ValorClausulaSQL(ListaCompare, EnumSQLClausulaOperador.IGUAL_LISTA), command, "and");
+            UtilPersistencia.FiltraQuery("MV.Destinacao", new ValorClausulaSQL(ListaCompare, EnumSQLClausulaOperador.In), command, "and");
 
             ListaCompare = new List<String>();
             if (Util.ConverteParaBool(parametros.FatoSAI)) ListaCompare.Add("SAI");
@@ -159,24 +159,24 @@ WHERE mv.Seq > 0";
             if (Util.ConverteParaBool(parametros.FatoENT)) ListaCompare.Add("ENT");
             if (Util.ConverteParaBool(parametros.FatoEIN)) ListaCompare.Add("EIN");
             if (Util.ConverteParaBool(parametros.FatoETF)) ListaCompare.Add("ETF");
-            UtilPersistencia.FiltraQuery("MV.Fato", new ValorClausulaSQL(ListaCompare, EnumSQLClausulaOperador.IGUAL_LISTA), command, "and");
+            UtilPersistencia.FiltraQuery("MV.Fato", new ValorClausulaSQL(ListaCompare, EnumSQLClausulaOperador.In), command, "and");
 
-            UtilPersistencia.FiltraQuery("MV.DataEmissao", new ValorClausulaSQL(parametros.DataEmissao, EnumSQLClausulaOperador.MAIOR_MENOR_IGUAL_VALOR), command, "and");
+            UtilPersistencia.FiltraQuery("MV.DataEmissao", new ValorClausulaSQL(parametros.DataEmissao, EnumSQLClausulaOperador.Between), command, "and");
             // The entry/exit date is formatted with the international date-time pattern. The
             // emission date uses FiltraQuery's default format.
-            UtilPersistencia.FiltraQuery("MV.dataentsai", new ValorClausulaSQL(parametros.DataEntradaSaida, EnumSQLClausulaOperador.MAIOR_MENOR_IGUAL_VALOR, "", Util.FormatoDataHoraInternacionalSemTraco()), command, "and");
-            UtilPersistencia.FiltraQuery("MVItens.Produto", new ValorClausulaSQL(parametros.Produto, EnumSQLClausulaOperador.CONTEM_TEXTO), command, "and");
-            UtilPersistencia.FiltraQuery("MV.Tic", new ValorClausulaSQL(parametros.TIC, EnumSQLClausulaOperador.CONTEM_TEXTO), command, "and");
-            UtilPersistencia.FiltraQuery("MV.Filial", new ValorClausulaSQL(parametros.Filial, EnumSQLClausulaOperador.CONTEM_TEXTO), command, "and");
-            UtilPersistencia.FiltraQuery("MV.CCusto", new ValorClausulaSQL(parametros.CentroCusto, EnumSQLClausulaOperador.CONTEM_TEXTO), command, "and");
-            UtilPersistencia.FiltraQuery("MV.CPG", new ValorClausulaSQL(parametros.CPG, EnumSQLClausulaOperador.CONTEM_TEXTO), command, "and");
-            UtilPersistencia.FiltraQuery("MV.Natureza", new ValorClausulaSQL(parametros.Natureza, EnumSQLClausulaOperador.CONTEM_TEXTO), command, "and");
-            UtilPersistencia.FiltraQuery("MV.Serie", new ValorClausulaSQL(parametros.Serie, EnumSQLClausulaOperador.CONTEM_TEXTO), command, "and");
-            UtilPersistencia.FiltraQuery("MV.Numero", new ValorClausulaSQL(parametros.Numero, EnumSQLClausulaOperador.CONTEM_TEXTO), command, "and");
-            UtilPersistencia.FiltraQuery("MVItens.Vendedor", new ValorClausulaSQL(parametros.VendedorComprador, EnumSQLClausulaOperador.CONTEM_TEXTO), command, "and");
-            UtilPersistencia.FiltraQuery("MV.Operacao", new ValorClausulaSQL(parametros.Operacao, EnumSQLClausulaOperador.CONTEM_TEXTO), command, "and");
-            UtilPersistencia.FiltraQuery("MV.EspecieNota", new ValorClausulaSQL(parametros.EspecieNota, EnumSQLClausulaOperador.CONTEM_TEXTO), command, "and");
-            UtilPersistencia.FiltraQuery("MV.Seq", new ValorClausulaSQL(parametros.Id, EnumSQLClausulaOperador.CONTEM_TEXTO), command, "and");
+            UtilPersistencia.FiltraQuery("MV.dataentsai", new ValorClausulaSQL(parametros.DataEntradaSaida, EnumSQLClausulaOperador.Between, "", Util.FormatoDataHoraInternacionalSemTraco()), command, "and");
+            UtilPersistencia.FiltraQuery("MVItens.Produto", new ValorClausulaSQL(parametros.Produto, EnumSQLClausulaOperador.Like), command, "and");
+            UtilPersistencia.FiltraQuery("MV.Tic", new ValorClausulaSQL(parametros.TIC, EnumSQLClausulaOperador.Like), command, "and");
+            UtilPersistencia.FiltraQuery("MV.Filial", new ValorClausulaSQL(parametros.Filial, EnumSQLClausulaOperador.Like), command, "and");
+            UtilPersistencia.FiltraQuery("MV.CCusto", new ValorClausulaSQL(parametros.CentroCusto, EnumSQLClausulaOperador.Like), command, "and");
+            UtilPersistencia.FiltraQuery("MV.CPG", new ValorClausulaSQL(parametros.CPG, EnumSQLClausulaOperador.Like), command, "and");
+            UtilPersistencia.FiltraQuery("MV.Natureza", new ValorClausulaSQL(parametros.Natureza, EnumSQLClausulaOperador.Like), command, "and");
+            UtilPersistencia.FiltraQuery("MV.Serie", new ValorClausulaSQL(parametros.Serie, EnumSQLClausulaOperador.Like), command, "and");
+            UtilPersistencia.FiltraQuery("MV.Numero", new ValorClausulaSQL(parametros.Numero, EnumSQLClausulaOperador.Like), command, "and");
+            UtilPersistencia.FiltraQuery("MVItens.Vendedor", new ValorClausulaSQL(parametros.VendedorComprador, EnumSQLClausulaOperador.Like), command, "and");
+            UtilPersistencia.FiltraQuery("MV.Operacao", new ValorClausulaSQL(parametros.Operacao, EnumSQLClausulaOperador.Like), command, "and");
+            UtilPersistencia.FiltraQuery("MV.EspecieNota", new ValorClausulaSQL(parametros.EspecieNota, EnumSQLClausulaOperador.Like), command, "and");
+            UtilPersistencia.FiltraQuery("MV.Seq", new ValorClausulaSQL(parametros.Id, EnumSQLClausulaOperador.Like), command, "and");
 
             // The ORDER BY must be appended after the last filter, so it stays the final clause.
             command.CommandText += $@"ORDER BY

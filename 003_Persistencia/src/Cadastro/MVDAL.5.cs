@@ -1,16 +1,10 @@
-using FiscalBr.EFDFiscal.Fiscal.Itens;
-using FiscalBr.EFDFiscal.Fiscal.NotaFiscal;
 using Microsoft.Data.SqlClient;
 using Modelo;
 using Modelo._Util;
 using Modelo.Cadastro;
-using Modelo.Cadastro.Fiscal;
 using Modelo.Configuracao;
 using Modelo.Financeiro;
-using Modelo.Novo;
 using Modelo.Producao;
-using Modelo.SBO;
-using Persistencia.Util;
 using System;
 using System.Linq;
 

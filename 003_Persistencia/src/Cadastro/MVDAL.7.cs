@@ -3,18 +3,11 @@ using Modelo;
 using Modelo.Cadastro;
 using Modelo.Configuracao;
 using Modelo.Financeiro;
-using Modelo.Security;
-using Modelo.Wms;
 using Modelo._Util;
 using Persistencia.Financeiro;
 using Persistencia._Util;
-using Persistencia.Comum;
 using System.Collections.Generic;
-using Modelo.Tributacoes;
 using Microsoft.Data.SqlClient;
-using Persistencia.Objetos;
-using Modelo.Wms.Pedidos;
-using Modelo.Cadastro.TabelasAuxiliares.TipoNegocio;
 
 namespace Persistencia.Cadastro
 {

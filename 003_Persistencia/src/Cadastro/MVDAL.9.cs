@@ -2,8 +2,6 @@ using Microsoft.Data.SqlClient;
 using Microsoft.VisualBasic;
 using Modelo.Cadastro;
 using Modelo.Financeiro;
-using Modelo.Progs;
-using Modelo.Contabilidade;
 using System;
 using System.Collections.Generic;
 

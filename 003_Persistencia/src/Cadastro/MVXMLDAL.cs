@@ -715,7 +715,7 @@ from MVXML
                 l.Add("T");
             if (parametros.TipoEmissaoPropria)
                 l.Add("P");
-            UtilPersistencia.FiltraQuery("MVXML.Emissao", l, EnumSQLClausulaOperador.EQUAL, command, "and");
+            UtilPersistencia.FiltraQuery("MVXML.Emissao", l, EnumSQLClausulaOperador.Equals, command, "and");
 
             UtilPersistencia.FiltraQuery("MVXML.Filial", parametros.FilialCodigo, command, "and");
             UtilPersistencia.FiltraQuery("MVXML.ChaveNFe", parametros.Chave, command, "and");

@@ -3,7 +3,6 @@ namespace Persistencia.Cadastro
     using Microsoft.Data.SqlClient;
     using Modelo.Cadastro;
     using Modelo.Configuracao;
-    using Modelo.Geral;
     using Persistencia._Util;
     using Persistencia.Base;
     using Persistencia.Cadastro;

@@ -4,7 +4,6 @@ using System.Data;
 using Modelo;
 using Modelo.Cadastro;
 using Modelo._Util;
-using Modelo.Interface;
 using System.Text.RegularExpressions;
 using Microsoft.Data.SqlClient;
 

@@ -1,7 +1,6 @@
 using Microsoft.Data.SqlClient;
 using Modelo.Cadastro;
 using Modelo.Configuracao;
-using Modelo.Xsd.Nfe;
 using System;
 using System.Collections.Generic;
 using System.Data;

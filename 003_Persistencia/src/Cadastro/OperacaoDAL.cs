@@ -303,28 +303,28 @@ namespace Persistencia.Cadastro
         public static string ConsistirCodigo(string codigo)
         {
             string x = "";
-            if (_Util.Util.ConsistirAlfa(codigo, 25) != "")
+            if (Modelo._Util.Util.ConsistirAlfa(codigo, 25) != "")
                 x = "Id inválido. " + codigo + Environment.NewLine;
             return (x);
         }
         public static string ConsistirNome(string x)
         {
             string mensagem = "";
-            if (_Util.Util.ConsistirAlfa(x, 60) != "")
+            if (Modelo._Util.Util.ConsistirAlfa(x, 60) != "")
                 mensagem = "Nome inválido. " + x + Environment.NewLine;
             return mensagem;
         }
         public static string ConsistirFato(string x)
         {
             string mensagem = "";
-            if (_Util.Util.ConsistirFaixa(x, Operacao.Fatos) != "")
+            if (Modelo._Util.Util.ConsistirFaixa(x, Operacao.Fatos) != "")
                 mensagem = "Fato inválido " + x + Environment.NewLine;
             return (mensagem);
         }
         public static string ConsistirXComissao(string x)
         {
             string mensagem = "";
-            if (_Util.Util.ConsistirNum(x, 8, 0, 9999) != "")
+            if (Modelo._Util.Util.ConsistirNum(x, 8, 0, 9999) != "")
                 mensagem = "Fator de correção de comissão inválido. " + x + Environment.NewLine;
             return mensagem;
         }
@@ -390,7 +390,7 @@ namespace Persistencia.Cadastro
         public static string ConsistirNaturezaOperacao(string x)
         {
             string mensagem = "";
-            if (_Util.Util.ConsistirAlfa(x, 10) != "")
+            if (Modelo._Util.Util.ConsistirAlfa(x, 10) != "")
                 mensagem = "Natureza da operação inválida. " + x + Environment.NewLine;
             return mensagem;
         }

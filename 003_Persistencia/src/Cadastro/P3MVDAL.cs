@@ -1,5 +1,4 @@
 using System;
-using FiscalBr.Common.Base;
 using Microsoft.Data.SqlClient;
 using Modelo.Configuracao;
 using System.Collections.Generic;

@@ -17,7 +17,7 @@ namespace Persistencia.Cadastro
         public static string Ler(Modelo.Cadastro.Pais pais)
         {
             string retorno = "";
-            using (SqlConnection cn = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+            using (SqlConnection cn = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 cn.Open();
                 SqlCommand cm = cn.CreateCommand();
@@ -73,7 +73,7 @@ namespace Persistencia.Cadastro
         public static bool Existe(string id)
         {
             bool retorno = true;
-            using (SqlConnection cn = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+            using (SqlConnection cn = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 cn.Open();
                 SqlCommand cm = cn.CreateCommand();
@@ -124,7 +124,7 @@ namespace Persistencia.Cadastro
                 throw new System.Exception("PaisDAL - Já existe o país.");
             }
 
-            using (SqlConnection cn = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+            using (SqlConnection cn = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 using (SqlCommand cm = cn.CreateCommand())
                 {
@@ -177,7 +177,7 @@ namespace Persistencia.Cadastro
                 throw new System.Exception("PaisDAL - Não existe o pais.");
             }
 
-            using (SqlConnection cn = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+            using (SqlConnection cn = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 using (SqlCommand cm = cn.CreateCommand())
                 {
@@ -220,7 +220,7 @@ namespace Persistencia.Cadastro
                 throw new System.Exception("PaisDAL - Não existe o país.");
             }
 
-            using (SqlConnection cn = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+            using (SqlConnection cn = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 using (SqlCommand cm = cn.CreateCommand())
                 {
@@ -290,7 +290,7 @@ namespace Persistencia.Cadastro
         {
             IList<Modelo.Cadastro.Pais> tb = new List<Modelo.Cadastro.Pais>();
 
-            using (SqlConnection cn = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+            using (SqlConnection cn = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 cn.Open();
                 SqlCommand cm = cn.CreateCommand();

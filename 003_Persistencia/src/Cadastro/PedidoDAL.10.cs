@@ -3,7 +3,6 @@ using Microsoft.Data.SqlClient;
 using Modelo.Cadastro;
 using Modelo;
 using Modelo.Configuracao;
-using Modelo.Cadastro.Fato;
 using Persistencia;
 using Persistencia.Base;
 using Persistencia._Util;

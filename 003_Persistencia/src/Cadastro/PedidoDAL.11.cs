@@ -3,7 +3,6 @@ using System;
 using Modelo;
 using Microsoft.Data.SqlClient;
 using Modelo.Cadastro;
-using Modelo.Cadastro.Comum;
 using Modelo.Configuracao;
 using Modelo._Util;
 

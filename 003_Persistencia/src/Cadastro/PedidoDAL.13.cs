@@ -11,15 +11,13 @@ using Modelo._Util.Enums;
 using PedidoPosicaoAPI = Modelo.API.V1.Cadastro.PedidoPosicaoAPI;
 using PedidoApontamentoAPI = Modelo.API.V1.PedidoApontamentoAPI;
 using System.Security.Cryptography;
-using Modelo.API.V1.Indicadores;
 using Modelo.Pesquisa;
-using static System.Runtime.InteropServices.JavaScript.JSType;
 using Persistencia.Producao;
 using Modelo.Configuracao;
 
 namespace Persistencia.Cadastro
 {
-    public class PedidoDAL : PersistenciaBase<Pedido>
+    public partial class PedidoDAL : PersistenciaBase<Pedido>
     {
         /// <summary>
         /// Lists a client's orders with their current stage, looked up by CNPJ/CPF.
@@ -217,22 +215,22 @@ WHERE
                         // so whatever operator they carried is overwritten and the caller sees the
                         // change afterwards. NumeroMaior keeps only order numbers below the given
                         // value.
-                        parametros.NumeroMaior.Clausula = EnumSQLClausulaOperador.Menor;
+                        parametros.NumeroMaior.Clausula = EnumSQLClausulaOperador.LessThan;
                         UtilPersistencia.FiltraQuery("pedidos.Numero", parametros.NumeroMaior, command, "and");
 
-                        parametros.Tipos.Clausula = EnumSQLClausulaOperador.Igual;
+                        parametros.Tipos.Clausula = EnumSQLClausulaOperador.Equals;
                         UtilPersistencia.FiltraQuery("pedidos.Tipo", parametros.Tipos, command, "and");
 
-                        parametros.Fatos.Clausula = EnumSQLClausulaOperador.Igual;
+                        parametros.Fatos.Clausula = EnumSQLClausulaOperador.Equals;
                         UtilPersistencia.FiltraQuery("pedidos.Fato", parametros.Fatos, command, "and");
 
-                        parametros.Liberacao.Clausula = EnumSQLClausulaOperador.Igual;
+                        parametros.Liberacao.Clausula = EnumSQLClausulaOperador.Equals;
                         UtilPersistencia.FiltraQuery("pedidos.Liberacao", parametros.Liberacao, command, "and");
 
-                        parametros.Status.Clausula = EnumSQLClausulaOperador.Igual;
+                        parametros.Status.Clausula = EnumSQLClausulaOperador.Equals;
                         UtilPersistencia.FiltraQuery("pedidos.Status", parametros.Status, command, "and");
 
-                        parametros.Origem.Clausula = EnumSQLClausulaOperador.Igual;
+                        parametros.Origem.Clausula = EnumSQLClausulaOperador.Equals;
                         UtilPersistencia.FiltraQuery("pedidos.Origem", parametros.Origem, command, "and");
 
                         conn.Open();
@@ -615,33 +613,33 @@ WHERE
                 // 1".
                 command.CommandText = QueryLS();
 
-                // Date ranges use the Entre operator; the text filters below use InicioIgual,
-                // which matches by prefix.
-                UtilPersistencia.FiltraQuery("pedidos.data", new ValorClausulaSQL(parametros.DataEmissao, EnumSQLClausulaOperador.Entre), command, "and");
-                UtilPersistencia.FiltraQuery("pedidos.dataPrevEntrega", new ValorClausulaSQL(parametros.DataEntrega, EnumSQLClausulaOperador.Entre), command, "and");
-                UtilPersistencia.FiltraQuery("pedidos.liberacaoData", new ValorClausulaSQL(parametros.DataLiberacao, EnumSQLClausulaOperador.Entre), command, "and");
-                UtilPersistencia.FiltraQuery("pedidos.cCusto", new ValorClausulaSQL(parametros.CentroCusto, EnumSQLClausulaOperador.InicioIgual), command, "and");
-                UtilPersistencia.FiltraQuery("pedidosClifor.cliFor", new ValorClausulaSQL(parametros.CliFor, EnumSQLClausulaOperador.InicioIgual), command, "and");
-                UtilPersistencia.FiltraQuery("pedidos.cpg", new ValorClausulaSQL(parametros.CPG, EnumSQLClausulaOperador.InicioIgual), command, "and");
-                UtilPersistencia.FiltraQuery("pedidos.filial", new ValorClausulaSQL(parametros.Filial, EnumSQLClausulaOperador.InicioIgual), command, "and");
-                UtilPersistencia.FiltraQuery("pedidos.natureza", new ValorClausulaSQL(parametros.Natureza, EnumSQLClausulaOperador.InicioIgual), command, "and");
-                UtilPersistencia.FiltraQuery("pedidos.liberacaoUsuario", new ValorClausulaSQL(parametros.Operador, EnumSQLClausulaOperador.InicioIgual), command, "and");
-                UtilPersistencia.FiltraQuery("pedidos.numero", new ValorClausulaSQL(parametros.Pedido, EnumSQLClausulaOperador.InicioIgual), command, "and");
-                UtilPersistencia.FiltraQuery("pedidosItens.produto", new ValorClausulaSQL(parametros.Produto, EnumSQLClausulaOperador.InicioIgual), command, "and");
+                // Date ranges use the Between operator; the text filters below use Like, which
+                // matches the value anywhere in the column.
+                UtilPersistencia.FiltraQuery("pedidos.data", new ValorClausulaSQL(parametros.DataEmissao, EnumSQLClausulaOperador.Between), command, "and");
+                UtilPersistencia.FiltraQuery("pedidos.dataPrevEntrega", new ValorClausulaSQL(parametros.DataEntrega, EnumSQLClausulaOperador.Between), command, "and");
+                UtilPersistencia.FiltraQuery("pedidos.liberacaoData", new ValorClausulaSQL(parametros.DataLiberacao, EnumSQLClausulaOperador.Between), command, "and");
+                UtilPersistencia.FiltraQuery("pedidos.cCusto", new ValorClausulaSQL(parametros.CentroCusto, EnumSQLClausulaOperador.Like), command, "and");
+                UtilPersistencia.FiltraQuery("pedidosClifor.cliFor", new ValorClausulaSQL(parametros.CliFor, EnumSQLClausulaOperador.Like), command, "and");
+                UtilPersistencia.FiltraQuery("pedidos.cpg", new ValorClausulaSQL(parametros.CPG, EnumSQLClausulaOperador.Like), command, "and");
+                UtilPersistencia.FiltraQuery("pedidos.filial", new ValorClausulaSQL(parametros.Filial, EnumSQLClausulaOperador.Like), command, "and");
+                UtilPersistencia.FiltraQuery("pedidos.natureza", new ValorClausulaSQL(parametros.Natureza, EnumSQLClausulaOperador.Like), command, "and");
+                UtilPersistencia.FiltraQuery("pedidos.liberacaoUsuario", new ValorClausulaSQL(parametros.Operador, EnumSQLClausulaOperador.Like), command, "and");
+                UtilPersistencia.FiltraQuery("pedidos.numero", new ValorClausulaSQL(parametros.Pedido, EnumSQLClausulaOperador.Like), command, "and");
+                UtilPersistencia.FiltraQuery("pedidosItens.produto", new ValorClausulaSQL(parametros.Produto, EnumSQLClausulaOperador.Like), command, "and");
                 // This filters on the clifor table reached through a LEFT JOIN, so orders with no
                 // client row cannot match when a territory is given.
-                UtilPersistencia.FiltraQuery("clifor.territorio", new ValorClausulaSQL(parametros.Territorio, EnumSQLClausulaOperador.InicioIgual), command, "and");
-                UtilPersistencia.FiltraQuery("pedidos.tic", new ValorClausulaSQL(parametros.Tic, EnumSQLClausulaOperador.InicioIgual), command, "and");
-                UtilPersistencia.FiltraQuery("pedidos.Origem", new ValorClausulaSQL(parametros.Origem, EnumSQLClausulaOperador.InicioIgual), command, "and");
-                UtilPersistencia.FiltraQuery("pedidosClifor.vendedor", new ValorClausulaSQL(parametros.VendedorComprador, EnumSQLClausulaOperador.InicioIgual), command, "and");
+                UtilPersistencia.FiltraQuery("clifor.territorio", new ValorClausulaSQL(parametros.Territorio, EnumSQLClausulaOperador.Like), command, "and");
+                UtilPersistencia.FiltraQuery("pedidos.tic", new ValorClausulaSQL(parametros.Tic, EnumSQLClausulaOperador.Like), command, "and");
+                UtilPersistencia.FiltraQuery("pedidos.Origem", new ValorClausulaSQL(parametros.Origem, EnumSQLClausulaOperador.Like), command, "and");
+                UtilPersistencia.FiltraQuery("pedidosClifor.vendedor", new ValorClausulaSQL(parametros.VendedorComprador, EnumSQLClausulaOperador.Like), command, "and");
 
                 // Each checkbox list becomes an equality filter on its column; the lists are built
                 // only from flags that are set to true, so a null or false flag adds no code.
-                UtilPersistencia.FiltraQuery("pedidos.destinacao", new ValorClausulaSQL(listaDestinacao, EnumSQLClausulaOperador.Igual), command, "and");
-                UtilPersistencia.FiltraQuery("pedidos.status", new ValorClausulaSQL(listaStatusPedido, EnumSQLClausulaOperador.Igual), command, "and");
-                UtilPersistencia.FiltraQuery("pedidosItens.status", new ValorClausulaSQL(listaStatusItemPedido, EnumSQLClausulaOperador.Igual), command, "and");
-                UtilPersistencia.FiltraQuery("pedidos.tipo", new ValorClausulaSQL(listaTipoPedido, EnumSQLClausulaOperador.Igual), command, "and");
-                UtilPersistencia.FiltraQuery("pedidos.fato", new ValorClausulaSQL(listaFato, EnumSQLClausulaOperador.Igual), command, "and");
+                UtilPersistencia.FiltraQuery("pedidos.destinacao", new ValorClausulaSQL(listaDestinacao, EnumSQLClausulaOperador.Equals), command, "and");
+                UtilPersistencia.FiltraQuery("pedidos.status", new ValorClausulaSQL(listaStatusPedido, EnumSQLClausulaOperador.Equals), command, "and");
+                UtilPersistencia.FiltraQuery("pedidosItens.status", new ValorClausulaSQL(listaStatusItemPedido, EnumSQLClausulaOperador.Equals), command, "and");
+                UtilPersistencia.FiltraQuery("pedidos.tipo", new ValorClausulaSQL(listaTipoPedido, EnumSQLClausulaOperador.Equals), command, "and");
+                UtilPersistencia.FiltraQuery("pedidos.fato", new ValorClausulaSQL(listaFato, EnumSQLClausulaOperador.Equals), command, "and");
 
                 // A null StatusItemCancelado counts as false here, so by default fully cancelled
                 // items are left out.

@@ -306,10 +306,10 @@ namespace Persistencia.Cadastro
                 UtilPersistencia.FiltraQuery("pedidos.tic", new ValorClausulaSQL(parametros.Tic), command, "and");
                 UtilPersistencia.FiltraQuery("pedidos.Origem", new ValorClausulaSQL(parametros.Origem), command, "and");
                 UtilPersistencia.FiltraQuery("pedidosClifor.vendedor", new ValorClausulaSQL(parametros.VendedorComprador), command, "and");
-                UtilPersistencia.FiltraQuery("pedidos.destinacao", new ValorClausulaSQL(destinacoes, EnumSQLClausulaOperador.IN), command, "and");
-                UtilPersistencia.FiltraQuery("pedidos.status", new ValorClausulaSQL(statuss, EnumSQLClausulaOperador.IN), command, "and");
-                UtilPersistencia.FiltraQuery("pedidos.tipo", new ValorClausulaSQL(tipos, EnumSQLClausulaOperador.IN), command, "and");
-                UtilPersistencia.FiltraQuery("pedidos.fato", new ValorClausulaSQL(fatos, EnumSQLClausulaOperador.IN), command, "and");
+                UtilPersistencia.FiltraQuery("pedidos.destinacao", new ValorClausulaSQL(destinacoes, EnumSQLClausulaOperador.In), command, "and");
+                UtilPersistencia.FiltraQuery("pedidos.status", new ValorClausulaSQL(statuss, EnumSQLClausulaOperador.In), command, "and");
+                UtilPersistencia.FiltraQuery("pedidos.tipo", new ValorClausulaSQL(tipos, EnumSQLClausulaOperador.In), command, "and");
+                UtilPersistencia.FiltraQuery("pedidos.fato", new ValorClausulaSQL(fatos, EnumSQLClausulaOperador.In), command, "and");
 
 
                 return command;

@@ -178,31 +178,31 @@ WHERE 1 = 1";
                 UtilPersistencia.FiltraQuery($"pedidos.data", new ValorClausulaSQL(parametros.DataEmissao, EnumSQLClausulaOperador.Between), command, "and");
                 UtilPersistencia.FiltraQuery($"pedidos.dataPrevEntrega", new ValorClausulaSQL(parametros.DataEntrega, EnumSQLClausulaOperador.Between), command, "and");
                 UtilPersistencia.FiltraQuery($"pedidos.liberacaoData", new ValorClausulaSQL(parametros.DataLiberacao, EnumSQLClausulaOperador.Between), command, "and");
-                UtilPersistencia.FiltraQuery($"pedidos.cCusto", new ValorClausulaSQL(parametros.CentroCusto, EnumSQLClausulaOperador.Igual), command, "and");
-                UtilPersistencia.FiltraQuery($"pedidosClifor.cliFor", new ValorClausulaSQL(parametros.CliFor, EnumSQLClausulaOperador.Igual), command, "and");
-                UtilPersistencia.FiltraQuery($"pedidos.cpg", new ValorClausulaSQL(parametros.CPG, EnumSQLClausulaOperador.Igual), command, "and");
-                UtilPersistencia.FiltraQuery($"pedidos.filial", new ValorClausulaSQL(parametros.Filial, EnumSQLClausulaOperador.Igual), command, "and");
-                UtilPersistencia.FiltraQuery($"pedidos.natureza", new ValorClausulaSQL(parametros.Natureza, EnumSQLClausulaOperador.Igual), command, "and");
-                UtilPersistencia.FiltraQuery($"pedidos.liberacaoUsuario", new ValorClausulaSQL(parametros.Operador, EnumSQLClausulaOperador.Igual), command, "and");
-                UtilPersistencia.FiltraQuery($"pedidos.numero", new ValorClausulaSQL(parametros.Pedido, EnumSQLClausulaOperador.Igual), command, "and");
-                UtilPersistencia.FiltraQuery($"pedidosItens.produto", new ValorClausulaSQL(parametros.Produto, EnumSQLClausulaOperador.Igual), command, "and");
+                UtilPersistencia.FiltraQuery($"pedidos.cCusto", new ValorClausulaSQL(parametros.CentroCusto, EnumSQLClausulaOperador.Equals), command, "and");
+                UtilPersistencia.FiltraQuery($"pedidosClifor.cliFor", new ValorClausulaSQL(parametros.CliFor, EnumSQLClausulaOperador.Equals), command, "and");
+                UtilPersistencia.FiltraQuery($"pedidos.cpg", new ValorClausulaSQL(parametros.CPG, EnumSQLClausulaOperador.Equals), command, "and");
+                UtilPersistencia.FiltraQuery($"pedidos.filial", new ValorClausulaSQL(parametros.Filial, EnumSQLClausulaOperador.Equals), command, "and");
+                UtilPersistencia.FiltraQuery($"pedidos.natureza", new ValorClausulaSQL(parametros.Natureza, EnumSQLClausulaOperador.Equals), command, "and");
+                UtilPersistencia.FiltraQuery($"pedidos.liberacaoUsuario", new ValorClausulaSQL(parametros.Operador, EnumSQLClausulaOperador.Equals), command, "and");
+                UtilPersistencia.FiltraQuery($"pedidos.numero", new ValorClausulaSQL(parametros.Pedido, EnumSQLClausulaOperador.Equals), command, "and");
+                UtilPersistencia.FiltraQuery($"pedidosItens.produto", new ValorClausulaSQL(parametros.Produto, EnumSQLClausulaOperador.Equals), command, "and");
                 // clifor comes from a left join, so any territory filter also drops orders with no
                 // customer row, such as internal and transfer orders.
-                UtilPersistencia.FiltraQuery($"clifor.territorio", new ValorClausulaSQL(parametros.Territorio, EnumSQLClausulaOperador.Igual), command, "and");
-                UtilPersistencia.FiltraQuery($"pedidos.tic", new ValorClausulaSQL(parametros.Tic, EnumSQLClausulaOperador.Igual), command, "and");
-                UtilPersistencia.FiltraQuery($"pedidos.Origem", new ValorClausulaSQL(parametros.Origem, EnumSQLClausulaOperador.Igual), command, "and");
+                UtilPersistencia.FiltraQuery($"clifor.territorio", new ValorClausulaSQL(parametros.Territorio, EnumSQLClausulaOperador.Equals), command, "and");
+                UtilPersistencia.FiltraQuery($"pedidos.tic", new ValorClausulaSQL(parametros.Tic, EnumSQLClausulaOperador.Equals), command, "and");
+                UtilPersistencia.FiltraQuery($"pedidos.Origem", new ValorClausulaSQL(parametros.Origem, EnumSQLClausulaOperador.Equals), command, "and");
                 // This filter always uses the seller stored on the order, even when the join above
                 // uses the customer's registered seller, so the filtered seller and the displayed
                 // seller can differ.
-                UtilPersistencia.FiltraQuery($"pedidosClifor.vendedor", new ValorClausulaSQL(parametros.VendedorComprador, EnumSQLClausulaOperador.Igual), command, "and");
+                UtilPersistencia.FiltraQuery($"pedidosClifor.vendedor", new ValorClausulaSQL(parametros.VendedorComprador, EnumSQLClausulaOperador.Equals), command, "and");
                 // The In filters receive the lists built above. An empty list may mean no
                 // restriction or no rows depending on FiltraQuery, so check that helper before
                 // changing how the lists are filled.
-                UtilPersistencia.FiltraQuery($"pedidos.destinacao", new ValorClausulaSQL(destinations, EnumSQLClausulaOperador.InIndexado), command, "and");
-                UtilPersistencia.FiltraQuery($"pedidos.status", new ValorClausulaSQL(status, EnumSQLClausulaOperador.InIndexado), command, "and");
-                UtilPersistencia.FiltraQuery($"pedidosItens.status", new ValorClausulaSQL(statusItem, EnumSQLClausulaOperador.InIndexado), command, "and");
-                UtilPersistencia.FiltraQuery($"pedidos.tipo", new ValorClausulaSQL(types, EnumSQLClausulaOperador.InIndexado), command, "and");
-                UtilPersistencia.FiltraQuery($"pedidos.fato", new ValorClausulaSQL(fatos, EnumSQLClausulaOperador.InIndexado), command, "and");
+                UtilPersistencia.FiltraQuery($"pedidos.destinacao", new ValorClausulaSQL(destinations, EnumSQLClausulaOperador.In), command, "and");
+                UtilPersistencia.FiltraQuery($"pedidos.status", new ValorClausulaSQL(status, EnumSQLClausulaOperador.In), command, "and");
+                UtilPersistencia.FiltraQuery($"pedidosItens.status", new ValorClausulaSQL(statusItem, EnumSQLClausulaOperador.In), command, "and");
+                UtilPersistencia.FiltraQuery($"pedidos.tipo", new ValorClausulaSQL(types, EnumSQLClausulaOperador.In), command, "and");
+                UtilPersistencia.FiltraQuery($"pedidos.fato", new ValorClausulaSQL(fatos, EnumSQLClausulaOperador.In), command, "and");
 
                 // Value is read without a HasValue check, so a null StatusItemCancelado throws
                 // here and the catch below returns null. When false, only items with a positive

@@ -1,8 +1,6 @@
 using System;
 using Microsoft.Data.SqlClient;
-using Modelo.Base;
 using Modelo.Cadastro;
-using Modelo.Cadastro.Base;
 using Modelo.Financeiro;
 using Persistencia.Base;
 using Persistencia.Comercial;

@@ -9,7 +9,7 @@ using Persistencia.Base;
 
 namespace Persistencia.Cadastro
 {
-    public class PedidoDAL : PersistenciaBase<Modelo.Cadastro.Pedido>
+    public partial class PedidoDAL : PersistenciaBase<Modelo.Cadastro.Pedido>
     {
 
 

@@ -1,7 +1,6 @@
 using Microsoft.Data.SqlClient;
 using Modelo;
 using Modelo._Util;
-using Modelo.Varejo;
 using System;
 using System.CodeDom;
 using System.Collections.Generic;

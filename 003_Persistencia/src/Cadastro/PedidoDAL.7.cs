@@ -2,12 +2,9 @@ using System;
 using Microsoft.Data.SqlClient;
 using Modelo.Cadastro;
 using Modelo;
-using Modelo.Seguranca;
 using Modelo._Util;
 using Modelo.Configuracao;
 using Persistencia.Base;
-using Modelo.Entradas;
-using Persistencia.Entradas;
 
 namespace Persistencia.Cadastro
 {

@@ -8,15 +8,10 @@ using Persistencia.Base;
 using System;
 using System.Collections.Generic;
 using Util = Modelo._Util.Util;
-using Persistencia.Biblioteca;
 using Persistencia.Configuracao;
 using Persistencia.Cadastro;
 using Persistencia.Financeiro;
-using Persistencia.Imposto;
 using Persistencia.Producao;
-using Persistencia.NF_Eletronica;
-using Persistencia.Estoque;
-using Persistencia.Controle;
 
 namespace Persistencia.Cadastro
 {

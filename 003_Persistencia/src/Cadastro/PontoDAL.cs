@@ -7,7 +7,6 @@ using System.Linq;
 using Microsoft.Data.SqlClient;
 using Modelo.Cadastro;
 using System.Data;
-using Modelo.Faturamento;
 
 namespace Persistencia.Cadastro
 {

@@ -829,7 +829,7 @@ where Id = @Id";
                 // Replaces the Id filter in parametros with the logged codes, so the caller's
                 // parametros object is changed. A rule deleted after its log entry matches no row
                 // and is simply absent from the result.
-                parametros.IdAliquota.DefineValores(codigos, EnumSQLClausulaOperador.Nenhum, "");
+                parametros.IdAliquota.DefineValores(codigos, EnumSQLClausulaOperador.In, "");
                 return Listar(parametros);
             }
             catch (System.Exception ex)

@@ -431,7 +431,7 @@ namespace Persistencia.Cadastro
         /// Origem picks the level of availability: G general, F per branch, C per cost centre. Only
         /// the SaldoDisponivel column is read back.
         /// </summary>
-        public static decimal GetDisponivel(string origem, string codProduto, string codFilial, string codCCusto)
+        public static decimal GetDisponivel(string origem, string codProduto, string codFilial, string codCCusto = "")
         {
             decimal disponivel = 0;
             using (SqlConnection s = new SqlConnection(RegraNegocio.Conexao))

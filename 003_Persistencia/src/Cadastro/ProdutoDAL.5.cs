@@ -2,7 +2,6 @@ using Microsoft.Data.SqlClient;
 using Modelo._Util;
 using Modelo.Cadastro;
 using Modelo.Configuracao;
-using Modelo.Estoque;
 using Modelo.Pesquisa;
 using Persistencia.Base;
 using Persistencia.Configuracao;

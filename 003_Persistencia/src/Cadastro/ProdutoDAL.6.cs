@@ -10,7 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 namespace Persistencia.Cadastro
 {
-    public class ProdutoDAL : PersistenciaBase<Produto>{
+    public partial class ProdutoDAL : PersistenciaBase<Produto>{
         public static List<Produto> ListarAPartirLogg(long ultimoNumeroProcessado, out long ultimoNumeroAtualizar, ParametrosPesquisaProduto filtros) {
             if (Modelo._Util.Util.StringVaziaNulaEmBranco(filtros.Filial)) {
                 throw new Exception("O código da filial deve ser definido no parametrosConsulta.");
@@ -26,7 +26,7 @@ namespace Persistencia.Cadastro
                     return lista;
                 }
                 filtros = (filtros == null) ? new ParametrosPesquisaProduto() : filtros;
-                filtros.InserirCodigoProduto(codigos, EnumSQLClausulaOperador.IGUAL);
+                filtros.InserirCodigoProduto(codigos, EnumSQLClausulaOperador.Equals);
                 return Listar(filtros);
             }catch(Exception ex) {
                 throw new Exception("CliforDAL - Falha ao executar método ListarAPartirLogg. \n" + ex.Message);
@@ -300,8 +300,8 @@ namespace Persistencia.Cadastro
                 tiposLista.Add("OUT");
             }
 
-            UtilPersistencia.FiltraQuery("Produtos.Tipo", tiposLista, EnumSQLClausulaOperador.IGUAL, command, "and", "");
-            UtilPersistencia.FiltraQuery("Produtos.Status", statusLista, EnumSQLClausulaOperador.IGUAL, command, "and", "");
+            UtilPersistencia.FiltraQuery("Produtos.Tipo", tiposLista, EnumSQLClausulaOperador.Equals, command, "and", "");
+            UtilPersistencia.FiltraQuery("Produtos.Status", statusLista, EnumSQLClausulaOperador.Equals, command, "and", "");
             UtilPersistencia.FiltraQuery("Produtos.Nome", parametros.Nome, command, "and", "");
             UtilPersistencia.FiltraQuery("Produtos.Fornecedor", parametros.Fornecedores, command, "and", "");
             UtilPersistencia.FiltraQuery("Produtos.Categoria", parametros.Categorias, command, "and", "");
@@ -327,9 +327,9 @@ namespace Persistencia.Cadastro
             for (int i = 0; i < listaFlagsExportacao.Count; i++) {
                 string flag = listaFlagsExportacao[i];
                 if (i > 0) {
-                    UtilPersistencia.FiltraQuery("ProdutosCodigos." + flag, "S", EnumSQLClausulaOperador.DIFERENTE, command, "or", "");
+                    UtilPersistencia.FiltraQuery("ProdutosCodigos." + flag, "S", EnumSQLClausulaOperador.NotEquals, command, "or", "");
                 } else {
-                    UtilPersistencia.FiltraQuery("ProdutosCodigos." + flag, "S", EnumSQLClausulaOperador.DIFERENTE, command, "", "");
+                    UtilPersistencia.FiltraQuery("ProdutosCodigos." + flag, "S", EnumSQLClausulaOperador.NotEquals, command, "", "");
                 }
             }
 
@@ -339,7 +339,7 @@ namespace Persistencia.Cadastro
 
             if (!Modelo._Util.Util.StringVaziaNulaEmBranco(parametros.Filial) &&
                 (queryComConsultaSaldoFilial || command.CommandText.ToUpper().Contains("PRODUTOSFILIAIS"))) {
-                UtilPersistencia.FiltraQuery("ProdutosFiliais.Filial", parametros.Filial, EnumSQLClausulaOperador.DIFERENTE, command, "and", "");
+                UtilPersistencia.FiltraQuery("ProdutosFiliais.Filial", parametros.Filial, EnumSQLClausulaOperador.NotEquals, command, "and", "");
                 command.CommandText += $@"and (Produtos.FiliaisRestritasLista = ''
         or @FilialRestrita in 
             (select value from string_split(Produtos.FiliaisRestritasLista, ',')))";
@@ -364,12 +364,12 @@ namespace Persistencia.Cadastro
 
             if (parametros.OcultarSemPrecos) {
                 if (!Modelo._Util.Util.StringVaziaNulaEmBranco(parametros.TabelaPrecoCadastroProdutoVerificar)) {
-                    UtilPersistencia.FiltraQuery($@"Produtos.{parametros.TabelaPrecoCadastroProdutoVerificar}", "0", EnumSQLClausulaOperador.MAIOR, command, "and", "");
+                    UtilPersistencia.FiltraQuery($@"Produtos.{parametros.TabelaPrecoCadastroProdutoVerificar}", "0", EnumSQLClausulaOperador.GreaterThan, command, "and", "");
                 } else {
-                    UtilPersistencia.FiltraQuery($@"Produtos.{EnumTabelaPrecoProduto.TABELA_A}", "0", EnumSQLClausulaOperador.MAIOR, command, "and", "");
-                    UtilPersistencia.FiltraQuery($@"Produtos.{EnumTabelaPrecoProduto.TABELA_B}", "0", EnumSQLClausulaOperador.MAIOR, command, "and", "");
-                    UtilPersistencia.FiltraQuery($@"Produtos.{EnumTabelaPrecoProduto.TABELA_C}", "0", EnumSQLClausulaOperador.MAIOR, command, "and", "");
-                    UtilPersistencia.FiltraQuery($@"Produtos.{EnumTabelaPrecoProduto.TABELA_D}", "0", EnumSQLClausulaOperador.MAIOR, command, "and", "");
+                    UtilPersistencia.FiltraQuery($@"Produtos.{EnumTabelaPrecoProduto.PrecoVenda1}", "0", EnumSQLClausulaOperador.GreaterThan, command, "and", "");
+                    UtilPersistencia.FiltraQuery($@"Produtos.{EnumTabelaPrecoProduto.PrecoVenda2}", "0", EnumSQLClausulaOperador.GreaterThan, command, "and", "");
+                    UtilPersistencia.FiltraQuery($@"Produtos.{EnumTabelaPrecoProduto.PrecoVenda3}", "0", EnumSQLClausulaOperador.GreaterThan, command, "and", "");
+                    UtilPersistencia.FiltraQuery($@"Produtos.{EnumTabelaPrecoProduto.PrecoVenda4}", "0", EnumSQLClausulaOperador.GreaterThan, command, "and", "");
                 }
             }
 

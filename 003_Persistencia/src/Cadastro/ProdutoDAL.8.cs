@@ -2,7 +2,6 @@ using System;
 using Modelo.Cadastro;
 using Modelo._Util;
 using Modelo.Configuracao;
-using Modelo.Controle;
 using Modelo.Fiscal;
 using Microsoft.Data.SqlClient;
 using Persistencia.Fiscal;

@@ -1,7 +1,6 @@
 using Microsoft.Data.SqlClient;
 using Modelo.Cadastro;
 using Modelo.Configuracao;
-using Modelo.Logistica;
 using Modelo.Pesquisa;
 using Modelo._Util;
 using Persistencia._Util;
@@ -648,12 +647,12 @@ namespace Persistencia.Cadastro
             // is added.
             if (parametros.Principal)
             {
-                UtilPersistencia.FiltraQuery("ProdutosImagens.FlagPrincipal", new ValorClausulaSQL("S", Modelo._Util.Enums.EnumSQLClausulaOperador.igual), command, "and", "");
+                UtilPersistencia.FiltraQuery("ProdutosImagens.FlagPrincipal", new ValorClausulaSQL("S", Modelo._Util.Enums.EnumSQLClausulaOperador.Equals), command, "and", "");
             }
 
             if (parametros.Ecommerce != null)
             {
-                UtilPersistencia.FiltraQuery("ProdutosImagens.FlagEcommerce", new ValorClausulaSQL("S", Modelo._Util.Enums.EnumSQLClausulaOperador.igual), command, "and", "");
+                UtilPersistencia.FiltraQuery("ProdutosImagens.FlagEcommerce", new ValorClausulaSQL("S", Modelo._Util.Enums.EnumSQLClausulaOperador.Equals), command, "and", "");
             }
 
             // CampoOrdenacao is concatenated into the SQL text, not bound as a parameter, so it is

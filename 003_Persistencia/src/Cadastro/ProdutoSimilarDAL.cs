@@ -4,7 +4,6 @@ using Modelo.Configuracao;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static FiscalBr.EFDFiscal.NFe_Enums;
 
 namespace Persistencia.Cadastro
 {

@@ -4,7 +4,6 @@ using Microsoft.Data.SqlClient;
 using Modelo;
 using Modelo._Util;
 using Modelo.Cadastro;
-using Modelo.Seguranca;
 using Modelo.Configuracao;
 
 

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Microsoft.Data.SqlClient;
 using Modelo;
 using Modelo.Cadastro;
-using Modelo.Seguranca;
 using Modelo.Configuracao;
 using Modelo._Util;
 

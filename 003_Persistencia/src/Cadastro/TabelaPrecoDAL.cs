@@ -693,37 +693,37 @@ namespace Persistencia.Cadastro
             // Filtros de Where
             UtilPersistencia.FiltraQuery(
                 "TabPrecos.Codigo",
-                new ValorClausulaSQL(parametros.CodigoTabelaPreco, Modelo._Util.Enums.EnumSQLClausulaOperador.IN),
+                new ValorClausulaSQL(parametros.CodigoTabelaPreco, Modelo._Util.Enums.EnumSQLClausulaOperador.In),
                 command
             );
             UtilPersistencia.FiltraQuery(
                 "Clifor.Codigo",
-                new ValorClausulaSQL(parametros.CodigoCliente, Modelo._Util.Enums.EnumSQLClausulaOperador.IN),
+                new ValorClausulaSQL(parametros.CodigoCliente, Modelo._Util.Enums.EnumSQLClausulaOperador.In),
                 command
             );
             UtilPersistencia.FiltraQuery(
                 "Produtos.Categoria",
-                new ValorClausulaSQL(parametros.CategoriaProduto, Modelo._Util.Enums.EnumSQLClausulaOperador.IN_STRING_WITH_COMA),
+                new ValorClausulaSQL(parametros.CategoriaProduto, Modelo._Util.Enums.EnumSQLClausulaOperador.VerificaClausulaSeparadorValores),
                 command
             );
             UtilPersistencia.FiltraQuery(
                  "Produtos.Tipo",
-                 new ValorClausulaSQL(parametros.TipoProduto, Modelo._Util.Enums.EnumSQLClausulaOperador.IN),
+                 new ValorClausulaSQL(parametros.TipoProduto, Modelo._Util.Enums.EnumSQLClausulaOperador.In),
                  command
              );
             UtilPersistencia.FiltraQuery(
                 "Produtos.Codigo",
-                new ValorClausulaSQL(parametros.CodigoProduto, Modelo._Util.Enums.EnumSQLClausulaOperador.IN),
+                new ValorClausulaSQL(parametros.CodigoProduto, Modelo._Util.Enums.EnumSQLClausulaOperador.In),
                 command
             );
             UtilPersistencia.FiltraQuery(
                 "Produtos.Status",
-                new ValorClausulaSQL(parametros.StatusProduto),
+                new ValorClausulaSQL(parametros.StatusProduto, Modelo._Util.Enums.EnumSQLClausulaOperador.In),
                 command
             );
             UtilPersistencia.FiltraQuery(
                 "ProdutosCodigos.Tipo",
-                new ValorClausulaSQL(parametros.TipoEmbalagemProduto),
+                new ValorClausulaSQL(parametros.TipoEmbalagemProduto, Modelo._Util.Enums.EnumSQLClausulaOperador.In),
                 command
             );
             UtilPersistencia.FiltraQuery(
@@ -731,8 +731,8 @@ namespace Persistencia.Cadastro
                 new ValorClausulaSQL(
                     parametros.ValidadeTabelaProduto,
                     parametros.PesquisaExataDataInicio == true
-                        ? Modelo._Util.Enums.EnumSQLClausulaOperador.IGUAIS
-                        : Modelo._Util.Enums.EnumSQLClausulaOperador.MENOR_IGUAIS
+                        ? Modelo._Util.Enums.EnumSQLClausulaOperador.Equals
+                        : Modelo._Util.Enums.EnumSQLClausulaOperador.LessThanOrEqual
 
                 ),
                 command

@@ -315,7 +315,7 @@ namespace Persistencia.Cadastro
             sql = sql + " (rtrim(Nome) + ' <' + rtrim(Codigo) + '>') as Nome,  ";
             sql = sql + " Codigo as Codigo ";
             sql = sql + " from Territorios ";
-            Persistencia.PesquisaDAL.Pesquisar(sql, ds_Combo, null);
+            Persistencia.Cadastro.PesquisaDAL.Pesquisar(sql, ds_Combo, null);
             return ds_Combo;
 
         }
@@ -331,7 +331,7 @@ namespace Persistencia.Cadastro
             sql = sql + " select ";
             sql = sql + " 'Todos' as Nome, ";
             sql = sql + " '' as Codigo ";
-            Persistencia.PesquisaDAL.Pesquisar(sql, ds_Combo, null);
+            Persistencia.Cadastro.PesquisaDAL.Pesquisar(sql, ds_Combo, null);
             return ds_Combo;
         }
 

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Security.Cryptography;
-using Modelo.Cadastro.NFe;
 using Modelo._Util;
 using System.Data.SqlTypes;
 

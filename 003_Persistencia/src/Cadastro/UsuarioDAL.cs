@@ -1,7 +1,6 @@
 using Microsoft.Data.SqlClient;
 using Modelo;
 using Modelo.Cadastro;
-using Modelo.Controle;
 using Modelo.Pesquisa;
 using Persistencia.Configuracao;
 using Persistencia._Util;

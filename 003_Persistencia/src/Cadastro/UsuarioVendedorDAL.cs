@@ -1,12 +1,9 @@
-using FiscalBr.EFDFiscal.Entidades;
 using Microsoft.Data.SqlClient;
 using Modelo.Cadastro;
 using Modelo.Configuracao;
-using Modelo.Integracao;
 using Modelo.Patrimonio;
 using Modelo.Pesquisa;
 using Persistencia.Base;
-using Persistencia.FinanceiroConcilia;
 using System;
 using System.Collections.Generic;
 using System.Data;

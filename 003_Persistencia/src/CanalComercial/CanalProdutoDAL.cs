@@ -6,7 +6,6 @@ namespace Persistencia.CanalComercial
     using System.Data.Common;
     using Modelo.Cadastro;
     using Modelo.Configuracao;
-    using Modelo.Geral;
     using Modelo._Util;
     using Modelo.Comercial;
     using System.Collections.Generic;

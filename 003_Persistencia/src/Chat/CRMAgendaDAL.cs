@@ -5,7 +5,6 @@ using Modelo._Util;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection.PortableExecutable;
 using System.Text.RegularExpressions;
 
 namespace Persistencia.Chat

@@ -1,8 +1,6 @@
 using Microsoft.Data.SqlClient;
-using Modelo.Cadastros;
 using Modelo.Chat;
 using Modelo.Configuracao;
-using Modelo.Sistema;
 using Modelo._Util;
 using Persistencia.Cadastro;
 using System;

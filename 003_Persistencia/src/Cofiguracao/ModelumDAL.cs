@@ -70,7 +70,7 @@ namespace Persistencia.Cofiguracao
                             modelo.Origem = dr["Origem"].ToString().Trim() ?? "";
                             modelo.OrigemNome = dr["OrigemNome"].ToString().Trim() ?? "";
                             modelo.Tipo = dr["Tipo"].ToString().Trim() ?? "";
-                            modelo.TipoNome = modelo.Tipo == Modelo.Configuracao.Enums.EnumModelumTipo.Relatório.ToString() ? "Listagem" : "Formulário";
+                            modelo.TipoNome = modelo.Tipo == Modelo.Configuracao.Enums.EnumModelumTipo.L.ToString() ? "Listagem" : "Formulário";
                             modelo.Nome = dr["Nome"].ToString().Trim() ?? "";
                             modelo.Descricao = dr["Descricao"].ToString().Trim() ?? "";
                             modelo.Titulo = dr["Titulo"].ToString().Trim() ?? "";
@@ -1091,7 +1091,7 @@ namespace Persistencia.Cofiguracao
                             m.Origem = dr["Origem"]?.ToString().Trim() ?? "";
                             m.OrigemNome = dr["OrigemNome"]?.ToString().Trim() ?? "";
                             m.Tipo = dr["Tipo"].ToString().Trim();
-                            m.TipoNome = m.Tipo == Modelo.Configuracao.Enums.EnumModelumTipo.Relatório.ToString() ? "Listagem" : "Formulário";
+                            m.TipoNome = m.Tipo == Modelo.Configuracao.Enums.EnumModelumTipo.L.ToString() ? "Listagem" : "Formulário";
 
                             m.Titulo = dr["Titulo"]?.ToString().Trim() ?? "";
                             m.PrimeiroTexto = dr["PrimeiroTexto"]?.ToString().Trim() ?? "";

@@ -1550,8 +1550,8 @@ namespace Persistencia.Comercial
       string nomeColunaSQL;
 
       nomeColunaSQL = "Data";                         UtilPersistencia.FiltraQuery(nomeColunaSQL, new Modelo.Pesquisa.ValorClausulaSQL(new List<DateOnly> { parametros.DataInferior, parametros.DataSuperior }, Modelo._Util.Enums.EnumSQLClausulaOperador.Between), command, "and");
-      nomeColunaSQL = "Transportadora";               UtilPersistencia.FiltraQuery(nomeColunaSQL, new Modelo.Pesquisa.ValorClausulaSQL(parametros.Transportadoras   , Modelo._Util.Enums.EnumSQLClausulaOperador.InList), command, "and");
-      nomeColunaSQL = "Id";                           UtilPersistencia.FiltraQuery(nomeColunaSQL, new Modelo.Pesquisa.ValorClausulaSQL(parametros.Cargas            , Modelo._Util.Enums.EnumSQLClausulaOperador.InList), command, "and");
+      nomeColunaSQL = "Transportadora";               UtilPersistencia.FiltraQuery(nomeColunaSQL, new Modelo.Pesquisa.ValorClausulaSQL(parametros.Transportadoras   , Modelo._Util.Enums.EnumSQLClausulaOperador.In), command, "and");
+      nomeColunaSQL = "Id";                           UtilPersistencia.FiltraQuery(nomeColunaSQL, new Modelo.Pesquisa.ValorClausulaSQL(parametros.Cargas            , Modelo._Util.Enums.EnumSQLClausulaOperador.In), command, "and");
 
 
       string ordenacao = parametros.Ordenacao;

@@ -20,7 +20,7 @@ namespace Persistencia.Comercial
         {
             string erro = "";
 
-            using (Microsoft.Data.SqlClient.SqlConnection connection = new Microsoft.Data.SqlClient.SqlConnection(Configuracao.RegraNegocio.Conexao))
+            using (Microsoft.Data.SqlClient.SqlConnection connection = new Microsoft.Data.SqlClient.SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 connection.Open();
 
@@ -91,7 +91,7 @@ namespace Persistencia.Comercial
             // an empty list and never null.
             rota.CEPs = new System.Collections.Generic.List<RotaCEP>();
 
-            using (Microsoft.Data.SqlClient.SqlConnection connection = new Microsoft.Data.SqlClient.SqlConnection(Configuracao.RegraNegocio.Conexao))
+            using (Microsoft.Data.SqlClient.SqlConnection connection = new Microsoft.Data.SqlClient.SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 connection.Open();
 
@@ -142,7 +142,7 @@ namespace Persistencia.Comercial
             // Transportadoras row does not appear in the list.
             rota.Transportadoras = new System.Collections.Generic.List<RotaTransportadora>();
 
-            using (Microsoft.Data.SqlClient.SqlConnection connection = new Microsoft.Data.SqlClient.SqlConnection(Configuracao.RegraNegocio.Conexao))
+            using (Microsoft.Data.SqlClient.SqlConnection connection = new Microsoft.Data.SqlClient.SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 connection.Open();
 
@@ -194,7 +194,7 @@ namespace Persistencia.Comercial
             // Vendedores row is left out of the list.
             rota.Vendedores = new System.Collections.Generic.List<RotaVendedor>();
 
-            using (Microsoft.Data.SqlClient.SqlConnection connection = new Microsoft.Data.SqlClient.SqlConnection(Configuracao.RegraNegocio.Conexao))
+            using (Microsoft.Data.SqlClient.SqlConnection connection = new Microsoft.Data.SqlClient.SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 connection.Open();
 
@@ -246,7 +246,7 @@ namespace Persistencia.Comercial
         {
             bool existe = true;
 
-            using (Microsoft.Data.SqlClient.SqlConnection connection = new Microsoft.Data.SqlClient.SqlConnection(Configuracao.RegraNegocio.Conexao))
+            using (Microsoft.Data.SqlClient.SqlConnection connection = new Microsoft.Data.SqlClient.SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 connection.Open();
 
@@ -292,7 +292,7 @@ namespace Persistencia.Comercial
                 throw new Exception("RotaDAL - Já existe a rota.");
             }
 
-            using (Microsoft.Data.SqlClient.SqlConnection connection = new Microsoft.Data.SqlClient.SqlConnection(Configuracao.RegraNegocio.Conexao))
+            using (Microsoft.Data.SqlClient.SqlConnection connection = new Microsoft.Data.SqlClient.SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 connection.Open();
                 using (Microsoft.Data.SqlClient.SqlTransaction transaction = connection.BeginTransaction())
@@ -366,7 +366,7 @@ namespace Persistencia.Comercial
                 throw new Exception("RotaDAL - Não existe a rota.");
             }
 
-            using (Microsoft.Data.SqlClient.SqlConnection connection = new Microsoft.Data.SqlClient.SqlConnection(Configuracao.RegraNegocio.Conexao))
+            using (Microsoft.Data.SqlClient.SqlConnection connection = new Microsoft.Data.SqlClient.SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 connection.Open();
                 using (Microsoft.Data.SqlClient.SqlTransaction transaction = connection.BeginTransaction())
@@ -425,7 +425,7 @@ namespace Persistencia.Comercial
                 throw new Exception("RotaDAL - Não existe a rota.");
             }
 
-            using (Microsoft.Data.SqlClient.SqlConnection connection = new Microsoft.Data.SqlClient.SqlConnection(Configuracao.RegraNegocio.Conexao))
+            using (Microsoft.Data.SqlClient.SqlConnection connection = new Microsoft.Data.SqlClient.SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 connection.Open();
                 using (Microsoft.Data.SqlClient.SqlTransaction transaction = connection.BeginTransaction())
@@ -771,7 +771,7 @@ namespace Persistencia.Comercial
         {
             System.Collections.Generic.IList<Rota> lista = new System.Collections.Generic.List<Rota>();
 
-            using (Microsoft.Data.SqlClient.SqlConnection connection = new Microsoft.Data.SqlClient.SqlConnection(Configuracao.RegraNegocio.Conexao))
+            using (Microsoft.Data.SqlClient.SqlConnection connection = new Microsoft.Data.SqlClient.SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 connection.Open();
 
@@ -825,7 +825,7 @@ namespace Persistencia.Comercial
         {
             System.Collections.Generic.IList<RotaTransportadora> lista = new System.Collections.Generic.List<RotaTransportadora>();
 
-            using (Microsoft.Data.SqlClient.SqlConnection connection = new Microsoft.Data.SqlClient.SqlConnection(Configuracao.RegraNegocio.Conexao))
+            using (Microsoft.Data.SqlClient.SqlConnection connection = new Microsoft.Data.SqlClient.SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 connection.Open();
 
@@ -878,7 +878,7 @@ namespace Persistencia.Comercial
             // result; no exception is raised for a missing match.
             string rota = string.Empty;
 
-            using (Microsoft.Data.SqlClient.SqlConnection connection = new Microsoft.Data.SqlClient.SqlConnection(Configuracao.RegraNegocio.Conexao))
+            using (Microsoft.Data.SqlClient.SqlConnection connection = new Microsoft.Data.SqlClient.SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 connection.Open();
 
@@ -937,7 +937,7 @@ inner join Vendedores on Vendedores.Codigo = RotasVendedores.Vendedor
 inner join Rotas on Rotas.Codigo = RotasVendedores.Rota
 where RotasVendedores.Rota = @Rota";
 
-            using (Microsoft.Data.SqlClient.SqlConnection connection = new Microsoft.Data.SqlClient.SqlConnection(Configuracao.RegraNegocio.Conexao))
+            using (Microsoft.Data.SqlClient.SqlConnection connection = new Microsoft.Data.SqlClient.SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 using (Microsoft.Data.SqlClient.SqlCommand command = connection.CreateCommand())
                 {
@@ -985,7 +985,7 @@ where RotasVendedores.Rota = @Rota";
             string[] resultado = new string[3];
             string stringSQL = "";
 
-            using (Microsoft.Data.SqlClient.SqlConnection connection = new Microsoft.Data.SqlClient.SqlConnection(Configuracao.RegraNegocio.Conexao))
+            using (Microsoft.Data.SqlClient.SqlConnection connection = new Microsoft.Data.SqlClient.SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 connection.Open();
 

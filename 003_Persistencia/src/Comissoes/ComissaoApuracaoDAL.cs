@@ -29,7 +29,7 @@ public class ComissaoApuracaoDAL
         //DataInicial
         //Origem
 
-        using (var connection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+        using (var connection = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
         {
             connection.Open();
 
@@ -95,7 +95,7 @@ where DataInicial = @DataInicial
         string erro = "";
         string textoSql = "";
 
-        using (var connection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+        using (var connection = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
         {
             connection.Open();
 
@@ -157,7 +157,7 @@ where DataInicial = @DataInicial
         // Returns true unless the count is exactly zero.
         bool retorno = true;
 
-        using (var connection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+        using (var connection = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
         {
             connection.Open();
 
@@ -202,7 +202,7 @@ where DataInicial = @DataInicial
     {
         List<ComissaoApuracao> lista = [];
 
-        using (var connection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+        using (var connection = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
         {
             connection.Open();
 
@@ -260,7 +260,7 @@ order by DataInicial desc ";
     {
         var erro = "";
 
-        using (var connection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+        using (var connection = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
         {
             connection.Open();
 
@@ -491,7 +491,7 @@ order by DataInicial desc ";
             }
         }
 
-        using (var connection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+        using (var connection = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
         {
             connection.Open();
 
@@ -573,7 +573,7 @@ order by DataInicial desc ";
             throw new Exception("ComissaoApuracaoDAL - Não existe a apuração.");
         }
 
-        using (var connection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+        using (var connection = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
         {
             connection.Open();
 
@@ -653,7 +653,7 @@ order by DataInicial desc ";
             throw new Exception("ComissaoApuracaoDAL - Não existe a apuração.");
         }
 
-        using (var connection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+        using (var connection = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
         {
             // Create a SqlCommand object.  
             using (var command = connection.CreateCommand())
@@ -813,7 +813,7 @@ order by DataInicial desc ";
             return "";
         }
 
-        using (var connection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+        using (var connection = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
         {
             connection.Open();
 
@@ -856,7 +856,7 @@ order by DataInicial desc ";
     /// </summary>      
     public static string ConsistirCruzamentoApuracaoComRetornoDasDatasCruzadas(DateTime inicio, DateTime fim)
     {
-        using (var connection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+        using (var connection = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
         {
             var command = connection.CreateCommand();
             command.Connection = connection;
@@ -933,7 +933,7 @@ where
         // all of those writes are committed or none are.
         List<string> listaVendedores = [];
 
-        using (var connection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+        using (var connection = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
         {
             connection.Open();
 
@@ -964,7 +964,7 @@ where
             }
         }
 
-        using (var connection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+        using (var connection = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
         {
             connection.Open();
             using (var sqlTransaction = connection.BeginTransaction())

@@ -802,5 +802,15 @@ namespace Persistencia.Configuracao
             return res;
         }
 
+        /// <summary>
+        /// The standard print-template script that every step appends to its own. No standard
+        /// templates ship with this build, so the script holds no statement: a line break, which
+        /// the callers send as an empty batch.
+        /// </summary>
+        public static string Modelos()
+        {
+            return Environment.NewLine;
+        }
+
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Microsoft.Data.SqlClient;
 using Modelo.Configuracao;
 using Modelo.Cadastro;
-using Modelo.Cadastro.Cartao;
 using Modelo._Util;
 using Persistencia.Cadastro;
 

@@ -409,7 +409,7 @@ namespace Persistencia.Configuracao
     {
       string txt = "";
       // Numero is checked as text against the range 0 to 999999999 through _Util.ConsistirNum.
-      if (_Util.ConsistirNum(x, 0, 0, 999999999)!="") txt = "Número inválido. " + x + Environment.NewLine;
+      if (Modelo._Util.Util.ConsistirNum(x, 0, 0, 999999999)!="") txt = "Número inválido. " + x + Environment.NewLine;
       return txt;
     }
 
@@ -418,14 +418,14 @@ namespace Persistencia.Configuracao
       string txt = "";
       // Description is limited to 50 characters and the address to 100, through
       // _Util.ConsistirAlfa.
-      if (_Util.ConsistirAlfa(x, 50)!="") txt = "Descrição invalida. " + x + Environment.NewLine;
+      if (Modelo._Util.Util.ConsistirAlfa(x, 50)!="") txt = "Descrição invalida. " + x + Environment.NewLine;
       return txt;
     }
 
     public static string ConsistirEndereco(string x)
     {
       string txt = "";
-      if (_Util.ConsistirAlfa(x, 100)!="") txt = "Endereço invalido. " + x + Environment.NewLine;
+      if (Modelo._Util.Util.ConsistirAlfa(x, 100)!="") txt = "Endereço invalido. " + x + Environment.NewLine;
       return txt;
     }
 
@@ -434,7 +434,7 @@ namespace Persistencia.Configuracao
       string txt = "";
       // Status must be one of PDV.StatusValidos; the read queries translate 'A' and 'I' into
       // display names and show any other code unchanged.
-      if (_Util.ConsistirFaixa(x, PDV.StatusValidos)!="") txt = "Status invalido. " + x + Environment.NewLine;
+      if (Modelo._Util.Util.ConsistirFaixa(x, PDV.StatusValidos)!="") txt = "Status invalido. " + x + Environment.NewLine;
       return txt;
     }
 

@@ -987,7 +987,7 @@ namespace Persistencia.Configuracao
                                 imposto.FlagAliquotas = dr["FlagAliquotas"].ToString();
                                 regra.Impostos.Add(imposto);
                             }
-                            dr.DisposeAsync();
+                            dr.Dispose();
                         }
 
                         // This loop runs over every tax gathered so far, not only the one just
@@ -1177,7 +1177,7 @@ namespace Persistencia.Configuracao
                             // caller gets the rate from Impostos as it stands.
                             return imposto;
                         }
-                        dr.DisposeAsync();
+                        dr.Dispose();
                     }
 
                     // This loop is reached only when no row matched. It looks up rates for the

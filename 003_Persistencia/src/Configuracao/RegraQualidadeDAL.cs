@@ -8,7 +8,6 @@ using Modelo;
 using Modelo._Util;
 using Modelo.Cadastro;
 using Modelo.Configuracao;
-using Modelo.Acesso;
 
 using Persistencia.Cadastro;
 

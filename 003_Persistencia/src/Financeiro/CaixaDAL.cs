@@ -1043,18 +1043,18 @@ namespace Persistencia.Financeiro
                 command.CommandText = CaixaDAL.QueryLS();
 
                 // insere os filtros indicados
-                UtilPersistencia.FiltraQuery("contas.Filial", new ValorClausulaSQL(parametros.Filial, EnumSQLClausulaOperador.IN), command);
-                UtilPersistencia.FiltraQuery("caixaLancamentos.Fato", new ValorClausulaSQL(fatos, EnumSQLClausulaOperador.IGUIG), command);
+                UtilPersistencia.FiltraQuery("contas.Filial", new ValorClausulaSQL(parametros.Filial, EnumSQLClausulaOperador.In), command);
+                UtilPersistencia.FiltraQuery("caixaLancamentos.Fato", new ValorClausulaSQL(fatos, EnumSQLClausulaOperador.Equals), command);
                 // DataEmissao is applied to the movement Data column as an inclusive range.
-                UtilPersistencia.FiltraQuery("caixaLancamentos.Data", new ValorClausulaSQL(parametros.DataEmissao, EnumSQLClausulaOperador.ENTREINCL), command);
-                UtilPersistencia.FiltraQuery("caixaLancamentos.Caixa", new ValorClausulaSQL(parametros.Caixa, EnumSQLClausulaOperador.IN), command);
-                UtilPersistencia.FiltraQuery("caixaLancamentos.Especie", new ValorClausulaSQL(parametros.Especie, EnumSQLClausulaOperador.IN), command);
-                UtilPersistencia.FiltraQuery("caixaLancamentos.Natureza", new ValorClausulaSQL(parametros.Natureza, EnumSQLClausulaOperador.IN), command);
-                UtilPersistencia.FiltraQuery("caixaLancamentos.TIC", new ValorClausulaSQL(parametros.TIC, EnumSQLClausulaOperador.IN), command);
-                UtilPersistencia.FiltraQuery("caixaLancamentos.Documento", new ValorClausulaSQL(parametros.Documento, EnumSQLClausulaOperador.IN), command);
-                UtilPersistencia.FiltraQuery("caixaLancamentos.CCusto", new ValorClausulaSQL(parametros.CentroCusto, EnumSQLClausulaOperador.IN), command);
-                UtilPersistencia.FiltraQuery("caixaLancamentos.Usuario", new ValorClausulaSQL(parametros.Usuario, EnumSQLClausulaOperador.IN), command);
-                UtilPersistencia.FiltraQuery("caixaLancamentos.Historico", new ValorClausulaSQL(parametros.TextoHistorico, EnumSQLClausulaOperador.CONTEM), command);
+                UtilPersistencia.FiltraQuery("caixaLancamentos.Data", new ValorClausulaSQL(parametros.DataEmissao, EnumSQLClausulaOperador.Between), command);
+                UtilPersistencia.FiltraQuery("caixaLancamentos.Caixa", new ValorClausulaSQL(parametros.Caixa, EnumSQLClausulaOperador.In), command);
+                UtilPersistencia.FiltraQuery("caixaLancamentos.Especie", new ValorClausulaSQL(parametros.Especie, EnumSQLClausulaOperador.In), command);
+                UtilPersistencia.FiltraQuery("caixaLancamentos.Natureza", new ValorClausulaSQL(parametros.Natureza, EnumSQLClausulaOperador.In), command);
+                UtilPersistencia.FiltraQuery("caixaLancamentos.TIC", new ValorClausulaSQL(parametros.TIC, EnumSQLClausulaOperador.In), command);
+                UtilPersistencia.FiltraQuery("caixaLancamentos.Documento", new ValorClausulaSQL(parametros.Documento, EnumSQLClausulaOperador.In), command);
+                UtilPersistencia.FiltraQuery("caixaLancamentos.CCusto", new ValorClausulaSQL(parametros.CentroCusto, EnumSQLClausulaOperador.In), command);
+                UtilPersistencia.FiltraQuery("caixaLancamentos.Usuario", new ValorClausulaSQL(parametros.Usuario, EnumSQLClausulaOperador.In), command);
+                UtilPersistencia.FiltraQuery("caixaLancamentos.Historico", new ValorClausulaSQL(parametros.TextoHistorico, EnumSQLClausulaOperador.Like), command);
 
                 return command;
             }
@@ -1163,8 +1163,8 @@ namespace Persistencia.Financeiro
                     {
                         command.CommandText = sql;
 
-                        UtilPersistencia.FiltraQuery("caixaLancamentos.Data", new ValorClausulaSQL(dataInicial, EnumSQLClausulaOperador.MENOR), command);
-                        UtilPersistencia.FiltraQuery("CaixaLancamentos.Caixa", new ValorClausulaSQL(caixa, EnumSQLClausulaOperador.IN), command);
+                        UtilPersistencia.FiltraQuery("caixaLancamentos.Data", new ValorClausulaSQL(dataInicial, EnumSQLClausulaOperador.LessThan), command);
+                        UtilPersistencia.FiltraQuery("CaixaLancamentos.Caixa", new ValorClausulaSQL(caixa, EnumSQLClausulaOperador.In), command);
 
                         // The grouping is appended after the filters because FiltraQuery adds its
                         // conditions to the end of the command text.

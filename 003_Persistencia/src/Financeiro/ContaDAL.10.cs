@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Data.SqlClient;
-using mq = Modelo.Query;
 using Modelo;
 using Modelo._Util;
 using mfin = Modelo.Financeiro;
@@ -145,9 +144,9 @@ where
                 // would filter on a different salesperson than the one reported.
                 var vendedor = parametros.UtilizarVendedorCadastro ? "Clifor.Vendedor" : "Contas.Vendedor";
 
-                UtilPersistencia.FiltraQuery("Contas.DataEmissao", new ValorClausulaSQL(new List<DateOnly> { parametros.EmissaoInicial, parametros.EmissaoFinal }, EnumSQLClausulaOperador.Entre, ""), command, "and", "");
-                UtilPersistencia.FiltraQuery("Contas.DataVencimento", new ValorClausulaSQL(new List<DateOnly> { parametros.VencimnetoInicial, parametros.VencimnetoFinal }, EnumSQLClausulaOperador.Entre, ""), command, "and", "");
-                UtilPersistencia.FiltraQuery("Contas.DataPagamento", new ValorClausulaSQL(new List<DateOnly> { parametros.PagamentoInicial, parametros.PagamentoFinal }, EnumSQLClausulaOperador.Entre, ""), command, "and", "");
+                UtilPersistencia.FiltraQuery("Contas.DataEmissao", new ValorClausulaSQL(new List<DateOnly> { parametros.EmissaoInicial, parametros.EmissaoFinal }, EnumSQLClausulaOperador.Between, ""), command, "and", "");
+                UtilPersistencia.FiltraQuery("Contas.DataVencimento", new ValorClausulaSQL(new List<DateOnly> { parametros.VencimnetoInicial, parametros.VencimnetoFinal }, EnumSQLClausulaOperador.Between, ""), command, "and", "");
+                UtilPersistencia.FiltraQuery("Contas.DataPagamento", new ValorClausulaSQL(new List<DateOnly> { parametros.PagamentoInicial, parametros.PagamentoFinal }, EnumSQLClausulaOperador.Between, ""), command, "and", "");
                 UtilPersistencia.FiltraQuery("Contas.Filial", new ValorClausulaSQL(parametros.FiliaisLista, EnumSQLClausulaOperador.In), command, "and", "");
                 UtilPersistencia.FiltraQuery("Contas.Carteira", new ValorClausulaSQL(parametros.CarteiraLista, EnumSQLClausulaOperador.In), command, "and", "");
                 UtilPersistencia.FiltraQuery("Contas.CliFor", new ValorClausulaSQL(parametros.ClienteLista, EnumSQLClausulaOperador.In), command, "and", "");
@@ -156,8 +155,8 @@ where
                 UtilPersistencia.FiltraQuery("MV.Serie", new ValorClausulaSQL(parametros.MVSerieLista, EnumSQLClausulaOperador.In), command, "and", "");
                 UtilPersistencia.FiltraQuery("MV.Numero", new ValorClausulaSQL(parametros.MVNumeroLista, EnumSQLClausulaOperador.In), command, "and", "");
                 UtilPersistencia.FiltraQuery("MV.Seq", new ValorClausulaSQL(parametros.MVIdLista, EnumSQLClausulaOperador.In), command, "and", "");
-                UtilPersistencia.FiltraQuery("Contas.Motivo", new ValorClausulaSQL(motivos, EnumSQLClausulaOperador.Igual, ""), command, "and", "");
-                UtilPersistencia.FiltraQuery("Contas.Situacao", new ValorClausulaSQL(situacoes, EnumSQLClausulaOperador.Igual, ""), command, "and", "");
+                UtilPersistencia.FiltraQuery("Contas.Motivo", new ValorClausulaSQL(motivos, EnumSQLClausulaOperador.Equals, ""), command, "and", "");
+                UtilPersistencia.FiltraQuery("Contas.Situacao", new ValorClausulaSQL(situacoes, EnumSQLClausulaOperador.Equals, ""), command, "and", "");
                 // The ORDER BY is appended only after every FiltraQuery call has extended
                 // CommandText, so it stays last; the leading space before VendedorCodigo keeps the
                 // text valid with or without the branch prefix.

@@ -332,7 +332,7 @@ where Contas.Numero = @Numero
 
             #endregion comando
 
-            using (SqlConnection con = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+            using (SqlConnection con = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 con.Open();
                 SqlCommand command = con.CreateCommand();
@@ -367,7 +367,7 @@ where Contas.Numero = @Numero
 
             #endregion comando
 
-            using (SqlConnection con = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+            using (SqlConnection con = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 con.Open();
                 SqlCommand command = con.CreateCommand();
@@ -406,7 +406,7 @@ where Contas.Numero = @Numero
             {
                 IList<int> lista = new List<int>();
 
-                using (SqlConnection con = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+                using (SqlConnection con = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
                 {
                     con.Open();
                     SqlCommand command = con.CreateCommand();
@@ -460,17 +460,17 @@ where Contas.Essencia = 'R'
 	{1}
 	{2}
 	{3}",
-                    ValorClausulaSQL.GeraVerificaCampo("Contas.Situacao", lstSituacao, EnumSQLClausulaOperador.OR),
-                    ValorClausulaSQL.GeraVerificaCampo("Contas.Numero", listaContasNumeros, EnumSQLClausulaOperador.OR),
-                    ValorClausulaSQL.GeraVerificaCampo("Contas.Clifor", listaClientesCodigos, EnumSQLClausulaOperador.OR),
-                    ValorClausulaSQL.GeraVerificaCampo("Contas.DataVencimento", dataVencimento, EnumSQLClausulaOperador.AND)
+                    ValorClausulaSQL.GeraVerificaCampo("Contas.Situacao", lstSituacao, EnumSQLClausulaOperador.In),
+                    ValorClausulaSQL.GeraVerificaCampo("Contas.Numero", listaContasNumeros, EnumSQLClausulaOperador.In),
+                    ValorClausulaSQL.GeraVerificaCampo("Contas.Clifor", listaClientesCodigos, EnumSQLClausulaOperador.In),
+                    ValorClausulaSQL.GeraVerificaCampo("Contas.DataVencimento", dataVencimento, EnumSQLClausulaOperador.Between)
                 );
-                query += verificaLiquidados ? ValorClausulaSQL.GeraVerificaCampo("Contas.DataPagamento", dataPagamento, EnumSQLClausulaOperador.AND, verificaAbertos) : "";
+                query += verificaLiquidados ? ValorClausulaSQL.GeraVerificaCampo("Contas.DataPagamento", dataPagamento, EnumSQLClausulaOperador.Between, verificaAbertos) : "";
                 query += " order by Contas.Numero ";
 
                 #endregion comando
 
-                using (SqlConnection con = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+                using (SqlConnection con = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
                 {
                     SqlCommand command = con.CreateCommand();
                     command.Connection = con;
@@ -501,7 +501,7 @@ where Contas.Essencia = 'R'
 
         public static string Incluir(Conta conta)
         {
-            using (SqlConnection con = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+            using (SqlConnection con = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 con.Open();
                 using (SqlTransaction trans = con.BeginTransaction())
@@ -527,7 +527,7 @@ where Contas.Essencia = 'R'
 
         public static string Incluir(List<Conta> Parcelas)
         {
-            using (SqlConnection con = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+            using (SqlConnection con = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 con.Open();
                 using (SqlTransaction trans = con.BeginTransaction())

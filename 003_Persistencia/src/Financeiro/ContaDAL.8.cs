@@ -11,7 +11,7 @@ using Util = Modelo._Util.Util;
 
 namespace Persistencia.Financeiro
 {
-    public class ContaDAL
+    public partial class ContaDAL
     {
         /// <summary>
         /// Returns one row per distinct account line from the built query. With no matching rows,
@@ -427,32 +427,32 @@ end";
             UtilPersistencia.FiltraQuery("Contas.DataVencimento", new ValorClausulaSQL(new List<DateOnly>() { parametros.DataVencimentoInf, parametros.DataVencimentoSup }, EnumSQLClausulaOperador.Between), command);
             UtilPersistencia.FiltraQuery("Contas.DataPagamento", new ValorClausulaSQL(new List<DateOnly>() { parametros.DataPagamentoInf, parametros.DataPagamentoSup }, EnumSQLClausulaOperador.Between), command);
 
-            UtilPersistencia.FiltraQuery("Contas.Numero", new ValorClausulaSQL(parametros.Numero, EnumSQLClausulaOperador.InIgual), command);
-            UtilPersistencia.FiltraQuery("Contas.Filial", new ValorClausulaSQL(parametros.Filial, EnumSQLClausulaOperador.InIgual), command);
-            UtilPersistencia.FiltraQuery("Contas.CCusto", new ValorClausulaSQL(parametros.CentroCusto, EnumSQLClausulaOperador.InIgual), command);
-            UtilPersistencia.FiltraQuery("Contas.Natureza", new ValorClausulaSQL(parametros.Natureza, EnumSQLClausulaOperador.InIgual), command);
-            UtilPersistencia.FiltraQuery("Contas.Carteira", new ValorClausulaSQL(parametros.Carteira, EnumSQLClausulaOperador.InIgual), command);
-            UtilPersistencia.FiltraQuery("Contas.Especie", new ValorClausulaSQL(parametros.Especie, EnumSQLClausulaOperador.InIgual), command);
-            // Observation text is matched with Like, while the other code filters use the InIgual
+            UtilPersistencia.FiltraQuery("Contas.Numero", new ValorClausulaSQL(parametros.Numero, EnumSQLClausulaOperador.In), command);
+            UtilPersistencia.FiltraQuery("Contas.Filial", new ValorClausulaSQL(parametros.Filial, EnumSQLClausulaOperador.In), command);
+            UtilPersistencia.FiltraQuery("Contas.CCusto", new ValorClausulaSQL(parametros.CentroCusto, EnumSQLClausulaOperador.In), command);
+            UtilPersistencia.FiltraQuery("Contas.Natureza", new ValorClausulaSQL(parametros.Natureza, EnumSQLClausulaOperador.In), command);
+            UtilPersistencia.FiltraQuery("Contas.Carteira", new ValorClausulaSQL(parametros.Carteira, EnumSQLClausulaOperador.In), command);
+            UtilPersistencia.FiltraQuery("Contas.Especie", new ValorClausulaSQL(parametros.Especie, EnumSQLClausulaOperador.In), command);
+            // Observation text is matched with Like, while the other code filters use the In
             // operator.
             UtilPersistencia.FiltraQuery("Contas.Texto", new ValorClausulaSQL(parametros.Texto, EnumSQLClausulaOperador.Like), command);
-            UtilPersistencia.FiltraQuery("Contas.CliFor", new ValorClausulaSQL(parametros.Cliente, EnumSQLClausulaOperador.InIgual), command);
-            UtilPersistencia.FiltraQuery("CliFor.CatCredito", new ValorClausulaSQL(parametros.CategoriaCredito, EnumSQLClausulaOperador.InIgual), command);
-            UtilPersistencia.FiltraQuery("Contas.Vendedor", new ValorClausulaSQL(parametros.Vendedor, EnumSQLClausulaOperador.InIgual), command);
-            UtilPersistencia.FiltraQuery("Equipes.Codigo", new ValorClausulaSQL(parametros.EquipeVenda, EnumSQLClausulaOperador.InIgual), command);
-            UtilPersistencia.FiltraQuery("MV.Serie", new ValorClausulaSQL(parametros.NotaSerie, EnumSQLClausulaOperador.InIgual), command);
-            UtilPersistencia.FiltraQuery("Produtos.Codigo", new ValorClausulaSQL(parametros.Produto, EnumSQLClausulaOperador.InIgual), command);
-            UtilPersistencia.FiltraQuery("Produtos.Categoria", new ValorClausulaSQL(parametros.ProdutoCategoria, EnumSQLClausulaOperador.InIgual), command);
-            UtilPersistencia.FiltraQuery("Produtos.Tipo", new ValorClausulaSQL(parametros.ProdutoTipo, EnumSQLClausulaOperador.InIgual), command);
-            UtilPersistencia.FiltraQuery("Produtos.NCM", new ValorClausulaSQL(parametros.ProdutoNCM, EnumSQLClausulaOperador.InIgual), command);
+            UtilPersistencia.FiltraQuery("Contas.CliFor", new ValorClausulaSQL(parametros.Cliente, EnumSQLClausulaOperador.In), command);
+            UtilPersistencia.FiltraQuery("CliFor.CatCredito", new ValorClausulaSQL(parametros.CategoriaCredito, EnumSQLClausulaOperador.In), command);
+            UtilPersistencia.FiltraQuery("Contas.Vendedor", new ValorClausulaSQL(parametros.Vendedor, EnumSQLClausulaOperador.In), command);
+            UtilPersistencia.FiltraQuery("Equipes.Codigo", new ValorClausulaSQL(parametros.EquipeVenda, EnumSQLClausulaOperador.In), command);
+            UtilPersistencia.FiltraQuery("MV.Serie", new ValorClausulaSQL(parametros.NotaSerie, EnumSQLClausulaOperador.In), command);
+            UtilPersistencia.FiltraQuery("Produtos.Codigo", new ValorClausulaSQL(parametros.Produto, EnumSQLClausulaOperador.In), command);
+            UtilPersistencia.FiltraQuery("Produtos.Categoria", new ValorClausulaSQL(parametros.ProdutoCategoria, EnumSQLClausulaOperador.In), command);
+            UtilPersistencia.FiltraQuery("Produtos.Tipo", new ValorClausulaSQL(parametros.ProdutoTipo, EnumSQLClausulaOperador.In), command);
+            UtilPersistencia.FiltraQuery("Produtos.NCM", new ValorClausulaSQL(parametros.ProdutoNCM, EnumSQLClausulaOperador.In), command);
 
             // Status reasons and situations are filtered as two separate lists, not as pairs. For
             // example, choosing Aberta and Liquidada Paga gives Motivo in (A, P) and Situacao in
             // (A, L).
-            UtilPersistencia.FiltraQuery("Contas.Motivo", new ValorClausulaSQL(motivos, EnumSQLClausulaOperador.Indefinido), command);
-            UtilPersistencia.FiltraQuery("Contas.Situacao", new ValorClausulaSQL(situacoes, EnumSQLClausulaOperador.Indefinido), command);
+            UtilPersistencia.FiltraQuery("Contas.Motivo", new ValorClausulaSQL(motivos, EnumSQLClausulaOperador.In), command);
+            UtilPersistencia.FiltraQuery("Contas.Situacao", new ValorClausulaSQL(situacoes, EnumSQLClausulaOperador.In), command);
 
-            UtilPersistencia.FiltraQuery("Contas.Essencia", new ValorClausulaSQL(essencias, EnumSQLClausulaOperador.Indefinido), command);
+            UtilPersistencia.FiltraQuery("Contas.Essencia", new ValorClausulaSQL(essencias, EnumSQLClausulaOperador.In), command);
 
             // With no grouping, rows are ordered by account number. Otherwise they follow the
             // grouping columns in the order they were selected, so rows of the same group come out

@@ -5,7 +5,6 @@ using System;
 using Modelo._Util;
 using Modelo.Cadastro;
 using System.Linq;
-using Modelo.MontarSQLWhere;
 using Microsoft.Data.SqlClient;
 using Persistencia.Cadastro;
 
@@ -17,7 +16,7 @@ namespace Persistencia.Financeiro
     /// Data access for a single financial installment (Contas row): loads it into a Conta together
     /// with its related names and derived term, delay and corrected value.
     /// </summary>
-    public class ContaDAL
+    public partial class ContaDAL
     {
 
         /// <summary>

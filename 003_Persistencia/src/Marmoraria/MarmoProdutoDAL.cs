@@ -1,6 +1,5 @@
 using Microsoft.Data.SqlClient;
 using Modelo.Marmoraria;
-using Modelo.Venda;
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DfeClient.Entities;
 using Microsoft.Data.SqlClient;
 using System.Text.RegularExpressions;
 using Modelo._Util;

@@ -4,9 +4,7 @@ using System.Linq;
 using Modelo.Producao;
 using Microsoft.Data.SqlClient;
 using Modelo;
-using Modelo.Faturamento;
 using Persistencia.Cadastro;
-using Modelo.Encomenda;
 using Modelo.Configuracao;
 
 namespace Persistencia.Producao

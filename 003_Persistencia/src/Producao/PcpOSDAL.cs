@@ -6,7 +6,6 @@ using FiscalBr.EFDFiscal;
 using Modelo;
 using Modelo._Util;
 using Modelo.Cadastro;
-using Modelo.Controles;
 using Modelo.Fiscal;
 using Modelo.Producao;
 using Modelo.Configuracao;

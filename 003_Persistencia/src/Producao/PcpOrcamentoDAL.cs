@@ -428,7 +428,7 @@ namespace Persistencia.Producao
                             orcamento.Valor -= orcamento.Desconto;
                             if (orcamento.Valor < 0) orcamento.Valor = 0;
                             // Valor is truncated to two decimals.
-                            orcamento.Valor = _Util.Truncar(orcamento.Valor, 2);
+                            orcamento.Valor = Modelo._Util.Util.Truncar(orcamento.Valor, 2);
 
                             // The time of day is dropped by formatting to a short date and parsing
                             // it back; both steps use the current culture.
@@ -707,10 +707,10 @@ namespace Persistencia.Producao
                 {
                     // Quantities and the unit price are truncated to eight decimals in the model
                     // itself, so the caller sees the stored values.
-                    item.VrUnitario = _Util.Truncar(item.VrUnitario, 8);
-                    item.Quantidade= _Util.Truncar(item.Quantidade, 8);
-                    item.QuantidadeTerc= _Util.Truncar(item.QuantidadeTerc, 8);
-                    item.QuantidadeOriginal= _Util.Truncar(item.QuantidadeOriginal, 8);
+                    item.VrUnitario = Modelo._Util.Util.Truncar(item.VrUnitario, 8);
+                    item.Quantidade= Modelo._Util.Util.Truncar(item.Quantidade, 8);
+                    item.QuantidadeTerc= Modelo._Util.Util.Truncar(item.QuantidadeTerc, 8);
+                    item.QuantidadeOriginal= Modelo._Util.Util.Truncar(item.QuantidadeOriginal, 8);
 
                     sqlComando = "";
                     sqlComando += " insert into PcpOrcamentosInsumos ( ";

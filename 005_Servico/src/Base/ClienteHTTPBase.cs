@@ -477,7 +477,7 @@ namespace Servico.Base
         /// <param name="tipoDocumento">xml ou json</param>
         /// <param name="charset">Charset</param>
         /// <param name="compressao">Pode ser Gzip ou Deflate, avaliar o que o banco trabalha</param>
-        internal void ConfiguraSantander(string caminhoCertificado, string senhaCertificado, string clientId, bool segurancaAtiva = true, EnumTiposDocumentosAPI tipoDocumento = Base.EnumTiposDocumentosAPI.Json, string charset = "utf-8", DecompressionMethods compressao = DecompressionMethods.None)
+        internal void ConfiguraSantander(string caminhoCertificado, string senhaCertificado, string clientId, bool segurancaAtiva = true, EnumTiposDocumentosAPI tipoDocumento = EnumTiposDocumentosAPI.Json, string charset = "utf-8", DecompressionMethods compressao = DecompressionMethods.None)
         {
             // ConfiguraCliente creates Cliente, so it must run before the key header is added.
             // Each call builds a new client, and the earlier default headers, including

@@ -1,7 +1,6 @@
 namespace Servico.Base
 {
     using Modelo._Util;
-    using Servico.Conexoes.Endpoints.Tecnospeed.NFSe.Erros;
     using Servico.Ferramenta.Notificacao;
     using System;
 

@@ -5,7 +5,6 @@ using Modelo.Cadastro;
 using Modelo.Configuracao;
 using Persistencia.Configuracao;
 using Servico.Ferramenta.Notificacao;
-using Servico.Ferramenta.Notificacao.Base;
 using System;
 using System.Linq;
 using System.Security.Claims;
@@ -122,8 +121,6 @@ namespace Servico.Base
             empresaAPI = CarregaDadosEmpresaClaim(identity);
             configsEmpresaAPI = CarregaConfigsEmpresaClaim(identity);
 
-            // This compares against the enum member's name, so Funcao must match
-            // "EMPRESAVINCULADA" exactly, including case.
             if (EnumRegraAcesso.EMPRESAVINCULADA.ToString() == usuarioAPI.Funcao && Util.StringVaziaNulaEmBranco(usuarioAPI.Codigo))
                 return false;
 

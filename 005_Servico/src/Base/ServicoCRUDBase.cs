@@ -17,7 +17,7 @@ namespace Servico.Base
     public abstract class ServicoCRUDBase<T> : IServicoCRUDBase<T> where T : class
     {
         internal Permissao Permissoes { get; private set; }
-        internal PersistenciaBase<T> Persistencia { get; private set; }
+        internal PersistenciaBase<T> PersistenciaEntidade { get; private set; }
         public NotificacaoServico Notificacoes { get; set; }
         internal BancoStringConexao BancoConexao { get; set; }
         public string ProgramaExecucao { get; private set; }
@@ -38,7 +38,7 @@ namespace Servico.Base
             // CarregaPermissoes returns null when the permission lookup throws, so the later Pode*
             // and SemPermissao checks would then dereference a null Permissoes.
             Permissoes = CarregaPermissoes(programa);
-            Persistencia = persistenciaBase;
+            PersistenciaEntidade = persistenciaBase;
             // nameof yields the literal "NomeClasse", not the name of the concrete class.
             NomeClasse = nameof(NomeClasse);
         }
@@ -52,7 +52,7 @@ namespace Servico.Base
             Notificacoes = new NotificacaoServico(regra, gravaLogErro, gravaLogAlerta, gravaLogSucesso);
             ProgramaExecucao = funcionalidade;
             Permissoes = CarregaPermissoes(regra, funcionalidade);
-            Persistencia = persistenciaBase;
+            PersistenciaEntidade = persistenciaBase;
             NomeClasse = nameof(NomeClasse);
         }
 
@@ -104,7 +104,7 @@ namespace Servico.Base
 
         internal virtual T PersistenciaLer(object idCodigoEntidade)
         {
-            return Persistencia.Ler(idCodigoEntidade);
+            return PersistenciaEntidade.Ler(idCodigoEntidade);
         }
         /// <summary>
         /// Clears earlier errors first, so TemErros afterwards reflects only this call. A null
@@ -135,7 +135,7 @@ namespace Servico.Base
         /// </summary>
         internal virtual string PersistenciaIncluir(T entidade)
         {
-            return Persistencia.Incluir(entidade);
+            return PersistenciaEntidade.Incluir(entidade);
         }
         /// <summary>
         /// Validation runs only after the permission check passes, so a user without permission
@@ -222,7 +222,7 @@ namespace Servico.Base
 
         internal virtual string PersistenciaAlterar(T entidade)
         {
-            return Persistencia.Alterar(entidade);
+            return PersistenciaEntidade.Alterar(entidade);
         }
         /// <summary>
         /// Unlike Incluir, Valida is not called before altering.
@@ -259,7 +259,7 @@ namespace Servico.Base
 
         internal virtual string PersistenciaExcluir(T entidade)
         {
-            return Persistencia.Excluir(entidade);
+            return PersistenciaEntidade.Excluir(entidade);
         }
         public bool Excluir(T entidade)
         {
@@ -292,7 +292,7 @@ namespace Servico.Base
         internal virtual bool PersistenciaExiste(T entidade)
         {
             // A null key from RetornaCodigoIDEntidade is passed through to VerSeExiste as is.
-            return Persistencia.VerSeExiste(RetornaCodigoIDEntidade(entidade));
+            return PersistenciaEntidade.VerSeExiste(RetornaCodigoIDEntidade(entidade));
         }
         public bool Existe(T entidade)
         {
@@ -316,7 +316,7 @@ namespace Servico.Base
 
         internal virtual bool PersistenciaExiste(object CodigoIDEntidade)
         {
-            return Persistencia.VerSeExiste(CodigoIDEntidade);
+            return PersistenciaEntidade.VerSeExiste(CodigoIDEntidade);
         }
         public bool Existe(object CodigoIDEntidade)
         {
@@ -337,7 +337,7 @@ namespace Servico.Base
 
         internal virtual System.Collections.Generic.List<CodigoNomeModelo> PersistenciaGetList()
         {
-            return Persistencia.GetList();
+            return PersistenciaEntidade.GetList();
         }
 
         public virtual System.Collections.Generic.List<CodigoNomeModelo> GetList()

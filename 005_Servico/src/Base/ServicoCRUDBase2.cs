@@ -91,6 +91,24 @@ namespace Servico.Base
                 return Util.StringVaziaNulaEmBranco(id) ? codigo : id;
         }
 
+        // The persistence hooks each subclass overrides for the operations it offers; like Valida,
+        // an operation the subclass does not offer fails with "Método obrigatório não implementado.".
+        internal virtual T PersistenciaLer(object idCodigoEntidade)
+        {
+            Notificacoes.AdicionaErro("Método obrigatório não implementado.", nameof(PersistenciaLer));
+            return default;
+        }
+        internal virtual string PersistenciaIncluir(T entidade) { return "Método obrigatório não implementado."; }
+        internal virtual string PersistenciaAlterar(T entidade) { return "Método obrigatório não implementado."; }
+        internal virtual string PersistenciaExcluir(T entidade) { return "Método obrigatório não implementado."; }
+        internal virtual bool PersistenciaExiste(T entidade) { return PersistenciaExiste((object)RetornaCodigoIDEntidade(entidade)); }
+        internal virtual bool PersistenciaExiste(object idCodigo) { return PersistenciaLer(idCodigo) != null; }
+        internal virtual System.Collections.Generic.List<CodigoNomeModelo> PersistenciaGetList()
+        {
+            Notificacoes.AdicionaErro("Método obrigatório não implementado.", nameof(PersistenciaGetList));
+            return null;
+        }
+
         public T Ler(object idCodigoEntidade)
         {
             Notificacoes.LimpaErros();

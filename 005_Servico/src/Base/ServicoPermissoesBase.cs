@@ -2,7 +2,6 @@ using Modelo._Util;
 using Modelo.Cadastro;
 using Persistencia.Configuracao;
 using Servico.Ferramenta.Notificacao;
-using Servico.Ferramenta.Notificacao.Base;
 using System;
 
 namespace Servico.Base
@@ -38,8 +37,9 @@ namespace Servico.Base
         /// </summary>
         public ServicoPermissoesBase(string programa, bool gravaErrosEmLog = true, bool gravaAlertasEmLog = true, bool gravaSucessosEmLog = true)
         {
-            Permissoes = CarregaPermissoes(programa);
+            // Notificacoes comes first: CarregaPermissoes records its failures there.
             Notificacoes = new NotificacaoServico(programa, gravaErrosEmLog, gravaAlertasEmLog, gravaSucessosEmLog);
+            Permissoes = CarregaPermissoes(programa);
         }
         #endregion
 

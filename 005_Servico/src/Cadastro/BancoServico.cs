@@ -1,16 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Modelo;
-using Modelo.Acesso;
 using Modelo.Cadastro;
-using Modelo.Exceptions;
 using Modelo.Pesquisa;
 using Modelo._Util;
 using Persistencia;
-using Persistencia.Acesso;
 using Persistencia.Base;
 using Persistencia.Configuracao;
-using Persistencia.Controles;
 using Servico.Base;
 using Modelo.Configuracao;
 using Persistencia.Cadastro;
@@ -134,7 +130,7 @@ namespace Servico.Cadastro
                 if (!PodeAcessar())
                     return null;
 
-                List<Banco> bancos = BancoDAL.Listar(ParametrosPesquisaBanco.FiltrarPorCodigo(codigo, Modelo._Util.Enums.EnumSQLClausulaOperador.Igual), StringConexao);
+                List<Banco> bancos = BancoDAL.Listar(ParametrosPesquisaBanco.FiltrarPorCodigo(codigo, Modelo._Util.Enums.EnumSQLClausulaOperador.Equals), StringConexao);
 
                 // Not finding the code is not an error: null is returned and no notification is
                 // added.
@@ -165,8 +161,8 @@ namespace Servico.Cadastro
                 if (!PodeAcessar())
                     return null;
 
-                // The DAL moves the position forward through the ref argument.
-                return BancoDAL.ListarAPartirLogg(ultimoNumeroProcessado, ref ultimoNumeroAtualizar, (ParametrosPesquisaUsuario)null, StringConexao);
+                // The DAL moves the position forward through the out argument.
+                return BancoDAL.ListarAPartirLogg(ultimoNumeroProcessado, out ultimoNumeroAtualizar, (ParametrosPesquisaUsuario)null, StringConexao);
 
             }
             catch (Exception e)

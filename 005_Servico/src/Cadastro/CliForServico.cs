@@ -1,18 +1,14 @@
 using System;
 using System.Collections.Generic;
-using Modelo.Acesso;
 using Modelo.Cadastro;
 using Modelo.Comercial;
 using Modelo.Configuracao;
-using Modelo.Exceptions;
 using Modelo.Pesquisa;
 using Modelo._Util;
 using Persistencia;
-using Persistencia.Acesso;
 using Persistencia.Base;
 using Persistencia.Cadastro;
 using Persistencia.Configuracao;
-using Persistencia.Controles;
 using Servico.Base;
 
 namespace Servico.Cadastro
@@ -80,7 +76,7 @@ namespace Servico.Cadastro
                 }
 
                 ParametrosPesquisaClifor filtro = new ParametrosPesquisaClifor();
-                filtro.FiltrarPorCodigoCliente(codigoCliente, Modelo._Util.Enums.EnumSQLClausulaOperador.Igual);
+                filtro.FiltrarPorCodigoCliente(codigoCliente, Modelo._Util.Enums.EnumSQLClausulaOperador.Equals);
 
                 List<CliFor> listaRetorno = CliforDAL.Listar(filtro);
 
@@ -192,7 +188,7 @@ namespace Servico.Cadastro
 
                 ParametrosPesquisaClifor parametro = new ParametrosPesquisaClifor();
 
-                parametro.FiltrarPorCNPJCliente(cnpj, Modelo._Util.Enums.EnumSQLClausulaOperador.Igual);
+                parametro.FiltrarPorCNPJCliente(cnpj, Modelo._Util.Enums.EnumSQLClausulaOperador.Equals);
 
                 List<CliFor> clientes = CliforDAL.Listar(parametro);
 
@@ -243,7 +239,7 @@ namespace Servico.Cadastro
                 if (!PodeAcessar())
                     return null;
 
-                return CliforDAL.ListarAPartirLogg(ultimoNumeroProcessado, ref ultimoNumeroAtualizar, filtros);
+                return CliforDAL.ListarAPartirLogg(ultimoNumeroProcessado, out ultimoNumeroAtualizar, filtros);
             }
             catch (Exception e)
             {
@@ -266,7 +262,7 @@ namespace Servico.Cadastro
                 if (!PodeAcessar())
                     return null;
 
-                return CliforDAL.ListarCodigosClientesAPartirLogg(ultimoNumeroProcessado, ref ultimoNumeroAtualizar, filtros);
+                return CliforDAL.ListarCodigosClientesAPartirLogg(ultimoNumeroProcessado, out ultimoNumeroAtualizar, filtros);
             }
             catch (Exception e)
             {

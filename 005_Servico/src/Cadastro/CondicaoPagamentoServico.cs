@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Modelo.Pesquisa;
-using Modelo.Acesso;
 using Modelo.Cadastro;
 using Modelo.Comercial;
-using Modelo.Exceptions;
 using Modelo._Util;
 using Persistencia;
-using Persistencia.Acesso;
 using Persistencia.Base;
 using Persistencia.Configuracao;
 using Persistencia.Comercial;
@@ -96,7 +93,7 @@ namespace Servico.Cadastro
 
 
 
-                List<CondicaoPagamento> retorno = CPGDAL.Lista(null);
+                List<CondicaoPagamento> retorno = CPGDAL.Lista();
 
                 return retorno;
             }
@@ -158,7 +155,7 @@ namespace Servico.Cadastro
                 if (!PodeAcessar())
                     return null;
 
-                return CPGDAL.ListaAPartir(ultimoNumeroProcessado, ref ultimoNumeroAtualizar);
+                return CPGDAL.ListaAPartir(ultimoNumeroProcessado, out ultimoNumeroAtualizar);
             }
             catch (Exception e)
             {

@@ -2,7 +2,6 @@ using Modelo.API.V1.Cadastro;
 using Modelo.Cadastro;
 using Modelo.Configuracao;
 using Servico.Base;
-using Servico.Infraestrutura.Persistencia;
 using System.Collections.Generic;
 
 namespace Servico.Cadastro

@@ -13,7 +13,6 @@ using Modelo.Cadastro;
 using Modelo.Configuracao;
 using Modelo.Financeiro;
 using Modelo.Pesquisa;
-using Modelo.Pesquisa.Parametro;
 
 using Persistencia.Cadastro;
 using Persistencia.Configuracao;

@@ -7,19 +7,11 @@ using Modelo;
 using Modelo.Configuracao;
 using Modelo._Util;
 using Persistencia.Cadastro;
-using Modelo.Sistema;
 using Newtonsoft.Json;
 using Modelo.Pesquisa;
-using static Modelo.Static.Enum;
-using Dominio;
-using Dominio.Comum;
-using Servico.Comercial;
 using Modelo.Comercial;
 using Modelo.API.V1.Cadastro;
-using Modelo.Comum;
-using Servico.Interface.Simulacao;
 using Persistencia.Comercial;
-using Servico.Interface.Cadastro;
 using Modelo.API.V1;
 
 namespace Servico.Cadastro

@@ -132,7 +132,7 @@ namespace Servico.Cadastro
                     return null;
                 }
 
-                ParametrosPesquisaProduto filtro = ParametrosPesquisaProduto.FilrarPorGtinProduto(codigoGtin, CSQLClausulaOperador: EnumSQLClausulaOperador.Igual);
+                ParametrosPesquisaProduto filtro = ParametrosPesquisaProduto.FilrarPorGtinProduto(codigoGtin, clausula: EnumSQLClausulaOperador.Equals);
 
                 List<Produto> listaProds = ProdutoDAL.Listar(filtro);
                 if (listaProds == null || listaProds.Count == 0)
@@ -251,7 +251,7 @@ namespace Servico.Cadastro
                 filtrosProduto = filtrosProduto == null ? ParametrosPesquisaProduto.FiltrarAtivosExportarTodasPlataformas() : filtrosProduto;
                 // Limits the listing to the price table codes with an IN clause. This changes the
                 // caller's filter object.
-                filtrosProduto.InserirCodigoProduto(codigosProdutosEmTabelaPrecos, EnumSQLClausulaOperador.Em);
+                filtrosProduto.InserirCodigoProduto(codigosProdutosEmTabelaPrecos, EnumSQLClausulaOperador.In);
 
                 return Listar(filtrosProduto) ?? new List<Produto>();
             }
@@ -294,7 +294,7 @@ namespace Servico.Cadastro
                 // By this point filtrosProduto has already been checked as non-null, so the new
                 // empty filter is never chosen.
                 filtrosProduto = filtrosProduto == null ? new ParametrosPesquisaProduto() : filtrosProduto;
-                filtrosProduto.InserirCodigoProduto(codigosSelecionados, EnumSQLClausulaOperador.Em);
+                filtrosProduto.InserirCodigoProduto(codigosSelecionados, EnumSQLClausulaOperador.In);
 
                 return Listar(filtrosProduto) ?? new List<Produto>();
             }
@@ -320,7 +320,7 @@ namespace Servico.Cadastro
                     return null;
                 }
 
-                return ProdutoDAL.ListarAPartirLogg(ultimoNumeroProcessado, ref ultimoNumeroAtualizar, filtros) ?? new List<Produto>();
+                return ProdutoDAL.ListarAPartirLogg(ultimoNumeroProcessado, out ultimoNumeroAtualizar, filtros) ?? new List<Produto>();
             }
             catch (Exception ex)
             {
@@ -418,7 +418,7 @@ namespace Servico.Cadastro
                 if (codigosProdutosEmTabelaPrecos == null || codigosProdutosEmTabelaPrecos.Count == 0) return new List<ProdutoResumido>();
 
                 filtrosProduto = filtrosProduto == null ? ParametrosPesquisaProduto.FiltrarAtivosExportarTodasPlataformas() : filtrosProduto;
-                filtrosProduto.InserirCodigoProduto(codigosProdutosEmTabelaPrecos, EnumSQLClausulaOperador.Em);
+                filtrosProduto.InserirCodigoProduto(codigosProdutosEmTabelaPrecos, EnumSQLClausulaOperador.In);
 
                 return ListarResumido(filtrosProduto) ?? new List<ProdutoResumido>();
             }
@@ -468,7 +468,7 @@ namespace Servico.Cadastro
                 if (codigosProdutosEmTabelaPrecos is null) return new List<CodigoNomeModelo>();
 
                 filtrosProduto = filtrosProduto == null ? ParametrosPesquisaProduto.FiltrarAtivosExportarTodasPlataformas() : filtrosProduto;
-                filtrosProduto.InserirCodigoProduto(codigosProdutosEmTabelaPrecos, EnumSQLClausulaOperador.Em);
+                filtrosProduto.InserirCodigoProduto(codigosProdutosEmTabelaPrecos, EnumSQLClausulaOperador.In);
 
                 return ListarCodigoNome(filtrosProduto) ?? new List<CodigoNomeModelo>();
             }
@@ -532,7 +532,7 @@ namespace Servico.Cadastro
             {
                 if (!PodeAcessar()) return null;
 
-                return ProdutoDAL.ListarCodigosProdutosAPartirLogg(ultimoNumeroProcessado, ref ultimoNumeroAtualizar, filtros) ?? new List<string>();
+                return ProdutoDAL.ListarCodigosProdutosAPartirLogg(ultimoNumeroProcessado, out ultimoNumeroAtualizar, filtros) ?? new List<string>();
             }
             catch (Exception ex)
             {
@@ -548,7 +548,7 @@ namespace Servico.Cadastro
             {
                 if (!PodeAcessar()) return null;
 
-                return ProdutoDAL.ListarCodigosEstoqueProdutosAPartirLogg(ultimoNumeroProcessado, ref ultimoNumeroAtualizar, filtros) ?? new List<string>();
+                return ProdutoDAL.ListarCodigosEstoqueProdutosAPartirLogg(ultimoNumeroProcessado, out ultimoNumeroAtualizar, filtros) ?? new List<string>();
             }
             catch (Exception ex)
             {
@@ -843,13 +843,13 @@ namespace Servico.Cadastro
             {
                 if (!PodeAcessar())return null;
 
-                var codigosProdutosImagensLogg = ProdutoImagemDAL.ListarCodigosProdutosAPartirLogg(ultimoNumeroProcessado, ref ultimoNumeroAtualizar, parametros);
+                var codigosProdutosImagensLogg = ProdutoImagemDAL.ListarCodigosProdutosAPartirLogg(ultimoNumeroProcessado, out ultimoNumeroAtualizar, parametros);
                 // A null result from the data layer throws here and is handled by the catch.
                 if (codigosProdutosImagensLogg.Count == 0) return new List<ProdutoImagem>();
 
                 // Replaces any product codes already in the caller's filter with the codes from
                 // the log, and sorts by product so the images for each product come out together.
-                parametros.CodigoProduto.DefineValores(codigosProdutosImagensLogg, EnumSQLClausulaOperador.Em);
+                parametros.CodigoProduto.DefineValores(codigosProdutosImagensLogg, EnumSQLClausulaOperador.In);
                 parametros.CampoOrdenacao = " ProdutosImagens.Produto ";
 
                 var produtosImagens = ProdutoImagemDAL.LerImagensProduto(parametros);
@@ -1059,7 +1059,7 @@ namespace Servico.Cadastro
             {
                 if (!PodeAcessar()) return null;
 
-                return ProdutoAliquotaDAL.ListarAPartirLogg(ultimoNumeroProcessado, ref ultimoNumeroAtualizar, filtros) ?? new List<ProdutoAliquota>();
+                return ProdutoAliquotaDAL.ListarAPartirLogg(ultimoNumeroProcessado, out ultimoNumeroAtualizar, filtros) ?? new List<ProdutoAliquota>();
             }
             catch (Exception ex)
             {
@@ -1075,7 +1075,7 @@ namespace Servico.Cadastro
             {
                 if (!PodeAcessar()) return null;
 
-                return ProdutoAliquotaDAL.ListarCodigosAliquotasAPartirLogg(ultimoNumeroProcessado, ref ultimoNumeroAtualizar, filtros) ?? new List<string>();
+                return ProdutoAliquotaDAL.ListarCodigosAliquotasAPartirLogg(ultimoNumeroProcessado, out ultimoNumeroAtualizar, filtros) ?? new List<string>();
             }
             catch (Exception ex)
             {
@@ -1386,7 +1386,7 @@ namespace Servico.Cadastro
 
                 // How the balance is worked out depends on the business rule setting for balance
                 // checking.
-                return ProdutoDAL.GetDisponivel(Modelo.Configuracao.RegraNegocio.SaldoVerificacao, codigoProduto, codigoFilial);
+                return ProdutoDAL.GetDisponivel(Modelo.Configuracao.RegraNegocio.SaldoVerificacao, codigoProduto, codigoFilial, "");
             }
             catch (Exception ex)
             {

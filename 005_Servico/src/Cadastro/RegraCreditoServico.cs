@@ -2,18 +2,10 @@ using Modelo.API.V1.Cadastro;
 using Modelo.Cadastro;
 using Modelo.Configuracao;
 using Modelo.Pesquisa;
-using Notificacoes = Servico.NotificacaoErro.Notificacoes;
+using Notificacoes = Servico.Ferramenta.Notificacao.NotificacaoServico;
 
 namespace Servico.Cadastro
 {
-    /// <summary>
-    /// Interface de RegraCreditoServico <see cref="RegraCreditoServico"/>
-    /// </summary>
-    interface IRegraCreditoServico : Base.IServicoCRUDBase<RegraCredito>
-    {
-    }
-
-
     /// <summary>
     /// RegraCreditoServico <see cref="IRegraCreditoServico"/>
     /// </summary>

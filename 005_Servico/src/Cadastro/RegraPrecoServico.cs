@@ -1,17 +1,9 @@
 using Modelo.Cadastro;
 using Modelo.Configuracao;
-using Notificacoes = Servico.NotificacaoErro.Notificacoes;
+using Notificacoes = Servico.Ferramenta.Notificacao.NotificacaoServico;
 
 namespace Servico.Cadastro
 {
-    /// <summary>
-    /// Interface de RegraPrecoServico <see cref="RegraPrecoServico"/>
-    /// </summary>
-    internal interface IRegraPrecoServico : Base.IServicoCRUDBase<RegraPreco>
-    {
-    }
-
-
     /// <summary>
     /// RegraPrecoServico <see cref="IRegraPrecoServico"/>
     /// </summary>

@@ -3,18 +3,10 @@ using Modelo.Cadastro;
 using Modelo.Configuracao;
 using Modelo.Pesquisa;
 using Persistencia.Base;
-using Notificacoes = Servico.NotificacaoErro.Notificacoes;
+using Notificacoes = Servico.Ferramenta.Notificacao.NotificacaoServico;
 
 namespace Servico.Cadastro
 {
-    /// <summary>
-    /// Interface de TabelaPrecoServico <see cref="TabelaPrecoServico"/>
-    /// </summary>
-    internal interface ITabelaPrecoServico : Base.IServicoCRUDBase<TabelaPreco>
-    {
-    }
-
-
     /// <summary>
     /// TabelaPrecoServico <see cref="ITabelaPrecoServico"/>
     /// </summary>

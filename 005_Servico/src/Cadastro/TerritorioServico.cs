@@ -1,6 +1,6 @@
 using Modelo.Cadastro;
 using Modelo.Configuracao;
-using Notificacoes = Servico.NotificacaoErro.Notificacoes;
+using Notificacoes = Servico.Ferramenta.Notificacao.NotificacaoServico;
 
 namespace Servico.Cadastro
 {

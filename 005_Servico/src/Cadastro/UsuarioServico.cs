@@ -67,7 +67,7 @@ namespace Servico.Cadastro
                     Notificacoes.AdicionaErro("Parametro 'email' não pode ser nulo, vazio ou com espaço em branco.");
                     return null;
                 }
-                var usuarios = UsuarioDAL.Listar(ParametrosPesquisaUsuario.FiltrarPorEmail(email, EnumSQLClausulaOperador.Igual));
+                var usuarios = UsuarioDAL.Listar(ParametrosPesquisaUsuario.FiltrarPorEmail(email, EnumSQLClausulaOperador.Equals));
 
                 if (usuarios is null)
                 {

@@ -81,7 +81,7 @@ namespace Servico.Cadastro
             {
                 if (!PodeAcessar()) return null;
                 ParametrosPesquisaUsuarioVendedor filtros = new ParametrosPesquisaUsuarioVendedor();
-                filtros.CodigoVendedor = new ValorClausulaSQL(codigoVendedor, EnumSQLClausulaOperador.Igual, "");
+                filtros.CodigoVendedor = new ValorClausulaSQL(codigoVendedor, EnumSQLClausulaOperador.Equals, "");
                 var retorno = Persistencia.Cadastro.UsuarioVendedorDAL.Listar(filtros);
                 if (retorno is null)
                 {

@@ -86,7 +86,7 @@ namespace Servico.Cadastro
                     return null;
                 }
                 if (!PodeAcessar()) return null;
-                List<Vendedor> retorno = VendedorDAL.Listar(ParametrosPesquisaVendedor.FiltrarPorEmail(codigoEmail, EnumSQLClausulaOperador.Igual));
+                List<Vendedor> retorno = VendedorDAL.Listar(ParametrosPesquisaVendedor.FiltrarPorEmail(codigoEmail, EnumSQLClausulaOperador.Equals));
                 if(retorno is null) return null;
                 return retorno[0];
             }

@@ -1,12 +1,7 @@
 using Modelo._Util;
-using Modelo.Acesso;
 using Modelo.Configuracao;
-using Modelo.Seguranca;
 using Persistencia.Configuracao;
-using Persistencia.Seguranca;
-using Servico.Acesso;
 using Servico.Base;
-using Servico.Seguranca;
 using System;
 using System.Collections.Generic;
 

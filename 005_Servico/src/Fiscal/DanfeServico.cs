@@ -5,7 +5,6 @@ using Modelo;
 using Modelo._Util;
 using Persistencia;
 using Servico.Cadastro;
-using Servico.Helper;
 
 namespace Servico.Fiscal {
     public class DanfeServico : Base.ServicoPermissoesBase {
@@ -63,7 +62,7 @@ namespace Servico.Fiscal {
 
                 RetornoDfe retNfe = await servicoNfeClient.AtualizaProtocolo(mv.Filial.CNPJ, arqIni);
 
-                if (retNfe.Resultado == DfeResult.Sucesso) {
+                if (retNfe.Resultado == DfeResult.Ok) {
                     // A successful answer with an empty protocol changes nothing and records no
                     // error.
                     if (!Util.StringVaziaNulaEmBranco(retNfe.NProt)) {
@@ -84,7 +83,7 @@ namespace Servico.Fiscal {
 
                         // If the preview fails, the authorized XML is not saved and no error is
                         // added.
-                        if (retornoConsultaXML.Resultado == DfeResult.Sucesso) {
+                        if (retornoConsultaXML.Resultado == DfeResult.Ok) {
                             retNfe.Xml = retornoConsultaXML.Xml;
                             servicoMVXML.GravaConsistindoRetornoDFEdeMV(retNfe, mv, "XML", 0);
 

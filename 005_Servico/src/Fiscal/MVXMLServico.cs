@@ -7,7 +7,6 @@ using Newtonsoft.Json;
 using NFe.Classes;
 using NFe.Classes.Protocolo;
 using NFe.Utils;
-using NFe.Utils.Email;
 using NFe.Utils.NFe;
 using Persistencia.Cadastro;
 using Servico.Base;
@@ -2342,7 +2341,7 @@ namespace Servico.Fiscal
                 string mensagemErro = $"Erro ao manifestar CIÊNCIA do documento {chaveDfe} da filial {cnpjFilial}. {Environment.NewLine}{ex.Message}";
                 AdicionaErro(mensagemErro, idErro);
                 // Exceptions are turned into an error reply, so callers always receive an object.
-                return new DfeClient.DistribuicaoDFeClient.Modelos.RetornoEventoManifestacaoDfe(mensagemErro, DfeResult.Erro);
+                return new DfeClient.DistribuicaoDFeClient.Modelos.RetornoEventoManifestacaoDfe(mensagemErro, DfeResult.Falha);
             }
         }
         public async System.Threading.Tasks.Task<DfeClient.DistribuicaoDFeClient.Modelos.RetornoEventoManifestacaoDfe> ManifestaRecebimentoAsync(string chaveDfe, string cnpjFilial, string codigoFilial)
@@ -2362,7 +2361,7 @@ namespace Servico.Fiscal
             {
                 string mensagemErro = $"Erro ao manifestar RECEBIMENTO do documento {chaveDfe} da filial {cnpjFilial}. {Environment.NewLine}{ex.Message}";
                 AdicionaErro(mensagemErro, idErro);
-                return new DfeClient.DistribuicaoDFeClient.Modelos.RetornoEventoManifestacaoDfe(mensagemErro, DfeResult.Erro);
+                return new DfeClient.DistribuicaoDFeClient.Modelos.RetornoEventoManifestacaoDfe(mensagemErro, DfeResult.Falha);
             }
         }
         public bool GravaEventoManifestacao(DfeClient.DistribuicaoDFeClient.Modelos.RetornoEventoManifestacaoDfe retorno, string cnpjFilial, string codigoFilial)

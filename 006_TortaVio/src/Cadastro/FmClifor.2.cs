@@ -520,7 +520,7 @@ public partial class FmClifor : Form
             var retornoCep = await apiCep.ConsultaCEPAsync(cepCodigo);
             // Only a successful reply with at least one address is used, and when several are
             // returned only the first one is taken.
-            if (retornoCep is not { Resultado: DfeClient.BoletoClient.Result.Success } || retornoCep.ListaEnderecos == null || retornoCep.ListaEnderecos.Count == 0) return null;
+            if (retornoCep is not { Resultado: DfeClient.BoletoClient.Result.Ok } || retornoCep.ListaEnderecos == null || retornoCep.ListaEnderecos.Count == 0) return null;
 
             Modelo.Cadastro.CEP cep = new();
             cep.Id = retornoCep!.ListaEnderecos[0].Cep;

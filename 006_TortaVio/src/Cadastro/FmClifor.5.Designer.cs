@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using Syncfusion.Windows.Forms.Tools;
 using BoletoNetCore;
-using Core.Json;
 using Modelo;
 using Modelo.Financeiro;
 using Persistencia;

@@ -8,10 +8,8 @@ using Modelo;
 using Modelo.Cadastro;
 using TortaVio._Util;
 using Persistencia.Cadastro;
-using Persistencia.Tributos;
 using Syncfusion.Drawing;
 using System.Data;
-using Pessoa;
 
 
 namespace TortaVio.Cadastro

@@ -1,10 +1,10 @@
 using Modelo._Util;
 using Persistencia.Cadastro;
 using Persistencia.Configuracao;
+using MemoriaDAL = Persistencia.Cadastro.MemoriaDAL;
 using System;
 using System.Windows.Forms;
 using TortaVio._Util;
-using TortaVio.Menu.Gestao;
 using  Modelo.Cadastro;
 using  CtaReceberDAL = Persistencia.Financa.CtaReceberDAL;
 using  SfDataGrid =    Syncfusion.WinForms.DataGrid.SfDataGrid;
@@ -31,7 +31,7 @@ public partial class FmClifor : Form
     private bool cadastroAuto = false;
     private  bool inclusao = false;
     private readonly  CliFor recebido = new();
-    private readonly  CliFor clifor = new();
+    private CliFor clifor = new();
     private  string codigoRecebido ="";
     private string tipoEnderecoIniciante = "C";
 

@@ -6,6 +6,7 @@ using Modelo;
 using Modelo.Cadastro;
 using Persistencia.Cadastro;
 using Persistencia.Configuracao;
+using MemoriaDAL = Persistencia.Cadastro.MemoriaDAL;
 
 namespace TortaVio.Cadastro
 {

@@ -1,10 +1,11 @@
 using System;
-using System.Data.SqlClient;
+using Microsoft.Data.SqlClient;
 using System.Drawing;
 using System.Windows.Forms;
 using Modelo.Cadastro;
 using Modelo._Util;
 using Persistencia.Configuracao;
+using MemoriaDAL = Persistencia.Cadastro.MemoriaDAL;
 using Persistencia.Cadastro;
 using Persistencia.Cofiguracao;
 using System.Drawing.Imaging;

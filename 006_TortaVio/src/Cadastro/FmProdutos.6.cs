@@ -2,25 +2,18 @@ using Modelo;
 using Modelo.Cadastro;
 using Modelo.Comercial;
 using Modelo.Configuracao;
-using Modelo.Estatisticas;
-using Modelo.Ferramentas;
 using Modelo.Financeiro;
 using Modelo.Producao;
-using Modelo.Rastreabilidade;
 
 using Persistencia;
 using Persistencia.Cadastro;
 using Persistencia.Cofiguracao;
 using Persistencia.Comercial;
-using Persistencia.Estatisticas;
-using Persistencia.Ferramentas;
 using Persistencia.Financeiro;
 using Persistencia.Producao;
-using Persistencia.Rastreabilidade;
 
 using Servico;
 using Servico.Cadastro;
-using Servico.Financeiro;
 
 using Syncfusion.WinForms.DataGrid.Styles;
 
@@ -33,14 +26,9 @@ using TortaVio.Cadastro;
 using TortaVio.Comercial;
 using TortaVio.Configuracao;
 using TortaVio.Estatisticas;
-using TortaVio.Exportar;
 using TortaVio.Ferramentas;
 using TortaVio.Financeiro;
-using TortaVio.Gerenciador;
-using TortaVio.Gerenciador.Auditoria;
-using TortaVio.Importacao;
 using TortaVio.Producao;
-using TortaVio.Rastreabilidade;
 using TortaVio.Relatorio.LeiauteEProgramacaoLojas;
 using TortaVio.Relatorios;
 using TortaVio.Relatorios.Cadastro;

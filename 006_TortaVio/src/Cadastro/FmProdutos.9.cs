@@ -6,7 +6,6 @@ using TortaVio._Util;
 using Modelo._Util;
 using Modelo.Configuracao;
 using Persistencia.Cofiguracao;
-using Modelo.Auxiliar;
 
 namespace TortaVio.Cadastro
 {

@@ -3,12 +3,11 @@ using AdvancedDataGridView;
 using FastReport;
 using Modelo;
 using Modelo.Cadastro;
-using Modelo.Estoque;
-using Modelo.Extrato;
 using Persistencia;
 using Persistencia.Cadastro;
 using Persistencia.Comercial;
 using Persistencia.Configuracao;
+using MemoriaDAL = Persistencia.Cadastro.MemoriaDAL;
 using Syncfusion.Data.Extensions;
 using Syncfusion.Windows.Forms.Tools;
 using System;
@@ -182,8 +181,6 @@ namespace TortaVio.Comercial
         int dias = 1;
         IList<ProdutoGiro> produtos = new List<ProdutoGiro>();
         IList<ProdutoGiro> reposicoes = new List<ProdutoGiro>();
-
-        private System.ComponentModel.IContainer components = null;
 
         public FmComprasNegociacao()
         {

@@ -1,7 +1,7 @@
 #region Using Directives
 
 using System;
-using System.Data.SqlClient;
+using Microsoft.Data.SqlClient;
 using System.Windows.Forms;
 
 using Syncfusion;
@@ -12,16 +12,12 @@ using Modelo;
 
 using Modelo.Cadastro;
 using Persistencia.Cadastro;
-using Modelo.Compras;
-using Persistencia.Compras;
 using Modelo.Comercial;
 using Persistencia.Comercial;
 using Modelo.Contabil;
 using Persistencia.Contabil;
 using Modelo.Fiscal;
 using Persistencia.Fiscal;
-using Modelo.Estoque;
-using Persistencia.Estoque;
 using Modelo.Patrimonio;
 using Persistencia.Patrimonio;
 
@@ -809,5 +805,29 @@ namespace TortaVio.Comercial
 			CmVerbaParcela.Text = CmVerbaLista.SelectedItems[0].SubItems[1].Text;
             CmVerbaItem.Focus();
 		} 
+
+		/// <summary>
+		/// Puts the chosen file's path in the attachment field.
+		/// </summary>
+		private void CmSelecionarArquivo_Click( System.Object sender, System.EventArgs e )
+        {
+			string[] arquivos = TortaVio._Util.UtilTortaVio.SelecionaArquivo("Todos|*.*", "");
+			if (arquivos != null) CmArquivoAnexo.Text = arquivos[0];
+            CmArquivoAnexo.Focus();
+		} 
+
+		/// <summary>
+		/// Opens the attachment's file with the program the system gives it.
+		/// </summary>
+		private void CmVisualizarArquivo_Click( System.Object sender, System.EventArgs e )
+        {
+			try { System.Diagnostics.Process.Start(CmArquivoAnexo.Text.Trim()); }
+			catch (Exception ex) { MessageBox.Show(Name + " - Falha ao abrir o arquivo anexo.\n" + ex.Message, "Erro", MessageBoxButtons.OK, MessageBoxIcon.Error); }
+		} 
+
+        private void EvPularCamposDataDateTimePicker(object sender, EventArgs e)
+        {
+            TortaVio._Util.UtilTortaVio.HabilitaPularCamposDataDateTimePicker();
+        }
 	}
 }

@@ -1,5 +1,4 @@
 using Persistencia._Util;
-using Persistencia.Administracao;
 using Persistencia.Cadastro;
 using Persistencia.Comercial;
 using System;

@@ -9,6 +9,7 @@ using Modelo.Configuracao;
 using Persistencia;
 using Persistencia.Cadastro;
 using Persistencia.Configuracao;
+using MemoriaDAL = Persistencia.Cadastro.MemoriaDAL;
 using static TortaVio._Util.UtilTortaVio;
 
 namespace TortaVio.Comercial

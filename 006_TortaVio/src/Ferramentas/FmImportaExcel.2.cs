@@ -1,12 +1,10 @@
 using Microsoft.Office.Interop.Excel;
 using Modelo.Cadastro;
-using Modelo.Configurador;
 using Persistencia.Cadastro;
 using System;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using TortaVio.Util;
 
 namespace TortaVio.Ferramentas;
 

@@ -315,5 +315,27 @@ namespace TortaVio.Ferramentas
         }
 
         #endregion
+
+        private System.Windows.Forms.Button CmSair;
+        private System.Windows.Forms.Button CmImportar;
+        private System.Windows.Forms.TextBox CmArquivo;
+        private System.Windows.Forms.Label label3;
+        private System.Windows.Forms.ProgressBar CmProgresso;
+        private System.Windows.Forms.GroupBox groupBox2;
+        private System.Windows.Forms.RadioButton CmCest;
+        private System.Windows.Forms.RadioButton CmNCM;
+        private System.Windows.Forms.RadioButton CmMarcas;
+        private System.Windows.Forms.RadioButton CmProdutosMitra;
+        private System.Windows.Forms.RadioButton CmCategorias;
+        private System.Windows.Forms.RadioButton CmUnidades;
+        private System.Windows.Forms.RadioButton CmProdutos;
+        private System.Windows.Forms.RadioButton CmClifor;
+        private System.Windows.Forms.RadioButton CmPlano;
+        private System.Windows.Forms.OpenFileDialog CmOpenFileDialog;
+        private System.Windows.Forms.Button CmBuscaArquivo;
+        private System.Windows.Forms.Label label4;
+        private System.Windows.Forms.TextBox CmPrimeiraLinha;
+        private System.Windows.Forms.ProgressBar CmProgressoGravados;
+        private System.Windows.Forms.RichTextBox CmObs;
     }
 }

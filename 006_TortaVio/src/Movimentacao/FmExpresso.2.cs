@@ -6,6 +6,7 @@ using Persistencia.Cadastro;
 using Persistencia.Financeiro;
 using Persistencia.Comercial;
 using Persistencia.Configuracao;
+using MemoriaDAL = Persistencia.Cadastro.MemoriaDAL;
 
 using Modelo.Cadastro;
 

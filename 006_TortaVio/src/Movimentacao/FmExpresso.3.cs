@@ -1,5 +1,4 @@
 using Modelo;
-using Persistencia._Padrao;
 using Persistencia.Cadastro;
 using Servico;
 using System;

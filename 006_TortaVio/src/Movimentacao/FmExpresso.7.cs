@@ -6,14 +6,8 @@ using Modelo.Cadastro;
 using Modelo.Configuracao;
 using Modelo.Configuracao.Enums;
 using Modelo.Financeiro;
-using Modelo.lixo;
-using Modelo.Movimentacao;
-using Modelo.Nfe;
-using Modelo.NFSe;
 using NFe.Utils.Email;
 using TortaVio.Configuracao;
-using TortaVio.Imagens;
-using TortaVio.Movimentacao.NFe;
 using Persistencia.Cofiguracao;
 using System;
 using System.Data;
@@ -29,10 +23,8 @@ using System.Windows.Forms;
 using TortaVio._Util;
 using Syncfusion.WinForms.Controls;
 using Syncfusion.WinForms.DataGrid;
-using Modelo.Servico.NFSe;
 using SF = System.Windows.Forms;
 using Servico;
-using Modelo.Servico;
 
 
 namespace TortaVio.Movimentacao

@@ -10,8 +10,6 @@ using Syncfusion.WinForms.DataGrid.Styles;
 using Syncfusion.WinForms.Input;
 using Syncfusion.WinForms.Input.Events;
 using Syncfusion.Windows.Forms.Tools;
-using TortaVio.Modelo;
-using static TortaVio.AjustaPedido;
 using TortaVio.Properties;
 using Convert = System.Convert;
 using Image = System.Drawing.Image;

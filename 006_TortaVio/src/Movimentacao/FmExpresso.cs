@@ -1,15 +1,11 @@
 using Persistencia;
 using Relatorio;
-using Servico.Email;
-using Servico.Estoque;
 using Servico.Fiscal;
-using Servico.Pdv;
-using Servico.Suprimentos;
 using Syncfusion.WinForms.DataGrid.Styles;
+using Modelo.Cadastro;
 using System.Data;
 using System.Security.Cryptography;
 using System.Windows.Forms;
-using TortaVio.Modelo.Cadastro;
 
 namespace TortaVio.Movimentacao
 {

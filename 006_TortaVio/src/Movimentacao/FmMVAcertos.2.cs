@@ -2,13 +2,11 @@ using System;
 using System.Windows.Forms;
 using Modelo;
 using Modelo._Util;
-using Modelo.Classes;
 using Modelo.Cadastro;
 using TortaVio._Util;
 using Persistencia;
 using Persistencia.Cadastro;
 using Persistencia.Comercial;
-using Persistencia.Pesquisa;
 using TortaVio.Pesquisa;
 
 namespace TortaVio.Movimentacao

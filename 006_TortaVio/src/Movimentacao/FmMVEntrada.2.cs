@@ -9,8 +9,6 @@ using Modelo.Cadastro;
 using System.Numerics;
 using TortaVio.Pesquisa;
 using FastReport;
-using Persistencia._Plugins;
-using Modelo.Movimento;
 using TortaVio.Configuracao;
 using Relatorio;
 using TortaVio.Relatorio;

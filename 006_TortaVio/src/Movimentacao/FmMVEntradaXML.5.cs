@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using System.Data.SqlClient;
+using Microsoft.Data.SqlClient;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Persistencia.Cadastro;

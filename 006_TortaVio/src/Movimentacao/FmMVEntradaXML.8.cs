@@ -17,8 +17,6 @@ namespace TortaVio.Movimentacao
 {
     public partial class FmMVEntradaXML : Form
     {
-        private ErrorProvider CmErro;
-
         /// <summary>
         /// Fills the item grid from the stored entry and pairs each row with the invoice detail
         /// whose cProd matches the item's CodExternoProduto, after trimming both. Only the first

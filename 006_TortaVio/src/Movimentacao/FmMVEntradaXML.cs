@@ -4,14 +4,12 @@ using System.Collections.Generic;
 using Microsoft.Data.SqlClient;
 using Syncfusion.Windows.Forms;
 using static System.Net.Mime.MediaTypeNames;
-using Modelo.FinanceiroCP;
 using Modelo.Comercial;
 using Modelo.Cadastro;
 using NFe.Utils;
 using Persistencia.Cadastro;
 using TortaVio._Util;
 using Modelo._Util;
-using Modelo.EstoqueMV;
 using MDFe.Classes;
 
 namespace TortaVio.Movimentacao

@@ -6,7 +6,6 @@ using Microsoft.Data.SqlClient;
 using Persistencia._Util;
 using FiscalBr.EFDFiscal;
 using Spire.Barcode;
-using System.Data.SqlClient;
 using ComboBox = System.Windows.Forms.ComboBox;
 using QRCoder;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement.Window;

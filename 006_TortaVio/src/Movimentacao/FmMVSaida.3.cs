@@ -10,7 +10,6 @@ using Persistencia.Cadastro;
 using Relatorio;
 using Servico;
 using Servico.Cadastro;
-using Servico.Financeiro;
 using System;
 using System.Collections.Generic;
 using System.Collections;

@@ -684,5 +684,61 @@ namespace TortaVio.Movimentacao
                 }
             }
         }
+
+        private void CmSair_Click(object sender, EventArgs e) => Close();
+
+        private void EvPularCamposDataDateTimePicker(object sender, EventArgs e)
+        {
+            UtilTortaVio.HabilitaPularCamposDataDateTimePicker();
+        }
+
+        /// <summary>
+        /// Saves the starting values for this user and screen under the keys fm_Load reads.
+        /// </summary>
+        private void BtMemoria_Click(object sender, EventArgs e)
+        {
+            Memoria memoria = new Memoria(Comum.CodUsuario, Name);
+            memoria.Memorias.Add(new Tupla { C1 = "Filial", C2 = CmFilialInicial.SelectedValue?.ToString() ?? "" });
+            memoria.Memorias.Add(new Tupla { C1 = "Serie", C2 = CmSeriesInicial.SelectedValue?.ToString() ?? "" });
+            memoria.Memorias.Add(new Tupla { C1 = "Operacao", C2 = CmOperacaoInicial.SelectedValue?.ToString() ?? "" });
+            memoria.Memorias.Add(new Tupla { C1 = "CCusto", C2 = TbCCustoInicial.Text.Trim() });
+            memoria.Memorias.Add(new Tupla { C1 = "Natureza", C2 = CmNaturezaInicial.SelectedValue?.ToString() ?? "" });
+            memoria.Memorias.Add(new Tupla { C1 = "Agente", C2 = TbClienteInicial.Text.Trim() });
+            memoria.Memorias.Add(new Tupla { C1 = "Vendedor", C2 = CmVendedorInicial.SelectedValue?.ToString() ?? "" });
+            memoria.Memorias.Add(new Tupla { C1 = "EmitirNota", C2 = CkEmitirNotaInicial.Checked ? "S" : "N" });
+            memoria.Memorias.Add(new Tupla { C1 = "EmitirBoleto", C2 = CkEmitirBoletoInicial.Checked ? "S" : "N" });
+            memoria.Memorias.Add(new Tupla { C1 = "CPG", C2 = CmCPGInicial.SelectedValue?.ToString() ?? "" });
+            Persistencia.Cadastro.MemoriaDAL.Gravar(memoria);
+        }
+
+        private void CmClienteInicial_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode.ToString().Trim() == "F1")
+            {
+                Comum.PesquisaColuna1 = "";
+                using var frm = new Pesquisa.FmCliforPesq();
+                frm.ShowDialog();
+                if (Comum.PesquisaColuna1 != "")
+                {
+                    TbClienteInicial.Text = Comum.PesquisaColuna1;
+                }
+            }
+        }
+
+        private void CmClienteInicial_Leave(object sender, EventArgs e)
+        {
+            Modelo.Cadastro.CliFor cliFor = new Modelo.Cadastro.CliFor();
+            cliFor.Codigo = TbClienteInicial.Text.ToUpper().Trim();
+            Persistencia.Cadastro.CliforDAL.Ler(cliFor);
+            TbClienteInicialNome.Text = cliFor.Nome;
+        }
+
+        private void TbCCustoInicial_Leave(object sender, EventArgs e)
+        {
+            Modelo.Cadastro.CCusto cCusto = new Modelo.Cadastro.CCusto();
+            cCusto.Codigo = TbCCustoInicial.Text;
+            Persistencia.Cadastro.CCustoDAL.Ler(cCusto);
+            TbCCustoInicialNome.Text = cCusto.Nome;
+        }
     }
 }

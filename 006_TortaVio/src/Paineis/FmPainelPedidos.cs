@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Data;
-using System.Data.SqlClient;
 using Microsoft.Data.SqlClient;
 using System.Drawing;
 using Syncfusion.WinForms.DataGrid.Events;
@@ -1035,6 +1034,8 @@ namespace TortaVio.Paineis
             }
         }
 
-        #endregion ============================================================================= Inclusão 
+        #endregion ============================================================================= Inclusão
+
+        private void BtSair_Click(object sender, EventArgs e) => Close();
     }
 }

@@ -8,6 +8,7 @@ using Modelo.Configuracao;
 using Persistencia.Cadastro;
 using Persistencia.Cofiguracao;
 using Persistencia.Configuracao;
+using MemoriaDAL = Persistencia.Cadastro.MemoriaDAL;
 using TortaVio._Util;
 
 namespace TortaVio.Pedidos

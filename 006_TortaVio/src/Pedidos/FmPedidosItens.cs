@@ -7,6 +7,7 @@ using Modelo._Util;
 using Modelo.Cadastro;
 using Persistencia.Cadastro;
 using Persistencia.Configuracao;
+using MemoriaDAL = Persistencia.Cadastro.MemoriaDAL;
 using Syncfusion.WinForms.DataGrid;
 using TortaVio.Movimentacao;
 using TortaVio.Pesquisa;

@@ -1,7 +1,6 @@
 using Modelo.Cadastro;
 using Modelo.Comercial;
 using Modelo.Financeiro;
-using Modelo.Nfe;
 using System;
 using System.Windows.Forms;
 

@@ -597,5 +597,10 @@ namespace TortaVio.Pedidos
                 TbCliente.Text = Modelo.Cadastro.Comum.PesquisaColuna1;
             }
         }
+
+        private void EvPularCamposDataDateTimePicker(object sender, EventArgs e)
+        {
+            UtilTortaVio.HabilitaPularCamposDataDateTimePicker();
+        }
     }
 }

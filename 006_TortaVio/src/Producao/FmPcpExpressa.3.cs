@@ -1,15 +1,6 @@
 using Modelo.Cadastro;
 using Modelo.Fiscal;
-using Modelo.Frota;
-using Modelo.Logistica;
 using Modelo.Producao;
-using Modelo.RetornoComando;
-using Modelo.RetornoSefaz;
-using Modelo.Sistema;
-using Modelo.Tributacao;
-using Modelo.Tributos;
-using Modelo.WebService;
-using Modelo.Zip;
 using Modelo._Util;
 using Persistencia._Util;
 using Persistencia.Cadastro;
@@ -496,17 +487,17 @@ namespace TortaVio.Producao
                         PedidoDAL.GravarApontamentos(pedidoApontamento);
                         // promover o item caso existam promoções em aberto
                         int nroItem = int.Parse(CmItem.Text);
-                        foreach (PedidoItem item in pedido.Itens)
+                        foreach (PedidoItem itemPedido in pedido.Itens)
                         {
-                            if (item.Item == nroItem)
+                            if (itemPedido.Item == nroItem)
                             {
-                                if (item.Tipo == "B")
+                                if (itemPedido.Tipo == "B")
                                 {
                                     decimal qtdProduzida = decimal.Parse(CmQuantProduzida.Text);
-                                    if (item.QPedida <= qtdProduzida)
+                                    if (itemPedido.QPedida <= qtdProduzida)
                                     {
-                                        PedidoDAL.Promover(nroPedido, item.Seq, "P", nroItem);
-                                        atualizacaoPedido = "Item " + nroItem.ToString() + " do pedido promovido para normal: " + item.CodAlternativo.Trim() + " " + item.Nome.Trim();
+                                        PedidoDAL.Promover(nroPedido, itemPedido.Seq, "P", nroItem);
+                                        atualizacaoPedido = "Item " + nroItem.ToString() + " do pedido promovido para normal: " + itemPedido.CodAlternativo.Trim() + " " + itemPedido.Nome.Trim();
                                     }
                                 }
                             }

@@ -731,5 +731,6 @@ namespace TortaVio.Producao
             }
         }
 
+        private void BtSair_Click(object sender, EventArgs e) => Close();
     }
 }

@@ -696,6 +696,8 @@ namespace TortaVio.Producao
 			}
 		}
         #endregion
+
+        private void BtSair_Click(object sender, EventArgs e) => Close();
     }
 
 }

@@ -15,7 +15,6 @@ using Syncfusion.WinForms.Input.Enums;
 using Syncfusion.WinForms.DataGrid;
 
 using QRCoder;
-using Modelo.dfe;
 using TortaVio.Relatorios;
 using Syncfusion.DataSource.Extensions;
 
@@ -23,54 +22,6 @@ namespace TortaVio.Producao
 {
     public partial class FmPcpOS : Form
     {
-        /// <summary>
-        /// Form state holds the order being edited in os; every add, change and remove below works
-        /// on os.Fases in memory, and Mostragem(os) redraws it after each change.
-        /// </summary>
-        private ErrorProvider CmErro;
-        private ComboBox CmFaseCCustos;
-        private ComboBox CmFaseDestino;
-        private TextBox CmFaseProdutoNome;
-        private TextBox CmFaseProduto;
-        private TextBox CmFaseQuantidade;
-        private TextBox CmFaseNome;
-        private TextBox CmFaseCodigo;
-        private TextBox CmInsumoOrdem;
-        private Button CmInsumoExcluir;
-        private ComboBox CmInsumoOrigem;
-        private TextBox CmInsumoProdutoNome;
-        private TextBox CmInsumoProduto;
-        private Label CmInsumoUnidade;
-        private TextBox CmInsumoQuantidade;
-        private TextBox CmInsumoFaseNome;
-        private TextBox CmInsumoFase;
-        private Button CmInsumoEditar;    
-        private TextBox CmOperacaoOrdem;
-        private Button CmOperacaoExcluir;
-        private TextBox CmOperacaoDescricao;
-        private TextBox CmOperacaoMinutos;
-        private TextBox CmOperacaoFaseNome;
-        private TextBox CmOperacaoFase;
-        private Button CmOperacaoEditar;
-        private Button CmModeloExcluir;
-        private ComboBox CmModeloFase;
-        private TextBox CmModeloFaseNome;
-        private TextBox CmCodigoFaseModelo;
-        private Button CmModeloEditar;
-        private Button CmSair;
-        private TextBox CmModeloTitulo;
-        private TextBox CmTerceiroTexto;
-        private TextBox CmSegundoTexto;
-        private TextBox CmPrimeiroTexto;
-        private SfDataGrid GridRequisicoes;
-        /// <summary>
-        /// Cost center of the last phase saved through CmFaseEditar_Click. It is stamped on an
-        /// insumo that replaces an existing one; a newly added insumo takes its phase's own cost
-        /// center instead.
-        /// </summary>
-        private string? ccustoInicial;
-        private PcpOS os;
-
         /// <summary>
         /// Adds a phase or updates the one whose trimmed code matches the typed code. When the
         /// phase already exists, the same object is changed in place, so its insumos, operations

@@ -13,7 +13,7 @@ using Persistencia.Cadastro;
 using Persistencia.Producao;
 using Persistencia.Cofiguracao;
 using Persistencia.Configuracao;
-using TortaVio.Pcp;
+using MemoriaDAL = Persistencia.Cadastro.MemoriaDAL;
 using TortaVio.Pesquisa;
 
 namespace TortaVio.Producao
@@ -723,6 +723,11 @@ namespace TortaVio.Producao
         /// delete.
         /// </summary>
         private Modelo.Cadastro.Permissao permissao = new Modelo.Cadastro.Permissao();
+        /// <summary>
+        /// Cost center of the last phase saved through CmFaseEditar_Click. It is stamped on an
+        /// insumo that replaces an existing one; a newly added insumo takes its phase's own cost
+        /// center instead.
+        /// </summary>
         private string ccustoInicial = "";
         private List<Modelo.Configuracao.CodigoNomeModelo> modelosFase = new List<Modelo.Configuracao.CodigoNomeModelo>();
         /// <summary>
@@ -736,5 +741,12 @@ namespace TortaVio.Producao
         /// </summary>
         private int numeroInicial = 0;
         private System.ComponentModel.IContainer components = null;
+
+        private void cmSair_Click(object sender, EventArgs e) => Close();
+
+        private void EvPularCamposDataDateTimePicker(object sender, EventArgs e)
+        {
+            UtilTortaVio.HabilitaPularCamposDataDateTimePicker();
+        }
     }
 }

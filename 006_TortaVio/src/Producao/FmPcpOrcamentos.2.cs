@@ -2,7 +2,10 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using Modelo;
+using Modelo.Cadastro;
+using Modelo.Comercial;
 using Persistencia;
+using Syncfusion.WinForms.DataGrid.Events;
 
 
 namespace TortaVio.Producao
@@ -606,6 +609,171 @@ namespace TortaVio.Producao
 
             GridSolicitacoes.DataSource = null;
             GridSolicitacoes.DataSource = orcamento.Solicitacoes;
+        }
+
+        private void BtSair_Click(object sender, EventArgs e) => Close();
+
+        private void GridItens_CurrentCellKeyUp(object sender, CurrentCellKeyEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Defines the grid columns once. MappingName must match a property of the bound items;
+        /// dotted names such as Produto.Codigo read a nested property.
+        /// </summary>
+        private void Montagem()
+        {
+            GridItens.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Ordem", HeaderText = "Ordem", Width = 60, AllowEditing = false });
+            GridItens.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Produto.Codigo", HeaderText = "Produto", Width = 110, AllowEditing = false });
+            GridItens.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "ProdutoNome", HeaderText = "Nome", Width = 300, AllowEditing = false });
+            GridItens.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Natureza", HeaderText = "Natureza", Width = 60, AllowEditing = false });
+            GridItens.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Quantidade", HeaderText = "Quantidade", Width = 100, AllowEditing = false, Format = "N4" });
+            GridItens.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "QuantidadeTerc", HeaderText = "Q Terceiros", Width = 100, AllowEditing = false, Format = "N4" });
+            GridItens.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "QuantidadeDisponivel", HeaderText = "Disponível", Width = 100, AllowEditing = false, Format = "N4" });
+            GridItens.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "QuantidadeFalta", HeaderText = "Falta", Width = 100, AllowEditing = false, Format = "N4" });
+            GridItens.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "QuantidadeAChegar", HeaderText = "A Chegar", Width = 100, AllowEditing = false, Format = "N4" });
+            GridItens.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "VrUnitario", HeaderText = "Preço", Width = 100, AllowEditing = false, Format = "N4" });
+            GridItens.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Valor", HeaderText = "Valor", Width = 100, AllowEditing = false, Format = "N2" });
+            GridSolicitacoes.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Id", HeaderText = "Id", Width = 60, AllowEditing = false, Format = "N0" });
+            GridSolicitacoes.Columns.Add(new Syncfusion.WinForms.DataGrid.GridDateTimeColumn() { MappingName = "DataNecessidade", HeaderText = "Necessidade", Width = 90, AllowEditing = false });
+            GridSolicitacoes.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "ProdutoCod", HeaderText = "Produto", Width = 110, AllowEditing = false });
+            GridSolicitacoes.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "ProdutoNome", HeaderText = "Nome", Width = 300, AllowEditing = false });
+            GridSolicitacoes.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Quantidade", HeaderText = "Quantidade", Width = 100, AllowEditing = false, Format = "N4" });
+            GridSolicitacoes.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CCustoCod", HeaderText = "C Custo", Width = 80, AllowEditing = false });
+            GridSolicitacoes.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "LiberacaoNome", HeaderText = "Liberação", Width = 90, AllowEditing = false });
+        }
+
+        /// <summary>
+        /// Recomputes stock, shortage and incoming quantity of every line, as a line edit does:
+        /// available stock and shortage only for material products ("M"), shortage never below 0.
+        /// </summary>
+        private void CalcularFaltas(Modelo.Producao.PcpOrcamento orcamento)
+        {
+            foreach (Modelo.Producao.PcpOrcamentoItem item in orcamento.Itens)
+            {
+                item.QuantidadeDisponivel = 0.0M;
+                item.QuantidadeFalta = 0.0M;
+                if (item.Produto.Natureza == "M")
+                {
+                    item.QuantidadeDisponivel = Persistencia.Cadastro.ProdutoDAL.GetDisponivel(Modelo.Configuracao.RegraNegocio.SaldoVerificacao, item.Produto.Codigo, orcamento.CodFilial, orcamento.CodCCusto);
+                    item.QuantidadeFalta = item.Quantidade - item.QuantidadeTerc - item.QuantidadeDisponivel;
+                }
+                item.QuantidadeAChegar = Persistencia.Cadastro.PedidoDAL.GetAChegar(item.Produto.Codigo.Trim());
+                if (item.QuantidadeFalta < 0) item.QuantidadeFalta = 0;
+            }
+        }
+
+        /// <summary>
+        /// Saves the Memoria tab's choices for this user and screen under the keys fm_Load reads.
+        /// </summary>
+        private void BtGravarMemoria_Click(object sender, EventArgs e)
+        {
+            Memoria memoria = new Memoria(Comum.CodUsuario, Name);
+            memoria.Memorias.Add(new Tupla { C1 = "Filial", C2 = CbFilialInicial.SelectedValue?.ToString() ?? "" });
+            memoria.Memorias.Add(new Tupla { C1 = "Tipo", C2 = CmTipo.SelectedValue?.ToString() ?? "" });
+            memoria.Memorias.Add(new Tupla { C1 = "Cliente", C2 = TbClienteInicial.Text.Trim() });
+            memoria.Memorias.Add(new Tupla { C1 = "Vendedor", C2 = CbVendedorInicial.SelectedValue?.ToString() ?? "" });
+            memoria.Memorias.Add(new Tupla { C1 = "Corretor", C2 = TbCorretorInicial.Text.Trim() });
+            memoria.Memorias.Add(new Tupla { C1 = "Produto", C2 = CmProduto.Text.Trim() });
+            memoria.Memorias.Add(new Tupla { C1 = "Modelo", C2 = CbModeloInicial.SelectedValue?.ToString() ?? "" });
+            memoria.Memorias.Add(new Tupla { C1 = "Condicao", C2 = CbCondicaoInicial.SelectedValue?.ToString() ?? "" });
+            memoria.Memorias.Add(new Tupla { C1 = "Operacao", C2 = CbOperacaoInicial.SelectedValue?.ToString() ?? "" });
+            memoria.Memorias.Add(new Tupla { C1 = "CCusto", C2 = CbCCustoInicial.SelectedValue?.ToString() ?? "" });
+            Persistencia.Cadastro.MemoriaDAL.Gravar(memoria);
+        }
+
+        /// <summary>
+        /// Proposes one purchase request for each line short of stock, for the missing quantity
+        /// less what is already on its way.
+        /// </summary>
+        private void BtCalcularSolicitacoes_Click(object sender, EventArgs e)
+        {
+            orcamento.Solicitacoes.Clear();
+            foreach (Modelo.Producao.PcpOrcamentoItem item in orcamento.Itens)
+            {
+                decimal quantidade = item.QuantidadeFalta - item.QuantidadeAChegar;
+                if (quantidade <= 0) continue;
+                orcamento.Solicitacoes.Add(new CompraSolicitacao
+                {
+                    ProdutoCod = item.Produto.Codigo.Trim(),
+                    ProdutoNome = item.ProdutoNome,
+                    Unidade = item.Produto.Unidade,
+                    Quantidade = quantidade,
+                    VrUnitario = item.VrUnitario,
+                    CCustoCod = orcamento.CodCCusto,
+                    CodFilial = orcamento.CodFilial,
+                    Origem = "ORC",
+                    Observacao = "Orçamento " + orcamento.Id
+                });
+            }
+            Mostragem(orcamento);
+        }
+
+        /// <summary>
+        /// Records the proposed purchase requests; the first failure stops and is shown.
+        /// </summary>
+        private void BtGravarSolicitacoes_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                foreach (CompraSolicitacao solicitacao in orcamento.Solicitacoes)
+                    if (solicitacao.Id == 0) Persistencia.Comercial.CompraSolicitacaoDAL.Incluir(solicitacao);
+                Mostragem(orcamento);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(Name + " - Falha na gravação das solicitações. " + "\n " + ex.Message, "Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>
+        /// Runs the chosen function and then resets the selector to its caption. Copying keeps
+        /// the lines and clears the number, so the next save records a new quote.
+        /// </summary>
+        private void CbFuncoes_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            string escolha = CmFuncoes.SelectedItem?.ToString() ?? "";
+            if (escolha == "Autorização") CmAutorizar_Click(sender, e);
+            if (escolha == "Emissão") CmImprimir_Click(sender, e);
+            if (escolha == "Copiar")
+            {
+                orcamento.Id = 0;
+                CmId.Text = "0";
+            }
+            if (CmFuncoes.SelectedIndex != 0) CmFuncoes.SelectedIndex = 0;
+        }
+
+        /// <summary>
+        /// Approves the saved quote: PcpOrcamentoDAL.Autorizacao writes its order, requisition
+        /// and work order, and the quote is read again to show their numbers.
+        /// </summary>
+        private void CmAutorizar_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                orcamento.Pedido.CodCCusto = orcamento.CodCCusto;
+                orcamento.Requisicao.CodCCusto = orcamento.CodCCusto;
+                string erro = Persistencia.Producao.PcpOrcamentoDAL.Autorizacao(orcamento);
+                if (erro != "")
+                {
+                    MessageBox.Show(Name + " - Erros detectados\n" + erro, "Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
+                CmId_Leave(sender, e);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(Name + " - Falha na autorização. " + "\n " + ex.Message, "Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>
+        /// Prints the quote with the layout configured as default for quotes.
+        /// </summary>
+        private void CmImprimir_Click(object sender, EventArgs e)
+        {
+            if (TortaVio._Util.UtilFastReport.GeraRelatorioModeloPadrao(new System.Collections.Generic.List<object> { orcamento }, Modelo.Configuracao.Enums.EnumModelumOrigem.ORCAMENTO) == null)
+                MessageBox.Show(Name + " - Falha na impressão.\n" + TortaVio._Util.UtilFastReport.ExibeErros(), "Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
     }
 }

@@ -1,16 +1,9 @@
-using Modelo.Canais.Shopee.Autorizacao;
-using Modelo.Canais.Shopee.Categoria;
-using Modelo.Canais.Shopee.Marca;
 using Modelo.Canais.Shopee.Pedido;
-using Modelo.Canais.Shopee.Produto;
-using Modelo.Dfe;
 using System.Net.Http.Json;
 using Modelo;
 using Modelo._Util;
 using System.Net.Http.Headers;
-using DfeClient.Dfe;
 using System.Text.Json;
-using Modelo.Canais.Shopee.ProdutoAtributo;
 using Modelo.Comercial;
 using DfeClient.Canal.Base;
 using Modelo.Configuracao;

@@ -1,4 +1,5 @@
 using DfeClient;
+using Modelo.Fiscal.Enums;
 using System;
 using System.ComponentModel;
 using System.Linq;

@@ -1,4 +1,3 @@
-using Modelo.Acesso;
 using System.ComponentModel.DataAnnotations;
 
 namespace Modelo.API.SegurancaBase

@@ -10,7 +10,7 @@ public class EnderecoAPI
     public string? Codigo { get; set; } = "";
     public string? Titulo { get; set; } = "Titulo do Endereco";
     [JsonConverter(typeof(JsonStringEnumConverter))]
-    public Cadastro.Enums.EnumTipoEnderecoAPI Tipo { get; set; } = Cadastro.Enums.EnumTipoEnderecoAPI.COBRANCA;
+    public Modelo.Cadastro.Enums.EnumTipoEnderecoAPI Tipo { get; set; } = Modelo.Cadastro.Enums.EnumTipoEnderecoAPI.COBRANCA;
     public string? Logradouro { get; set; } = "";
     public int Numero { get; set; } = 0;
     public string? Complemento { get; set; } = "";
@@ -50,7 +50,7 @@ public class EnderecoAPI
     public EnderecoAPI()
     {
     }
-    public EnderecoAPI(Cadastro.Enums.EnumTipoEnderecoAPI tipoEndereco)
+    public EnderecoAPI(Modelo.Cadastro.Enums.EnumTipoEnderecoAPI tipoEndereco)
     {
         Tipo = tipoEndereco;
         // The title uses the enum member name, e.g. "Endereço de COBRANCA".
@@ -58,15 +58,15 @@ public class EnderecoAPI
     }
     #endregion
     #region "Converte"
-    public static EnderecoAPI Converte(Cadastro.Endereco converter)
+    public static EnderecoAPI Converte(Modelo.Cadastro.Endereco converter)
     {
         EnderecoAPI onvertido = new()
         {
             Tipo = converter.Tipo switch
             {
-                "C" => Cadastro.Enums.EnumTipoEnderecoAPI.COBRANCA,
-                "E" => Cadastro.Enums.EnumTipoEnderecoAPI.ENTREGA,
-                _ => Cadastro.Enums.EnumTipoEnderecoAPI.OUTROS,
+                "C" => Modelo.Cadastro.Enums.EnumTipoEnderecoAPI.COBRANCA,
+                "E" => Modelo.Cadastro.Enums.EnumTipoEnderecoAPI.ENTREGA,
+                _ => Modelo.Cadastro.Enums.EnumTipoEnderecoAPI.OUTROS,
             }
         };
 
@@ -94,15 +94,15 @@ public class EnderecoAPI
         return onvertido;
     }
 
-    public static EnderecoAPI Converte(Cadastro.CliforEndereco variante)
+    public static EnderecoAPI Converte(Modelo.Cadastro.CliforEndereco variante)
     {
         EnderecoAPI onvertido = new()
         {
             Tipo = variante.Classe switch
             {
-                "C" => Cadastro.Enums.EnumTipoEnderecoAPI.COBRANCA,
-                "E" => Cadastro.Enums.EnumTipoEnderecoAPI.ENTREGA,
-                _ => Cadastro.Enums.EnumTipoEnderecoAPI.OUTROS,
+                "C" => Modelo.Cadastro.Enums.EnumTipoEnderecoAPI.COBRANCA,
+                "E" => Modelo.Cadastro.Enums.EnumTipoEnderecoAPI.ENTREGA,
+                _ => Modelo.Cadastro.Enums.EnumTipoEnderecoAPI.OUTROS,
             }
         };
 
@@ -129,17 +129,17 @@ public class EnderecoAPI
         return onvertido;
     }
 
-    public static Cadastro.Endereco Converte(EnderecoAPI enderecoAPI)
+    public static Modelo.Cadastro.Endereco Converte(EnderecoAPI enderecoAPI)
     {
         // A null input returns a fresh default record rather than throwing.
-        if (enderecoAPI == null) return new Cadastro.Endereco();
+        if (enderecoAPI == null) return new Modelo.Cadastro.Endereco();
 
-        Cadastro.Endereco retorno = new()
+        Modelo.Cadastro.Endereco retorno = new()
         {
             Tipo = enderecoAPI.Tipo switch
             {
-                Cadastro.Enums.EnumTipoEnderecoAPI.COBRANCA => "C",
-                Cadastro.Enums.EnumTipoEnderecoAPI.ENTREGA => "E",
+                Modelo.Cadastro.Enums.EnumTipoEnderecoAPI.COBRANCA => "C",
+                Modelo.Cadastro.Enums.EnumTipoEnderecoAPI.ENTREGA => "E",
                 _ => "C",
             },
             Logradouro = enderecoAPI.Logradouro ?? "",

@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Modelo._Util;
-using Modelo.Banco;
 using Modelo.Cadastro;
 using Modelo.Cadastro.Enums;
 using Modelo.Configuracao;
-using Modelo.Filter;
-using Modelo.MensagemAPI;
 
 namespace Modelo.API.V1
 {

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Modelo.Cadastro.Base;
 using Modelo.Cadastro;
 using Modelo._Util;
 using Modelo.Cadastro.Enums;
-using Modelo.Cadastro.Negocio.Base;
 using Modelo.API.V1.Cadastro;
 
 namespace Modelo.API.V1

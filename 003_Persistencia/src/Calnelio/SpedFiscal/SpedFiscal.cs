@@ -58,7 +58,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 	    /// </summary>
 	    public static long Incluir(SpfRegC425 _SpfRegC425)
 		{
-			using (SqlConnection w_Connection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+			using (SqlConnection w_Connection = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 using(SqlCommand w_Command = new SqlCommand())
                 {
@@ -130,7 +130,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 			SpfRegC425 w_SpfRegC425 = new SpfRegC425();
 			DataSet w_DataSet = new System.Data.DataSet();
 
-			using (SqlConnection w_Connection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+			using (SqlConnection w_Connection = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
 			{
 				using (SqlCommand w_Command = new SqlCommand())
 				{
@@ -164,7 +164,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 			// returns false without running the UPDATE, and no exception is thrown.
 			if (Ler(_SpfRegC425.ID) != null)
 			{
-				using (SqlConnection w_Connection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+				using (SqlConnection w_Connection = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
 				{
 					using (SqlCommand w_Command = new SqlCommand())
 					{
@@ -219,7 +219,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 			// As in Alterar, a missing ID returns false and the DELETE is never sent.
 			if (Ler(SpfRegC425ID) != null)
 			{
-				using (SqlConnection w_Connection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+				using (SqlConnection w_Connection = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
 				{
 					using (SqlCommand w_Command = new SqlCommand())
 					{
@@ -254,7 +254,7 @@ namespace Persistencia.Calnelio.SpedFiscal
             SqlDataAdapter w_DataAdapter;
             DataSet w_DataSet = new DataSet();
 
-	        using (SqlConnection w_Connection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+	        using (SqlConnection w_Connection = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
 	        {
 	            using (SqlCommand w_Command = new SqlCommand())
 	            {
@@ -282,7 +282,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 
 		public static int LerCount()
 		{
-			using (SqlConnection w_Connection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+			using (SqlConnection w_Connection = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
 			{
 				using (SqlCommand w_Command = new SqlCommand())
 				{

@@ -1,4 +1,4 @@
-using FiscalBr.EFDFiscal;
+using Bloco1 = FiscalBr.EFDFiscal.Bloco1;
 using Microsoft.Data.SqlClient;
 using Modelo.Configuracao;
 using System;

@@ -33,7 +33,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 		/// </summary>
 		public static long Incluir(SpfReg1001 _SpfReg1001)
 		{
-			using (SqlConnection connection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+			using (SqlConnection connection = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
 			{
 				using (SqlCommand comm = new SqlCommand()
 				{
@@ -92,7 +92,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 			SpfReg1001 _SpfReg1001 = new SpfReg1001();
 			DataSet ds =  new DataSet();
 
-			using (SqlConnection connection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+			using (SqlConnection connection = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
 			{
 				using (SqlCommand comm = new SqlCommand()
 				{
@@ -123,7 +123,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 			// separate read round trip before the UPDATE.
 			if(Ler(_SpfReg1001.ID) != null)
 			{
-				using (SqlConnection connection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+				using (SqlConnection connection = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
 				{
 					using (SqlCommand comm = new SqlCommand()
 					{
@@ -170,7 +170,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 			// removed.
 			if(Ler(SpfReg1001ID) != null)
 			{
-				using (SqlConnection connection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+				using (SqlConnection connection = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
 				{
 					using (SqlCommand comm = new SqlCommand()
 					{
@@ -206,7 +206,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 			var list_SpfReg1001 = new List<SpfReg1001>();
 			DataSet ds =  new DataSet();
 
-			using (SqlConnection connection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+			using (SqlConnection connection = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
 			{
 				using (SqlCommand comm = new SqlCommand()
 				{
@@ -237,7 +237,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 
 		public static int LerCount()
 		{
-			using (SqlConnection connection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+			using (SqlConnection connection = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
 			{
 				using (SqlCommand comm = new SqlCommand()
 				{

@@ -3,7 +3,6 @@ using Modelo;
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Runtime.InteropServices.JavaScript;
 
 namespace Persistencia.Calnelio.SpedFiscal
 {
@@ -30,7 +29,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 		
 		public static Int64 Incluir(SpfReg1210 _SpfReg1210)
 		{
-			using (SqlConnection conection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+			using (SqlConnection conection = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
 			{
 				using (SqlCommand command = new SqlCommand())
 				{
@@ -84,7 +83,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 		{
 			SpfReg1210 _SpfReg1210 = new SpfReg1210();
 			DataSet SpfReg1210DataSet = new DataSet();
-			using (SqlConnection conection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+			using (SqlConnection conection = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
 			{
 				using (SqlCommand command = new SqlCommand())
 				{
@@ -117,7 +116,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 			{
 				return false;
 			}
-			using (SqlConnection conection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+			using (SqlConnection conection = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
 			{
 				using (SqlCommand command = new SqlCommand())
 				{
@@ -163,7 +162,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 			{
 				return false;
 			}
-			using (SqlConnection conection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+			using (SqlConnection conection = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
 			{
 				using (SqlCommand command = new SqlCommand())
 				{
@@ -190,7 +189,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 		{
 			List<SpfReg1210> _listSpfReg1210 = new List<SpfReg1210>();
 			DataSet SpfReg1210DataSet = new DataSet();
-			using (SqlConnection conection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+			using (SqlConnection conection = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
 			{
 				using (SqlCommand command = new SqlCommand())
 				{
@@ -217,7 +216,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 		
 		public static int LerCount()
 		{
-			using (SqlConnection conection = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+			using (SqlConnection conection = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
 			{
 				using (SqlCommand command = new SqlCommand())
 				{

@@ -44,7 +44,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 
         public static long Incluir(SpfReg1250 _SpfReg1250)
         {
-            using (SqlConnection conn = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+            using (SqlConnection conn = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 using (SqlCommand comm = new SqlCommand())
                 {
@@ -103,7 +103,7 @@ namespace Persistencia.Calnelio.SpedFiscal
         {
             SpfReg1250 obj = new SpfReg1250();
             System.Data.DataSet ds = new System.Data.DataSet();
-            using (SqlConnection conn = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+            using (SqlConnection conn = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 using (SqlCommand comm = new SqlCommand())
                 {
@@ -125,7 +125,7 @@ namespace Persistencia.Calnelio.SpedFiscal
         {
             if (Ler(_SpfReg1250.ID) != null)
             {
-                using (SqlConnection conn = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+                using (SqlConnection conn = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
                 {
                     using (SqlCommand comm = new SqlCommand())
                     {
@@ -173,7 +173,7 @@ namespace Persistencia.Calnelio.SpedFiscal
         {
             if (Ler(SpfReg1250ID) != null)
             {
-                using (SqlConnection conn = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+                using (SqlConnection conn = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
                 {
                     using (SqlCommand comm = new SqlCommand())
                     {
@@ -201,7 +201,7 @@ namespace Persistencia.Calnelio.SpedFiscal
         {
             List<SpfReg1250> lSpfReg1250 = new List<SpfReg1250>();
             System.Data.DataSet ds = new System.Data.DataSet();
-            using (SqlConnection conn = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+            using (SqlConnection conn = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 using (SqlCommand comm = new SqlCommand())
                 {
@@ -223,7 +223,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 
         public static int LerCount()
         {
-            using (SqlConnection conn = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+            using (SqlConnection conn = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 using (SqlCommand comm = new SqlCommand())
                 {

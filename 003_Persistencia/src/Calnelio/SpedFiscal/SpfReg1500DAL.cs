@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using Microsoft.Data.SqlClient;
-using System.Threading.Channels;
 using Modelo.Configuracao;
 
 namespace Persistencia.Calnelio.SpedFiscal

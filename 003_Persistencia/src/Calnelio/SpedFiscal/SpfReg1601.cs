@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using Microsoft.Data.SqlClient;
 using System.Data;
 
-using FiscalBr.Common.Sped.Interfaces;
 using FiscalBr.EFDFiscal.Bloco1;
-using Modelo.Calnelio.SpedFiscal;
 
 namespace Persistencia.Calnelio.SpedFiscal
 {

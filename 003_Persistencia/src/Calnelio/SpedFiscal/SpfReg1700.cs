@@ -1,9 +1,7 @@
 using System;
 using Microsoft.Data.SqlClient;
 
-using FiscalBr.Common.Sped.Interfaces;
 using FiscalBr.EFDFiscal.Bloco1;
-using Modelo.Calnelio.SpedFiscal;
 
 namespace Persistencia.Calnelio.SpedFiscal
 {

@@ -1,5 +1,4 @@
 using System;
-using Modelo.Atributos;
 using FiscalBr.EFDFiscal;
 using FiscalBr.EFDFiscal.Bloco9;
 

@@ -3,16 +3,10 @@ using System.Data;
 using Microsoft.Data.SqlClient;
 using System.Collections.Generic;
 using Modelo.Configuracao;
-using Modelo.Conversores;
-using Modelo.Atributos;
-using Modelo.Seguranca;
 
 using FiscalBr.EFDFiscal.Bloco1;
-using FiscalBr.Common.Observadors;
 using FiscalBr.Common.Sped;
-using FiscalBr.Common.Utils;
 using FiscalBr.EFDFiscal;
-using FiscalBr.EFDFiscal.Observadores;
 
 
 namespace Persistencia.Calnelio.SpedFiscal

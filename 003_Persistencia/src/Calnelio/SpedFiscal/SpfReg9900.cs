@@ -1,10 +1,12 @@
 using System;
-using Modelo.Atributos;
 using FiscalBr.EFDFiscal;
 using FiscalBr.EFDFiscal.Bloco9;
 
 namespace Persistencia.Calnelio.SpedFiscal
 {
+    /// <summary>
+    /// Row shape of [dbo].[SpfReg9900]; numeric counts are kept as text.
+    /// </summary>
     public class SpfReg9900 
     {
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Data;
 using Microsoft.Data.SqlClient;
 using Modelo.Configuracao;
-using Modelo.Utilitario;
 
 namespace Persistencia.Calnelio.SpedFiscal
 {

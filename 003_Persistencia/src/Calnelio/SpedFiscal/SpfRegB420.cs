@@ -1,6 +1,5 @@
 using System;
 using FiscalBr.Common.Sped;
-using FiscalBr.Common.Utility;
 using FiscalBr.EFDFiscal.BlocoB;
 
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
 using Microsoft.Data.SqlClient;
-using Modelo.Categorias; 
 using Modelo.Configuracao; 
 
 namespace Persistencia.Calnelio.SpedFiscal

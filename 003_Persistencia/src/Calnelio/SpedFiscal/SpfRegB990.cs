@@ -1,5 +1,4 @@
 using Microsoft.Data.SqlClient;
-using Modelo.Categorias; 
 using Modelo.Configuracao; 
 
 namespace Persistencia.Calnelio.SpedFiscal

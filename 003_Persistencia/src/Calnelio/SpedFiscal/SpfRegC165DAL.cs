@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using Microsoft.Data.SqlClient;
-using Modelo.Excecoes;
 
 
 using Modelo.Configuracao;

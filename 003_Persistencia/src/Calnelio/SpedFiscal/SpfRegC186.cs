@@ -1,9 +1,5 @@
-using FiscalBr.Common.Util;
 using FiscalBr.EFDFiscal.BlocoC;
 using Microsoft.Data.SqlClient;
-using Modelo.Acesso.Interfaces;
-using Modelo.Acesso.Queries;
-using Modelo.Calnelio.SpedFiscal;
 using System;
 
 namespace Persistencia.Calnelio.SpedFiscal

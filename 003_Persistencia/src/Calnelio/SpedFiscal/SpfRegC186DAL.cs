@@ -2,7 +2,6 @@ using Microsoft.Data.SqlClient;
 using System;
 using System.Collections.Generic;
 using Modelo;
-using Modelo.Calnelio.SpedFiscal;
 using System.Data;
 using Modelo.Configuracao;
 

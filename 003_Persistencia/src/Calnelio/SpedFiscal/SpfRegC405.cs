@@ -1,7 +1,6 @@
 using FiscalBr.EFDFiscal.BlocoC;
 using System;
 using FiscalBr.EFDFiscal.BlocoE;
-using FiscalBr.Common.Extension;
 
 namespace Persistencia.Calnelio.SpedFiscal
 {

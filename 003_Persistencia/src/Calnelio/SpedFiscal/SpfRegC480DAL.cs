@@ -1,9 +1,7 @@
 using System;
 using System.Data;
 using System.Collections.Generic;
-using Modelo.Basicos;
 using Microsoft.Data.SqlClient;
-using Persistencia.Calnelio.Genericos;
 namespace Persistencia.Calnelio.SpedFiscal
 {
 	public class SpfRegC480DAL

@@ -5,7 +5,6 @@ using System.Data;
 using Modelo.Configuracao;
 using Modelo;
 
-using Modelo.Calnelio.SpedFiscal;
 
 namespace Persistencia.Calnelio.SpedFiscal
 {

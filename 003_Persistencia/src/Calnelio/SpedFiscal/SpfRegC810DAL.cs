@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using System.Runtime.InteropServices.JavaScript;
 using Microsoft.Data.SqlClient;
 
 namespace Persistencia.Calnelio.SpedFiscal

@@ -1,5 +1,4 @@
 using System;
-using Modelo.Comum;
 using System.ComponentModel.DataAnnotations;
 using FiscalBr.EFDFiscal.BlocoC;
 

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using Microsoft.Data.SqlClient;
-using Modelo.Calnelio.SpedFiscal;
 
 namespace Persistencia.Calnelio.SpedFiscal
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Microsoft.Data.SqlClient;
 using System.Data;
 using Modelo.Configuracao;
-using Persistencia.Exceptions;
 
 namespace Persistencia.Calnelio.SpedFiscal
 {

@@ -1,12 +1,7 @@
 using System;
 using Microsoft.Data.SqlClient;
 using Modelo;
-using Modelo.Cte;
-using Modelo.Nfe;
-using Modelo.Cte.Retorno;
-using Modelo.Nfe.Retorno;
 using Persistencia;
-using Modelo.Calnelio.SpedFiscal.Table;
 using FiscalBr.Common.Sped;
 using static System.Net.Mime.MediaTypeNames;
 using Microsoft.Win32;

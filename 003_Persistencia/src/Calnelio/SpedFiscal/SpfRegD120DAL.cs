@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using Modelo.Configuracao;
-using Modelo.Interfaces;
-using Modelo.TO;
 using Microsoft.Data.SqlClient;
 using System.Runtime.CompilerServices;
 using FiscalBr.EFDFiscal.BlocoD;

@@ -1,5 +1,4 @@
 using System.ComponentModel.DataAnnotations.Schema;
-using Modelo.Full;
 using FiscalBr.EFDFiscal.BlocoD;
 
 namespace Persistencia.Calnelio.SpedFiscal

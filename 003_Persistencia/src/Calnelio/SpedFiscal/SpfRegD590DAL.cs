@@ -1,5 +1,4 @@
 using Microsoft.Data.SqlClient;
-using Modelo.Calnelio.SpedFiscal;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,6 +1,5 @@
 using Microsoft.Data.SqlClient;
 using Microsoft.Identity.Client;
-using Modelo.Framework;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,14 +1,10 @@
 using FiscalBr.Common.Sped;
 using FiscalBr.EFDFiscal.BlocoE;
 using Microsoft.Identity.Client;
-using Modelo.Framework;
-using Modelo.Framework.DOCFiscaisEletronicos;
-using Modelo.Framework.RegraNegocio;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlTypes;
-using System.Reflection.PortableExecutable;
 using Microsoft.Data.SqlClient;
 
 namespace Persistencia.Calnelio.SpedFiscal

@@ -1,6 +1,4 @@
 using FiscalBr.EFDFiscal.BlocoE;
-using Modelo.Exceptions;
-using Modelo.Util;
 using System.Collections.Generic;
 using System.Data;
 using Microsoft.Data.SqlClient;

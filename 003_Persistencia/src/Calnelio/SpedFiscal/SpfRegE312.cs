@@ -4,9 +4,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 	using Microsoft.Data.SqlClient;
 	using System.ComponentModel.DataAnnotations.Schema;
 	using Modelo.Configuracao;
-	using FiscalBr.Common.Conversao.Anotacao;
 	using FiscalBr.Common.Sped;
-	using FiscalBr.Common.Conversao.Excecao;
 	using EFDFiscal = FiscalBr.EFDFiscal;
 	using EFD = FiscalBr.EFDFiscal.BlocoE;
 

@@ -1,11 +1,8 @@
-using Modelo.Database.Schemas;
-using Modelo.Calnelio.SpedFiscal.e312;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using Microsoft.Data.SqlClient;
 using Modelo;
-using Modelo.NFE.Cadastros;
 
 namespace Persistencia.Calnelio.SpedFiscal
 {
@@ -29,7 +26,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 
 		public static long Incluir(SpfRegE312 _SpfRegE312)
 		{
-			using (SqlConnection conn = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+			using (SqlConnection conn = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
 			{
 				using (SqlCommand comm = new SqlCommand())
 				{
@@ -86,7 +83,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 		{
 			SpfRegE312 objSpfRegE312 = new SpfRegE312();
 			DataSet ds = new DataSet();
-			using (SqlConnection conn = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+			using (SqlConnection conn = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
 			{
 				using (SqlCommand comm = new SqlCommand())
 				{
@@ -112,7 +109,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 		{
 			if (Ler(_SpfRegE312.ID) != null)
 			{
-				using (SqlConnection conn = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+				using (SqlConnection conn = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
 				{
 					using (SqlCommand comm = new SqlCommand())
 					{
@@ -159,7 +156,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 		{
 			if (Ler(SpfRegE312ID) != null)
 			{
-				using (SqlConnection conn = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+				using (SqlConnection conn = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
 				{
 					using (SqlCommand comm = new SqlCommand())
 					{
@@ -187,7 +184,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 		{
 			List<SpfRegE312> objSpfRegE312s = new List<SpfRegE312>();
 			DataSet ds = new DataSet();
-			using (SqlConnection conn = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+			using (SqlConnection conn = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
 			{
 				using (SqlCommand comm = new SqlCommand())
 				{
@@ -213,7 +210,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 
 		public static int LerCount()
 		{
-			using (SqlConnection conn = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+			using (SqlConnection conn = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
 			{
 				using (SqlCommand comm = new SqlCommand())
 				{

@@ -1,5 +1,4 @@
-using FiscalBr.EFDFiscal;
-using Modelo.EFD_Fiscal;
+using BlocoE = FiscalBr.EFDFiscal.BlocoE;
 using System;
 
 namespace Persistencia.Calnelio.SpedFiscal

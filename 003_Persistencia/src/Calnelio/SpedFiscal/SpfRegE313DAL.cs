@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using Microsoft.Data.SqlClient;
-using Modelo.Contabilidade;
 using Modelo;
 using Modelo.Configuracao;
 

@@ -4,7 +4,7 @@ using System.Data;
 using Modelo;
 using Microsoft.Data.SqlClient;
 using System.ComponentModel.DataAnnotations;
-using static Modelo.Configuracao;
+using Modelo.Configuracao;
 
 namespace Persistencia.Calnelio.SpedFiscal
 {

@@ -3,7 +3,6 @@ using Modelo.Configuracao;
 using System.Data;
 using System;
 using System.Collections.Generic;
-using Modelo.Sped;
 
 namespace Persistencia.Calnelio.SpedFiscal
 {

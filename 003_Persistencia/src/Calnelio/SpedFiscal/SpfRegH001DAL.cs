@@ -5,7 +5,6 @@ using System.Data;
 using Microsoft.Data.SqlClient;
 using Modelo.Configuracao;
 using FiscalBr.EFDFiscal.BlocoH;
-using FiscalBr.Common.Utilitarios;
 
 namespace Persistencia.Calnelio.SpedFiscal
 {

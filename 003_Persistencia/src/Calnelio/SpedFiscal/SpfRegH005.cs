@@ -3,7 +3,6 @@ using System.ComponentModel.DataAnnotations.Schema;
 using Microsoft.Data.SqlClient;
 using Modelo.Configuracao;
 using FiscalBr.EFDFiscal.BlocoH;
-using FiscalBr.Common.Utilitarios;
 
 namespace Persistencia.Calnelio.SpedFiscal
 {

@@ -1,4 +1,3 @@
-using Modelo.Calnelio.Documentos;
 using System;
 using Microsoft.Data.SqlClient;
 using FiscalBr.Common.Sped;

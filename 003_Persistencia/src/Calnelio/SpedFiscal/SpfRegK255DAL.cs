@@ -4,7 +4,6 @@ using System.Data;
 using Microsoft.Data.SqlClient;
 
 using Modelo;
-using Modelo.Persistencia;
 
 namespace Persistencia.Calnelio.SpedFiscal
 {
@@ -50,7 +49,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 		/// <returns>O ID (chave primária) gerada no banco de dados</returns>
         public static long Incluir(SpfRegK255 _SpfRegK255)
 		{
-			using (var conn = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+			using (var conn = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
 			using (var cmd = new SqlCommand())
 			{
 				cmd.Connection = conn;
@@ -109,7 +108,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 		{
 			var _SpfRegK255 = new SpfRegK255();
 			DataSet set = new DataSet();
-			using (var conn = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+			using (var conn = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
 			using (var cmd = new SqlCommand())
 			{
 				cmd.Connection = conn;
@@ -137,7 +136,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 			var _SpfRegK255Old = Ler(_SpfRegK255.ID);
 			if(_SpfRegK255Old == null)
 				return false;
-			using (var conn = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+			using (var conn = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
 			using (var cmd = new SqlCommand())
 			{
 				cmd.Connection = conn;
@@ -186,7 +185,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 			var _SpfRegK255 = Ler(SpfRegK255ID);
 			if(_SpfRegK255 == null)
 				return false;
-			using (var conn = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+			using (var conn = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
 			using (var cmd = new SqlCommand())
 			{
 				cmd.Connection = conn;
@@ -216,7 +215,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 		{
 			var retorno = new List<SpfRegK255>();
 			DataSet set = new DataSet();
-			using (var conn = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+			using (var conn = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
 			using (var cmd = new SqlCommand())
 			{
 				cmd.Connection = conn;
@@ -242,7 +241,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 		/// <returns>Um inteiro contendo o número exato de registro no banco de dados</returns>
 		public static int LerCount()
 		{
-			using (var conn = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+			using (var conn = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
 			using (var cmd = new SqlCommand())
 			{
 				cmd.Connection = conn;

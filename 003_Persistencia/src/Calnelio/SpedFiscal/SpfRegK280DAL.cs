@@ -8,7 +8,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 {
     /// <summary>
     /// Data access for the SpfRegK280 table. Every method opens its own connection from
-    /// Configuracao.RegraNegocio.Conexao and disposes it when it returns, so no call shares a
+    /// Modelo.Configuracao.RegraNegocio.Conexao and disposes it when it returns, so no call shares a
     /// transaction with another.
     /// </summary>
     public class SpfRegK280DAL
@@ -57,7 +57,7 @@ namespace Persistencia.Calnelio.SpedFiscal
         /// </summary>
         public static long Incluir(SpfRegK280 _SpfRegK280)
         {
-            using (SqlConnection cn = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+            using (SqlConnection cn = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 using (SqlCommand cmd = new SqlCommand())
                 {
@@ -135,7 +135,7 @@ namespace Persistencia.Calnelio.SpedFiscal
             SpfRegK280 ret = new SpfRegK280();
             DataSet ds = new DataSet();
 
-            using (SqlConnection cn = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+            using (SqlConnection cn = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 using (SqlCommand cmd = new SqlCommand())
                 {
@@ -167,7 +167,7 @@ namespace Persistencia.Calnelio.SpedFiscal
         {
             if (SpfRegK280DAL.Ler(_SpfRegK280.ID) != null)
             {
-                using (SqlConnection cn = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+                using (SqlConnection cn = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
                 {
                     using (SqlCommand cmd = new SqlCommand())
                     {
@@ -226,7 +226,7 @@ namespace Persistencia.Calnelio.SpedFiscal
         {
             if (SpfRegK280DAL.Ler(SpfRegK280ID) != null)
             {
-                using (SqlConnection cn = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+                using (SqlConnection cn = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
                 {
                     using (SqlCommand cmd = new SqlCommand())
                     {
@@ -268,7 +268,7 @@ namespace Persistencia.Calnelio.SpedFiscal
             List<SpfRegK280> ret = new List<SpfRegK280>();
             DataSet ds = new DataSet();
 
-            using (SqlConnection cn = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+            using (SqlConnection cn = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 using (SqlCommand cmd = new SqlCommand())
                 {
@@ -298,7 +298,7 @@ namespace Persistencia.Calnelio.SpedFiscal
         /// </summary>
         public static int LerCount()
         {
-            using (SqlConnection cn = new SqlConnection(Configuracao.RegraNegocio.Conexao))
+            using (SqlConnection cn = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 using (SqlCommand cmd = new SqlCommand())
                 {

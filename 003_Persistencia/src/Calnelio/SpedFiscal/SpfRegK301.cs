@@ -1,5 +1,5 @@
 using System;
-using FiscalBr.EFDFiscal;
+using BlocoK = FiscalBr.EFDFiscal.BlocoK;
 
 namespace Persistencia.Calnelio.SpedFiscal
 {

@@ -35,7 +35,7 @@ namespace Persistencia.Calnelio.SpedFiscal
         /// <summary>Inlui dados no Banco de Dados</summary>
         /// <returns>ID de retorno</returns>
         /// <param name="_SpfRegK990">Objeto para execução no Banco de Dados</param>
-        public static long Incluir(Modelo.SpfRegK990 _SpfRegK990)
+        public static long Incluir(SpfRegK990 _SpfRegK990)
         { 
             using (SqlConnection conn = new SqlConnection(RegraNegocio.Conexao))
             {
@@ -85,7 +85,7 @@ namespace Persistencia.Calnelio.SpedFiscal
         /// <summary>Lê dados do Banco de Dados</summary>
         /// <returns>Objeto carregado</returns>
         /// <param name="SpfRegK990ID">ID de SpfRegK990</param>
-        public static Modelo.SpfRegK990 Ler(long SpfRegK990ID)
+        public static SpfRegK990 Ler(long SpfRegK990ID)
         { 
             SpfRegK990 _SpfRegK990 = new SpfRegK990();
             DataSet ds = new DataSet();
@@ -115,7 +115,7 @@ namespace Persistencia.Calnelio.SpedFiscal
         /// <summary>Altera dados no Banco de Dados</summary>
         /// <returns>Sucesso ou falha ao realizar alteração</returns>
         /// <param name="_SpfRegK990">Objeto para execução no Banco de Dados</param>
-        public static bool Alterar(Modelo.SpfRegK990 _SpfRegK990)
+        public static bool Alterar(SpfRegK990 _SpfRegK990)
         {
             if (Ler(_SpfRegK990.ID) != null)
             {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Runtime.InteropServices.JavaScript;
 using Microsoft.Data.SqlClient;
 using Modelo.Configuracao;
 

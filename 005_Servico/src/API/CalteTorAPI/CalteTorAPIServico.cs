@@ -16,7 +16,6 @@ using System;
 using Modelo.API.SegurancaBase;
 using System.Linq;
 using System.Security.Claims;
-using Servico.API.Bradatro;
 using Modelo.Configuracao;
 
 namespace Servico.API.CalteTorAPI
@@ -406,7 +405,7 @@ namespace Servico.API.CalteTorAPI
             try
             {
                 if (!PodeAcessar()) return;
-                CalteTorAPIDAL.LerSenha(idUsuario, ref senhaCriptografada, ref salt);
+                CalteTorAPIDAL.LerSenha(idUsuario, out senhaCriptografada, out salt);
             }
             catch (Exception ex)
             {

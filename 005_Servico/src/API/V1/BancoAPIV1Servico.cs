@@ -4,7 +4,6 @@ using Modelo.API.Bradatro.CalteTorAPI;
 using Modelo.Cadastro;
 using Servico.Base;
 using Servico.Cadastro;
-using Servico.Dados;
 using System;
 
 namespace Servico.API.V1

@@ -7,9 +7,7 @@ using Servico.Base;
 using Servico.Cadastro;
 using System;
 using System.Collections.Generic;
-using Modelo.API.Bradatro.CalteTorAPI.CustomResponses;
 using Modelo.API.V1;
-using Modelo.Resources;
 using Servico.API.V1.PDV;
 
 namespace Servico.API.V1

@@ -37,7 +37,7 @@ namespace Servico.API.V1
             }
             else
             {
-                parametrosPesquisa = Modelo.Pesquisa.ParametrosPesquisaClifor.FIltrarPorCodigoVendedor(UsuarioContexto.Codigo, Modelo._Util.Enums.EnumSQLClausulaOperador.Igual);
+                parametrosPesquisa = Modelo.Pesquisa.ParametrosPesquisaClifor.FIltrarPorCodigoVendedor(UsuarioContexto.Codigo, Modelo._Util.Enums.EnumSQLClausulaOperador.Equals);
             }
 
             parametrosPesquisa.FiltrarSomenteAtivos();
@@ -307,7 +307,7 @@ namespace Servico.API.V1
                 }
 
                 Modelo.Pesquisa.ParametrosPesquisaClifor parametros = Modelo._Util.Util.DuplicaObjeto<Modelo.Pesquisa.ParametrosPesquisaClifor>(parametrosPesquisa);
-                parametros.FiltrarPorCNPJCliente(cnpj, Modelo._Util.Enums.EnumSQLClausulaOperador.Igual);
+                parametros.FiltrarPorCNPJCliente(cnpj, Modelo._Util.Enums.EnumSQLClausulaOperador.Equals);
                 List<Modelo.Cadastro.CliFor> clientes = servicoCliFor.Listar(parametros);
                 if (servicoCliFor.Notificacoes.TemErros())
                 {
@@ -475,7 +475,7 @@ namespace Servico.API.V1
             try
             {
                 Modelo.Pesquisa.ParametrosPesquisaClifor parametros = Modelo._Util.Util.DuplicaObjeto<Modelo.Pesquisa.ParametrosPesquisaClifor>(parametrosPesquisa);
-                parametros.FiltrarPorCNPJCliente(cnpj, Modelo._Util.Enums.EnumSQLClausulaOperador.Igual);
+                parametros.FiltrarPorCNPJCliente(cnpj, Modelo._Util.Enums.EnumSQLClausulaOperador.Equals);
                 List<Modelo.Cadastro.CliforEndereco> lista = servicoCliFor.ListarEnderecos(parametros);
                 if (servicoCliFor.Notificacoes.TemErros())
                 {
@@ -508,7 +508,7 @@ namespace Servico.API.V1
             try
             {
                 Modelo.Pesquisa.ParametrosPesquisaClifor parametros = Modelo._Util.Util.DuplicaObjeto<Modelo.Pesquisa.ParametrosPesquisaClifor>(parametrosPesquisa);
-                parametros.FiltrarPorCNPJCliente(cnpj, Modelo._Util.Enums.EnumSQLClausulaOperador.Igual);
+                parametros.FiltrarPorCNPJCliente(cnpj, Modelo._Util.Enums.EnumSQLClausulaOperador.Equals);
                 List<Modelo.Cadastro.CliForContato> lista = servicoCliFor.ListarContatos(parametros);
                 if (servicoCliFor.Notificacoes.TemErros())
                 {

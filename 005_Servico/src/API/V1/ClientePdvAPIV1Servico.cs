@@ -7,9 +7,7 @@ using Servico.Base;
 using Servico.Cadastro;
 using System;
 using System.Collections.Generic;
-using Modelo.API.Bradatro.CalteTorAPI.CustomResponses;
 using Modelo.API.V1;
-using Modelo.Resources;
 using Modelo._Util.Enums;
 using Modelo._Util;
 using Servico.API.V1.PDV;
@@ -37,11 +35,11 @@ namespace Servico.API.V1
             this.servico = servico;
 
             // Administrators get an unfiltered customer search. Any other user is filtered by
-            // their own code as salesperson, using the EqualMaior operator.
+            // their own code as salesperson, using the GreaterThanOrEqual operator.
             if (EnumRegraAcesso.ADMINISTRADOR.ToString() == UsuarioContexto.Funcao)
                 parametrosCliente = new ParametrosPesquisaClifor();
             else
-                parametrosCliente = ParametrosPesquisaClifor.FIltrarPorCodigoVendedor(UsuarioContexto.Codigo, EnumSQLClausulaOperador.EqualMaior);
+                parametrosCliente = ParametrosPesquisaClifor.FIltrarPorCodigoVendedor(UsuarioContexto.Codigo, EnumSQLClausulaOperador.GreaterThanOrEqual);
         }
 
         /// <summary>

@@ -996,7 +996,7 @@ namespace Servico.API.V1
                 // When the client fails without a status or reason, a synthetic "ERR" status
                 // carrying the error text is set, so the status comparisons and protocol saving
                 // below still have values to work with.
-                if (retNfe.Resultado == DfeClient.DfeResult.Error && retNfe.CStat == null && retNfe.XMotivo == null)
+                if (retNfe.Resultado == DfeClient.DfeResult.Falha && retNfe.CStat == null && retNfe.XMotivo == null)
                 {
                     retNfe.XMotivo = retNfe.Erro;
                     retNfe.CStat = "ERR";
@@ -1027,7 +1027,7 @@ namespace Servico.API.V1
                     {
                         DfeClient.RetornoDfe retornoProtocolo = await DfeClienteAtualizaProtocoloAsync(nota, arqIni);
 
-                        if (retornoProtocolo.Resultado == DfeClient.DfeResult.Successful)
+                        if (retornoProtocolo.Resultado == DfeClient.DfeResult.Ok)
                         {
                             if (retornoProtocolo.NProt != "")
                             {
@@ -1037,12 +1037,12 @@ namespace Servico.API.V1
 
                             DfeClient.RetornoDfe retornoConsultaXML = await DfeClienteGeraXMLAsync(nota, arqIni);
 
-                            if (retornoConsultaXML.Resultado == DfeClient.DfeResult.Successful)
+                            if (retornoConsultaXML.Resultado == DfeClient.DfeResult.Ok)
                             {
                                 retNfe.ChNFe = retornoProtocolo.ChNFe;
                                 retNfe.NProt = retornoProtocolo.NProt;
                                 retNfe.CStat = retornoProtocolo.CStat;
-                                retNfe.Resultado = DfeClient.DfeResult.Successful;
+                                retNfe.Resultado = DfeClient.DfeResult.Ok;
                                 retNfe.XMotivo = retornoProtocolo.XMotivo;
                                 retNfe.Xml = retornoConsultaXML.Xml;
                                 nota.NFeResultado = retornoProtocolo.CStat;

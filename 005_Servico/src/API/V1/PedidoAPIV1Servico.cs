@@ -5,7 +5,6 @@ using Persistencia.Base;
 using Servico.API.V1;
 using Servico.Base;
 using Servico.Cadastro;
-using Servico.Comercial;
 using Servico.Fiscal;
 using Servico.Ferramenta.Email.Modelo;
 using Servico.Ferramentas.Email;

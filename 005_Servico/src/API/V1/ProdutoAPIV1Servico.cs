@@ -9,7 +9,6 @@ using Modelo.Configuracao;
 using Modelo.Pesquisa;
 using Persistencia.Configuracao;
 using Servico.Cadastro;
-using Servico.Certificado;
 using System;
 using System.Collections.Generic;
 using System.Linq;

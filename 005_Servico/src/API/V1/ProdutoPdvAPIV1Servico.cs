@@ -9,12 +9,9 @@ using Servico.Cadastro;
 using System;
 using System.Collections.Generic;
 using Microsoft.Data.SqlClient;
-using Modelo.API.Bradatro.CalteTorAPI.CustomResponses;
-using Modelo.Resources;
 using Persistencia;
 using Modelo._Util.Enums;
 using Modelo._Util;
-using Modelo.API.Bradatro.CalteTorProcedures;
 
 namespace Servico.API.V1
 {
@@ -41,11 +38,11 @@ namespace Servico.API.V1
             this.servico = servico;
 
             // Administrators get an unfiltered customer search. Other users are filtered by their
-            // own code as salesperson, with EqualMaior.
+            // own code as salesperson, with GreaterThanOrEqual.
             if (EnumRegraAcesso.ADMINISTRADOR.ToString() == UsuarioContexto.Funcao)
                 parametrosCliente = new ParametrosPesquisaClifor();
             else
-                parametrosCliente = ParametrosPesquisaClifor.FIltrarPorCodigoVendedor(UsuarioContexto.Codigo, EnumSQLClausulaOperador.EqualMaior);
+                parametrosCliente = ParametrosPesquisaClifor.FIltrarPorCodigoVendedor(UsuarioContexto.Codigo, EnumSQLClausulaOperador.GreaterThanOrEqual);
 
             // Products are always filtered by the branch of the current company context.
             parametrosProduto = ParametrosPesquisaProduto.FiltrarPorFilial(EmpresaContexto.FilialCodigo);

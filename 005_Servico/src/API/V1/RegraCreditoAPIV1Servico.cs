@@ -5,10 +5,6 @@ using Modelo.API.Bradatro.CalteTorAPI.Enums;
 using Modelo.API.V1.Cadastro;
 using Modelo.Configuracao;
 using Modelo.Pesquisa;
-using Modelo.Util;
-using Modelo.Util.API.V1;
-using Modelo.Util.API.V1.Cadastro;
-using Modelo.Util.Classes;
 using Modelo._Util.Enums;
 using Servico.Base;
 using Servico.Cadastro;
@@ -30,7 +26,7 @@ namespace Servico.API.V1
             if (((int)EnumRegraAcesso.Todos).ToString() == UsuarioContexto.Funcao)
                 this.parametrosClifor = new ParametrosPesquisaClifor();
             else
-                this.parametrosClifor = ParametrosPesquisaClifor.FIltrarPorCodigoVendedor(UsuarioContexto.Codigo, EnumSQLClausulaOperador.Igual);
+                this.parametrosClifor = ParametrosPesquisaClifor.FIltrarPorCodigoVendedor(UsuarioContexto.Codigo, EnumSQLClausulaOperador.Equals);
         }
 
         public List<RegraCreditoAPI> ListarRegrasCredito(out long ultimoNumeroAtualizar)
@@ -60,7 +56,7 @@ namespace Servico.API.V1
                     if (regra.FatoLista != "*" && !regra.FatoLista.Contains("SAI") || regra.FilialLista != "*" && !regra.FilialLista.Contains(idFilial))
                         continue;
                     else
-                        resultado.Add(regra);
+                        resultado.Add((RegraCreditoAPI)regra);
                 }
 
                 return resultado ?? new List<RegraCreditoAPI>();
@@ -97,7 +93,7 @@ namespace Servico.API.V1
                     if (regra.FatoLista != "*" && !regra.FatoLista.Contains("SAI") || regra.FilialLista != "*" && !regra.FilialLista.Contains(idFilial))
                         continue;
                     else
-                        resultado.Add(regra);
+                        resultado.Add((RegraCreditoAPI)regra);
                 }
 
                 return resultado ?? new List<RegraCreditoAPI>();
@@ -131,7 +127,7 @@ namespace Servico.API.V1
                 {
                     var catCredito = categoriasCredito[i];
 
-                    resultado.Add(catCredito);
+                    resultado.Add((CategoriaCreditoAPI)catCredito);
                 }
 
                 return resultado ?? new List<CategoriaCreditoAPI>();
@@ -163,7 +159,7 @@ namespace Servico.API.V1
                 {
                     var catCredito = categoriasCredito[i];
 
-                    resultado.Add(catCredito);
+                    resultado.Add((CategoriaCreditoAPI)catCredito);
                 }
 
                 return resultado ?? new List<CategoriaCreditoAPI>();
@@ -197,7 +193,7 @@ namespace Servico.API.V1
                 {
                     var condPag = condicoesPagamento[i];
 
-                    resultado.Add(condPag);
+                    resultado.Add((CondicaoPagamentoAPI)condPag);
                 }
 
                 return resultado ?? new List<CondicaoPagamentoAPI>();
@@ -230,7 +226,7 @@ namespace Servico.API.V1
                 {
                     var condPag = condicoesPagamento[i];
 
-                    resultado.Add(condPag);
+                    resultado.Add((CondicaoPagamentoAPI)condPag);
                 }
 
                 return resultado ?? new List<CondicaoPagamentoAPI>();

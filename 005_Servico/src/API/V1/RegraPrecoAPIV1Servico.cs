@@ -4,7 +4,6 @@ using Modelo.API.Bradatro;
 using Modelo.API.Bradatro.CalteTorAPI.Enums;
 using Modelo.Cadastro;
 using Modelo.Configuracao;
-using Modelo.Util.API.V1.Cadastro;
 using Servico.Base;
 using Servico.Cadastro;
 using System;

@@ -4,7 +4,6 @@ using Modelo.API.Bradatro;
 using Modelo.API.Bradatro.CalteTorAPI.Enums;
 using Modelo.Cadastro;
 using Modelo.Pesquisa;
-using Modelo.Util;
 using Modelo._Util.Enums;
 using Servico.Base;
 using Servico.Cadastro;
@@ -26,7 +25,7 @@ namespace Servico.API.V1
             if (((int)EnumRegraAcesso.Todos).ToString() == UsuarioContexto.Funcao)
                 this.parametrosPesquisa = new ParametrosPesquisaClifor();
             else
-                this.parametrosPesquisa = ParametrosPesquisaClifor.FIltrarPorCodigoVendedor(UsuarioContexto.Codigo, EnumSQLClausulaOperador.Igual);
+                this.parametrosPesquisa = ParametrosPesquisaClifor.FIltrarPorCodigoVendedor(UsuarioContexto.Codigo, EnumSQLClausulaOperador.Equals);
         }
 
         public List<string> ListarCodigosProdutosPorDadosCliente()

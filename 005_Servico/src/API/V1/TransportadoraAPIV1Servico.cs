@@ -1,7 +1,6 @@
 using Modelo;
 using Modelo._Util;
 using Modelo.Cadastro;
-using Persistencia._Base;
 using Servico.Base;
 using Servico.Cadastro;
 using System;

@@ -26,7 +26,7 @@ namespace Servico.Canais.Base
 
         #region Construtores
 
-        public CanalPedidoServicoBase(Canal canal) : base(canal, DfeClient.Canal.Base.EnumCanalEntidadeSincronizacao.CANAL_PEDIDOSERVICO, true, true, true)
+        public CanalPedidoServicoBase(Canal canal) : base(canal, DfeClient.Canal.Base.EnumCanalEntidadeSincronizacao.Pedido, true, true, true)
         {
             this.servicoPedido = new PedidoServico("FmCanais");
             this.servicoCliFor = new CliForServico("FmCanais");
@@ -179,7 +179,7 @@ namespace Servico.Canais.Base
         /// <summary>
         /// The Codigo format returns the configured code without registering it. The other formats
         /// build the code from the customer's address, for example city "Campinas" and state "SP"
-        /// become "Campinas.SP" in CidadeUF format, and then make sure a territory with that code
+        /// become "Campinas.SP" in CidadeEstado format, and then make sure a territory with that code
         /// exists. A format not listed leaves both code and name empty.
         /// </summary>
         public virtual string RetornaCodigoTerritorioCliente(TApi pedidoapi)
@@ -189,9 +189,9 @@ namespace Servico.Canais.Base
 
             switch (this.Canal.CliforFormatoTerritorio)
             {
-                case EnumFormatoTerritorioCliente.Codigo:
+                case EnumFormatoTerritorioCliente.CodigoCanal:
                     return this.Canal.CliforTerritorioCodigo;
-                case EnumFormatoTerritorioCliente.UF:
+                case EnumFormatoTerritorioCliente.Estado:
                     codigo = this.RetornaUFClientePedidoApi(pedidoapi);
                     nome = codigo;
                     break;
@@ -199,7 +199,7 @@ namespace Servico.Canais.Base
                     codigo = this.RetornaCidadeClientePedidoApi(pedidoapi);
                     nome = codigo;
                     break;
-                case EnumFormatoTerritorioCliente.CidadeUF:
+                case EnumFormatoTerritorioCliente.CidadeEstado:
                     codigo = this.RetornaCidadeClientePedidoApi(pedidoapi) + "." + this.RetornaUFClientePedidoApi(pedidoapi);
                     nome = codigo;
                     break;

@@ -16,7 +16,7 @@ namespace Servico.Canais.Base
         private int ccIdCategoriaApi = 0;
 
         public CanalProdutoServicoBase(M.Comercial.Canal canal)
-            : base(canal, D.EnumCanalEntidadeSincronizacao.Produtos, true, true, true)
+            : base(canal, D.EnumCanalEntidadeSincronizacao.Produto, true, true, true)
         {
         }
 
@@ -831,7 +831,7 @@ namespace Servico.Canais.Base
             {
                 // The DAL call fills this object in place. A non-empty return string means an
                 // error, and null is returned.
-                M.Comercial.CanalProduto canalProduto = new M.Comercial.CanalProduto(Canal.Id, codigoProduto);
+                M.Comercial.CanalProduto canalProduto = new M.Comercial.CanalProduto { IdCanal = Canal.Id, Produto = new MC.Produto { Codigo = codigoProduto }, Categoria = new M.Comercial.CanalCategoria(), Marca = new M.Comercial.CanalMarca() };
 
                 string retorno =
                     P.CanalComercial.CanalProdutoDAL.Ler(canalProduto);
@@ -895,7 +895,7 @@ namespace Servico.Canais.Base
                 // result false; only failed local writes do.
                 foreach (MC.Produto item in listaProduto)
                 {
-                    produtoServico.IntegrarRegraPreco(item, precoRegraCanal: Canal.RegraPreco);
+                    produtoServico.IntegrarRegraPreco(item, regra: Canal.RegraPreco);
 
                     if (produtoServico.TemErros())
                     {
@@ -947,7 +947,7 @@ namespace Servico.Canais.Base
                 List<M.Comercial.CanalProduto> listaCanalProduto = new List<M.Comercial.CanalProduto>();
                 foreach (MC.Produto item in listaProduto)
                 {
-                    produtoServico.IntegrarRegraPreco(item, precoRegraCanal: Canal.RegraPreco);
+                    produtoServico.IntegrarRegraPreco(item, regra: Canal.RegraPreco);
                     // Unlike GravaListaProdutosBancoDados, this path also adds branch stock to
                     // each product before conversion. The error check covers both calls.
                     produtoServico.AgregarSaldosFilial(item, Canal.FilialCodigo);

@@ -1,14 +1,10 @@
 using DfeClient.Canal.Base;
-using Modelo.Acesso;
 using Modelo.Comercial;
-using Modelo.Controles;
-using Modelo.Exceptions;
 using Modelo.Pesquisa;
 using Modelo._Util;
 using Modelo._Util.Enums;
 using Persistencia.Comercial;
 using Persistencia.Configuracao;
-using Persistencia.Controles;
 using Servico.Base;
 
 namespace Servico.Canais.Base

@@ -325,15 +325,14 @@ namespace Servico.Canais.Wave
         }
         public async Task<bool> IncluiCategoriaApiAsync(CanalCategoria canalCategoria)
         {
-            // Calls the base implementation, which in turn dispatches to the WaveProdutoCategoria
-            // override above.
+            // Dispatches to the WaveProdutoCategoria override above.
             WaveProdutoCategoria waveCategoria = WaveProdutoCategoria.Converte(canalCategoria);
-            return await base.IncluiCategoriaApiAsync(waveCategoria);
+            return await IncluiCategoriaApiAsync(waveCategoria);
         }
         public async Task<bool> AlteraCategoriaApiAsync(CanalCategoria canalCategoria)
         {
             WaveProdutoCategoria waveCategoria = WaveProdutoCategoria.Converte(canalCategoria);
-            return await base.AlteraCategoriaApiAsync(waveCategoria);
+            return await AlteraCategoriaApiAsync(waveCategoria);
         }
         public override async Task<bool> AlteraEstoque(CanalProduto produtoCanal)
         {

@@ -37,7 +37,7 @@ namespace Servico.Ferramenta.Notificacao
         {
             get
             {
-                return string.Join(Environment.NewLine, ListaNotificacoes.Where(x => x.Tipo == EnumNotificaoTipo.Informacao).Select(x => x.Mensagem).ToList());
+                return string.Join(Environment.NewLine, ListaNotificacoes.Where(x => x.Tipo == EnumNotificaoTipo.Info).Select(x => x.Mensagem).ToList());
             }
         }
         public string ExibeNotificacoes
@@ -190,7 +190,7 @@ namespace Servico.Ferramenta.Notificacao
 
         public void LimpaInformacoes()
         {
-            ListaNotificacoes = ListaNotificacoes.Where(x => x.Tipo != EnumNotificaoTipo.Informacao).ToList();
+            ListaNotificacoes = ListaNotificacoes.Where(x => x.Tipo != EnumNotificaoTipo.Info).ToList();
         }
 
         public void AdicionaInformacao(string mensagem)
@@ -203,14 +203,14 @@ namespace Servico.Ferramenta.Notificacao
         {
             // Unlike errors, information messages are stored and logged even when empty or with a
             // blank identifier.
-            var notificacaoMsg = new NotificacaoMensagem(NomeServico, identificador, mensagem, EnumNotificaoTipo.Informacao);
+            var notificacaoMsg = new NotificacaoMensagem(NomeServico, identificador, mensagem, EnumNotificaoTipo.Info);
             ListaNotificacoes.Add(notificacaoMsg);
             GravaLog(notificacaoMsg);
         }
 
         public List<NotificacaoMensagem> ListaInfosPorCampo(string identificador)
         {
-            return ListaNotificacoes.Where(x => x.Metodo.Contains(identificador) && x.Tipo == EnumNotificaoTipo.Informacao).ToList();
+            return ListaNotificacoes.Where(x => x.Metodo.Contains(identificador) && x.Tipo == EnumNotificaoTipo.Info).ToList();
         }
 
         public string ExibeInfosPorCampo(string identificador)
@@ -222,7 +222,7 @@ namespace Servico.Ferramenta.Notificacao
 
         public bool TemInformacoes()
         {
-            return ListaNotificacoes != null && ListaNotificacoes.Count > 0 && ListaNotificacoes.Where(x => x.Tipo == EnumNotificaoTipo.Informacao).Count() > 0;
+            return ListaNotificacoes != null && ListaNotificacoes.Count > 0 && ListaNotificacoes.Where(x => x.Tipo == EnumNotificaoTipo.Info).Count() > 0;
         }
 
         private bool VerificaInformacaoLocalVerificao(string localVerificao)

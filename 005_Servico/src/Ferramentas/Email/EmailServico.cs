@@ -111,7 +111,7 @@ namespace Servico.Ferramentas.Email
                 mensagem += "\r\n Att,\r\n Bradatro Sistemas \r\n www.empresa.example";
 
                 var email = new MensagemEmail("Confirmação de cadastro", usuario.EMail, usuario.Nome, mensagem,
-                    comCopiaOCulta: "contato@empresa.example; suporte@empresa.example; parceiro@parceiro.example");
+                    cco: "contato@empresa.example; suporte@empresa.example; parceiro@parceiro.example");
                 return EmailServico.Envia(email);
             }
             catch (Exception e)
@@ -159,7 +159,7 @@ namespace Servico.Ferramentas.Email
                 comCopiaOCulta = "suporte@empresa.example";
 
                 var email = new MensagemEmail("Bradatro API - Token configuração", usuario.EMail, usuario.Nome, mensagem,
-                    comCopiaOCulta: comCopiaOCulta);
+                    cco: comCopiaOCulta);
                 return EmailServico.Envia(email);
             }
             catch (Exception e)

@@ -554,9 +554,9 @@ namespace Servico.Ferramentas.Neogrid
 
             try
             {
-                // This is an assignment from PedidoNeogrid to Pedido, so the order text is already
-                // mapped into the sales order here. Every field set below overrides that mapping.
-                Modelo.Cadastro.Pedido pedidoTag = pedidoNeogrid;
+                // This converts PedidoNeogrid to Pedido, so the order text is already mapped into
+                // the sales order here. Every field set below overrides that mapping.
+                Modelo.Cadastro.Pedido pedidoTag = (Modelo.Cadastro.Pedido)pedidoNeogrid;
                 //info pedido
                 pedidoTag.Crud = "INCL";
                 // The cost centre, operation and nature are all chosen from Cabecalho.TipoPedido.
@@ -614,7 +614,7 @@ namespace Servico.Ferramentas.Neogrid
                     // Product data must be loaded before the alternative code, seller, CFOP and
                     // availability are set. Those steps read item.Produto and the item's
                     // quantities.
-                    servico.CarregaDadosProdutoPedidoItem(item, carrega: true, validaDisponibilidade: true);
+                    servico.CarregaDadosProdutoPedidoItem(item, carregaDadosProduto: true, pesquisaPorGtin: true);
 
                     item.CodAlternativo = item.Produto.Codigo;
                     // This reads pedidoTag.Vendedor.Codigo, which would throw if the vendor failed

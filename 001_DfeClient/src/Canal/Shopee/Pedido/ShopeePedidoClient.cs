@@ -1,4 +1,3 @@
-using DfeClient.Dfe;
 using Modelo;
 using Modelo._Util;
 using Modelo.Canais.Shopee.Pedido;
@@ -6,7 +5,6 @@ using System.Net.Http.Json;
 using System.Text.Json;
 using DfeClient.Canal.Base;
 using Modelo.Configuracao;
-using Modelo.Canais.Shopee.Autorizacao;
 using static Modelo.Canais.Shopee.Pedido.ShopeePedidoLista;
 using System.Text.Json.Serialization;
 using System.Net.Security;

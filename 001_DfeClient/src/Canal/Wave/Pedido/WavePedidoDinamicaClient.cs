@@ -1,5 +1,4 @@
 using DfeClient.Canal.Base;
-using DfeClient.Dfe;
 using Modelo;
 using Modelo._Util;
 using Modelo.Canais.Wave.Pedido;

@@ -1,4 +1,3 @@
-using DfeClient.Dfe;
 using Modelo;
 using Modelo._Util;
 using Modelo.Canais.Wave.Produto;

@@ -1,4 +1,3 @@
-using Modelo.API.V1._Base;
 using Modelo.Cadastro;
 using Modelo.Comercial;
 using Modelo.Configuracao;

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Modelo.Acesso;
 using Modelo.Cadastro;
 using Modelo.Comercial;
 using Modelo.Configuracao;
 using Modelo.Fiscal;
-using Modelo.Retaguarda;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

@@ -4,7 +4,6 @@ using Modelo._Util;
 using System.Collections.Generic;
 using System.Linq;
 using Modelo._Util.Enums;
-using Modelo.Atributo.View.Plataforma;
 
 namespace Modelo.APIExternas.MercadoLivre.Produto
 {

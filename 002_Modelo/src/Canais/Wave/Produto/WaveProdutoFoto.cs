@@ -9,7 +9,7 @@ namespace Modelo.Canais.Wave.Produto
         {
         }
 
-        public static WaveProdutoFoto Converte(Cadastro.ProdutoImagem produtoImagem)
+        public static WaveProdutoFoto Converte(Modelo.Cadastro.ProdutoImagem produtoImagem)
         {
             WaveProdutoFoto wpf = new WaveProdutoFoto();
 

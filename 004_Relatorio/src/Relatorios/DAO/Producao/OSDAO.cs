@@ -1,5 +1,6 @@
 namespace Relatorios.DAO.Producao;
 using Modelo;
+using Modelo.Cadastro;
 using Modelo.Producao;
 using Relatorios.DAO;
 using System.Collections.Generic;

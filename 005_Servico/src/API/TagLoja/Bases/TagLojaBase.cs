@@ -1,9 +1,6 @@
 using Modelo.Cadastro;
-using Modelo.Tag_Loja;
 using Modelo._Util;
 using Newtonsoft.Json;
-using Persistencia._Base;
-using Persistencia.Contexts;
 using Servico.Base;
 using System.Net.Http;
 

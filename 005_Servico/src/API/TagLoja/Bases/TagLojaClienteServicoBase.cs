@@ -1,7 +1,4 @@
 using Modelo.Cadastro;
-using Modelo.Comum;
-using Modelo.Tag_Loja;
-using Persistencia.Global;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

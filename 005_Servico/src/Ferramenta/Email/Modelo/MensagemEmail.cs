@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using Modelo;
 using Modelo.Cadastro;
-using Modelo.Cadastro.Clientes.Correcao;
 using Modelo.Chat;
-using Modelo.Classes.Extensoes;
-using Modelo.Classes.Flags;
 using Modelo.Comercial;
 using Modelo.Configuracao;
 using Modelo.Configuracao.Enums;
@@ -212,7 +209,7 @@ namespace Servico.Ferramenta.Email.Modelo
 
                 // Orders from the commercial side are signed by the seller; any other origin by
                 // the buyer.
-                string emissor = modelo.Origem == EnumModelumOrigem.Comercial.ToString() ? "vendedor" : "comprador";
+                string emissor = modelo.Origem == EnumModelumOrigem.PEDIDO.ToString() ? "vendedor" : "comprador";
 
                 string mensagem = $"Aos cuidados de {destinatarioNome} ,{Environment.NewLine}" +
                                   $"Foi emitido o(a) {modelo.Origem.ToLower()} núm. {pedido.NumeroInterno} pelo {emissor} {pedido.VendedorContato}." +
@@ -255,7 +252,7 @@ namespace Servico.Ferramenta.Email.Modelo
                 destinatarioEmail = Util.StringVaziaNulaEmBranco(destinatarioEmail) ? conta.SacadoContatoEmail : destinatarioEmail;
                 destinatarioNome = Util.StringVaziaNulaEmBranco(destinatarioNome) ? conta.SacadoContato : destinatarioNome;
 
-                string emissor = modelo.Origem == EnumModelumOrigem.Comercial.ToString() ? "vendedor" : "comprador";
+                string emissor = modelo.Origem == EnumModelumOrigem.PEDIDO.ToString() ? "vendedor" : "comprador";
 
                 string mensagem = $"Aos cuidados de {destinatarioNome} ,{Environment.NewLine}" +
                                   $"Foi emitido o(a) {modelo.Origem.ToLower()} núm. {conta.NumeroInterno} pelo {emissor} {conta.VendedorNome}." +

@@ -7,6 +7,11 @@ namespace Modelo.API.Bradatro.CalteTorAPI.Enums
     {
         VEN,
         DIR,
-        Admin
+        Admin,
+        ADMINISTRADOR,
+        Administrador,
+        Todos,
+        TecnicoCampo,
+        EMPRESAVINCULADA
     }
 }

@@ -1,0 +1,58 @@
+-- Seed: the rows the program's start, login and main window read: one company, one branch, one
+-- security rule with its menu, and one user: ADMIN, password admin (Senha holds Util.Crypto("ADMIN", "admin")).
+INSERT INTO Empresas (Codigo, RazaoSocial, NomeComercial, Nome, cnpj, Status)
+VALUES ('01', 'TortaVio Comercio Ltda', 'TortaVio', 'TortaVio', '11222333000181', 'A');
+
+INSERT INTO Filiais (Codigo, Nome, RazaoFiscal, CNPJ, InscEstadual, Territorio, Endereco, EnderecoNumero,
+    EnderecoComplemento, Bairro, Cidade, CEP, Estado, Pais, Contato, Telefone, Fax, EMail, Status, PlanoOficial,
+    CNAE, InscMunicipal, CodigoMunicipio, NomeResponsavel, CodigoResponsavel, CPFResponsavel, NIRE, XCustoVenda,
+    XComissao, PercSimples, DataValidadePercSimples, DataConstituicao, RegimeTributario, RegimeTribMunicipal,
+    IncentivadorCulturalMunicipal, ContribuinteIPI, ContribuinteST, CPFContador, NomeContador, EMailFiscal,
+    ControleLote, Logomarca, Cor)
+VALUES ('01', 'Matriz', 'TortaVio Comercio Ltda', '11222333000181', '110042490114', '', 'Rua das Flores', 100,
+    '', 'Centro', 'Sao Paulo', '01001000', 'SP', '105', '', '1133334444', '', 'contato@tortavio.local', 'A', '',
+    '4711302', '', '3550308', '', '', '', '', 1, 1, 0, '2099-12-31', '2020-01-01', '3', '', 'N', 'N', 'N', '', '', '',
+    'N', 0, '');
+
+INSERT INTO RegrasSeguranca (Codigo, Nome, Liberacao, Conexao, Menu) VALUES ('ADM', 'Administradores', 'T', '', '01');
+
+INSERT INTO Menus (Codigo, Nome) VALUES ('01', 'Principal');
+
+INSERT INTO MenusItens (Menu, Codigo, CodigoSuperior, Tipo, Programa, Texto, Incluir, Alterar, Excluir, Acessar)
+VALUES ('01', '1', '', 'S', '', 'Cadastros', 'S', 'S', 'S', 'S'),
+       ('01', '1.1', '1', 'A', 'FmClifor', 'Clientes e Fornecedores', 'S', 'S', 'S', 'S'),
+       ('01', '1.2', '1', 'A', 'FmProdutos', 'Produtos', 'S', 'S', 'S', 'S'),
+       ('01', '1.3', '1', 'A', 'FmFiliais', 'Filiais', 'S', 'S', 'S', 'S');
+
+INSERT INTO Usuarios (Codigo, Nome, RegraSeguranca, Senha, ValidadeSenha, Liberacao, EMail, Conexao, Funcao,
+    DescontoAdicional, XComissao, FiliaisRestritasLista)
+VALUES ('ADMIN', 'Administrador', 'ADM', '4Ocql3vCw4umh7r0DRe/1oungwyxXbTaLEiX1bILwh0=', '2099-12-31', 'G', 'admin@tortavio.local', '', '', 0, 0, '');
+
+-- Codes a new customer or product refers to (the registration checks look them up).
+INSERT INTO Paises (Codigo, Nome, CodBACEN) VALUES ('105', 'Brasil', '1058');
+INSERT INTO Estados (Sigla, Nome, AliquotaInterestadual) VALUES ('SP', 'Sao Paulo', 12);
+INSERT INTO Municipios (Codigo, Nome, Estado, Pais) VALUES ('3550308', 'Sao Paulo', 'SP', '105');
+INSERT INTO Territorios (Codigo, Nome) VALUES ('01', 'Geral');
+INSERT INTO ImpostosGrupos (Codigo, Nome) VALUES ('01', 'Geral');
+INSERT INTO PrecosGrupos (Codigo, Nome) VALUES ('01', 'Geral');
+INSERT INTO CatCredito (Codigo, Nome, Limite, Status) VALUES ('01', 'Geral', 0, 'A');
+INSERT INTO Carteiras (Codigo, Nome, Status) VALUES ('01', 'Carteira', 'A');
+INSERT INTO Equipes (Codigo, Nome, XComissao, XPreco) VALUES ('01', 'Geral', 1, 1);
+INSERT INTO Vendedores (Codigo, Nome, NomeReduzido, CNPJ, InscEstadual, TipoDoc, Doc, Endereco, Bairro, Cidade, CEP, Estado,
+    Pais, Territorio, Pessoa, Status, Filial, Equipe, Tipo, Telefone, Celular, EMail, XComissao)
+VALUES ('01', 'Vendedor', 'Vendedor', '', 'ISENTO', '', '', '', '', 'Sao Paulo', '', 'SP', '105', '01', 'F', 'A', '01', '01',
+    'V', '', '', '', 1);
+INSERT INTO CliforPerfis (Codigo, Nome) VALUES ('1', 'Geral');
+INSERT INTO Clifor (Codigo, Nome, NomeReduzido, CNPJ, InscEstadual, Estado, Pais, Cidade, Status, Pessoa, Territorio,
+    GrupoImpostos, GrupoPrecos, CatCredito, Vendedor, Carteira, Centralizadora, Perfil, TipoContribuinte, Essencia)
+VALUES ('1', 'Geral', 'Geral', '', 'ISENTO', 'SP', '105', 'Sao Paulo', 'A', 'F', '01', '01', '01', '01', '01', '01', '1', '1', '2', 'A');
+INSERT INTO Unidades (Codigo, Nome) VALUES ('UNID', 'Unidade');
+INSERT INTO ProdutosMarcas (Codigo, Nome) VALUES ('1', 'Geral');
+INSERT INTO ProdutosCategorias (Codigo, Nome) VALUES ('1', 'Geral');
+INSERT INTO Tributacoes (Codigo, Nome) VALUES ('SEMCOD', 'Sem tributacao');
+INSERT INTO TributacoesPDV (Id, Nome) VALUES ('SEMCOD', 'Sem tributacao');
+INSERT INTO NCM (Codigo, Nome) VALUES ('22021000', 'Aguas minerais e gaseificadas');
+INSERT INTO Cest (Codigo, Descricao) VALUES ('1708400', 'Agua mineral');
+INSERT INTO CestNCM (NCM, Cest, Codigo, Descricao) VALUES ('22021000', '1708400', '1708400', 'Agua mineral');
+INSERT INTO CST (Imposto, EntSai, Codigo, Descricao) VALUES ('PIS', 'E', '07', 'Isenta'), ('PIS', 'S', '07', 'Isenta'),
+    ('COFINS', 'E', '07', 'Isenta'), ('COFINS', 'S', '07', 'Isenta');

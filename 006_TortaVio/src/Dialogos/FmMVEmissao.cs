@@ -1,0 +1,97 @@
+using System;
+using System.Windows.Forms;
+using DfeClient;
+using DfeClient.NfeClient;
+using Modelo._Util;
+using Modelo.Cadastro;
+using Persistencia.Cadastro;
+using Servico.Fiscal;
+
+namespace TortaVio.Movimentacao
+{
+    /// <summary>
+    /// Emission of a saved note: its NF-e is sent to SEFAZ through the fiscal documents API, the
+    /// key, protocol and status come back onto the note and are stored with the returned XML, and
+    /// the DANFE can be printed. boletoExibido tells the caller whether the bank slips were
+    /// already shown here (this dialog shows none).
+    /// </summary>
+    public partial class FmMVEmissao : Form
+    {
+        private readonly MV nota;
+        private readonly string impressora;
+        public bool boletoExibido = false;
+
+        public FmMVEmissao(MV nota, string impressora = null)
+        {
+            InitializeComponent();
+            this.nota = nota;
+            this.impressora = impressora ?? "";
+        }
+
+        private void fm_Load(object sender, EventArgs e)
+        {
+            CmNota.Text = "Id " + nota.Seq + "   Série " + nota.Serie.Codigo + "   Número " + nota.Numero + "   Valor " + nota.Valor.ToString("N2");
+            CmResultado.Text = nota.ProtocoloNFe.Trim() != "" ? "Protocolo: " + nota.ProtocoloNFe + Environment.NewLine + "Chave: " + nota.ChaveNFE : "";
+        }
+
+        private async void BtEmitir_Click(object sender, EventArgs e)
+        {
+            BtEmitir.Enabled = false;
+            try
+            {
+                MVXMLServico servico = new MVXMLServico();
+                string arqIni = servico.GeraIni(nota);
+                if (arqIni == null)
+                {
+                    CmResultado.Text = servico.ExibeErros();
+                    return;
+                }
+                RetornoDfe ret = await new NfeClient("").Enviar(nota.Filial.CNPJ, impressora, arqIni);
+                nota.ChaveNFE = ret.ChNFe ?? "";
+                nota.NFeResultado = ret.CStat ?? "ERR";
+                // Only status 100 is an authorisation; otherwise the reason is kept in the
+                // protocol field, cut to its 60 characters.
+                nota.ProtocoloNFe = ret.CStat == "100" ? ret.NProt ?? "" : Util.Truncar(ret.XMotivo ?? ret.Erro ?? "", 60);
+                MVDAL.AlterarProtocolo(nota);
+                servico.GravaConsistindoRetornoDFEdeMV(ret, nota);
+                CmResultado.Text = (ret.CStat ?? "") + " " + (ret.XMotivo ?? ret.Erro ?? "") + Environment.NewLine + "Chave: " + nota.ChaveNFE + Environment.NewLine + "Protocolo: " + nota.ProtocoloNFe;
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(Name + " - Falha na emissão da nota.\n" + ex.Message, "Falha", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            finally
+            {
+                BtEmitir.Enabled = true;
+            }
+        }
+
+        private async void BtImprimir_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                if (nota.ChaveNFE.Trim() == "")
+                {
+                    MessageBox.Show(Name + " - A nota ainda não foi emitida.", "Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
+                RetornoDfe ret = await new NfeClient("").Imprimir(nota.Filial.CNPJ, nota.ChaveNFE, impressora);
+                CmResultado.Text = ret.Resultado == DfeResult.Ok ? "DANFE enviado para impressão." : ret.Erro ?? ret.XMotivo ?? "";
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(Name + " - Falha na impressão da nota.\n" + ex.Message, "Falha", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        private void BtVoltar_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        private void fm_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.F12) Close();
+        }
+    }
+}

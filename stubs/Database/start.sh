@@ -1,0 +1,53 @@
+#!/usr/bin/env bash
+# Database stand-in: starts a local PostgreSQL (in place of SQL Server) on localhost:55432, in a folder
+# this script makes (initdb on first use), as Debian's postgres user (initdb/postgres refuse root),
+# with its socket in that folder. Creates role and database tortavio (password tortavio) when missing
+# and loads 003_Persistencia/sql/*.sql through the SqlClient stand-in (Carga.exe).
+# Starts nothing when the server already runs. --reset drops the database and loads it again; so
+# does a change in the schema files or the stand-in's translation since the last load.
+# Folder: $TORTAVIO_PGDIR, default /tmp/tortavio-pg.
+set -e
+cd "$(dirname "$0")"
+aqui="$(pwd)"
+raiz="$(cd ../.. && pwd)"
+dir="${TORTAVIO_PGDIR:-/tmp/tortavio-pg}"
+porta=55432
+bin="$(ls -d /usr/lib/postgresql/*/bin | sort -V | tail -1)"
+reset=""
+[ "$1" = "--reset" ] && reset=1
+
+como_pg() {
+  if [ "$(id -u)" = 0 ]; then su postgres -s /bin/bash -c "$*"; else bash -c "$*"; fi
+}
+
+mkdir -p "$dir"
+[ "$(id -u)" = 0 ] && chown postgres:postgres "$dir" && chmod 700 "$dir"
+if [ ! -f "$dir/data/PG_VERSION" ]; then
+  como_pg "'$bin/initdb' -D '$dir/data' -U postgres -E UTF8 --locale=C.UTF-8 --auth-local=trust --auth-host=scram-sha-256" >"$dir/initdb.log"
+fi
+if ! como_pg "'$bin/pg_ctl' -D '$dir/data' status" >/dev/null 2>&1; then
+  como_pg "'$bin/pg_ctl' -D '$dir/data' -l '$dir/server.log' -w -o \"-p $porta -k '$dir' -c listen_addresses=localhost\" start" >/dev/null
+fi
+
+psql_pg() { como_pg "'$bin/psql' -h '$dir' -p $porta -U postgres -v ON_ERROR_STOP=1 -qAt $*"; }
+
+if [ -z "$(psql_pg "-d postgres -c \"select 1 from pg_roles where rolname = 'tortavio'\"")" ]; then
+  psql_pg "-d postgres -c \"create role tortavio login password 'tortavio'\""
+fi
+marca="$(cat "$raiz"/003_Persistencia/sql/*.sql "$raiz"/stubs/SqlClient/TSql.cs "$raiz"/stubs/SqlClient/Preparo.cs | md5sum | cut -d' ' -f1)"
+[ "$(cat "$dir/carga.md5" 2>/dev/null)" = "$marca" ] || reset=1
+if [ -n "$reset" ]; then
+  psql_pg "-d postgres -c 'drop database if exists tortavio with (force)'"
+fi
+if [ -z "$(psql_pg "-d postgres -c \"select 1 from pg_database where datname = 'tortavio'\"")" ]; then
+  psql_pg "-d postgres -c 'create database tortavio owner tortavio'"
+  # SQL Server turns 0/1 into bit on assignment: let integer go into boolean columns the same way.
+  psql_pg "-d tortavio -c \"update pg_cast set castcontext = 'a' where castsource = 'int4'::regtype and casttarget = 'bool'::regtype\""
+  exe="$aqui/bin/Debug/net48/Carga.exe"
+  if [ ! -f "$exe" ] || [ -n "$(find "$aqui/Carga.cs" "$raiz/stubs/SqlClient" -name '*.cs' -newer "$exe" 2>/dev/null | head -1)" ]; then
+    dotnet build "$aqui/Carga.csproj" -nologo -v q >/dev/null
+  fi
+  mono "$exe" "Data Source=localhost,$porta;Initial Catalog=tortavio;User ID=tortavio;Password=tortavio" \
+    $(ls "$raiz"/003_Persistencia/sql/*.sql | sort)
+  echo "$marca" > "$dir/carga.md5"
+fi

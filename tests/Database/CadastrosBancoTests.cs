@@ -1,0 +1,166 @@
+using System;
+using System.Linq;
+using Microsoft.Data.SqlClient;
+using Modelo.Cadastro;
+using Modelo.Configuracao;
+using Persistencia.Cadastro;
+using Servico.Cadastro;
+using Xunit;
+
+namespace Tests.Database
+{
+    /// <summary>
+    /// The program's services and data layer against the database that stubs/Database/start.sh
+    /// starts (schema and seed of 003_Persistencia/sql), through the SqlClient stand-in.
+    /// </summary>
+    [Collection("Banco")]
+    public class CadastrosBancoTests
+    {
+        internal const string Conexao = "Data Source=localhost,55432;Initial Catalog=tortavio;User ID=tortavio;Password=tortavio";
+
+        /// <summary>As Program.Main starts: the shared settings, the connection string, then the
+        /// seeded user's login.</summary>
+        public CadastrosBancoTests()
+        {
+            new Comum();
+            new RegraNegocio();
+            RegraNegocio.Conexao = Conexao + ";MultipleActiveResultSets=True;";
+            Assert.NotNull(new UsuarioServico().Login("ADMIN", "admin"));
+        }
+
+        /// <summary>Runs fixture SQL of a test (its own rows), with @Codigo.</summary>
+        internal static void Executa(string sql, string codigo)
+        {
+            using (var conexao = new SqlConnection(Conexao))
+            using (var comando = new SqlCommand(sql, conexao))
+            {
+                conexao.Open();
+                comando.Parameters.AddWithValue("@Codigo", codigo);
+                comando.ExecuteNonQuery();
+            }
+        }
+
+        [Fact]
+        public void ListarCNPJsFiliais_DevolveAFilialDaCarga()
+        {
+            var filiais = new FilialServico().ListarCNPJsFiliais();
+
+            var filial = Assert.Single(filiais);
+            Assert.Equal("11222333000181", filial.Codigo);
+            Assert.Equal("Matriz <01>", filial.Nome);
+        }
+
+        [Fact]
+        public void Login_SenhaErradaRecusada()
+        {
+            var servico = new UsuarioServico();
+
+            Assert.Null(servico.Login("ADMIN", "outra"));
+            Assert.Contains("senha informada não confere", servico.Notificacoes.ExibeErros);
+        }
+
+        [Fact]
+        public void Filial_LidaPorCodigo()
+        {
+            var filial = new Filial { Codigo = "01" };
+
+            Assert.Equal("", FilialDAL.Ler(filial));
+            Assert.Equal("TortaVio Comercio Ltda", filial.RazaoFiscal);
+            Assert.Equal(100, filial.Endereco.Numero);
+            Assert.Equal(new DateTime(2099, 12, 31), filial.DataValidadePercSimples);
+        }
+
+        internal static CliFor NovoCliente(string codigo)
+        {
+            var novo = new CliFor
+            {
+                Codigo = codigo,
+                Nome = "Cliente de Teste Ltda",
+                NomeReduzido = "Cliente Teste",
+                CNPJ = "11444777000161",
+                InscricaoEstadual = "ISENTO",
+                TipoContribuinte = "2",
+                CodCentralizadora = codigo,
+                CodTerritorio = "01",
+                CodGrupoImposto = "01",
+                CodGrupoPreco = "01",
+                CodCatCredito = "01",
+                CodCarteira = "01",
+                Renda = 1234.56m,
+                DataNascimento = new DateTime(1980, 5, 17),
+            };
+            novo.Vendedor.Codigo = "01";
+            // as FmClifor fills it: the address both in Secundario (checked) and Endereco (written)
+            novo.Secundario.TelefonePrincipal = novo.Endereco.Telefone = "1133334444";
+            novo.Secundario.Logradouro = novo.Endereco.Logradouro = "Rua do Teste";
+            novo.Secundario.Numero = novo.Endereco.Numero = 42;
+            novo.Secundario.Bairro = novo.Endereco.Bairro = "Centro";
+            novo.Secundario.Cidade = novo.Endereco.Cidade = "Sao Paulo";
+            novo.Secundario.Estado = novo.Endereco.Estado = "SP";
+            novo.Secundario.Pais = novo.Endereco.Pais = "105";
+            novo.Secundario.CEP = novo.Endereco.CEP = "01001000";
+            novo.Secundario.CodigoMunicipio = novo.Endereco.CodigoMunicipio = "3550308";
+            return novo;
+        }
+
+        [Fact]
+        public void Clifor_GravadoLidoDeVolta()
+        {
+            Executa("delete from Clifor where Codigo = @Codigo", "TST001");
+            var servico = new CliForServico();
+
+            Assert.NotNull(servico.Incluir(NovoCliente("TST001")));
+
+            var lido = new CliForServico().Ler("TST001");
+            Assert.Equal("Cliente de Teste Ltda", lido.Nome);
+            Assert.Equal("11444777000161", lido.CNPJ);
+            Assert.Equal("J", lido.Pessoa);
+            Assert.Equal(1234.56m, lido.Renda);
+            Assert.Equal(new DateTime(1980, 5, 17), lido.DataNascimento);
+            Assert.Equal("Rua do Teste", lido.Secundario.Logradouro);
+            Assert.Equal(42, lido.Secundario.Numero);
+        }
+
+        [Fact]
+        public void Clifor_CodigoRepetidoRecusado()
+        {
+            Executa("delete from Clifor where Codigo = @Codigo", "TST002");
+            Assert.Equal("", CliforDAL.Incluir(NovoCliente("TST002")));
+
+            var ex = Assert.Throws<Exception>(() => CliforDAL.Incluir(NovoCliente("TST002")));
+            Assert.Contains("Já existe clifor", ex.Message);
+        }
+
+        [Fact]
+        public void Produto_GravadoLidoDeVolta()
+        {
+            Executa("delete from Produtos where Codigo = @Codigo", "TSTP01");
+            Executa("delete from ProdutosFiliais where Produto = @Codigo", "TSTP01");
+            Executa("delete from ProdutosCodigos where Codigo = @Codigo", "TSTP01");
+            var novo = new Produto
+            {
+                Codigo = "TSTP01",
+                Nome = "Produto de Teste",
+                PrecoVenda1 = 19.9m,
+                Peso = 0.25m,
+                CodFornecedor = "1",
+                CodMarca = "1",
+            };
+            novo.Categoria.Id = "1";
+            novo.GrupoPreco.Id = "01";
+            novo.NCM.Codigo = "22021000";
+            novo.Secundario.CodigoSecundario = "TSTP01";
+            novo.Secundario.Nome = "Produto de Teste";
+
+            Assert.NotNull(new ProdutoServico().Incluir(novo));
+
+            var lido = new ProdutoServico().Ler("TSTP01");
+            Assert.Equal("Produto de Teste", lido.Nome);
+            Assert.Equal(19.9m, lido.PrecoVenda1);
+            Assert.Equal(0.25m, lido.Peso);
+            Assert.Equal("UNID", lido.Unidade);
+            // one stock row per branch, written by position (insert ... select from Filiais)
+            Assert.Equal("01", Assert.Single(lido.ProdutosFiliais).CodFilial);
+        }
+    }
+}

@@ -1,0 +1,103 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using DfeClient.BradatroApi.Admin;
+using DfeClient.Canal.Base;
+using Xunit;
+
+namespace Tests.ClientesApi;
+
+/// <summary>
+/// Client rules the API jobs rest on, against an endpoint of the test's own on 127.0.0.1.
+/// </summary>
+public class BradatroApiClientTests
+{
+    /// <summary>
+    /// Answers each request with the handler's status and body, and keeps what it received.
+    /// </summary>
+    private sealed class EndpointLocal : IDisposable
+    {
+        private readonly HttpListener listener = new();
+        public readonly List<string> Recebidas = new();
+        public string Url { get; }
+
+        public EndpointLocal(Func<HttpListenerRequest, string, (int status, string corpo)> responde)
+        {
+            var tcp = new TcpListener(IPAddress.Loopback, 0);
+            tcp.Start();
+            int porta = ((IPEndPoint)tcp.LocalEndpoint).Port;
+            tcp.Stop();
+            Url = $"http://127.0.0.1:{porta}";
+            listener.Prefixes.Add(Url + "/");
+            listener.Start();
+            Task.Run(async () =>
+            {
+                while (listener.IsListening)
+                {
+                    HttpListenerContext ctx;
+                    try { ctx = await listener.GetContextAsync(); } catch { return; }
+                    string corpoRecebido = new StreamReader(ctx.Request.InputStream).ReadToEnd();
+                    lock (Recebidas)
+                        Recebidas.Add($"{ctx.Request.HttpMethod} {ctx.Request.Url.AbsolutePath} {ctx.Request.Headers["Authorization"]}");
+                    var (status, corpo) = responde(ctx.Request, corpoRecebido);
+                    byte[] bytes = Encoding.UTF8.GetBytes(corpo);
+                    ctx.Response.StatusCode = status;
+                    ctx.Response.ContentType = "application/json";
+                    ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                    ctx.Response.Close();
+                }
+            });
+        }
+
+        public void Dispose() => listener.Close();
+    }
+
+    private static ParametrosConfiguracaoClient Configuracao(string url) => new()
+    {
+        CodigoCanal = "1",
+        NomeCanal = "Bradatro",
+        UrlApi = url,
+        TokenChave = "velho",
+        RefreshToken = "r1"
+    };
+
+    [Fact]
+    public async Task Token_vencido_e_renovado_e_a_leitura_repetida_com_o_novo()
+    {
+        using var api = new EndpointLocal((req, corpo) => req.Url.AbsolutePath switch
+        {
+            "/api/login/refreshToken" when corpo.Contains("\"r1\"") => (200, "{\"token\":\"novo\",\"refreshToken\":\"r2\"}"),
+            "/api/admin/empresa/lerConfiguracoes/123" when req.Headers["Authorization"] == "Bearer novo" => (200, "{\"empresaCNPJ\":\"123\"}"),
+            _ => (401, "")
+        });
+        var configuracao = Configuracao(api.Url);
+        var cliente = new BradatroApiAdminEmpresaConfiguracaoClient(configuracao);
+
+        var configs = await cliente.LerAsync("123");
+
+        Assert.Equal("123", configs?.EmpresaCNPJ);
+        Assert.False(cliente.TemErros());
+        Assert.Equal(("novo", "r2"), (configuracao.TokenChave, configuracao.RefreshToken));
+        Assert.Equal(new[]
+        {
+            "GET /api/admin/empresa/lerConfiguracoes/123 Bearer velho",
+            "POST /api/login/refreshToken Bearer velho",
+            "GET /api/admin/empresa/lerConfiguracoes/123 Bearer novo"
+        }, api.Recebidas);
+    }
+
+    [Fact]
+    public async Task Corpo_de_erro_vira_erro_do_cliente_e_a_gravacao_falha()
+    {
+        using var api = new EndpointLocal((req, corpo) =>
+            (400, "{\"title\":\"CNPJ inválido\",\"status\":400,\"errors\":\"EmpresaCNPJ\"}"));
+        var cliente = new BradatroApiAdminEmpresaConfiguracaoClient(Configuracao(api.Url));
+
+        bool gravou = await cliente.AtualizarAsync(new Modelo.API.Bradatro.CalteTorAPI.ConfigsEmpresaCalteTorAPI { EmpresaCNPJ = "1" });
+
+        Assert.False(gravou);
+        Assert.True(cliente.TemErros());
+        Assert.Contains("Erro 400", cliente.ExibeErros());
+        Assert.Contains("CNPJ inválido EmpresaCNPJ", cliente.ExibeErros());
+    }
+}
