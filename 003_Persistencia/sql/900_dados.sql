@@ -44,8 +44,13 @@ VALUES ('01', 'Vendedor', 'Vendedor', '', 'ISENTO', '', '', '', '', 'Sao Paulo',
     'V', '', '', '', 1);
 INSERT INTO CliforPerfis (Codigo, Nome) VALUES ('1', 'Geral');
 INSERT INTO Clifor (Codigo, Nome, NomeReduzido, CNPJ, InscEstadual, Estado, Pais, Cidade, Status, Pessoa, Territorio,
-    GrupoImpostos, GrupoPrecos, CatCredito, Vendedor, Carteira, Centralizadora, Perfil, TipoContribuinte, Essencia)
-VALUES ('1', 'Geral', 'Geral', '', 'ISENTO', 'SP', '105', 'Sao Paulo', 'A', 'F', '01', '01', '01', '01', '01', '01', '1', '1', '2', 'A');
+    GrupoImpostos, GrupoPrecos, CatCredito, Vendedor, Carteira, Centralizadora, Perfil, TipoContribuinte, Essencia, Sexo,
+    EnderecoNumero, Renda, Compras, DiasAtraso, UltimaCompra, MorAtraso, Data, DataInclusao, DataNascimento, XComissao,
+    XCusto, HabilitacaoSituacao, HabilitacaoData, Qualidade, DescIncondicional, PercRedBaseISS, PercRedBasePIS,
+    PercRedBaseCOFINS, PercRedBaseCSLL, PercRedBasePCC)
+VALUES ('1', 'Geral', 'Geral', '', 'ISENTO', 'SP', '105', 'Sao Paulo', 'A', 'F', '01', '01', '01', '01', '01', '01', '1', '1',
+    '2', 'A', 'M', 0, 0, 0, 0, '1900-01-01', 0, '2020-01-01', '2020-01-01', '1900-01-01', 0, 1, 'S', '1900-01-01', 0, 0,
+    0, 0, 0, 0, 0);
 INSERT INTO Unidades (Codigo, Nome) VALUES ('UNID', 'Unidade');
 INSERT INTO ProdutosMarcas (Codigo, Nome) VALUES ('1', 'Geral');
 INSERT INTO ProdutosCategorias (Codigo, Nome) VALUES ('1', 'Geral');

@@ -2,7 +2,12 @@
 # Tool for the database stand-in: lists the tables and columns that the data layer's SQL names
 # (003_Persistencia/src and the other parts' SqlClient files) and types each column from how the code
 # writes it (SqlDbType of the parameter that fills it) or reads it (Convert.ToX / X.Parse of reader["col"]).
-# Prints T-SQL DDL; 003_Persistencia/sql/010_tabelas.sql was made by it (core tables are in 001_*.sql).
+# Prints T-SQL DDL for every table but those named as arguments. 003_Persistencia/sql/010_tabelas.sql
+# is its output (below a 3-line header) for the arguments:
+#   Empresas Filiais FiliaisEstados Usuarios RegrasSeguranca Menus MenusItens Clifor Produtos
+#   ProdutosFiliais Logg INFORMATION_SCHEMA sys PesquisaDAL ProdutosDisponiveis
+#   ProdutosDisponiveisFiliais ProdutosDisponiveisCCustos
+# (tables of 001_nucleo.sql and views of 020_visoes.sql, and names that are no tables).
 import re, sys, os, collections
 
 RAIZ = os.path.join(os.path.dirname(os.path.abspath(__file__)), '..', '..')

@@ -5,13 +5,13 @@
 # and loads 003_Persistencia/sql/*.sql through the SqlClient stand-in (Carga.exe).
 # Starts nothing when the server already runs. --reset drops the database and loads it again; so
 # does a change in the schema files or the stand-in's translation since the last load.
-# Folder: $TORTAVIO_PGDIR, default /tmp/tortavio-pg.
+# Folder: $TORTAVIO_PGDIR, default /tmp/tortavio-pg; port: $TORTAVIO_PGPORT, default 55432.
 set -e
 cd "$(dirname "$0")"
 aqui="$(pwd)"
 raiz="$(cd ../.. && pwd)"
 dir="${TORTAVIO_PGDIR:-/tmp/tortavio-pg}"
-porta=55432
+porta="${TORTAVIO_PGPORT:-55432}"
 bin="$(ls -d /usr/lib/postgresql/*/bin | sort -V | tail -1)"
 reset=""
 [ "$1" = "--reset" ] && reset=1
@@ -22,6 +22,8 @@ como_pg() {
 
 mkdir -p "$dir"
 [ "$(id -u)" = 0 ] && chown postgres:postgres "$dir" && chmod 700 "$dir"
+exec 9>"$dir/start.lock"
+flock 9
 if [ ! -f "$dir/data/PG_VERSION" ]; then
   como_pg "'$bin/initdb' -D '$dir/data' -U postgres -E UTF8 --locale=C.UTF-8 --auth-local=trust --auth-host=scram-sha-256" >"$dir/initdb.log"
 fi
@@ -45,7 +47,7 @@ if [ -z "$(psql_pg "-d postgres -c \"select 1 from pg_database where datname = '
   psql_pg "-d tortavio -c \"update pg_cast set castcontext = 'a' where castsource = 'int4'::regtype and casttarget = 'bool'::regtype\""
   exe="$aqui/bin/Debug/net48/Carga.exe"
   if [ ! -f "$exe" ] || [ -n "$(find "$aqui/Carga.cs" "$raiz/stubs/SqlClient" -name '*.cs' -newer "$exe" 2>/dev/null | head -1)" ]; then
-    dotnet build "$aqui/Carga.csproj" -nologo -v q >/dev/null
+    dotnet build "$aqui/Carga.csproj" -nologo -v q >"$dir/carga-build.log" || { cat "$dir/carga-build.log"; exit 1; }
   fi
   mono "$exe" "Data Source=localhost,$porta;Initial Catalog=tortavio;User ID=tortavio;Password=tortavio" \
     $(ls "$raiz"/003_Persistencia/sql/*.sql | sort)

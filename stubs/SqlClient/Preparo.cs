@@ -9,38 +9,38 @@ namespace Microsoft.Data.SqlClient
 {
     internal static class Preparo
     {
-        const string Versao = "6";
+        const int Versao = 10;
 
         static readonly HashSet<string> Prontos = new HashSet<string>();
 
         static readonly string Script = @"
+CREATE EXTENSION IF NOT EXISTS citext;
 CREATE TABLE IF NOT EXISTS sqlclient_nomes (nome varchar(128) PRIMARY KEY);
-CREATE OR REPLACE FUNCTION sqlclient_concat(text, text) RETURNS text LANGUAGE sql IMMUTABLE STRICT AS 'select $1 || $2';
-DROP OPERATOR IF EXISTS + (text, text);
-CREATE OPERATOR + (LEFTARG = text, RIGHTARG = text, FUNCTION = sqlclient_concat);
+CREATE OR REPLACE FUNCTION sqlclient_operador(op text, esq text, dir text, func text) RETURNS void LANGUAGE plpgsql AS $$
+  begin
+    if not exists (select 1 from pg_operator where oprname = op and oprleft = esq::regtype and oprright = dir::regtype) then
+      execute format('CREATE OPERATOR %s (LEFTARG = %s, RIGHTARG = %s, FUNCTION = %s)', op, esq, dir, func);
+    end if;
+  end $$;
+CREATE OR REPLACE FUNCTION sqlclient_concat(text, text) RETURNS citext LANGUAGE sql IMMUTABLE STRICT AS 'select ($1 || $2)::citext';
+SELECT sqlclient_operador('+', 'text', 'text', 'sqlclient_concat');
 CREATE OR REPLACE FUNCTION sqlclient_maisdias(timestamp, integer) RETURNS timestamp LANGUAGE sql IMMUTABLE STRICT AS 'select $1 + $2 * interval ''1 day''';
 CREATE OR REPLACE FUNCTION sqlclient_menosdias(timestamp, integer) RETURNS timestamp LANGUAGE sql IMMUTABLE STRICT AS 'select $1 - $2 * interval ''1 day''';
-DROP OPERATOR IF EXISTS + (timestamp, integer);
-CREATE OPERATOR + (LEFTARG = timestamp, RIGHTARG = integer, FUNCTION = sqlclient_maisdias);
-DROP OPERATOR IF EXISTS - (timestamp, integer);
-CREATE OPERATOR - (LEFTARG = timestamp, RIGHTARG = integer, FUNCTION = sqlclient_menosdias);
+SELECT sqlclient_operador('+', 'timestamp', 'integer', 'sqlclient_maisdias');
+SELECT sqlclient_operador('-', 'timestamp', 'integer', 'sqlclient_menosdias');
 CREATE OR REPLACE FUNCTION sqlclient_booligual(boolean, integer) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS 'select $1 = ($2 <> 0)';
 CREATE OR REPLACE FUNCTION sqlclient_intigual(integer, boolean) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS 'select ($1 <> 0) = $2';
 CREATE OR REPLACE FUNCTION sqlclient_booldif(boolean, integer) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS 'select $1 <> ($2 <> 0)';
 CREATE OR REPLACE FUNCTION sqlclient_intdif(integer, boolean) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS 'select ($1 <> 0) <> $2';
-DROP OPERATOR IF EXISTS = (boolean, integer);
-DROP OPERATOR IF EXISTS = (integer, boolean);
-DROP OPERATOR IF EXISTS <> (boolean, integer);
-DROP OPERATOR IF EXISTS <> (integer, boolean);
-CREATE OPERATOR = (LEFTARG = boolean, RIGHTARG = integer, FUNCTION = sqlclient_booligual);
-CREATE OPERATOR = (LEFTARG = integer, RIGHTARG = boolean, FUNCTION = sqlclient_intigual);
-CREATE OPERATOR <> (LEFTARG = boolean, RIGHTARG = integer, FUNCTION = sqlclient_booldif);
-CREATE OPERATOR <> (LEFTARG = integer, RIGHTARG = boolean, FUNCTION = sqlclient_intdif);
+SELECT sqlclient_operador('=', 'boolean', 'integer', 'sqlclient_booligual');
+SELECT sqlclient_operador('=', 'integer', 'boolean', 'sqlclient_intigual');
+SELECT sqlclient_operador('<>', 'boolean', 'integer', 'sqlclient_booldif');
+SELECT sqlclient_operador('<>', 'integer', 'boolean', 'sqlclient_intdif');
 CREATE OR REPLACE FUNCTION getdate() RETURNS timestamp LANGUAGE sql STABLE AS 'select localtimestamp';
 CREATE OR REPLACE FUNCTION len(text) RETURNS integer LANGUAGE sql IMMUTABLE STRICT AS 'select length(rtrim($1))';
-CREATE OR REPLACE FUNCTION charindex(text, text) RETURNS integer LANGUAGE sql IMMUTABLE STRICT AS 'select strpos($2, $1)';
+CREATE OR REPLACE FUNCTION charindex(text, text) RETURNS integer LANGUAGE sql IMMUTABLE STRICT AS 'select strpos(lower($2), lower($1))';
 CREATE OR REPLACE FUNCTION charindex(text, text, integer) RETURNS integer LANGUAGE sql IMMUTABLE STRICT AS
-  'select case when $3 <= 1 then strpos($2, $1) when strpos(substr($2, $3), $1) = 0 then 0 else strpos(substr($2, $3), $1) + $3 - 1 end';
+  'select case when $3 <= 1 then strpos(lower($2), lower($1)) when strpos(lower(substr($2, $3)), lower($1)) = 0 then 0 else strpos(lower(substr($2, $3)), lower($1)) + $3 - 1 end';
 CREATE OR REPLACE FUNCTION space(integer) RETURNS text LANGUAGE sql IMMUTABLE STRICT AS 'select repeat('' '', $1)';
 CREATE OR REPLACE FUNCTION replicate(text, integer) RETURNS text LANGUAGE sql IMMUTABLE STRICT AS 'select repeat($1, $2)';
 CREATE OR REPLACE FUNCTION newid() RETURNS uuid LANGUAGE sql VOLATILE AS 'select gen_random_uuid()';
@@ -77,6 +77,7 @@ CREATE OR REPLACE FUNCTION datepart(text, timestamp) RETURNS integer LANGUAGE sq
 CREATE OR REPLACE FUNCTION string_split(text, text) RETURNS TABLE(value text) LANGUAGE sql IMMUTABLE STRICT AS 'select unnest(string_to_array($1, $2))';
 CREATE OR REPLACE FUNCTION rtrim(numeric) RETURNS text LANGUAGE sql IMMUTABLE STRICT AS 'select $1::text';
 CREATE OR REPLACE FUNCTION ltrim(numeric) RETURNS text LANGUAGE sql IMMUTABLE STRICT AS 'select $1::text';
+CREATE OR REPLACE FUNCTION btrim(numeric) RETURNS text LANGUAGE sql IMMUTABLE STRICT AS 'select $1::text';
 CREATE OR REPLACE FUNCTION str(double precision) RETURNS text LANGUAGE sql IMMUTABLE STRICT AS 'select lpad(round($1)::text, 10)';
 CREATE OR REPLACE FUNCTION str(double precision, integer) RETURNS text LANGUAGE sql IMMUTABLE STRICT AS 'select lpad(round($1)::text, $2)';
 CREATE OR REPLACE FUNCTION str(double precision, integer, integer) RETURNS text LANGUAGE sql IMMUTABLE STRICT AS 'select lpad(round($1::numeric, $3)::text, $2)';
@@ -110,20 +111,24 @@ DO $$
 declare t text; o record;
 begin
   foreach t in array array['integer', 'bigint', 'numeric', 'smallint'] loop
-    for o in select * from (values ('=', 'eq', '<>'), ('<>', 'ne', '='), ('<', 'lt', '>='), ('>', 'gt', '<='), ('<=', 'le', '>'), ('>=', 'ge', '<')) v(op, nome, neg) loop
+    for o in select * from (values ('=', 'eq'), ('<>', 'ne'), ('<', 'lt'), ('>', 'gt'), ('<=', 'le'), ('>=', 'ge')) v(op, nome) loop
       execute format('CREATE OR REPLACE FUNCTION sqlclient_%s_%s_t(%s, text) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS %L',
                      o.nome, replace(t, ' ', ''), t, 'select $1 ' || o.op || ' sqlclient_num($2)');
       execute format('CREATE OR REPLACE FUNCTION sqlclient_%s_t_%s(text, %s) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS %L',
                      o.nome, replace(t, ' ', ''), t, 'select sqlclient_num($1) ' || o.op || ' $2');
-      execute format('DROP OPERATOR IF EXISTS %s (%s, text)', o.op, t);
-      execute format('DROP OPERATOR IF EXISTS %s (text, %s)', o.op, t);
-      execute format('CREATE OPERATOR %s (LEFTARG = %s, RIGHTARG = text, FUNCTION = sqlclient_%s_%s_t)', o.op, t, o.nome, t);
-      execute format('CREATE OPERATOR %s (LEFTARG = text, RIGHTARG = %s, FUNCTION = sqlclient_%s_t_%s)', o.op, t, o.nome, t);
+      perform sqlclient_operador(o.op, t, 'text', format('sqlclient_%s_%s_t', o.nome, t));
+      perform sqlclient_operador(o.op, 'text', t, format('sqlclient_%s_t_%s', o.nome, t));
     end loop;
   end loop;
 end $$;
-CREATE OR REPLACE FUNCTION sqlclient_versao() RETURNS text LANGUAGE sql IMMUTABLE AS 'select ''" + Versao + @"''';
+CREATE OR REPLACE FUNCTION sqlclient_versao() RETURNS integer LANGUAGE sql IMMUTABLE AS 'select " + Versao + @"';
 ";
+
+        static int VersaoDoBanco(NpgsqlConnection conn, NpgsqlTransaction tx)
+        {
+            using (var cmd = new NpgsqlCommand("select coalesce((select prosrc from pg_proc where proname = 'sqlclient_versao' limit 1), '')", conn, tx))
+                return int.TryParse(((string)cmd.ExecuteScalar()).Replace("select", "").Trim(), out int v) ? v : 0;
+        }
 
         /// <summary>Creates the functions once per database (cheap check on later opens).</summary>
         public static void Garantir(NpgsqlConnection conn)
@@ -131,20 +136,15 @@ CREATE OR REPLACE FUNCTION sqlclient_versao() RETURNS text LANGUAGE sql IMMUTABL
             string chave = conn.Host + ":" + conn.Port + "/" + conn.Database;
             lock (Prontos)
                 if (Prontos.Contains(chave)) return;
-            using (var cmd = new NpgsqlCommand("select coalesce((select prosrc from pg_proc where proname = 'sqlclient_versao' limit 1), '')", conn))
+            // the functions are (re)made when the database has none or an older set of them
+            if (VersaoDoBanco(conn, null) < Versao)
             {
-                string v = (string)cmd.ExecuteScalar();
-                if (!v.Contains("'" + Versao + "'"))
+                using (var tx = conn.BeginTransaction())
                 {
-                    using (var tx = conn.BeginTransaction())
-                    {
-                        using (var lk = new NpgsqlCommand("select pg_advisory_xact_lock(55432)", conn, tx)) lk.ExecuteNonQuery();
-                        using (var chk = new NpgsqlCommand("select coalesce((select prosrc from pg_proc where proname = 'sqlclient_versao' limit 1), '')", conn, tx))
-                            v = (string)chk.ExecuteScalar();
-                        if (!v.Contains("'" + Versao + "'"))
-                            using (var prep = new NpgsqlCommand(Script, conn, tx)) prep.ExecuteNonQuery();
-                        tx.Commit();
-                    }
+                    using (var lk = new NpgsqlCommand("select pg_advisory_xact_lock(55432)", conn, tx)) lk.ExecuteNonQuery();
+                    if (VersaoDoBanco(conn, tx) < Versao)
+                        using (var prep = new NpgsqlCommand(Script, conn, tx)) prep.ExecuteNonQuery();
+                    tx.Commit();
                 }
             }
             Nomes.Carregar(conn);

@@ -14,7 +14,7 @@ using NpgsqlTypes;
 
 namespace Microsoft.Data.SqlClient
 {
-    public sealed class SqlCommand : DbCommand, ICloneable
+    public sealed class SqlCommand : DbCommand
     {
         static readonly ConcurrentDictionary<string, List<Instrucao>> Traducoes = new ConcurrentDictionary<string, List<Instrucao>>();
         static readonly ConcurrentDictionary<string, Dictionary<string, string>> NomesDoTexto = new ConcurrentDictionary<string, Dictionary<string, string>>();
@@ -43,14 +43,6 @@ namespace Microsoft.Data.SqlClient
         public override void Cancel() { }
         public override void Prepare() { }
         protected override DbParameter CreateDbParameter() => new SqlParameter();
-        public new SqlParameter CreateParameter() => new SqlParameter();
-
-        public object Clone()
-        {
-            var c = new SqlCommand(_texto, Connection, Transaction) { CommandTimeout = CommandTimeout, CommandType = CommandType };
-            foreach (var p in _parametros.Itens) c._parametros.Add((SqlParameter)p.Clone());
-            return c;
-        }
 
         public override int ExecuteNonQuery()
         {

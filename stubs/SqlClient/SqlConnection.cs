@@ -7,7 +7,7 @@ using Npgsql;
 
 namespace Microsoft.Data.SqlClient
 {
-    public sealed class SqlConnection : DbConnection, ICloneable
+    public sealed class SqlConnection : DbConnection
     {
         string _connectionString = "";
         internal NpgsqlConnection Pg;
@@ -61,7 +61,6 @@ namespace Microsoft.Data.SqlClient
         public override string DataSource => new SqlConnectionStringBuilder(_connectionString).DataSource;
         public override string ServerVersion => Pg != null && Pg.State == ConnectionState.Open ? Pg.ServerVersion : "";
         public override ConnectionState State => Pg == null ? ConnectionState.Closed : Pg.State;
-        public override int ConnectionTimeout => new SqlConnectionStringBuilder(_connectionString).ConnectTimeout;
 
         public override void Open()
         {
@@ -92,10 +91,7 @@ namespace Microsoft.Data.SqlClient
             if (aberta) Open();
         }
 
-        public new SqlTransaction BeginTransaction() => BeginTransaction(IsolationLevel.ReadCommitted);
-        public new SqlTransaction BeginTransaction(IsolationLevel iso) => (SqlTransaction)BeginDbTransaction(iso);
-        public SqlTransaction BeginTransaction(string transactionName) => BeginTransaction(IsolationLevel.ReadCommitted);
-        public SqlTransaction BeginTransaction(IsolationLevel iso, string transactionName) => BeginTransaction(iso);
+        public new SqlTransaction BeginTransaction() => (SqlTransaction)BeginDbTransaction(IsolationLevel.ReadCommitted);
 
         protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
         {
@@ -108,8 +104,6 @@ namespace Microsoft.Data.SqlClient
         public new SqlCommand CreateCommand() => new SqlCommand { Connection = this };
         protected override DbCommand CreateDbCommand() => CreateCommand();
 
-        public object Clone() => new SqlConnection(_connectionString);
-
         protected override void Dispose(bool disposing)
         {
             if (disposing)
@@ -120,8 +114,5 @@ namespace Microsoft.Data.SqlClient
             }
             base.Dispose(disposing);
         }
-
-        public static void ClearAllPools() => NpgsqlConnection.ClearAllPools();
-        public static void ClearPool(SqlConnection connection) { if (connection?.Pg != null) NpgsqlConnection.ClearPool(connection.Pg); }
     }
 }

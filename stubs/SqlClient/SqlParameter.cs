@@ -11,7 +11,7 @@ using System.Linq;
 
 namespace Microsoft.Data.SqlClient
 {
-    public sealed class SqlParameter : DbParameter, ICloneable
+    public sealed class SqlParameter : DbParameter
     {
         SqlDbType? _tipo;
         string _nome = "";
@@ -102,10 +102,6 @@ namespace Microsoft.Data.SqlClient
         public override bool SourceColumnNullMapping { get; set; }
         public override DataRowVersion SourceVersion { get; set; } = DataRowVersion.Current;
         public override object Value { get; set; }
-        public new byte Precision { get; set; }
-        public new byte Scale { get; set; }
-
-        public object Clone() => MemberwiseClone();
 
         /// <summary>The value as PostgreSQL receives it: text, bytes, or DBNull.</summary>
         internal object ValorPg(out bool bytes)
@@ -196,6 +192,5 @@ namespace Microsoft.Data.SqlClient
             return i < 0 ? null : _itens[i];
         }
 
-        internal IEnumerable<SqlParameter> Itens => _itens;
     }
 }

@@ -2,7 +2,8 @@
 // Own code written from the callers' SQL. It splits a batch into statements and, in each, rewrites
 // [name], N'..', table hints, TOP n, CONVERT/CAST types, SCOPE_IDENTITY(), OUTPUT INSERTED,
 // the date-part words of DATEADD/DATEDIFF/DATEPART, isnull, LIKE (case-insensitive as SQL Server's
-// default collation), COUNT (int, as SQL Server) and the T-SQL DDL types; @name parameters become $n.
+// default collation, as are the text columns: citext), COUNT (int, as SQL Server) and the T-SQL DDL
+// types; @name parameters become $n.
 // What PostgreSQL can define itself (+ on text, getdate, len, charindex...) is in Preparo.cs.
 using System;
 using System.Collections.Generic;
@@ -358,6 +359,9 @@ namespace Microsoft.Data.SqlClient
                     r.Add(N("count")); continue;
                 }
                 if (chamada && (k.E("CHAR") || k.E("NCHAR"))) { r.Add(N("chr")); continue; }
+                // TRIM(x) as a function, so that TRIM of a number works as in SQL Server (btrim(numeric) in Preparo)
+                if (chamada && k.E("TRIM") && !t.GetRange(i + 2, Fecha(t, i + 1) - i - 2).Any(x => x.E("FROM") || x.E("BOTH") || x.E("LEADING") || x.E("TRAILING")))
+                { r.Add(N("btrim")); continue; }
                 if (k.E("LIKE")) { r.Add(N("ILIKE")); continue; }
                 r.Add(k);
             }
@@ -651,6 +655,8 @@ namespace Microsoft.Data.SqlClient
             if (i < d.Count) { tipo.Add(d[i]); i++; }
             if (i < d.Count && d[i].E("(")) { int f = Fecha(d, i); tipo.AddRange(d.GetRange(i, f - i + 1)); i = f + 1; }
             string tipoPg = Tipo(tipo);
+            // text columns compare without regard to case, as under SQL Server's default collation
+            if (tipoPg.StartsWith("varchar") || tipoPg.StartsWith("char") || tipoPg == "text") tipoPg = "citext";
             r.Add(N(tipoPg));
             for (; i < d.Count; i++)
             {

@@ -9,7 +9,7 @@ public class TagsProgramTests
 {
     static void RunMain(params string[] args)
     {
-        var main = Assembly.Load("TORTAVIO").GetType("TORTAVIO.Program")
+        var main = Assembly.Load("TORTAVIO.Tags").GetType("TORTAVIO.Program")
             .GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic);
         string cwd = Environment.CurrentDirectory;
         try { main.Invoke(null, new object[] { args }); }

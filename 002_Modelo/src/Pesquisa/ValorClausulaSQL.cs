@@ -269,6 +269,9 @@ namespace Modelo.Pesquisa
                 case EnumSQLClausulaOperador.Like:
                     valoresClausula = " " + string.Join(" " + operadorSeparadorValores + " ", Valores.Select(x => ColunaReferencia + " like '%" + EscapaValor(x) + "%'").ToList()) + " ";
                     break;
+                case EnumSQLClausulaOperador.Inicia__:
+                    valoresClausula = " " + string.Join(" " + operadorSeparadorValores + " ", Valores.Select(x => ColunaReferencia + " like '" + EscapaValor(x) + "%'").ToList()) + " ";
+                    break;
                 case EnumSQLClausulaOperador.NotLike:
                     valoresClausula = " " + string.Join(" " + operadorSeparadorValores + " ", Valores.Select(x => ColunaReferencia + " not like '%" + EscapaValor(x) + "%'").ToList()) + " ";
                     break;

@@ -79,21 +79,21 @@ public partial class MVDAL
 					ListaOrPesquisaFato.Add(
 						new ValorClausulaSQL(
 								parametros.CliFor,
-								EnumSQLClausulaOperador.Like)
+								EnumSQLClausulaOperador.Inicia__)
 							.GeraQueryCampo( "MVCliFor.Clifor", "", "", "or" ) );
 
 				if ( parametros.FatoSIN || parametros.FatoEIN )
 					ListaOrPesquisaFato.Add(
 						new ValorClausulaSQL(
 								parametros.CliFor,
-								EnumSQLClausulaOperador.Like)
+								EnumSQLClausulaOperador.Inicia__)
 							.GeraQueryCampo( "MVInternos.CCusto", "", "", "or" ) );
 
 				if ( parametros.FatoSTF || parametros.FatoETF )
 					ListaOrPesquisaFato.Add(
 						new ValorClausulaSQL(
 								parametros.CliFor,
-								EnumSQLClausulaOperador.Like)
+								EnumSQLClausulaOperador.Inicia__)
 							.GeraQueryCampo( "MVTransferencias.Filial", "", "", "or" ) );
 
 				if ( ListaOrPesquisaFato.Count > 0 )
@@ -339,7 +339,7 @@ public partial class MVDAL
 				 "   " + innerMVCliFor +
 				 " " +
 				 "\t INNER JOIN MVItens ON MV.Seq = MVItens.SeqNota" +
-				 " " + new ValorClausulaSQL( parametros.MVItemCFOP, EnumSQLClausulaOperador.Like ).GeraQueryCampo( "MVItens.CFOP", "AND", "", "or" ) +
+				 " " + new ValorClausulaSQL( parametros.MVItemCFOP, EnumSQLClausulaOperador.Inicia__ ).GeraQueryCampo( "MVItens.CFOP", "AND", "", "or" ) +
 
 				 "\r\n\t INNER JOIN Produtos ON MVItens.Produto = Produtos.Codigo" +
 				 "\r\n\t INNER JOIN ProdutosCategorias ON ProdutosCategorias.Codigo = Produtos.Categoria " +
@@ -370,37 +370,37 @@ public partial class MVDAL
 
 			Persistencia._Util.UtilPersistencia.FiltraQuery( "MV.DataEntSai", new ValorClausulaSQL( parametros.DataEntradaSaida, EnumSQLClausulaOperador.NotBetween, "", "" ), command, "and" );
 
-			Persistencia._Util.UtilPersistencia.FiltraQuery( "MV.Operacao", new ValorClausulaSQL( parametros.Operacao, EnumSQLClausulaOperador.Like ), command, "and" );
+			Persistencia._Util.UtilPersistencia.FiltraQuery( "MV.Operacao", new ValorClausulaSQL( parametros.Operacao, EnumSQLClausulaOperador.Inicia__ ), command, "and" );
 
-			Persistencia._Util.UtilPersistencia.FiltraQuery( "MV.Serie", new ValorClausulaSQL( parametros.Serie, EnumSQLClausulaOperador.Like ), command, "and" );
+			Persistencia._Util.UtilPersistencia.FiltraQuery( "MV.Serie", new ValorClausulaSQL( parametros.Serie, EnumSQLClausulaOperador.Inicia__ ), command, "and" );
 
-			Persistencia._Util.UtilPersistencia.FiltraQuery( "MV.Natureza", new ValorClausulaSQL( parametros.Natureza, EnumSQLClausulaOperador.Like ), command, "and" );
+			Persistencia._Util.UtilPersistencia.FiltraQuery( "MV.Natureza", new ValorClausulaSQL( parametros.Natureza, EnumSQLClausulaOperador.Inicia__ ), command, "and" );
 
-			Persistencia._Util.UtilPersistencia.FiltraQuery( "MV.CCusto", new ValorClausulaSQL( parametros.CentroCusto, EnumSQLClausulaOperador.Like ), command, "and" );
+			Persistencia._Util.UtilPersistencia.FiltraQuery( "MV.CCusto", new ValorClausulaSQL( parametros.CentroCusto, EnumSQLClausulaOperador.Inicia__ ), command, "and" );
 
-			Persistencia._Util.UtilPersistencia.FiltraQuery( "MV.Tic", new ValorClausulaSQL( parametros.TIC, EnumSQLClausulaOperador.Like ), command, "and" );
+			Persistencia._Util.UtilPersistencia.FiltraQuery( "MV.Tic", new ValorClausulaSQL( parametros.TIC, EnumSQLClausulaOperador.Inicia__ ), command, "and" );
 
-			Persistencia._Util.UtilPersistencia.FiltraQuery( "MV.Filial", new ValorClausulaSQL( parametros.Filial, EnumSQLClausulaOperador.Like ), command, "and" );
+			Persistencia._Util.UtilPersistencia.FiltraQuery( "MV.Filial", new ValorClausulaSQL( parametros.Filial, EnumSQLClausulaOperador.Inicia__ ), command, "and" );
 
-			Persistencia._Util.UtilPersistencia.FiltraQuery( "Clifor.Perfil", new ValorClausulaSQL( parametros.CliForPerfil, EnumSQLClausulaOperador.Like ), command, "and" );
+			Persistencia._Util.UtilPersistencia.FiltraQuery( "Clifor.Perfil", new ValorClausulaSQL( parametros.CliForPerfil, EnumSQLClausulaOperador.Inicia__ ), command, "and" );
 
-			Persistencia._Util.UtilPersistencia.FiltraQuery( "Clifor.Centralizadora", new ValorClausulaSQL( parametros.CliForCentralizadora, EnumSQLClausulaOperador.Like ), command, "and" );
+			Persistencia._Util.UtilPersistencia.FiltraQuery( "Clifor.Centralizadora", new ValorClausulaSQL( parametros.CliForCentralizadora, EnumSQLClausulaOperador.Inicia__ ), command, "and" );
 
-			Persistencia._Util.UtilPersistencia.FiltraQuery( "Clifor.Territorio", new ValorClausulaSQL( parametros.Territorio, EnumSQLClausulaOperador.Like ), command, "and" );
+			Persistencia._Util.UtilPersistencia.FiltraQuery( "Clifor.Territorio", new ValorClausulaSQL( parametros.Territorio, EnumSQLClausulaOperador.Inicia__ ), command, "and" );
 
-			Persistencia._Util.UtilPersistencia.FiltraQuery( "MVCliFor.Vendedor", new ValorClausulaSQL( parametros.Vendedor, EnumSQLClausulaOperador.Like ), command, "and" );
+			Persistencia._Util.UtilPersistencia.FiltraQuery( "MVCliFor.Vendedor", new ValorClausulaSQL( parametros.Vendedor, EnumSQLClausulaOperador.Inicia__ ), command, "and" );
 
-			Persistencia._Util.UtilPersistencia.FiltraQuery( "Vendedores.Equipe", new ValorClausulaSQL( parametros.EquipeVenda, EnumSQLClausulaOperador.Like ), command, "and" );
+			Persistencia._Util.UtilPersistencia.FiltraQuery( "Vendedores.Equipe", new ValorClausulaSQL( parametros.EquipeVenda, EnumSQLClausulaOperador.Inicia__ ), command, "and" );
 
-			Persistencia._Util.UtilPersistencia.FiltraQuery( "MVItens.Produto", new ValorClausulaSQL( parametros.Produto, EnumSQLClausulaOperador.Like ), command, "and" );
+			Persistencia._Util.UtilPersistencia.FiltraQuery( "MVItens.Produto", new ValorClausulaSQL( parametros.Produto, EnumSQLClausulaOperador.Inicia__ ), command, "and" );
 
-			Persistencia._Util.UtilPersistencia.FiltraQuery( "Produtos.Categoria", new ValorClausulaSQL( parametros.ProdutoCategoria, EnumSQLClausulaOperador.Like ), command, "and" );
+			Persistencia._Util.UtilPersistencia.FiltraQuery( "Produtos.Categoria", new ValorClausulaSQL( parametros.ProdutoCategoria, EnumSQLClausulaOperador.Inicia__ ), command, "and" );
 
-			Persistencia._Util.UtilPersistencia.FiltraQuery( "Produtos.NCM", new ValorClausulaSQL( parametros.ProdutoNCM, EnumSQLClausulaOperador.Like ), command, "and" );
+			Persistencia._Util.UtilPersistencia.FiltraQuery( "Produtos.NCM", new ValorClausulaSQL( parametros.ProdutoNCM, EnumSQLClausulaOperador.Inicia__ ), command, "and" );
 
-			Persistencia._Util.UtilPersistencia.FiltraQuery( "Produtos.Tipo", new ValorClausulaSQL( parametros.ProdutoTipo, EnumSQLClausulaOperador.Like ), command, "and" );
+			Persistencia._Util.UtilPersistencia.FiltraQuery( "Produtos.Tipo", new ValorClausulaSQL( parametros.ProdutoTipo, EnumSQLClausulaOperador.Inicia__ ), command, "and" );
 
-			Persistencia._Util.UtilPersistencia.FiltraQuery( "Produtos.Fornecedor", new ValorClausulaSQL( parametros.ProdutoFornecedor, EnumSQLClausulaOperador.Like ), command, "and" );
+			Persistencia._Util.UtilPersistencia.FiltraQuery( "Produtos.Fornecedor", new ValorClausulaSQL( parametros.ProdutoFornecedor, EnumSQLClausulaOperador.Inicia__ ), command, "and" );
 
 			Select.Add( "Produtos.Codigo" );
 			Select.Add( "MV.Fato" );

@@ -613,19 +613,19 @@ WHERE
                 // 1".
                 command.CommandText = QueryLS();
 
-                // Date ranges use the Between operator; the text filters below use Like, which
-                // matches the value anywhere in the column.
+                // Date ranges use the Between operator; the text filters below use Inicia__,
+                // which matches by prefix.
                 UtilPersistencia.FiltraQuery("pedidos.data", new ValorClausulaSQL(parametros.DataEmissao, EnumSQLClausulaOperador.Between), command, "and");
                 UtilPersistencia.FiltraQuery("pedidos.dataPrevEntrega", new ValorClausulaSQL(parametros.DataEntrega, EnumSQLClausulaOperador.Between), command, "and");
                 UtilPersistencia.FiltraQuery("pedidos.liberacaoData", new ValorClausulaSQL(parametros.DataLiberacao, EnumSQLClausulaOperador.Between), command, "and");
-                UtilPersistencia.FiltraQuery("pedidos.cCusto", new ValorClausulaSQL(parametros.CentroCusto, EnumSQLClausulaOperador.Like), command, "and");
-                UtilPersistencia.FiltraQuery("pedidosClifor.cliFor", new ValorClausulaSQL(parametros.CliFor, EnumSQLClausulaOperador.Like), command, "and");
-                UtilPersistencia.FiltraQuery("pedidos.cpg", new ValorClausulaSQL(parametros.CPG, EnumSQLClausulaOperador.Like), command, "and");
-                UtilPersistencia.FiltraQuery("pedidos.filial", new ValorClausulaSQL(parametros.Filial, EnumSQLClausulaOperador.Like), command, "and");
-                UtilPersistencia.FiltraQuery("pedidos.natureza", new ValorClausulaSQL(parametros.Natureza, EnumSQLClausulaOperador.Like), command, "and");
-                UtilPersistencia.FiltraQuery("pedidos.liberacaoUsuario", new ValorClausulaSQL(parametros.Operador, EnumSQLClausulaOperador.Like), command, "and");
-                UtilPersistencia.FiltraQuery("pedidos.numero", new ValorClausulaSQL(parametros.Pedido, EnumSQLClausulaOperador.Like), command, "and");
-                UtilPersistencia.FiltraQuery("pedidosItens.produto", new ValorClausulaSQL(parametros.Produto, EnumSQLClausulaOperador.Like), command, "and");
+                UtilPersistencia.FiltraQuery("pedidos.cCusto", new ValorClausulaSQL(parametros.CentroCusto, EnumSQLClausulaOperador.Inicia__), command, "and");
+                UtilPersistencia.FiltraQuery("pedidosClifor.cliFor", new ValorClausulaSQL(parametros.CliFor, EnumSQLClausulaOperador.Inicia__), command, "and");
+                UtilPersistencia.FiltraQuery("pedidos.cpg", new ValorClausulaSQL(parametros.CPG, EnumSQLClausulaOperador.Inicia__), command, "and");
+                UtilPersistencia.FiltraQuery("pedidos.filial", new ValorClausulaSQL(parametros.Filial, EnumSQLClausulaOperador.Inicia__), command, "and");
+                UtilPersistencia.FiltraQuery("pedidos.natureza", new ValorClausulaSQL(parametros.Natureza, EnumSQLClausulaOperador.Inicia__), command, "and");
+                UtilPersistencia.FiltraQuery("pedidos.liberacaoUsuario", new ValorClausulaSQL(parametros.Operador, EnumSQLClausulaOperador.Inicia__), command, "and");
+                UtilPersistencia.FiltraQuery("pedidos.numero", new ValorClausulaSQL(parametros.Pedido, EnumSQLClausulaOperador.Inicia__), command, "and");
+                UtilPersistencia.FiltraQuery("pedidosItens.produto", new ValorClausulaSQL(parametros.Produto, EnumSQLClausulaOperador.Inicia__), command, "and");
                 // This filters on the clifor table reached through a LEFT JOIN, so orders with no
                 // client row cannot match when a territory is given.
                 UtilPersistencia.FiltraQuery("clifor.territorio", new ValorClausulaSQL(parametros.Territorio, EnumSQLClausulaOperador.Like), command, "and");

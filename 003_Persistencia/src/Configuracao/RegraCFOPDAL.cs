@@ -32,6 +32,8 @@ namespace Persistencia.Configuracao
             }
         }
 
+        public static bool Integrar(RegraCFOP regra) => Regrar(regra);
+
         private static RegraCFOP Chave(string fato, string tipoNota, Agente agente, Filial filial, string operacao, string natureza, Produto produto)
         {
             RegraCFOP regra = new RegraCFOP();

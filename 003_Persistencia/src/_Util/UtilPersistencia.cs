@@ -50,7 +50,7 @@ namespace Persistencia._Util
             {
                 string nome = "@FQ" + command.Parameters.Count;
                 bool parecido = clausula == EnumSQLClausulaOperador.Like || clausula == EnumSQLClausulaOperador.NotLike;
-                command.Parameters.Add(new SqlParameter(nome, parecido ? "%" + v + "%" : v));
+                command.Parameters.Add(new SqlParameter(nome, parecido ? "%" + v + "%" : clausula == EnumSQLClausulaOperador.Inicia__ ? v + "%" : v));
                 nomes.Add(nome);
             }
 
@@ -67,6 +67,7 @@ namespace Persistencia._Util
                     condicao = nomes.Count > 1 ? $"{coluna} not between {nomes[0]} and {nomes[nomes.Count - 1]}" : $"{coluna} <> {nomes[0]}";
                     break;
                 case EnumSQLClausulaOperador.Like:
+                case EnumSQLClausulaOperador.Inicia__:
                     condicao = "(" + string.Join(" or ", nomes.Select(n => $"{coluna} like {n}")) + ")";
                     break;
                 case EnumSQLClausulaOperador.NotLike:

@@ -1,4 +1,3 @@
-using CTe.Classes.Cadastro;
 using System;
 using System.Linq;
 using System.Reflection.Emit;
@@ -8,7 +7,6 @@ using System.Windows.Forms;
 using TortaVio._Util;
 using TortaVio.Comercial;
 using TortaVio.Pesquisa;
-using TortaVio.Relatorio;
 
 namespace TortaVio.Cadastro;
 

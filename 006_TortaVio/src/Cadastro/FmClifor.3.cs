@@ -7,7 +7,6 @@ using TortaVio._Util;
 using Servico;
 using Modelo.Cadastro;
 using TortaVio.Pesquisa;
-using TortaVio.Relatorio;
 using MouseButtons = System.Windows.Forms.MouseButtons;
 
 namespace TortaVio.Cadastro

@@ -1,7 +1,6 @@
 using System.Drawing.Printing;
 using Modelo.Cadastro;
 using Persistencia.Cadastro;
-using pConexao = Persistencia.Tabelas;
 
 namespace TortaVio.Cadastro;
 

@@ -1,11 +1,9 @@
 using System.ComponentModel;
-using Syncfusion.WinForms.Controls;
 using Syncfusion.WinForms.Input;
 using Syncfusion.WinForms.Input.Enums;
 using System.Windows.Forms;
 using System.Drawing;
 using Syncfusion.Windows.Forms.Tools;
-using BoletoNetCore;
 using Modelo;
 using Modelo.Financeiro;
 using Persistencia;

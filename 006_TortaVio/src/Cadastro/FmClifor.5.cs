@@ -5,7 +5,6 @@ using Modelo.Cadastro;
 using Modelo.Configuracao;
 using Persistencia.Cadastro;
 using Persistencia.Cofiguracao;
-using Syncfusion.WinForms.Controls;
 using TortaVio._Util;
 using Util = Modelo._Util.Util;
 

@@ -8,7 +8,6 @@ using Modelo;
 using Modelo.Cadastro;
 using TortaVio._Util;
 using Persistencia.Cadastro;
-using Syncfusion.Drawing;
 using System.Data;
 
 

@@ -29,9 +29,6 @@ using TortaVio.Estatisticas;
 using TortaVio.Ferramentas;
 using TortaVio.Financeiro;
 using TortaVio.Producao;
-using TortaVio.Relatorio.LeiauteEProgramacaoLojas;
-using TortaVio.Relatorios;
-using TortaVio.Relatorios.Cadastro;
 
 namespace TortaVio.Cadastro
 {

@@ -10,11 +10,7 @@ using Syncfusion.Windows.Forms.Tools;
 using FastReport;
 using Persistencia;
 using Syncfusion.WinForms.DataGrid;
-using Syncfusion.WinForms.DataGrid.Extensions;
-using Syncfusion.Data.Extensions;
-using FastReport.Bars;
 using NFe.Classes.Informacoes.Pagamento;
-using static NFe.Classes.Informacoes.Pagamento.DetalhamentoPagamento;
 using Syncfusion.Windows.Forms;
 using KeyEventArgs = System.Windows.Forms.KeyEventArgs;
 

@@ -64,7 +64,7 @@ namespace TortaVio.Comercial
                 OperacaoDAL.Ler(pedido.Operacao);
                 VendedorDAL.Ler(pedido.Vendedor);
                 Boolean haItens = false;
-                for (int i = 0; i < reposicoes.Count; i++)
+                for (int i = 0; i < produtos.Count; i++)
                 {
                     decimal aRepor = produtos[i].ARepor;
                     // Rows with zero or negative replenishment are skipped and add no item.

@@ -1,5 +1,4 @@
 #pragma warning disable CS8625
-using AdvancedDataGridView;
 using FastReport;
 using Modelo;
 using Modelo.Cadastro;
@@ -8,7 +7,6 @@ using Persistencia.Cadastro;
 using Persistencia.Comercial;
 using Persistencia.Configuracao;
 using MemoriaDAL = Persistencia.Cadastro.MemoriaDAL;
-using Syncfusion.Data.Extensions;
 using Syncfusion.Windows.Forms.Tools;
 using System;
 using System.Collections.Generic;

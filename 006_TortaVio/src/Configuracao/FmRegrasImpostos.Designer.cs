@@ -656,6 +656,11 @@ namespace TortaVio.Configuracao
             CmCSTPISCOFINSLista.KeyDown += CmCSTPISCOFINSLista_KeyDown;
             TbCategoriaLista.KeyDown += TbCategoriaLista_KeyDown;
             Load += fm_Load;
+            CmListaRegras.CellClick += CmListaSync_CellClick;
+            CmListaFormulas.CellClick += CmImpostos_CellClick;
+            CmFilialLista.KeyDown += CmFiliaisLista_KeyDown;
+            TbDentroForaLista.KeyDown += TbDentroFora_KeyDown;
+            TbCCTLista.KeyDown += TbCCTPLista_KeyDown;
             CmId.Leave += CmId_Leave;
             CmCodigo.KeyDown += CmCodigo_KeyDown;
             CmNome.Leave += CmNome_Leave;

@@ -646,5 +646,34 @@ namespace TortaVio.Configuracao
             
         }
 
+        /// <summary>
+        /// Defines the columns of the rule and formula grids once; MappingName follows the bound
+        /// RegraImposto and Imposto properties.
+        /// </summary>
+        private void Montagem()
+        {
+            foreach (Syncfusion.WinForms.DataGrid.SfDataGrid grid in new[] { CmListaRegras, CmListaRegrasSimuladas })
+            {
+                grid.AutoGenerateColumns = false;
+                grid.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Codigo", HeaderText = "Código", Width = 80, AllowEditing = false });
+                grid.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Ordem", HeaderText = "Ordem", Width = 60, AllowEditing = false, Format = "N0" });
+                grid.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Nome", HeaderText = "Nome", Width = 250, AllowEditing = false });
+                grid.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Imposto.Codigo", HeaderText = "Imposto", Width = 80, AllowEditing = false });
+                grid.Columns.Add(new Syncfusion.WinForms.DataGrid.GridDateTimeColumn() { MappingName = "DataVigenciaInicial", HeaderText = "Vigência Inicial", Width = 100, AllowEditing = false });
+                grid.Columns.Add(new Syncfusion.WinForms.DataGrid.GridDateTimeColumn() { MappingName = "DataVigenciaFinal", HeaderText = "Vigência Final", Width = 100, AllowEditing = false });
+                grid.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "FatoLista", HeaderText = "Fatos", Width = 80, AllowEditing = false });
+                grid.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CFOPLista", HeaderText = "CFOPs", Width = 100, AllowEditing = false });
+                grid.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "NCMLista", HeaderText = "NCMs", Width = 100, AllowEditing = false });
+            }
+            CmListaFormulas.AutoGenerateColumns = false;
+            CmListaFormulas.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Codigo", HeaderText = "Código", Width = 80, AllowEditing = false });
+            CmListaFormulas.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Descricao", HeaderText = "Descrição", Width = 250, AllowEditing = false });
+            CmListaFormulas.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Aliquota", HeaderText = "Alíquota", Width = 80, AllowEditing = false, Format = "N2" });
+            CmListaFormulas.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "PercRedBase", HeaderText = "% Reduz", Width = 80, AllowEditing = false, Format = "N2" });
+            CmListaFormulas.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "PercAgregado", HeaderText = "% MVA", Width = 80, AllowEditing = false, Format = "N2" });
+            CmListaFormulas.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "TipoImposto", HeaderText = "Tipo", Width = 60, AllowEditing = false });
+            CmListaFormulas.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "DestacaNFNome", HeaderText = "Destaca NF", Width = 80, AllowEditing = false });
+        }
+
     }
 }

@@ -26,19 +26,24 @@ namespace TortaVio.Movimentacao
             BtConfirmar = new Button();
             SuspendLayout();
             CmNota.Location = new Point(12, 12);
+            CmNota.Name = "CmNota";
             CmNota.Size = new Size(436, 15);
             CmNota.Text = "";
             CmItens.Location = new Point(12, 40);
+            CmItens.Name = "CmItens";
             CmItens.Size = new Size(300, 20);
             CmItens.Text = "Copiar os itens";
             CmFinanceiro.Location = new Point(12, 64);
+            CmFinanceiro.Name = "CmFinanceiro";
             CmFinanceiro.Size = new Size(300, 20);
             CmFinanceiro.Text = "Copiar as parcelas";
             BtVoltar.Location = new Point(254, 96);
+            BtVoltar.Name = "BtVoltar";
             BtVoltar.Size = new Size(90, 24);
             BtVoltar.Text = "Voltar (F12)";
             BtVoltar.Click += BtVoltar_Click;
             BtConfirmar.Location = new Point(350, 96);
+            BtConfirmar.Name = "BtConfirmar";
             BtConfirmar.Size = new Size(90, 24);
             BtConfirmar.Text = "Confirmar (F11)";
             BtConfirmar.Click += BtConfirmar_Click;
@@ -55,6 +60,7 @@ namespace TortaVio.Movimentacao
             Text = "Cópia de Nota          [FmMVCopia]";
             Load += fm_Load;
             KeyDown += fm_KeyDown;
+            FormClosing += fm_FormClosing;
             ResumeLayout(false);
             PerformLayout();
         }

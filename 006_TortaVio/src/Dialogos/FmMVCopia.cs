@@ -8,7 +8,8 @@ namespace TortaVio.Movimentacao
     /// <summary>
     /// Prepares a note read from the register to be saved again as a new one: what belongs only
     /// to the original (number, NF-e key and protocol, the accounts of its instalments) is
-    /// cleared, and the items or the instalments are kept or dropped as chosen.
+    /// cleared however the dialog is closed, and the items or the instalments are kept or
+    /// dropped as chosen (both kept unless unticked).
     /// </summary>
     public partial class FmMVCopia : Form
     {
@@ -28,6 +29,11 @@ namespace TortaVio.Movimentacao
         }
 
         private void BtConfirmar_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        private void fm_FormClosing(object sender, FormClosingEventArgs e)
         {
             nota.Numero = 0;
             nota.ChaveNFE = "";
@@ -53,7 +59,6 @@ namespace TortaVio.Movimentacao
             }
             else
                 nota.Parcelas.Clear();
-            Close();
         }
 
         private void BtVoltar_Click(object sender, EventArgs e)

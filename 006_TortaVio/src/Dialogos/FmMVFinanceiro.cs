@@ -53,7 +53,8 @@ namespace TortaVio.Movimentacao
                 CmValor.Text = ValorCobrar.ToString("N2");
                 if (Parcelas.Count == 0 && CmCPG.SelectedValue != null)
                     Calcular(CmCPG.SelectedValue.ToString(), CmDataBase.Value);
-                MostrarParcelas();
+                else
+                    MostrarParcelas();
             }
             catch (Exception ex)
             {
@@ -63,7 +64,8 @@ namespace TortaVio.Movimentacao
 
         /// <summary>
         /// Splits the value to charge by the payment condition given, from the base date given,
-        /// into the document's instalments. Returns false when the condition cannot be read.
+        /// into the document's instalments, and shows them. Returns false when the condition
+        /// cannot be read.
         /// </summary>
         public bool Calcular(string codigoCPG, DateTime dataBase)
         {
@@ -86,7 +88,9 @@ namespace TortaVio.Movimentacao
                 pedido.CPGEscolhida = Cpg.Codigo;
                 pedido.DataBase = dataBase.Date;
             }
-            return RegraCreditoDAL.Calcular(Cpg, Parcelas);
+            bool lida = RegraCreditoDAL.Calcular(Cpg, Parcelas);
+            MostrarParcelas();
+            return lida;
         }
 
         private void MostrarParcelas()
@@ -137,7 +141,6 @@ namespace TortaVio.Movimentacao
                 if (CmCPG.SelectedValue == null) return;
                 if (!Calcular(CmCPG.SelectedValue.ToString(), CmDataBase.Value))
                     MessageBox.Show(Name + " - Condição de pagamento não localizada.", "Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                MostrarParcelas();
             }
             catch (Exception ex)
             {

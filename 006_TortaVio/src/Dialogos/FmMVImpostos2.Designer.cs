@@ -23,6 +23,7 @@ namespace TortaVio.Movimentacao
             ((System.ComponentModel.ISupportInitialize)GridImpostos).BeginInit();
             SuspendLayout();
             GridImpostos.Location = new Point(12, 12);
+            GridImpostos.Name = "GridImpostos";
             GridImpostos.Size = new Size(536, 270);
             GridImpostos.AllowUserToAddRows = false;
             GridImpostos.Columns.Add("Item", "Item");
@@ -34,10 +35,12 @@ namespace TortaVio.Movimentacao
             GridImpostos.Columns["Item"].ReadOnly = true;
             GridImpostos.Columns["Imposto"].ReadOnly = true;
             BtVoltar.Location = new Point(362, 294);
+            BtVoltar.Name = "BtVoltar";
             BtVoltar.Size = new Size(90, 24);
             BtVoltar.Text = "Voltar (F12)";
             BtVoltar.Click += BtVoltar_Click;
             BtConfirmar.Location = new Point(458, 294);
+            BtConfirmar.Name = "BtConfirmar";
             BtConfirmar.Size = new Size(90, 24);
             BtConfirmar.Text = "Confirmar (F11)";
             BtConfirmar.Click += BtConfirmar_Click;

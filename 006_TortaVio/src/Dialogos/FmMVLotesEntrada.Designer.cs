@@ -25,9 +25,11 @@ namespace TortaVio.Movimentacao
             ((System.ComponentModel.ISupportInitialize)GridLotes).BeginInit();
             SuspendLayout();
             CmProduto.Location = new Point(12, 12);
+            CmProduto.Name = "CmProduto";
             CmProduto.Size = new Size(420, 15);
             CmProduto.Text = "";
             GridLotes.Location = new Point(12, 34);
+            GridLotes.Name = "GridLotes";
             GridLotes.Size = new Size(424, 220);
             GridLotes.AllowUserToAddRows = true;
             GridLotes.Columns.Add("Lote", "Lote");
@@ -35,10 +37,12 @@ namespace TortaVio.Movimentacao
             GridLotes.Columns.Add("Validade", "Validade");
             GridLotes.Columns.Add("Quantidade", "Quantidade");
             BtVoltar.Location = new Point(250, 264);
+            BtVoltar.Name = "BtVoltar";
             BtVoltar.Size = new Size(90, 24);
             BtVoltar.Text = "Voltar (F12)";
             BtVoltar.Click += BtVoltar_Click;
             BtConfirmar.Location = new Point(346, 264);
+            BtConfirmar.Name = "BtConfirmar";
             BtConfirmar.Size = new Size(90, 24);
             BtConfirmar.Text = "Confirmar (F11)";
             BtConfirmar.Click += BtConfirmar_Click;

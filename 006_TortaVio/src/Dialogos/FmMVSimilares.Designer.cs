@@ -25,9 +25,11 @@ namespace TortaVio.Movimentacao
             ((System.ComponentModel.ISupportInitialize)GridSimilares).BeginInit();
             SuspendLayout();
             CmProduto.Location = new Point(12, 12);
+            CmProduto.Name = "CmProduto";
             CmProduto.Size = new Size(536, 15);
             CmProduto.Text = "";
             GridSimilares.Location = new Point(12, 34);
+            GridSimilares.Name = "GridSimilares";
             GridSimilares.Size = new Size(536, 220);
             GridSimilares.AllowUserToAddRows = false;
             GridSimilares.Columns.Add("Codigo", "Código");
@@ -39,10 +41,12 @@ namespace TortaVio.Movimentacao
             GridSimilares.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             GridSimilares.CellDoubleClick += GridSimilares_CellDoubleClick;
             BtVoltar.Location = new Point(362, 264);
+            BtVoltar.Name = "BtVoltar";
             BtVoltar.Size = new Size(90, 24);
             BtVoltar.Text = "Voltar (F12)";
             BtVoltar.Click += BtVoltar_Click;
             BtConfirmar.Location = new Point(458, 264);
+            BtConfirmar.Name = "BtConfirmar";
             BtConfirmar.Size = new Size(90, 24);
             BtConfirmar.Text = "Escolher";
             BtConfirmar.Click += BtEscolher_Click;

@@ -8,7 +8,6 @@ using TortaVio.Pedidos;
 using TortaVio.Pesquisa;
 using static Modelo.Cadastro.Comum;
 using static Persistencia.Cadastro.PedidoDAL;
-using static Persistencia.Movimentacao.NotaDAL;
 using Modelo._Util;
 
 namespace TortaVio.Movimentacao

@@ -14,7 +14,6 @@ using QRCoder;
 using Servico;
 using Microsoft.Data.SqlClient;
 using TortaVio.Movimentacao;
-using BoletoNetCore;
 using Spire.Barcode;
 
 namespace TortaVio.Movimentacao

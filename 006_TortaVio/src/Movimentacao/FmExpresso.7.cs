@@ -1,4 +1,3 @@
-using AdvancedDataGridView;
 using Microsoft.Data.SqlClient;
 using Modelo;
 using Modelo._Util;
@@ -6,7 +5,6 @@ using Modelo.Cadastro;
 using Modelo.Configuracao;
 using Modelo.Configuracao.Enums;
 using Modelo.Financeiro;
-using NFe.Utils.Email;
 using TortaVio.Configuracao;
 using Persistencia.Cofiguracao;
 using System;
@@ -21,7 +19,6 @@ using System.Security.Cryptography;
 using System.Transactions;
 using System.Windows.Forms;
 using TortaVio._Util;
-using Syncfusion.WinForms.Controls;
 using Syncfusion.WinForms.DataGrid;
 using SF = System.Windows.Forms;
 using Servico;
@@ -423,7 +420,7 @@ namespace TortaVio.Movimentacao
                     // afterwards whether or not it was printed.
                     if (CmEmitirPedido.Checked)
                     {
-                        using (FmModelunsSelecao tela = new FmModelunsSelecao(pedido, EnumGeracaoFastReport.PV, true))
+                        using (FmModelunsSelecao tela = new FmModelunsSelecao(pedido, EnumGeracaoFastReport.EXIBICAO, true))
                         {
                             tela.ShowDialog();
                         }

@@ -505,4 +505,100 @@ public partial class FmExpresso : System.Windows.Forms.Form
     {
         MostrarItens();
     }
+
+    /// <summary>
+    /// Builds the columns of every grid once, when the form loads; the grids generate none of
+    /// their own, and each MappingName is a property or column of the rows bound to the grid.
+    /// </summary>
+    private void Montagem()
+    {
+        // Itens do pedido
+        GridItens.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Item", HeaderText = "Item", Width = 50, AllowEditing = false, Format = "N0" });
+        GridItens.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CodAlternativo", HeaderText = "Produto", Width = 110, AllowEditing = false });
+        GridItens.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Nome", HeaderText = "Nome", Width = 300, AllowEditing = false });
+        GridItens.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Unidade", HeaderText = "Unid", Width = 50, AllowEditing = false });
+        GridItens.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "QPedida", HeaderText = "Quant", Width = 100, AllowEditing = false, Format = "N4" });
+        GridItens.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "VrUnit", HeaderText = "Preço", Width = 100, AllowEditing = false, Format = "N4" });
+        GridItens.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Valor", HeaderText = "Valor", Width = 100, AllowEditing = false, Format = "N2" });
+        GridItens.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "DescontoParteValor", HeaderText = "Desc Valor", Width = 100, AllowEditing = false, Format = "N4" });
+        GridItens.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "DescontoPartePerc", HeaderText = "Desc %", Width = 80, AllowEditing = false, Format = "N4" });
+        GridItens.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "PrecoUnitTabela", HeaderText = "Pr Tabela", Width = 100, AllowEditing = false, Format = "N4" });
+        GridItens.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "TipoNome", HeaderText = "Tipo", Width = 70, AllowEditing = false });
+        GridItens.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CFOP.Codigo", HeaderText = "CFOP", Width = 70, AllowEditing = false });
+        GridItens.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CCT.Id", HeaderText = "CCT", Width = 70, AllowEditing = false });
+        GridItens.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CodVendedor", HeaderText = "Vendedor", Width = 80, AllowEditing = false });
+        GridItens.Columns.Add(new Syncfusion.WinForms.DataGrid.GridDateTimeColumn() { MappingName = "DataPrevEntrega", HeaderText = "Entrega", Width = 90, AllowEditing = false });
+        GridItens.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Texto", HeaderText = "Observação", Width = 300, AllowEditing = false });
+
+        // Financeiro do cliente (CliforDAL.GetFicha)
+        GridFinanceiro.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "RP", HeaderText = "R/P", Width = 40, AllowEditing = false });
+        GridFinanceiro.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Numero", HeaderText = "Número", Width = 90, AllowEditing = false });
+        GridFinanceiro.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Especie", HeaderText = "Espécie", Width = 100, AllowEditing = false });
+        GridFinanceiro.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Situacao", HeaderText = "Situação", Width = 70, AllowEditing = false });
+        GridFinanceiro.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Motivo", HeaderText = "Motivo", Width = 90, AllowEditing = false });
+        GridFinanceiro.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Posicao", HeaderText = "Posição", Width = 70, AllowEditing = false });
+        GridFinanceiro.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Valor", HeaderText = "Valor", Width = 100, AllowEditing = false, Format = "N2" });
+        GridFinanceiro.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "DataVenc", HeaderText = "Vencimento", Width = 90, AllowEditing = false });
+        GridFinanceiro.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "DataPag", HeaderText = "Pagamento", Width = 90, AllowEditing = false });
+        GridFinanceiro.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Atraso", HeaderText = "Atraso", Width = 60, AllowEditing = false, Format = "N0" });
+        GridFinanceiro.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Carteira", HeaderText = "Carteira", Width = 80, AllowEditing = false });
+        GridFinanceiro.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Natureza", HeaderText = "Natureza", Width = 80, AllowEditing = false });
+        GridFinanceiro.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Vendedor", HeaderText = "Vendedor", Width = 120, AllowEditing = false });
+        GridFinanceiro.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Nota", HeaderText = "Nota", Width = 70, AllowEditing = false });
+        GridFinanceiro.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Texto", HeaderText = "Texto", Width = 300, AllowEditing = false });
+
+        // Pedidos do cliente (CliforDAL.LerExtratoPedidos)
+        GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Numero", HeaderText = "Pedido", Width = 70, AllowEditing = false });
+        GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridDateTimeColumn() { MappingName = "Data", HeaderText = "Data", Width = 90, AllowEditing = false });
+        GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Status", HeaderText = "Status", Width = 50, AllowEditing = false });
+        GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Tipo", HeaderText = "Tipo", Width = 80, AllowEditing = false });
+        GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Filial", HeaderText = "Filial", Width = 100, AllowEditing = false });
+        GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "ValorPedido", HeaderText = "Valor Pedido", Width = 100, AllowEditing = false, Format = "N2" });
+        GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CPG", HeaderText = "Condição", Width = 100, AllowEditing = false });
+        GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Vendedor", HeaderText = "Vendedor", Width = 100, AllowEditing = false });
+        GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Item", HeaderText = "Item", Width = 50, AllowEditing = false, Format = "N0" });
+        GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Produto", HeaderText = "Produto", Width = 100, AllowEditing = false });
+        GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Nome", HeaderText = "Nome", Width = 250, AllowEditing = false });
+        GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Quantidade", HeaderText = "Quant", Width = 90, AllowEditing = false, Format = "N4" });
+        GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "PrecoUnit", HeaderText = "Preço", Width = 90, AllowEditing = false, Format = "N4" });
+        GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Valor", HeaderText = "Valor", Width = 100, AllowEditing = false, Format = "N2" });
+        GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "TaxaEntrega", HeaderText = "Taxa Entrega", Width = 90, AllowEditing = false, Format = "N2" });
+
+        // Últimas vendas do produto ao cliente
+        GridUltimasVendas.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Data", HeaderText = "Data", Width = 90, AllowEditing = false });
+        GridUltimasVendas.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Preco", HeaderText = "Preço", Width = 90, AllowEditing = false });
+        GridUltimasVendas.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CPG", HeaderText = "Condição", Width = 120, AllowEditing = false });
+
+        // Estoque por filial e por centro de custo
+        GridEstoqueFilial.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CodFilial", HeaderText = "Filial", Width = 60, AllowEditing = false });
+        GridEstoqueFilial.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "FilialNome", HeaderText = "Nome", Width = 150, AllowEditing = false });
+        GridEstoqueFilial.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Saldo", HeaderText = "Saldo", Width = 90, AllowEditing = false, Format = "N4" });
+        GridEstoqueFilial.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Disponivel", HeaderText = "Disponível", Width = 90, AllowEditing = false, Format = "N4" });
+        GridEstoqueFilial.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Reserva", HeaderText = "Reservado", Width = 90, AllowEditing = false, Format = "N4" });
+        GridEstoqueFilial.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Endereco", HeaderText = "Endereço", Width = 100, AllowEditing = false });
+        GridEstoqueFilial.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "EnderecoDeposito", HeaderText = "Depósito", Width = 100, AllowEditing = false });
+        GridEstoqueCCusto.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CodCCusto", HeaderText = "C Custo", Width = 80, AllowEditing = false });
+        GridEstoqueCCusto.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CCustoNome", HeaderText = "Nome", Width = 200, AllowEditing = false });
+        GridEstoqueCCusto.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Saldo", HeaderText = "Saldo", Width = 100, AllowEditing = false, Format = "N4" });
+
+        // Similares e tabelas de preços do produto
+        GridSimilares.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CodSimilar", HeaderText = "Similar", Width = 100, AllowEditing = false });
+        GridSimilares.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "NomeSimilar", HeaderText = "Nome", Width = 250, AllowEditing = false });
+        GridSimilares.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Marca", HeaderText = "Marca", Width = 100, AllowEditing = false });
+        GridSimilares.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Preco", HeaderText = "Preço", Width = 100, AllowEditing = false, Format = "N4" });
+        GridSimilares.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Saldo", HeaderText = "Saldo", Width = 100, AllowEditing = false, Format = "N4" });
+        GridTabelasPrecos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Id", HeaderText = "Tabela", Width = 90, AllowEditing = false });
+        GridTabelasPrecos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Nome", HeaderText = "Nome", Width = 170, AllowEditing = false });
+        GridTabelasPrecos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Preco", HeaderText = "Preço", Width = 100, AllowEditing = false, Format = "N4" });
+        GridTabelasPrecos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "PrecoMinimo", HeaderText = "Mínimo", Width = 100, AllowEditing = false, Format = "N4" });
+
+        // Componentes do kit
+        GrKit.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CodComponente", HeaderText = "Componente", Width = 100, AllowEditing = false });
+        GrKit.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "NomeComponente", HeaderText = "Nome", Width = 250, AllowEditing = false });
+        GrKit.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Unidade", HeaderText = "Unid", Width = 50, AllowEditing = false });
+        GrKit.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Quantidade", HeaderText = "Quant", Width = 90, AllowEditing = false, Format = "N4" });
+        GrKit.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "CustoMedio", HeaderText = "Preço", Width = 90, AllowEditing = false, Format = "N4" });
+        GrKit.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Valor", HeaderText = "Valor", Width = 100, AllowEditing = false, Format = "N4" });
+        GrKit.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Saldo", HeaderText = "Saldo", Width = 90, AllowEditing = false, Format = "N4" });
+    }
 }

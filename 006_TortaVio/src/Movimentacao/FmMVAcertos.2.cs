@@ -560,5 +560,195 @@ namespace TortaVio.Movimentacao
             }
         }
         #endregion
+    
+
+        #region Itens e Transportadora
+
+        /// <summary>
+        /// Builds the item grid's columns once, when the form loads. MostrarItens fills one row
+        /// per item in this order.
+        /// </summary>
+        private void Montagem()
+        {
+            CmItens.Columns.Add(new DataGridViewTextBoxColumn() { HeaderText = "Item", Name = "Item", ValueType = typeof(int), Width = 50, ReadOnly = true, DefaultCellStyle = { Alignment = DataGridViewContentAlignment.MiddleRight, Format = "N0" } });
+            CmItens.Columns.Add(new DataGridViewTextBoxColumn() { HeaderText = "Código", Name = "Codigo", ValueType = typeof(string), Width = 110, ReadOnly = true });
+            CmItens.Columns.Add(new DataGridViewTextBoxColumn() { HeaderText = "Nome", Name = "Nome", ValueType = typeof(string), Width = 300, ReadOnly = true });
+            CmItens.Columns.Add(new DataGridViewTextBoxColumn() { HeaderText = "Unid", Name = "Unidade", ValueType = typeof(string), Width = 50, ReadOnly = true });
+            CmItens.Columns.Add(new DataGridViewTextBoxColumn() { HeaderText = "Quant", Name = "Quantidade", ValueType = typeof(decimal), Width = 100, ReadOnly = true, DefaultCellStyle = { Alignment = DataGridViewContentAlignment.MiddleRight, Format = "N4" } });
+            CmItens.Columns.Add(new DataGridViewTextBoxColumn() { HeaderText = "Preço", Name = "VrUnit", ValueType = typeof(decimal), Width = 100, ReadOnly = true, DefaultCellStyle = { Alignment = DataGridViewContentAlignment.MiddleRight, Format = "N4" } });
+            CmItens.Columns.Add(new DataGridViewTextBoxColumn() { HeaderText = "Valor", Name = "Valor", ValueType = typeof(decimal), Width = 100, ReadOnly = true, DefaultCellStyle = { Alignment = DataGridViewContentAlignment.MiddleRight, Format = "N2" } });
+            CmItens.Columns.Add(new DataGridViewTextBoxColumn() { HeaderText = "CFOP", Name = "CFOP", ValueType = typeof(string), Width = 70, ReadOnly = true });
+        }
+
+        private void MostrarItens(MV nota)
+        {
+            CmItens.Rows.Clear();
+            foreach (MVItem x in nota.Itens)
+            {
+                CmItens.Rows.Add(x.Item, x.CodSecundario, x.Nome, x.Unidade, x.QuantidadeReal, x.VrUnit, x.Valor, x.CFOP.Codigo);
+            }
+        }
+
+        /// <summary>
+        /// Loads the item whose Item number equals itemNota into the edit fields and returns
+        /// whether one was found.
+        /// </summary>
+        private bool BuscaItem(int itemNota)
+        {
+            foreach (MVItem x in nota.Itens)
+            {
+                if (x.Item == itemNota)
+                {
+                    CmItem.Text = x.Item.ToString();
+                    CmCodigo.Text = x.CodSecundario;
+                    CmNome.Text = x.Nome;
+                    CmUnidade.SelectedValue = x.Unidade;
+                    CmQuantidade.Text = x.QuantidadeReal.ToString();
+                    CmVrUnitario.Text = x.VrUnit.ToString();
+                    CmValor.Text = x.Valor.ToString();
+                    CmCFOP.SelectedValue = x.CFOP.Codigo;
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        private void CmItens_DoubleClick(object sender, EventArgs e)
+        {
+            if (CmItens.CurrentCell == null) return;
+            CmItem.Text = (CmItens.Rows[CmItens.CurrentCell.RowIndex].Cells[0].Value?.ToString() ?? "").Trim();
+            CmItem_Leave(sender, e);
+        }
+
+        private void CmItem_Leave(object sender, EventArgs e)
+        {
+            CmErro.SetError(CmItem, "");
+            if (Util.ConsistirNum(CmItem.Text, 0, 1, 999999) != "" || !BuscaItem(int.Parse(CmItem.Text)))
+            {
+                CmErro.SetError(CmItem, "Item inválido");
+            }
+        }
+
+        /// <summary>
+        /// Puts the CFOP chosen in CmCFOP on the item in CmItem. The change is recorded with the
+        /// rest of the note by CmAcertarNota_Click.
+        /// </summary>
+        private void CmAlterarItem_Click(object sender, EventArgs e)
+        {
+            CmErro.SetError(CmItem, "");
+            if (Util.ConsistirNum(CmItem.Text, 0, 1, 999999) != "")
+            {
+                CmErro.SetError(CmItem, "Item inválido");
+                return;
+            }
+            MVItem item = nota.Itens.Find(x => x.Item == int.Parse(CmItem.Text));
+            if (item == null)
+            {
+                CmErro.SetError(CmItem, "Item inválido");
+                return;
+            }
+            if (AlterarCFOP(item)) MostrarItens(nota);
+        }
+
+        /// <summary>
+        /// Puts the CFOP chosen in CmCFOP on every item of the note.
+        /// </summary>
+        private void CmCFOPEditar_Click(object sender, EventArgs e)
+        {
+            foreach (MVItem item in nota.Itens)
+            {
+                if (!AlterarCFOP(item)) break;
+            }
+            MostrarItens(nota);
+        }
+
+        private bool AlterarCFOP(MVItem item)
+        {
+            CmErro.SetError(CmCFOP, "");
+            string cfop = CmCFOP.SelectedValue?.ToString() ?? "";
+            string mens = MVDAL.ConsistirCFOP(nota.Fato, cfop, nota.TipoNota);
+            if (mens != "")
+            {
+                CmErro.SetError(CmCFOP, mens);
+                return false;
+            }
+            item.CFOP = new CFOP();
+            item.CFOP.Codigo = cfop;
+            CFOPDAL.Ler(item.CFOP);
+            return true;
+        }
+
+        private void CmTransportadora_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.F1)
+            {
+                Comum.PesquisaColuna1 = "";
+                using var frm = new FmTransportadorasPesq();
+                frm.ShowDialog();
+                if (!Comum.PesquisaColuna1.Equals(""))
+                    CmTransportadora.Text = Comum.PesquisaColuna1;
+            }
+        }
+
+        /// <summary>
+        /// A valid carrier fills the carrier fields from its record; an invalid one is only marked.
+        /// </summary>
+        private void CmTransportadora_Leave(object sender, EventArgs e)
+        {
+            CmErro.SetError(CmTransportadora, "");
+            try
+            {
+                if (MVDAL.ConsistirTransportadora(CmTransportadora.Text.Trim()) != "")
+                {
+                    CmErro.SetError(CmTransportadora, "Transportadora Inválida.");
+                    return;
+                }
+                Transportadora local = new Transportadora();
+                local.Codigo = CmTransportadora.Text.Trim();
+                TransportadoraDAL.Ler(local);
+                CmTranspNome.Text = local.Nome;
+                CmTranspPlaca.Text = local.Placa;
+                CmTranspEndereco.Text = local.Variante.Logradouro;
+                CmTranspEstado.SelectedValue = local.Variante.Estado;
+                CmTranspCNPJ.Text = local.CNPJ;
+                CmTranspInscricao.Text = local.InscEst;
+                CmTranspVia.SelectedValue = local.Via;
+                CmTranspTipo.SelectedValue = local.TipoFrete;
+            }
+            catch (Exception erro)
+            {
+                MessageBox.Show(this.Name + " - Falha na leitura de transportadora.\n" + erro.Message, "Falha", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        private void CmTranspMunicipio_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.F1)
+            {
+                Comum.PesquisaColuna1 = "";
+                FmMunicipiosPesq form = new FmMunicipiosPesq();
+                form.ShowDialog();
+                if (!Comum.PesquisaColuna1.Equals(""))
+                    CmTranspMunicipio.Text = Comum.PesquisaColuna1;
+            }
+        }
+
+        private void CmTranspMunicipio_Leave(object sender, EventArgs e)
+        {
+            CmErro.SetError(CmTranspMunicipio, "");
+            if (MVDAL.ConsistirTransportadoraMunicipio(CmTranspMunicipio.Text) != "")
+            {
+                CmErro.SetError(CmTranspMunicipio, "Código de Município Inválido.");
+                return;
+            }
+            if (CmTranspMunicipio.Text.Trim() != "")
+            {
+                Municipio m = new Municipio();
+                m.Codigo = CmTranspMunicipio.Text.Trim();
+                MunicipioDAL.Ler(m);
+                CmTranspEstado.SelectedValue = m.Estado;
+            }
+        }
+        #endregion
     }
 }

@@ -11,7 +11,6 @@ using TortaVio.Pesquisa;
 using FastReport;
 using TortaVio.Configuracao;
 using Relatorio;
-using TortaVio.Relatorio;
 
 namespace TortaVio.Movimentacao
 {

@@ -518,5 +518,44 @@ namespace TortaVio.Movimentacao
                 }
             }
         }
+    
+
+        /// <summary>
+        /// Builds the columns of the item and tax grids once, when the form loads. Each
+        /// MappingName is a property of MVItem or MVImposto.
+        /// </summary>
+        private void Montagem()
+        {
+            CmItensSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Item", HeaderText = "Item", Width = 50, AllowEditing = false, Format = "N0" });
+            CmItensSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CodSecundario", HeaderText = "Produto", Width = 110, AllowEditing = false });
+            CmItensSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Nome", HeaderText = "Nome", Width = 300, AllowEditing = false });
+            CmItensSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Unidade", HeaderText = "Unid", Width = 50, AllowEditing = false });
+            CmItensSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Quantidade", HeaderText = "Quant", Width = 100, AllowEditing = false, Format = "N4" });
+            CmItensSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "VrUnit", HeaderText = "Preço", Width = 100, AllowEditing = false, Format = "N4" });
+            CmItensSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Valor", HeaderText = "Valor", Width = 100, AllowEditing = false, Format = "N2" });
+            CmItensSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "DescontoParteValor", HeaderText = "Desc Valor", Width = 100, AllowEditing = false, Format = "N4" });
+            CmItensSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "DescontoPartePerc", HeaderText = "Desc %", Width = 80, AllowEditing = false, Format = "N4" });
+            CmItensSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CFOP.Codigo", HeaderText = "CFOP", Width = 70, AllowEditing = false });
+            CmItensSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CCT.Id", HeaderText = "CCT", Width = 70, AllowEditing = false });
+            CmItensSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CodVendedor", HeaderText = "Vendedor", Width = 80, AllowEditing = false });
+            CmItensSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "SeqPedidoItem", HeaderText = "Item Pedido", Width = 80, AllowEditing = false, Format = "N0" });
+            CmItensSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Texto", HeaderText = "Texto", Width = 300, AllowEditing = false });
+
+            CmImpostosSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Item", HeaderText = "Item", Width = 60, AllowEditing = false, Format = "N0" });
+            CmImpostosSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CodImposto", HeaderText = "Imposto", Width = 80, AllowEditing = false });
+            CmImpostosSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "VrBase", HeaderText = "Base", Width = 100, AllowEditing = false, Format = "N2" });
+            CmImpostosSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Aliquota", HeaderText = "Alíquota", Width = 80, AllowEditing = false, Format = "N2" });
+            CmImpostosSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Valor", HeaderText = "Valor", Width = 100, AllowEditing = false, Format = "N2" });
+            CmImpostosSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "PercReducao", HeaderText = "% Reduz", Width = 80, AllowEditing = false, Format = "N2" });
+            CmImpostosSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "VrRedBase", HeaderText = "$ Reduz", Width = 80, AllowEditing = false, Format = "N2" });
+            CmImpostosSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "MVA", HeaderText = "% MVA", Width = 80, AllowEditing = false, Format = "N2" });
+            CmImpostosSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "VrAgregado", HeaderText = "$ MVA", Width = 100, AllowEditing = false, Format = "N2" });
+            CmImpostosSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "FlagCredDebNome", HeaderText = "Déb/Créd", Width = 100, AllowEditing = false });
+            CmImpostosSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "FlagSomaNotaNome", HeaderText = "Soma Nota", Width = 100, AllowEditing = false });
+            CmImpostosSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "FlagSomaRedNome", HeaderText = "Soma Red", Width = 100, AllowEditing = false });
+            CmImpostosSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CodCFOP", HeaderText = "CFOP", Width = 80, AllowEditing = false });
+            CmImpostosSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CodCST", HeaderText = "CST", Width = 80, AllowEditing = false });
+            CmImpostosSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CodRegra", HeaderText = "Regra", Width = 80, AllowEditing = false });
+        }
     }
 }

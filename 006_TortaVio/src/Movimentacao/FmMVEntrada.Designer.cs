@@ -492,6 +492,14 @@ namespace TortaVio.Movimentacao
             CmNatureza.KeyDown += CmNatureza_KeyDown;
             TbCCusto.Leave += TbCCusto_Leave;
             TbCCusto.KeyDown += TbCCusto_KeyDown;
+            CmSeries.Leave += CmSerie_Leave;
+            CmAgente.Leave += cmAgente_Leave;
+            CmCompradores.Leave += cmVendedor_Leave;
+            CmDataEmissao.Leave += CmEmissao_Leave;
+            CmDataEntrada.Leave += CmSaida_Leave;
+            CmNatureza.Leave += cmNatureza_Leave;
+            CmAvancar.Click += cmEditar_Click;
+            CmVoltar.Click += (s, e) => Close();
             painel.Dock = DockStyle.Fill;
             painel.AutoScroll = true;
             ClientSize = new Size(800, 600);

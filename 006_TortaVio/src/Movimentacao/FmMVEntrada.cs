@@ -22,7 +22,6 @@ using System.Xml.Xsl;
 using Microsoft.Data.SqlClient;
 using NFe.Classes;
 using NFe.Classes.Protocolo;
-using NFe.Classes.Informacoes.Identificacao.Tipos;
 
 namespace TortaVio.Movimentacao
 {

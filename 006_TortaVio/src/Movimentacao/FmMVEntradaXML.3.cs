@@ -1,14 +1,10 @@
 using System;
 using System.Collections.Generic;
 using NFe.Utils.NFe;
-using MDFe.Utils.MDFe;
 using System.Data.Common;
 using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Serialization;
-using MDFe.Classes;
-using MDFe.Utils;
-using Syncfusion.WinForms.ListView.Events;
 using Syncfusion.WinForms.DataGrid.Events;
 using NFe.Classes;
 using NFe.Classes.Informacoes.Cobranca;
@@ -17,7 +13,6 @@ using NFe.Classes.Informacoes.Destinatario;
 using NFe.Classes.Informacoes.Detalhe.Tributacao;
 using NFe.Classes.Informacoes.Detalhe.Tributacao.Estadual;
 using NFe.Classes.Informacoes.Detalhe.Tributacao.Estadual.Tipos;
-using NFe.Classes.Informacoes.Detalhe.Tributacao.Internacional.Tipos;
 using DFe.Utils;
 using Modelo;
 using Modelo._Util;
@@ -593,6 +588,9 @@ namespace TortaVio.Movimentacao
             return "";
         }
 
+        // Path of the DANFE preview last generated; FmMVEntradaXML_FormClosed deletes it.
+        private string arquivoDanfe = "";
+
         /// <summary>
         /// Generates the DANFE PDF for the XML and loads it in the viewer when the file exists.
         /// Returns an empty string on success.
@@ -611,6 +609,7 @@ namespace TortaVio.Movimentacao
                 if (Util.StringVaziaNulaEmBranco(conteudoPDF))
                     return "Erro na exibição de XML - Conteúdo em branco.";
 
+                arquivoDanfe = conteudoPDF;
                 if (Util.Arquivo.Existe(conteudoPDF))
                     CmExibeDanfe.Load(conteudoPDF);                
             }

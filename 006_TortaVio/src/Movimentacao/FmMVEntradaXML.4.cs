@@ -12,7 +12,6 @@ using NFe.Classes.Informacoes.Detalhe.Tributacao.Estadual;
 using NFe.Classes.Informacoes.Detalhe.Tributacao.Estadual.Tipos;
 using NFe.Utils.Tributacao.Estadual;
 using NFe.Classes.Informacoes.Total.ICMSTot;
-using Permissao = Persistencia.Cadastro.Permissao;
 using NFe.Classes.Informacoes;
 using Persistencia.Configuracao;
 using Persistencia._Util;
@@ -20,7 +19,6 @@ using Modelo;
 using NFe.Classes.Informacoes.Detalhe.Tributacao.Federal;
 using NFe.Classes.Informacoes.Detalhe.Tributacao.Federal.Tipos;
 using NFe.Utils.Tributacao.Federal;
-using NFe.Classes.Informacoes.Identificacao.Tipos;
 using DFe.Utils;
 
 namespace TortaVio.Movimentacao

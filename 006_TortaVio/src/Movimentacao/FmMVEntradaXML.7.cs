@@ -1,10 +1,6 @@
 using DFe.Classes.Flags;
-using DFe.Classes.Entidades;
 using NFe.Classes;
-using NFe.Servicos;
-using NFe.Settings;
 using NFe.Utils;
-using NFe.Utils.InformacoesSuplementares;
 using Persistencia;
 using Persistencia.Cadastro;
 using Servico;
@@ -15,8 +11,6 @@ using Modelo.Cadastro;
 using NFe.Utils.NFe;
 using Servico.Fiscal;
 using DFe.Utils;
-using DFe.Classes.Entidades.Cofins;
-using DFe.Classes.Entidades.CTe;
 
 namespace TortaVio.Movimentacao;
 /// <summary>

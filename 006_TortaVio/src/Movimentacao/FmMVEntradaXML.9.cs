@@ -2,7 +2,6 @@ using Modelo.Cadastro;
 using Modelo.Financeiro;
 using NFe.Classes;
 using NFe.Classes.Informacoes;
-using NFe.Classes.Servicos.Tipos;
 using NFe.Utils.NFe;
 using Persistencia.Cadastro;
 using System;
@@ -726,6 +725,127 @@ namespace TortaVio.Movimentacao
                         CmVinculoPedidoItemTexto.Text = pedido_Item.Produto.Codigo.Trim() + " " + pedido_Item.Produto.Nome.Trim() + " " + pedido_Item.QPedida.ToString();
 
                 }
+            }
+        }
+
+        /// <summary>
+        /// The XML and DANFE tabs are filled from the loaded document when they are opened: the
+        /// XML tree once, the DANFE preview each time.
+        /// </summary>
+        private void CmTab_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (CmTab.SelectedTab == CmAbaXML && CmExibeXML.Nodes.Count == 0 && conteudoXMLPassado != "")
+            {
+                ExibeXML(conteudoXMLPassado);
+            }
+            else if (CmTab.SelectedTab == CmAbaDanfe && conteudoXMLPassado != "")
+            {
+                string retorno = ExibeDANFE(conteudoXMLPassado);
+                if (retorno != "")
+                    MessageBox.Show(Name + " - " + retorno, "Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        // The header combos put their choice on the note as soon as it changes.
+        private void CmTipoNota_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (CmTipoNota.SelectedIndex >= 0) nota.TipoNota = (CmTipoNota.SelectedValue?.ToString() ?? "").Trim();
+        }
+
+        private void CmTipoEmissao_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (CmTipoEmissao.SelectedIndex >= 0) nota.FlagEmissao = (CmTipoEmissao.SelectedValue?.ToString() ?? "").Trim();
+        }
+
+        private void CmCCustos_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (CmCCustos.SelectedIndex >= 0) nota.CodCCusto = CmCCustos.SelectedValue?.ToString() ?? "";
+        }
+
+        private void CmOperacao_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (CmOperacao.SelectedIndex >= 0) nota.Operacao.Id = CmOperacao.SelectedValue?.ToString() ?? "";
+        }
+
+        private void CmNatureza_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (CmNatureza.SelectedIndex >= 0) nota.Natureza.Id = CmNatureza.SelectedValue?.ToString() ?? "";
+        }
+
+        private void CmVendedores_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (CmVendedores.SelectedIndex < 0) return;
+            nota.Vendedor.Codigo = CmVendedores.SelectedValue?.ToString() ?? "";
+            nota.Agente.Vendedor.Codigo = nota.Vendedor.Codigo;
+        }
+
+        /// <summary>
+        /// Links the invoice line in CmVinculoNotaItem to the order line in CmVinculoPedido /
+        /// CmVinculoPedidoItem, filling that line's row of CmPedidos as BaterPedido does for the
+        /// lines it matches by code.
+        /// </summary>
+        private void CmVincular_Click(object sender, EventArgs e)
+        {
+            CmErro.SetError(CmVinculoNotaItem, "");
+            CmErro.SetError(CmVinculoPedido, "");
+            CmErro.SetError(CmVinculoPedidoItem, "");
+            try
+            {
+                if (Util.ConsistirNum(CmVinculoNotaItem.Text, 0, 1, CmPedidos.Rows.Count) != "")
+                {
+                    CmErro.SetError(CmVinculoNotaItem, "Não existe este item na nota.");
+                    return;
+                }
+                if (Util.ConsistirNum(CmVinculoPedido.Text, 0, 1, 9999999) != "")
+                {
+                    CmErro.SetError(CmVinculoPedido, "Id de pedido inválido.");
+                    return;
+                }
+                if (Util.ConsistirNum(CmVinculoPedidoItem.Text, 0, 1, 999999) != "")
+                {
+                    CmErro.SetError(CmVinculoPedidoItem, "Item de pedido inválido.");
+                    return;
+                }
+                Pedido pedido = new Pedido();
+                pedido.Id = int.Parse(CmVinculoPedido.Text);
+                if (PedidoDAL.Ler(pedido) != "")
+                {
+                    CmErro.SetError(CmVinculoPedido, "Não existe pedido com este Id");
+                    return;
+                }
+                PedidoItem item = pedido.Itens.Find(x => x.Item == int.Parse(CmVinculoPedidoItem.Text));
+                if (item == null)
+                {
+                    CmErro.SetError(CmVinculoPedidoItem, "Não existe este item no pedido");
+                    return;
+                }
+                DataGridViewRow row = CmPedidos.Rows[int.Parse(CmVinculoNotaItem.Text) - 1];
+                row.Cells["Pedido"].Value = pedido.Id.ToString();
+                row.Cells["PedItem"].Value = item.Item.ToString();
+                row.Cells["PedProduto"].Value = item.CodAlternativo;
+                row.Cells["PedNome"].Value = item.Nome;
+                row.Cells["PedQuantidade"].Value = item.QPedida - item.QExpedida - item.QCancelada;
+                row.Cells["PedUnidade"].Value = item.Unidade;
+                row.Cells["PedPreco"].Value = item.VrUnit;
+                row.Cells["PitSeq"].Value = item.Seq.ToString();
+            }
+            catch (Exception erro)
+            {
+                MessageBox.Show(Name + " - Falha no vínculo de item com pedido.\n" + erro.Message, "Falha", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>
+        /// Deletes the DANFE preview file the screen generated, which only this screen shows.
+        /// </summary>
+        private void FmMVEntradaXML_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            try
+            {
+                if (arquivoDanfe != "" && System.IO.File.Exists(arquivoDanfe)) System.IO.File.Delete(arquivoDanfe);
+            }
+            catch (Exception)
+            {
             }
         }
     }

@@ -1,5 +1,4 @@
 using Syncfusion.WinForms.DataGrid;
-using Syncfusion.WinForms.ListView;
 using System.Windows.Forms;
 
 namespace TortaVio.Movimentacao

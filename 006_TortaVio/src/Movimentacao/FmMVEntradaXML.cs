@@ -10,7 +10,6 @@ using NFe.Utils;
 using Persistencia.Cadastro;
 using TortaVio._Util;
 using Modelo._Util;
-using MDFe.Classes;
 
 namespace TortaVio.Movimentacao
 {

@@ -305,5 +305,43 @@ namespace TortaVio.Movimentacao {
             }
             else CmProdutoCompostoNome.Text = Modelo._Util.Util.Truncar(Produto.Nome.Trim(), 30);
         }
+
+        private void CmQuantidadePComposta_Leave(object sender, EventArgs e) {
+            CmErro.SetError(CmQuantidadeComposta, "");
+            if (!Persistencia.Cadastro.MVDAL.ConsistirQuantidade(CmQuantidadeComposta.Text).Equals("")) {
+                CmErro.SetError(CmQuantidadeComposta, "Quantidade inválida");
+            }
+        }
+
+        /// <summary>
+        /// Adds one item per component of the composed product, in the quantity the composition
+        /// gives for the quantity typed (component quantity × quantity ÷ Batelada). Each item goes
+        /// through the same fields and Editar as an item typed by hand.
+        /// </summary>
+        private void CmBuscar_Click(object sender, EventArgs e) {
+            CmErro.SetError(CmQuantidadeComposta, "");
+            if (!Persistencia.Cadastro.MVDAL.ConsistirQuantidade(CmQuantidadeComposta.Text).Equals("")) {
+                CmErro.SetError(CmQuantidadeComposta, "Quantidade inválida");
+                return;
+            }
+            CmErro.SetError(CmProdutoComposto, "");
+            Modelo.Cadastro.Produto produto = new Modelo.Cadastro.Produto();
+            produto.Codigo = CmProdutoComposto.Text.Trim();
+            if (!Persistencia.Cadastro.ProdutoDAL.Ler(produto).Equals("")) {
+                CmErro.SetError(CmProdutoComposto, "Não existe produto com este código.");
+                return;
+            }
+            decimal quantidade = decimal.Parse(CmQuantidadeComposta.Text);
+            Persistencia.Cadastro.ProdutoDAL.AgregarComposicao(produto);
+            foreach (Modelo.Cadastro.ProdutoComposicao componente in produto.Componentes) {
+                CmItem.Text = (nota.Itens.Count + 1).ToString();
+                CmItem_Leave(sender, e);
+                CmProduto.Text = componente.CodComponente;
+                CmProduto_Leave(sender, e);
+                CmQuantidade.Text = Modelo._Util.Util.Truncar(componente.Quantidade * quantidade / componente.Batelada, 8).ToString();
+                CmQuantidade_Leave(sender, e);
+                Editar();
+            }
+        }
     }
 }

@@ -1,4 +1,3 @@
-using DFe.Classes.Entidades;
 using DFe.Utils;
 using Modelo;
 using Modelo._Util;
@@ -18,8 +17,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Syncfusion.WinForms.DataGrid;
 using Syncfusion.WinForms.DataGrid.Enums;
-using CTe.Classes.Servicos.Tipos;
-using BoletoNetCore;
 using System.Numerics;
 
 
@@ -629,6 +626,93 @@ private async void Confirmar()
                 // After the loop, Situacao holds the position of the last note. The order object
                 // is local, so the change is not kept.
                 pedido.Situacao = apont.PosicaoNome;
+            }
+        }
+    
+
+        /// <summary>
+        /// Builds the columns of the item and tax grids once, when the form loads. Each
+        /// MappingName is a property of MVItem or MVImposto.
+        /// </summary>
+        private void Montagem()
+        {
+            CmItensSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Item", HeaderText = "Item", Width = 50, AllowEditing = false, Format = "N0" });
+            CmItensSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CodSecundario", HeaderText = "Produto", Width = 110, AllowEditing = false });
+            CmItensSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Nome", HeaderText = "Nome", Width = 300, AllowEditing = false });
+            CmItensSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Unidade", HeaderText = "Unid", Width = 50, AllowEditing = false });
+            CmItensSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Quantidade", HeaderText = "Quant", Width = 100, AllowEditing = false, Format = "N4" });
+            CmItensSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "VrUnit", HeaderText = "Preço", Width = 100, AllowEditing = false, Format = "N4" });
+            CmItensSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Valor", HeaderText = "Valor", Width = 100, AllowEditing = false, Format = "N2" });
+            CmItensSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "DescontoParteValor", HeaderText = "Desc Valor", Width = 100, AllowEditing = false, Format = "N4" });
+            CmItensSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "DescontoPartePerc", HeaderText = "Desc %", Width = 80, AllowEditing = false, Format = "N4" });
+            CmItensSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CFOP.Codigo", HeaderText = "CFOP", Width = 70, AllowEditing = false });
+            CmItensSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CCT.Id", HeaderText = "CCT", Width = 70, AllowEditing = false });
+            CmItensSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CodVendedor", HeaderText = "Vendedor", Width = 80, AllowEditing = false });
+            CmItensSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "SeqPedidoItem", HeaderText = "Item Pedido", Width = 80, AllowEditing = false, Format = "N0" });
+            CmItensSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Texto", HeaderText = "Texto", Width = 300, AllowEditing = false });
+
+            CmImpostosSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Item", HeaderText = "Item", Width = 60, AllowEditing = false, Format = "N0" });
+            CmImpostosSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CodImposto", HeaderText = "Imposto", Width = 80, AllowEditing = false });
+            CmImpostosSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "VrBase", HeaderText = "Base", Width = 100, AllowEditing = false, Format = "N2" });
+            CmImpostosSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Aliquota", HeaderText = "Alíquota", Width = 80, AllowEditing = false, Format = "N2" });
+            CmImpostosSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Valor", HeaderText = "Valor", Width = 100, AllowEditing = false, Format = "N2" });
+            CmImpostosSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "PercReducao", HeaderText = "% Reduz", Width = 80, AllowEditing = false, Format = "N2" });
+            CmImpostosSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "VrRedBase", HeaderText = "$ Reduz", Width = 80, AllowEditing = false, Format = "N2" });
+            CmImpostosSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "MVA", HeaderText = "% MVA", Width = 80, AllowEditing = false, Format = "N2" });
+            CmImpostosSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "VrAgregado", HeaderText = "$ MVA", Width = 100, AllowEditing = false, Format = "N2" });
+            CmImpostosSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "FlagCredDebNome", HeaderText = "Déb/Créd", Width = 100, AllowEditing = false });
+            CmImpostosSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "FlagSomaNotaNome", HeaderText = "Soma Nota", Width = 100, AllowEditing = false });
+            CmImpostosSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "FlagSomaRedNome", HeaderText = "Soma Red", Width = 100, AllowEditing = false });
+            CmImpostosSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CodCFOP", HeaderText = "CFOP", Width = 80, AllowEditing = false });
+            CmImpostosSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CodCST", HeaderText = "CST", Width = 80, AllowEditing = false });
+            CmImpostosSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CodRegra", HeaderText = "Regra", Width = 80, AllowEditing = false });
+        }
+
+        /// <summary>
+        /// Enter in the id moves on as Tab does, so the id's Leave reads the invoice.
+        /// </summary>
+        private void CmId_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            if (e.KeyChar == '\r')
+            {
+                e.Handled = true;
+                SendKeys.Send("{TAB}");
+            }
+        }
+
+        /// <summary>
+        /// Opens the screen of the function chosen in CmFuncoes for the invoice on screen, then
+        /// puts the combo back on its resting "." entry.
+        /// </summary>
+        private void CmFuncoes_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            string funcao = CmFuncoes.SelectedValue?.ToString() ?? ".";
+            CmFuncoes.SelectedValue = ".";
+            try
+            {
+                switch (funcao)
+                {
+                    case "Importar XML":
+                        using (var fm = new FmMVEntradaXML()) fm.ShowDialog();
+                        return;
+                    case "Acertar Nota":
+                        using (var fm = new FmMVAcertos(nota.Seq)) fm.ShowDialog();
+                        break;
+                    case "Cancelar Nota":
+                        using (var fm = new FmMVCancelamento(nota)) fm.ShowDialog();
+                        break;
+                    case "Emitir Nota":
+                        using (var fm = new FmMVEmissao(nota)) fm.ShowDialog();
+                        break;
+                    default:
+                        return;
+                }
+                // The invoice is read again, so the screen shows what the function changed.
+                CmNota_Leave(sender, e);
+            }
+            catch (Exception erro)
+            {
+                MessageBox.Show(this.Name + " - Falha na função " + funcao + ".\n" + erro.Message, "Falha", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
     }

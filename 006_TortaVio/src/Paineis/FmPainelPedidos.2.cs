@@ -6,6 +6,11 @@ namespace TortaVio.Paineis
 {
     public partial class FmPainelPedidos : Form
     {
+        public FmPainelPedidos()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Adds every column of the five grids, once per call. Columns.Add appends, so a second
         /// call would show each column twice. The order of the Add calls is the order the columns
@@ -173,6 +178,256 @@ namespace TortaVio.Paineis
                 // Focus goes to the exit button so the user can close a panel whose grids may be
                 // incomplete.
                 this.CmSair.Focus();
+            }
+        }
+
+        // Lines of the last search: all of them, and those of backorders and of quotes, which the
+        // promote, expand and cancel buttons walk through by their Marcado tick.
+        private List<Modelo.Cadastro.PedidoPainel> listaItens = new List<Modelo.Cadastro.PedidoPainel>();
+        private List<Modelo.Cadastro.PedidoPainel> listaBackorders = new List<Modelo.Cadastro.PedidoPainel>();
+        private List<Modelo.Cadastro.PedidoPainel> listaOrcamentos = new List<Modelo.Cadastro.PedidoPainel>();
+
+        /// <summary>
+        /// Closes at once without permission; otherwise restores the options saved with Memória,
+        /// builds the grids and searches.
+        /// </summary>
+        private void fm_Load(object sender, EventArgs e)
+        {
+            Modelo.Cadastro.Permissao permissao = new Modelo.Cadastro.Permissao();
+            Persistencia.Configuracao.MenuItemDAL.GetPermissao(this.Name, permissao);
+            if (Persistencia.Cadastro.PermissaoDAL.Bloqueado(permissao))
+            {
+                this.Close();
+                return;
+            }
+
+            CmDiasPedidos.Text = "90";
+            Modelo.Cadastro.Memoria memoria = new Modelo.Cadastro.Memoria(Modelo.Cadastro.Comum.CodUsuario, this.Name);
+            Persistencia.Cadastro.MemoriaDAL.Ler(memoria);
+            foreach (Modelo.Cadastro.Tupla m in memoria.Memorias)
+            {
+                switch (m.C1.Trim())
+                {
+                    case "Dias": CmDiasPedidos.Text = m.C2.Trim(); break;
+                    case "Saldo":
+                        RbUsarSaldoGeral.Checked = m.C2.Trim() == "G";
+                        RbUsarSaldoFilial.Checked = m.C2.Trim() == "F";
+                        RbUsarSaldoCCusto.Checked = m.C2.Trim() == "C";
+                        break;
+                    case "Progressiva": CkDisponibilidadeProgressiva.Checked = m.C2.Trim() == "S"; break;
+                    case "Posicoes": TbPosicoesLista.Text = m.C2.Trim(); break;
+                    case "Filiais": TbFiliaisLista.Text = m.C2.Trim(); break;
+                    case "Vendedores": TbVendedoresLista.Text = m.C2.Trim(); break;
+                    case "Fatos": TbFatosLista.Text = m.C2.Trim(); break;
+                }
+            }
+
+            Montagem();
+            TortaVio._Util.UtilTortaVio.AlternaCorLinhasGrid(GridPedidos);
+            TortaVio._Util.UtilTortaVio.AlternaCorLinhasGrid(GridItens);
+            TortaVio._Util.UtilTortaVio.AlternaCorLinhasGrid(GridBackorders);
+            TortaVio._Util.UtilTortaVio.AlternaCorLinhasGrid(GridOrcamentos);
+            TortaVio._Util.UtilTortaVio.AlternaCorLinhasGrid(GridResumoProduto);
+            try
+            {
+                BuscaInicial();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this.Name + " - Falha na busca de pedidos. \n" + ex.Message, "Falha", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>
+        /// Reads the open order lines with the options of the Memória tab and fills every grid:
+        /// one row per order, all lines, backorder lines and quote lines. Times of the query and
+        /// of the whole refill are shown in seconds.
+        /// </summary>
+        private void BuscaInicial()
+        {
+            DateTime inicio = DateTime.Now;
+            string usarSaldo = RbUsarSaldoFilial.Checked ? "F" : RbUsarSaldoCCusto.Checked ? "C" : "G";
+            string progressivo = CkDisponibilidadeProgressiva.Checked ? "S" : "N";
+            listaItens = Persistencia.Cadastro.PedidoDAL.GetPainel(CmDiasPedidos.Text.Trim(), usarSaldo, progressivo, TbPosicoesLista.Text.Trim());
+            TbTempoConsulta.Text = (DateTime.Now - inicio).TotalSeconds.ToString("N2");
+
+            listaBackorders = listaItens.Where(x => x.ItemTipo == "B").ToList();
+            listaOrcamentos = listaItens.Where(x => x.ItemTipo == "C").ToList();
+
+            // An order is shown with the worst state of its lines: "B" (to release) before "F"
+            // (missing) before "A" (to attend).
+            List<Modelo.Cadastro.PedidoPainelCab> pedidos = new List<Modelo.Cadastro.PedidoPainelCab>();
+            foreach (var grupo in listaItens.GroupBy(x => x.PedidoId))
+            {
+                Modelo.Cadastro.PedidoPainel p = grupo.First();
+                string atender = "A";
+                if (grupo.Any(x => x.PedidoAtender == "F" || x.ItemAtender == "F")) atender = "F";
+                if (grupo.Any(x => x.PedidoAtender == "B")) atender = "B";
+                pedidos.Add(new Modelo.Cadastro.PedidoPainelCab
+                {
+                    Id = p.PedidoId,
+                    Atender = atender,
+                    Liberacao = p.PedidoLiberacao,
+                    LiberacaoNome = p.PedidoLiberacaoNome,
+                    Posicao = p.PedidoPosicaoNome,
+                    Data = p.PedidoDataEmissao,
+                    DataEntrega = p.PedidoDataEntrega,
+                    Valor = p.PedidoValor,
+                    Fato = p.Fato,
+                    OperacaoCompleta = p.OperacaoCompleta,
+                    FilialCompleta = p.FilialCompleta,
+                    Tipo = p.PedidoTipo,
+                    TipoNome = p.PedidoTipoNome,
+                    NomeCCusto = p.CodCCusto,
+                    VendedorCompleto = p.VendedorCompleto,
+                    CliforCompleto = p.CliforCompleto,
+                    Tic = p.PedidoTic,
+                    Origem = p.PedidoOrigem,
+                    Motivo = p.PedidoMotivoNaoLiberacao,
+                    Observacao = p.PedidoObservacao,
+                    IdRota = p.IdRota,
+                    IdCarga = p.IdCarga,
+                    IdCPG = p.IdCPG,
+                    NomeCPG = p.NomeCPG,
+                    TaxaEntrega = p.ItemTaxaEntrega,
+                    Qualidade = p.Qualidade
+                });
+            }
+
+            GridPedidos.DataSource = pedidos;
+            GridItens.DataSource = listaItens;
+            GridBackorders.DataSource = listaBackorders;
+            GridOrcamentos.DataSource = listaOrcamentos;
+            GridResumoProduto.DataSource = null;
+
+            BtReciclar.Text = "Reciclar";
+            BtReciclar.BackColor = CmSair.BackColor;
+            TbTempoTotal.Text = (DateTime.Now - inicio).TotalSeconds.ToString("N2");
+        }
+
+        private void CmReciclar_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                BuscaInicial();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this.Name + " - Falha na reciclagem. \n" + ex.Message, "Falha", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                CmSair.Focus();
+            }
+        }
+
+        /// <summary>
+        /// Sums the lines of the last search by product, keeping the types ticked (normal, quote,
+        /// backorder) and the branches, sellers and facts listed ("*" or blank is all). The
+        /// balance and availability are the product's, and what is asked beyond what is
+        /// available is to buy.
+        /// </summary>
+        private void BtCalcularResumo_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                List<string> filiais = Lista(TbFiliaisLista.Text);
+                List<string> vendedores = Lista(TbVendedoresLista.Text);
+                List<string> fatos = Lista(TbFatosLista.Text);
+                var linhas = listaItens.Where(x =>
+                    ((CkNormais.Checked && x.ItemTipo == "N") || (CkOrcamentos.Checked && x.ItemTipo == "C") || (CkBackOrder.Checked && x.ItemTipo == "B"))
+                    && (filiais.Count == 0 || filiais.Contains(x.CodFilial))
+                    && (vendedores.Count == 0 || vendedores.Contains(x.CodVendedor))
+                    && (fatos.Count == 0 || fatos.Contains(x.Fato)));
+
+                List<Modelo.Cadastro.PedidoItemResumo> resumo = new List<Modelo.Cadastro.PedidoItemResumo>();
+                foreach (var grupo in linhas.GroupBy(x => x.ItemCodProduto))
+                {
+                    Modelo.Cadastro.PedidoPainel p = grupo.First();
+                    Modelo.Cadastro.PedidoItemResumo r = new Modelo.Cadastro.PedidoItemResumo
+                    {
+                        CodProduto = p.ItemCodProduto,
+                        NomeProduto = p.ItemNome,
+                        Unidade = p.ItemUnidade,
+                        Saldo = p.ItemSaldo,
+                        Solicitada = grupo.Sum(x => x.ItemQuantidade),
+                        Disponivel = p.ItemDisponivelGeral,
+                        NomeCategoria = p.ItemCodCategoria,
+                        TipoProduto = p.ItemTipoProduto,
+                        CodFilial = p.CodFilial,
+                        CodCCusto = p.CodCCusto
+                    };
+                    r.AComprar = Math.Max(0, r.Solicitada - r.Disponivel);
+                    resumo.Add(r);
+                }
+                GridResumoProduto.DataSource = resumo.OrderBy(x => x.CodProduto).ToList();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this.Name + " - Falha no cálculo do resumo por produto. \n" + ex.Message, "Falha", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        // The codes of a comma-separated list; blank or "*" gives an empty list, meaning all.
+        private static List<string> Lista(string texto)
+        {
+            if (texto.Trim() == "" || texto.Trim() == "*") return new List<string>();
+            return texto.Split(',').Select(x => x.Trim()).Where(x => x != "").ToList();
+        }
+
+        /// <summary>
+        /// Saves the options of the Memória and Produtos tabs for this user and screen; fm_Load
+        /// restores them.
+        /// </summary>
+        private void BtMemoria_Click(object sender, EventArgs e)
+        {
+            Modelo.Cadastro.Memoria memoria = new Modelo.Cadastro.Memoria(Modelo.Cadastro.Comum.CodUsuario, Name);
+            memoria.Memorias.Add(new Modelo.Cadastro.Tupla { C1 = "Dias", C2 = CmDiasPedidos.Text.Trim() });
+            memoria.Memorias.Add(new Modelo.Cadastro.Tupla { C1 = "Saldo", C2 = RbUsarSaldoFilial.Checked ? "F" : RbUsarSaldoCCusto.Checked ? "C" : "G" });
+            memoria.Memorias.Add(new Modelo.Cadastro.Tupla { C1 = "Progressiva", C2 = CkDisponibilidadeProgressiva.Checked ? "S" : "N" });
+            memoria.Memorias.Add(new Modelo.Cadastro.Tupla { C1 = "Posicoes", C2 = TbPosicoesLista.Text.Trim() });
+            memoria.Memorias.Add(new Modelo.Cadastro.Tupla { C1 = "Filiais", C2 = TbFiliaisLista.Text.Trim() });
+            memoria.Memorias.Add(new Modelo.Cadastro.Tupla { C1 = "Vendedores", C2 = TbVendedoresLista.Text.Trim() });
+            memoria.Memorias.Add(new Modelo.Cadastro.Tupla { C1 = "Fatos", C2 = TbFatosLista.Text.Trim() });
+            Persistencia.Cadastro.MemoriaDAL.Gravar(memoria);
+        }
+
+        /// <summary>
+        /// Opens the order under the current row of the active tab in the order screen. Only
+        /// sales orders (Fato "SAI") have one.
+        /// </summary>
+        private void BtEdicao_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                int codigo = 0;
+                string fato = "";
+                if (Tab.SelectedTab == AbaPedidos && GridPedidos.CurrentItem is Modelo.Cadastro.PedidoPainelCab cab)
+                {
+                    codigo = cab.Id;
+                    fato = cab.Fato;
+                }
+                Syncfusion.WinForms.DataGrid.SfDataGrid grid = null;
+                if (Tab.SelectedTab == AbaPedidosItens) grid = GridItens;
+                if (Tab.SelectedTab == AbaBackorder) grid = GridBackorders;
+                if (Tab.SelectedTab == AbaOrcamento) grid = GridOrcamentos;
+                if (grid?.CurrentItem is Modelo.Cadastro.PedidoPainel item)
+                {
+                    codigo = item.PedidoId;
+                    fato = item.Fato;
+                }
+                if (codigo == 0)
+                {
+                    MessageBox.Show(this.Name + " - Escolha um pedido.", "Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
+                if (fato == "SAI")
+                {
+                    TortaVio.Pedidos.FmPedidosSaida disparaForm = new TortaVio.Pedidos.FmPedidosSaida(codigo);
+                    disparaForm.Show();
+                    disparaForm.Focus();
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this.Name + " - Falha no disparo de edição de pedido. \n" + ex.Message, "Falha", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
     }

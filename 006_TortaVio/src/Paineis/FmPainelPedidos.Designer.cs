@@ -2,7 +2,6 @@ using Modelo.Cadastro;
 using Syncfusion.WinForms.DataGrid.Enums;
 using System.Drawing;
 using System.Windows.Forms;
-    using Syncfusion.Windows.Forms.Grid.Grouping;
 namespace TortaVio.Paineis
 {
     partial class FmPainelPedidos

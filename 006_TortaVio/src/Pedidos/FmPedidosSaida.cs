@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using TortaVio._Util;
+using Modelo.Cadastro;
 
 namespace TortaVio.Pedidos
 {

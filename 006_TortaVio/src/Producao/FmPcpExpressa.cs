@@ -2,7 +2,6 @@ using Modelo._Util;
 using Modelo.Cadastro;
 using Modelo.Producao;
 using NFe.Classes.Informacoes.Detalhe.Tributacao.Estadual;
-using Syncfusion.Data.Extensions;
 using Syncfusion.WinForms.DataGrid;
 using System;
 using System.Collections.Generic;
@@ -10,7 +9,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using TortaVio.Pesquisa;
-using TortaVio.Relatorios;
 
 namespace TortaVio.Producao
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Syncfusion.WinForms.Input.Events;
 using Syncfusion.WinForms.DataGrid.Events;
 using System.Windows.Forms;
 using System.Drawing.Printing;

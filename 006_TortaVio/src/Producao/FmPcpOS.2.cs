@@ -15,8 +15,6 @@ using Syncfusion.WinForms.Input.Enums;
 using Syncfusion.WinForms.DataGrid;
 
 using QRCoder;
-using TortaVio.Relatorios;
-using Syncfusion.DataSource.Extensions;
 
 namespace TortaVio.Producao
 {

@@ -11,7 +11,6 @@ using System.Windows.Forms;
 using Syncfusion.WinForms.DataGrid;
 using Syncfusion.WinForms.DataGrid.Enums;
 using Syncfusion.WinForms.DataGrid.Events;
-using Syncfusion.WinForms.Controls;
 using Modelo;
 using Syncfusion.Windows.Forms.Tools;
 using System.Drawing.Printing;

@@ -3,7 +3,6 @@ using Modelo.Cadastro;
 using Modelo.Comercial;
 using Modelo.Financeiro;
 using Modelo.Producao;
-using Syncfusion.WinForms.GridCommon.Enums;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

@@ -9,7 +9,6 @@ using Persistencia.Cadastro;
 using Persistencia.Cofiguracao;
 using Servico.Cadastro;
 using Servico.Ferramentas.LogMensagens;
-using Syncfusion.Pdf.Tables;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -112,7 +111,7 @@ namespace TortaVio._Util
 
             try
             {
-                return GeraRelatorioModelo(pedido, modeloImpressao, EnumGeracaoFastReport.Image, 1, false);
+                return GeraRelatorioModelo(pedido, modeloImpressao, EnumGeracaoFastReport.JPG, 1, false);
             }
             catch (Exception e)
             {
@@ -257,7 +256,7 @@ namespace TortaVio._Util
         /// <summary>
         /// Gera o relatório configurável para o pedido. Exibe na tela ou arquivo conforme parâmetro 'modoExibicao'.
         /// </summary>
-        public static string GeraRelatorioModelo(List<Pedido> listaPedidos, Modelum modeloImpressao = null, EnumGeracaoFastReport modoExibicao = EnumGeracaoFastReport.Dialogo, int numeroCopias = 1, bool imprimeNaPaginaAnterior = false)
+        public static string GeraRelatorioModelo(List<Pedido> listaPedidos, Modelum modeloImpressao = null, EnumGeracaoFastReport modoExibicao = EnumGeracaoFastReport.EXIBICAO, int numeroCopias = 1, bool imprimeNaPaginaAnterior = false)
         {
             string nomeFuncao = "GeraRelatorioModelo";
             List<PedidoImpressao> pedidosConvertidos;
@@ -280,7 +279,7 @@ namespace TortaVio._Util
         /// <summary>
         /// Gera o relatório configurável para o pedido. Exibe na tela ou arquivo conforme parâmetro 'modoExibicao'.
         /// </summary>
-        public static string GeraRelatorioModelo(List<PedidoImpressao> listaPedidoImpressao, Modelum modeloImpressao = null, EnumGeracaoFastReport modoExibicao = EnumGeracaoFastReport.Dialogo, int numeroCopias = 1, bool imprimeNaPaginaAnterior = false)
+        public static string GeraRelatorioModelo(List<PedidoImpressao> listaPedidoImpressao, Modelum modeloImpressao = null, EnumGeracaoFastReport modoExibicao = EnumGeracaoFastReport.EXIBICAO, int numeroCopias = 1, bool imprimeNaPaginaAnterior = false)
         {
             string nomeFuncao = "GeraRelatorioModelo";
             List<object> objetoImpressao;
@@ -288,7 +287,7 @@ namespace TortaVio._Util
             try
             {
                 // Consiste layout vazio
-                modeloImpressao = modeloImpressao == null ? CarregaModeloPadraoConfigurado(EnumModelumOrigem.Pedido) : modeloImpressao;
+                modeloImpressao = modeloImpressao == null ? CarregaModeloPadraoConfigurado(EnumModelumOrigem.PEDIDO) : modeloImpressao;
 
                 foreach (PedidoImpressao itens in listaPedidoImpressao)
                 {
@@ -323,14 +322,14 @@ namespace TortaVio._Util
         }
 
 
-        public static string GeraRelatorioModelo(Pedido pedido, Modelum modeloImpressao = null, EnumGeracaoFastReport modoExibicao = EnumGeracaoFastReport.Dialogo, int numeroCopias = 1, bool imprimeNaPaginaAnterior = false)
+        public static string GeraRelatorioModelo(Pedido pedido, Modelum modeloImpressao = null, EnumGeracaoFastReport modoExibicao = EnumGeracaoFastReport.EXIBICAO, int numeroCopias = 1, bool imprimeNaPaginaAnterior = false)
         {
             string nomeFuncao = "GeraRelatorioModelo";
 
             try
             {
                 // Consiste layout vazio
-                modeloImpressao = modeloImpressao == null ? CarregaModeloPadraoConfigurado(EnumModelumOrigem.Pedido) : modeloImpressao;
+                modeloImpressao = modeloImpressao == null ? CarregaModeloPadraoConfigurado(EnumModelumOrigem.PEDIDO) : modeloImpressao;
 
                 PedidoImpressao pedidoImpressao = (PedidoImpressao)pedido;
                 pedidoImpressao.Itens = AgregarImagensItensImpressao(pedidoImpressao, modeloImpressao);
@@ -469,7 +468,7 @@ namespace TortaVio._Util
         /// <param name="idImagemLogo">Id da imagem de logotipo da impressão.</param>
         /// <param name="modoExibicao">Objeto de exibição - Tela, PDF, Impressao</param>
         /// <param name="pdfEditavel">Caso o modo de exibição seja PDF, se torna um arquivo PDF editável</param>
-        public static string GeraRelatorio(object objetoImprimir, string caminhoRelatorio, string idRelatorio, int idImagemLogo, EnumGeracaoFastReport modoExibicao = EnumGeracaoFastReport.Dialogo, bool pdfEditavel = false, string nomeDados = "DadosImpressao")
+        public static string GeraRelatorio(object objetoImprimir, string caminhoRelatorio, string idRelatorio, int idImagemLogo, EnumGeracaoFastReport modoExibicao = EnumGeracaoFastReport.EXIBICAO, bool pdfEditavel = false, string nomeDados = "DadosImpressao")
         {
             string nomeFuncao = "GeraRelatorio";
 
@@ -522,7 +521,7 @@ namespace TortaVio._Util
         /// <param name="listaParametros">Parametros a serem passados para o relatório FRX, se houver.</param>
         /// <param name="modoExibicao">Objeto de exibição - Tela, PDF, Impressao</param>
         /// <param name="pdfEditavel">Caso o modo de exibição seja PDF, se torna um arquivo PDF editável</param>
-        public static string GeraRelatorio<T>(List<T> listaObjetoImprimir, string caminhoRelatorio, string idRelatorio, int idImagemLogo, List<CodigoNomeModelo> listaParametros = null, EnumGeracaoFastReport modoExibicao = EnumGeracaoFastReport.Dialogo, bool pdfEditavel = false, string nomeDados = "DadosImpressao")
+        public static string GeraRelatorio<T>(List<T> listaObjetoImprimir, string caminhoRelatorio, string idRelatorio, int idImagemLogo, List<CodigoNomeModelo> listaParametros = null, EnumGeracaoFastReport modoExibicao = EnumGeracaoFastReport.EXIBICAO, bool pdfEditavel = false, string nomeDados = "DadosImpressao")
         {
             LimpaErros();
 
@@ -563,7 +562,7 @@ namespace TortaVio._Util
             }
         }
 
-        public static string GeraRelatorioModeloExibicao(Modelum modeloImpressao, EnumGeracaoFastReport modoExibicao = EnumGeracaoFastReport.Dialogo, int numeroCopias = 1, bool imprimeNaPaginaAnterior = false)
+        public static string GeraRelatorioModeloExibicao(Modelum modeloImpressao, EnumGeracaoFastReport modoExibicao = EnumGeracaoFastReport.EXIBICAO, int numeroCopias = 1, bool imprimeNaPaginaAnterior = false)
         {
             // The preview object is a new, empty instance of the origin type. It renders the
             // layout's shape without real data.
@@ -575,7 +574,7 @@ namespace TortaVio._Util
             return GeraRelatorioModelo(lista, modeloImpressao, modoExibicao, numeroCopias, imprimeNaPaginaAnterior);
         }
 
-        public static string GeraRelatorioModeloPadrao(List<object> listaObjeto, EnumModelumOrigem tipoDocumento, EnumGeracaoFastReport modoExibicao = EnumGeracaoFastReport.Dialogo, int numeroCopias = 1, bool imprimeNaPaginaAnterior = false)
+        public static string GeraRelatorioModeloPadrao(List<object> listaObjeto, EnumModelumOrigem tipoDocumento, EnumGeracaoFastReport modoExibicao = EnumGeracaoFastReport.EXIBICAO, int numeroCopias = 1, bool imprimeNaPaginaAnterior = false)
         {
             string nomeFuncao = "GeraRelatorioModeloPadrao";
 
@@ -597,7 +596,7 @@ namespace TortaVio._Util
         /// <param name="listaObjetos">Obojetos utilizados para impressão, no caso, uma lista deles</param>
         /// <param name="modeloImpressao">Modelo de impressão carregado</param>
         /// <param name="modoExibicao">Objeto de exibição - Tela, PDF, Impressao</param>
-        public static string GeraRelatorioModelo(List<object> listaObjetos, Modelum modeloImpressao, EnumGeracaoFastReport modoExibicao = EnumGeracaoFastReport.Dialogo, int numeroCopias = 1, bool imprimeNaPaginaAnterior = false)
+        public static string GeraRelatorioModelo(List<object> listaObjetos, Modelum modeloImpressao, EnumGeracaoFastReport modoExibicao = EnumGeracaoFastReport.EXIBICAO, int numeroCopias = 1, bool imprimeNaPaginaAnterior = false)
         {
             LimpaErros();
 
@@ -642,17 +641,17 @@ namespace TortaVio._Util
                             relatorio.RegisterData(new List<object>() { itemImprimir }, "DadosImpressao", 2000);
 
                             // Consiste e prepara a coluna para exibição
-                            if (EnumModelumOrigem.OSFase.ToString() != modeloImpressao.Origem
-                                && EnumModelumOrigem.OS.ToString() != modeloImpressao.Origem
-                                && EnumModelumOrigem.Conta.ToString() != modeloImpressao.Origem)
+                            if (EnumModelumOrigem.FASE.ToString() != modeloImpressao.Origem
+                                && EnumModelumOrigem.ORDEM.ToString() != modeloImpressao.Origem
+                                && EnumModelumOrigem.CONTA.ToString() != modeloImpressao.Origem)
                             {
                                 MontaDadosColunasRelatorioModelo(relatorio, itemImprimir, modeloImpressao);
                                 MontaDadosTotalizadoresRelatorioModelo(relatorio, modeloImpressao);
                             }
 
-                            if (EnumModelumOrigem.Pedido.ToString() == modeloImpressao.Origem 
-                                || EnumModelumOrigem.MV.ToString() == modeloImpressao.Origem
-                                || EnumModelumOrigem.Conta.ToString() == modeloImpressao.Origem)
+                            if (EnumModelumOrigem.PEDIDO.ToString() == modeloImpressao.Origem 
+                                || EnumModelumOrigem.NOTA.ToString() == modeloImpressao.Origem
+                                || EnumModelumOrigem.CONTA.ToString() == modeloImpressao.Origem)
                             {
                                 // The scissors image and cut line only make sense when several
                                 // documents share a sheet, so they follow imprimeNaPaginaAnterior.
@@ -665,7 +664,7 @@ namespace TortaVio._Util
                                 if (objetoLinhaCorte != null)
                                     objetoLinhaCorte.Visible = imprimeNaPaginaAnterior;
 
-                                if (EnumModelumOrigem.Pedido.ToString() == modeloImpressao.Origem)
+                                if (EnumModelumOrigem.PEDIDO.ToString() == modeloImpressao.Origem)
                                 {
                                     // Adiciona como marcas d'água de Aguardando Liberação, caso o pedido não tenha sido liberado
                                     PedidoImpressao pedido = (PedidoImpressao)itemImprimir;
@@ -696,17 +695,17 @@ namespace TortaVio._Util
                                     //Logotipo de acordo com o código da filial no objeto de origem.
                                     string codigoFilial = "";
 
-                                    if (EnumModelumOrigem.Pedido.ToString() == modeloImpressao.Origem)
+                                    if (EnumModelumOrigem.PEDIDO.ToString() == modeloImpressao.Origem)
                                     {
                                         PedidoImpressao pedido = (PedidoImpressao)itemImprimir;
                                         codigoFilial = pedido.EmissorCodigo;
                                     }
-                                    else if (EnumModelumOrigem.MV.ToString() == modeloImpressao.Origem)
+                                    else if (EnumModelumOrigem.NOTA.ToString() == modeloImpressao.Origem)
                                     {
                                         MVImpressao planoMVMP = (MVImpressao)itemImprimir;
                                         codigoFilial = planoMVMP.EmissorCodigo;
                                     }
-                                    else if (EnumModelumOrigem.Conta.ToString() == modeloImpressao.Origem)
+                                    else if (EnumModelumOrigem.CONTA.ToString() == modeloImpressao.Origem)
                                     {
                                         ContaImpressao contas = (ContaImpressao)itemImprimir;
                                         codigoFilial = contas.FilialCodigo;
@@ -882,7 +881,7 @@ namespace TortaVio._Util
                 string destino = "";
                 switch (modoExibicao)
                 {
-                    case EnumGeracaoFastReport.Dialogo:
+                    case EnumGeracaoFastReport.EXIBICAO:
                         relatorio.ShowPrepared();
                         break;
 
@@ -892,15 +891,15 @@ namespace TortaVio._Util
                         destino = GeraPDF(relatorio, idRelatorio, idRelatorio + "-" + DateTime.Now.ToString("yyyyMMdd"), pdfEditavel);
                         break;
 
-                    case EnumGeracaoFastReport.Image:
+                    case EnumGeracaoFastReport.JPG:
                         destino = GeraJPG(relatorio, idRelatorio, idRelatorio + "-" + DateTime.Now.ToString("yyyyMMdd"));
                         break;
 
-                    case EnumGeracaoFastReport.CodigoZebra:
+                    case EnumGeracaoFastReport.ZPL:
                         destino = GeraZPL(relatorio, idRelatorio, idRelatorio + "-" + DateTime.Now.ToString("yyyyMMdd"));
                         break;
 
-                    case EnumGeracaoFastReport.ImpressaoDialogo:
+                    case EnumGeracaoFastReport.IMPRESSAO:
                         // This mode prints directly to the default settings without showing the
                         // printer dialog.
                         relatorio.PrintSettings.ShowDialog = false;
@@ -1229,7 +1228,7 @@ namespace TortaVio._Util
                 bandaDinamica.CanGrow = true;
                 bandaDinamica.CanShrink = false;
 
-                if (modeloImpressao.Origem == EnumModelumOrigem.Pedido.ToString() || modeloImpressao.Origem == EnumModelumOrigem.MV.ToString())
+                if (modeloImpressao.Origem == EnumModelumOrigem.PEDIDO.ToString() || modeloImpressao.Origem == EnumModelumOrigem.NOTA.ToString())
                 {
                     // Sorting by the Item column keeps printed items in their original sequence.
                     // RetornaDadosColunasImprimir adds that column when the template lacks it.
@@ -1304,7 +1303,7 @@ namespace TortaVio._Util
                     if (!visivel) { continue; }
 
                     // For orders, FormaEntrega is shown in the group header, not as a column.
-                    if (EnumModelumOrigem.Pedido.ToString() == modeloImpressao.Origem &&
+                    if (EnumModelumOrigem.PEDIDO.ToString() == modeloImpressao.Origem &&
                         dtColunaNome == "FormaEntrega")
                         continue;
 
@@ -1391,7 +1390,7 @@ namespace TortaVio._Util
                         alturaDadosMaxAuto = celulaDados.Height > alturaDadosMaxAuto ? celulaDados.Height : alturaDadosMaxAuto;
                     }
                     else if (dtColunaNome == "CodigoBarrasByteArray"
-                        && EnumModelumOrigem.Pedido.ToString() == modeloImpressao.Origem)
+                        && EnumModelumOrigem.PEDIDO.ToString() == modeloImpressao.Origem)
                     {
                         float altura = dcColunaTamanho * 0.333F; //Respeita a proporção da imagem para exibir.
 
@@ -1543,17 +1542,17 @@ namespace TortaVio._Util
                         break;
 
                     default:
-                        if (EnumFormatacaoString.QuebraDeLinha.ToString() == formatacao)
+                        if (EnumFormatacaoString.NewLine.ToString() == formatacao)
                         {
                             celulaDados.Trimming = System.Drawing.StringTrimming.None;
                             celulaDados.WordWrap = true;
                         }
-                        else if (EnumFormatacaoString.IniciandoComPontoTresPontos.ToString() == formatacao)
+                        else if (EnumFormatacaoString.TrimmingWord.ToString() == formatacao)
                         {
                             celulaDados.Trimming = System.Drawing.StringTrimming.EllipsisWord;
                             celulaDados.WordWrap = false;
                         }
-                        else if (EnumFormatacaoString.FinalizandoComPontoTrêsPontos.ToString() == formatacao)
+                        else if (EnumFormatacaoString.TrimmingPath.ToString() == formatacao)
                         {
                             celulaDados.Trimming = System.Drawing.StringTrimming.EllipsisPath;
                             celulaDados.WordWrap = false;
@@ -1587,7 +1586,7 @@ namespace TortaVio._Util
             EnumModelumOrigem origemModelo = Util.ConverteStringParaEnum<EnumModelumOrigem>(modeloImpressao.Origem?.ToUpper());
             switch (origemModelo)
             {
-                case EnumModelumOrigem.Pedido:
+                case EnumModelumOrigem.PEDIDO:
 
                     PedidoImpressao pedido = (PedidoImpressao)objetoCompletoImprimir;
                     dadosGridFiltrar = ConverteListaParaTable(pedido.Itens);
@@ -1599,7 +1598,7 @@ namespace TortaVio._Util
                     modeloImpressao.Colunas = modeloImpressao.Colunas != null && modeloImpressao.Colunas.Count > 0 ? modeloImpressao.Colunas : ModelumColuna.ListaItemPedidoPadrao();
                     break;
 
-                case EnumModelumOrigem.Conta:
+                case EnumModelumOrigem.CONTA:
                     ContaImpressao conta = (ContaImpressao)objetoCompletoImprimir;
 
                     dadosGridFiltrar = null;
@@ -1609,7 +1608,7 @@ namespace TortaVio._Util
 
                     return null; //Não existe grade de itens em contas
 
-                case EnumModelumOrigem.MV:
+                case EnumModelumOrigem.NOTA:
                     MVImpressao mvImpressao = (MVImpressao)objetoCompletoImprimir;
                     dadosGridFiltrar = ConverteListaParaTable(mvImpressao.Itens);
 
@@ -1618,7 +1617,7 @@ namespace TortaVio._Util
                     modeloImpressao.Colunas = modeloImpressao.Colunas != null && modeloImpressao.Colunas.Count > 0 ? modeloImpressao.Colunas : ModelumColuna.ListaItemMVPadrao();
                     break;
 
-                case EnumModelumOrigem.OrcamentoFase:
+                case EnumModelumOrigem.ORCAMENTO:
                     PcpOrcamentoImpressao orcamento = (PcpOrcamentoImpressao)objetoCompletoImprimir;
                     dadosGridFiltrar = ConverteListaParaTable(orcamento.Itens);
 
@@ -1627,8 +1626,8 @@ namespace TortaVio._Util
                     modeloImpressao.Colunas = modeloImpressao.Colunas != null && modeloImpressao.Colunas.Count > 0 ? modeloImpressao.Colunas : ModelumColuna.ListaItemOrcamentoPadrao();
                     break;
 
-                case EnumModelumOrigem.OS:
-                case EnumModelumOrigem.OSFase:
+                case EnumModelumOrigem.ORDEM:
+                case EnumModelumOrigem.FASE:
                     dadosGridFiltrar = null;
 
                     identificadorImpressao = modeloImpressao.Origem + "-NaoConfigurado" ;
@@ -1657,7 +1656,7 @@ namespace TortaVio._Util
             colunasImprimir.Locale = new System.Globalization.CultureInfo("pt-BR");
 
             // Consiste se a coluna item não existe para montagem.
-            if ((EnumModelumOrigem.Pedido.ToString() == modeloImpressao.Origem || EnumModelumOrigem.MV.ToString() == modeloImpressao.Origem)
+            if ((EnumModelumOrigem.PEDIDO.ToString() == modeloImpressao.Origem || EnumModelumOrigem.NOTA.ToString() == modeloImpressao.Origem)
                 && modeloImpressao.Colunas.FindLastIndex(x => x.Coluna == "Item") == -1)
             {
                 // A hidden Item column is appended after the highest Ordem so the band can sort by
@@ -1711,22 +1710,22 @@ namespace TortaVio._Util
             EnumModelumOrigem origemModelo = Util.ConverteStringParaEnum<EnumModelumOrigem>(origem.ToUpper());
             switch (origemModelo)
             {
-                case EnumModelumOrigem.MV:
+                case EnumModelumOrigem.NOTA:
                     objetoCompletoImprimir = new MVImpressao();
                     break;
-                case EnumModelumOrigem.Pedido:
+                case EnumModelumOrigem.PEDIDO:
                     objetoCompletoImprimir = new PedidoImpressao();
                     break;
-                case EnumModelumOrigem.Conta:
+                case EnumModelumOrigem.CONTA:
                     objetoCompletoImprimir = new ContaImpressao();
                     break;
-                case EnumModelumOrigem.OS:
+                case EnumModelumOrigem.ORDEM:
                     objetoCompletoImprimir = new PcpOS();
                     break;
-                case EnumModelumOrigem.OSFase:
+                case EnumModelumOrigem.FASE:
                     objetoCompletoImprimir = new PcpOSFaseImpressao();
                     break;
-                case EnumModelumOrigem.OrcamentoFase:
+                case EnumModelumOrigem.ORCAMENTO:
                     objetoCompletoImprimir = new PcpOrcamentoImpressao();
                     break;
             }
@@ -1879,7 +1878,7 @@ namespace TortaVio._Util
         {
             try
             {
-                string caminhoArquivoFisico = GeraRelatorioModelo(listaObjetos, modelo, EnumGeracaoFastReport.Image);
+                string caminhoArquivoFisico = GeraRelatorioModelo(listaObjetos, modelo, EnumGeracaoFastReport.JPG);
 
                 UtilTortaVio.CarregaImagemLocalPictureBox(pictureBox, caminhoArquivoFisico, PictureBoxSizeMode.AutoSize);
 
@@ -1895,7 +1894,7 @@ namespace TortaVio._Util
         {
             try
             {
-                string caminhoArquivoFisico = GeraRelatorioModeloExibicao(modelo, EnumGeracaoFastReport.Image);
+                string caminhoArquivoFisico = GeraRelatorioModeloExibicao(modelo, EnumGeracaoFastReport.JPG);
                 UtilTortaVio.CarregaImagemLocalPictureBox(pictureBox, caminhoArquivoFisico, PictureBoxSizeMode.AutoSize);
 
                 CentralizaImagemExibicaoModelo(pictureBox, painel);

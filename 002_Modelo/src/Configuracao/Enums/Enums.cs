@@ -9,7 +9,8 @@ namespace Modelo.Configuracao.Enums
         IMPRESSAO,
         PDF,
         JPG,
-        ZPL
+        ZPL,
+        ConfigUnica
     }
 
     /// <summary>

@@ -74,6 +74,11 @@ namespace Modelo._Util.Enums
         VerificaClausulaSeparadorValores,
 
         VerificaClausulaSeparadorValoresLike,
+
+        /// <summary>
+        /// like 'valor%' (starts with)
+        /// </summary>
+        Inicia__,
     }
 
     public enum EnumFormatacaoString

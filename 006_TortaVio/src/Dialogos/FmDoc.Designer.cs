@@ -1,0 +1,38 @@
+// Layout of the dialog, written plain: no designer file for it is in the first commit.
+namespace TortaVio.Configuracao
+{
+    partial class FmDoc
+    {
+        private System.ComponentModel.IContainer components = null;
+        private TextBox CmTexto;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+                components.Dispose();
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            CmTexto = new TextBox();
+            SuspendLayout();
+            CmTexto.Location = new Point(0, 0);
+            CmTexto.Name = "CmTexto";
+            CmTexto.Size = new Size(600, 420);
+            CmTexto.Multiline = true;
+            CmTexto.ReadOnly = true;
+            CmTexto.ScrollBars = ScrollBars.Both;
+            CmTexto.Dock = DockStyle.Fill;
+            ClientSize = new Size(600, 420);
+            Controls.Add(CmTexto);
+            KeyPreview = true;
+            Name = "FmDoc";
+            ShowIcon = false;
+            StartPosition = FormStartPosition.CenterScreen;
+            Text = "Documentação          [FmDoc]";
+            ResumeLayout(false);
+            PerformLayout();
+        }
+    }
+}

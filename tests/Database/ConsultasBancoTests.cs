@@ -1,0 +1,138 @@
+using System;
+using System.Linq;
+using Modelo.Cadastro;
+using Modelo.Configuracao;
+using Persistencia;
+using Persistencia.Cadastro;
+using Persistencia.Calnelio.SpedFiscal;
+using Persistencia.Cofiguracao;
+using Xunit;
+
+namespace Tests.Database
+{
+    /// <summary>
+    /// Data-layer reads and writes whose T-SQL the stand-in adapts: [dbo].[name], CONVERT,
+    /// SCOPE_IDENTITY(), OUTPUT INSERTED, ISNULL, DATEADD/DATEDIFF, CONVERT(..., 103), (NOLOCK).
+    /// </summary>
+    [Collection("Banco")]
+    public class ConsultasBancoTests
+    {
+        readonly DateTime hoje = DateTime.Today;
+
+        public ConsultasBancoTests()
+        {
+            new Comum();
+            new RegraNegocio();
+            RegraNegocio.Conexao = CadastrosBancoTests.Conexao + ";MultipleActiveResultSets=True;";
+            Comum.CodUsuario = "ADMIN";
+        }
+
+        [Fact]
+        public void RegistroSped_IncluidoDevolveIdELidoPorEle()
+        {
+            var reg = new SpfReg0600 { ID_PAI = 7, LINHA = 3, HASH = 99, REG = "0600", DT_ALT = new DateTime(2024, 2, 29), COD_CCUS = "CC1", CCUS = "Vendas" };
+
+            long id = SpfReg0600DAL.Incluir(reg);
+            long outro = SpfReg0600DAL.Incluir(reg);
+
+            Assert.Equal(id + 1, outro);
+            var lido = SpfReg0600DAL.Ler(id);
+            Assert.Equal(id, lido.ID);
+            Assert.Equal(7, lido.ID_PAI);
+            Assert.Equal("CC1", lido.COD_CCUS.Trim());
+            Assert.Equal(new DateTime(2024, 2, 29), lido.DT_ALT);
+        }
+
+        [Fact]
+        public void Imagem_IncluidaGanhaIdEConteudoVolta()
+        {
+            var imagem = new Imagem { Origem = "LOGO", Nome = "logo", Descricao = "Logomarca", Conteudo = "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg==" };
+
+            Assert.Equal("", ImagemDAL.Incluir(imagem));
+
+            Assert.True(imagem.Id > 0);
+            Assert.Equal(imagem.Conteudo, ImagemDAL.Ler(imagem.Id).Conteudo);
+        }
+
+        [Fact]
+        public void CodigoDoFornecedor_DaOCodigoDoProduto()
+        {
+            CadastrosBancoTests.Executa("delete from ProdutosTerceiros where CodProduto = @Codigo", "TSTT01");
+            CadastrosBancoTests.Executa("delete from Produtos where Codigo = @Codigo", "TSTT01");
+            CadastrosBancoTests.Executa("insert into Produtos (Codigo, Nome) values (@Codigo, 'Produto de terceiro')", "TSTT01");
+            CadastrosBancoTests.Executa("insert into ProdutosTerceiros (CodProduto, CodTerceiro, CodProdutoTerceiro) values (@Codigo, '1', 'FORN-77')", "TSTT01");
+
+            Assert.Equal("TSTT01", ProdutoDAL.LerPorCodTerceiro("FORN-77", "1"));
+            Assert.Equal("", ProdutoDAL.LerPorCodTerceiro("FORN-77", "2"));
+        }
+
+        [Fact]
+        public void LotesVencidos_SoOsQueVencemNosProximos10Dias()
+        {
+            CadastrosBancoTests.Executa("delete from ProdutosLotes where Produto = @Codigo", "TSTL01");
+            CadastrosBancoTests.Executa("delete from Produtos where Codigo = @Codigo", "TSTL01");
+            CadastrosBancoTests.Executa("insert into Produtos (Codigo, Nome, Fracao) values (@Codigo, 'Lote de teste', 1)", "TSTL01");
+            foreach (var (lote, dias) in new[] { ("L5", 5), ("L30", 30) })
+                CadastrosBancoTests.Executa(
+                    "insert into ProdutosLotes (Produto, Lote, Descricao, OrdemUso, VaiParaNFe, LoteFabricante, DataFabricacao, DataValidade, " +
+                    " FatorCorrecao, Entradas, Saidas, QLiberada, QQuarentena, QBloqueada, Saldo) " +
+                    "values (@Codigo, '" + lote + "', '', '1', 'S', '', getdate(), dateadd(day, " + dias + ", getdate()), 1, 1, 0, 1, 0, 0, 1)", "TSTL01");
+
+            var vencidos = ProdutoLoteDAL.GetTableVencidos().Where(x => x.CodProduto == "TSTL01").ToList();
+
+            Assert.Equal("L5", Assert.Single(vencidos).CodLote);
+            Assert.Equal(hoje.AddDays(5), vencidos[0].DataValidade.Date);
+        }
+
+        /// <summary>An open receivable of TST003, due days ago, as the fixture of the credit tests.</summary>
+        static void ContaEmAberto(int diasAtraso)
+        {
+            CadastrosBancoTests.Executa("delete from Clifor where Codigo = @Codigo", "TST003");
+            CadastrosBancoTests.Executa("delete from Contas where Clifor = @Codigo", "TST003");
+            Assert.Equal("", CliforDAL.Incluir(CadastrosBancoTests.NovoCliente("TST003")));
+            CadastrosBancoTests.Executa("insert into Especies (Codigo, Nome) select 'BOL', 'Boleto' where not exists (select 1 from Especies where Codigo = 'BOL')", "");
+            CadastrosBancoTests.Executa(
+                "insert into Contas (Numero, Clifor, Essencia, Situacao, Motivo, Posicao, Valor, DataEmissao, DataVencimento, Especie, Vendedor, Carteira, Natureza, Texto, SeqNota) " +
+                "values (900001, @Codigo, 'R', 'A', 'A', '', 150.75, dateadd(day, -40, getdate()), dateadd(day, -" + diasAtraso + ", getdate()), 'BOL', '01', '01', '', '', 0)", "TST003");
+        }
+
+        [Fact]
+        public void AnaliseCredito_AtrasoEmDiasDoVencimentoAberto()
+        {
+            ContaEmAberto(12);
+            var clifor = new CliFor { Codigo = "TST003" };
+
+            Assert.Equal("", CliforDAL.AnaliseCredito(clifor));
+
+            Assert.Equal(12, clifor.Atraso);
+            Assert.Equal(150.75m, clifor.Debito);
+            Assert.Equal(150.75m, clifor.DebitoAtraso);
+        }
+
+        [Fact]
+        public void FichaFinanceira_DatasComoDiaMesAno()
+        {
+            ContaEmAberto(3);
+
+            var linha = Assert.Single(CliforDAL.GetFicha("TST003").Tables[0].Rows.Cast<System.Data.DataRow>());
+
+            Assert.Equal(hoje.AddDays(-3).ToString("dd/MM/yyyy"), linha["DataVenc"].ToString().Trim());
+            Assert.Equal("", linha["DataPag"].ToString().Trim());
+            Assert.Equal(3, Convert.ToInt32(linha["Atraso"]));
+            Assert.Equal("Rec", linha["RP"]);
+        }
+
+        [Fact]
+        public void CargaGrupo_LeOsGrupos()
+        {
+            global::Persistencia.Properties.Settings.Default.Conexão = CadastrosBancoTests.Conexao;
+            CadastrosBancoTests.Executa("delete from tblGrupo where Nome = @Codigo", "Grupo de teste");
+            CadastrosBancoTests.Executa("insert into tblGrupo (IdGrupo, Nome, Observacao) values (77, @Codigo, null)", "Grupo de teste");
+
+            var grupo = new BancoDados().CargaGrupo().Single(x => x.IdGrupo == 77);
+
+            Assert.Equal("Grupo de teste", grupo.Nome);
+            Assert.Equal("", grupo.Observacao);
+        }
+    }
+}

@@ -1,0 +1,67 @@
+using System.Linq;
+using System.Windows.Forms;
+using Microsoft.Data.SqlClient;
+using Modelo.Cadastro;
+using Modelo.Configuracao;
+using Persistencia.Cadastro;
+using TortaVio.Configuracao;
+using Xunit;
+
+namespace Tests.TortaVio;
+
+// The units register that the product screen opens as its unit lookup: rows added and changed in
+// the grid are written through UnidadeDAL, and the picked row's code comes back in
+// Comum.PesquisaColuna1.
+[Collection("Banco")]
+public class CadastroGradeTests
+{
+    const string Conexao = "Data Source=localhost,55432;Initial Catalog=tortavio;User ID=tortavio;Password=tortavio";
+
+    static void Limpa()
+    {
+        using var conexao = new SqlConnection(Conexao);
+        using var comando = new SqlCommand("delete from Unidades where Codigo = 'TSTU'", conexao);
+        conexao.Open();
+        comando.ExecuteNonQuery();
+    }
+
+    static T Controle<T>(Form f, string nome) where T : Control => (T)f.Controls.Find(nome, true)[0];
+
+    [Fact]
+    public void UnitAddedAndRenamedInTheGridIsStoredAndThePickedCodeHandedBack()
+    {
+        RegraNegocio.Conexao = Conexao;
+        Limpa();
+        try
+        {
+            using var f = new FmUnidades();
+            f.Show();
+            var grid = Controle<DataGridView>(f, "GridDados");
+
+            Controle<Button>(f, "BtNovo").PerformClick();
+            var nova = grid.Rows[grid.Rows.Count - 1];
+            nova.Cells["Codigo"].Value = "TSTU";
+            nova.Cells["Nome"].Value = "Unidade de teste";
+            Controle<Button>(f, "BtGravar").PerformClick();
+            Assert.True(UnidadeDAL.Existe("TSTU"));
+
+            var linha = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["Codigo"].Value == "TSTU");
+            linha.Cells["Nome"].Value = "Unidade renomeada";
+            Controle<Button>(f, "BtGravar").PerformClick();
+            var lida = new Unidade { Codigo = "TSTU" };
+            Assert.Equal("", UnidadeDAL.Ler(lida));
+            Assert.Equal("Unidade renomeada", lida.Nome.Trim());
+
+            Comum.PesquisaColuna1 = "";
+            linha = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["Codigo"].Value == "TSTU");
+            grid.CurrentCell = linha.Cells["Nome"];
+            Controle<Button>(f, "BtSelecionar").PerformClick();
+            Assert.Equal("TSTU", Comum.PesquisaColuna1);
+            Assert.Equal(DialogResult.OK, f.DialogResult);
+        }
+        finally
+        {
+            Limpa();
+        }
+    }
+}
