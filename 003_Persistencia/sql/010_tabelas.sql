@@ -1957,7 +1957,7 @@ CREATE TABLE MVXMLManifestacoes (
 
 CREATE TABLE naturezas (
     Nome VARCHAR(MAX) NULL,
-    Id BIGINT NULL,
+    Id VARCHAR(MAX) NULL,
     Tipo VARCHAR(MAX) NULL,
     Grupo VARCHAR(MAX) NULL
 );

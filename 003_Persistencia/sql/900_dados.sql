@@ -1,7 +1,9 @@
 -- Seed: the rows the program's start, login and main window read: one company, one branch, one
 -- security rule with its menu, and one user: ADMIN, password admin (Senha holds Util.Crypto("ADMIN", "admin")).
-INSERT INTO Empresas (Codigo, RazaoSocial, NomeComercial, Nome, cnpj, Status)
-VALUES ('01', 'TortaVio Comercio Ltda', 'TortaVio', 'TortaVio', '11222333000181', 'A');
+INSERT INTO Empresas (Codigo, RazaoSocial, NomeComercial, Nome, cnpj, Status, SenhaDistrib, PercComissao, Contabilizacao,
+    DataInicioAbertura, DataFinalAbertura, Contrato, Versao)
+VALUES ('001', 'TortaVio Comercio Ltda', 'TortaVio', 'TortaVio', '11222333000181', 'A', '', 0, 'N', '2020-01-01', '2099-12-31',
+    0, 119);
 
 INSERT INTO Filiais (Codigo, Nome, RazaoFiscal, CNPJ, InscEstadual, Territorio, Endereco, EnderecoNumero,
     EnderecoComplemento, Bairro, Cidade, CEP, Estado, Pais, Contato, Telefone, Fax, EMail, Status, PlanoOficial,
@@ -56,7 +58,9 @@ INSERT INTO ProdutosMarcas (Codigo, Nome) VALUES ('1', 'Geral');
 INSERT INTO ProdutosCategorias (Codigo, Nome) VALUES ('1', 'Geral');
 INSERT INTO Tributacoes (Codigo, Nome) VALUES ('SEMCOD', 'Sem tributacao');
 INSERT INTO TributacoesPDV (Id, Nome) VALUES ('SEMCOD', 'Sem tributacao');
-INSERT INTO NCM (Codigo, Nome) VALUES ('22021000', 'Aguas minerais e gaseificadas');
+INSERT INTO NCM (Codigo, Nome, Natureza, CCT, AliquotaImpostoNac, AliquotaImpostoImp, AliquotaImpostoFederal,
+    AliquotaImpostoEstadual, AliquotaImpostoMunicipal, AliquotaImpostoData, AliquotaImpostoOrigem, Validade)
+VALUES ('22021000', 'Aguas minerais e gaseificadas', 'M', '', 0, 0, 0, 0, 0, '2020-01-01', '', '2099-12-31');
 INSERT INTO Cest (Codigo, Descricao) VALUES ('1708400', 'Agua mineral');
 INSERT INTO CestNCM (NCM, Cest, Codigo, Descricao) VALUES ('22021000', '1708400', '1708400', 'Agua mineral');
 INSERT INTO CST (Imposto, EntSai, Codigo, Descricao) VALUES ('PIS', 'E', '07', 'Isenta'), ('PIS', 'S', '07', 'Isenta'),

@@ -228,7 +228,7 @@ por_leitura = {'int32': 'INT', 'int': 'INT', 'int64': 'BIGINT', 'long': 'BIGINT'
 
 # where the code's reads of a same-named column elsewhere mislead (values compared with text)
 FIXOS = {('regrasnegocios', 'valor'): 'VARCHAR(MAX)', ('regrasnegociosgrupos', 'valor'): 'VARCHAR(MAX)',
-         ('tributacoespdv', 'id'): 'VARCHAR(MAX)'}
+         ('tributacoespdv', 'id'): 'VARCHAR(MAX)', ('naturezas', 'id'): 'VARCHAR(MAX)'}
 
 def tipo_de(tab, col):
     if (tab, col.lower()) in FIXOS:

@@ -16,8 +16,9 @@ bin="$(ls -d /usr/lib/postgresql/*/bin | sort -V | tail -1)"
 reset=""
 [ "$1" = "--reset" ] && reset=1
 
+# children get no fd 9 (the lock below): the server they start would hold it
 como_pg() {
-  if [ "$(id -u)" = 0 ]; then su postgres -s /bin/bash -c "$*"; else bash -c "$*"; fi
+  if [ "$(id -u)" = 0 ]; then su postgres -s /bin/bash -c "$*" 9>&-; else bash -c "$*" 9>&-; fi
 }
 
 mkdir -p "$dir"
@@ -39,7 +40,7 @@ fi
 marca="$(cat "$raiz"/003_Persistencia/sql/*.sql "$raiz"/stubs/SqlClient/TSql.cs "$raiz"/stubs/SqlClient/Preparo.cs | md5sum | cut -d' ' -f1)"
 [ "$(cat "$dir/carga.md5" 2>/dev/null)" = "$marca" ] || reset=1
 if [ -n "$reset" ]; then
-  psql_pg "-d postgres -c 'drop database if exists tortavio with (force)'"
+  psql_pg "-d postgres -c 'set client_min_messages = warning' -c 'drop database if exists tortavio with (force)'"
 fi
 if [ -z "$(psql_pg "-d postgres -c \"select 1 from pg_database where datname = 'tortavio'\"")" ]; then
   psql_pg "-d postgres -c 'create database tortavio owner tortavio'"
@@ -47,9 +48,9 @@ if [ -z "$(psql_pg "-d postgres -c \"select 1 from pg_database where datname = '
   psql_pg "-d tortavio -c \"update pg_cast set castcontext = 'a' where castsource = 'int4'::regtype and casttarget = 'bool'::regtype\""
   exe="$aqui/bin/Debug/net48/Carga.exe"
   if [ ! -f "$exe" ] || [ -n "$(find "$aqui/Carga.cs" "$raiz/stubs/SqlClient" -name '*.cs' -newer "$exe" 2>/dev/null | head -1)" ]; then
-    dotnet build "$aqui/Carga.csproj" -nologo -v q >"$dir/carga-build.log" || { cat "$dir/carga-build.log"; exit 1; }
+    dotnet build "$aqui/Carga.csproj" -nologo -v q >"$dir/carga-build.log" 9>&- || { cat "$dir/carga-build.log"; exit 1; }
   fi
   mono "$exe" "Data Source=localhost,$porta;Initial Catalog=tortavio;User ID=tortavio;Password=tortavio" \
-    $(ls "$raiz"/003_Persistencia/sql/*.sql | sort)
+    $(ls "$raiz"/003_Persistencia/sql/*.sql | sort) 9>&-
   echo "$marca" > "$dir/carga.md5"
 fi

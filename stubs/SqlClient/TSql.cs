@@ -42,7 +42,7 @@ namespace Microsoft.Data.SqlClient
           "as", "and", "or", "not", "null", "all", "any", "some", "primary", "references", "unique", "union",
           "using", "with", "offset", "fetch", "constraint", "create", "current_date", "current_time",
           "current_timestamp", "current_user", "session_user", "distinct", "except", "false", "true", "for",
-          "foreign", "grant", "having", "into", "intersect", "natural", "only", "collate" };
+          "foreign", "grant", "having", "into", "intersect", "natural", "collate" };
 
         // Reserved in PostgreSQL only: as plain names in T-SQL they are quoted.
         static readonly HashSet<string> SoPg = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
@@ -82,15 +82,47 @@ namespace Microsoft.Data.SqlClient
         public static List<Instrucao> Traduzir(string sql)
         {
             var lista = new List<Instrucao>();
+            // T-SQL local variables: DECLARE @v type and SET @v = expr; later uses get the expression
+            var tipos = new Dictionary<string, List<Token>>(StringComparer.OrdinalIgnoreCase);
+            var valores = new Dictionary<string, List<Token>>(StringComparer.OrdinalIgnoreCase);
             foreach (var inst in Separar(Tokenizar(sql)))
             {
                 var toks = inst;
                 if (toks.Count == 0) continue;
+                if (toks[0].E("DECLARE") && toks.Count > 2 && toks[1].Tipo == TipoToken.Parametro)
+                {
+                    foreach (var dec in Argumentos(toks, 1, toks.Count))
+                    {
+                        if (dec.Count < 2 || dec[0].Tipo != TipoToken.Parametro) continue;
+                        int j = dec[1].E("AS") ? 2 : 1, igual = dec.FindIndex(x => x.E("="));
+                        tipos[dec[0].Texto] = dec.GetRange(j, (igual < 0 ? dec.Count : igual) - j);
+                        if (igual > 0) valores[dec[0].Texto] = dec.Skip(igual + 1).ToList();
+                    }
+                    continue;
+                }
+                if (toks[0].E("SET") && toks.Count > 3 && toks[1].Tipo == TipoToken.Parametro && toks[2].E("="))
+                {
+                    valores[toks[1].Texto] = toks.Skip(3).ToList();
+                    continue;
+                }
+                if (tipos.Count > 0)
+                {
+                    var troca = new List<Token>();
+                    foreach (var k in toks)
+                    {
+                        if (k.Tipo != TipoToken.Parametro || !tipos.TryGetValue(k.Texto, out var tipo)) { troca.Add(k); continue; }
+                        troca.Add(N("CAST")); troca.Add(S("("));
+                        if (valores.TryGetValue(k.Texto, out var v)) { troca.Add(S("(")); troca.AddRange(v); troca.Add(S(")")); }
+                        else troca.Add(N("NULL"));
+                        troca.Add(N("AS")); troca.AddRange(tipo); troca.Add(S(")"));
+                    }
+                    toks = troca;
+                }
                 if (toks[0].E("SET") && toks.Count >= 3 && (toks[1].E("NOCOUNT") || toks[1].E("ANSI_NULLS") || toks[1].E("QUOTED_IDENTIFIER") || toks[1].E("DATEFORMAT") || toks[1].E("LANGUAGE")))
                     continue;
                 if (toks[0].E("GO")) continue;
                 bool ddl = toks[0].E("CREATE") || toks[0].E("ALTER");
-                toks = Normalizar(toks, ddl);
+                toks = Normalizar(toks);
                 toks = CaseVazio(toks);
                 toks = Funcoes(toks);
                 toks = Top(toks, 0, toks.Count);
@@ -213,6 +245,10 @@ namespace Microsoft.Data.SqlClient
                     else if (dml && k.E("SELECT") && !ant.E("UNION") && !ant.E("ALL") && !ant.E("EXCEPT") && !ant.E("INTERSECT") && !ant.E("(")
                              && !(ini.E("INSERT") && !viuValues) && !(ini.E("WITH") && ant.E(")")))
                         novo = true;
+                    else if ((ini.E("DECLARE") || ini.E("SET")) && (k.E("DECLARE") || k.E("SET") || k.E("SELECT") || k.E("INSERT") || k.E("UPDATE") || k.E("DELETE") || k.E("WITH")))
+                        novo = true;
+                    else if (dml && (k.E("DECLARE") || (k.E("SET") && !ini.E("UPDATE") && i + 1 < t.Count && t[i + 1].Tipo == TipoToken.Parametro)))
+                        novo = true;
                     else if (k.E("GO") && (i + 1 == t.Count || !t[i + 1].E(".")))
                     { res.Add(atual); atual = new List<Token>(); viuValues = false; continue; }
                     if (novo) { res.Add(atual); atual = new List<Token>(); viuValues = false; }
@@ -226,7 +262,7 @@ namespace Microsoft.Data.SqlClient
 
         // ---------------------------------------------------------------- names, hints, literals
 
-        static List<Token> Normalizar(List<Token> t, bool ddl)
+        static List<Token> Normalizar(List<Token> t)
         {
             var r = new List<Token>();
             for (int i = 0; i < t.Count; i++)

@@ -32,6 +32,9 @@ namespace Modelo.Cadastro
 
 		#endregion
 
+		// The screens bind option lists of (name, code) pairs by DisplayMember "nome" and ValueMember "codigo".
+		public string nome => C1; public string codigo => C2;
+
 		#endregion
 
 		#region "Construtores"

@@ -690,6 +690,89 @@ namespace TortaVio.Cadastro
         }
 
         /// <summary>
+        /// Builds the columns of the financial, statement, order and advance grids, which the
+        /// designer leaves without columns (AutoGenerateColumns is off). MappingName follows the
+        /// bound Conta, CaixaLancamento and ContaCorrentePainel properties and the columns of the
+        /// MostragemExtrato and MostragemPedido queries.
+        /// </summary>
+        private void Montagem()
+        {
+            // Grid Financeiro
+            GrFinanceiro.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Numero", HeaderText = "Id", Width = 70, AllowEditing = false, Format = "N0" });
+            GrFinanceiro.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "EssenciaNome", HeaderText = "R/P", Width = 80, AllowEditing = false });
+            GrFinanceiro.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "SituacaoNome", HeaderText = "Situação", Width = 80, AllowEditing = false });
+            GrFinanceiro.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "MotivoNome", HeaderText = "Motivo", Width = 80, AllowEditing = false });
+            GrFinanceiro.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Valor", HeaderText = "Valor", Width = 90, AllowEditing = false, Format = "N2" });
+            GrFinanceiro.Columns.Add(new Syncfusion.WinForms.DataGrid.GridDateTimeColumn() { MappingName = "DataVencimento", HeaderText = "Vencimento", Width = 90, AllowEditing = false });
+            GrFinanceiro.Columns.Add(new Syncfusion.WinForms.DataGrid.GridDateTimeColumn() { MappingName = "DataPagamento", HeaderText = "Pagamento", Width = 90, AllowEditing = false });
+            GrFinanceiro.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CodCarteira", HeaderText = "Carteira", Width = 70, AllowEditing = false });
+            GrFinanceiro.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "NomeVendedor", HeaderText = "Vendedor", Width = 120, AllowEditing = false });
+            GrFinanceiro.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Nota", HeaderText = "Nota", Width = 80, AllowEditing = false });
+            GrFinanceiro.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Texto", HeaderText = "Texto", Width = 250, AllowEditing = false });
+
+            // Grid Extrato
+            GridExtrato.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Seq", HeaderText = "Id", Width = 60, AllowEditing = false, Format = "N0" });
+            GridExtrato.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Fato", HeaderText = "Nota", Width = 120, AllowEditing = false });
+            GridExtrato.Columns.Add(new Syncfusion.WinForms.DataGrid.GridDateTimeColumn() { MappingName = "DataEmissao", HeaderText = "Emissão", Width = 90, AllowEditing = false });
+            GridExtrato.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CPG", HeaderText = "CPG", Width = 100, AllowEditing = false });
+            GridExtrato.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Vendedor", HeaderText = "Vendedor", Width = 80, AllowEditing = false });
+            GridExtrato.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Item", HeaderText = "Item", Width = 40, AllowEditing = false, Format = "N0" });
+            GridExtrato.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Produto", HeaderText = "Produto", Width = 90, AllowEditing = false });
+            GridExtrato.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Nome", HeaderText = "Nome", Width = 250, AllowEditing = false });
+            GridExtrato.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Quantidade", HeaderText = "Quantidade", Width = 80, AllowEditing = false, Format = "N4" });
+            GridExtrato.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "PrecoUnit", HeaderText = "Preço", Width = 80, AllowEditing = false, Format = "N4" });
+            GridExtrato.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Valor", HeaderText = "Valor", Width = 80, AllowEditing = false, Format = "N2" });
+            GridExtrato.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Desconto", HeaderText = "Desconto", Width = 70, AllowEditing = false, Format = "N2" });
+            GridExtrato.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Status", HeaderText = "Status", Width = 60, AllowEditing = false });
+            GridExtrato.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Destinacao", HeaderText = "Dest", Width = 70, AllowEditing = false });
+            GridExtrato.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "TipoNota", HeaderText = "Tipo", Width = 60, AllowEditing = false });
+            GridExtrato.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Pedido", HeaderText = "Pedido", Width = 60, AllowEditing = false });
+            GridExtrato.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Transportadora", HeaderText = "Transportadora", Width = 150, AllowEditing = false });
+
+            // Grid Pedidos
+            GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Numero", HeaderText = "Pedido", Width = 60, AllowEditing = false });
+            GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Fato", HeaderText = "Fato", Width = 40, AllowEditing = false });
+            GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Filial", HeaderText = "Filial", Width = 100, AllowEditing = false });
+            GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Vendedor", HeaderText = "Vendedor", Width = 100, AllowEditing = false });
+            GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "NumeroInterno", HeaderText = "Nº Interno", Width = 70, AllowEditing = false });
+            GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Tipo", HeaderText = "Tipo", Width = 70, AllowEditing = false });
+            GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridDateTimeColumn() { MappingName = "Data", HeaderText = "Data", Width = 90, AllowEditing = false });
+            GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Status", HeaderText = "Status", Width = 70, AllowEditing = false });
+            GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CPG", HeaderText = "CPG", Width = 100, AllowEditing = false });
+            GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Valor", HeaderText = "Valor", Width = 80, AllowEditing = false, Format = "N2" });
+            GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Liberacao", HeaderText = "Liberado", Width = 60, AllowEditing = false });
+            GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Item", HeaderText = "Item", Width = 40, AllowEditing = false, Format = "N0" });
+            GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Produto", HeaderText = "Produto", Width = 90, AllowEditing = false });
+            GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Nome", HeaderText = "Nome", Width = 250, AllowEditing = false });
+            GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Quantidade", HeaderText = "Quantidade", Width = 80, AllowEditing = false, Format = "N2" });
+            GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Unidade", HeaderText = "Unid", Width = 40, AllowEditing = false });
+            GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "PrecoUnit", HeaderText = "Preço", Width = 80, AllowEditing = false, Format = "N4" });
+            GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "ValorItem", HeaderText = "Valor Item", Width = 80, AllowEditing = false, Format = "N2" });
+            GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "NumeroExterno", HeaderText = "Nº Externo", Width = 70, AllowEditing = false });
+            GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Nota", HeaderText = "Nota", Width = 60, AllowEditing = false });
+            GridPedidos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Observacao", HeaderText = "Observação", Width = 250, AllowEditing = false });
+
+            // Grid Adiantamentos
+            GridAdiantamentos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Id", HeaderText = "Id", Width = 60, AllowEditing = false, Format = "N0" });
+            GridAdiantamentos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridDateTimeColumn() { MappingName = "Data", HeaderText = "Data", Width = 90, AllowEditing = false });
+            GridAdiantamentos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "FatoNome", HeaderText = "Fato", Width = 70, AllowEditing = false });
+            GridAdiantamentos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Valor", HeaderText = "Valor", Width = 90, AllowEditing = false, Format = "N2" });
+            GridAdiantamentos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "IdPedido", HeaderText = "Pedido", Width = 60, AllowEditing = false, Format = "N0" });
+            GridAdiantamentos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "EspecieNome", HeaderText = "Espécie", Width = 90, AllowEditing = false });
+            GridAdiantamentos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Documento", HeaderText = "Documento", Width = 90, AllowEditing = false });
+            GridAdiantamentos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Historico", HeaderText = "Histórico", Width = 250, AllowEditing = false });
+
+            // Grid Pedidos dos Adiantamentos
+            GridPedidosAdiantamentos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "IdPedido", HeaderText = "Pedido", Width = 60, AllowEditing = false, Format = "N0" });
+            GridPedidosAdiantamentos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Recebido", HeaderText = "Recebido", Width = 90, AllowEditing = false, Format = "N2" });
+            GridPedidosAdiantamentos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Remetido", HeaderText = "Remetido", Width = 90, AllowEditing = false, Format = "N2" });
+            GridPedidosAdiantamentos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "Aplicado", HeaderText = "Aplicado", Width = 90, AllowEditing = false, Format = "N2" });
+            GridPedidosAdiantamentos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridNumericColumn() { MappingName = "SaldoAAplicar", HeaderText = "Saldo a Aplicar", Width = 90, AllowEditing = false, Format = "N2" });
+            GridPedidosAdiantamentos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Endereco.Logradouro", HeaderText = "Endereço", Width = 200, AllowEditing = false });
+            GridPedidosAdiantamentos.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "Observacao", HeaderText = "Observação", Width = 250, AllowEditing = false });
+        }
+
+        /// <summary>
         /// The column names here are the keys MostraImagens uses to index cells, so renaming one
         /// breaks that method.
         /// </summary>

@@ -599,5 +599,156 @@ namespace TortaVio.Cadastro
                 MessageBox.Show(Name + " - " + "Falha na pesquisa de conta corrente. \n" + erro.Message, "Falha", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
+
+        /// <summary>
+        /// Builds the columns of the notes grid, whose names are the keys the cell handlers and the
+        /// save loop read, and ends the assembly phase so edits are validated from then on.
+        /// </summary>
+        private void Montagem()
+        {
+            emMontagem = true;
+            CmAnotacoes.Columns.Clear();
+            CmAnotacoes.Columns.Add(new DataGridViewTextBoxColumn() { HeaderText = "Id", Name = "Numero", ValueType = typeof(string), Width = 60 });
+            CmAnotacoes.Columns.Add(new DataGridViewTextBoxColumn() { HeaderText = "Data", Name = "Data", ValueType = typeof(string), Width = 90 });
+            CmAnotacoes.Columns.Add(new DataGridViewTextBoxColumn() { HeaderText = "Observação", Name = "Observacao", ValueType = typeof(string), Width = 700 });
+            emMontagem = false;
+        }
+
+        /// <summary>
+        /// A click on a note cell starts editing it at once.
+        /// </summary>
+        private void CmAnotacoes_CellClick(object sender, DataGridViewCellEventArgs e)
+        {
+            if (emMontagem || e.RowIndex < 0 || e.ColumnIndex < 0) return;
+            CmAnotacoes.BeginEdit(true);
+        }
+
+        /// <summary>
+        /// This empty handler stops the grid from showing its default error dialog for bad cell
+        /// values.
+        /// </summary>
+        private void Cm_DataError(object sender, DataGridViewDataErrorEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Lists the partner's invoice items, newest first, up to the row limit; without "com
+        /// itens" only item 1 of each invoice is shown.
+        /// </summary>
+        private void MostragemExtrato()
+        {
+            if (!Util.ConsistirNum(CmLinhasExtrato.Text, 0, 1, 999999).Equals(""))
+            {
+                CmLinhasExtrato.Text = 300.ToString();
+            }
+            linhas = int.Parse(CmLinhasExtrato.Text);
+
+            try
+            {
+                cmExtrato.Columns.Clear();
+                cmExtrato.Items.Clear();
+                cmExtrato.Columns.Add("Nota", 110, HorizontalAlignment.Left);
+                cmExtrato.Columns.Add("Emissão", 80, HorizontalAlignment.Left);
+                cmExtrato.Columns.Add("CPG", 80, HorizontalAlignment.Left);
+                cmExtrato.Columns.Add("Vendedor", 60, HorizontalAlignment.Left);
+                cmExtrato.Columns.Add("Item", 40, HorizontalAlignment.Right);
+                cmExtrato.Columns.Add("Produto", 80, HorizontalAlignment.Left);
+                cmExtrato.Columns.Add("Nome", 200, HorizontalAlignment.Left);
+                cmExtrato.Columns.Add("Quant", 70, HorizontalAlignment.Right);
+                cmExtrato.Columns.Add("Preço", 70, HorizontalAlignment.Right);
+                cmExtrato.Columns.Add("Valor", 70, HorizontalAlignment.Right);
+                cmExtrato.Columns.Add("Dest", 60, HorizontalAlignment.Left);
+                cmExtrato.Columns.Add("Tipo", 60, HorizontalAlignment.Left);
+                cmExtrato.Columns.Add("Pedido", 60, HorizontalAlignment.Right);
+                cmExtrato.Columns.Add("Transportadora", 150, HorizontalAlignment.Left);
+
+                DataTable tabela = CliforDAL.LerExtratoMovimentacao(CmId.Text.Trim(), new DateTime(1900, 1, 1), linhas).Tables["Pesquisa"];
+                for (int i = 0; i < tabela.Rows.Count; i++)
+                {
+                    DataRow linha = tabela.Rows[i];
+                    if (!CmComItens.Checked && linha["Item"].ToString() != "1") continue;
+                    var row1 = new ListViewItem(linha["Fato"].ToString().Trim() + " " + linha["Filial"].ToString().Trim() + " " + linha["Serie"].ToString().Trim() + " " + linha["Numero"].ToString());
+                    row1.SubItems.Add(linha["DataEmissaoEditada"].ToString());
+                    row1.SubItems.Add(linha["CPG"].ToString().Trim());
+                    row1.SubItems.Add(linha["Vendedor"].ToString());
+                    row1.SubItems.Add(linha["Item"].ToString());
+                    row1.SubItems.Add(linha["Produto"].ToString().Trim());
+                    row1.SubItems.Add(linha["Nome"].ToString().Trim());
+                    row1.SubItems.Add(linha["Quantidade"].ToString());
+                    row1.SubItems.Add(linha["PrecoUnit"].ToString());
+                    row1.SubItems.Add(linha["Valor"].ToString());
+                    row1.SubItems.Add(linha["Destinacao"].ToString());
+                    row1.SubItems.Add(linha["TipoNota"].ToString());
+                    row1.SubItems.Add(linha["Pedido"].ToString());
+                    row1.SubItems.Add(linha["Transportadora"].ToString());
+                    cmExtrato.Items.Add(row1);
+                }
+            }
+            catch (Exception erro)
+            {
+                MessageBox.Show(Name + " - " + "Falha na pesquisa da extrato de movimentação. \n" + erro.Message, "Falha", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>
+        /// Lists the partner's orders with the checked statuses (A open, F closed), newest first,
+        /// up to the row limit; without "com itens" only item 1 of each order is shown.
+        /// </summary>
+        private void MostragemPedido(object sender, EventArgs e)
+        {
+            if (!Util.ConsistirNum(CmLinhasPedidos.Text, 0, 1, 999999).Equals(""))
+            {
+                CmLinhasPedidos.Text = 300.ToString();
+            }
+            linhas = int.Parse(CmLinhasPedidos.Text);
+
+            try
+            {
+                CmPedidos.Columns.Clear();
+                CmPedidos.Items.Clear();
+                CmPedidos.Columns.Add("Pedido", 60, HorizontalAlignment.Right);
+                CmPedidos.Columns.Add("Data", 80, HorizontalAlignment.Left);
+                CmPedidos.Columns.Add("Status", 50, HorizontalAlignment.Left);
+                CmPedidos.Columns.Add("Tipo", 70, HorizontalAlignment.Left);
+                CmPedidos.Columns.Add("Filial", 80, HorizontalAlignment.Left);
+                CmPedidos.Columns.Add("Vendedor", 80, HorizontalAlignment.Left);
+                CmPedidos.Columns.Add("CPG", 80, HorizontalAlignment.Left);
+                CmPedidos.Columns.Add("Valor Pedido", 80, HorizontalAlignment.Right);
+                CmPedidos.Columns.Add("Item", 40, HorizontalAlignment.Right);
+                CmPedidos.Columns.Add("Produto", 80, HorizontalAlignment.Left);
+                CmPedidos.Columns.Add("Nome", 200, HorizontalAlignment.Left);
+                CmPedidos.Columns.Add("Quant", 70, HorizontalAlignment.Right);
+                CmPedidos.Columns.Add("Preço", 70, HorizontalAlignment.Right);
+                CmPedidos.Columns.Add("Valor", 70, HorizontalAlignment.Right);
+
+                DataTable tabela = CliforDAL.LerExtratoPedidos(CmId.Text.Trim(), new DateTime(1900, 1, 1), linhas).Tables["Pesquisa"];
+                for (int i = 0; i < tabela.Rows.Count; i++)
+                {
+                    DataRow linha = tabela.Rows[i];
+                    string status = linha["Status"].ToString().Trim();
+                    if (!(CmPedidosAbertos.Checked && status == "A") && !(CmPedidosFechados.Checked && status == "F")) continue;
+                    if (!CmPedidosComItens.Checked && linha["Item"].ToString() != "1") continue;
+                    var row1 = new ListViewItem(linha["Numero"].ToString());
+                    row1.SubItems.Add(DateTime.Parse(linha["Data"].ToString()).ToString("dd/MM/yyyy"));
+                    row1.SubItems.Add(status);
+                    row1.SubItems.Add(linha["Tipo"].ToString());
+                    row1.SubItems.Add(linha["Filial"].ToString().Trim());
+                    row1.SubItems.Add(linha["Vendedor"].ToString().Trim());
+                    row1.SubItems.Add(linha["CPG"].ToString().Trim());
+                    row1.SubItems.Add(linha["ValorPedido"].ToString());
+                    row1.SubItems.Add(linha["Item"].ToString());
+                    row1.SubItems.Add(linha["Produto"].ToString().Trim());
+                    row1.SubItems.Add(linha["Nome"].ToString().Trim());
+                    row1.SubItems.Add(linha["Quantidade"].ToString());
+                    row1.SubItems.Add(linha["PrecoUnit"].ToString());
+                    row1.SubItems.Add(linha["Valor"].ToString());
+                    CmPedidos.Items.Add(row1);
+                }
+            }
+            catch (Exception erro)
+            {
+                MessageBox.Show(Name + " - " + "Falha na pesquisa de pedidos. \n" + erro.Message, "Falha", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
     }
 }

@@ -199,6 +199,34 @@ namespace TortaVio.Cadastro
     }
 
 
+    /// <summary>
+    /// Fills the nine surcharges with the percentages of the quality rule that matches the
+    /// product, in the order of their captions, and resimulates.
+    /// </summary>
+    private void BtBuscarQualidade_Click(object sender, EventArgs e)
+    {
+      try
+      {
+        Modelo.Configuracao.RegraQualidade regra = Persistencia.Configuracao.RegraQualidadeDAL.Integrar(produto);
+        CmDespesa1.Text = Math.Round(regra.Comissao, 4).ToString();
+        CmDespesa2.Text = Math.Round(regra.CustoFixo, 4).ToString();
+        CmDespesa3.Text = Math.Round(regra.IPI, 4).ToString();
+        CmDespesa4.Text = Math.Round(regra.ICMS, 4).ToString();
+        CmDespesa5.Text = Math.Round(regra.ST, 4).ToString();
+        CmDespesa6.Text = Math.Round(regra.MVA, 4).ToString();
+        CmDespesa7.Text = Math.Round(regra.PIS, 4).ToString();
+        CmDespesa8.Text = Math.Round(regra.COFINS, 4).ToString();
+        CmDespesa9.Text = Math.Round(regra.Outros, 4).ToString();
+      }
+      catch (Exception ex)
+      {
+        MessageBox.Show(Name + " Falha na busca de acréscimos na qualidade.\n" + ex.Message, "Falha",
+            MessageBoxButtons.OK, MessageBoxIcon.Error);
+        return;
+      }
+      Simulacao(produto);
+    }
+
     private void BtSimular_Click(object sender, EventArgs e)
     {
       Simulacao(produto);

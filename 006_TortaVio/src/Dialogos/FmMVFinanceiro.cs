@@ -31,6 +31,8 @@ namespace TortaVio.Movimentacao
         {
             InitializeComponent();
             this.pedido = pedido;
+            // A new order's lists start empty (null); the instalments come back in this one.
+            pedido.Parcelas ??= new List<Conta>();
         }
 
         private CondicaoPagamento Cpg => mv != null ? mv.CPG : pedido.CPG;

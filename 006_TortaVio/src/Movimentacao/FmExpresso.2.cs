@@ -66,7 +66,7 @@ namespace TortaVio.Movimentacao
             CmTransportadora.DisplayMember = "Nome"; CmTransportadora.ValueMember = "Codigo";
 
             CmTipoItem.DataSource = Modelo.Cadastro.Pedido.Tipos;
-            CmTipoItem.DisplayMember = "nome"; CmTipoItem.ValueMember = "codigo";
+            CmTipoItem.DisplayMember = "Nome"; CmTipoItem.ValueMember = "Valor";
             // Only type "N" may be changed here. An order opened with another type keeps it fixed.
             CmTipoItem.SelectedValue = pedido.TipoPedido;
             if (pedido.TipoPedido != "N")

@@ -114,8 +114,7 @@ public partial class FmMVEntradaXML : Form
             Name = "UnidadeFornec",
             ValueType = typeof(string),
             Width = 30,
-            ReadOnly = true,
-            Selected = false
+            ReadOnly = true
         });
         // Supplier unit, entry unit and internal unit are kept as separate columns since a
         // supplier may sell in a different unit from the one stocked.
@@ -125,8 +124,7 @@ public partial class FmMVEntradaXML : Form
             Name = "UnidLancamento",
             ValueType = typeof(string),
             Width = 30,
-            ReadOnly = true,
-            Selected = false
+            ReadOnly = true
         });
         GridItens.Columns.Add(new DataGridViewTextBoxColumn
         {
@@ -152,8 +150,7 @@ public partial class FmMVEntradaXML : Form
             Name = "UnidInterna",
             ValueType = typeof(string),
             Width = 30,
-            ReadOnly = true,
-            Selected = false
+            ReadOnly = true
         });
         GridItens.Columns.Add(new DataGridViewTextBoxColumn
         {

@@ -1562,6 +1562,7 @@ namespace TortaVio.Pedidos
             CmCFOP.TabIndex = 23;
             CmCFOP.TabStop = false;
             CmCFOP.KeyDown += CmCFOP_KeyDown;
+            CmCFOP.Leave += CmCFOP_Leave;
             // 
             // panel4
             // 

@@ -53,11 +53,12 @@ namespace TortaVio.Pedidos
         }
 
         /// <summary>
-        /// A new list holding the order's items, so the grid rebinds and shows added or removed lines.
+        /// A new list holding the order's items (none yet on a new order), so the grid rebinds and shows
+        /// added or removed lines.
         /// </summary>
         private List<PedidoItem> GetItens()
         {
-            return new List<PedidoItem>(pedido.Itens);
+            return pedido.Itens == null ? new List<PedidoItem>() : new List<PedidoItem>(pedido.Itens);
         }
 
         /// <summary>
@@ -66,7 +67,7 @@ namespace TortaVio.Pedidos
         private List<MVImposto> GetImpostos()
         {
             List<MVImposto> impostos = new List<MVImposto>();
-            foreach (PedidoItem item in pedido.Itens)
+            foreach (PedidoItem item in pedido.Itens ?? new List<PedidoItem>())
             {
                 if (item.Impostos == null) continue;
                 foreach (MVImposto imposto in item.Impostos)

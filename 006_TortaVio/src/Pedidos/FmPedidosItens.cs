@@ -192,7 +192,7 @@ namespace TortaVio.Pedidos
 
             CmTipoPedido.DataSource = Pedido.Tipos;
             CmTipoPedido.DisplayMember = "nome";
-            CmTipoPedido.ValueMember = "codigo";
+            CmTipoPedido.ValueMember = "Valor";
             CmTipoPedido.SelectedValue = pedido.TipoPedido;
             // Orders whose type is not "N" lock the type combo. A saved "Tipo" memory below can
             // still change the selection.

@@ -1564,6 +1564,7 @@ namespace TortaVio.Pedidos
             CmNumeroExterno.Name = "CmNumeroExterno";
             CmNumeroExterno.Size = new Size(162, 21);
             CmNumeroExterno.TabIndex = 6;
+            CmNumeroExterno.Leave += CmNumeroExterno_Leave;
             CmNumeroExterno.TabStop = false;
             // 
             // label22
@@ -1585,6 +1586,7 @@ namespace TortaVio.Pedidos
             CmNumeroInterno.Name = "CmNumeroInterno";
             CmNumeroInterno.Size = new Size(162, 21);
             CmNumeroInterno.TabIndex = 4;
+            CmNumeroInterno.Leave += CmNumeroInterno_Leave;
             CmNumeroInterno.TabStop = false;
             // 
             // label28

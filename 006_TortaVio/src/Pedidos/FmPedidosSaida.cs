@@ -190,9 +190,9 @@ namespace TortaVio.Pedidos
             CmIntermediadorInicial.DataSource = Persistencia.Cadastro.IntermediadorDAL.GetComboNenhum().Tables[0];
             CmIntermediadorInicial.DisplayMember = "Nome"; CmIntermediadorInicial.ValueMember = "Codigo";
             CmTipoPedido.DataSource = Modelo.Cadastro.Pedido.Tipos;
-            CmTipoPedido.DisplayMember = "nome"; CmTipoPedido.ValueMember = "codigo";
+            CmTipoPedido.DisplayMember = "nome"; CmTipoPedido.ValueMember = "Valor";
             CmTipoInicial.DataSource = Modelo.Cadastro.Pedido.Tipos;
-            CmTipoInicial.DisplayMember = "nome"; CmTipoInicial.ValueMember = "codigo";
+            CmTipoInicial.DisplayMember = "nome"; CmTipoInicial.ValueMember = "Valor";
             CmOrigem.DataSource = Persistencia.Configuracao.OrigemDAL.GetCombo().Tables[0];
             CmOrigem.DisplayMember = "Nome"; CmOrigem.ValueMember = "Codigo";
             CmOrigemInicial.DataSource = Persistencia.Configuracao.OrigemDAL.GetCombo().Tables[0];

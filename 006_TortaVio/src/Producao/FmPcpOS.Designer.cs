@@ -232,6 +232,7 @@ public partial class FmPcpOS
         CmFaseCCustos.Name = "CmFaseCCustos";
         CmFaseCCustos.Size = new System.Drawing.Size(182, 23);
         CmFaseCCustos.TabIndex = 14;
+        CmFaseCCustos.KeyDown += CmFaseCCustos_KeyDown;
         // 
         // label7
         // 
@@ -291,7 +292,7 @@ public partial class FmPcpOS
         CmFaseProduto.Name = "CmFaseProduto";
         CmFaseProduto.Size = new System.Drawing.Size(110, 21);
         CmFaseProduto.TabIndex = 5;
-        CmFaseProduto.KeyDown += CmInsumoProduto_KeyDown;
+        CmFaseProduto.KeyDown += CmFaseProduto_KeyDown;
         CmFaseProduto.Leave += CmFaseProduto_Leave;
         // 
         // CmFaseUnidade
@@ -361,6 +362,7 @@ public partial class FmPcpOS
         CmFaseNome.Name = "CmFaseNome";
         CmFaseNome.Size = new System.Drawing.Size(207, 21);
         CmFaseNome.TabIndex = 3;
+        CmFaseNome.Leave += CmFaseNome_Leave;
         // 
         // label10
         // 
@@ -1366,6 +1368,7 @@ public partial class FmPcpOS
         CmDescricao.Size = new System.Drawing.Size(348, 95);
         CmDescricao.TabIndex = 16;
         CmDescricao.Enter += CmDescricao_Enter;
+        CmDescricao.Leave += CmDescricao_Leave;
         // 
         // label37
         // 

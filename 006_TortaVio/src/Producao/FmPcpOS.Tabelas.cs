@@ -50,14 +50,15 @@ namespace TortaVio.Producao
 
         /// <summary>
         /// Runs the function chosen in the list (filled by position in fm_Load): the views of the
-        /// order open their tab, Copiar turns the shown order into a new one (number zero) that
-        /// Gravar then includes; the list goes back to "+ Funções".
+        /// order open their tab, Emissão prints it, Copiar turns the shown order into a new one
+        /// (number zero) that Gravar then includes; the list goes back to "+ Funções".
         /// </summary>
         private void CmFuncoes_SelectionChangeCommitted(object sender, EventArgs e)
         {
             switch (CmFuncoes.SelectedIndex)
             {
                 case 1: CmTabs.SelectedTab = tabPage6; break;
+                case 2: if (CmImprimir.Enabled) CmImprimir_Click(sender, e); break;
                 case 3: CmTabs.SelectedTab = tabPage4; break;
                 case 8: CmTabs.SelectedTab = tabPage5; break;
                 case 4:

@@ -1329,7 +1329,7 @@ namespace TortaVio.Producao
             CbCCusto.TabIndex = 19;
             CbCCusto.TabStop = false;
             CbCCusto.KeyDown += CbCCusto_KeyDown;
-            CbCCusto.Leave += CmCorretor_Leave;
+            CbCCusto.Leave += CbCCusto_Leave;
             // FmPcpOrcamentos
             AutoScaleDimensions = new SizeF(7f, 15f);
             AutoScaleMode = AutoScaleMode.Font;
