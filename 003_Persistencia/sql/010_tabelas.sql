@@ -2,7 +2,7 @@
 -- (columns it names, typed from how it writes and reads them).
 
 CREATE TABLE Avaliacoes (
-    Seq INT NULL,
+    Seq INT IDENTITY(1,1) PRIMARY KEY,
     Fornecedor VARCHAR(MAX) NULL,
     Qualificacao VARCHAR(MAX) NULL,
     Nota INT NULL,
@@ -16,7 +16,7 @@ CREATE TABLE AvaliacoesQualificacoes (
 );
 
 CREATE TABLE Balancos (
-    Numero INT NULL,
+    Numero INT IDENTITY(1,1) PRIMARY KEY,
     Filial VARCHAR(MAX) NULL,
     Data DATETIME NULL,
     Status VARCHAR(MAX) NULL,
@@ -112,10 +112,10 @@ CREATE TABLE CaixaLancamentos (
     DataDoc DATETIME NULL,
     DataBatimento DATETIME NULL,
     DataCompensacao DATETIME NULL,
-    Numero INT NULL,
+    Numero INT IDENTITY(1,1) PRIMARY KEY,
     Documento VARCHAR(MAX) NULL,
     Historico VARCHAR(MAX) NULL,
-    TIC VARCHAR(MAX) NULL,
+    Tic VARCHAR(MAX) NULL,
     CodOrigem VARCHAR(MAX) NULL,
     SeqOrigem INT NULL,
     Usuario VARCHAR(MAX) NULL,
@@ -182,7 +182,7 @@ CREATE TABLE CanaisTransportadoras (
 );
 
 CREATE TABLE Cargas (
-    Id BIGINT NULL,
+    Id BIGINT IDENTITY(1,1) PRIMARY KEY,
     Transportadora VARCHAR(MAX) NULL,
     Data DATETIME NULL,
     Rota VARCHAR(MAX) NULL,
@@ -194,7 +194,7 @@ CREATE TABLE Cargas (
 
 CREATE TABLE CargasNotas (
     Nota INT NULL,
-    Id BIGINT NULL,
+    Id BIGINT IDENTITY(1,1) PRIMARY KEY,
     OrdemEntrega INT NULL,
     Carga INT NULL
 );
@@ -202,7 +202,7 @@ CREATE TABLE CargasNotas (
 CREATE TABLE CargasPedidos (
     Nota INT NULL,
     PedidoItem INT NULL,
-    Id BIGINT NULL,
+    Id BIGINT IDENTITY(1,1) PRIMARY KEY,
     Pedido INT NULL,
     OrdemEntrega INT NULL,
     Quantidade DECIMAL(18,4) NULL,
@@ -291,7 +291,7 @@ CREATE TABLE CEP (
     Bairro VARCHAR(MAX) NULL,
     UF VARCHAR(MAX) NULL,
     Pais VARCHAR(MAX) NULL,
-    CodMunicipio VARCHAR(MAX) NULL
+    CoDMunicipio VARCHAR(MAX) NULL
 );
 
 CREATE TABLE Certificados (
@@ -342,7 +342,7 @@ CREATE TABLE ChatNegociacoes (
 );
 
 CREATE TABLE Cheques (
-    Numero INT NULL,
+    Numero INT IDENTITY(1,1) PRIMARY KEY,
     Banco VARCHAR(MAX) NULL,
     Agencia VARCHAR(MAX) NULL,
     NumConta VARCHAR(MAX) NULL,
@@ -362,13 +362,13 @@ CREATE TABLE Cheques (
 );
 
 CREATE TABLE ChequesOcorrencias (
-    Numero INT NULL,
+    Numero INT IDENTITY(1,1) PRIMARY KEY,
     NumCaixaLancamento INT NULL,
     NumCheque INT NULL
 );
 
 CREATE TABLE CliforAnotacoes (
-    Numero INT NULL,
+    Numero INT IDENTITY(1,1) PRIMARY KEY,
     Data DATETIME NULL,
     Clifor VARCHAR(MAX) NULL,
     Observacao VARCHAR(MAX) NULL
@@ -442,7 +442,7 @@ CREATE TABLE CNABContratos (
 
 CREATE TABLE Comissoes (
     Vendedor VARCHAR(MAX) NULL,
-    Id BIGINT NULL,
+    Id BIGINT IDENTITY(1,1) PRIMARY KEY,
     Data DATETIME NULL,
     IdMVItem INT NULL,
     IdConta INT NULL,
@@ -481,7 +481,7 @@ CREATE TABLE ComissoesMetas (
 
 CREATE TABLE ComprasColetas (
     Comprador VARCHAR(MAX) NULL,
-    Numero INT NULL,
+    Numero INT IDENTITY(1,1) PRIMARY KEY,
     DataColeta DATETIME NULL,
     DataEncerramento DATETIME NULL,
     Observacao VARCHAR(MAX) NULL
@@ -549,7 +549,7 @@ CREATE TABLE ComprasSolicitacoes (
     Produto VARCHAR(MAX) NULL,
     PedidoItem INT NULL,
     Unidade VARCHAR(MAX) NULL,
-    Numero INT NULL,
+    Numero INT IDENTITY(1,1) PRIMARY KEY,
     ProdutoNome VARCHAR(MAX) NULL,
     DataSolicitacao DATETIME NULL,
     DataNecessidade DATETIME NULL,
@@ -617,7 +617,7 @@ CREATE TABLE ConfiguracoesUsuarios (
 );
 
 CREATE TABLE Contagens (
-    Numero INT NULL,
+    Numero INT IDENTITY(1,1) PRIMARY KEY,
     Data DATETIME NULL,
     Observacao VARCHAR(MAX) NULL,
     SeqNota INT NULL
@@ -634,7 +634,7 @@ CREATE TABLE Contas (
     CCusto VARCHAR(MAX) NULL,
     Carteira VARCHAR(MAX) NULL,
     Essencia VARCHAR(MAX) NULL,
-    Numero INT NULL,
+    Numero INT IDENTITY(1,1) PRIMARY KEY,
     Situacao VARCHAR(MAX) NULL,
     Motivo VARCHAR(MAX) NULL,
     Posicao VARCHAR(MAX) NULL,
@@ -667,7 +667,7 @@ CREATE TABLE Contas (
     Documento VARCHAR(MAX) NULL,
     DescIncondicional DECIMAL(18,4) NULL,
     TaxaPermanencia DECIMAL(18,4) NULL,
-    DiasPermanencia DECIMAL(18,4) NULL,
+    DiasPermanencia INT NULL,
     TaxaAdminist DECIMAL(18,4) NULL,
     FlagEmitido VARCHAR(MAX) NULL,
     Tic VARCHAR(MAX) NULL,
@@ -703,7 +703,7 @@ CREATE TABLE ContasApontamentos (
     DataVencimentoAtual VARCHAR(MAX) NULL,
     ValorAnterior VARCHAR(MAX) NULL,
     ValorAtual VARCHAR(MAX) NULL,
-    Numero INT NULL
+    Numero INT IDENTITY(1,1) PRIMARY KEY
 );
 
 CREATE TABLE ContasCorrentesCaixas (
@@ -763,7 +763,7 @@ CREATE TABLE ContRateiosCCustos (
 CREATE TABLE Contratos (
     Clifor VARCHAR(MAX) NULL,
     Natureza VARCHAR(MAX) NULL,
-    Id BIGINT NULL,
+    Id BIGINT IDENTITY(1,1) PRIMARY KEY,
     Filial VARCHAR(MAX) NULL,
     CCusto VARCHAR(MAX) NULL,
     UltimoFaturamento DATETIME NULL,
@@ -837,7 +837,7 @@ CREATE TABLE ContratosMV (
 );
 
 CREATE TABLE ContratosNotasTerceiros (
-    Id BIGINT NULL,
+    Id BIGINT IDENTITY(1,1) PRIMARY KEY,
     Contrato INT NULL,
     Item INT NULL,
     Serie VARCHAR(MAX) NULL,
@@ -899,34 +899,34 @@ CREATE TABLE ContVinculosExternos (
     ContaExterna VARCHAR(MAX) NULL
 );
 
-CREATE TABLE CPG (
+CREATE TABLE Cpg (
     Codigo VARCHAR(MAX) NULL,
     Nome VARCHAR(MAX) NULL,
     Tipo VARCHAR(MAX) NULL,
-    PercNegociacao VARCHAR(MAX) NULL,
-    PercEntrada VARCHAR(MAX) NULL,
-    NumPrestacoes VARCHAR(MAX) NULL,
-    DiaVencimento VARCHAR(MAX) NULL,
-    TaxaCredito VARCHAR(MAX) NULL,
+    PercNegociacao DECIMAL(18,4) NULL,
+    PercEntrada DECIMAL(18,4) NULL,
+    NumPrestacoes INT NULL,
+    DiaVencimento INT NULL,
+    TaxaCredito DECIMAL(18,4) NULL,
     XComissao DECIMAL(18,4) NULL,
     Status VARCHAR(MAX) NULL,
-    ValorMinimo VARCHAR(MAX) NULL
+    ValorMinimo DECIMAL(18,4) NULL
 );
 
 CREATE TABLE CPGParcelas (
     Codigo VARCHAR(MAX) NULL,
     Parcela INT NULL,
     FormaContagem VARCHAR(MAX) NULL,
-    Dias VARCHAR(MAX) NULL,
-    Taxa VARCHAR(MAX) NULL,
-    Variacao VARCHAR(MAX) NULL,
-    DataFixa VARCHAR(MAX) NULL,
+    Dias INT NULL,
+    Taxa DECIMAL(18,4) NULL,
+    Variacao DECIMAL(18,4) NULL,
+    DataFixa DATETIME NULL,
     FlagPaga VARCHAR(MAX) NULL,
     Carteira VARCHAR(MAX) NULL,
     Especie VARCHAR(MAX) NULL,
     XComissao DECIMAL(18,4) NULL,
     DescIncondicional DECIMAL(18,4) NULL,
-    DiasPermanencia DECIMAL(18,4) NULL,
+    DiasPermanencia INT NULL,
     TaxaPermanencia DECIMAL(18,4) NULL,
     TaxaAdminist DECIMAL(18,4) NULL,
     FormaReajuste VARCHAR(MAX) NULL,
@@ -936,18 +936,18 @@ CREATE TABLE CPGParcelas (
     Nome VARCHAR(MAX) NULL,
     Tipo VARCHAR(MAX) NULL,
     TipoNome VARCHAR(MAX) NULL,
-    PercNegociacao VARCHAR(MAX) NULL,
-    PercEntrada VARCHAR(MAX) NULL,
-    NumPrestacoes VARCHAR(MAX) NULL,
-    DiaVencimento VARCHAR(MAX) NULL,
-    TaxaCredito VARCHAR(MAX) NULL,
+    PercNegociacao DECIMAL(18,4) NULL,
+    PercEntrada DECIMAL(18,4) NULL,
+    NumPrestacoes INT NULL,
+    DiaVencimento INT NULL,
+    TaxaCredito DECIMAL(18,4) NULL,
     Status VARCHAR(MAX) NULL,
-    ValorMinimo VARCHAR(MAX) NULL
+    ValorMinimo DECIMAL(18,4) NULL
 );
 
 CREATE TABLE CRMAgendas (
     Clifor VARCHAR(MAX) NULL,
-    Id BIGINT NULL,
+    Id BIGINT IDENTITY(1,1) PRIMARY KEY,
     Data DATETIME NULL,
     DuracaoPrevista INT NULL,
     Prospect INT NULL,
@@ -970,7 +970,7 @@ CREATE TABLE CRMAssuntos (
 CREATE TABLE CRMAtendimentos (
     Clifor VARCHAR(MAX) NULL,
     Assunto VARCHAR(MAX) NULL,
-    Id BIGINT NULL,
+    Id BIGINT IDENTITY(1,1) PRIMARY KEY,
     Data DATETIME NULL,
     Secundario VARCHAR(MAX) NULL,
     Contatados VARCHAR(MAX) NULL,
@@ -996,7 +996,7 @@ CREATE TABLE CRMCategorias (
 );
 
 CREATE TABLE CRMFollowUps (
-    Id BIGINT NULL,
+    Id BIGINT IDENTITY(1,1) PRIMARY KEY,
     Data DATETIME NULL,
     Consultor VARCHAR(MAX) NULL,
     Detalhamento VARCHAR(MAX) NULL,
@@ -1004,7 +1004,7 @@ CREATE TABLE CRMFollowUps (
 );
 
 CREATE TABLE CRMNegociacoes (
-    Id BIGINT NULL,
+    Id BIGINT IDENTITY(1,1) PRIMARY KEY,
     Prospect INT NULL,
     Data DATETIME NULL,
     Consultor VARCHAR(MAX) NULL,
@@ -1016,7 +1016,7 @@ CREATE TABLE CRMNegociacoes (
 CREATE TABLE CRMOS (
     Clifor VARCHAR(MAX) NULL,
     Assunto VARCHAR(MAX) NULL,
-    Id BIGINT NULL,
+    Id BIGINT IDENTITY(1,1) PRIMARY KEY,
     Tipo VARCHAR(MAX) NULL,
     Status VARCHAR(MAX) NULL,
     Situacao VARCHAR(MAX) NULL,
@@ -1030,7 +1030,7 @@ CREATE TABLE CRMOS (
 );
 
 CREATE TABLE CRMOSApontamentos (
-    Id BIGINT NULL,
+    Id BIGINT IDENTITY(1,1) PRIMARY KEY,
     OS INT NULL,
     Status VARCHAR(MAX) NULL,
     Situacao VARCHAR(MAX) NULL,
@@ -1042,7 +1042,7 @@ CREATE TABLE CRMOSApontamentos (
 CREATE TABLE CRMProspects (
     Clifor VARCHAR(MAX) NULL,
     Territorio VARCHAR(MAX) NULL,
-    Id BIGINT NULL,
+    Id BIGINT IDENTITY(1,1) PRIMARY KEY,
     Nome VARCHAR(MAX) NULL,
     Telefone VARCHAR(MAX) NULL,
     Origem VARCHAR(MAX) NULL,
@@ -1113,7 +1113,7 @@ CREATE TABLE Especies (
     Codigo VARCHAR(MAX) NULL,
     MeioPagamento VARCHAR(MAX) NULL,
     Nome VARCHAR(MAX) NULL,
-    EndTef VARCHAR(MAX) NULL,
+    EndTEF VARCHAR(MAX) NULL,
     PermitePrazo VARCHAR(MAX) NULL,
     FlagCaixa VARCHAR(MAX) NULL,
     FlagPDV VARCHAR(MAX) NULL,
@@ -1122,7 +1122,7 @@ CREATE TABLE Especies (
     FlagRecebimento VARCHAR(MAX) NULL,
     Tipo VARCHAR(MAX) NULL,
     Usuario VARCHAR(MAX) NULL,
-    Numero INT NULL
+    Numero INT IDENTITY(1,1) PRIMARY KEY
 );
 
 CREATE TABLE Estados (
@@ -1318,7 +1318,7 @@ CREATE TABLE LFTextos (
 
 CREATE TABLE LoginsUsuarios (
     DataVerificacao VARCHAR(MAX) NULL,
-    usuario VARCHAR(MAX) NULL,
+    Usuario VARCHAR(MAX) NULL,
     SenhaHash VARCHAR(MAX) NULL,
     SenhaSalt VARCHAR(MAX) NULL,
     Login VARCHAR(MAX) NULL,
@@ -1358,7 +1358,7 @@ CREATE TABLE MarmoResponsaveis (
 );
 
 CREATE TABLE Mdfe (
-    Seq INT NULL,
+    Seq INT IDENTITY(1,1) PRIMARY KEY,
     Filial VARCHAR(MAX) NULL,
     Serie VARCHAR(MAX) NULL,
     Numero INT NULL,
@@ -1436,7 +1436,7 @@ CREATE TABLE MDFEValePedagio (
     Valor DECIMAL(18,4) NULL
 );
 
-CREATE TABLE MdfeVeiculo (
+CREATE TABLE MDFEVeiculo (
     Tipo VARCHAR(MAX) NULL,
     SeqMdfe INT NULL,
     Transportadora VARCHAR(MAX) NULL,
@@ -1458,7 +1458,7 @@ CREATE TABLE MdfeVeiculo (
     CarroceriaProp VARCHAR(MAX) NULL
 );
 
-CREATE TABLE MemoriaApi (
+CREATE TABLE MemoriaAPI (
     Tabela VARCHAR(MAX) NULL,
     Campo VARCHAR(MAX) NULL,
     Categoria VARCHAR(MAX) NULL,
@@ -1473,14 +1473,14 @@ CREATE TABLE Memorias (
 );
 
 CREATE TABLE MenusFavoritos (
-    usuario VARCHAR(MAX) NULL,
+    Usuario VARCHAR(MAX) NULL,
     Programa VARCHAR(MAX) NULL,
     Texto VARCHAR(MAX) NULL,
-    Id BIGINT NULL
+    Id BIGINT IDENTITY(1,1) PRIMARY KEY
 );
 
 CREATE TABLE Modelos (
-    Logomarca INT NULL,
+    LogoMarca INT NULL,
     Origem VARCHAR(MAX) NULL,
     Codigo VARCHAR(MAX) NULL,
     Tipo VARCHAR(MAX) NULL,
@@ -1546,9 +1546,9 @@ CREATE TABLE Municipios (
     Pais VARCHAR(MAX) NULL
 );
 
-CREATE TABLE MV (
+CREATE TABLE Mv (
     CCusto VARCHAR(MAX) NULL,
-    seq INT NULL,
+    Seq INT IDENTITY(1,1) PRIMARY KEY,
     Filial VARCHAR(MAX) NULL,
     Fato VARCHAR(MAX) NULL,
     Operacao VARCHAR(MAX) NULL,
@@ -1558,23 +1558,23 @@ CREATE TABLE MV (
     Numero INT NULL,
     Status VARCHAR(MAX) NULL,
     FlagEmissao VARCHAR(MAX) NULL,
-    ChaveNfe VARCHAR(MAX) NULL,
+    ChaveNFE VARCHAR(MAX) NULL,
     TipoNota VARCHAR(MAX) NULL,
-    NFeFinalidade VARCHAR(MAX) NULL,
+    NFEFinalidade VARCHAR(MAX) NULL,
     Razao DECIMAL(18,4) NULL,
     VrMercadoria DECIMAL(18,4) NULL,
-    cpg VARCHAR(MAX) NULL,
-    comissaoperc DECIMAL(18,4) NULL,
-    valor DECIMAL(18,4) NULL,
-    vrservico DECIMAL(18,4) NULL,
-    destinacao VARCHAR(MAX) NULL,
-    tic VARCHAR(MAX) NULL,
-    observacao VARCHAR(MAX) NULL,
-    natureza VARCHAR(MAX) NULL,
-    deducoes DECIMAL(18,4) NULL,
-    despesadentro DECIMAL(18,4) NULL,
-    despesafora DECIMAL(18,4) NULL,
-    desconto DECIMAL(18,4) NULL,
+    CPG VARCHAR(MAX) NULL,
+    ComissaoPerc DECIMAL(18,4) NULL,
+    Valor DECIMAL(18,4) NULL,
+    VrServico DECIMAL(18,4) NULL,
+    Destinacao VARCHAR(MAX) NULL,
+    Tic VARCHAR(MAX) NULL,
+    Observacao VARCHAR(MAX) NULL,
+    Natureza VARCHAR(MAX) NULL,
+    Deducoes DECIMAL(18,4) NULL,
+    DespesaDentro DECIMAL(18,4) NULL,
+    DespesaFora DECIMAL(18,4) NULL,
+    Desconto DECIMAL(18,4) NULL,
     Subserie VARCHAR(MAX) NULL,
     DataCompetencia DATETIME NULL,
     DataDigitacao DATETIME NULL,
@@ -1621,7 +1621,7 @@ CREATE TABLE MVCce (
     Protocolo VARCHAR(MAX) NULL
 );
 
-CREATE TABLE MVClifor (
+CREATE TABLE MVCliFor (
     Vendedor VARCHAR(MAX) NULL,
     SeqNota INT NULL,
     Clifor VARCHAR(MAX) NULL,
@@ -1704,7 +1704,7 @@ CREATE TABLE MVDIAdicao (
 );
 
 CREATE TABLE MVDinamica (
-    Seq INT NULL,
+    Seq INT IDENTITY(1,1) PRIMARY KEY,
     SeqNota INT NULL,
     Edicao DATETIME NULL,
     Status VARCHAR(MAX) NULL,
@@ -1720,10 +1720,10 @@ CREATE TABLE MVImagens (
 CREATE TABLE MVImpostos (
     Imposto VARCHAR(MAX) NULL,
     SeqItem INT NULL,
-    Seq INT NULL,
+    Seq INT IDENTITY(1,1) PRIMARY KEY,
     VrBase DECIMAL(18,4) NULL,
     Valor DECIMAL(18,4) NULL,
-    aliquota DECIMAL(18,4) NULL,
+    Aliquota DECIMAL(18,4) NULL,
     FlagCredDeb VARCHAR(MAX) NULL,
     FlagSomaNota VARCHAR(MAX) NULL,
     PercRedBase DECIMAL(18,4) NULL,
@@ -1745,7 +1745,7 @@ CREATE TABLE MVImpostos (
     FlagFCP VARCHAR(MAX) NULL,
     CodEnquadramentoIPI VARCHAR(MAX) NULL,
     MotivoDesoneraICMS VARCHAR(MAX) NULL,
-    VrStRetidoEntrada DECIMAL(18,4) NULL
+    VrSTRetidoEntrada DECIMAL(18,4) NULL
 );
 
 CREATE TABLE MVImpostosAjustes (
@@ -1769,7 +1769,7 @@ CREATE TABLE MVInformacoesAdicionais (
 
 CREATE TABLE MVInternos (
     CCusto VARCHAR(MAX) NULL,
-    seqnota INT NULL,
+    SeqNota INT NULL,
     SeqMVCompra INT NULL,
     SeqFase INT NULL,
     SeqMVProducao INT NULL,
@@ -1788,7 +1788,7 @@ CREATE TABLE MVInutilizacoes (
 );
 
 CREATE TABLE MVItens (
-    Seq INT NULL,
+    Seq INT IDENTITY(1,1) PRIMARY KEY,
     Item INT NULL,
     Produto VARCHAR(MAX) NULL,
     Nome VARCHAR(MAX) NULL,
@@ -1798,16 +1798,16 @@ CREATE TABLE MVItens (
     PedidoItem INT NULL,
     SeqNota INT NULL,
     Proporcao DECIMAL(18,4) NULL,
-    quantidadereal DECIMAL(18,4) NULL,
+    QuantidadeReal DECIMAL(18,4) NULL,
     CFOP VARCHAR(MAX) NULL,
     CustoMedioAtual DECIMAL(18,4) NULL,
-    CustomedioAnterior DECIMAL(18,4) NULL,
+    CustoMedioAnterior DECIMAL(18,4) NULL,
     Custo DECIMAL(18,4) NULL,
-    unidade VARCHAR(MAX) NULL,
-    desconto DECIMAL(18,4) NULL,
-    destinacao VARCHAR(MAX) NULL,
-    propriedade VARCHAR(MAX) NULL,
-    vendedor VARCHAR(MAX) NULL,
+    Unidade VARCHAR(MAX) NULL,
+    Desconto DECIMAL(18,4) NULL,
+    Destinacao VARCHAR(MAX) NULL,
+    Propriedade VARCHAR(MAX) NULL,
+    Vendedor VARCHAR(MAX) NULL,
     CodAlternativo VARCHAR(MAX) NULL,
     Bonificacao VARCHAR(MAX) NULL,
     Peso DECIMAL(18,4) NULL,
@@ -1865,7 +1865,7 @@ CREATE TABLE MVSeries (
 );
 
 CREATE TABLE MVServicos (
-    NumeroRps INT NULL,
+    NumeroRPS INT NULL,
     IdNota INT NULL,
     Serie VARCHAR(MAX) NULL,
     MunicipioPrestacaoServico VARCHAR(MAX) NULL,
@@ -1918,7 +1918,7 @@ CREATE TABLE MVXML (
     Evolucao VARCHAR(MAX) NULL,
     Id BIGINT IDENTITY(1,1) PRIMARY KEY,
     IdNota INT NULL,
-    ChaveNFe VARCHAR(MAX) NULL,
+    ChaveNFE VARCHAR(MAX) NULL,
     Evento VARCHAR(MAX) NULL,
     Emissao DATETIME NULL,
     AceiteDestinatario VARCHAR(MAX) NULL,
@@ -1949,13 +1949,13 @@ CREATE TABLE MVXMLManifestacoes (
     EmissorIE VARCHAR(MAX) NULL,
     Emissao DATETIME NULL,
     Valor DECIMAL(18,4) NULL,
-    IDXML VARCHAR(MAX) NULL,
+    IdXML VARCHAR(MAX) NULL,
     Evento VARCHAR(MAX) NULL,
     DataConsulta VARCHAR(MAX) NULL,
     NSU VARCHAR(MAX) NULL
 );
 
-CREATE TABLE naturezas (
+CREATE TABLE Naturezas (
     Nome VARCHAR(MAX) NULL,
     Id VARCHAR(MAX) NULL,
     Tipo VARCHAR(MAX) NULL,
@@ -1998,7 +1998,7 @@ CREATE TABLE NcmXPisCof (
 );
 
 CREATE TABLE NeogridConfiguracoes (
-    Id BIGINT NULL,
+    Id BIGINT IDENTITY(1,1) PRIMARY KEY,
     Centralizadora VARCHAR(MAX) NULL,
     CondicaoPagamento VARCHAR(MAX) NULL,
     Transportadora VARCHAR(MAX) NULL,
@@ -2112,7 +2112,7 @@ CREATE TABLE P1Notas (
     Entrada DECIMAL(18,4) NULL,
     Saida DECIMAL(18,4) NULL,
     SaldoAtual DECIMAL(18,4) NULL,
-    Id BIGINT NULL
+    Id BIGINT IDENTITY(1,1) PRIMARY KEY
 );
 
 CREATE TABLE P1NotasItens (
@@ -2423,7 +2423,7 @@ CREATE TABLE PcpCQFormularios (
 
 CREATE TABLE PcpCQLaudos (
     Produto VARCHAR(MAX) NULL,
-    Numero INT NULL,
+    Numero INT IDENTITY(1,1) PRIMARY KEY,
     Numeracao VARCHAR(MAX) NULL,
     Lote VARCHAR(MAX) NULL,
     Responsavel VARCHAR(MAX) NULL,
@@ -2473,7 +2473,7 @@ CREATE TABLE PcpEngenhariasFases (
     Proporcao DECIMAL(18,4) NULL,
     CustoMedio DECIMAL(18,4) NULL,
     Produtos VARCHAR(MAX) NULL,
-    Id BIGINT NULL
+    Id BIGINT IDENTITY(1,1) PRIMARY KEY
 );
 
 CREATE TABLE PcpEngenhariasInsumos (
@@ -2529,7 +2529,7 @@ CREATE TABLE PcpOrcamentos (
     Cliente VARCHAR(MAX) NULL,
     Corretor VARCHAR(MAX) NULL,
     Vendedor VARCHAR(MAX) NULL,
-    Numero INT NULL,
+    Numero INT IDENTITY(1,1) PRIMARY KEY,
     Filial VARCHAR(MAX) NULL,
     Tipo VARCHAR(MAX) NULL,
     Produto VARCHAR(MAX) NULL,
@@ -2577,7 +2577,7 @@ CREATE TABLE PcpOrcamentosInsumos (
 
 CREATE TABLE PcpOS (
     Produto VARCHAR(MAX) NULL,
-    Numero INT NULL,
+    Numero INT IDENTITY(1,1) PRIMARY KEY,
     Nome VARCHAR(MAX) NULL,
     Descricao VARCHAR(MAX) NULL,
     Filial VARCHAR(MAX) NULL,
@@ -2594,7 +2594,7 @@ CREATE TABLE PcpOS (
 );
 
 CREATE TABLE PcpOSApontamentos (
-    Seq INT NULL,
+    Seq INT IDENTITY(1,1) PRIMARY KEY,
     SeqFase INT NULL,
     Data DATETIME NULL,
     Responsavel VARCHAR(MAX) NULL,
@@ -2611,7 +2611,7 @@ CREATE TABLE PcpOSApontamentos (
 CREATE TABLE PcpOSFases (
     CCusto VARCHAR(MAX) NULL,
     Produto VARCHAR(MAX) NULL,
-    Seq INT NULL,
+    Seq INT IDENTITY(1,1) PRIMARY KEY,
     OS INT NULL,
     Codigo VARCHAR(MAX) NULL,
     Nome VARCHAR(MAX) NULL,
@@ -2661,7 +2661,7 @@ CREATE TABLE PcpOSOperacoes (
 );
 
 CREATE TABLE PcpPlanos (
-    Seq INT NULL,
+    Seq INT IDENTITY(1,1) PRIMARY KEY,
     Descricao VARCHAR(MAX) NULL,
     Status VARCHAR(MAX) NULL,
     CCusto VARCHAR(MAX) NULL
@@ -2669,7 +2669,7 @@ CREATE TABLE PcpPlanos (
 
 CREATE TABLE PcpPlanosItens (
     Produto VARCHAR(MAX) NULL,
-    Seq INT NULL,
+    Seq INT IDENTITY(1,1) PRIMARY KEY,
     Plano VARCHAR(MAX) NULL,
     Quantidade DECIMAL(18,4) NULL,
     Ordem INT NULL,
@@ -2693,7 +2693,7 @@ CREATE TABLE PDVs (
 
 CREATE TABLE Pedidos (
     CCusto VARCHAR(MAX) NULL,
-    Numero INT NULL,
+    Numero INT IDENTITY(1,1) PRIMARY KEY,
     Tipo VARCHAR(MAX) NULL,
     Status VARCHAR(MAX) NULL,
     Fato VARCHAR(MAX) NULL,
@@ -2739,7 +2739,7 @@ CREATE TABLE PedidosApontamentos (
     Data DATETIME NULL,
     Posicao VARCHAR(MAX) NULL,
     Observacao VARCHAR(MAX) NULL,
-    Seq INT NULL,
+    Seq INT IDENTITY(1,1) PRIMARY KEY,
     Pedido INT NULL,
     Tipo VARCHAR(MAX) NULL,
     Status VARCHAR(MAX) NULL,
@@ -2786,7 +2786,7 @@ CREATE TABLE PedidosDeducoes (
     TipoReceita VARCHAR(MAX) NULL
 );
 
-CREATE TABLE pedidosDespesas (
+CREATE TABLE PedidosDespesas (
     Pedido INT NULL,
     Codigo VARCHAR(MAX) NULL,
     Valor DECIMAL(18,4) NULL,
@@ -2801,10 +2801,10 @@ CREATE TABLE PedidosImagens (
     Pedido INT NULL
 );
 
-CREATE TABLE pedidosimpostos (
-    item INT NULL,
-    imposto VARCHAR(MAX) NULL,
-    flagsomanota VARCHAR(MAX) NULL,
+CREATE TABLE PedidosImpostos (
+    Item INT NULL,
+    Imposto VARCHAR(MAX) NULL,
+    FlagSomaNota VARCHAR(MAX) NULL,
     VrBase DECIMAL(18,4) NULL,
     Valor DECIMAL(18,4) NULL,
     Aliquota DECIMAL(18,4) NULL,
@@ -2830,13 +2830,13 @@ CREATE TABLE pedidosimpostos (
 CREATE TABLE PedidosInternos (
     CCusto VARCHAR(MAX) NULL,
     Pedido INT NULL,
-    pedidoSC VARCHAR(MAX) NULL,
+    PedidoSC VARCHAR(MAX) NULL,
     SeqFase INT NULL,
     TipoProducao VARCHAR(MAX) NULL
 );
 
 CREATE TABLE PedidosItens (
-    Seq INT NULL,
+    Seq INT IDENTITY(1,1) PRIMARY KEY,
     Pedido INT NULL,
     Item INT NULL,
     Produto VARCHAR(MAX) NULL,
@@ -2868,8 +2868,8 @@ CREATE TABLE PedidosItens (
     Ordem INT NULL,
     QReal DECIMAL(18,4) NULL,
     DataPrevEntrega DATETIME NULL,
-    propriedade VARCHAR(MAX) NULL,
-    desconto DECIMAL(18,4) NULL,
+    Propriedade VARCHAR(MAX) NULL,
+    Desconto DECIMAL(18,4) NULL,
     DescontoPartePerc DECIMAL(18,4) NULL,
     CodAlternativo VARCHAR(MAX) NULL,
     MotivoCancelamento VARCHAR(MAX) NULL,
@@ -2901,7 +2901,7 @@ CREATE TABLE PedidosParcelas (
     Situacao VARCHAR(MAX) NULL,
     XComissao DECIMAL(18,4) NULL,
     TaxaPermanencia DECIMAL(18,4) NULL,
-    DiasPermanencia DECIMAL(18,4) NULL,
+    DiasPermanencia INT NULL,
     TaxaAdminist DECIMAL(18,4) NULL,
     VrVariacao DECIMAL(18,4) NULL,
     FormaReajuste VARCHAR(MAX) NULL,
@@ -2994,9 +2994,9 @@ CREATE TABLE ProdutosCCustos (
     Produtos VARCHAR(MAX) NULL
 );
 
-CREATE TABLE produtosCodigos (
-    codigo VARCHAR(MAX) NULL,
-    codigoPrincipal VARCHAR(MAX) NULL,
+CREATE TABLE ProdutosCodigos (
+    Codigo VARCHAR(MAX) NULL,
+    CodigoPrincipal VARCHAR(MAX) NULL,
     Tipo VARCHAR(MAX) NULL,
     Nome VARCHAR(MAX) NULL,
     Unidade VARCHAR(MAX) NULL,
@@ -3008,7 +3008,7 @@ CREATE TABLE produtosCodigos (
     GTIN VARCHAR(MAX) NULL,
     VaiParaCupom VARCHAR(MAX) NULL,
     VaiParaMobile VARCHAR(MAX) NULL,
-    VaiParaEcommerce VARCHAR(MAX) NULL,
+    VaiParaECommerce VARCHAR(MAX) NULL,
     Altura DECIMAL(18,4) NULL,
     Largura DECIMAL(18,4) NULL,
     Profundidade DECIMAL(18,4) NULL,
@@ -3043,7 +3043,7 @@ CREATE TABLE ProdutosImagens (
     Produto VARCHAR(MAX) NULL,
     FlagPrincipal VARCHAR(MAX) NULL,
     Imagem INT NULL,
-    FlagEcommerce VARCHAR(MAX) NULL,
+    FlagECommerce VARCHAR(MAX) NULL,
     Ordem INT NULL
 );
 
@@ -3084,7 +3084,7 @@ CREATE TABLE ProdutosLotesApontamentos (
     Quantidade DECIMAL(18,4) NULL,
     Descricao VARCHAR(MAX) NULL,
     MotivoNConformidade VARCHAR(MAX) NULL,
-    Seq INT NULL
+    Seq INT IDENTITY(1,1) PRIMARY KEY
 );
 
 CREATE TABLE ProdutosLotesFiliais (
@@ -3110,7 +3110,7 @@ CREATE TABLE ProdutosPecas (
 CREATE TABLE ProdutosReservas (
     Clifor VARCHAR(MAX) NULL,
     Produto VARCHAR(MAX) NULL,
-    Id BIGINT NULL,
+    Id BIGINT IDENTITY(1,1) PRIMARY KEY,
     Filial VARCHAR(MAX) NULL,
     CCusto VARCHAR(MAX) NULL,
     DataReserva DATETIME NULL,
@@ -3152,7 +3152,7 @@ CREATE TABLE ProdutosSimilares (
     Produtos VARCHAR(MAX) NULL
 );
 
-CREATE TABLE ProdutosTerceiros (
+CREATE TABLE ProdutoSTerceiros (
     CodTerceiro VARCHAR(MAX) NULL,
     CodProduto VARCHAR(MAX) NULL,
     CodProdutoTerceiro VARCHAR(MAX) NULL,
@@ -3177,7 +3177,7 @@ CREATE TABLE PromotoresClientes (
 );
 
 CREATE TABLE Queries (
-    Seq INT NULL,
+    Seq INT IDENTITY(1,1) PRIMARY KEY,
     Nome VARCHAR(MAX) NULL,
     Corpo VARCHAR(MAX) NULL,
     FuncionalidadeVirtual VARCHAR(MAX) NULL,
@@ -3312,8 +3312,8 @@ CREATE TABLE RegrasCredito (
 );
 
 CREATE TABLE RegrasCreditoCPG (
-    CPG VARCHAR(MAX) NULL,
-    regra VARCHAR(MAX) NULL,
+    Cpg VARCHAR(MAX) NULL,
+    Regra VARCHAR(MAX) NULL,
     Codigo VARCHAR(MAX) NULL,
     Ordem INT NULL,
     Nome VARCHAR(MAX) NULL,
@@ -3422,7 +3422,7 @@ CREATE TABLE RegrasImpostos (
     PerfilAgenteLista VARCHAR(MAX) NULL,
     CestLista VARCHAR(MAX) NULL,
     TipoContribuinteLista VARCHAR(MAX) NULL,
-    CSTPisCofinsLista VARCHAR(MAX) NULL,
+    CSTPISCOFINSLista VARCHAR(MAX) NULL,
     FlagDentroForaLista VARCHAR(MAX) NULL,
     Fato VARCHAR(MAX) NULL,
     DestacaNF VARCHAR(MAX) NULL,
@@ -3576,13 +3576,13 @@ CREATE TABLE RegrasTributacoesImpostos (
     CodTributacao VARCHAR(MAX) NULL
 );
 
-CREATE TABLE REGRASTRIBUTACOESPDV (
-    AliquotaIcms DECIMAL(18,4) NULL,
+CREATE TABLE RegrasTributacoesPDV (
+    AliquotaICMS DECIMAL(18,4) NULL,
     ReducaoICMS DECIMAL(18,4) NULL,
     CstIcms VARCHAR(MAX) NULL,
-    AliquotaPis DECIMAL(18,4) NULL,
+    AliquotaPIS DECIMAL(18,4) NULL,
     CstPis VARCHAR(MAX) NULL,
-    AliquotaCofins DECIMAL(18,4) NULL,
+    AliquotaCOFINS DECIMAL(18,4) NULL,
     CstCofins VARCHAR(MAX) NULL,
     CodTributacaoLista VARCHAR(MAX) NULL,
     Id BIGINT NULL,
@@ -3599,13 +3599,13 @@ CREATE TABLE Responsaveis (
     Observacao VARCHAR(MAX) NULL
 );
 
-CREATE TABLE rotas (
+CREATE TABLE Rotas (
     Nome VARCHAR(MAX) NULL,
     Codigo VARCHAR(MAX) NULL,
     CEPInicial VARCHAR(MAX) NULL,
     CEPFinal VARCHAR(MAX) NULL,
     Observacao VARCHAR(MAX) NULL,
-    VrFrete DECIMAL(18,4) NULL
+    VRFrete DECIMAL(18,4) NULL
 );
 
 CREATE TABLE RotasCEPs (
@@ -3808,18 +3808,18 @@ CREATE TABLE SpfReg0190 (
 );
 
 CREATE TABLE SpfReg0200 (
-    cod_item VARCHAR(MAX) NULL,
-    descr_item VARCHAR(MAX) NULL,
-    cod_barra VARCHAR(MAX) NULL,
-    cod_ant_item VARCHAR(MAX) NULL,
-    unid_inv VARCHAR(MAX) NULL,
-    tipo_item VARCHAR(MAX) NULL,
-    cod_ncm VARCHAR(MAX) NULL,
-    ex_ipi VARCHAR(MAX) NULL,
-    cod_gen VARCHAR(MAX) NULL,
-    cod_lst VARCHAR(MAX) NULL,
-    aliq_icms MONEY NULL,
-    cest VARCHAR(MAX) NULL,
+    COD_ITEM VARCHAR(MAX) NULL,
+    DESCR_ITEM VARCHAR(MAX) NULL,
+    COD_BARRA VARCHAR(MAX) NULL,
+    COD_ANT_ITEM VARCHAR(MAX) NULL,
+    UNID_INV VARCHAR(MAX) NULL,
+    TIPO_ITEM VARCHAR(MAX) NULL,
+    COD_NCM VARCHAR(MAX) NULL,
+    EX_IPI VARCHAR(MAX) NULL,
+    COD_GEN VARCHAR(MAX) NULL,
+    COD_LST VARCHAR(MAX) NULL,
+    ALIQ_ICMS MONEY NULL,
+    CEST VARCHAR(MAX) NULL,
     ID_PAI BIGINT NULL,
     LINHA BIGINT NULL,
     HASH BIGINT NULL,
@@ -5003,8 +5003,8 @@ CREATE TABLE SpfRegC165 (
 );
 
 CREATE TABLE SpfRegC170 (
-    id BIGINT IDENTITY(1,1) PRIMARY KEY,
-    num_item VARCHAR(MAX) NULL,
+    ID BIGINT IDENTITY(1,1) PRIMARY KEY,
+    NUM_ITEM VARCHAR(MAX) NULL,
     ID_PAI BIGINT NULL,
     LINHA BIGINT NULL,
     HASH BIGINT NULL,
@@ -7202,10 +7202,10 @@ CREATE TABLE SpfRegH005 (
 );
 
 CREATE TABLE SpfRegH010 (
-    cod_item VARCHAR(MAX) NULL,
-    qtd DECIMAL(18,4) NULL,
-    unid VARCHAR(MAX) NULL,
-    id_pai BIGINT NULL,
+    COD_ITEM VARCHAR(MAX) NULL,
+    QTD DECIMAL(18,4) NULL,
+    UNID VARCHAR(MAX) NULL,
+    ID_PAI BIGINT NULL,
     LINHA BIGINT NULL,
     HASH BIGINT NULL,
     REG VARCHAR(MAX) NULL,
@@ -7654,7 +7654,7 @@ CREATE TABLE Vendedores (
     Nome VARCHAR(MAX) NULL,
     Celular VARCHAR(MAX) NULL,
     EMail VARCHAR(MAX) NULL,
-    filial VARCHAR(MAX) NULL,
+    Filial VARCHAR(MAX) NULL,
     Status VARCHAR(MAX) NULL,
     Equipe VARCHAR(MAX) NULL,
     Tipo VARCHAR(MAX) NULL,
@@ -7696,7 +7696,7 @@ CREATE TABLE WMSDocas (
     EnderecoSaida VARCHAR(MAX) NULL
 );
 
-CREATE TABLE WmsEnderecos (
+CREATE TABLE WMSEnderecos (
     CCusto VARCHAR(MAX) NULL,
     Codigo VARCHAR(MAX) NULL,
     Nome VARCHAR(MAX) NULL,
@@ -7725,7 +7725,7 @@ CREATE TABLE WMSEnderecosProdutos (
 );
 
 CREATE TABLE WMSMapas (
-    Numero INT NULL,
+    Numero INT IDENTITY(1,1) PRIMARY KEY,
     Fato VARCHAR(MAX) NULL,
     Status VARCHAR(MAX) NULL,
     Fluxo VARCHAR(MAX) NULL,
@@ -7740,7 +7740,7 @@ CREATE TABLE WMSMapasItens (
     Produto VARCHAR(MAX) NULL,
     Lote VARCHAR(MAX) NULL,
     Endereco VARCHAR(MAX) NULL,
-    Numero INT NULL
+    Numero INT IDENTITY(1,1) PRIMARY KEY
 );
 
 CREATE TABLE WMSMV (

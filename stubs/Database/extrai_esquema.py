@@ -26,13 +26,14 @@ replicate space nullif try_convert try_cast smallint tinyint real image varbinar
 
 lit_re = re.compile(r'\$?@"(?:[^"]|"")*"|\$?"(?:[^"\\\n]|\\.)*"')
 tok_re = re.compile(r"'(?:[^']|'')*'|\[[^\]]+\]|@@?\w+|\w+|[(),.=*]")
-read_re = re.compile(r'(Convert\.To(\w+)|(\w+)\.Parse|\((bool|int|long|decimal|double|DateTime|byte\[\]|string)\))\s*\(?\s*\w+\s*\[\s*"(\w+)"\s*\]')
+read_re = re.compile(r'(Convert\s*\.\s*To(\w+)|(\w+)\s*\.\s*Parse|\((bool|int|long|decimal|double|DateTime|byte\[\]|string)\))\s*\(?\s*\w+\s*\[\s*"(\w+)"\s*\]')
 get_re = re.compile(r'\.Get(Int32|Int64|Int16|Decimal|Double|DateTime|Boolean|String|Byte)\s*\(\s*\w+\.GetOrdinal\(\s*"(\w+)"')
 add_re = re.compile(r'Add\(\s*"@(\w+)"\s*,\s*(?:System\.Data\.)?SqlDbType\.(\w+)(?:\s*,\s*(\d+))?')
 parm_re = re.compile(r'new\s+(?:Microsoft\.Data\.SqlClient\.)?SqlParameter\(\s*"@(\w+)"\s*,\s*(?:System\.Data\.)?SqlDbType\.(\w+)(?:\s*,\s*(\d+))?')
 
 tabelas = collections.OrderedDict()     # lower -> (Name, OrderedDict lower col -> Name)
 identidade = {}
+inseridas = collections.defaultdict(set)    # columns named in the tables' INSERT lists
 tipo_param = {}                         # lower param -> (type, size)
 tipo_leitura = collections.defaultdict(collections.Counter)
 
@@ -47,17 +48,24 @@ def literal(s):
 def nome(t):
     return t[1:-1] if t.startswith('[') else t
 
+def melhor(novo, atual):
+    # the spelling that starts with a capital, is not all capitals and has more capitals names it
+    chave = lambda x: (x[0].isupper(), not x.isupper(), sum(ch.isupper() for ch in x))
+    return chave(novo) > chave(atual)
+
 def tabela(n):
     k = n.lower()
     if k not in tabelas:
         tabelas[k] = (n, collections.OrderedDict())
+    elif melhor(n, tabelas[k][0]):
+        tabelas[k] = (n, tabelas[k][1])
     return tabelas[k]
 
 def coluna(tab, c):
     if not re.match(r'^[A-Za-z_]\w*$', c) or c.lower() in PALAVRAS:
         return
     cols = tabela(tab)[1]
-    if c.lower() not in cols:
+    if c.lower() not in cols or melhor(c, cols[c.lower()]):
         cols[c.lower()] = c
 
 def trechos(codigo):
@@ -121,6 +129,7 @@ def analisar(sql):
                     k += 1
                 for c in cols:
                     coluna(tn, c)
+                inseridas[tn.lower()].update(c.lower() for c in cols)
                 # VALUES (@p, ...) positional parameter types
                 if k < n and low[k] == 'output' and k + 3 < n:
                     identidade[tn.lower()] = nome(toks[k + 3])
@@ -262,6 +271,9 @@ for k, (tn, cols) in sorted(tabelas.items()):
     idcol = identidade.get(k)
     if ident and not idcol:
         idcol = next((c for c in cols.values() if c.lower() in ('id', 'seq', 'numero', 'codigo', 'sequencia')), None)
+    if not idcol and k in inseridas:
+        # a key-like column that every INSERT leaves out is filled by the server: an identity
+        idcol = next((c for c in cols.values() if c.lower() in ('id', 'seq', 'numero') and c.lower() not in inseridas[k]), None)
     linhas = []
     for c in cols.values():
         if idcol and c.lower() == idcol.lower():

@@ -9,7 +9,7 @@ namespace Microsoft.Data.SqlClient
 {
     internal static class Preparo
     {
-        const int Versao = 10;
+        const int Versao = 11;
 
         static readonly HashSet<string> Prontos = new HashSet<string>();
 
@@ -105,6 +105,13 @@ CREATE OR REPLACE FUNCTION sqlclient_vazio(numeric) RETURNS numeric LANGUAGE sql
 CREATE OR REPLACE FUNCTION sqlclient_vazio(double precision) RETURNS double precision LANGUAGE sql IMMUTABLE AS 'select coalesce($1, 0)';
 CREATE OR REPLACE FUNCTION sqlclient_vazio(boolean) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'select coalesce($1, false)';
 CREATE OR REPLACE FUNCTION sqlclient_vazio(bytea) RETURNS bytea LANGUAGE sql IMMUTABLE AS 'select coalesce($1, ''''::bytea)';
+CREATE OR REPLACE FUNCTION sqlclient_vazio(text, text) RETURNS text LANGUAGE sql IMMUTABLE AS 'select coalesce($1, $2)';
+CREATE OR REPLACE FUNCTION sqlclient_vazio(timestamp, text) RETURNS timestamp LANGUAGE sql IMMUTABLE AS 'select coalesce($1, ''1900-01-01'')';
+CREATE OR REPLACE FUNCTION sqlclient_vazio(date, text) RETURNS date LANGUAGE sql IMMUTABLE AS 'select coalesce($1, ''1900-01-01'')';
+CREATE OR REPLACE FUNCTION sqlclient_vazio(integer, text) RETURNS integer LANGUAGE sql IMMUTABLE AS 'select coalesce($1, 0)';
+CREATE OR REPLACE FUNCTION sqlclient_vazio(bigint, text) RETURNS bigint LANGUAGE sql IMMUTABLE AS 'select coalesce($1, 0)';
+CREATE OR REPLACE FUNCTION sqlclient_vazio(numeric, text) RETURNS numeric LANGUAGE sql IMMUTABLE AS 'select coalesce($1, 0)';
+CREATE OR REPLACE FUNCTION sqlclient_vazio(double precision, text) RETURNS double precision LANGUAGE sql IMMUTABLE AS 'select coalesce($1, 0)';
 -- SQL Server compares a number with a string by turning the string into a number ('' is 0)
 CREATE OR REPLACE FUNCTION sqlclient_num(text) RETURNS numeric LANGUAGE sql IMMUTABLE STRICT AS 'select case when btrim($1) = '''' then 0 else btrim($1)::numeric end';
 DO $$

@@ -307,12 +307,14 @@ namespace Microsoft.Data.SqlClient
                 bool chamada = k.Tipo == TipoToken.Nome && i + 1 < t.Count && t[i + 1].E("(");
                 if (chamada && (k.E("isnull") || k.E("coalesce")))
                 {
-                    // isnull(x, ''): SQL Server turns '' into the type of x (0, 1900-01-01 ...)
+                    // isnull(x, '') and isnull(x, ' '): SQL Server turns the blank into the type of x (0, 1900-01-01 ...)
                     int fecha = Fecha(t, i + 1);
                     var args = Argumentos(t, i + 2, fecha);
-                    if (args.Count == 2 && args[1].Count == 1 && args[1][0].Texto == "''")
+                    if (args.Count == 2 && args[1].Count == 1 && args[1][0].Tipo == TipoToken.Texto && args[1][0].Texto.Trim('\'').Trim() == "")
                     {
-                        r.Add(N("sqlclient_vazio")); r.Add(S("(")); r.AddRange(Funcoes(args[0])); r.Add(S(")"));
+                        r.Add(N("sqlclient_vazio")); r.Add(S("(")); r.AddRange(Funcoes(args[0]));
+                        if (args[1][0].Texto != "''") { r.Add(S(",")); r.Add(args[1][0]); }
+                        r.Add(S(")"));
                         i = fecha;
                         continue;
                     }

@@ -4,6 +4,7 @@ using Microsoft.Data.SqlClient;
 using Modelo.Cadastro;
 using Modelo.Configuracao;
 using Persistencia.Cadastro;
+using Servico.Cadastro;
 using TortaVio.Configuracao;
 using Xunit;
 
@@ -30,7 +31,10 @@ public class CadastroGradeTests
     [Fact]
     public void UnitAddedAndRenamedInTheGridIsStoredAndThePickedCodeHandedBack()
     {
-        RegraNegocio.Conexao = Conexao;
+        new Comum();
+        new RegraNegocio();
+        RegraNegocio.Conexao = Conexao + ";MultipleActiveResultSets=True;";
+        Assert.NotNull(new UsuarioServico().Login("ADMIN", "admin"));
         Limpa();
         try
         {

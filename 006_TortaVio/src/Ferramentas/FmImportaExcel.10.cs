@@ -115,13 +115,13 @@ public partial class FmImportaExcel : Form
                 // in the loop be finalized, so Excel can exit on Quit.
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
-                Marshal.ReleaseComObject(lRange);
-                Marshal.ReleaseComObject(lWorkSheet);
+                if (Marshal.IsComObject(lRange)) Marshal.ReleaseComObject(lRange);
+                if (Marshal.IsComObject(lWorkSheet)) Marshal.ReleaseComObject(lWorkSheet);
                 //Close excel
                 lWorkBook.Close(0, Type.Missing, Type.Missing);
-                Marshal.ReleaseComObject(lWorkBook);
+                if (Marshal.IsComObject(lWorkBook)) Marshal.ReleaseComObject(lWorkBook);
                 lExcelApp.Quit();
-                Marshal.ReleaseComObject(lExcelApp);
+                if (Marshal.IsComObject(lExcelApp)) Marshal.ReleaseComObject(lExcelApp);
                 CmSair.Focus();
             }
         }

@@ -131,12 +131,12 @@ namespace TortaVio.Ferramentas
                     // Release from innermost to outermost: range, sheet, workbook, then the
                     // application. The workbook is closed without saving before its reference is
                     // released.
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(oRng);
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(oSheet);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(oRng)) System.Runtime.InteropServices.Marshal.ReleaseComObject(oRng);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(oSheet)) System.Runtime.InteropServices.Marshal.ReleaseComObject(oSheet);
                     oWB.Close(0, Type.Missing, Type.Missing);
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(oWB);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(oWB)) System.Runtime.InteropServices.Marshal.ReleaseComObject(oWB);
                     oXL.Quit();
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(oXL);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(oXL)) System.Runtime.InteropServices.Marshal.ReleaseComObject(oXL);
                     CmSair.Focus();
                 }
             }

@@ -21,7 +21,7 @@ public partial class FmImportaExcel : Form
         {
             // If starting Excel or opening the file fails here, control goes to the outer catch.
             // The release block below never runs in that case.
-            Microsoft.Office.Interop.Excel.Application application = (Microsoft.Office.Interop.Excel.Application)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
+            Microsoft.Office.Interop.Excel.Application application = new Microsoft.Office.Interop.Excel.Application();
             Workbook workbook = application.Workbooks.Open(CmArquivo.Text.Trim());
             _Worksheet worksheet = workbook.Sheets[1];
             // Cells on UsedRange is indexed from the range's top-left cell. The row numbers used
@@ -235,16 +235,16 @@ public partial class FmImportaExcel : Form
                 // process can exit once the named objects below are released.
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
-                Marshal.ReleaseComObject(range);
-                Marshal.ReleaseComObject(worksheet);
+                if (Marshal.IsComObject(range)) Marshal.ReleaseComObject(range);
+                if (Marshal.IsComObject(worksheet)) Marshal.ReleaseComObject(worksheet);
                 // Passing false closes the workbook without saving and without a prompt, so the
                 // imported file is never changed.
                 workbook.Close(false, Type.Missing, Type.Missing);
-                Marshal.ReleaseComObject(workbook);
+                if (Marshal.IsComObject(workbook)) Marshal.ReleaseComObject(workbook);
                 // Quit comes before the application reference is released, because after
                 // ReleaseComObject the wrapper can no longer be called.
                 application.Quit();
-                Marshal.ReleaseComObject(application);
+                if (Marshal.IsComObject(application)) Marshal.ReleaseComObject(application);
                 CmSair.Focus();
             }
         }

@@ -193,16 +193,16 @@ namespace TortaVio.Ferramentas
                     GC.Collect();
                     GC.WaitForPendingFinalizers();
 
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(Intervalo);
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(Pagina);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(Intervalo)) System.Runtime.InteropServices.Marshal.ReleaseComObject(Intervalo);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(Pagina)) System.Runtime.InteropServices.Marshal.ReleaseComObject(Pagina);
                     // Passing false closes the workbook without saving, so the import never
                     // modifies the spreadsheet.
                     Planilha.Close(false, Type.Missing, Type.Missing);
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(Planilha);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(Planilha)) System.Runtime.InteropServices.Marshal.ReleaseComObject(Planilha);
                     // Quit comes after the workbook and its children are released, and the
                     // application object is released last.
                     Aplicacao.Quit();
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(Aplicacao);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(Aplicacao)) System.Runtime.InteropServices.Marshal.ReleaseComObject(Aplicacao);
                     CmSair.Focus();
                 }
             }

@@ -213,12 +213,12 @@ namespace TortaVio.Ferramentas
                     // workbook is closed without saving before Excel quits.
                     GC.Collect();
                     GC.WaitForPendingFinalizers();
-                    Marshal.ReleaseComObject(range);
-                    Marshal.ReleaseComObject(worksheet);
+                    if (Marshal.IsComObject(range)) Marshal.ReleaseComObject(range);
+                    if (Marshal.IsComObject(worksheet)) Marshal.ReleaseComObject(worksheet);
                     workbook.Close(false);
-                    Marshal.ReleaseComObject(workbook);
+                    if (Marshal.IsComObject(workbook)) Marshal.ReleaseComObject(workbook);
                     excel.Quit();
-                    Marshal.ReleaseComObject(excel);
+                    if (Marshal.IsComObject(excel)) Marshal.ReleaseComObject(excel);
                     CmSair.Focus();
                 }
             }

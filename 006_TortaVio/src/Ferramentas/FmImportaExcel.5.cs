@@ -124,13 +124,13 @@ public partial class FmImportaExcel : Form
                 // freed, so the Excel process can end after Quit.
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
-                Marshal.ReleaseComObject(excelRange);
-                Marshal.ReleaseComObject(excelWorksheet);
+                if (Marshal.IsComObject(excelRange)) Marshal.ReleaseComObject(excelRange);
+                if (Marshal.IsComObject(excelWorksheet)) Marshal.ReleaseComObject(excelWorksheet);
                 // Passing 0 for SaveChanges closes the workbook without saving it.
                 excelWorkbook.Close(0, System.Type.Missing, System.Type.Missing);
-                Marshal.ReleaseComObject(excelWorkbook);
+                if (Marshal.IsComObject(excelWorkbook)) Marshal.ReleaseComObject(excelWorkbook);
                 excelApp.Quit();
-                Marshal.ReleaseComObject(excelApp);
+                if (Marshal.IsComObject(excelApp)) Marshal.ReleaseComObject(excelApp);
                 CmSair.Focus();
             }
         }

@@ -121,12 +121,12 @@ public partial class FmImportaExcel : Form
                 // and the workbook is closed without saving.
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(xlRan);
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(xlPlan);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(xlRan)) System.Runtime.InteropServices.Marshal.ReleaseComObject(xlRan);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(xlPlan)) System.Runtime.InteropServices.Marshal.ReleaseComObject(xlPlan);
                 xlWpb.Close(false);
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(xlWpb);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(xlWpb)) System.Runtime.InteropServices.Marshal.ReleaseComObject(xlWpb);
                 xlApp.Quit();
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(xlApp);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(xlApp)) System.Runtime.InteropServices.Marshal.ReleaseComObject(xlApp);
                 CmSair.Focus();
             }
         }

@@ -98,12 +98,12 @@ public partial class FmImportaExcel : Form
                 // so Excel can exit after Quit.
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
-                Marshal.ReleaseComObject(usedRange);
-                Marshal.ReleaseComObject(worksheet);
+                if (Marshal.IsComObject(usedRange)) Marshal.ReleaseComObject(usedRange);
+                if (Marshal.IsComObject(worksheet)) Marshal.ReleaseComObject(worksheet);
                 ((Microsoft.Office.Interop.Excel._Workbook)workbook).Close(0);
-                Marshal.ReleaseComObject(workbook);
+                if (Marshal.IsComObject(workbook)) Marshal.ReleaseComObject(workbook);
                 application.Quit();
-                Marshal.ReleaseComObject(application);
+                if (Marshal.IsComObject(application)) Marshal.ReleaseComObject(application);
                 CmSair.Focus();
             }
         }

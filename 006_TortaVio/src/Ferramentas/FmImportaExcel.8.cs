@@ -102,12 +102,12 @@ namespace TortaVio.Ferramentas
                     // for cell accesses let go of Excel before the explicit releases and Quit.
                     GC.Collect();
                     GC.WaitForPendingFinalizers();
-                    Marshal.ReleaseComObject(usedRange);
-                    Marshal.ReleaseComObject(planilha);
+                    if (Marshal.IsComObject(usedRange)) Marshal.ReleaseComObject(usedRange);
+                    if (Marshal.IsComObject(planilha)) Marshal.ReleaseComObject(planilha);
                     workbook.Close(0, Type.Missing, Type.Missing);
-                    Marshal.ReleaseComObject(workbook);
+                    if (Marshal.IsComObject(workbook)) Marshal.ReleaseComObject(workbook);
                     excel.Quit();
-                    Marshal.ReleaseComObject(excel);
+                    if (Marshal.IsComObject(excel)) Marshal.ReleaseComObject(excel);
                     CmSair.Focus();
                 }
             }

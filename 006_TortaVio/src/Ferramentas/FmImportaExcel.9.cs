@@ -141,13 +141,13 @@ namespace TortaVio.Ferramentas
                     GC.Collect();
                     GC.WaitForPendingFinalizers();
 
-                    Marshal.ReleaseComObject(excRange);
-                    Marshal.ReleaseComObject(excWS);
+                    if (Marshal.IsComObject(excRange)) Marshal.ReleaseComObject(excRange);
+                    if (Marshal.IsComObject(excWS)) Marshal.ReleaseComObject(excWS);
                     // Passing 0 closes the workbook without saving it.
                     excWB.Close(0);
-                    Marshal.ReleaseComObject(excWB);
+                    if (Marshal.IsComObject(excWB)) Marshal.ReleaseComObject(excWB);
                     excApp.Quit();
-                    Marshal.ReleaseComObject(excApp);
+                    if (Marshal.IsComObject(excApp)) Marshal.ReleaseComObject(excApp);
 
                     CmSair.Focus();
                 }

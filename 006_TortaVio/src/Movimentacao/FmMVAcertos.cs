@@ -229,11 +229,11 @@ namespace TortaVio.Movimentacao
                 CmEspecie.DisplayMember = "Nome";
                 CmEspecie.ValueMember = "Codigo";
 
-                CmTranspTipo.DataSource = Modelo.Cadastro.Transportadora.TiposFrete;
+                CmTranspTipo.DataSource = ((ValueTuple<string, string>[])Modelo.Cadastro.Transportadora.TiposFrete).Select(t => new Tupla<string, string>(t.Item1, t.Item2)).ToArray();
                 CmTranspTipo.DisplayMember = "nome";
                 CmTranspTipo.ValueMember = "codigo";
 
-                CmTranspVia.DataSource = Modelo.Cadastro.Transportadora.ViasTransporte;
+                CmTranspVia.DataSource = ((ValueTuple<string, string>[])Modelo.Cadastro.Transportadora.ViasTransporte).Select(t => new Tupla<string, string>(t.Item1, t.Item2)).ToArray();
                 CmTranspVia.DisplayMember = "nome";
                 CmTranspVia.ValueMember = "codigo";
 

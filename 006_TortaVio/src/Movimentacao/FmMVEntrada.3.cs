@@ -557,5 +557,46 @@ namespace TortaVio.Movimentacao
             CmImpostosSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CodCST", HeaderText = "CST", Width = 80, AllowEditing = false });
             CmImpostosSync.Columns.Add(new Syncfusion.WinForms.DataGrid.GridTextColumn() { MappingName = "CodRegra", HeaderText = "Regra", Width = 80, AllowEditing = false });
         }
+
+        /// <summary>
+        /// Opens the screen of the function chosen in CmFuncoes for the invoice on screen, then
+        /// puts the combo back on its resting "." entry and reads the invoice again.
+        /// </summary>
+        private void CmFuncoes_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            string funcao = CmFuncoes.SelectedValue?.ToString() ?? ".";
+            CmFuncoes.SelectedValue = ".";
+            try
+            {
+                switch (funcao)
+                {
+                    case "Listar Notas":
+                        CmId_KeyDown(sender, new KeyEventArgs(Keys.F1));
+                        break;
+                    case "Importar XML":
+                        using (var fm = new FmMVEntradaXML()) fm.ShowDialog();
+                        return;
+                    case "Cancelar":
+                        using (var fm = new FmMVCancelamento(nota)) fm.ShowDialog();
+                        break;
+                    case "Acertar":
+                        using (var fm = new FmMVAcertos(nota.Seq)) fm.ShowDialog();
+                        break;
+                    case "Emitir Nota":
+                        using (var fm = new FmMVEmissao(nota)) fm.ShowDialog();
+                        break;
+                    case "Variação de Custo":
+                        using (var fm = new FmVariacoesCusto(nota.Seq)) fm.ShowDialog();
+                        break;
+                    default:
+                        return;
+                }
+                CmId_Leave(sender, e);
+            }
+            catch (Exception erro)
+            {
+                MessageBox.Show(this.Name + " - Falha na função " + funcao + ".\n" + erro.Message, "Falha", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
     }
 }

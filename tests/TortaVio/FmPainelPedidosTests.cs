@@ -1,0 +1,82 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Modelo.Cadastro;
+using Syncfusion.WinForms.DataGrid;
+using Tests.Database;
+using TortaVio.Paineis;
+using Xunit;
+
+namespace Tests.TortaVio
+{
+    /// <summary>
+    /// The orders panel: the open lines PedidoDAL.GetPainel reads, split by the screen into orders,
+    /// backorders and quotes, and summed by product, against the database stand-in (a product,
+    /// cost centre and two orders of their own).
+    /// </summary>
+    [Collection("Banco")]
+    public class FmPainelPedidosTests
+    {
+        private const string Codigo = "TSTPNL";
+
+        public FmPainelPedidosTests()
+        {
+            new CadastrosBancoTests();
+            new Generico();
+            // Stock of 5; order 990001 asks 4 (normal) and 3 (backorder), quote 990002 asks 5.
+            CadastrosBancoTests.Executa(
+                "delete from PedidosItens where Pedido in (990001, 990002); delete from PedidosClifor where Pedido in (990001, 990002); " +
+                "delete from Pedidos where Numero in (990001, 990002); delete from ProdutosFiliais where Produto = @Codigo; " +
+                "delete from Produtos where Codigo = @Codigo; delete from CCustos where Codigo = @Codigo; " +
+                "insert into CCustos (Codigo, Nome, Status, Filial) values (@Codigo, 'Painel', 'A', '01'); " +
+                "insert into Produtos (Codigo, Nome, Natureza, Tipo, Saldo, PesoBruto) values (@Codigo, 'Produto do painel', 'M', 'P', 5, 0); " +
+                "insert into ProdutosFiliais (Produto, Filial, Saldo) values (@Codigo, '01', 5); " +
+                "insert into Pedidos (Numero, Tipo, Status, Fato, Liberacao, Data, CCusto, Filial, Valor, Qualidade) values " +
+                "(990001, 'N', 'A', 'SAI', 'S', getdate(), @Codigo, '01', 70, 0), (990002, 'C', 'A', 'SAI', 'S', getdate(), @Codigo, '01', 50, 0); " +
+                "insert into PedidosClifor (Pedido, Clifor, TaxaEntrega) values (990001, '1', 0), (990002, '1', 0); " +
+                "insert into PedidosItens (Seq, Pedido, Item, Produto, Nome, Unidade, QPedida, QReal, QExpedida, QCancelada, Valor, Tipo, Status) values " +
+                "(9900011, 990001, 1, @Codigo, 'Produto do painel', 'UNID', 4, 4, 0, 0, 40, 'N', 'A'), " +
+                "(9900012, 990001, 2, @Codigo, 'Produto do painel', 'UNID', 3, 3, 0, 0, 30, 'B', 'A'), " +
+                "(9900021, 990002, 1, @Codigo, 'Produto do painel', 'UNID', 5, 5, 0, 0, 50, 'C', 'A')", Codigo);
+        }
+
+        static T Controle<T>(Form fm, string nome) where T : Control => (T)fm.Controls.Find(nome, true).Single();
+
+        static IEnumerable<T> Linhas<T>(Form fm, string grid) => ((IEnumerable<T>)Controle<SfDataGrid>(fm, grid).DataSource);
+
+        [Fact]
+        public void Painel_SeparaPedidosBackordersEOrcamentos_EResumePorProduto()
+        {
+            using (FmPainelPedidos fm = new FmPainelPedidos())
+            {
+                fm.Show();
+
+                // One row per order, showing the worst state of its lines: 4 asked against 1
+                // available (5 in stock less the 4 of open normal lines) is missing ("F").
+                var pedidos = Linhas<PedidoPainelCab>(fm, "GridPedidos").Where(p => p.Id == 990001 || p.Id == 990002).ToList();
+                Assert.Equal(new[] { 990001, 990002 }, pedidos.Select(p => p.Id).OrderBy(x => x));
+                Assert.Equal("F", pedidos.Single(p => p.Id == 990001).Atender);
+
+                Assert.Equal(3, Linhas<PedidoPainel>(fm, "GridItens").Count(i => i.ItemCodProduto == Codigo));
+                Assert.Equal(9900012, Linhas<PedidoPainel>(fm, "GridBackorders").Single(i => i.ItemCodProduto == Codigo).ItemId);
+                Assert.Equal(9900021, Linhas<PedidoPainel>(fm, "GridOrcamentos").Single(i => i.ItemCodProduto == Codigo).ItemId);
+
+                // The summary keeps only the ticked kinds of line: normal alone asks 4, normal and
+                // backorder 7; what is asked beyond the 1 available is to buy.
+                MethodInfo calcular = typeof(FmPainelPedidos).GetMethod("BtCalcularResumo_Click", BindingFlags.NonPublic | BindingFlags.Instance);
+                calcular.Invoke(fm, new object[] { null, EventArgs.Empty });
+                PedidoItemResumo resumo = Linhas<PedidoItemResumo>(fm, "GridResumoProduto").Single(r => r.CodProduto == Codigo);
+                Assert.Equal(4m, resumo.Solicitada);
+                Assert.Equal(3m, resumo.AComprar);
+
+                Controle<CheckBox>(fm, "CkBackOrder").Checked = true;
+                calcular.Invoke(fm, new object[] { null, EventArgs.Empty });
+                resumo = Linhas<PedidoItemResumo>(fm, "GridResumoProduto").Single(r => r.CodProduto == Codigo);
+                Assert.Equal(7m, resumo.Solicitada);
+                Assert.Equal(6m, resumo.AComprar);
+            }
+        }
+    }
+}
