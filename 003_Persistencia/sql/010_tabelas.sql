@@ -1920,7 +1920,7 @@ CREATE TABLE MVXML (
     IdNota INT NULL,
     ChaveNFE VARCHAR(MAX) NULL,
     Evento VARCHAR(MAX) NULL,
-    Emissao DATETIME NULL,
+    Emissao VARCHAR(MAX) NULL,
     AceiteDestinatario VARCHAR(MAX) NULL,
     DataAceite DATETIME NULL,
     StatusSEFAZ VARCHAR(MAX) NULL,
@@ -3425,7 +3425,6 @@ CREATE TABLE RegrasImpostos (
     CSTPISCOFINSLista VARCHAR(MAX) NULL,
     FlagDentroForaLista VARCHAR(MAX) NULL,
     Fato VARCHAR(MAX) NULL,
-    DestacaNF VARCHAR(MAX) NULL,
     Impostos DECIMAL(18,4) NULL
 );
 

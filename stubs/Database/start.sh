@@ -28,7 +28,9 @@ flock 9
 if [ ! -f "$dir/data/PG_VERSION" ]; then
   como_pg "'$bin/initdb' -D '$dir/data' -U postgres -E UTF8 --locale=C.UTF-8 --auth-local=trust --auth-host=scram-sha-256" >"$dir/initdb.log"
 fi
-if ! como_pg "'$bin/pg_ctl' -D '$dir/data' status" >/dev/null 2>&1; then
+if ! como_pg "'$bin/pg_isready' -q -h '$dir' -p $porta"; then
+  # not answering: lock files left by a server that was killed are stale
+  rm -f "$dir/data/postmaster.pid" "$dir/.s.PGSQL.$porta" "$dir/.s.PGSQL.$porta.lock"
   como_pg "'$bin/pg_ctl' -D '$dir/data' -l '$dir/server.log' -w -o \"-p $porta -k '$dir' -c listen_addresses=localhost\" start" >/dev/null
 fi
 

@@ -7,7 +7,7 @@ namespace Modelo.Cadastro
     /// </summary>
     public class CCT
     {
-        public String Id { get; set; }
+        public String Id { get; set; } = "";
         public CSTRT CSTRT { get; set; }
         public String Descricao { get; set; }
         public String Nome { get; set; }

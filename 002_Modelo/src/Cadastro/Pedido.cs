@@ -270,18 +270,17 @@ public class Pedido
 	#region Cabecalho Hierarquia
 
 	/// <summary>
-	/// The child lists in this region have no initializer and start null; callers must assign them
-	/// before adding to or enumerating them.
+	/// The child lists in this region start empty.
 	/// </summary>
-	public List<Financeiro.Conta> Parcelas { get; set; }
+	public List<Financeiro.Conta> Parcelas { get; set; } = new();
 
-	public List<MVDeducao> Deducoes { get; set; }
+	public List<MVDeducao> Deducoes { get; set; } = new();
 
-	public List<MVDespesa> Despesas { get; set; }
+	public List<MVDespesa> Despesas { get; set; } = new();
 
-	public List<MVPeca> Pecas { get; set; }
+	public List<MVPeca> Pecas { get; set; } = new();
 
-	public List<MVLote> Lotes { get; set; }
+	public List<MVLote> Lotes { get; set; } = new();
 
 	public decimal Valor { get; set; } = 0M; // Valor Realmente a ser pago pelo cliente
 
@@ -397,11 +396,11 @@ public class Pedido
 
 	public string CodAgenteOriginal { get; set; } = "";
 
-	public List<PedidoItem> Itens { get; set; }
+	public List<PedidoItem> Itens { get; set; } = new();
 
-	public List<PedidoApontamento> Apontamentos { get; set; }
+	public List<PedidoApontamento> Apontamentos { get; set; } = new();
 
-	public List<PedidoImagem> Imagens { get; set; }
+	public List<PedidoImagem> Imagens { get; set; } = new();
 	/// <summary>
 	/// Untyped option lists, filled elsewhere and left null by every conversion here.
 	/// </summary>

@@ -14,7 +14,7 @@ namespace Modelo.Configuracao
         public String Codigo { get; set; }
         public int Ordem { get; set; }
         public String Nome { get; set; }
-        public Imposto Imposto { get; set; }
+        public Imposto Imposto { get; set; } = new Imposto();
         public String CodTexto { get; set; }
         public String TextoTexto { get; set; }
         public DateTime Data { get; set; }
@@ -25,11 +25,7 @@ namespace Modelo.Configuracao
         public DateTime DataVigenciaInicial { set; get; }
         public DateTime DataVigenciaFinal { set; get; }
         public String SubstituidaPor { get; set; }
-        /// <summary>
-        /// This is a public field, not a property, and has no initializer, so it is null until a
-        /// list is assigned.
-        /// </summary>
-        public List<MVImposto> Impostos;
+        public List<MVImposto> Impostos = new List<MVImposto>();
         public int Item { get; set; }
         public decimal Valor { get; set; }
         public decimal Desconto { get; set; }

@@ -772,6 +772,7 @@ namespace Persistencia.Cadastro
         public static string ConsistirTransportadoraEstado(string x)
         {
             Estado e = new Estado();
+            e.Sigla = x;
 
             string erro = EstadoDAL.Ler(e);
             if (!erro.Equals(""))

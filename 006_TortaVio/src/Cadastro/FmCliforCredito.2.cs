@@ -381,6 +381,8 @@ namespace TortaVio.Cadastro
         {
             try
             {
+                // Filling the grid is not an edit: the cell handlers stand aside meanwhile.
+                emMontagem = true;
                 // The grid is cleared first so notes from a previously shown partner do not
                 // remain.
                 CmAnotacoes.Rows.Clear();
@@ -391,6 +393,7 @@ namespace TortaVio.Cadastro
                     string[] linha = new string[] { anotacao.Numero.ToString(), anotacao.Data.ToString("dd/MM/yyyy"), anotacao.Observacao };
                     CmAnotacoes.Rows.Add(linha);
                 }
+                emMontagem = false;
             }
             catch (Exception erro)
             {

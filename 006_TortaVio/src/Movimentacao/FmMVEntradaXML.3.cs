@@ -355,10 +355,11 @@ namespace TortaVio.Movimentacao
                     vrMercadoriaTotal = vrMercadoriaTotal + item.Valor;
 
                     // The invoice CFOP is the supplier's outgoing code; the item receives its
-                    // registered counterpart code for the entry.
+                    // registered counterpart for the entry, read whole (its destination feeds the tax rules).
                     cfopContraPartida.Codigo = det.prod.CFOP.ToString();
                     CFOPDAL.Ler(cfopContraPartida);
                     item.CFOP.Codigo = cfopContraPartida.ContraPartida;
+                    CFOPDAL.Ler(item.CFOP);
                     item.ImpostoPresumido = det.imposto.vTotTrib??0;
 
                     #endregion

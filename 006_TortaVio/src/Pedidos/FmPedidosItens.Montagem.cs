@@ -10,8 +10,8 @@ namespace TortaVio.Pedidos
     {
         /// <summary>
         /// Builds the columns of the item, tax, expense and deduction grids once, when the form
-        /// loads (the grids do not generate columns). Each MappingName is a property of PedidoItem,
-        /// MVImposto, Despesa or Deducao.
+        /// loads (the grids do not generate columns), and the expense and deduction lines. Each
+        /// MappingName is a property of PedidoItem, MVImposto, Despesa or Deducao.
         /// </summary>
         private void Montagem()
         {
@@ -50,6 +50,12 @@ namespace TortaVio.Pedidos
             GridDeducoes.Columns.Add(new GridNumericColumn() { MappingName = "Base", HeaderText = "Base", Width = 100, Format = "N2" });
             GridDeducoes.Columns.Add(new GridNumericColumn() { MappingName = "Aliquota", HeaderText = "Alíquota", Width = 80, Format = "N4" });
             GridDeducoes.Columns.Add(new GridNumericColumn() { MappingName = "Valor", HeaderText = "Valor", Width = 100, Format = "N2" });
+
+            // One line a registered expense and a deduction type, as the invoice items screen lists
+            // them; MostrarDespesas and MostrarDeducoes fill in the order's values.
+            despesas = Persistencia.Cadastro.DespesaDAL.GetTable();
+            foreach (Tupla tipo in Deducao.Tipos)
+                deducoes.Add(new Deducao { Codigo = tipo.C1, Nome = tipo.C2 });
         }
 
         /// <summary>

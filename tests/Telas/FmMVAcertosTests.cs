@@ -1,0 +1,36 @@
+using System.Linq;
+using System.Windows.Forms;
+using TortaVio.Movimentacao;
+using Xunit;
+
+namespace Tests.Telas
+{
+    /// <summary>The note adjustment screen shows a saved note, its carrier and its item, when opened on its id.</summary>
+    [Collection("Banco")]
+    public class FmMVAcertosTests
+    {
+        public FmMVAcertosTests() => Tela.Prepara();
+
+        [Fact]
+        public void Id_MostraANotaEOsItens()
+        {
+            var produto = Tela.Produto("TSTN03", "Produto do acerto");
+            var nota = FmMVSaidaTests.Nota("SAI", produto);
+            try
+            {
+                using var fm = new FmMVAcertos(nota.Seq);
+                Tela.Abre(fm, () => Tela.Evento(fm, "CmNota_Leave"));
+                Assert.Equal(nota.Numero.ToString(), Tela.Controle<TextBox>(fm, "CmNumero").Text);
+                Assert.Equal("Sem transportadora", Tela.Controle<Control>(fm, "CmTranspNome").Text);
+                var itens = Tela.Controle<DataGridView>(fm, "CmItens");
+                Assert.Equal("Produto do acerto", itens.Rows.Cast<DataGridViewRow>().Single(r => !r.IsNewRow).Cells[2].Value);
+                fm.Close();
+            }
+            finally
+            {
+                FmMVSaidaTests.Remove(nota);
+                Tela.RemoveProduto(produto.Codigo);
+            }
+        }
+    }
+}

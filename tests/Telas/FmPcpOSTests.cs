@@ -1,0 +1,43 @@
+using Modelo.Producao;
+using Persistencia.Producao;
+using Syncfusion.WinForms.DataGrid;
+using System.Linq;
+using System.Windows.Forms;
+using TortaVio.Producao;
+using Xunit;
+
+namespace Tests.Telas
+{
+    /// <summary>The work order screen shows a saved order, with its phases, when its number is entered.</summary>
+    [Collection("Banco")]
+    public class FmPcpOSTests
+    {
+        public FmPcpOSTests() => Tela.Prepara();
+
+        [Fact]
+        public void Numero_MostraAOrdemEAsFases()
+        {
+            var produto = Tela.Produto("TSTM02", "Produto da OS");
+            var os = Tela.OS(produto);
+            try
+            {
+                using var fm = new FmPcpOS();
+                Tela.Abre(fm, () =>
+                {
+                    Tela.Controle<TextBox>(fm, "CmId").Text = os.Id.ToString();
+                    Tela.Evento(fm, "CmNumero_Leave");
+                });
+                Assert.Equal("OS de teste", Tela.Controle<TextBox>(fm, "CmNome").Text);
+                Assert.Equal("Produto da OS", Tela.Controle<Control>(fm, "CmProdutoNome").Text);
+                var fases = Tela.Controle<SfDataGrid>(fm, "GridFases");
+                Assert.Equal("Montagem", ((PcpOSFase)fases.View.Records.Single().Data).Nome);
+                fm.Close();
+            }
+            finally
+            {
+                PcpOSDAL.Excluir(os);
+                Tela.RemoveProduto(produto.Codigo);
+            }
+        }
+    }
+}

@@ -1,0 +1,60 @@
+using System.Linq;
+using System.Windows.Forms;
+using Modelo.Configuracao;
+using Persistencia.Configuracao;
+using Syncfusion.WinForms.DataGrid;
+using Tests.Database;
+using TortaVio.Configuracao;
+using Xunit;
+
+namespace Tests.Telas
+{
+    /// <summary>The tax rules screen lists, on opening, the rules and formulas saved in the database.</summary>
+    [Collection("Banco")]
+    public class FmRegrasImpostosTests
+    {
+        public FmRegrasImpostosTests()
+        {
+            new CadastrosBancoTests();
+            new Modelo.Cadastro.Generico();
+        }
+
+        [Fact]
+        public void Abertura_ListaRegrasEFormulasGravadas()
+        {
+            var imposto = new Imposto { Codigo = "TSTM1", Descricao = "Imposto de teste", CodRegraFiscal = "TSTM1" };
+            var regra = new RegraImposto();
+            // Every condition list "*" (any value), as the screen starts a new rule.
+            foreach (var p in typeof(RegraImposto).GetProperties().Where(p => p.PropertyType == typeof(string)))
+                p.SetValue(regra, "*");
+            (regra.Codigo, regra.Nome, regra.Ordem, regra.CodTexto, regra.Imposto) = ("TSTM1", "Regra de teste", 1, "", imposto);
+            Limpa(regra, imposto);
+            CadastrosBancoTests.Executa("insert into RegrasFiscais (Codigo, Nome) values (@Codigo, 'Regra fiscal de teste')", "TSTM1");
+            ImpostoDAL.Incluir(imposto);
+            RegraImpostoDAL.Incluir(regra);
+            try
+            {
+                using var fm = new FmRegrasImpostos();
+                fm.Show();
+                Application.DoEvents();
+
+                var regras = (SfDataGrid)fm.Controls.Find("CmListaRegras", true)[0];
+                var formulas = (SfDataGrid)fm.Controls.Find("CmListaFormulas", true)[0];
+                Assert.Contains(regras.View.Records, r => ((RegraImposto)r.Data).Nome == "Regra de teste");
+                Assert.Contains(formulas.View.Records, r => ((Imposto)r.Data).Descricao == "Imposto de teste");
+                fm.Close();
+            }
+            finally
+            {
+                Limpa(regra, imposto);
+            }
+        }
+
+        static void Limpa(RegraImposto regra, Imposto imposto)
+        {
+            if (RegraImpostoDAL.Existe(regra.Codigo)) RegraImpostoDAL.Excluir(regra);
+            if (ImpostoDAL.Existe(imposto.Codigo) == "") ImpostoDAL.Excluir(imposto);
+            CadastrosBancoTests.Executa("delete from RegrasFiscais where Codigo = @Codigo", "TSTM1");
+        }
+    }
+}

@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Tests.Database;
+using Xunit;
+
+namespace Tests.Telas
+{
+    /// <summary>
+    /// Opens a screen as the program does, logged in against the test database, and runs a step
+    /// on it. A dialog the screen raises (or an exception its events let through) fails the test
+    /// with its text instead of waiting for a click, unless it is the one notice the step expects.
+    /// </summary>
+    internal static class Tela
+    {
+        internal static void Prepara()
+        {
+            new CadastrosBancoTests();
+            new Modelo.Cadastro.Generico();
+        }
+
+        internal static void Abre(Form fm, Action passo = null, string aviso = null)
+        {
+            var erros = new List<string>();
+            ThreadExceptionEventHandler excecao = (s, e) => erros.Add(e.Exception.ToString());
+            var relogio = new System.Windows.Forms.Timer { Interval = 200 };
+            relogio.Tick += (s, e) =>
+            {
+                foreach (Form aberta in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList())
+                {
+                    erros.Add(aberta.Text + ": " + string.Join(" ", aberta.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Where(c => c.FieldType == typeof(string)).Select(c => c.GetValue(aberta))));
+                    aberta.Close();
+                }
+            };
+            Application.ThreadException += excecao;
+            relogio.Start();
+            try
+            {
+                fm.Show();
+                Application.DoEvents();
+                passo?.Invoke();
+                Application.DoEvents();
+            }
+            finally
+            {
+                relogio.Stop();
+                Application.ThreadException -= excecao;
+            }
+            if (aviso != null)
+                Assert.Contains(aviso, Assert.Single(erros));
+            else
+                Assert.True(erros.Count == 0, string.Join("\n", erros));
+            Assert.False(fm.IsDisposed);
+        }
+
+        /// <summary>A product of the test's own, saved as the product screen does.</summary>
+        internal static Modelo.Cadastro.Produto Produto(string codigo, string nome)
+        {
+            RemoveProduto(codigo);
+            var produto = new Modelo.Cadastro.Produto { Codigo = codigo, Nome = nome, PrecoVenda1 = 2m, CodFornecedor = "1", CodMarca = "1" };
+            produto.Categoria.Id = "1";
+            produto.GrupoPreco.Id = "01";
+            produto.NCM.Codigo = "22021000";
+            produto.Secundario.CodigoSecundario = codigo;
+            produto.Secundario.Nome = nome;
+            var servico = new global::Servico.Cadastro.ProdutoServico();
+            Assert.True(servico.Incluir(produto) != null, servico.Notificacoes.ExibeErros);
+            return produto;
+        }
+
+        internal static void RemoveProduto(string codigo) =>
+            CadastrosBancoTests.Executa("delete from Produtos where Codigo = @Codigo; delete from ProdutosFiliais where Produto = @Codigo; " +
+                "delete from ProdutosCodigos where Codigo = @Codigo", codigo);
+
+        /// <summary>A work order of the test's own making the product in one phase from one input (the product itself).</summary>
+        internal static Modelo.Producao.PcpOS OS(Modelo.Cadastro.Produto produto)
+        {
+            var os = new Modelo.Producao.PcpOS { Nome = "OS de teste", Descricao = "", CodFilial = "01", Quantidade = 3, Status = "IN" };
+            os.Produto.Codigo = produto.Codigo;
+            var fase = new Modelo.Producao.PcpOSFase { CodFase = "01", Nome = "Montagem", Descricao = "Fase", Quantidade = 3, CodCCusto = "01", Destino = "E", Status = "IN" };
+            fase.Produto.Codigo = produto.Codigo;
+            var insumo = new Modelo.Producao.PcpOSInsumo { CodCCusto = "01", Texto = "Insumo do teste" };
+            insumo.Produto.Codigo = produto.Codigo;
+            insumo.QuantidadeConsumidaPrevista = 6;
+            fase.Insumos.Add(insumo);
+            os.Fases.Add(fase);
+            global::Persistencia.Producao.PcpOSDAL.Incluir(os);
+            return os;
+        }
+
+        /// <summary>Runs one of the screen's event handlers, as its control would.</summary>
+        internal static void Evento(Form fm, string metodo) =>
+            fm.GetType().GetMethod(metodo, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance)
+                .Invoke(fm, new object[] { null, EventArgs.Empty });
+
+        internal static T Controle<T>(Form fm, string nome) where T : Control => (T)fm.Controls.Find(nome, true).First();
+    }
+}
