@@ -38,7 +38,7 @@ namespace Modelo.Cadastro
             new("S", "Serviço")
         };
 
-        public String Codigo { get; set; }
+        public String Codigo { get; set; } = "";
 
         public String Nome { get; set; }
        

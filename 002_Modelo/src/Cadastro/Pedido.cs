@@ -42,7 +42,7 @@ public class Pedido
 
 	public string FormaEntrega { get; set; } = ""; // { normal, etiqueta } tag et
 
-	public string Status { get; set; } = "";
+	public string Status { get; set; } = "A";
 
 	public string StatusNome { get; set; } = "";
 

@@ -20,9 +20,9 @@ namespace Modelo.Comercial
         };
 
         public int Id { get; set; }
-        public Cadastro.Filial? Filial { get; set; }
-        public Cadastro.CliFor? Cliente { get; set; }
-        public Cadastro.CCusto? CCusto { get; set; }
+        public Cadastro.Filial? Filial { get; set; } = new();
+        public Cadastro.CliFor? Cliente { get; set; } = new();
+        public Cadastro.CCusto? CCusto { get; set; } = new();
         public int DiaFaturamento { get; set; }
         /// <summary>
         /// Default is DateTime.MinValue when never set, since no initializer is given.
@@ -51,12 +51,11 @@ namespace Modelo.Comercial
         public string? Objeto { get; set; }
 
         /// <summary>
-        /// Public fields that stay null until loaded, so readers must check for null before use; an
-        /// empty list and null are not the same here.
+        /// Public fields that start empty and are filled when the contract is read.
         /// </summary>
-        public List<ContratoItem>? Itens;
-        public List<ContratoAditivo>? Aditivos;
-        public List<ContratoAnexo>? Anexos;
-        public List<ContratoVerbas>? Verbas;
+        public List<ContratoItem>? Itens = new();
+        public List<ContratoAditivo>? Aditivos = new();
+        public List<ContratoAnexo>? Anexos = new();
+        public List<ContratoVerbas>? Verbas = new();
     }
 }

@@ -65,19 +65,18 @@ namespace Modelo.Comercial
 
     }
     /// <summary>
-    /// Unlike the other contract classes, nothing here has an initialiser. Locados and Series are
-    /// set to null explicitly and Itens is left null, so callers must check the lists for null
-    /// before iterating or adding to them.
+    /// Locados and Series are set to null explicitly, so callers must check them for null before
+    /// iterating or adding to them; Itens, CCusto and the products start empty.
     /// </summary>
     public class ContratoItem
     {
         public List<ContratoProdutoLocado> Locados = null;
         public List<ContratoSerie> Series = null;
-        public List<ContratoMV> Itens;
+        public List<ContratoMV> Itens = new();
 
         public int Item { get; set; }
-        public Cadastro.CCusto CCusto { get; set; }
-        public Cadastro.Produto Produto { get; set; }
+        public Cadastro.CCusto CCusto { get; set; } = new();
+        public Cadastro.Produto Produto { get; set; } = new();
         public string Descricao { get; set; }
         public string Texto { get; set; }
         public string TextoNota { get; set; }
@@ -94,7 +93,7 @@ namespace Modelo.Comercial
             get { return vw; }
             set { vw = value; }
         }
-        public Cadastro.Produto ProdutoLocado { get; set; }
+        public Cadastro.Produto ProdutoLocado { get; set; } = new();
         public string CodCPG { get; set; }
 
         public int DiaFaturamento { get; set; }
