@@ -16,7 +16,9 @@ namespace Tests.Database
     [Collection("Banco")]
     public class CadastrosBancoTests
     {
-        internal const string Conexao = "Data Source=localhost,55432;Initial Catalog=tortavio;User ID=tortavio;Password=tortavio";
+        /// <summary>The database that start.sh starts: its port is $TORTAVIO_PGPORT, 55432 by default.</summary>
+        internal static readonly string Conexao = "Data Source=localhost," + (Environment.GetEnvironmentVariable("TORTAVIO_PGPORT") ?? "55432") +
+            ";Initial Catalog=tortavio;User ID=tortavio;Password=tortavio";
 
         /// <summary>As Program.Main starts: the shared settings, the connection string, then the
         /// seeded user's login.</summary>

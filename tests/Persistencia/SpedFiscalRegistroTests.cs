@@ -16,7 +16,7 @@ public class SpedFiscalRegistroTests
     [Fact]
     public void RegistroK200GravadoPeloDalVoltaNaMesmaLinhaSped()
     {
-        RegraNegocio.Conexao = "Data Source=localhost,55432;Initial Catalog=tortavio;User ID=tortavio;Password=tortavio";
+        RegraNegocio.Conexao = Tests.Database.CadastrosBancoTests.Conexao;
         var doArquivo = new RegistroK200
         {
             DtEst = new DateTime(2024, 1, 31),

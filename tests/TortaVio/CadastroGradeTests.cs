@@ -16,7 +16,7 @@ namespace Tests.TortaVio;
 [Collection("Banco")]
 public class CadastroGradeTests
 {
-    const string Conexao = "Data Source=localhost,55432;Initial Catalog=tortavio;User ID=tortavio;Password=tortavio";
+    static readonly string Conexao = Tests.Database.CadastrosBancoTests.Conexao;
 
     static void Limpa()
     {

@@ -14,7 +14,7 @@ namespace Tests.TortaVio;
 [Collection("Banco")]
 public class PesquisaTests
 {
-    const string Conexao = "Data Source=localhost,55432;Initial Catalog=tortavio;User ID=tortavio;Password=tortavio";
+    static readonly string Conexao = Tests.Database.CadastrosBancoTests.Conexao;
 
     static void Executa(string sql, params (string, object)[] parametros)
     {
