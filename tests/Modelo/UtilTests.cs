@@ -7,6 +7,7 @@ using Modelo._Util;
 using Modelo._Util.Enums;
 using Modelo.Cadastro;
 using Modelo.Pesquisa;
+using Persistencia.Cadastro;
 using Xunit;
 
 namespace Tests.ModeloUtil;
@@ -87,6 +88,21 @@ public class UtilTests : IDisposable
         Assert.NotEqual("", Util.ConsistirNum("12a"));
         // With no limits given, any whole number passes, even a long protocol number.
         Assert.Equal("", Util.ConsistirNum("135240000000001"));
+    }
+
+    [Fact]
+    public void ProductChecksAcceptNumbersAsTheProgramWritesThem()
+    {
+        // Values read back from DECIMAL(18,4) keep their scale, and FmProdutos shows "N4": only
+        // decimals that matter count, and thousands separators only in their places.
+        Assert.Equal("", ProdutoDAL.ConsistirFracao("0,0000"));
+        Assert.NotEqual("", ProdutoDAL.ConsistirFracao("1,5"));
+        Assert.NotEqual("", ProdutoDAL.ConsistirFracao("9"));
+        Assert.Equal("", ProdutoDAL.ConsistirQMaxima("9.999.999,0000"));
+        Assert.Equal("", ProdutoDAL.ConsistirQMaxima("10,000000000000"));
+        Assert.NotEqual("", ProdutoDAL.ConsistirQMaxima("44,50001"));
+        Assert.NotEqual("", ProdutoDAL.ConsistirQMaxima("99.99,5"));
+        Assert.NotEqual("", ProdutoDAL.ConsistirQMaxima("1,000.5"));
     }
 
     [Fact]

@@ -460,21 +460,24 @@ namespace Modelo._Util
         #region Consistências
 
         /// <summary>
-        /// "" when the text is a number with at most decimais decimals between minimo and maximo;
-        /// otherwise a message. The text is read in the current culture (as decimal.ToString
-        /// writes it), so with 0 decimals it is a whole number that int.Parse accepts.
+        /// "" when the text is a number with at most decimais decimals that matter (trailing zeros
+        /// do not count) between minimo and maximo; otherwise a message. The text is read in the
+        /// current culture as decimal.ToString and the "N" formats write it, thousands separators
+        /// in their places: "0,0000" and "9.999.999,0000" pass with 0 decimals, "12.5" does not.
         /// </summary>
         public static string ConsistirNum(string x, int decimais = 0, decimal minimo = decimal.MinValue, decimal maximo = decimal.MaxValue)
         {
             if (StringVaziaNulaEmBranco(x)) return "Número não informado. " + Environment.NewLine;
             string texto = x.Trim();
             NumberFormatInfo nfi = CultureInfo.CurrentCulture.NumberFormat;
-            var estilo = decimais > 0 ? NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint : NumberStyles.AllowLeadingSign;
+            var estilo = NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowThousands;
             if (!decimal.TryParse(texto, estilo, nfi, out decimal valor))
                 return "Número inválido. " + x + Environment.NewLine;
             int posicao = texto.LastIndexOf(nfi.NumberDecimalSeparator, StringComparison.Ordinal);
-            int casas = posicao < 0 ? 0 : texto.Length - posicao - nfi.NumberDecimalSeparator.Length;
-            if (casas > decimais)
+            string inteira = posicao < 0 ? texto : texto.Substring(0, posicao);
+            if (inteira.Contains(nfi.NumberGroupSeparator) && inteira != decimal.Truncate(valor).ToString("N0", nfi))
+                return "Número inválido. " + x + Environment.NewLine;
+            if (decimal.Round(valor, decimais) != valor)
                 return "Número com mais de " + decimais + " casas decimais. " + x + Environment.NewLine;
             if (valor < minimo || valor > maximo)
                 return "Número fora da faixa de " + minimo + " a " + maximo + ". " + x + Environment.NewLine;
