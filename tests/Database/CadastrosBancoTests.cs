@@ -4,6 +4,7 @@ using Microsoft.Data.SqlClient;
 using Modelo.Cadastro;
 using Modelo.Configuracao;
 using Persistencia.Cadastro;
+using Persistencia.Configuracao;
 using Servico.Cadastro;
 using Xunit;
 
@@ -163,6 +164,21 @@ namespace Tests.Database
             Assert.Equal("UNID", lido.Unidade);
             // one stock row per branch, written by position (insert ... select from Filiais)
             Assert.Equal("01", Assert.Single(lido.ProdutosFiliais).CodFilial);
+        }
+
+        [Fact]
+        public void ParcelamentoExpresso_TaxasSomam100()
+        {
+            // The seeded cash condition AVDIN is of type "E"; the caller gives the day offsets.
+            var cpg = new CondicaoPagamento { Codigo = "AVDIN", ValorDebito = 100m, CondicaoExpressa = new[] { 0, 30, 60 } };
+            var parcelas = new System.Collections.Generic.List<Modelo.Financeiro.Conta>();
+
+            Assert.True(RegraCreditoDAL.Calcular(cpg, parcelas));
+
+            Assert.Equal(new[] { 33.34m, 33.33m, 33.33m }, parcelas.Select(p => p.Taxa));
+            Assert.Equal("", PedidoDAL.ConsistirSomaTaxasParcela(parcelas));
+            Assert.All(parcelas, p => Assert.Equal("", PedidoDAL.ConsistirTaxaParcela(p.Taxa.ToString())));
+            Assert.Equal(100m, parcelas.Sum(p => p.Valor));
         }
     }
 }

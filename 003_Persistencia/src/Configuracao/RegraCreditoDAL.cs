@@ -846,8 +846,8 @@ namespace Persistencia.Configuracao
                                 break;
                             }
                             decimal taxa, acumulado;
-                            // Each row takes an equal fraction, 1/max, not a percentage. With max
-                            // = 3 that is 0.3333…, while the other cases store 0–100 in Taxa.
+                            // Each row takes an equal fraction, 1/max, of the value; Taxa stores it
+                            // as a percentage with 2 decimals, as the other cases store 0–100.
                             taxa = 1;
                             taxa = taxa / max;
                             acumulado = 0;
@@ -855,7 +855,7 @@ namespace Persistencia.Configuracao
                             {
                                 Conta c = new Conta();
                                 c.Parcela = i + 1;
-                                c.Taxa = taxa;
+                                c.Taxa = Util.Truncar(taxa * 100, 2);
                                 // Due dates are DataBase plus each offset in days, in the order
                                 // given. Weekends are not moved here, unlike the "P" case.
                                 c.DataVencimento = cpg.DataBase.AddDays(cpg.CondicaoExpressa[i]);
@@ -874,6 +874,9 @@ namespace Persistencia.Configuracao
                                 parcelas.Add(c);
                                 acumulado += c.Valor;
                             }
+                            // The first row takes what truncation leaves of 100 percent: 33.34,
+                            // 33.33 and 33.33 for max = 3.
+                            parcelas[0].Taxa += 100 - parcelas[0].Taxa * max;
                             // When truncation leaves a gap, the first row's Valor and ValorBruto
                             // are overwritten. The closing check after the switch then adjusts
                             // Valor again against the ValorBruto total.
