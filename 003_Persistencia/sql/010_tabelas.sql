@@ -37,7 +37,7 @@ CREATE TABLE BalancosColetas (
     SaldoNaAplicacao DECIMAL(18,4) NULL,
     DataColeta DATETIME NULL,
     Balanco VARCHAR(MAX) NULL,
-    Diferenca VARCHAR(MAX) NULL
+    Diferenca DECIMAL(18,4) NULL
 );
 
 CREATE TABLE BalancosLotes (
@@ -131,21 +131,21 @@ CREATE TABLE Canais (
 
 CREATE TABLE CanaisCategorias (
     Canal VARCHAR(MAX) NULL,
-    Id BIGINT NULL,
+    Id VARCHAR(MAX) NULL,
     Nome VARCHAR(MAX) NULL,
     CategoriaInterna VARCHAR(MAX) NULL
 );
 
 CREATE TABLE CanaisCPGs (
     Canal VARCHAR(MAX) NULL,
-    Id BIGINT NULL,
+    Id VARCHAR(MAX) NULL,
     Nome VARCHAR(MAX) NULL,
     CPGInterna VARCHAR(MAX) NULL
 );
 
 CREATE TABLE CanaisMarcas (
     Canal VARCHAR(MAX) NULL,
-    Id BIGINT NULL,
+    Id VARCHAR(MAX) NULL,
     Nome VARCHAR(MAX) NULL,
     MarcaInterna VARCHAR(MAX) NULL
 );
@@ -159,13 +159,13 @@ CREATE TABLE CanaisProdutos (
     Categoria VARCHAR(MAX) NULL,
     Marca VARCHAR(MAX) NULL,
     Status VARCHAR(MAX) NULL,
-    SaldoInicial VARCHAR(MAX) NULL,
+    SaldoInicial DECIMAL(18,4) NULL,
     SaldoDisponivel DECIMAL(18,4) NULL,
-    SaldoMinimoAlerta VARCHAR(MAX) NULL,
+    SaldoMinimoAlerta DECIMAL(18,4) NULL,
     Precificacao VARCHAR(MAX) NULL,
-    PrecoReferencia VARCHAR(MAX) NULL,
-    PrecoDireto VARCHAR(MAX) NULL,
-    PrecoPromocao VARCHAR(MAX) NULL,
+    PrecoReferencia DECIMAL(18,4) NULL,
+    PrecoDireto DECIMAL(18,4) NULL,
+    PrecoPromocao DECIMAL(18,4) NULL,
     InicioPromocao VARCHAR(MAX) NULL,
     FimPromocao VARCHAR(MAX) NULL,
     PesoLiquido DECIMAL(18,4) NULL,
@@ -252,7 +252,7 @@ CREATE TABLE CatCredito (
 );
 
 CREATE TABLE CCT (
-    Id BIGINT NULL,
+    Id VARCHAR(MAX) NULL,
     CSTRT VARCHAR(MAX) NULL,
     Descricao VARCHAR(MAX) NULL,
     Nome VARCHAR(MAX) NULL,
@@ -419,22 +419,22 @@ CREATE TABLE CNABContratos (
     Observacao VARCHAR(MAX) NULL,
     Agencia VARCHAR(MAX) NULL,
     AgenciaDV VARCHAR(MAX) NULL,
-    Conta INT NULL,
+    Conta VARCHAR(MAX) NULL,
     ContaDV VARCHAR(MAX) NULL,
     CarteiraPadrao VARCHAR(MAX) NULL,
     VariacaoCarteiraPadrao VARCHAR(MAX) NULL,
-    TipoCarteiraPadrao VARCHAR(MAX) NULL,
-    FormaCadastramento VARCHAR(MAX) NULL,
-    TipoImpressao VARCHAR(MAX) NULL,
+    TipoCarteiraPadrao DECIMAL(18,4) NULL,
+    FormaCadastramento DECIMAL(18,4) NULL,
+    TipoImpressao DECIMAL(18,4) NULL,
     CodCliente VARCHAR(MAX) NULL,
     CodClienteDV VARCHAR(MAX) NULL,
     CodTransmissao VARCHAR(MAX) NULL,
     PercMulta DECIMAL(18,4) NULL,
-    PercMora VARCHAR(MAX) NULL,
+    PercMora DECIMAL(18,4) NULL,
     Instrucao01 VARCHAR(MAX) NULL,
     Instrucao02 VARCHAR(MAX) NULL,
     Instrucao03 VARCHAR(MAX) NULL,
-    DiasProtesto VARCHAR(MAX) NULL,
+    DiasProtesto DECIMAL(18,4) NULL,
     NumeroExterno INT NULL,
     NumeroRemessa VARCHAR(MAX) NULL,
     DiasParaBaixar VARCHAR(MAX) NULL
@@ -701,8 +701,8 @@ CREATE TABLE ContasApontamentos (
     MotivoAtual VARCHAR(MAX) NULL,
     DataVencimentoAnterior VARCHAR(MAX) NULL,
     DataVencimentoAtual VARCHAR(MAX) NULL,
-    ValorAnterior VARCHAR(MAX) NULL,
-    ValorAtual VARCHAR(MAX) NULL,
+    ValorAnterior DECIMAL(18,4) NULL,
+    ValorAtual DECIMAL(18,4) NULL,
     Numero INT IDENTITY(1,1) PRIMARY KEY
 );
 
@@ -732,8 +732,9 @@ CREATE TABLE ContContasVinculadas (
     Agente VARCHAR(MAX) NULL,
     Especie VARCHAR(MAX) NULL,
     Plano VARCHAR(MAX) NULL,
-    Conta INT NULL,
-    ContaSintetica VARCHAR(MAX) NULL
+    Conta VARCHAR(MAX) NULL,
+    ContaSintetica VARCHAR(MAX) NULL,
+    Codigo VARCHAR(MAX) NULL
 );
 
 CREATE TABLE ContLancamentos (
@@ -771,7 +772,7 @@ CREATE TABLE Contratos (
     Status VARCHAR(MAX) NULL,
     Tipo VARCHAR(MAX) NULL,
     Texto VARCHAR(MAX) NULL,
-    Numero INT NULL,
+    Numero VARCHAR(MAX) NULL,
     Data DATETIME NULL,
     DataVigenciaInicial DATETIME NULL,
     DataVigenciaFinal DATETIME NULL,
@@ -915,7 +916,7 @@ CREATE TABLE Cpg (
 
 CREATE TABLE CPGParcelas (
     Codigo VARCHAR(MAX) NULL,
-    Parcela INT NULL,
+    Parcela VARCHAR(MAX) NULL,
     FormaContagem VARCHAR(MAX) NULL,
     Dias INT NULL,
     Taxa DECIMAL(18,4) NULL,
@@ -960,7 +961,7 @@ CREATE TABLE CRMAgendas (
 );
 
 CREATE TABLE CRMAssuntos (
-    Id BIGINT NULL,
+    Id VARCHAR(MAX) NULL,
     Nome VARCHAR(MAX) NULL,
     Categoria VARCHAR(MAX) NULL,
     Descricao VARCHAR(MAX) NULL,
@@ -984,13 +985,13 @@ CREATE TABLE CRMAtendimentos (
 );
 
 CREATE TABLE CRMAtividades (
-    Id BIGINT NULL,
+    Id VARCHAR(MAX) NULL,
     Nome VARCHAR(MAX) NULL,
     Categoria VARCHAR(MAX) NULL
 );
 
 CREATE TABLE CRMCategorias (
-    Id BIGINT NULL,
+    Id VARCHAR(MAX) NULL,
     Nome VARCHAR(MAX) NULL,
     Categoria VARCHAR(MAX) NULL
 );
@@ -1069,7 +1070,7 @@ CREATE TABLE CST (
 );
 
 CREATE TABLE CSTRT (
-    Id BIGINT NULL,
+    Id VARCHAR(MAX) NULL,
     Descricao VARCHAR(MAX) NULL,
     Finalidade VARCHAR(MAX) NULL
 );
@@ -1120,9 +1121,7 @@ CREATE TABLE Especies (
     MeioDestino VARCHAR(MAX) NULL,
     FlagPagamento VARCHAR(MAX) NULL,
     FlagRecebimento VARCHAR(MAX) NULL,
-    Tipo VARCHAR(MAX) NULL,
-    Usuario VARCHAR(MAX) NULL,
-    Numero INT IDENTITY(1,1) PRIMARY KEY
+    Tipo VARCHAR(MAX) NULL
 );
 
 CREATE TABLE Estados (
@@ -1145,7 +1144,7 @@ CREATE TABLE FiliaisRateios (
 
 CREATE TABLE FormasEntregas (
     Nome VARCHAR(MAX) NULL,
-    Id BIGINT NULL,
+    Id VARCHAR(MAX) NULL,
     CifFob VARCHAR(MAX) NULL
 );
 
@@ -1296,6 +1295,17 @@ CREATE TABLE LFCodObrigacoes (
     Descricao VARCHAR(MAX) NULL
 );
 
+CREATE TABLE LFGuiasDAE (
+    NumDAE VARCHAR(MAX) NULL,
+    NumProcesso VARCHAR(MAX) NULL,
+    IndProcesso VARCHAR(MAX) NULL,
+    DescProcesso VARCHAR(MAX) NULL,
+    CodObservacao VARCHAR(MAX) NULL,
+    TipoImposto VARCHAR(MAX) NULL,
+    Data DATETIME NULL,
+    Filial VARCHAR(MAX) NULL
+);
+
 CREATE TABLE LFGuiasImpostos (
     Filial VARCHAR(MAX) NULL,
     TipoImposto VARCHAR(MAX) NULL,
@@ -1311,9 +1321,21 @@ CREATE TABLE LFGuiasImpostos (
     TxtComplementar VARCHAR(MAX) NULL
 );
 
+CREATE TABLE LFObservacoes (
+    Descricao VARCHAR(MAX) NULL,
+    Codigo VARCHAR(MAX) NULL
+);
+
 CREATE TABLE LFTextos (
     Codigo VARCHAR(MAX) NULL,
     Descricao VARCHAR(MAX) NULL
+);
+
+CREATE TABLE LFValoresDeclaratorios (
+    Codigo VARCHAR(MAX) NULL,
+    Data DATETIME NULL,
+    Descricao VARCHAR(MAX) NULL,
+    Valor DECIMAL(18,4) NULL
 );
 
 CREATE TABLE LoginsUsuarios (
@@ -1334,7 +1356,7 @@ CREATE TABLE MarcasFornecedores (
 );
 
 CREATE TABLE MarmoProdutos (
-    Id BIGINT NULL,
+    Id VARCHAR(MAX) NULL,
     Produto VARCHAR(MAX) NULL,
     Nome VARCHAR(MAX) NULL,
     Preco DECIMAL(18,4) NULL,
@@ -1467,9 +1489,9 @@ CREATE TABLE MemoriaAPI (
 );
 
 CREATE TABLE Memorias (
-    Id BIGINT NULL,
+    Id VARCHAR(MAX) NULL,
     Usuario VARCHAR(MAX) NULL,
-    Valor DECIMAL(18,4) NULL
+    Valor VARCHAR(MAX) NULL
 );
 
 CREATE TABLE MenusFavoritos (
@@ -1610,7 +1632,8 @@ CREATE TABLE Mv (
     DataSaida DATETIME NULL,
     Estatus VARCHAR(MAX) NULL,
     Clifor VARCHAR(MAX) NULL,
-    Produtos VARCHAR(MAX) NULL
+    Produtos VARCHAR(MAX) NULL,
+    TextoInfFisco VARCHAR(MAX) NULL
 );
 
 CREATE TABLE MVCce (
@@ -1712,6 +1735,17 @@ CREATE TABLE MVDinamica (
     Mensagem VARCHAR(MAX) NULL
 );
 
+CREATE TABLE MVFormContingencia (
+    Serie VARCHAR(MAX) NULL,
+    NumInicFormSeg VARCHAR(MAX) NULL,
+    NumFinFormSeg VARCHAR(MAX) NULL,
+    Autorizacao VARCHAR(MAX) NULL,
+    Dispositivo VARCHAR(MAX) NULL,
+    Inutilizado VARCHAR(MAX) NULL,
+    DataConting VARCHAR(MAX) NULL,
+    Filial VARCHAR(MAX) NULL
+);
+
 CREATE TABLE MVImagens (
     SeqNota INT NULL,
     Imagem INT NULL
@@ -1764,7 +1798,9 @@ CREATE TABLE MVImpostosAjustes (
 );
 
 CREATE TABLE MVInformacoesAdicionais (
-    SeqNota INT NULL
+    SeqNota INT NULL,
+    CodTextoFisco VARCHAR(MAX) NULL,
+    TextoInfFisco VARCHAR(MAX) NULL
 );
 
 CREATE TABLE MVInternos (
@@ -2324,12 +2360,14 @@ CREATE TABLE PatBens (
     Produto VARCHAR(MAX) NULL,
     Descricao VARCHAR(MAX) NULL,
     Codigo VARCHAR(MAX) NULL,
+    Caracteristica VARCHAR(MAX) NULL,
+    DataBaixa DATETIME NULL,
+    VrVenda DECIMAL(18,4) NULL,
+    Agregador VARCHAR(MAX) NULL,
     Filial VARCHAR(MAX) NULL,
     Localizacao VARCHAR(MAX) NULL,
     Grupo VARCHAR(MAX) NULL,
-    Agregador VARCHAR(MAX) NULL,
     NumPatrimonio VARCHAR(MAX) NULL,
-    Caracteristica VARCHAR(MAX) NULL,
     Observacao VARCHAR(MAX) NULL,
     Seguradora VARCHAR(MAX) NULL,
     VrSegurado DECIMAL(18,4) NULL,
@@ -2337,19 +2375,47 @@ CREATE TABLE PatBens (
     DataVencimentoSeguro DATETIME NULL,
     Responsavel VARCHAR(MAX) NULL,
     DataResponsavel DATETIME NULL,
-    DataBaixa DATETIME NULL,
     MotivoBaixa VARCHAR(MAX) NULL,
     VrCompra VARCHAR(MAX) NULL,
-    VrVenda DECIMAL(18,4) NULL,
     Grafico VARCHAR(MAX) NULL
 );
 
+CREATE TABLE PatBensAvaliacoes (
+    MesesVida INT NULL,
+    Bem VARCHAR(MAX) NULL,
+    Tipo VARCHAR(MAX) NULL
+);
+
 CREATE TABLE PatBensCIAP (
-    NfeUnidItem VARCHAR(MAX) NULL
+    NfeUnidItem VARCHAR(MAX) NULL,
+    CodigoSped VARCHAR(MAX) NULL,
+    QteParcelas VARCHAR(MAX) NULL,
+    VrICMS VARCHAR(MAX) NULL,
+    VrICMSST VARCHAR(MAX) NULL,
+    VrICMSFrete VARCHAR(MAX) NULL,
+    VrICMSDif VARCHAR(MAX) NULL,
+    TipoMov VARCHAR(MAX) NULL,
+    NFESerie VARCHAR(MAX) NULL,
+    NFENumero VARCHAR(MAX) NULL,
+    NFEChave VARCHAR(MAX) NULL,
+    NFEData VARCHAR(MAX) NULL,
+    NFEItem VARCHAR(MAX) NULL,
+    Bem VARCHAR(MAX) NULL
 );
 
 CREATE TABLE PatBensCIAPCalc (
-    Natureza VARCHAR(MAX) NULL
+    Natureza VARCHAR(MAX) NULL,
+    Data DATETIME NULL,
+    Seq INT NULL,
+    Filial VARCHAR(MAX) NULL
+);
+
+CREATE TABLE PatBensCIAPMov (
+    Tipo VARCHAR(MAX) NULL,
+    Parcela INT NULL,
+    VrParcela VARCHAR(MAX) NULL,
+    Bem VARCHAR(MAX) NULL,
+    SeqCiapCalc VARCHAR(MAX) NULL
 );
 
 CREATE TABLE PatBensDepreciacoes (
@@ -2389,8 +2455,8 @@ CREATE TABLE PatResponsaveis (
 CREATE TABLE PcpAjustes (
     Seq INT IDENTITY(1,1) PRIMARY KEY,
     Codigo VARCHAR(MAX) NULL,
-    QuantidadeInf VARCHAR(MAX) NULL,
-    QuantidadeSup VARCHAR(MAX) NULL,
+    QuantidadeInf DECIMAL(18,4) NULL,
+    QuantidadeSup DECIMAL(18,4) NULL,
     FatorAjuste DECIMAL(18,4) NULL
 );
 
@@ -2418,7 +2484,7 @@ CREATE TABLE PcpCQFormularios (
     Elaborado VARCHAR(MAX) NULL,
     Revisado VARCHAR(MAX) NULL,
     Aprovado VARCHAR(MAX) NULL,
-    Versao INT NULL
+    Versao VARCHAR(MAX) NULL
 );
 
 CREATE TABLE PcpCQLaudos (
@@ -2481,7 +2547,7 @@ CREATE TABLE PcpEngenhariasInsumos (
     Produto VARCHAR(MAX) NULL,
     Fase VARCHAR(MAX) NULL,
     ProdutoUsado VARCHAR(MAX) NULL,
-    Ordem INT NULL,
+    Ordem VARCHAR(MAX) NULL,
     Quantidade DECIMAL(18,4) NULL,
     FlagQVariavel VARCHAR(MAX) NULL,
     Origem VARCHAR(MAX) NULL,
@@ -2519,7 +2585,7 @@ CREATE TABLE PcpMVOperadores (
 );
 
 CREATE TABLE PcpOperadores (
-    Id BIGINT NULL,
+    Id VARCHAR(MAX) NULL,
     Nome VARCHAR(MAX) NULL,
     Funcao VARCHAR(MAX) NULL,
     PercComissao DECIMAL(18,4) NULL
@@ -2567,7 +2633,7 @@ CREATE TABLE PcpOrcamentosApontamentos (
 CREATE TABLE PcpOrcamentosInsumos (
     Produto VARCHAR(MAX) NULL,
     NomeProduto VARCHAR(MAX) NULL,
-    Ordem INT NULL,
+    Ordem VARCHAR(MAX) NULL,
     Quantidade DECIMAL(18,4) NULL,
     QuantidadeTerc DECIMAL(18,4) NULL,
     QuantidadeOriginal DECIMAL(18,4) NULL,
@@ -2578,16 +2644,16 @@ CREATE TABLE PcpOrcamentosInsumos (
 CREATE TABLE PcpOS (
     Produto VARCHAR(MAX) NULL,
     Numero INT IDENTITY(1,1) PRIMARY KEY,
+    DataInicio DATETIME NULL,
+    DataTermino DATETIME NULL,
     Nome VARCHAR(MAX) NULL,
     Descricao VARCHAR(MAX) NULL,
     Filial VARCHAR(MAX) NULL,
-    DataInicio DATETIME NULL,
-    DataTermino DATETIME NULL,
     DataPrevInicio DATETIME NULL,
     DataPrevTermino DATETIME NULL,
     Quantidade DECIMAL(18,4) NULL,
     Status VARCHAR(MAX) NULL,
-    Ordem INT NULL,
+    Ordem VARCHAR(MAX) NULL,
     Modelo VARCHAR(MAX) NULL,
     Lote VARCHAR(MAX) NULL,
     Posicao VARCHAR(MAX) NULL
@@ -2620,7 +2686,7 @@ CREATE TABLE PcpOSFases (
     QProduzida DECIMAL(18,4) NULL,
     QNConformidade DECIMAL(18,4) NULL,
     MotivoNC VARCHAR(MAX) NULL,
-    Ordem INT NULL,
+    Ordem VARCHAR(MAX) NULL,
     Status VARCHAR(MAX) NULL,
     DataInicio DATETIME NULL,
     DataTermino DATETIME NULL,
@@ -2634,14 +2700,14 @@ CREATE TABLE PcpOSInsumos (
     CCusto VARCHAR(MAX) NULL,
     Produto VARCHAR(MAX) NULL,
     SeqFase INT NULL,
-    Ordem INT NULL,
+    Ordem VARCHAR(MAX) NULL,
     QPrevista DECIMAL(18,4) NULL,
     CustoPrevisto DECIMAL(18,4) NULL,
     QFixada DECIMAL(18,4) NULL,
     IndicePerda DECIMAL(18,4) NULL,
     Origem VARCHAR(MAX) NULL,
     QReal DECIMAL(18,4) NULL,
-    CustoReal VARCHAR(MAX) NULL
+    CustoReal DECIMAL(18,4) NULL
 );
 
 CREATE TABLE PcpOSModelos (
@@ -2682,7 +2748,7 @@ CREATE TABLE PcpPosicoes (
 );
 
 CREATE TABLE PDVs (
-    Id BIGINT NULL,
+    Id VARCHAR(MAX) NULL,
     Filial VARCHAR(MAX) NULL,
     Numero INT NULL,
     Descricao VARCHAR(MAX) NULL,
@@ -3191,7 +3257,7 @@ CREATE TABLE ReceitasTipos (
 
 CREATE TABLE Recentes (
     Codigo VARCHAR(MAX) NULL,
-    Valor DECIMAL(18,4) NULL,
+    Valor VARCHAR(MAX) NULL,
     Usuario VARCHAR(MAX) NULL,
     Funcionalidade VARCHAR(MAX) NULL,
     Nome VARCHAR(MAX) NULL
@@ -3341,7 +3407,7 @@ CREATE TABLE RegrasCST (
     Fato VARCHAR(MAX) NULL,
     Imposto VARCHAR(MAX) NULL,
     CST VARCHAR(MAX) NULL,
-    Ordem INT NULL,
+    Ordem VARCHAR(MAX) NULL,
     Nome VARCHAR(MAX) NULL,
     AgenteI VARCHAR(MAX) NULL,
     AgenteS VARCHAR(MAX) NULL,
@@ -3496,7 +3562,7 @@ CREATE TABLE RegrasPrecos (
 );
 
 CREATE TABLE RegrasQualidade (
-    Base DECIMAL(18,4) NULL,
+    Base VARCHAR(MAX) NULL,
     Codigo VARCHAR(MAX) NULL,
     Ordem INT NULL,
     Nome VARCHAR(MAX) NULL,
@@ -3584,7 +3650,7 @@ CREATE TABLE RegrasTributacoesPDV (
     AliquotaCOFINS DECIMAL(18,4) NULL,
     CstCofins VARCHAR(MAX) NULL,
     CodTributacaoLista VARCHAR(MAX) NULL,
-    Id BIGINT NULL,
+    Id VARCHAR(MAX) NULL,
     Nome VARCHAR(MAX) NULL,
     FiliaisLista VARCHAR(MAX) NULL,
     TributadoICMS VARCHAR(MAX) NULL,
@@ -4910,7 +4976,7 @@ CREATE TABLE SpfRegC116 (
     NR_SAT VARCHAR(MAX) NULL,
     CHV_CFE VARCHAR(MAX) NULL,
     NUM_CFE VARCHAR(MAX) NULL,
-    DT_DOC DATETIME NULL,
+    DT_DOC VARCHAR(MAX) NULL,
     ID BIGINT IDENTITY(1,1) PRIMARY KEY
 );
 
@@ -5596,7 +5662,7 @@ CREATE TABLE SpfRegC470 (
     REG VARCHAR(MAX) NULL,
     COD_ITEM VARCHAR(MAX) NULL,
     QTD DECIMAL(18,4) NULL,
-    QTD_CANC VARCHAR(MAX) NULL,
+    QTD_CANC DECIMAL(18,4) NULL,
     UNID VARCHAR(MAX) NULL,
     VL_ITEM DECIMAL(18,4) NULL,
     CST_ICMS VARCHAR(MAX) NULL,
@@ -5788,7 +5854,7 @@ CREATE TABLE SpfRegC600 (
     DT_DOC DATETIME NULL,
     VL_DOC DECIMAL(18,4) NULL,
     VL_DESC DECIMAL(18,4) NULL,
-    CONS DECIMAL(18,4) NULL,
+    CONS VARCHAR(MAX) NULL,
     VL_FORN DECIMAL(18,4) NULL,
     VL_SERV_NT DECIMAL(18,4) NULL,
     VL_TERC DECIMAL(18,4) NULL,
@@ -7386,7 +7452,7 @@ CREATE TABLE SpfRegK265 (
     HASH BIGINT NULL,
     REG VARCHAR(MAX) NULL,
     COD_ITEM VARCHAR(MAX) NULL,
-    QTD_CONS VARCHAR(MAX) NULL,
+    QTD_CONS DECIMAL(18,4) NULL,
     QTD_RET DECIMAL(18,4) NULL,
     ID BIGINT IDENTITY(1,1) PRIMARY KEY
 );
@@ -7522,7 +7588,7 @@ CREATE TABLE TabPrecosProdutos (
     Preco DECIMAL(18,4) NULL,
     PrecoMinimo DECIMAL(18,4) NULL,
     Usuario VARCHAR(MAX) NULL,
-    Edicao DATETIME NULL,
+    Edicao VARCHAR(MAX) NULL,
     Produtos VARCHAR(MAX) NULL,
     ProdutoCodigo VARCHAR(MAX) NULL,
     ValidadeFim DATETIME NULL,

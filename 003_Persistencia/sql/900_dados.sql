@@ -3,7 +3,7 @@
 INSERT INTO Empresas (Codigo, RazaoSocial, NomeComercial, Nome, cnpj, Status, SenhaDistrib, PercComissao, Contabilizacao,
     DataInicioAbertura, DataFinalAbertura, Contrato, Versao)
 VALUES ('001', 'TortaVio Comercio Ltda', 'TortaVio', 'TortaVio', '11222333000181', 'A', '', 0, 'N', '2020-01-01', '2099-12-31',
-    0, 119);
+    '0', 119);
 
 INSERT INTO Filiais (Codigo, Nome, RazaoFiscal, CNPJ, InscEstadual, Territorio, Endereco, EnderecoNumero,
     EnderecoComplemento, Bairro, Cidade, CEP, Estado, Pais, Contato, Telefone, Fax, EMail, Status, PlanoOficial,

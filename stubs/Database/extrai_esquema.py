@@ -1,7 +1,7 @@
 #!/usr/bin/env python3
 # Tool for the database stand-in: lists the tables and columns that the data layer's SQL names
-# (003_Persistencia/src and the other parts' SqlClient files) and types each column from how the code
-# writes it (SqlDbType of the parameter that fills it) or reads it (Convert.ToX / X.Parse of reader["col"]).
+# (003_Persistencia/src's SqlClient and PesquisaDAL files, the other parts' SqlClient files) and types each
+# column from how the code writes it (SqlDbType of the parameter that fills it) or reads it (Convert.ToX / X.Parse of reader["col"]).
 # Prints T-SQL DDL for every table but those named as arguments. 003_Persistencia/sql/010_tabelas.sql
 # is its output (below a 3-line header) for the arguments:
 #   Empresas Filiais FiliaisEstados Usuarios RegrasSeguranca Menus MenusItens Clifor Produtos
@@ -200,7 +200,7 @@ for pasta in PASTAS:
         for f in sorted(fs):
             if f.endswith('.cs'):
                 codigo = open(os.path.join(dp, f), encoding='utf-8-sig', errors='replace').read()
-                if 'SqlClient' not in codigo:
+                if 'SqlClient' not in codigo and not (pasta == PASTAS[0] and 'PesquisaDAL.' in codigo):
                     continue
                 textos.append(codigo)
 conhecidos = set()
@@ -235,9 +235,26 @@ por_leitura = {'int32': 'INT', 'int': 'INT', 'int64': 'BIGINT', 'long': 'BIGINT'
                'double': 'FLOAT', 'single': 'FLOAT', 'datetime': 'DATETIME', 'boolean': 'BIT', 'bool': 'BIT', 'byte[]': 'VARBINARY(MAX)',
                'byte': 'TINYINT'}
 
-# where the code's reads of a same-named column elsewhere mislead (values compared with text)
-FIXOS = {('regrasnegocios', 'valor'): 'VARCHAR(MAX)', ('regrasnegociosgrupos', 'valor'): 'VARCHAR(MAX)',
-         ('tributacoespdv', 'id'): 'VARCHAR(MAX)', ('naturezas', 'id'): 'VARCHAR(MAX)'}
+# where the code's reads of a same-named column elsewhere mislead (values compared with text), and where
+# the DAL writes a model's text (codes) or decimals into a column that a same-named one types otherwise
+TEXTO = '''regrasnegocios.valor regrasnegociosgrupos.valor tributacoespdv.id naturezas.id mvxml.emissao recentes.valor
+memorias.id memorias.valor formasentregas.id cct.id cstrt.id canaiscategorias.id canaiscpgs.id canaismarcas.id
+crmassuntos.id crmatividades.id crmcategorias.id marmoprodutos.id pcpoperadores.id pdvs.id regrastributacoespdv.id
+cnabcontratos.conta contcontasvinculadas.conta contratos.numero cpgparcelas.parcela
+pcpcqformularios.versao pcpos.ordem pcposfases.ordem pcposinsumos.ordem pcporcamentosinsumos.ordem
+pcpengenhariasinsumos.ordem regrascst.ordem regrasqualidade.base tabprecosprodutos.edicao spfregc116.dt_doc
+spfregc600.cons'''
+DECIMAL = '''balancoscoletas.diferenca canaisprodutos.precodireto canaisprodutos.precopromocao canaisprodutos.precoreferencia
+canaisprodutos.saldoinicial canaisprodutos.saldominimoalerta cnabcontratos.diasprotesto cnabcontratos.formacadastramento
+cnabcontratos.percmora cnabcontratos.tipocarteirapadrao cnabcontratos.tipoimpressao contasapontamentos.valoranterior
+contasapontamentos.valoratual pcpajustes.quantidadeinf pcpajustes.quantidadesup pcposinsumos.custoreal
+spfregc470.qtd_canc spfregk265.qtd_cons'''
+FIXOS = dict([(tuple(x.split('.')), 'VARCHAR(MAX)') for x in TEXTO.split()] +
+             [(tuple(x.split('.')), 'DECIMAL(18,4)') for x in DECIMAL.split()])
+# named without their table in a FROM list with commas, whose first table gets them here; they are another's
+# (CaixaLancamentos' Usuario and Numero in CaixaLancamentoDAL, Impostos' DestacaNF) or a word of a comment
+# there (REGISTRO): left out
+FORA = {('especies', 'usuario'), ('especies', 'numero'), ('especies', 'registro'), ('regrasimpostos', 'destacanf')}
 
 def tipo_de(tab, col):
     if (tab, col.lower()) in FIXOS:
@@ -276,6 +293,8 @@ for k, (tn, cols) in sorted(tabelas.items()):
         idcol = next((c for c in cols.values() if c.lower() in ('id', 'seq', 'numero') and c.lower() not in inseridas[k]), None)
     linhas = []
     for c in cols.values():
+        if (k, c.lower()) in FORA:
+            continue
         if idcol and c.lower() == idcol.lower():
             t = tipo_de(k, c)
             linhas.append('    %s %s IDENTITY(1,1) PRIMARY KEY' % (c, 'BIGINT' if t == 'BIGINT' else 'INT'))

@@ -1,7 +1,7 @@
 // Stand-in for Microsoft.Data.SqlClient: turns the T-SQL the data layer sends into PostgreSQL.
 // Own code written from the callers' SQL. It splits a batch into statements and, in each, rewrites
 // [name], N'..', table hints, TOP n, CONVERT/CAST types, SCOPE_IDENTITY(), OUTPUT INSERTED,
-// the date-part words of DATEADD/DATEDIFF/DATEPART, isnull, LIKE (case-insensitive as SQL Server's
+// the date-part words of DATEADD/DATEDIFF/DATEPART, isnull, IIF, LIKE (case-insensitive as SQL Server's
 // default collation, as are the text columns: citext), COUNT (int, as SQL Server) and the T-SQL DDL
 // types; @name parameters become $n.
 // What PostgreSQL can define itself (+ on text, getdate, len, charindex...) is in Preparo.cs.
@@ -400,6 +400,16 @@ namespace Microsoft.Data.SqlClient
                 // TRIM(x) as a function, so that TRIM of a number works as in SQL Server (btrim(numeric) in Preparo)
                 if (chamada && k.E("TRIM") && !t.GetRange(i + 2, Fecha(t, i + 1) - i - 2).Any(x => x.E("FROM") || x.E("BOTH") || x.E("LEADING") || x.E("TRAILING")))
                 { r.Add(N("btrim")); continue; }
+                // IIF(c, a, b): CASE WHEN c THEN a ELSE b END
+                if (chamada && k.E("IIF"))
+                {
+                    int fecha = Fecha(t, i + 1);
+                    var args = Argumentos(t, i + 2, fecha);
+                    r.Add(N("CASE")); r.Add(N("WHEN")); r.AddRange(Funcoes(args[0])); r.Add(N("THEN")); r.AddRange(Funcoes(args[1]));
+                    r.Add(N("ELSE")); r.AddRange(Funcoes(args[2])); r.Add(N("END"));
+                    i = fecha;
+                    continue;
+                }
                 if (k.E("LIKE")) { r.Add(N("ILIKE")); continue; }
                 r.Add(k);
             }
