@@ -318,6 +318,14 @@ namespace Microsoft.Data.SqlClient
                         i = fecha;
                         continue;
                     }
+                    // coalesce(min(x), 0): SQL Server turns the 0 into the type of the column (1900-01-01 for a date)
+                    if (args.Count == 2 && args[1].Count == 1 && args[1][0].Tipo == TipoToken.Numero && args[1][0].Texto == "0"
+                        && args[0].Count > 2 && (args[0][0].E("min") || args[0][0].E("max")) && Fecha(args[0], 1) == args[0].Count - 1)
+                    {
+                        r.Add(N("sqlclient_vazio")); r.Add(S("(")); r.AddRange(Funcoes(args[0])); r.Add(S(")"));
+                        i = fecha;
+                        continue;
+                    }
                     r.Add(N("coalesce"));
                     continue;
                 }
