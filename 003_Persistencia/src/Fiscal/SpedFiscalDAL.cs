@@ -68,12 +68,10 @@ namespace Persistencia.Fiscal {
 
             /* Bloco H */
             if (sped.GeraInventario){
-                // When GeraInventario is set, H001 opens the block with indicator 0 and no H990 is
-                // added here.
                 MontaH001(sped, tabLinhas);
 
                 MontaH010(sped, tabLinhas);
-
+                MontaH990(sped, tabLinhas);
             } else {
                MontaH001(sped, tabLinhas);
                MontaH990(sped, tabLinhas);
@@ -3070,9 +3068,9 @@ namespace Persistencia.Fiscal {
       public static void MontaH005(SpedFiscal sped, DataTable tabLinhas, decimal total) {
          try {
             String linha = "|H005";
-            linha += "|";
-            linha += "|" + total.ToString("F4");
-            linha += "|";
+            linha += "|" + sped.DataSaldo.ToString("ddMMyyyy");
+            linha += "|" + total.ToString("F2");
+            linha += "|01"; // Motivo: no final do período
             linha += "|";
 
             tabLinhas.Rows.Add("H005", "", "H005", linha);
@@ -3086,6 +3084,44 @@ namespace Persistencia.Fiscal {
       /// <param name="sped"></param>
       /// <param name="tabLinhas"></param>
       public static void MontaH010(SpedFiscal sped, DataTable tabLinhas) {
+         try {
+            // The inventory recorded for the branch on the balance date, as Sintegra's record 74
+            // reads it: own goods in own hands, valued at the recorded cost. H005 carries the sum.
+            List<InventarioProdutos> lista = InventarioProdutosDAL.Ler(new InventarioProdutos {
+               Filial = sped.Filial.Codigo,
+               Data = sped.DataSaldo
+            });
+            decimal total = 0;
+
+            foreach (InventarioProdutos inventario in lista) {
+               if (inventario.Saldo <= 0) continue;
+               Produto prod = new() {
+                  Codigo = inventario.CodProduto
+               };
+               String erro = ProdutoDAL.Ler(prod);
+               if (!erro.Equals("")) {
+                  throw new Exception("SpedFiscalDAL - Falha na leitura de produto na montagem do registro H010 - Inventário. \n" + erro);
+               }
+               decimal valor = Math.Round(inventario.Saldo * inventario.Custo, 2);
+               total += valor;
+
+               string linha = "|H010"
+                  + "|" + inventario.CodProduto
+                  + "|" + prod.Unidade.Trim()
+                  + "|" + inventario.Saldo.ToString("F3")
+                  + "|" + inventario.Custo.ToString("F6")
+                  + "|" + valor.ToString("F2")
+                  + "|0|||" + sped.ContaAnalitica.Trim()
+                  + "||";
+               tabLinhas.Rows.Add("H010", inventario.CodProduto, "H010", linha);
+
+               Monta0200(sped, tabLinhas, inventario.CodProduto);
+            }
+
+            MontaH005(sped, tabLinhas, total);
+         } catch (System.Exception err) {
+            throw new System.Exception("SpedDAL - Falha na montagem do inventário H010 do sped fiscal.\n" + err.Message);
+         }
       }
       /// <summary>
       /// Montagem do inventário dos produtos de terceiros
