@@ -3215,9 +3215,55 @@ namespace Persistencia.Fiscal {
       }
 
       public static void MontaK210(SpedFiscal sped, DataTable tabLinhas) {
+         try {
+            // A division (TipoProducao DIV) takes the origin item out on an internal exit note.
+            DataTable tabOrigens = GetItensProduzidosK255(sped, "DIV");
+
+            foreach (DataRow row in tabOrigens.Rows) {
+               string produto = row["Produto"].ToString();
+               decimal quantidade = decimal.Parse(row["Quantidade"].ToString());
+               DateTime dataEmissao = DateTime.Parse(row["DataEmissao"].ToString());
+
+               string linha = "|K210"
+                  + "|" + dataEmissao.ToString("ddMMyyyy")
+                  + "|" + dataEmissao.ToString("ddMMyyyy")
+                  + "|"
+                  + "|" + produto
+                  + "|" + quantidade.ToString("F6")
+                  + "|";
+
+               // The destination items (K215) share the day's key, so they sort after its K210.
+               tabLinhas.Rows.Add("K210", dataEmissao.ToString("yyyyMMdd"), "K210", linha);
+
+               Monta0200(sped, tabLinhas, produto);
+            }
+         } catch (System.Exception ex) {
+            throw new System.Exception("SpedDAL - Falha na composição do registro K210 do sped fiscal.\n" + ex.Message);
+         }
       }
 
       public static void MontaK215(SpedFiscal sped, DataTable tabLinhas) {
+         try {
+            // The items the division gives enter on an internal entry note of the same day.
+            DataTable tabDestinos = GetItensProduzidosK250(sped, "DIV");
+
+            foreach (DataRow row in tabDestinos.Rows) {
+               string produto = row["Produto"].ToString();
+               decimal quantidade = decimal.Parse(row["Quantidade"].ToString());
+               DateTime dataEmissao = DateTime.Parse(row["DataEmissao"].ToString());
+
+               string linha = "|K215"
+                  + "|" + produto
+                  + "|" + quantidade.ToString("F6")
+                  + "|";
+
+               tabLinhas.Rows.Add("K210", dataEmissao.ToString("yyyyMMdd"), "K215", linha);
+
+               Monta0200(sped, tabLinhas, produto);
+            }
+         } catch (System.Exception ex) {
+            throw new System.Exception("SpedDAL - Falha na composição do registro K215 do sped fiscal.\n" + ex.Message);
+         }
       }
 
       public static void MontaK220(SpedFiscal sped, DataTable tabLinhas) {
@@ -3266,7 +3312,10 @@ namespace Persistencia.Fiscal {
                int op = int.Parse(row["OP"].ToString());
                DateTime dataEmissao = DateTime.Parse(row["DataEmissao"].ToString());
 
-               string linha = "|K235" + "|" + dataEmissao.ToString("ddMMyyyy");
+               string linha = "|K235" + "|" + dataEmissao.ToString("ddMMyyyy")
+                  + "|" + produto
+                  + "|" + quantidade.ToString("F6")
+                  + "||";
 
                String sequencia1 = op.ToString("0000000000").Trim();
                tabLinhas.Rows.Add("K230", sequencia1, "K235", linha);
@@ -3312,8 +3361,10 @@ namespace Persistencia.Fiscal {
                DateTime dataEmissao = DateTime.Parse(row["DataEmissao"].ToString());
 
                string linha = "|K255"
-                  + "|"
-                  + "|" + dataEmissao.ToString("ddMMyyyy");
+                  + "|" + dataEmissao.ToString("ddMMyyyy")
+                  + "|" + produto
+                  + "|" + quantidade.ToString("F6")
+                  + "||";
 
                tabLinhas.Rows.Add("K250", "", "K255", linha);
 
@@ -4270,6 +4321,7 @@ namespace Persistencia.Fiscal {
 
          dn += "where DataEmissao between " + QuotedStr(sped.DataInicial.ToString("yyyyMMdd")) + " and " + QuotedStr(sped.DataFinal.ToString("yyyyMMdd 23:59:59")) + "";
          dn += "and fato = 'SIN' ";
+         dn += "and MVInternos.TipoProducao = 'OS' ";
          dn += "and mv.filial = " + QuotedStr(sped.Filial.Codigo.Trim()) + "";
          dn += "group by MVItens.PRODUTO, MV.DataEmissao ";
          #endregion sql
@@ -4279,14 +4331,14 @@ namespace Persistencia.Fiscal {
          return ds.Tables[0];
       }
 
-      public static DataTable GetItensProduzidosK250(SpedFiscal sped) {
+      public static DataTable GetItensProduzidosK250(SpedFiscal sped, string tipoProducao = "TER") {
          string dn = "";
 
          #region sql
 
          dn += "select MVItens.PRODUTO, sum(MVItens.QuantidadeReal) as quantidade, MV.DataEmissao ";
          dn += "from mv inner join MVItens on mv.seq = mvitens.seqnota ";
-         dn += "inner join MVInternos on MVInternos.SeqNota = mv.Seq and MVInternos.TipoProducao = 'TER' ";
+         dn += "inner join MVInternos on MVInternos.SeqNota = mv.Seq and MVInternos.TipoProducao = " + QuotedStr(tipoProducao) + " ";
          dn += "where DataEmissao between " + QuotedStr(sped.DataInicial.ToString("yyyyMMdd")) + " and " + QuotedStr(sped.DataFinal.ToString("yyyyMMdd 23:59:59")) + "";
          dn += "and fato = 'EIN' ";
          dn += "and mv.filial = " + QuotedStr(sped.Filial.Codigo.Trim()) + "";
@@ -4299,14 +4351,14 @@ namespace Persistencia.Fiscal {
          return ds.Tables[0];
       }
 
-      public static DataTable GetItensProduzidosK255(SpedFiscal sped) {
+      public static DataTable GetItensProduzidosK255(SpedFiscal sped, string tipoProducao = "TER") {
          string dn = "";
 
          #region sql
 
          dn += "select MVItens.PRODUTO, sum(MVItens.QuantidadeReal) as Quantidade,  MV.DataEmissao ";
          dn += "from mv inner join MVItens on mv.seq = mvitens.seqnota ";
-         dn += "inner join MVInternos on MVInternos.SeqNota = mv.Seq and MVInternos.TipoProducao = 'TER' ";
+         dn += "inner join MVInternos on MVInternos.SeqNota = mv.Seq and MVInternos.TipoProducao = " + QuotedStr(tipoProducao) + " ";
          dn += "where DataEmissao between " + QuotedStr(sped.DataInicial.ToString("yyyyMMdd")) + " and " + QuotedStr(sped.DataFinal.ToString("yyyyMMdd 23:59:59")) + "";
          dn += "and fato = 'SIN' ";
          dn += "and mv.filial = " + QuotedStr(sped.Filial.Codigo.Trim()) + "";
