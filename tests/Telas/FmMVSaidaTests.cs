@@ -14,8 +14,9 @@ namespace Tests.Telas
     {
         public FmMVSaidaTests() => Tela.Prepara();
 
-        /// <summary>A note of the test's own: one item of the product, saved through the note service.</summary>
-        internal static MV Nota(string fato, Produto produto)
+        /// <summary>A note of the test's own: one item of the product, saved through the note service
+        /// (after the test's own changes, when it gives them).</summary>
+        internal static MV Nota(string fato, Produto produto, System.Action<MV> ajuste = null)
         {
             var nota = new MV { Fato = fato, FlagEmissao = fato == "SAI" ? "P" : "T", Valor = 6m, VrMercadoria = 6m };
             nota.Filial.Codigo = "01";
@@ -34,6 +35,7 @@ namespace Tests.Telas
             item.CodVendedor = "01";
             item.CFOP.Codigo = fato == "SAI" ? "5102" : "1102";
             nota.Itens.Add(item);
+            ajuste?.Invoke(nota);
             var servico = new MVMVServico();
             Assert.True(servico.Inclui(nota), servico.ExibeErros());
             return nota;

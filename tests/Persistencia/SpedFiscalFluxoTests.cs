@@ -1,0 +1,95 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.Linq;
+using System.Threading;
+using Modelo.Cadastro;
+using Modelo.Configuracao;
+using Modelo.Fiscal;
+using Persistencia.Cadastro;
+using Persistencia.Fiscal;
+using Tests.Database;
+using Tests.Telas;
+using Xunit;
+
+namespace Tests.Persistencia;
+
+// The EFD file of this month, made by Fluxo over notes saved through the note service: purchases and
+// a sale of a pie, a pie divided into slices (an internal exit and entry marked DIV) and the slices'
+// inventory recorded on the last day. Block H lists the inventory under its total, block K the stock
+// and the division, and every closing count (H990, K990, 9900, 9990, 9999) matches the lines.
+[Collection("Banco")]
+public class SpedFiscalFluxoTests
+{
+    [Fact]
+    public void Fluxo_EscreveInventarioEBlocoKComContagensQueBatem()
+    {
+        Tela.Prepara();
+        var cultura = Thread.CurrentThread.CurrentCulture;
+        Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
+        var torta = Tela.Produto("TSTH01", "Torta inteira");
+        var fatia = Tela.Produto("TSTH02", "Fatia de torta");
+        var serie = new SerieNota { Codigo = "TH", Federal = "S", Estadual = "S", Propria = "S", Terceiro = "S", FiliaisRestritasLista = "" };
+        var producao = new Operacao { Id = "TSTHPROD", Nome = "Producao", Fato = "EIN", Transacao = "PRODUCAO", NaturezaOperacao = "Producao", NaturezaFinanceira = "01" };
+        var consumo = new Operacao { Id = "TSTHCONS", Nome = "Consumo", Fato = "SIN", Transacao = "CONSUMOIND", NaturezaOperacao = "Consumo", NaturezaFinanceira = "01" };
+        DateTime fim = DateTime.Today.AddDays(1 - DateTime.Today.Day).AddMonths(1).AddDays(-1);
+        var notas = new List<MV>();
+        MV Nota(string fato, Produto produto, Operacao operacao = null, string tipoProducao = "NEN") =>
+            FmMVSaidaTests.Nota(fato, produto, n =>
+            {
+                n.Serie.Codigo = serie.Codigo;
+                n.DataEntSai = DateTime.Today;
+                n.TipoProducao = tipoProducao;
+                if (fato == "ENT") n.Numero = notas.Count + 1;
+                if (operacao == null) return;
+                // An internal note's agent is the cost centre, as the production screens make it.
+                var ccusto = new CCusto { Codigo = "01" };
+                CCustoDAL.Ler(ccusto);
+                n.Agente = new Agente(ccusto);
+                n.Operacao.Id = operacao.Id;
+                if (fato == "SIN") n.Itens[0].CFOP.Codigo = "5102";
+            });
+        try
+        {
+            SerieNotaDAL.Incluir(serie);
+            OperacaoDAL.Incluir(producao);
+            OperacaoDAL.Incluir(consumo);
+            notas.Add(Nota("ENT", torta));
+            notas.Add(Nota("ENT", torta));
+            notas.Add(Nota("SAI", torta));
+            notas.Add(Nota("SIN", torta, consumo, "DIV"));
+            notas.Add(Nota("EIN", fatia, producao, "DIV"));
+            InventarioProdutosDAL.Incluir(new InventarioProdutos { CodProduto = fatia.Codigo, Filial = "01", Data = fim, Saldo = 3, Custo = 2.5m });
+
+            var sped = new SpedFiscal { DataInicial = fim.AddDays(1 - fim.Day), DataFinal = fim, GeraInventario = true, DataSaldo = fim, GeraBlocoK = "C" };
+            sped.Filial.Codigo = "01";
+            FilialDAL.Ler(sped.Filial);
+            var linhas = SpedFiscalDAL.Fluxo(sped).Rows.Cast<DataRow>().Select(r => r["Registro"].ToString()).ToList();
+
+            string hoje = DateTime.Today.ToString("ddMMyyyy");
+            Assert.Equal(3, linhas.Count(l => l.StartsWith("|C100|")));
+            Assert.Equal(new[] { "|H001|0|", "|H005|" + fim.ToString("ddMMyyyy") + "|7,50|01|", "|H010|TSTH02|UNID|3,000|2,500000|7,50|0|||||", "|H990|4|" },
+                linhas.Where(l => l.StartsWith("|H")));
+            Assert.Contains("|K200|" + fim.ToString("ddMMyyyy") + "|TSTH02|3,000|0||", linhas);
+            int k210 = linhas.IndexOf("|K210|" + hoje + "|" + hoje + "||TSTH01|3,000000|");
+            Assert.Equal("|K215|TSTH02|3,000000|", linhas[k210 + 1]);
+            Assert.Equal("|K990|" + linhas.Count(l => l.StartsWith("|K")) + "|", linhas.Single(l => l.StartsWith("|K990|")));
+            foreach (var registro in linhas.GroupBy(l => l.Split('|')[1]))
+                Assert.Contains("|9900|" + registro.Key + "|" + registro.Count() + "|", linhas);
+            Assert.Equal("|9990|" + linhas.Count(l => l.StartsWith("|9")) + "|", linhas[linhas.Count - 2]);
+            Assert.Equal("|9999|" + linhas.Count + "|", linhas.Last());
+        }
+        finally
+        {
+            notas.ForEach(FmMVSaidaTests.Remove);
+            CadastrosBancoTests.Executa("delete from InventarioProdutos where Produto = @Codigo", fatia.Codigo);
+            OperacaoDAL.Excluir(producao);
+            OperacaoDAL.Excluir(consumo);
+            SerieNotaDAL.Excluir(serie);
+            Tela.RemoveProduto(torta.Codigo);
+            Tela.RemoveProduto(fatia.Codigo);
+            Thread.CurrentThread.CurrentCulture = cultura;
+        }
+    }
+}
