@@ -68,12 +68,10 @@ namespace Persistencia.Fiscal {
 
             /* Bloco H */
             if (sped.GeraInventario){
-                // When GeraInventario is set, H001 opens the block with indicator 0 and no H990 is
-                // added here.
                 MontaH001(sped, tabLinhas);
 
                 MontaH010(sped, tabLinhas);
-
+                MontaH990(sped, tabLinhas);
             } else {
                MontaH001(sped, tabLinhas);
                MontaH990(sped, tabLinhas);
@@ -3070,9 +3068,9 @@ namespace Persistencia.Fiscal {
       public static void MontaH005(SpedFiscal sped, DataTable tabLinhas, decimal total) {
          try {
             String linha = "|H005";
-            linha += "|";
-            linha += "|" + total.ToString("F4");
-            linha += "|";
+            linha += "|" + sped.DataSaldo.ToString("ddMMyyyy");
+            linha += "|" + total.ToString("F2");
+            linha += "|01"; // Motivo: no final do período
             linha += "|";
 
             tabLinhas.Rows.Add("H005", "", "H005", linha);
@@ -3086,6 +3084,44 @@ namespace Persistencia.Fiscal {
       /// <param name="sped"></param>
       /// <param name="tabLinhas"></param>
       public static void MontaH010(SpedFiscal sped, DataTable tabLinhas) {
+         try {
+            // The inventory recorded for the branch on the balance date, as Sintegra's record 74
+            // reads it: own goods in own hands, valued at the recorded cost. H005 carries the sum.
+            List<InventarioProdutos> lista = InventarioProdutosDAL.Ler(new InventarioProdutos {
+               Filial = sped.Filial.Codigo,
+               Data = sped.DataSaldo
+            });
+            decimal total = 0;
+
+            foreach (InventarioProdutos inventario in lista) {
+               if (inventario.Saldo <= 0) continue;
+               Produto prod = new() {
+                  Codigo = inventario.CodProduto
+               };
+               String erro = ProdutoDAL.Ler(prod);
+               if (!erro.Equals("")) {
+                  throw new Exception("SpedFiscalDAL - Falha na leitura de produto na montagem do registro H010 - Inventário. \n" + erro);
+               }
+               decimal valor = Math.Round(inventario.Saldo * inventario.Custo, 2);
+               total += valor;
+
+               string linha = "|H010"
+                  + "|" + inventario.CodProduto
+                  + "|" + prod.Unidade.Trim()
+                  + "|" + inventario.Saldo.ToString("F3")
+                  + "|" + inventario.Custo.ToString("F6")
+                  + "|" + valor.ToString("F2")
+                  + "|0|||" + sped.ContaAnalitica.Trim()
+                  + "||";
+               tabLinhas.Rows.Add("H010", inventario.CodProduto, "H010", linha);
+
+               Monta0200(sped, tabLinhas, inventario.CodProduto);
+            }
+
+            MontaH005(sped, tabLinhas, total);
+         } catch (System.Exception err) {
+            throw new System.Exception("SpedDAL - Falha na montagem do inventário H010 do sped fiscal.\n" + err.Message);
+         }
       }
       /// <summary>
       /// Montagem do inventário dos produtos de terceiros
@@ -3179,9 +3215,55 @@ namespace Persistencia.Fiscal {
       }
 
       public static void MontaK210(SpedFiscal sped, DataTable tabLinhas) {
+         try {
+            // A division (TipoProducao DIV) takes the origin item out on an internal exit note.
+            DataTable tabOrigens = GetItensProduzidosK255(sped, "DIV");
+
+            foreach (DataRow row in tabOrigens.Rows) {
+               string produto = row["Produto"].ToString();
+               decimal quantidade = decimal.Parse(row["Quantidade"].ToString());
+               DateTime dataEmissao = DateTime.Parse(row["DataEmissao"].ToString());
+
+               string linha = "|K210"
+                  + "|" + dataEmissao.ToString("ddMMyyyy")
+                  + "|" + dataEmissao.ToString("ddMMyyyy")
+                  + "|"
+                  + "|" + produto
+                  + "|" + quantidade.ToString("F6")
+                  + "|";
+
+               // The destination items (K215) share the day's key, so they sort after its K210.
+               tabLinhas.Rows.Add("K210", dataEmissao.ToString("yyyyMMdd"), "K210", linha);
+
+               Monta0200(sped, tabLinhas, produto);
+            }
+         } catch (System.Exception ex) {
+            throw new System.Exception("SpedDAL - Falha na composição do registro K210 do sped fiscal.\n" + ex.Message);
+         }
       }
 
       public static void MontaK215(SpedFiscal sped, DataTable tabLinhas) {
+         try {
+            // The items the division gives enter on an internal entry note of the same day.
+            DataTable tabDestinos = GetItensProduzidosK250(sped, "DIV");
+
+            foreach (DataRow row in tabDestinos.Rows) {
+               string produto = row["Produto"].ToString();
+               decimal quantidade = decimal.Parse(row["Quantidade"].ToString());
+               DateTime dataEmissao = DateTime.Parse(row["DataEmissao"].ToString());
+
+               string linha = "|K215"
+                  + "|" + produto
+                  + "|" + quantidade.ToString("F6")
+                  + "|";
+
+               tabLinhas.Rows.Add("K210", dataEmissao.ToString("yyyyMMdd"), "K215", linha);
+
+               Monta0200(sped, tabLinhas, produto);
+            }
+         } catch (System.Exception ex) {
+            throw new System.Exception("SpedDAL - Falha na composição do registro K215 do sped fiscal.\n" + ex.Message);
+         }
       }
 
       public static void MontaK220(SpedFiscal sped, DataTable tabLinhas) {
@@ -3230,7 +3312,10 @@ namespace Persistencia.Fiscal {
                int op = int.Parse(row["OP"].ToString());
                DateTime dataEmissao = DateTime.Parse(row["DataEmissao"].ToString());
 
-               string linha = "|K235" + "|" + dataEmissao.ToString("ddMMyyyy");
+               string linha = "|K235" + "|" + dataEmissao.ToString("ddMMyyyy")
+                  + "|" + produto
+                  + "|" + quantidade.ToString("F6")
+                  + "||";
 
                String sequencia1 = op.ToString("0000000000").Trim();
                tabLinhas.Rows.Add("K230", sequencia1, "K235", linha);
@@ -3276,8 +3361,10 @@ namespace Persistencia.Fiscal {
                DateTime dataEmissao = DateTime.Parse(row["DataEmissao"].ToString());
 
                string linha = "|K255"
-                  + "|"
-                  + "|" + dataEmissao.ToString("ddMMyyyy");
+                  + "|" + dataEmissao.ToString("ddMMyyyy")
+                  + "|" + produto
+                  + "|" + quantidade.ToString("F6")
+                  + "||";
 
                tabLinhas.Rows.Add("K250", "", "K255", linha);
 
@@ -4234,6 +4321,7 @@ namespace Persistencia.Fiscal {
 
          dn += "where DataEmissao between " + QuotedStr(sped.DataInicial.ToString("yyyyMMdd")) + " and " + QuotedStr(sped.DataFinal.ToString("yyyyMMdd 23:59:59")) + "";
          dn += "and fato = 'SIN' ";
+         dn += "and MVInternos.TipoProducao = 'OS' ";
          dn += "and mv.filial = " + QuotedStr(sped.Filial.Codigo.Trim()) + "";
          dn += "group by MVItens.PRODUTO, MV.DataEmissao ";
          #endregion sql
@@ -4243,14 +4331,14 @@ namespace Persistencia.Fiscal {
          return ds.Tables[0];
       }
 
-      public static DataTable GetItensProduzidosK250(SpedFiscal sped) {
+      public static DataTable GetItensProduzidosK250(SpedFiscal sped, string tipoProducao = "TER") {
          string dn = "";
 
          #region sql
 
          dn += "select MVItens.PRODUTO, sum(MVItens.QuantidadeReal) as quantidade, MV.DataEmissao ";
          dn += "from mv inner join MVItens on mv.seq = mvitens.seqnota ";
-         dn += "inner join MVInternos on MVInternos.SeqNota = mv.Seq and MVInternos.TipoProducao = 'TER' ";
+         dn += "inner join MVInternos on MVInternos.SeqNota = mv.Seq and MVInternos.TipoProducao = " + QuotedStr(tipoProducao) + " ";
          dn += "where DataEmissao between " + QuotedStr(sped.DataInicial.ToString("yyyyMMdd")) + " and " + QuotedStr(sped.DataFinal.ToString("yyyyMMdd 23:59:59")) + "";
          dn += "and fato = 'EIN' ";
          dn += "and mv.filial = " + QuotedStr(sped.Filial.Codigo.Trim()) + "";
@@ -4263,14 +4351,14 @@ namespace Persistencia.Fiscal {
          return ds.Tables[0];
       }
 
-      public static DataTable GetItensProduzidosK255(SpedFiscal sped) {
+      public static DataTable GetItensProduzidosK255(SpedFiscal sped, string tipoProducao = "TER") {
          string dn = "";
 
          #region sql
 
          dn += "select MVItens.PRODUTO, sum(MVItens.QuantidadeReal) as Quantidade,  MV.DataEmissao ";
          dn += "from mv inner join MVItens on mv.seq = mvitens.seqnota ";
-         dn += "inner join MVInternos on MVInternos.SeqNota = mv.Seq and MVInternos.TipoProducao = 'TER' ";
+         dn += "inner join MVInternos on MVInternos.SeqNota = mv.Seq and MVInternos.TipoProducao = " + QuotedStr(tipoProducao) + " ";
          dn += "where DataEmissao between " + QuotedStr(sped.DataInicial.ToString("yyyyMMdd")) + " and " + QuotedStr(sped.DataFinal.ToString("yyyyMMdd 23:59:59")) + "";
          dn += "and fato = 'SIN' ";
          dn += "and mv.filial = " + QuotedStr(sped.Filial.Codigo.Trim()) + "";
