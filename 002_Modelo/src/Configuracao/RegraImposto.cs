@@ -36,7 +36,7 @@ namespace Modelo.Configuracao
         public String UFAgente { get; set; }
         public String AgenteLista { get; set; }
         public String TipoNota { get; set; }
-        public String TipoNotaLista { get; set; }
+        public String TipoNotaLista { get; set; } = "";
         public String CodGrupoImposto { get; set; }
         public String GrupoImpostoLista { get; set; }
         public String CodTributacao { get; set; }

@@ -283,8 +283,8 @@ namespace TortaVio.Cadastro
             CmExcluirImagem.TabStop = false;
 
             CmTipoImagem.DataSource = ProdutoImagem.FlagPrincipals;
-            CmTipoImagem.DisplayMember = "nome";
-            CmTipoImagem.ValueMember = "codigo";
+            CmTipoImagem.DisplayMember = "Text";
+            CmTipoImagem.ValueMember = "Value";
 
             // Fills permissao for this form's Name. It runs after the lists are built but before
             // any remembered value or product is loaded.

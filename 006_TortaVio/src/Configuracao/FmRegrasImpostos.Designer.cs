@@ -661,7 +661,7 @@ namespace TortaVio.Configuracao
             CmFilialLista.KeyDown += CmFiliaisLista_KeyDown;
             TbDentroForaLista.KeyDown += TbDentroFora_KeyDown;
             TbCCTLista.KeyDown += TbCCTPLista_KeyDown;
-            CmId.Leave += CmId_Leave;
+            CmCodigo.Leave += CmId_Leave;
             CmCodigo.KeyDown += CmCodigo_KeyDown;
             CmNome.Leave += CmNome_Leave;
             CmOrdem.Leave += CmOrdem_Leave;

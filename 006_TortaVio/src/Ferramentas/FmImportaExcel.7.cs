@@ -46,7 +46,7 @@ public partial class FmImportaExcel : Form
                     }
                     // Only an empty result from ConsistirNome lets the row through; any text
                     // returned rejects it.
-                    text += Persistencia.Cadastro.UnidadeDAL.ConsistirNome(((dynamic)usedRange.Cells[i, 2]).Value.ToString());
+                    text += Persistencia.Cadastro.UnidadeDAL.ConsistirNome(((dynamic)usedRange.Cells[i, 2]).Value?.ToString() ?? "");
                     if (text.Equals(""))
                     {
                         Modelo.Cadastro.Unidade unidade = new Modelo.Cadastro.Unidade();
