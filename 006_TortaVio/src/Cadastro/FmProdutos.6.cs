@@ -373,6 +373,9 @@ namespace TortaVio.Cadastro
         /// </summary>
         private void CmAbaImagens_Enter(object sender, EventArgs e)
         {
+            // Mono raises Enter again on each move between the tab's own controls, the focus
+            // still inside the tab; only an entry from outside resets the id.
+            if (TabAbaImagens.ContainsFocus) return;
             CmIdImagem.TabStop = true;
             CmTipoImagem.TabStop = true;
             CmEditarImagem.TabStop = true;
@@ -444,7 +447,7 @@ namespace TortaVio.Cadastro
                     CmImagens.Rows[i].Cells["ImagemTipo"].Value = "Sim";
                     TortaVio._Util.UtilTortaVio.CarregaImagemPictureBox(CmImagem, img.RenderizaMiniatura(200, 150), null, PictureBoxSizeMode.StretchImage);
                 }                
-                CmImagens.Rows[i].Cells["ImagemImagem"].Value = produto.Imagens[i].Imagem.Conteudo;
+                CmImagens.Rows[i].Cells["ImagemImagem"].Value = produto.Imagens[i].Imagem.RenderizaMiniatura(200, 150);
             }
         }
 
