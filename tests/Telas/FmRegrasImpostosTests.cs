@@ -9,7 +9,8 @@ using Xunit;
 
 namespace Tests.Telas
 {
-    /// <summary>The tax rules screen lists, on opening, the rules and formulas saved in the database.</summary>
+    /// <summary>The tax rules screen lists, on opening, the rules and formulas saved in the database, shows a rule
+    /// whose code is entered and saves a new one.</summary>
     [Collection("Banco")]
     public class FmRegrasImpostosTests
     {
@@ -20,7 +21,7 @@ namespace Tests.Telas
         }
 
         [Fact]
-        public void Abertura_ListaRegrasEFormulasGravadas()
+        public void Abertura_ListaRegrasEFormulasEOCodigoMostraARegra()
         {
             var imposto = new Imposto { Codigo = "TSTM1", Descricao = "Imposto de teste", CodRegraFiscal = "TSTM1" };
             var regra = new RegraImposto();
@@ -42,6 +43,46 @@ namespace Tests.Telas
                 var formulas = (SfDataGrid)fm.Controls.Find("CmListaFormulas", true)[0];
                 Assert.Contains(regras.View.Records, r => ((RegraImposto)r.Data).Nome == "Regra de teste");
                 Assert.Contains(formulas.View.Records, r => ((Imposto)r.Data).Descricao == "Imposto de teste");
+
+                // Leaving the code box shows the rule of that code.
+                var codigo = (TextBox)fm.Controls.Find("CmCodigo", true)[0];
+                var nome = (TextBox)fm.Controls.Find("CmNome", true)[0];
+                codigo.Focus();
+                codigo.Text = "TSTM1";
+                nome.Focus();
+                Application.DoEvents();
+                Assert.Equal("Regra de teste", nome.Text);
+                fm.Close();
+            }
+            finally
+            {
+                Limpa(regra, imposto);
+            }
+        }
+
+        [Fact]
+        public void Gravar_IncluiARegraNovaComAsListasQueATelaNaoTem()
+        {
+            var imposto = new Imposto { Codigo = "TSTM1", Descricao = "Imposto de teste", CodRegraFiscal = "TSTM1" };
+            var regra = new RegraImposto { Codigo = "TSTM1" };
+            Limpa(regra, imposto);
+            CadastrosBancoTests.Executa("insert into RegrasFiscais (Codigo, Nome) values (@Codigo, 'Regra fiscal de teste')", "TSTM1");
+            ImpostoDAL.Incluir(imposto);
+            try
+            {
+                using var fm = new FmRegrasImpostos();
+                Tela.Abre(fm, () =>
+                {
+                    Tela.Controle<TextBox>(fm, "CmCodigo").Text = "TSTM1";
+                    Tela.Controle<TextBox>(fm, "CmNome").Text = "Regra nova";
+                    Tela.Controle<TextBox>(fm, "CmOrdem").Text = "10";
+                    Tela.Controle<TextBox>(fm, "TbImposto").Text = "TSTM1";
+                    Tela.Evento(fm, "BtGravar_Click");
+                }, "Incluído");
+                Assert.Equal("", RegraImpostoDAL.Ler(regra));
+                Assert.Equal(("Regra nova", 10, "TSTM1"), (regra.Nome, regra.Ordem, regra.Imposto.Codigo));
+                // The note types the screen has no field for: any.
+                Assert.Equal("*", regra.TipoNotaLista);
                 fm.Close();
             }
             finally

@@ -1,0 +1,103 @@
+using System;
+using System.Globalization;
+using System.Threading;
+using System.Windows.Forms;
+using Modelo.Configuracao;
+using Persistencia.Cadastro;
+using Persistencia.Cofiguracao;
+using Tests.Database;
+using TortaVio.Cadastro;
+using Xunit;
+
+namespace Tests.Telas
+{
+    /// <summary>The product screen saves a new product and the pictures given to it, in pt-BR as the program runs.</summary>
+    [Collection("Banco")]
+    public class FmProdutosTests : IDisposable
+    {
+        private readonly CultureInfo culturaAnterior = Thread.CurrentThread.CurrentCulture;
+
+        public FmProdutosTests()
+        {
+            Tela.Prepara();
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
+        }
+
+        public void Dispose() => Thread.CurrentThread.CurrentCulture = culturaAnterior;
+
+        [Fact]
+        public void Novo_GravaComOMixQueATelaMostra()
+        {
+            string codigo = "";
+            try
+            {
+                using var fm = new FmProdutos();
+                Tela.Abre(fm, () =>
+                {
+                    // The code the screen proposes, as a user takes it.
+                    codigo = Tela.Controle<Label>(fm, "LbProximoMaior").Text.Split(':')[1].Trim();
+                    Tela.Controle<TextBox>(fm, "CmCodigo").Text = codigo;
+                    Tela.Evento(fm, "CmCodigo_Leave");
+                    Tela.Controle<TextBox>(fm, "CmNome").Text = "Bolo de teste";
+                    Tela.Controle<TextBox>(fm, "CmPrecoVenda1").Text = "25,90";
+                    Tela.Controle<TextBox>(fm, "CmFornecedor").Text = "1";
+                    Tela.Controle<TextBox>(fm, "CmNCM").Text = "22021000";
+                    Tela.Controle<TextBox>(fm, "CmCest").Text = "1708400";
+                    Tela.Evento(fm, "CmGravar_Click");
+                }, "Incluído");
+                var produto = new Modelo.Cadastro.Produto { Codigo = codigo };
+                Assert.Equal("", ProdutoDAL.Ler(produto));
+                Assert.Equal("Bolo de teste", produto.Nome);
+                Assert.Equal(25.9m, produto.PrecoVenda1);
+                fm.Close();
+            }
+            finally
+            {
+                Tela.RemoveProduto(codigo);
+            }
+        }
+
+        [Fact]
+        public void Imagem_EntraNaGaleriaComoPrincipalEFicaGravada()
+        {
+            Tela.Produto("TSTP02", "Torta de teste");
+            // A 1x1 PNG, as the images table holds it.
+            var imagem = new Imagem { Origem = "PRODUTO", Nome = "torta", Descricao = "Foto de teste", Conteudo = "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg==" };
+            Assert.Equal("", ImagemDAL.Incluir(imagem));
+            try
+            {
+                using var fm = new FmProdutos();
+                Tela.Abre(fm, () =>
+                {
+                    Tela.Controle<TextBox>(fm, "CmCodigo").Text = "TSTP02";
+                    Tela.Evento(fm, "CmCodigo_Leave");
+                    Tela.Controle<TabControl>(fm, "TabTab").SelectedTab = Tela.Controle<TabPage>(fm, "TabAbaImagens");
+                    Application.DoEvents();
+                    var id = Tela.Controle<TextBox>(fm, "CmIdImagem");
+                    var principal = Tela.Controle<ComboBox>(fm, "CmTipoImagem");
+                    id.Focus();
+                    id.Text = imagem.Id.ToString();
+                    // Leaving the id for the flag, as the user tabs on, reads the picture.
+                    principal.Focus();
+                    Application.DoEvents();
+                    Assert.Equal(imagem.Id.ToString(), id.Text);
+                    principal.SelectedValue = "S";
+                    Tela.Evento(fm, "CmEditarImagem_Click");
+                    Application.DoEvents();
+                    Assert.Equal("Sim", Tela.Controle<DataGridView>(fm, "CmImagens").Rows[0].Cells["ImagemTipo"].Value);
+                    Tela.Evento(fm, "CmGravar_Click");
+                }, "Alterado");
+                var galeria = ProdutoImagemDAL.LerImagensProduto("TSTP02");
+                Assert.Equal(imagem.Id, Assert.Single(galeria).Imagem.Id);
+                Assert.True(galeria[0].FlagPrincipal);
+                fm.Close();
+            }
+            finally
+            {
+                CadastrosBancoTests.Executa("delete from ProdutosImagens where Produto = @Codigo", "TSTP02");
+                ImagemDAL.Excluir(imagem.Id);
+                Tela.RemoveProduto("TSTP02");
+            }
+        }
+    }
+}
