@@ -12,7 +12,7 @@ INSERT INTO Filiais (Codigo, Nome, RazaoFiscal, CNPJ, InscEstadual, Territorio, 
     IncentivadorCulturalMunicipal, ContribuinteIPI, ContribuinteST, CPFContador, NomeContador, EMailFiscal,
     ControleLote, Logomarca, Cor)
 VALUES ('01', 'Matriz', 'TortaVio Comercio Ltda', '11222333000181', '110042490114', '', 'Rua das Flores', 100,
-    '', 'Centro', 'Sao Paulo', '01001000', 'SP', '105', '', '1133334444', '', 'contato@tortavio.local', 'A', '',
+    '', 'Centro', 'Sao Paulo', '01001000', 'SP', 'BRASIL', '', '1133334444', '', 'contato@tortavio.local', 'A', '',
     '4711302', '', '3550308', '', '', '', '', 1, 1, 0, '2099-12-31', '2020-01-01', '3', '', 'N', 'N', 'N', '', '', '',
     'N', 0, '');
 
@@ -53,28 +53,30 @@ INSERT INTO Usuarios (Codigo, Nome, RegraSeguranca, Senha, ValidadeSenha, Libera
 VALUES ('ADMIN', 'Administrador', 'ADM', '4Ocql3vCw4umh7r0DRe/1oungwyxXbTaLEiX1bILwh0=', '2099-12-31', 'G', 'admin@tortavio.local', '', '', 0, 0, '');
 
 -- Codes a new customer or product refers to (the registration checks look them up).
-INSERT INTO Paises (Codigo, Nome, CodBACEN) VALUES ('105', 'Brasil', '1058');
+INSERT INTO Paises (Codigo, Nome, CodBACEN) VALUES ('BRASIL', 'Brasil', '1058');
 INSERT INTO Estados (Sigla, Nome, AliquotaInterestadual) VALUES ('SP', 'Sao Paulo', 12);
-INSERT INTO Municipios (Codigo, Nome, Estado, Pais) VALUES ('3550308', 'Sao Paulo', 'SP', '105');
+INSERT INTO Municipios (Codigo, Nome, Estado, Pais) VALUES ('3550308', 'Sao Paulo', 'SP', 'BRASIL');
 INSERT INTO Territorios (Codigo, Nome) VALUES ('01', 'Geral');
 INSERT INTO ImpostosGrupos (Codigo, Nome) VALUES ('01', 'Geral');
 INSERT INTO PrecosGrupos (Codigo, Nome) VALUES ('01', 'Geral');
-INSERT INTO CatCredito (Codigo, Nome, Limite, Status) VALUES ('01', 'Geral', 0, 'A');
+INSERT INTO CatCredito (Codigo, Nome, Limite, AtrasoMaximo, AtrasoPendente, PrazoMaximo, PrazoMinimo, PercDescMax, PercDescMin,
+    VrDescMax, Status, Classe, LimiteMensal, DiasSemCompras)
+VALUES ('01', 'Geral', 10000, 0, 0, 0, 0, 0, 0, 0, 'A', 'N', 0, 0);
 INSERT INTO Carteiras (Codigo, Nome, Status) VALUES ('01', 'Carteira', 'A');
 INSERT INTO Equipes (Codigo, Nome, XComissao, XPreco) VALUES ('01', 'Geral', 1, 1);
 INSERT INTO Vendedores (Codigo, Nome, NomeReduzido, CNPJ, InscEstadual, TipoDoc, Doc, Endereco, Bairro, Cidade, CEP, Estado,
     Pais, Territorio, Pessoa, Status, Filial, Equipe, Tipo, Telefone, Celular, EMail, XComissao)
-VALUES ('01', 'Vendedor', 'Vendedor', '', 'ISENTO', '', '', '', '', 'Sao Paulo', '', 'SP', '105', '01', 'F', 'A', '01', '01',
+VALUES ('01', 'Vendedor', 'Vendedor', '', 'ISENTO', '', '', '', '', 'Sao Paulo', '', 'SP', 'BRASIL', '01', 'F', 'A', '01', '01',
     'V', '', '', '', 1);
 INSERT INTO CliforPerfis (Codigo, Nome) VALUES ('1', 'Geral');
 INSERT INTO Clifor (Codigo, Nome, NomeReduzido, CNPJ, InscEstadual, Estado, Pais, Cidade, Status, Pessoa, Territorio,
     GrupoImpostos, GrupoPrecos, CatCredito, Vendedor, Carteira, Centralizadora, Perfil, TipoContribuinte, Essencia, Sexo,
     EnderecoNumero, Renda, Compras, DiasAtraso, UltimaCompra, MorAtraso, Data, DataInclusao, DataNascimento, XComissao,
     XCusto, HabilitacaoSituacao, HabilitacaoData, Qualidade, DescIncondicional, PercRedBaseISS, PercRedBasePIS,
-    PercRedBaseCOFINS, PercRedBaseCSLL, PercRedBasePCC)
-VALUES ('1', 'Geral', 'Geral', '', 'ISENTO', 'SP', '105', 'Sao Paulo', 'A', 'F', '01', '01', '01', '01', '01', '01', '1', '1',
-    '2', 'A', 'M', 0, 0, 0, 0, '1900-01-01', 0, '2020-01-01', '2020-01-01', '1900-01-01', 0, 1, 'S', '1900-01-01', 0, 0,
-    0, 0, 0, 0, 0);
+    PercRedBaseCOFINS, PercRedBaseCSLL, PercRedBasePCC, Endereco, Bairro, CEP, CodigoMunicipio, Telefone)
+VALUES ('1', 'Geral', 'Geral', '52998224725', 'ISENTO', 'SP', 'BRASIL', 'Sao Paulo', 'A', 'F', '01', '01', '01', '01', '01', '01', '1', '1',
+    '2', 'A', 'M', 100, 0, 0, 0, '1900-01-01', 0, '2020-01-01', '2020-01-01', '1900-01-01', 0, 1, 'S', '1900-01-01', 0, 0,
+    0, 0, 0, 0, 0, 'Rua das Flores', 'Centro', '01001000', '3550308', '1133334444');
 INSERT INTO Unidades (Codigo, Nome) VALUES ('UNID', 'Unidade');
 INSERT INTO ProdutosMarcas (Codigo, Nome) VALUES ('1', 'Geral');
 INSERT INTO ProdutosCategorias (Codigo, Nome) VALUES ('1', 'Geral');
@@ -85,5 +87,6 @@ INSERT INTO NCM (Codigo, Nome, Natureza, CCT, AliquotaImpostoNac, AliquotaImpost
 VALUES ('22021000', 'Aguas minerais e gaseificadas', 'M', '', 0, 0, 0, 0, 0, '2020-01-01', '', '2099-12-31');
 INSERT INTO Cest (Codigo, Descricao) VALUES ('1708400', 'Agua mineral');
 INSERT INTO CestNCM (NCM, Cest, Codigo, Descricao) VALUES ('22021000', '1708400', '1708400', 'Agua mineral');
-INSERT INTO CST (Imposto, EntSai, Codigo, Descricao) VALUES ('PIS', 'E', '07', 'Isenta'), ('PIS', 'S', '07', 'Isenta'),
-    ('COFINS', 'E', '07', 'Isenta'), ('COFINS', 'S', '07', 'Isenta');
+INSERT INTO CST (Imposto, EntSai, Codigo, Descricao, ContraPartida, Tributado, Validade, RegraFiscal)
+VALUES ('PIS', 'E', '07', 'Isenta', '07', 'N', '2099-12-31', 'LF11'), ('PIS', 'S', '07', 'Isenta', '07', 'N', '2099-12-31', 'LF11'),
+    ('COFINS', 'E', '07', 'Isenta', '07', 'N', '2099-12-31', 'LF11'), ('COFINS', 'S', '07', 'Isenta', '07', 'N', '2099-12-31', 'LF11');

@@ -1,7 +1,7 @@
 -- Seed for the movement screens (FmExpresso, FmMVSaida, FmMVEntrada, FmMVItens): the first row of
 -- each list their Load selects at once. A row another seed file may also add is added only when missing.
 INSERT INTO Series (Codigo, Especie, Federal, Estadual, Municipal, Propria, Terceiro, FiliaisRestritasLista)
-SELECT '1', 'NFE', 'S', 'N', 'N', 'S', 'N', '' WHERE NOT EXISTS (SELECT 1 FROM Series WHERE Codigo = '1');
+SELECT '1', 'NFE', 'S', 'N', 'N', 'S', 'S', '' WHERE NOT EXISTS (SELECT 1 FROM Series WHERE Codigo = '1');
 INSERT INTO Naturezas (Id, Nome, Tipo, Grupo)
 SELECT '01', 'Geral', 'ROP', '' WHERE NOT EXISTS (SELECT 1 FROM Naturezas WHERE Id = '01');
 INSERT INTO Operacoes (Codigo, Nome, Fato, Transacao, XComissao, NaturezaOperacao, NaturezaFinanceira)
@@ -30,8 +30,9 @@ SELECT '2102', 'Compra para comercializacao', 'Compra para comercializacao', 'E'
     '2099-12-31', 'N', 'N', 'N', 'S', '', '6102', '' WHERE NOT EXISTS (SELECT 1 FROM CFOP WHERE Codigo = '2102');
 -- The codes a new note starts with (Generico: text "01", carrier "0000", carrier state "MG").
 INSERT INTO Textos (Codigo, Texto) SELECT '01', '' WHERE NOT EXISTS (SELECT 1 FROM Textos WHERE Codigo = '01');
-INSERT INTO Transportadoras (Codigo, Nome, Fornecedor, Placa, Estado, Via, Status, Tipo, Cifob, Clifor, Endereco, Municipio, Pais)
-SELECT '0000', 'Sem transportadora', '1', '', 'SP', 'R', 'A', 'C', '9', '1', '', '3550308', '105'
+INSERT INTO Transportadoras (Codigo, Nome, Fornecedor, Placa, Estado, Via, Status, Tipo, Cifob, Clifor, Endereco, Municipio, Pais,
+    Peso, Cubagem)
+SELECT '0000', 'Sem transportadora', '1', '', 'SP', 'R', 'A', 'C', '9', '1', '', '3550308', 'BRASIL', 0, 0
 WHERE NOT EXISTS (SELECT 1 FROM Transportadoras WHERE Codigo = '0000');
 INSERT INTO Estados (Sigla, Nome, AliquotaInterestadual) SELECT 'MG', 'Minas Gerais', 12 WHERE NOT EXISTS (SELECT 1 FROM Estados WHERE Sigla = 'MG');
 -- The payment condition a new note starts with (Generico.CPG): cash, due at once.

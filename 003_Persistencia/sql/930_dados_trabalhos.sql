@@ -1,0 +1,62 @@
+-- Seed for the screens' jobs: the codes the program presets (address type C, Generico: cost centre
+-- 101, seller 0000, carteira 000, espécie 01, position ND, delivery BALCAO, tax rule LF11, operations
+-- ConsumoInd and Producao, CCT 000001 with CSTRT 000) and the first row of each list a job needs.
+INSERT INTO VariantesTipos (Codigo, Nome) VALUES ('C', 'Geral');
+INSERT INTO CliforContatosTipos (Codigo, Nome, FlagPrincipal) VALUES ('01', 'Geral', 'S');
+INSERT INTO CCustos (Codigo, Nome, NomeReduzido, Status, Armazenador, Filial, Tipo, Limite)
+VALUES ('101', 'Geral', 'Geral', 'A', 'S', '01', '', 0);
+INSERT INTO Vendedores (Codigo, Nome, NomeReduzido, CNPJ, InscEstadual, TipoDoc, Doc, Endereco, Bairro, Cidade, CEP, Estado,
+    Pais, Territorio, Pessoa, Status, Filial, Equipe, Tipo, Telefone, Celular, EMail, XComissao)
+VALUES ('0000', 'Sem vendedor', 'Sem vendedor', '', 'ISENTO', '', '', '', '', 'Sao Paulo', '', 'SP', 'BRASIL', '01', 'F', 'A',
+    '01', '01', 'V', '', '', '', 1);
+INSERT INTO Carteiras (Codigo, Nome, Status) VALUES ('000', 'Carteira', 'A');
+INSERT INTO Especies (Codigo, Nome, MeioPagamento, MeioDestino, EndTEF, PermitePrazo, FlagCaixa, FlagPDV, FlagPagamento,
+    FlagRecebimento)
+VALUES ('01', 'Dinheiro', '01', '01', '', 'S', 'S', 'S', 'S', 'S');
+INSERT INTO PedidosPosicoes (Codigo, Nome, Bloqueio) VALUES ('ND', 'Não definida', 'N');
+INSERT INTO Origens (Codigo, Nome) VALUES ('LOJ', 'Loja');
+INSERT INTO FormasEntregas (Id, Nome, CifFob) VALUES ('BALCAO', 'Balcão', '9');
+INSERT INTO BrindesConfiguracoes (DiasExpiracao, ValorPonto, OperacoesSomadasLista, OperacoesSubtraidasLista, PerfisLista)
+VALUES (365, 0, 'VENDA', '', '*');
+INSERT INTO RegrasFiscais (Codigo, Nome) VALUES ('LF11', 'Padrão');
+INSERT INTO Operacoes (Codigo, Nome, Fato, Transacao, XComissao, NaturezaOperacao, NaturezaFinanceira)
+VALUES ('ConsumoInd', 'Consumo na produção', 'SIN', 'CONSUMOIND', 0, 'Consumo', '01'),
+    ('Producao', 'Produção', 'EIN', 'PRODUCAO', 0, 'Producao', '01');
+
+-- Payment: a condition in two instalments (30 and 60 days) a sale on terms can use, and the credit
+-- rule that offers it with the cash one for every note and order.
+INSERT INTO CPG (Codigo, Nome, Tipo, PercNegociacao, PercEntrada, NumPrestacoes, DiaVencimento, TaxaCredito, XComissao, Status,
+    ValorMinimo)
+VALUES ('3060', '30 e 60 dias', 'P', 0, 0, 2, 1, 0, 1, 'A', 0);
+INSERT INTO CPGParcelas (Codigo, Parcela, FormaContagem, Dias, Taxa, Variacao, FlagPaga, Carteira, Especie, XComissao,
+    DescIncondicional, DiasPermanencia, TaxaPermanencia, TaxaAdminist, FormaReajuste, Indice, PercMulta, Bandeira)
+VALUES ('3060', '001', 'EM', 30, 50, 0, 'N', '000', '01', 1, 0, 0, 0, 0, 'NN', '', 0, ''),
+    ('3060', '002', 'EM', 60, 50, 0, 'N', '000', '01', 1, 0, 0, 0, 0, 'NN', '', 0, '');
+INSERT INTO RegrasCredito (Codigo, Nome, Ordem, Validade, AtrasoBloqueio, FatoLista, AgenteLista, TipoNotaLista, CatCreditoLista,
+    UsuarioLista, DestinacaoLista, FilialLista, EstadoOrigemLista, EstadoDestinoLista, TerritorioLista, OperacaoLista,
+    NaturezaLista, PerfilAgenteLista, ValorI, ValorS)
+VALUES ('01', 'Geral', 1, '2099-12-31', 0, '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', 0, 99999999);
+INSERT INTO RegrasCreditoCPG (Regra, CPG) VALUES ('01', 'AVDIN'), ('01', '3060');
+
+-- Taxes: the CFOP of sales and entries within the state, and the CCT the NCM points at.
+INSERT INTO RegrasCFOP (Codigo, CFOP, CFOPContraPartida, Ordem, FatoLista, AgenteLista, TipoNotaLista, GrupoImpostoLista,
+    CodTributacaoLista, NCMLista, FilialLista, EstadoOrigemLista, EstadoDestinoLista, OperacaoLista, TipoProdutoLista,
+    ProdutoLista, NaturezaLista, CestLista, PerfilAgenteLista, TipoContribuinteLista, ConvenioLista, FlagDentroLista)
+VALUES ('SAI', '5102', '1102', 1, 'SAI', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', 'S'),
+    ('ENT', '1102', '5102', 1, 'ENT', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', 'S');
+INSERT INTO CSTRT (Id, Descricao, Finalidade) VALUES ('000', 'Tributação Integral', 'Tributação geral com alíquota integral');
+INSERT INTO CCT (Id, CSTRT, Descricao, Nome, Emenda, LCRedacao, LCTexto, VigenciaInicio, VigenciaFim)
+VALUES ('000001', '000', 'Situações tributadas integralmente pelo IBS e CBS', 'Tributação integral', '', '', '', '2026-01-01',
+    '2099-12-31');
+UPDATE NCM SET CCT = '000001' WHERE Codigo = '22021000';
+
+-- Print: a form layout and model for quotes (ORCAMENTO) and for work orders (ORDEM); the layout is
+-- the blank placeholder shipped as 006_TortaVio/RPT/<origin>/*.frx.
+INSERT INTO ModelosLayoutes (Codigo, Nome, Origem, Tipo, Descricao, Conteudo)
+VALUES ('ORCAMENTO', 'Orçamento', 'ORCAMENTO', 'F', '',
+        compress('<?xml version="1.0" encoding="utf-8"?><Report><ReportPage Name="Page1"/></Report>')),
+    ('ORDEM', 'Ordem de serviço', 'ORDEM', 'F', '',
+        compress('<?xml version="1.0" encoding="utf-8"?><Report><ReportPage Name="Page1"/></Report>'));
+INSERT INTO Modelos (Codigo, Origem, Tipo, Nome, Descricao, Layout, LogoMarca, Titulo, PrimeiroTexto, SegundoTexto, TerceiroTexto)
+VALUES ('ORCAMENTO', 'ORCAMENTO', 'F', 'Orçamento', '', 'ORCAMENTO', 0, 'Orçamento', '', '', ''),
+    ('ORDEM', 'ORDEM', 'F', 'Ordem de serviço', '', 'ORDEM', 0, 'Ordem de serviço', '', '', '');
