@@ -16,7 +16,7 @@ CREATE TABLE Empresas (
     BancoNome VARCHAR(MAX) NULL,
     cnpj VARCHAR(MAX) NULL,
     FilialCodigo VARCHAR(MAX) NULL,
-    DataCadastro VARCHAR(MAX) NULL,
+    DataCadastro DATETIME NULL,
     Email VARCHAR(MAX) NULL,
     Status VARCHAR(MAX) NULL
 );
@@ -92,7 +92,7 @@ CREATE TABLE Usuarios (
     VendedorCodigo VARCHAR(MAX) NULL,
     CPF VARCHAR(MAX) NULL,
     Telefone VARCHAR(MAX) NULL,
-    DataCadastro VARCHAR(MAX) NULL,
+    DataCadastro DATETIME NULL,
     Status VARCHAR(MAX) NULL,
     Id BIGINT IDENTITY(1,1)
 );

@@ -20,7 +20,7 @@ CREATE TABLE Balancos (
     Filial VARCHAR(MAX) NULL,
     Data DATETIME NULL,
     Status VARCHAR(MAX) NULL,
-    DataAplicacao VARCHAR(MAX) NULL,
+    DataAplicacao DATETIME NULL,
     CategoriaInicial VARCHAR(MAX) NULL,
     CategoriaFinal VARCHAR(MAX) NULL,
     CategoriasLista VARCHAR(MAX) NULL,
@@ -36,7 +36,7 @@ CREATE TABLE BalancosColetas (
     SaldoNaColeta DECIMAL(18,4) NULL,
     SaldoNaAplicacao DECIMAL(18,4) NULL,
     DataColeta DATETIME NULL,
-    Balanco VARCHAR(MAX) NULL,
+    Balanco INT NULL,
     Diferenca DECIMAL(18,4) NULL
 );
 
@@ -166,8 +166,8 @@ CREATE TABLE CanaisProdutos (
     PrecoReferencia DECIMAL(18,4) NULL,
     PrecoDireto DECIMAL(18,4) NULL,
     PrecoPromocao DECIMAL(18,4) NULL,
-    InicioPromocao VARCHAR(MAX) NULL,
-    FimPromocao VARCHAR(MAX) NULL,
+    InicioPromocao DATETIME NULL,
+    FimPromocao DATETIME NULL,
     PesoLiquido DECIMAL(18,4) NULL,
     PesoBruto DECIMAL(18,4) NULL,
     Volume DECIMAL(18,4) NULL,
@@ -436,8 +436,8 @@ CREATE TABLE CNABContratos (
     Instrucao03 VARCHAR(MAX) NULL,
     DiasProtesto DECIMAL(18,4) NULL,
     NumeroExterno INT NULL,
-    NumeroRemessa VARCHAR(MAX) NULL,
-    DiasParaBaixar VARCHAR(MAX) NULL
+    NumeroRemessa INT NULL,
+    DiasParaBaixar INT NULL
 );
 
 CREATE TABLE Comissoes (
@@ -586,9 +586,9 @@ CREATE TABLE ConfiguracoesEmpresas (
 );
 
 CREATE TABLE ConfiguracoesEmpresasUsuarios (
-    ItensListaClientes VARCHAR(MAX) NULL,
-    ItensListaPedidos VARCHAR(MAX) NULL,
-    ItensListaProdutos VARCHAR(MAX) NULL,
+    ItensListaClientes INT NULL,
+    ItensListaPedidos INT NULL,
+    ItensListaProdutos INT NULL,
     Tema VARCHAR(MAX) NULL,
     EmpresaCNPJ VARCHAR(MAX) NULL,
     BloqueiaAlteracoesConfiguracoes VARCHAR(MAX) NULL,
@@ -603,16 +603,16 @@ CREATE TABLE ConfiguracoesEmpresasUsuarios (
 
 CREATE TABLE ConfiguracoesUsuarios (
     Usuario VARCHAR(MAX) NULL,
-    AtualizacaoCliente VARCHAR(MAX) NULL,
-    AtualizacaoConfiguracoes VARCHAR(MAX) NULL,
-    AtualizacaoEstoque VARCHAR(MAX) NULL,
-    AtualizacaoFinanceiro VARCHAR(MAX) NULL,
-    AtualizacaoPedido VARCHAR(MAX) NULL,
-    AtualizacaoPrecos VARCHAR(MAX) NULL,
-    AtualizacaoProduto VARCHAR(MAX) NULL,
-    ItensListaClientes VARCHAR(MAX) NULL,
-    ItensListaPedidos VARCHAR(MAX) NULL,
-    ItensListaProdutos VARCHAR(MAX) NULL,
+    AtualizacaoCliente INT NULL,
+    AtualizacaoConfiguracoes INT NULL,
+    AtualizacaoEstoque INT NULL,
+    AtualizacaoFinanceiro INT NULL,
+    AtualizacaoPedido INT NULL,
+    AtualizacaoPrecos INT NULL,
+    AtualizacaoProduto INT NULL,
+    ItensListaClientes INT NULL,
+    ItensListaPedidos INT NULL,
+    ItensListaProdutos INT NULL,
     Tema VARCHAR(MAX) NULL
 );
 
@@ -653,13 +653,13 @@ CREATE TABLE Contas (
     Usuario VARCHAR(MAX) NULL,
     DataEmissao DATETIME NULL,
     VRPago DECIMAL(18,4) NULL,
-    VrAcrescimo VARCHAR(MAX) NULL,
-    VrDesconto VARCHAR(MAX) NULL,
-    DataVencimentoOriginal VARCHAR(MAX) NULL,
+    VrAcrescimo DECIMAL(18,4) NULL,
+    VrDesconto DECIMAL(18,4) NULL,
+    DataVencimentoOriginal DATETIME NULL,
     Prazo INT NULL,
     DataCompensacao DATETIME NULL,
-    ValorOriginal VARCHAR(MAX) NULL,
-    VrCancelado VARCHAR(MAX) NULL,
+    ValorOriginal DECIMAL(18,4) NULL,
+    VrCancelado DECIMAL(18,4) NULL,
     VrVariacao DECIMAL(18,4) NULL,
     Comissao DECIMAL(18,4) NULL,
     NumInterno VARCHAR(MAX) NULL,
@@ -675,14 +675,14 @@ CREATE TABLE Contas (
     Liberacao VARCHAR(MAX) NULL,
     LiberacaoUsuario VARCHAR(MAX) NULL,
     DataCompetencia DATETIME NULL,
-    DataEmissaoBoleto VARCHAR(MAX) NULL,
+    DataEmissaoBoleto DATETIME NULL,
     FormaReajuste VARCHAR(MAX) NULL,
     Indice VARCHAR(MAX) NULL,
     VrIndexado DECIMAL(18,4) NULL,
     VrDespesas DECIMAL(18,4) NULL,
     PercMulta DECIMAL(18,4) NULL,
     CodigoBarra VARCHAR(MAX) NULL,
-    Remessa VARCHAR(MAX) NULL,
+    Remessa INT NULL,
     PixQRCode VARCHAR(MAX) NULL,
     Conta INT NULL,
     Fantasma VARCHAR(MAX) NULL
@@ -690,7 +690,7 @@ CREATE TABLE Contas (
 
 CREATE TABLE ContasApontamentos (
     Clifor VARCHAR(MAX) NULL,
-    NumeroConta VARCHAR(MAX) NULL,
+    NumeroConta INT NULL,
     Data DATETIME NULL,
     Responsavel VARCHAR(MAX) NULL,
     Evento VARCHAR(MAX) NULL,
@@ -699,8 +699,8 @@ CREATE TABLE ContasApontamentos (
     SituacaoAtual VARCHAR(MAX) NULL,
     MotivoAnterior VARCHAR(MAX) NULL,
     MotivoAtual VARCHAR(MAX) NULL,
-    DataVencimentoAnterior VARCHAR(MAX) NULL,
-    DataVencimentoAtual VARCHAR(MAX) NULL,
+    DataVencimentoAnterior DATETIME NULL,
+    DataVencimentoAtual DATETIME NULL,
     ValorAnterior DECIMAL(18,4) NULL,
     ValorAtual DECIMAL(18,4) NULL,
     Numero INT IDENTITY(1,1) PRIMARY KEY
@@ -708,7 +708,7 @@ CREATE TABLE ContasApontamentos (
 
 CREATE TABLE ContasCorrentesCaixas (
     Clifor VARCHAR(MAX) NULL,
-    LancamentoCaixa VARCHAR(MAX) NULL
+    LancamentoCaixa INT NULL
 );
 
 CREATE TABLE ContasCorrentesContas (
@@ -725,7 +725,7 @@ CREATE TABLE ContContas (
     ContaSuperior VARCHAR(MAX) NULL,
     Grau INT NULL,
     Natureza VARCHAR(MAX) NULL,
-    DataImplantacao VARCHAR(MAX) NULL
+    DataImplantacao DATETIME NULL
 );
 
 CREATE TABLE ContContasVinculadas (
@@ -851,7 +851,7 @@ CREATE TABLE ContratosNotasTerceiros (
 
 CREATE TABLE ContratosNotasTerceirosItens (
     nota INT NULL,
-    NotaTerceiro VARCHAR(MAX) NULL,
+    NotaTerceiro INT NULL,
     Item INT NULL,
     Produto VARCHAR(MAX) NULL,
     Quantidade DECIMAL(18,4) NULL,
@@ -862,7 +862,7 @@ CREATE TABLE ContratosNotasTerceirosItens (
 );
 
 CREATE TABLE ContratosNotasTerceirosParcelas (
-    NotaTerceiro VARCHAR(MAX) NULL,
+    NotaTerceiro INT NULL,
     Parcela INT NULL,
     Valor DECIMAL(18,4) NULL,
     DataVencimento DATETIME NULL,
@@ -1086,8 +1086,8 @@ CREATE TABLE DfesEventosManifestacao (
     Chave VARCHAR(MAX) NULL,
     TipoEvento VARCHAR(MAX) NULL,
     Emissao DATETIME NULL,
-    NumEvento VARCHAR(MAX) NULL,
-    CodRetorno VARCHAR(MAX) NULL,
+    NumEvento BIGINT NULL,
+    CodRetorno INT NULL,
     MsgRetorno VARCHAR(MAX) NULL
 );
 
@@ -1339,14 +1339,14 @@ CREATE TABLE LFValoresDeclaratorios (
 );
 
 CREATE TABLE LoginsUsuarios (
-    DataVerificacao VARCHAR(MAX) NULL,
-    Usuario VARCHAR(MAX) NULL,
-    SenhaHash VARCHAR(MAX) NULL,
-    SenhaSalt VARCHAR(MAX) NULL,
+    DataVerificacao DATETIME NULL,
+    Usuario INT NULL,
+    SenhaHash VARBINARY(MAX) NULL,
+    SenhaSalt VARBINARY(MAX) NULL,
     Login VARCHAR(MAX) NULL,
     TokenVerificacao VARCHAR(MAX) NULL,
     TokenAlteracaoSenha VARCHAR(MAX) NULL,
-    DataExpiracaoTokenAlteracaoSenha VARCHAR(MAX) NULL,
+    DataExpiracaoTokenAlteracaoSenha DATETIME NULL,
     RefreshToken VARCHAR(MAX) NULL,
     DataExpiracaoRefreshToken VARCHAR(MAX) NULL
 );
@@ -1973,22 +1973,22 @@ CREATE TABLE MVXMLConsultas (
     CNPJ VARCHAR(MAX) NULL,
     Data DATETIME NULL,
     StatusUltConsulta VARCHAR(MAX) NULL,
-    NSU VARCHAR(MAX) NULL
+    NSU BIGINT NULL
 );
 
 CREATE TABLE MVXMLManifestacoes (
     Emissor VARCHAR(MAX) NULL,
     Chave VARCHAR(MAX) NULL,
-    Tipo VARCHAR(MAX) NULL,
+    Tipo INT NULL,
     FilialCNPJ VARCHAR(MAX) NULL,
     EmissorCNPJ VARCHAR(MAX) NULL,
     EmissorIE VARCHAR(MAX) NULL,
     Emissao DATETIME NULL,
     Valor DECIMAL(18,4) NULL,
-    IdXML VARCHAR(MAX) NULL,
+    IdXML INT NULL,
     Evento VARCHAR(MAX) NULL,
-    DataConsulta VARCHAR(MAX) NULL,
-    NSU VARCHAR(MAX) NULL
+    DataConsulta DATETIME NULL,
+    NSU BIGINT NULL
 );
 
 CREATE TABLE Naturezas (
@@ -2135,7 +2135,7 @@ CREATE TABLE P1Notas (
     Fato VARCHAR(MAX) NULL,
     Valor DECIMAL(18,4) NULL,
     Quantidade DECIMAL(18,4) NULL,
-    Itens VARCHAR(MAX) NULL,
+    Itens INT NULL,
     CFOP VARCHAR(MAX) NULL,
     ValorICMS DECIMAL(18,4) NULL,
     ValorST DECIMAL(18,4) NULL,
@@ -2511,7 +2511,7 @@ CREATE TABLE PcpCQLaudosExames (
     Especificacao VARCHAR(MAX) NULL,
     ResultadoNumerico DECIMAL(18,4) NULL,
     ResultadoDescritivo VARCHAR(MAX) NULL,
-    Laudo VARCHAR(MAX) NULL
+    Laudo INT NULL
 );
 
 CREATE TABLE PcpEngenharias (
@@ -2775,7 +2775,7 @@ CREATE TABLE Pedidos (
     FlagEnviadoPDV VARCHAR(MAX) NULL,
     Filial VARCHAR(MAX) NULL,
     NumeroInterno VARCHAR(MAX) NULL,
-    NumeroExterno INT NULL,
+    NumeroExterno VARCHAR(MAX) NULL,
     CPG VARCHAR(MAX) NULL,
     DataPrevEntrega DATETIME NULL,
     Valor DECIMAL(18,4) NULL,
@@ -2930,7 +2930,7 @@ CREATE TABLE PedidosItens (
     Destinacao VARCHAR(MAX) NULL,
     Qualidade DECIMAL(18,4) NULL,
     CFOP VARCHAR(MAX) NULL,
-    NumeroExterno INT NULL,
+    NumeroExterno VARCHAR(MAX) NULL,
     Ordem INT NULL,
     QReal DECIMAL(18,4) NULL,
     DataPrevEntrega DATETIME NULL,
@@ -3631,7 +3631,7 @@ CREATE TABLE RegrasTributacoesFormulas (
     CodEnquadramentoIPI VARCHAR(MAX) NULL,
     MotivoDesoneraICMS VARCHAR(MAX) NULL,
     FlagSomaDescBaseST VARCHAR(MAX) NULL,
-    Regra VARCHAR(MAX) NULL,
+    Regra INT NULL,
     Descricao VARCHAR(MAX) NULL,
     CodTexto VARCHAR(MAX) NULL
 );
@@ -7801,7 +7801,7 @@ CREATE TABLE WMSMapas (
 
 CREATE TABLE WMSMapasItens (
     Quantidade DECIMAL(18,4) NULL,
-    Mapa VARCHAR(MAX) NULL,
+    Mapa INT NULL,
     Produto VARCHAR(MAX) NULL,
     Lote VARCHAR(MAX) NULL,
     Endereco VARCHAR(MAX) NULL,

@@ -74,7 +74,7 @@ INSERT INTO Clifor (Codigo, Nome, NomeReduzido, CNPJ, InscEstadual, Estado, Pais
     EnderecoNumero, Renda, Compras, DiasAtraso, UltimaCompra, MorAtraso, Data, DataInclusao, DataNascimento, XComissao,
     XCusto, HabilitacaoSituacao, HabilitacaoData, Qualidade, DescIncondicional, PercRedBaseISS, PercRedBasePIS,
     PercRedBaseCOFINS, PercRedBaseCSLL, PercRedBasePCC, Endereco, Bairro, CEP, CodigoMunicipio, Telefone)
-VALUES ('1', 'Geral', 'Geral', '52998224725', 'ISENTO', 'SP', 'BRASIL', 'Sao Paulo', 'A', 'F', '01', '01', '01', '01', '01', '01', '1', '1',
+VALUES ('1', 'Geral', 'Geral', '39053344705', 'ISENTO', 'SP', 'BRASIL', 'Sao Paulo', 'A', 'F', '01', '01', '01', '01', '01', '01', '1', '1',
     '2', 'A', 'M', 100, 0, 0, 0, '1900-01-01', 0, '2020-01-01', '2020-01-01', '1900-01-01', 0, 1, 'S', '1900-01-01', 0, 0,
     0, 0, 0, 0, 0, 'Rua das Flores', 'Centro', '01001000', '3550308', '1133334444');
 INSERT INTO Unidades (Codigo, Nome) VALUES ('UNID', 'Unidade');

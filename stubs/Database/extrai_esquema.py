@@ -236,21 +236,38 @@ por_leitura = {'int32': 'INT', 'int': 'INT', 'int64': 'BIGINT', 'long': 'BIGINT'
                'byte': 'TINYINT'}
 
 # where the code's reads of a same-named column elsewhere mislead (values compared with text), and where
-# the DAL writes a model's text (codes) or decimals into a column that a same-named one types otherwise
+# the DAL writes a model's text (codes), numbers, dates or bytes into a column that a same-named one types
+# otherwise or nothing types
 TEXTO = '''regrasnegocios.valor regrasnegociosgrupos.valor tributacoespdv.id naturezas.id mvxml.emissao recentes.valor
 memorias.id memorias.valor formasentregas.id cct.id cstrt.id canaiscategorias.id canaiscpgs.id canaismarcas.id
 crmassuntos.id crmatividades.id crmcategorias.id marmoprodutos.id pcpoperadores.id pdvs.id regrastributacoespdv.id
 cnabcontratos.conta contcontasvinculadas.conta contratos.numero cpgparcelas.parcela
 pcpcqformularios.versao pcpos.ordem pcposfases.ordem pcposinsumos.ordem pcporcamentosinsumos.ordem
 pcpengenhariasinsumos.ordem regrascst.ordem regrasqualidade.base tabprecosprodutos.edicao spfregc116.dt_doc
-spfregc600.cons'''
+spfregc600.cons pedidos.numeroexterno pedidositens.numeroexterno'''
 DECIMAL = '''balancoscoletas.diferenca canaisprodutos.precodireto canaisprodutos.precopromocao canaisprodutos.precoreferencia
 canaisprodutos.saldoinicial canaisprodutos.saldominimoalerta cnabcontratos.diasprotesto cnabcontratos.formacadastramento
 cnabcontratos.percmora cnabcontratos.tipocarteirapadrao cnabcontratos.tipoimpressao contasapontamentos.valoranterior
 contasapontamentos.valoratual pcpajustes.quantidadeinf pcpajustes.quantidadesup pcposinsumos.custoreal
-spfregc470.qtd_canc spfregk265.qtd_cons'''
-FIXOS = dict([(tuple(x.split('.')), 'VARCHAR(MAX)') for x in TEXTO.split()] +
-             [(tuple(x.split('.')), 'DECIMAL(18,4)') for x in DECIMAL.split()])
+spfregc470.qtd_canc spfregk265.qtd_cons contas.valororiginal contas.vracrescimo contas.vrcancelado contas.vrdesconto'''
+INTEIRO = '''balancoscoletas.balanco cnabcontratos.diasparabaixar cnabcontratos.numeroremessa contas.remessa
+contasapontamentos.numeroconta contascorrentescaixas.lancamentocaixa contratosnotasterceirositens.notaterceiro
+contratosnotasterceirosparcelas.notaterceiro dfeseventosmanifestacao.codretorno loginsusuarios.usuario
+mvxmlmanifestacoes.idxml mvxmlmanifestacoes.tipo p1notas.itens pcpcqlaudosexames.laudo regrastributacoesformulas.regra
+wmsmapasitens.mapa configuracoesempresasusuarios.itenslistaclientes configuracoesempresasusuarios.itenslistapedidos
+configuracoesempresasusuarios.itenslistaprodutos configuracoesusuarios.atualizacaocliente
+configuracoesusuarios.atualizacaoconfiguracoes configuracoesusuarios.atualizacaoestoque
+configuracoesusuarios.atualizacaofinanceiro configuracoesusuarios.atualizacaopedido configuracoesusuarios.atualizacaoprecos
+configuracoesusuarios.atualizacaoproduto configuracoesusuarios.itenslistaclientes configuracoesusuarios.itenslistapedidos
+configuracoesusuarios.itenslistaprodutos'''
+INTEIRO64 = 'dfeseventosmanifestacao.numevento mvxmlconsultas.nsu mvxmlmanifestacoes.nsu'
+DATA = '''balancos.dataaplicacao canaisprodutos.fimpromocao canaisprodutos.iniciopromocao contas.dataemissaoboleto
+contas.datavencimentooriginal contasapontamentos.datavencimentoanterior contasapontamentos.datavencimentoatual
+contcontas.dataimplantacao loginsusuarios.dataexpiracaotokenalteracaosenha loginsusuarios.dataverificacao
+mvxmlmanifestacoes.dataconsulta'''
+BINARIO = 'loginsusuarios.senhahash loginsusuarios.senhasalt'
+FIXOS = dict((tuple(x.split('.')), tipo) for lista, tipo in ((TEXTO, 'VARCHAR(MAX)'), (DECIMAL, 'DECIMAL(18,4)'),
+             (INTEIRO, 'INT'), (INTEIRO64, 'BIGINT'), (DATA, 'DATETIME'), (BINARIO, 'VARBINARY(MAX)')) for x in lista.split())
 # named without their table in a FROM list with commas, whose first table gets them here; they are another's
 # (CaixaLancamentos' Usuario and Numero in CaixaLancamentoDAL, Impostos' DestacaNF) or a word of a comment
 # there (REGISTRO): left out
