@@ -576,13 +576,13 @@ namespace Persistencia.Producao
                         // transaction.
                         Erros = Alterar(orcamento, command);
                         
-                        objTransacao.Commit();
-
                         PcpOrcamentoApontamento obj = new PcpOrcamentoApontamento();
                         obj.Data= DateTime.Now;
                         obj.Responsavel= Modelo.Cadastro.Comum.CodUsuario;
                         obj.Observacao= "Edição do orçamento.";
                         EditarApontamento(orcamento, obj, command);
+
+                        objTransacao.Commit();
 
                         Persistencia.Cadastro.LoggDAL.Incluir("PcpOrcamento", orcamento.Id.ToString(), "ALTE", "");
                         return Erros;
@@ -612,6 +612,8 @@ namespace Persistencia.Producao
                 // to two decimals. Unlike Incluir, Valor is not recomputed from the items.
                 orcamento.DataOrcamento= DateTime.Parse(orcamento.DataOrcamento.ToShortDateString());
                 orcamento.DataValidade= DateTime.Parse(orcamento.DataValidade.ToShortDateString());
+                orcamento.Valor -= orcamento.Desconto;
+                if (orcamento.Valor < 0) orcamento.Valor = 0;
                 orcamento.Valor = Modelo._Util.Util.Truncar(orcamento.Valor, 2);
 
                 string sqlComando = "";

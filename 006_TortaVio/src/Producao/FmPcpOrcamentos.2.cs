@@ -544,6 +544,7 @@ namespace TortaVio.Producao
                     resposta = Persistencia.Producao.PcpOrcamentoDAL.Incluir(orcamento);
                     if (resposta == "")
                     {
+                        CmId.Text = orcamento.Id.ToString();
                         MessageBox.Show("Incluído " + orcamento.Id.ToString(), "Confirmação", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
                     else
@@ -768,11 +769,23 @@ namespace TortaVio.Producao
         }
 
         /// <summary>
-        /// Prints the quote with the layout configured as default for quotes.
+        /// Prints the quote with the print model of the layout chosen in Modelo.
         /// </summary>
         private void CmImprimir_Click(object sender, EventArgs e)
         {
-            if (TortaVio._Util.UtilFastReport.GeraRelatorioModeloPadrao(new System.Collections.Generic.List<object> { orcamento }, Modelo.Configuracao.Enums.EnumModelumOrigem.ORCAMENTO) == null)
+            string layout = CmModelo.SelectedValue?.ToString() ?? "";
+            Modelo.Configuracao.Modelum modelo = new Modelo.Configuracao.Modelum(Persistencia.Cofiguracao.ModelumDAL.ListarPorOrigem("ORCAMENTO", "F").FirstOrDefault(m => m.Layout.Codigo == layout)?.Codigo ?? "");
+            string erro = Persistencia.Cofiguracao.ModelumDAL.Ler(modelo);
+            if (erro != "")
+            {
+                MessageBox.Show(Name + " - Modelo de impressão inválido.\n" + erro, "Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+            Filial filial = new Filial { Codigo = orcamento.CodFilial };
+            Persistencia.Cadastro.FilialDAL.Ler(filial);
+            Vendedor vendedor = new Vendedor(orcamento.CodVendedor);
+            Persistencia.Cadastro.VendedorDAL.Ler(vendedor);
+            if (TortaVio._Util.UtilFastReport.GeraRelatorioModelo(new System.Collections.Generic.List<object> { Modelo.Producao.PcpOrcamentoImpressao.Converte(orcamento, filial, vendedor) }, modelo) == null)
                 MessageBox.Show(Name + " - Falha na impressão.\n" + TortaVio._Util.UtilFastReport.ExibeErros(), "Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
     }
