@@ -270,7 +270,7 @@ namespace TortaVio._Util
             }
             catch (Exception e)
             {
-                AdicionaErro($"Erro ao gerar relatorio do modelo {modeloImpressao.Origem}, a partir de uma lista de pedidos. {Environment.NewLine}{e.Message}", "GeraRelatorioModelo");
+                AdicionaErro($"Erro ao gerar relatorio do modelo {modeloImpressao?.Origem}, a partir de uma lista de pedidos. {Environment.NewLine}{e.Message}", "GeraRelatorioModelo");
                 return null;
             }
         }
@@ -316,7 +316,7 @@ namespace TortaVio._Util
             }
             catch (Exception e)
             {
-                AdicionaErro($"Erro ao gerar relatorio do modelo {modeloImpressao.Origem}, a partir de uma lista de pedidos. {Environment.NewLine}{e.Message}", "GeraRelatorioModelo");
+                AdicionaErro($"Erro ao gerar relatorio do modelo {modeloImpressao?.Origem}, a partir de uma lista de pedidos. {Environment.NewLine}{e.Message}", "GeraRelatorioModelo");
                 return null;
             }
         }
@@ -349,7 +349,7 @@ namespace TortaVio._Util
             }
             catch (Exception e)
             {
-                AdicionaErro($"Erro ao gerar relatorio do modelo {modeloImpressao.Origem}, do pedido {pedido.Id}. {Environment.NewLine}{e.Message}", "GeraRelatorioModelo");
+                AdicionaErro($"Erro ao gerar relatorio do modelo {modeloImpressao?.Origem}, do pedido {pedido.Id}. {Environment.NewLine}{e.Message}", "GeraRelatorioModelo");
                 return null;
             }
         }
@@ -598,7 +598,7 @@ namespace TortaVio._Util
         /// <param name="modoExibicao">Objeto de exibição - Tela, PDF, Impressao</param>
         public static string GeraRelatorioModelo(List<object> listaObjetos, Modelum modeloImpressao, EnumGeracaoFastReport modoExibicao = EnumGeracaoFastReport.EXIBICAO, int numeroCopias = 1, bool imprimeNaPaginaAnterior = false)
         {
-            LimpaErros();
+            if (modeloImpressao != null) LimpaErros();
 
             if (!ConsisteImpressao(listaObjetos, modeloImpressao))
                 return null;
@@ -1052,7 +1052,7 @@ namespace TortaVio._Util
         public static bool ConsisteImpressao(List<object> listaObjetos, Modelum modeloImpressao)
         {
             // A null template returns false without recording an error, so callers get null with
-            // an empty error list.
+            // the reason its loader recorded.
             if (modeloImpressao == null)
                 return false;
 
