@@ -962,12 +962,12 @@ public partial class FmPcpOS
         GridModelos.AutoSizeColumnsMode = Syncfusion.WinForms.DataGrid.Enums.AutoSizeColumnsMode.AllCells;
         GridModelos.Font = new System.Drawing.Font("Cascadia Mono", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         GridModelos.HeaderRowHeight = 25;
-        GridModelos.Location = new System.Drawing.Point(5, 55);
+        GridModelos.Location = new System.Drawing.Point(5, 100);
         GridModelos.Name = "GridModelos";
         GridModelos.RowHeaderWidth = 20D;
         GridModelos.RowHeight = 20;
         GridModelos.SelectionUnit = Syncfusion.WinForms.DataGrid.Enums.SelectionUnit.Cell;
-        GridModelos.Size = new System.Drawing.Size(589, 330);
+        GridModelos.Size = new System.Drawing.Size(589, 285);
         GridModelos.Style.BorderColor = System.Drawing.Color.FromArgb(100, 100, 100);
         GridModelos.Style.CheckBoxStyle.CheckedBackColor = System.Drawing.Color.FromArgb(0, 120, 215);
         GridModelos.Style.CheckBoxStyle.CheckedBorderColor = System.Drawing.Color.FromArgb(0, 120, 215);

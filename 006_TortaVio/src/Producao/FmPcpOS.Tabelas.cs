@@ -11,7 +11,8 @@ namespace TortaVio.Producao
     {
         /// <summary>
         /// Defines the columns of the phase, materials, operations and print-model grids once (they
-        /// do not generate columns); the names are those of the lists Mostragem binds.
+        /// do not generate columns); the names are those of the lists Mostragem binds. The tree,
+        /// summary and execution lists get their columns in the order Mostragem fills each row.
         /// </summary>
         private void MontaTabelas()
         {
@@ -46,6 +47,38 @@ namespace TortaVio.Producao
             GridModelos.Columns.Add(new GridTextColumn() { MappingName = "NomeFase", HeaderText = "Nome Fase", Width = 200 });
             GridModelos.Columns.Add(new GridTextColumn() { MappingName = "Modelo", HeaderText = "Modelo", Width = 100 });
             GridModelos.Columns.Add(new GridTextColumn() { MappingName = "ModeloNome", HeaderText = "Nome Modelo", Width = 250 });
+
+            CmArvore.Columns.Clear();
+            CmArvore.Columns.Add("Código", 100);
+            CmArvore.Columns.Add("Nome", 250);
+            CmArvore.Columns.Add("Origem", 80);
+            CmArvore.Columns.Add("Unidade", 60);
+            CmArvore.Columns.Add("Quantidade", 90);
+            CmArvore.Columns.Add("Custo Unitário", 100);
+            CmArvore.Columns.Add("Custo Previsto", 100);
+            CmArvore.Columns.Add("Custo Insumos", 100);
+            CmArvore.Columns.Add("Diferença", 90);
+            CmArvore.Columns.Add("Custo Diferença", 100);
+
+            CmResumo.Columns.Clear();
+            CmResumo.Columns.Add("Código", 100);
+            CmResumo.Columns.Add("Descrição", 300);
+            CmResumo.Columns.Add("Requisitar", 100);
+            CmResumo.Columns.Add("Unidade", 60);
+            CmResumo.Columns.Add("Custo", 100);
+            CmResumo.Columns.Add("Custo Total", 110);
+            CmResumo.Columns.Add("Diferença", 100);
+            CmResumo.Columns.Add("Custo Adicional", 110);
+
+            LvExecucao.Columns.Clear();
+            LvExecucao.Columns.Add("Data", 90);
+            LvExecucao.Columns.Add("Fase", 200);
+            LvExecucao.Columns.Add("Quantidade", 100);
+            LvExecucao.Columns.Add("Lote", 100);
+            LvExecucao.Columns.Add("Status", 100);
+            LvExecucao.Columns.Add("Motivo", 150);
+            LvExecucao.Columns.Add("Responsável", 100);
+            LvExecucao.Columns.Add("Texto", 280);
         }
 
         /// <summary>
