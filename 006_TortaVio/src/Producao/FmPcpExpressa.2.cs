@@ -156,6 +156,7 @@ namespace TortaVio.Producao {
                 // The weight is derived from the truncated total, so it matches the quantity
                 // shown.
                 item.QuantidadeConsumidaPrevista = Util.Truncar(qi, 8);
+                item.CustoPrevisto = Util.Truncar(item.Produto.CustoMedioFilial * item.QuantidadeConsumidaPrevista, 8);
                 item.Peso = item.QuantidadeConsumidaPrevista * item.Produto.Peso;
                 insumos.Add(item);
             }
