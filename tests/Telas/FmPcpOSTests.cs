@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests.Telas
 {
-    /// <summary>The work order screen shows a saved order, with its phases, when its number is entered.</summary>
+    /// <summary>The work order screen shows a saved order, with its phases and its views, when its number is entered.</summary>
     [Collection("Banco")]
     public class FmPcpOSTests
     {
@@ -31,6 +31,13 @@ namespace Tests.Telas
                 Assert.Equal("Produto da OS", Tela.Controle<Control>(fm, "CmProdutoNome").Text);
                 var fases = Tela.Controle<SfDataGrid>(fm, "GridFases");
                 Assert.Equal("Montagem", ((PcpOSFase)fases.View.Records.Single().Data).Nome);
+                // Árvore, Resumo dos Insumos and Execução: every cell Mostragem fills has its column
+                foreach (var lista in new[] { "CmArvore", "CmResumo", "LvExecucao" }.Select(n => Tela.Controle<ListView>(fm, n)))
+                    Assert.All(lista.Items.Cast<ListViewItem>(), l => Assert.True(l.SubItems.Count <= lista.Columns.Count, lista.Name));
+                var arvore = Tela.Controle<ListView>(fm, "CmArvore").Items.Cast<ListViewItem>().Select(l => l.Text).ToArray();
+                Assert.Equal(new[] { produto.Codigo, "01", produto.Codigo }, arvore);
+                Assert.Equal(produto.Codigo, Tela.Controle<ListView>(fm, "CmResumo").Items.Cast<ListViewItem>().Single().Text);
+                Assert.True(Tela.Controle<SfDataGrid>(fm, "GridModelos").Top >= Tela.Controle<Button>(fm, "CmModeloEditar").Bottom);
                 fm.Close();
             }
             finally

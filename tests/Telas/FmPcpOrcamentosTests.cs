@@ -1,4 +1,7 @@
+using System.Collections.Generic;
+using System.Data;
 using System.Linq;
+using Microsoft.Data.SqlClient;
 using System.Windows.Forms;
 using Modelo.Producao;
 using Persistencia.Producao;
@@ -9,11 +12,17 @@ using Xunit;
 
 namespace Tests.Telas
 {
-    /// <summary>The production quote screen shows a saved quote, with its items, when its number is entered.</summary>
+    /// <summary>The production quote screen: a quote typed in, saved, changed and printed; a saved quote shown again.</summary>
     [Collection("Banco")]
     public class FmPcpOrcamentosTests
     {
         public FmPcpOrcamentosTests() => Tela.Prepara();
+
+        /// <summary>The quotes of the test's product, with their items and notes.</summary>
+        static void Remove(string produto) => CadastrosBancoTests.Executa(
+            "delete from PcpOrcamentosApontamentos where Orcamento in (select Numero from PcpOrcamentos where Produto = @Codigo); " +
+            "delete from PcpOrcamentosInsumos where Orcamento in (select Numero from PcpOrcamentos where Produto = @Codigo); " +
+            "delete from PcpOrcamentos where Produto = @Codigo", produto);
 
         static void Limpa() => CadastrosBancoTests.Executa("delete from CPG where Codigo = @Codigo; delete from ModelosLayoutes where Codigo = @Codigo", "TSTM03");
 
@@ -50,8 +59,133 @@ namespace Tests.Telas
             }
             finally
             {
-                PcpOrcamentoDAL.Excluir(orcamento);
+                Remove(produto.Codigo);
                 Limpa();
+                Tela.RemoveProduto(produto.Codigo);
+            }
+        }
+
+        static void Item(Form fm, string codigo, string quantidade)
+        {
+            Tela.Controle<TextBox>(fm, "CmCodigoItem").Text = codigo;
+            Tela.Evento(fm, "CmCodigoItem_Leave");
+            Tela.Controle<TextBox>(fm, "CmQuantidadeItem").Text = quantidade;
+            Tela.Controle<TextBox>(fm, "CmPrecoItem").Text = "2";
+            Tela.Evento(fm, "CmEditarItem_Click");
+        }
+
+        static List<string> Notas(int orcamento)
+        {
+            var notas = new List<string>();
+            using var conexao = new SqlConnection(CadastrosBancoTests.Conexao);
+            using var comando = new SqlCommand("select Observacao from PcpOrcamentosApontamentos where Orcamento = @Numero order by Data", conexao);
+            comando.Parameters.AddWithValue("@Numero", orcamento);
+            conexao.Open();
+            using var leitor = comando.ExecuteReader();
+            while (leitor.Read()) notas.Add(leitor.GetString(0));
+            return notas;
+        }
+
+        [Fact]
+        public void Gravar_IncluiAlteraEImprimeOMesmoOrcamento()
+        {
+            var produto = Tela.Produto("TSTM31", "Bolo do orcamento");
+            var insumo = Tela.Produto("TSTM32", "Insumo do orcamento");
+            try
+            {
+                using var fm = new FmPcpOrcamentos();
+                Tela.Abre(fm, () =>
+                {
+                    Tela.Controle<TextBox>(fm, "CmCliente").Focus();
+                    Tela.Controle<TextBox>(fm, "CmCliente").Text = "1";
+                    Tela.Controle<TextBox>(fm, "CmProduto").Text = produto.Codigo;
+                    Tela.Evento(fm, "CmProduto_Leave");
+                    Tela.Controle<TextBox>(fm, "CmQuantidade").Text = "2";
+                    Tela.Controle<TextBox>(fm, "CmDescricao").Text = "Orcamento TSTM31";
+                    Tela.Controle<ComboBox>(fm, "CmModelo").SelectedValue = "ORCAMENTO";
+                    Item(fm, produto.Codigo, "3");
+                    Item(fm, insumo.Codigo, "5");
+                    Tela.Controle<TextBox>(fm, "CmDesconto").Text = "2";
+                    Tela.Evento(fm, "CmGravar_Click");
+                }, "Incluído");
+                var orcamento = new PcpOrcamento { Id = int.Parse(Tela.Controle<TextBox>(fm, "CmId").Text) };
+                Tela.Abre(fm, () =>
+                {
+                    Item(fm, insumo.Codigo, "6");
+                    Tela.Evento(fm, "CmGravar_Click");
+                }, "Alterado " + orcamento.Id);
+
+                Assert.Equal("", PcpOrcamentoDAL.Ler(orcamento));
+                Assert.Equal(16m, orcamento.Valor);
+                Assert.Equal(new[] { "Inclusão do orçamento.", "Edição do orçamento." }, Notas(orcamento.Id));
+                Assert.Single(PcpOrcamentoDAL.GetCombo().Tables[0].Rows.Cast<DataRow>(), r => r["Nome"].ToString() == "Orcamento TSTM31");
+
+                string relatorio = null;
+                var fecha = new System.Windows.Forms.Timer { Interval = 100 };
+                fecha.Tick += (s, e) =>
+                {
+                    var janela = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Relatório");
+                    if (janela == null) return;
+                    relatorio = janela.Controls[0].Text;
+                    janela.Close();
+                };
+                fecha.Start();
+                Tela.Abre(fm, () => Tela.Evento(fm, "CmImprimir_Click"));
+                fecha.Stop();
+                Assert.Contains("@Titulo: Orçamento", relatorio);
+                Assert.Contains("Codigo: " + insumo.Codigo, relatorio);
+                fm.Close();
+            }
+            finally
+            {
+                Remove(produto.Codigo);
+                Tela.RemoveProduto(produto.Codigo);
+                Tela.RemoveProduto(insumo.Codigo);
+            }
+        }
+
+        [Fact]
+        public void Imprimir_LayoutSemModeloDizPorQue()
+        {
+            CadastrosBancoTests.Executa("insert into ModelosLayoutes (Codigo, Nome, Origem, Tipo) values (@Codigo, 'Layout sem modelo', 'ORCAMENTO', 'F')", "TSTM33");
+            try
+            {
+                using var fm = new FmPcpOrcamentos();
+                Tela.Abre(fm, () =>
+                {
+                    Tela.Controle<ComboBox>(fm, "CmModelo").SelectedValue = "TSTM33";
+                    Tela.Evento(fm, "CmImprimir_Click");
+                }, "Não existe o modelo de formulário");
+                fm.Close();
+            }
+            finally
+            {
+                CadastrosBancoTests.Executa("delete from ModelosLayoutes where Codigo = @Codigo", "TSTM33");
+            }
+        }
+
+        [Fact]
+        public void Alterar_DescontoMaiorQueOValorGravaZero()
+        {
+            var produto = Tela.Produto("TSTM34", "Produto do desconto");
+            var orcamento = new PcpOrcamento { CodFilial = "01", ProdutoNome = produto.Nome, Quantidade = 1, CodCCusto = "01", CodVendedor = "01", Descricao = "Desconto", VrUnitario = 12 };
+            orcamento.Produto.Codigo = produto.Codigo;
+            orcamento.Cliente.Codigo = "1";
+            orcamento.Condicao.Codigo = "AVDIN";
+            orcamento.Modelo.Codigo = "ORCAMENTO";
+            try
+            {
+                PcpOrcamentoDAL.Incluir(orcamento);
+                orcamento.Valor = 12;
+                orcamento.Desconto = 20;
+                Assert.Equal("", PcpOrcamentoDAL.Alterar(orcamento));
+                var lido = new PcpOrcamento { Id = orcamento.Id };
+                PcpOrcamentoDAL.Ler(lido);
+                Assert.Equal(0m, lido.Valor);
+            }
+            finally
+            {
+                Remove(produto.Codigo);
                 Tela.RemoveProduto(produto.Codigo);
             }
         }

@@ -76,6 +76,13 @@ namespace Tests.Telas
             CadastrosBancoTests.Executa("delete from Produtos where Codigo = @Codigo; delete from ProdutosFiliais where Produto = @Codigo; " +
                 "delete from ProdutosCodigos where Codigo = @Codigo", codigo);
 
+        /// <summary>The stock notes that moved the product, and its cost-centre balances.</summary>
+        internal static void RemoveMovimentos(string codigo) =>
+            CadastrosBancoTests.Executa("delete from MVInternos where SeqNota in (select SeqNota from MVItens where Produto = @Codigo); " +
+                "delete from MVTransportadoras where SeqNota in (select SeqNota from MVItens where Produto = @Codigo); " +
+                "delete from MV where Seq in (select SeqNota from MVItens where Produto = @Codigo); delete from MVItens where Produto = @Codigo; " +
+                "delete from ProdutosCCustos where Produto = @Codigo", codigo);
+
         /// <summary>A work order of the test's own making the product in one phase from one input (the product itself).</summary>
         internal static Modelo.Producao.PcpOS OS(Modelo.Cadastro.Produto produto)
         {
