@@ -5,11 +5,8 @@ namespace DfeClient.GtinClient
     /// </summary>
     public class RespGtin
     {        
-        /// <summary>
-        /// These are public fields, not properties.
-        /// </summary>
-        public RetornoGtin retornoGtin;
-        public RetornoDfe retornoDfe;
+        public RetornoGtin retornoGtin { get; set; }
+        public RetornoDfe retornoDfe { get; set; }
 
         public RespGtin(RetornoGtin retornoGtin, RetornoDfe retornoDfe)
         {
