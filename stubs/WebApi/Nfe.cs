@@ -53,11 +53,13 @@ namespace WebApi
             if (Servidor.CnpjDaRota(cnpj) == null)
                 return (400, Servidor.Falha($"CNPJ do emitente inválido: {cnpj}."));
 
-            string motivo = Consiste(nota, cnpj);
+            // a note refused with a well-formed key is answered with its key, as the program stores it
+            var invalidos = CamposDaChave(nota);
+            string chave = invalidos.Count == 0 ? Chave(nota) : null;
+            string motivo = Consiste(nota, cnpj, invalidos);
             if (motivo != null)
-                return (400, new { Resultado = 2, CStat = "225", XMotivo = "Rejeição: " + motivo });
+                return (400, new { Resultado = 2, CStat = "225", XMotivo = "Rejeição: " + motivo, ChNFe = chave });
 
-            string chave = Chave(nota);
             string dhRecbto = Servidor.Agora();
             string xml, nProt;
             lock (this)
@@ -70,8 +72,9 @@ namespace WebApi
             return (200, new { Resultado = 0, CStat = "100", XMotivo = "Autorizado o uso da NF-e", NProt = nProt, ChNFe = chave, DhRegEvento = dhRecbto, Xml = xml });
         }
 
-        /// <summary>What makes the tax authority refuse the note, or null.</summary>
-        static string Consiste(Ini nota, string cnpj)
+        /// <summary>What makes the tax authority refuse the note, or null: a required field missing, a
+        /// field of the key malformed, or another emitter than the certificate's (the route's CNPJ).</summary>
+        static string Consiste(Ini nota, string cnpj, List<string> invalidos)
         {
             var faltam = new List<string>();
             void Exige(string secao, IEnumerable<string> chaves) =>
@@ -91,25 +94,33 @@ namespace WebApi
             }
             if (faltam.Count > 0) return "campo obrigatório ausente: " + string.Join(", ", faltam);
 
-            // the fields of the access key, then the emitter of the certificate (the route's CNPJ)
+            string emitente = nota["Emitente", "CNPJCPF"];
+            if (invalidos.Count == 0 && emitente.PadLeft(14, '0') != cnpj)
+                invalidos.Add($"[Emitente] CNPJCPF={emitente} (certificado {cnpj})");
+            return invalidos.Count > 0 ? "valor inválido: " + string.Join(", ", invalidos) : null;
+        }
+
+        /// <summary>The fields of the access key that are not there or not well formed.</summary>
+        static List<string> CamposDaChave(Ini nota)
+        {
             var invalidos = new List<string>();
             void Numero(string secao, string chave, int min, int max)
             {
                 string v = nota[secao, chave];
                 if (v.Length < min || v.Length > max || !v.All(char.IsDigit)) invalidos.Add($"[{secao}] {chave}={v}");
             }
+            string mod = nota["Identificacao", "mod"];
             if (mod != "55" && mod != "65") invalidos.Add($"[Identificacao] mod={mod}");
             Numero("Emitente", "cUF", 2, 2);
+            string emitente = nota["Emitente", "CNPJCPF"];
+            if ((emitente.Length != 11 && emitente.Length != 14) || !emitente.All(char.IsDigit)) invalidos.Add($"[Emitente] CNPJCPF={emitente}");
             Numero("Identificacao", "serie", 1, 3);
             Numero("Identificacao", "numero", 1, 9);
             Numero("Identificacao", "TpEmis", 1, 1);
             Numero("Identificacao", "cNF", 1, 8);
             if (!DateTime.TryParseExact(nota["Identificacao", "dhEmi"], "dd/MM/yyyy HH:mm:ss", Inv, DateTimeStyles.None, out _))
                 invalidos.Add($"[Identificacao] dhEmi={nota["Identificacao", "dhEmi"]}");
-            string emitente = nota["Emitente", "CNPJCPF"];
-            if ((emitente.Length != 11 && emitente.Length != 14) || !emitente.All(char.IsDigit) || emitente.PadLeft(14, '0') != cnpj)
-                invalidos.Add($"[Emitente] CNPJCPF={emitente} (certificado {cnpj})");
-            return invalidos.Count > 0 ? "valor inválido: " + string.Join(", ", invalidos) : null;
+            return invalidos;
         }
 
         /// <summary>

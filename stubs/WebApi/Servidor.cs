@@ -31,7 +31,7 @@ namespace WebApi
             this.portaDfe = portaDfe;
             this.portaBoleto = portaBoleto;
             this.portaCep = portaCep;
-            string dados = Path.Combine(Path.GetDirectoryName(typeof(Servidor).Assembly.Location), "dados");
+            string dados = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "dados");
             nfe = new Nfe(pasta);
             consultas = new Consultas(dados);
             distribuicao = new Distribuicao(pasta);

@@ -17,11 +17,11 @@ namespace Tests.Telas
     [Collection("Banco")]
     public class FmMVEntradaXMLTests
     {
-        const string Chave = "35240111444777000242550010000056781000056785";
+        internal const string Chave = "35240111444777000242550010000056781000056785";
 
         public FmMVEntradaXMLTests() => Tela.Prepara();
 
-        static string Xml() =>
+        internal static string Xml() =>
             "<?xml version=\"1.0\" encoding=\"UTF-8\"?><nfeProc versao=\"4.00\" xmlns=\"http://www.portalfiscal.inf.br/nfe\">" +
             "<NFe><infNFe Id=\"NFe" + Chave + "\" versao=\"4.00\"><ide><cUF>35</cUF><natOp>VENDA</natOp><mod>55</mod><serie>1</serie>" +
             "<nNF>5678</nNF><dhEmi>2024-01-15T10:30:00-03:00</dhEmi><tpNF>1</tpNF><tpAmb>2</tpAmb></ide>" +

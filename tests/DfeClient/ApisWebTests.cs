@@ -1,0 +1,288 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Windows.Forms;
+using DfeClient;
+using DfeClient.BoletoClient;
+using DfeClient.CEP;
+using DfeClient.GtinClient;
+using DfeClient.NfeClient;
+using Modelo.Cadastro;
+using Modelo.Financeiro;
+using Persistencia.Cadastro;
+using Servico.Fiscal;
+using Tests.Database;
+using Tests.Telas;
+using TortaVio.Cadastro;
+using TortaVio.Comercial;
+using TortaVio.Movimentacao;
+using Xunit;
+
+namespace Tests.ClientesApi;
+
+/// <summary>
+/// The program's jobs that call the web APIs, against the API stand-in (stubs/WebApi) started here
+/// on free ports with a folder of its own, Comum.UrlApi* pointed at it as app.config points the
+/// program: CEP, tax register and GTIN lookups, NF-e emission and DANFE, distribution of a
+/// received note, bank slips; and the answers that refuse them.
+/// </summary>
+[Collection("Banco")]
+public class ApisWebTests : IDisposable
+{
+    const string Filial = "11222333000181";
+    readonly string pasta = Path.Combine(Path.GetTempPath(), "tortavio-api-" + Guid.NewGuid().ToString("N"));
+    readonly string[] enderecos = { Comum.UrlApiDFE, Comum.UrlApiManifestacao, Comum.UrlApiBoleto, Comum.UrlApiCEP };
+    readonly WebApi.Servidor api;
+
+    public ApisWebTests()
+    {
+        Tela.Prepara();
+        var portas = Enumerable.Range(0, 3).Select(_ => new TcpListener(IPAddress.Loopback, 0)).ToList();
+        portas.ForEach(p => p.Start());
+        var numeros = portas.Select(p => ((IPEndPoint)p.LocalEndpoint).Port).ToList();
+        portas.ForEach(p => p.Stop());
+        api = new WebApi.Servidor(pasta, numeros[0], numeros[1], numeros[2]);
+        api.Inicia();
+        Comum.UrlApiDFE = Comum.UrlApiManifestacao = $"http://localhost:{numeros[0]}/";
+        Comum.UrlApiBoleto = $"http://localhost:{numeros[1]}/";
+        Comum.UrlApiCEP = $"http://localhost:{numeros[2]}/";
+    }
+
+    public void Dispose()
+    {
+        api.Dispose();
+        (Comum.UrlApiDFE, Comum.UrlApiManifestacao, Comum.UrlApiBoleto, Comum.UrlApiCEP) = (enderecos[0], enderecos[1], enderecos[2], enderecos[3]);
+        Directory.Delete(pasta, true);
+    }
+
+    /// <summary>A control of the screen by its field name (the dialogs' controls have no Name).</summary>
+    static T Campo<T>(Form fm, string nome) => (T)fm.GetType().GetField(nome, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(fm);
+
+    /// <summary>Lets the screen's awaited calls come back, until the condition holds.</summary>
+    static void Espera(Func<bool> pronto)
+    {
+        for (var fim = DateTime.Now.AddSeconds(20); !pronto() && DateTime.Now < fim; Thread.Sleep(20))
+            Application.DoEvents();
+    }
+
+    [Fact]
+    public void Cep_OEnderecoDoServicoPreencheOClienteEFicaGravado()
+    {
+        const string cep = "01310100";
+        CadastrosBancoTests.Executa("delete from CEP where CEP = @Codigo", cep);
+        try
+        {
+            using var fm = new FmClifor();
+            Tela.Abre(fm, () =>
+            {
+                var caixa = Tela.Controle<TextBox>(fm, "TbCEP");
+                caixa.Text = cep;
+                // leaving the box validates it
+                fm.GetType().GetMethod("TbCEP_Validating", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(fm, new object[] { caixa, new System.ComponentModel.CancelEventArgs() });
+                Espera(() => Tela.Controle<TextBox>(fm, "TbBairro").Text != "");
+            });
+            Assert.Equal(("Avenida Paulista", "Bela Vista", "3550308", "São Paulo"), (Tela.Controle<TextBox>(fm, "CmEndereco").Text,
+                Tela.Controle<TextBox>(fm, "TbBairro").Text, Tela.Controle<TextBox>(fm, "TbCodMunicipio").Text, Tela.Controle<Label>(fm, "LbMunicipio").Text));
+            // kept for the next lookup, which the database answers
+            Assert.True(CEPDAL.Existe(cep));
+            fm.Close();
+        }
+        finally
+        {
+            CadastrosBancoTests.Executa("delete from CEP where CEP = @Codigo", cep);
+        }
+    }
+
+    [Fact]
+    public void ConsultaCadastro_ODialogoMostraOContribuinte()
+    {
+        using var fm = new FmConsultaCliFor("33.444.555/0001-81", "SP");
+        Tela.Abre(fm, () =>
+        {
+            Tela.Evento(fm, "BtConsultar_Click");
+            Espera(() => fm.retCadastro != null);
+        });
+        Assert.Equal(("Padaria Pão Quente Ltda", "111222333444", "Avenida Paulista", 1500, "3550308"),
+            (fm.retCadastro.Nome, fm.retCadastro.Ie, fm.retCadastro.Logradouro, fm.retCadastro.Numero, fm.retCadastro.CodMunicipio));
+        fm.Close();
+    }
+
+    [Fact]
+    public void ConsultaGtin_ODialogoMostraOProduto()
+    {
+        using var fm = new FmConsultaGtin();
+        Tela.Abre(fm, () =>
+        {
+            Campo<TextBox>(fm, "TbGtin").Text = "7891000100028";
+            Tela.Evento(fm, "BtConsultar_Click");
+            Espera(() => fm.retGtin != null);
+        });
+        Assert.Equal(("REFRIGERANTE DE COLA 2 L", "22021000", "0301000"), (fm.retGtin.Nome, fm.retGtin.Ncm, fm.retGtin.Cest));
+        fm.Close();
+    }
+
+    [Fact]
+    public void Consultas_UmCepUmCadastroEUmGtinQueOServicoNaoTemSaoRecusados()
+    {
+        var cep = new CEPClient("").ConsultaCEPAsync("99999999").GetAwaiter().GetResult();
+        Assert.Equal((Result.Falha, "CEP 99999999 não encontrado."), (cep.Resultado, cep.Erro));
+        Assert.Null(cep.ListaEnderecos);
+        // the register answers by state
+        var cadastro = new NfeClient("").ConsultarCad(Filial, "MG", "33444555000181", "CNPJ").GetAwaiter().GetResult();
+        Assert.Null(cadastro.retornoCad);
+        Assert.Equal("Nenhum contribuinte com CNPJ 33444555000181 cadastrado na UF MG.", cadastro.retornoDfe.Erro);
+        // a wrong check digit
+        var gtin = new GtinClient("").ConsultarGtin(Filial, "7891000100029").GetAwaiter().GetResult();
+        Assert.Null(gtin.retornoGtin);
+        Assert.Equal("GTIN 7891000100029 inválido.", gtin.retornoDfe.Erro);
+    }
+
+    /// <summary>A sale of the branch to a registered taxpayer, one item with ICMS, as the outgoing note screens fill it.</summary>
+    static MV Nota()
+    {
+        var nota = new MV { Numero = 123, Fato = "S", NomeNaturezaOperacao = "VENDA", DataEmissao = new DateTime(2026, 1, 20), Valor = 11m };
+        nota.Filial.Codigo = "01";
+        Assert.Equal("", FilialDAL.Ler(nota.Filial));
+        nota.Serie.Codigo = "1";
+        nota.Agente.Codigo = "1";
+        nota.Agente.CNPJ = "33444555000181";
+        nota.Agente.Nome = "Padaria Pao Quente Ltda";
+        nota.Agente.TipoContribuinte = "1";
+        nota.Agente.InscricaoEstadual = "111222333444";
+        nota.Agente.Estado = "SP";
+        var endereco = nota.Agente.Variante;
+        (endereco.Logradouro, endereco.Numero, endereco.Bairro, endereco.CodigoMunicipio, endereco.Cidade, endereco.Estado, endereco.CEP) =
+            ("Avenida Paulista", 1500, "Bela Vista", "3550308", "Sao Paulo", "SP", "01310100");
+        var item = new MVItem { Quantidade = 2, VrUnit = 5.5m, Nome = "Refrigerante", Unidade = "UN" };
+        item.CFOP.Codigo = "5102";
+        item.Produto.Codigo = "P1";
+        item.Produto.NCM.Codigo = "22021000";
+        item.Impostos.Add(new MVImposto { CodImposto = "ICMS", CodCST = "00", OrigemFiscal = "0", ModalidadeBC = "3", DestacaNF = "S", VrBase = 11m, Aliquota = 18m, Valor = 1.98m });
+        nota.Itens.Add(item);
+        return nota;
+    }
+
+    /// <summary>Emits the note from FmMVEmissao and checks the dialog after; the XML rows of the
+    /// note's key (as the program itself composes it) are removed after.</summary>
+    static void Emite(MV nota, Action<FmMVEmissao, TextBox, string> depois)
+    {
+        string chave = MVXMLDAL.MontaChave(nota);
+        CadastrosBancoTests.Executa("delete from MVXML where ChaveNFe = @Codigo", chave);
+        try
+        {
+            using var fm = new FmMVEmissao(nota);
+            var resultado = Campo<TextBox>(fm, "CmResultado");
+            Tela.Abre(fm, () =>
+            {
+                Tela.Evento(fm, "BtEmitir_Click");
+                Espera(() => resultado.Text != "");
+            });
+            depois(fm, resultado, chave);
+            fm.Close();
+        }
+        finally
+        {
+            CadastrosBancoTests.Executa("delete from MVXML where ChaveNFe = @Codigo", chave);
+        }
+    }
+
+    [Fact]
+    public void Emissao_ANotaRecebeChaveEProtocoloEODanfeEImpresso()
+    {
+        var nota = Nota();
+        Emite(nota, (fm, resultado, chave) =>
+        {
+            Assert.Equal((chave, "100"), (nota.ChaveNFE, nota.NFeResultado));
+            Assert.Matches(@"^1\d{14}$", nota.ProtocoloNFe);
+            // the authorised XML kept with the note
+            var xml = new MVXMLServico().LerPorChave(chave);
+            Assert.Equal(("OK", "100"), (xml.StatusSEFAZ, xml.CodigoSEFAZ));
+            Assert.Contains("<nProt>" + nota.ProtocoloNFe + "</nProt>", xml.TextoXML);
+
+            Tela.Abre(fm, () =>
+            {
+                Tela.Evento(fm, "BtImprimir_Click");
+                Espera(() => resultado.Text.StartsWith("DANFE"));
+            });
+            Assert.Equal("DANFE enviado para impressão.", resultado.Text);
+        });
+    }
+
+    [Fact]
+    public void Emissao_UmaNotaSemNaturezaERecusadaComOCampo()
+    {
+        var nota = Nota();
+        nota.NomeNaturezaOperacao = "";
+        Emite(nota, (fm, resultado, chave) =>
+        {
+            Assert.StartsWith("225 Rejeição: campo obrigatório ausente: [Identificacao] natOp", resultado.Text);
+            Assert.Equal(("225", "Rejeição: campo obrigatório ausente: [Identificacao] natOp"), (nota.NFeResultado, nota.ProtocoloNFe));
+            Assert.Equal("ER", new MVXMLServico().LerPorChave(chave).StatusSEFAZ);
+        });
+    }
+
+    [Fact]
+    public void Distribuicao_ANotaDaPastaDoServicoChegaAoMVXML()
+    {
+        string chave = FmMVEntradaXMLTests.Chave;
+        File.WriteAllText(Path.Combine(pasta, "recebidas", "nota.xml"), FmMVEntradaXMLTests.Xml());
+        CadastrosBancoTests.Executa("delete from MVXML where ChaveNFe = @Codigo", chave);
+        try
+        {
+            var servico = new MVXMLServico();
+            Assert.Equal(DfeResult.Ok, servico.ManifestaCienciaAsync(chave, Filial, "01").GetAwaiter().GetResult().Resultado);
+            var resposta = servico.ConsultaPorChaveDfeAsync(chave, Filial, "SP").GetAwaiter().GetResult();
+            Assert.False(servico.ConsisteRetornoXMLErro(resposta) || servico.ConsisteRetornoXMLIncompleto(resposta), servico.ExibeErros());
+            Assert.True(servico.Grava(resposta.ResDFeResposta[0].XML), servico.ExibeErros());
+            // the row FmMVEntradaXML opens by its id, and the acknowledgement beside it
+            var xml = servico.LerPorChave(chave);
+            Assert.Equal(("XML", "OK", "11444777000242"), (xml.Evento, xml.StatusSEFAZ, xml.CNPJEmitente));
+            Assert.True(servico.Existe(chave, "210210"));
+        }
+        finally
+        {
+            CadastrosBancoTests.Executa("delete from MVXML where ChaveNFe = @Codigo", chave);
+        }
+    }
+
+    [Fact]
+    public void Distribuicao_UmaChaveQueOServicoNaoTemERecusada()
+    {
+        var servico = new MVXMLServico();
+        var resposta = servico.ConsultaPorChaveDfeAsync(FmMVEntradaXMLTests.Chave, Filial, "SP").GetAwaiter().GetResult();
+        Assert.True(servico.ConsisteRetornoXMLErro(resposta));
+        Assert.Contains($"Nenhum documento da chave {FmMVEntradaXMLTests.Chave} destinado a {Filial}.", servico.ExibeErros());
+    }
+
+    /// <summary>The slip of account 77 as FmCarregandoBoleto builds it: its contract, wallet and account.</summary>
+    static ACBRBoleto Boleto(string agencia)
+    {
+        var contrato = new CNABContrato { CodBanco = "341", Agencia = agencia, Conta = "56789", ContaDV = "0", CarteiraPadrao = "109", CodCliente = "123456" };
+        contrato.Filial.RazaoFiscal = "TortaVio Comercio Ltda";
+        contrato.Filial.CNPJ = Filial;
+        var conta = new Conta { Numero = 77, Parcela = 1, NumExterno = "12345678", DataEmissaoBoleto = new DateTime(2026, 1, 10), DataVencimento = new DateTime(2026, 2, 10), Valor = 150m };
+        conta.Clifor.Nome = "Padaria Pao Quente Ltda";
+        conta.Clifor.CNPJ = "33444555000181";
+        var boleto = new ACBRBoleto(contrato, new Carteira { Codigo = "01" }, new List<Conta> { conta });
+        Assert.False(boleto.TemErros, boleto.ExibeErros);
+        return boleto;
+    }
+
+    [Fact]
+    public void Boleto_OTituloVoltaComCodigoDeBarrasELinhaDigitavel()
+    {
+        var retorno = new BoletoClient("").GeraBoletoAsync(Boleto("1234")).GetAwaiter().GetResult();
+
+        Assert.Equal(Result.Ok, retorno.Resultado);
+        var titulo = Assert.Single(retorno.ListaRetornosPorConta);
+        Assert.Equal("77", titulo.ContaNumero);
+        // bank 341, currency 9, and the value 150,00 after the due factor
+        Assert.Matches(@"^3419\d{40}$", titulo.CodigoBarras);
+        Assert.Equal("0000015000", titulo.CodigoBarras.Substring(9, 10));
+        Assert.Contains("Linha digitável: " + titulo.LinhaDigitavel, Encoding.UTF8.GetString(Convert.FromBase64String(retorno.Base64)));
+
+        var recusado = new BoletoClient("").GeraBoletoAsync(Boleto("")).GetAwaiter().GetResult();
+        Assert.Equal((Result.Falha, "Boleto recusado. Campo obrigatório ausente ou inválido: Cedente.Agencia"), (recusado.Resultado, recusado.Erro));
+    }
+}
