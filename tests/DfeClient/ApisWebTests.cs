@@ -103,7 +103,7 @@ public class ApisWebTests : IDisposable
             Tela.Evento(fm, "BtConsultar_Click");
             Espera(() => fm.retCadastro != null);
         });
-        Assert.Equal(("Padaria Pão Quente Ltda", "111222333444", "Avenida Paulista", 1500, "3550308"),
+        Assert.Equal(("Padaria Pão Quente Ltda", "111222330008", "Avenida Paulista", 1500, "3550308"),
             (fm.retCadastro.Nome, fm.retCadastro.Ie, fm.retCadastro.Logradouro, fm.retCadastro.Numero, fm.retCadastro.CodMunicipio));
         fm.Close();
     }
@@ -149,7 +149,7 @@ public class ApisWebTests : IDisposable
         nota.Agente.CNPJ = "33444555000181";
         nota.Agente.Nome = "Padaria Pao Quente Ltda";
         nota.Agente.TipoContribuinte = "1";
-        nota.Agente.InscricaoEstadual = "111222333444";
+        nota.Agente.InscricaoEstadual = "111222330008";
         nota.Agente.Estado = "SP";
         var endereco = nota.Agente.Variante;
         (endereco.Logradouro, endereco.Numero, endereco.Bairro, endereco.CodigoMunicipio, endereco.Cidade, endereco.Estado, endereco.CEP) =
