@@ -1,10 +1,11 @@
 -- Seed for the screens' jobs: the codes the program presets (address type C, Generico: cost centre
 -- 101, seller 0000, carteira 000, espécie 01, position ND, delivery BALCAO, tax rule LF11, operations
--- ConsumoInd and Producao, CCT 000001 with CSTRT 000) and the first row of each list a job needs.
+-- ConsumoInd, Producao, VendaUso and CompraRev, CCT 000001 with CSTRT 000) and the first row of each
+-- list a job needs.
 INSERT INTO VariantesTipos (Codigo, Nome) VALUES ('C', 'Geral');
 INSERT INTO CliforContatosTipos (Codigo, Nome, FlagPrincipal) VALUES ('01', 'Geral', 'S');
 INSERT INTO CCustos (Codigo, Nome, NomeReduzido, Status, Armazenador, Filial, Tipo, Limite)
-VALUES ('101', 'Geral', 'Geral', 'A', 'S', '01', '', 0);
+VALUES ('101', 'Principal', 'Principal', 'A', 'S', '01', '', 0);
 INSERT INTO Vendedores (Codigo, Nome, NomeReduzido, CNPJ, InscEstadual, TipoDoc, Doc, Endereco, Bairro, Cidade, CEP, Estado,
     Pais, Territorio, Pessoa, Status, Filial, Equipe, Tipo, Telefone, Celular, EMail, XComissao)
 VALUES ('0000', 'Sem vendedor', 'Sem vendedor', '', 'ISENTO', '', '', '', '', 'Sao Paulo', '', 'SP', 'BRASIL', '01', 'F', 'A',
@@ -21,7 +22,9 @@ VALUES (365, 0, 'VENDA', '', '*');
 INSERT INTO RegrasFiscais (Codigo, Nome) VALUES ('LF11', 'Padrão');
 INSERT INTO Operacoes (Codigo, Nome, Fato, Transacao, XComissao, NaturezaOperacao, NaturezaFinanceira)
 VALUES ('ConsumoInd', 'Consumo na produção', 'SIN', 'CONSUMOIND', 0, 'Consumo', '01'),
-    ('Producao', 'Produção', 'EIN', 'PRODUCAO', 0, 'Producao', '01');
+    ('Producao', 'Produção', 'EIN', 'PRODUCAO', 0, 'Producao', '01'),
+    ('VendaUso', 'Venda para uso ou consumo', 'SAI', 'VENDAUSO', 1, 'Venda', '01'),
+    ('CompraRev', 'Compra para revenda', 'ENT', 'COMPRAREV', 0, 'Compra', '01');
 
 -- Payment: a condition in two instalments (30 and 60 days) a sale on terms can use, and the credit
 -- rule that offers it with the cash one for every note and order.
