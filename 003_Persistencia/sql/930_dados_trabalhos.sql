@@ -17,6 +17,7 @@ VALUES ('01', 'Dinheiro', '01', '01', '', 'S', 'S', 'S', 'S', 'S');
 INSERT INTO PedidosPosicoes (Codigo, Nome, Bloqueio) VALUES ('ND', 'Não definida', 'N');
 INSERT INTO Origens (Codigo, Nome) VALUES ('LOJ', 'Loja');
 INSERT INTO FormasEntregas (Id, Nome, CifFob) VALUES ('BALCAO', 'Balcão', '9');
+INSERT INTO Rotas (Codigo, Nome, CEPInicial, CEPFinal, Observacao, VRFrete) VALUES ('01', 'Geral', '', '', '', 0);
 INSERT INTO BrindesConfiguracoes (DiasExpiracao, ValorPonto, OperacoesSomadasLista, OperacoesSubtraidasLista, PerfisLista)
 VALUES (365, 0, 'VENDA', '', '*');
 INSERT INTO RegrasFiscais (Codigo, Nome) VALUES ('LF11', 'Padrão');
