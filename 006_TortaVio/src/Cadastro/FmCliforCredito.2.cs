@@ -69,8 +69,8 @@ namespace TortaVio.Cadastro
         private void CmAnotacoes_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
             // While the grid is being filled or defaults are being written, edits are not
-            // validated.
-            if (emMontagem) return;
+            // validated; nor is the grid's row for a new note, which holds nothing typed yet.
+            if (emMontagem || CmAnotacoes.Rows[e.RowIndex].IsNewRow) return;
             bool consistencia = true;
             if (CmAnotacoes.Rows[CmAnotacoes.CurrentCell.RowIndex].Cells["Numero"].Value == null)
             {
@@ -257,9 +257,10 @@ namespace TortaVio.Cadastro
                 clifor.Qualidade = decimal.Parse(cmQualidade.Text);
                 clifor.DescIncondicional = decimal.Parse(CmDescIncondicional.Text);
 
-                // Addresses are not edited on this screen, so they are carried over from the
-                // partner already loaded into the form.
-                clifor.Enderecos = this.clifor.Enderecos;
+                // Addresses and contacts are not edited on this screen, so the partner's own are
+                // read and saved again as they are.
+                CliforDAL.LerSecundario(clifor);
+                CliforDAL.LerContatos(clifor);
                 // Notes are rebuilt from the grid, so removing a row in the grid removes that note
                 // from what is saved.
                 clifor.Anotacoes.Clear();
