@@ -63,17 +63,23 @@ namespace TortaVio.Dialogos2
             {
                 alterados.Clear();
                 lista = Carregar(TbFiltro.Text.Trim());
-                GridDados.DataSource = null;
-                GridDados.DataSource = lista;
-                foreach (DataGridViewColumn coluna in GridDados.Columns)
-                {
-                    Type tipo = coluna.ValueType == null ? typeof(object) : Nullable.GetUnderlyingType(coluna.ValueType) ?? coluna.ValueType;
-                    coluna.ReadOnly = !(tipo == typeof(string) || tipo.IsPrimitive || tipo == typeof(decimal) || tipo == typeof(DateTime));
-                }
+                Ligar();
             }
             catch (Exception ex)
             {
                 MessageBox.Show(Name + " - Falha na leitura.\n" + ex.Message, "Falha", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>Binds the grid to the rows; the columns of plain values can be typed into.</summary>
+        private void Ligar()
+        {
+            GridDados.DataSource = null;
+            GridDados.DataSource = lista;
+            foreach (DataGridViewColumn coluna in GridDados.Columns)
+            {
+                Type tipo = coluna.ValueType == null ? typeof(object) : Nullable.GetUnderlyingType(coluna.ValueType) ?? coluna.ValueType;
+                coluna.ReadOnly = !(tipo == typeof(string) || tipo.IsPrimitive || tipo == typeof(decimal) || tipo == typeof(DateTime));
             }
         }
 
@@ -91,8 +97,7 @@ namespace TortaVio.Dialogos2
             if (item == null || lista == null) return;
             lista.Add(item);
             alterados.Add(item);
-            GridDados.DataSource = null;
-            GridDados.DataSource = lista;
+            Ligar();
             GridDados.CurrentCell = GridDados.Rows[GridDados.Rows.Count - 1].Cells[0];
         }
 
