@@ -358,7 +358,7 @@ namespace Persistencia.Cadastro
                                         command.CommandText = strSQL;
                                         command.Parameters.Clear();
                                         command.Parameters.Add(new SqlParameter("@Imagem", item_tela.Imagem.Id));
-                                        command.Parameters.Add(new SqlParameter("@Clifor", item_tela.IdClifor));
+                                        command.Parameters.Add(new SqlParameter("@Clifor", idClifor));
                                         command.ExecuteNonQuery();
                                     }
                                     catch (Exception e)

@@ -187,6 +187,9 @@ public partial class FmClifor : Form
                 }
             }
 
+            // The form keeps this instance even when nothing was loaded, so later steps work on a
+            // record that already holds the typed code; PreencheTela shows its images from it.
+            this.clifor = clifor;
             if (!existe)  //Cadastro não existe
             {
                 DefineBotoesIncluir();
@@ -202,9 +205,6 @@ public partial class FmClifor : Form
                 DefineBotoesEditar();
                 PreencheTela(clifor);
             }
-            // The form keeps this instance even when nothing was loaded, so later steps work on a
-            // record that already holds the typed code.
-            this.clifor = clifor;
         }
     }
     #endregion
@@ -323,7 +323,7 @@ public partial class FmClifor : Form
         MostragemAnotacoes(clifor);
         Persistencia.Cadastro.CliforDAL.LerContatos(clifor);
         MostragemContatos(clifor);
-        Persistencia.Cadastro.CliforDAL.LerContatos(clifor);
+        clifor.Imagens = Persistencia.Cadastro.CliforImagemDAL.GetImagens(clifor.Codigo);
         MostraImagens();
         Persistencia.Cadastro.CliforDAL.GetEdicao(clifor);
 

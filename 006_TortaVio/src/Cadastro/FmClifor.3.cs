@@ -52,13 +52,11 @@ namespace TortaVio.Cadastro
                     cep = await LerCEPAPIAsync(TbCEP.Text);
                     if (cep == null)
                     {
-                        // When neither source knows the CEP, an empty record is opened in the CEP
-                        // dialog so the user can enter it by hand. This record is keyed by
-                        // TbCEPEndereco.Text, not TbCEP.Text. The address is not filled from it
-                        // afterwards, because cep is no longer null and its fields are still the
-                        // ones it had before the dialog.
+                        // When neither source knows the CEP, an empty record for it is opened in
+                        // the CEP dialog so the user can enter it by hand. The dialog edits the
+                        // record in place, and the address is filled from it below.
                         cep = new CEP();
-                        cep.Id = TbCEPEndereco.Text;
+                        cep.Id = TbCEP.Text;
 
                         using (FmCEP telaCep = new FmCEP(cep))
                         {

@@ -282,7 +282,7 @@ namespace TortaVio.Cadastro
                 pessoa.PercRedBaseISS = decimal.Parse(CmPercRedBaseISS.Text);
                 pessoa.PercRedBasePIS = decimal.Parse(CmPercRedBasePIS.Text);
                 pessoa.PercRedBaseCOFINS = decimal.Parse(CmPercRedBaseCOFINS.Text);
-                pessoa.PercRedBasePCC = decimal.Parse(CmPercRedBaseCSLL.Text);
+                pessoa.PercRedBaseCSLL = decimal.Parse(CmPercRedBaseCSLL.Text);
                 pessoa.PercRedBasePCC = decimal.Parse(CmPercRedBasePCC.Text);
                 // Flags are stored as "S" or "N" and follow the checkboxes.
                 pessoa.FlagDeducaoPISCOFINS = "N";
@@ -335,6 +335,9 @@ namespace TortaVio.Cadastro
                         MessageBox.Show(Name + " - Erro na inclusão.\n" + txt, "Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                 }
+
+                // The images linked on the Imagens tab are stored with the record.
+                CliforImagemDAL.Editar(pessoa.Codigo, clifor.Imagens);
 
                 // After the save attempt, whether it succeeded or not, both code suggestions are
                 // refreshed. The second entry may come back null or empty and is normalised to ""

@@ -681,9 +681,7 @@ namespace TortaVio.Cadastro
                 // Every iteration loads its thumbnail into the same picture box, so the last image
                 // listed is the one that stays visible.
                 UtilTortaVio.CarregaImagemPictureBox(CmImagem, imagem.RenderizaMiniatura(200, 150), null, PictureBoxSizeMode.StretchImage);
-                // The grid cell gets the content held in clifor.Imagens, not the image just read
-                // into the local object.
-                CmImagens.Rows[i].Cells["ImagemImagem"].Value = clifor.Imagens[i].Imagem.Conteudo;
+                CmImagens.Rows[i].Cells["ImagemImagem"].Value = imagem.RenderizaMiniatura(200, 150);
 
 
             }

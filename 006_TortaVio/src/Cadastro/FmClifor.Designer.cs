@@ -607,7 +607,7 @@ namespace TortaVio.Cadastro
                 }
 
                 CmContatoNome.Text = tempContato.Nome;
-                CmTelefoneSecundario.Text = tempContato.Telefone;
+                CmContatoTelefone.Text = tempContato.Telefone;
                 TbContatoCargo.Text = tempContato.Cargo;
                 CmContatoEMail.Text = tempContato.EMail;
                 CmContatoTipo.SelectedValue = tempContato.Tipo;

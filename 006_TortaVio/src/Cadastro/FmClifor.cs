@@ -339,6 +339,8 @@ public partial class FmClifor : Form
         cmFuncoes.Items.Insert(3, "Avaliações");
         cmFuncoes.Items.Insert(4, "Consulta Cadastro");
         cmFuncoes.Items.Insert(5, "Imagens");
+        cmFuncoes.Items.Insert(6, "Tipos de Secundário");
+        cmFuncoes.Items.Insert(7, "Crédito");
         cmFuncoes.SelectedItem = "+ Funções";
 
         tipoEnderecoIniciante =  CliforSecundarioTipoDAL.GetDefault();
