@@ -10,13 +10,13 @@ CREATE TABLE Empresas (
     Contabilizacao VARCHAR(MAX) NULL,
     DataInicioAbertura DATETIME NULL,
     DataFinalAbertura DATETIME NULL,
-    Contrato INT NULL,
+    Contrato VARCHAR(MAX) NULL,
     Versao INT NULL,
     Nome VARCHAR(MAX) NULL,
     BancoNome VARCHAR(MAX) NULL,
     cnpj VARCHAR(MAX) NULL,
     FilialCodigo VARCHAR(MAX) NULL,
-    DataCadastro VARCHAR(MAX) NULL,
+    DataCadastro DATETIME NULL,
     Email VARCHAR(MAX) NULL,
     Status VARCHAR(MAX) NULL
 );
@@ -92,7 +92,7 @@ CREATE TABLE Usuarios (
     VendedorCodigo VARCHAR(MAX) NULL,
     CPF VARCHAR(MAX) NULL,
     Telefone VARCHAR(MAX) NULL,
-    DataCadastro VARCHAR(MAX) NULL,
+    DataCadastro DATETIME NULL,
     Status VARCHAR(MAX) NULL,
     Id BIGINT IDENTITY(1,1)
 );
@@ -241,7 +241,7 @@ CREATE TABLE Produtos (
     DataUltVenda DATETIME NULL,
     DataUltCompra DATETIME NULL,
     Pesavel VARCHAR(MAX) NULL,
-    Fracao DECIMAL(18,4) NULL,
+    Fracao INT NULL,
     DataUltPreco VARCHAR(MAX) NULL,
     PesoBruto DECIMAL(18,4) NULL,
     ExtIPI VARCHAR(MAX) NULL,

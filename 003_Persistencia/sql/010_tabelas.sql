@@ -20,7 +20,7 @@ CREATE TABLE Balancos (
     Filial VARCHAR(MAX) NULL,
     Data DATETIME NULL,
     Status VARCHAR(MAX) NULL,
-    DataAplicacao VARCHAR(MAX) NULL,
+    DataAplicacao DATETIME NULL,
     CategoriaInicial VARCHAR(MAX) NULL,
     CategoriaFinal VARCHAR(MAX) NULL,
     CategoriasLista VARCHAR(MAX) NULL,
@@ -36,8 +36,8 @@ CREATE TABLE BalancosColetas (
     SaldoNaColeta DECIMAL(18,4) NULL,
     SaldoNaAplicacao DECIMAL(18,4) NULL,
     DataColeta DATETIME NULL,
-    Balanco VARCHAR(MAX) NULL,
-    Diferenca VARCHAR(MAX) NULL
+    Balanco INT NULL,
+    Diferenca DECIMAL(18,4) NULL
 );
 
 CREATE TABLE BalancosLotes (
@@ -131,21 +131,21 @@ CREATE TABLE Canais (
 
 CREATE TABLE CanaisCategorias (
     Canal VARCHAR(MAX) NULL,
-    Id BIGINT NULL,
+    Id VARCHAR(MAX) NULL,
     Nome VARCHAR(MAX) NULL,
     CategoriaInterna VARCHAR(MAX) NULL
 );
 
 CREATE TABLE CanaisCPGs (
     Canal VARCHAR(MAX) NULL,
-    Id BIGINT NULL,
+    Id VARCHAR(MAX) NULL,
     Nome VARCHAR(MAX) NULL,
     CPGInterna VARCHAR(MAX) NULL
 );
 
 CREATE TABLE CanaisMarcas (
     Canal VARCHAR(MAX) NULL,
-    Id BIGINT NULL,
+    Id VARCHAR(MAX) NULL,
     Nome VARCHAR(MAX) NULL,
     MarcaInterna VARCHAR(MAX) NULL
 );
@@ -159,15 +159,15 @@ CREATE TABLE CanaisProdutos (
     Categoria VARCHAR(MAX) NULL,
     Marca VARCHAR(MAX) NULL,
     Status VARCHAR(MAX) NULL,
-    SaldoInicial VARCHAR(MAX) NULL,
+    SaldoInicial DECIMAL(18,4) NULL,
     SaldoDisponivel DECIMAL(18,4) NULL,
-    SaldoMinimoAlerta VARCHAR(MAX) NULL,
+    SaldoMinimoAlerta DECIMAL(18,4) NULL,
     Precificacao VARCHAR(MAX) NULL,
-    PrecoReferencia VARCHAR(MAX) NULL,
-    PrecoDireto VARCHAR(MAX) NULL,
-    PrecoPromocao VARCHAR(MAX) NULL,
-    InicioPromocao VARCHAR(MAX) NULL,
-    FimPromocao VARCHAR(MAX) NULL,
+    PrecoReferencia DECIMAL(18,4) NULL,
+    PrecoDireto DECIMAL(18,4) NULL,
+    PrecoPromocao DECIMAL(18,4) NULL,
+    InicioPromocao DATETIME NULL,
+    FimPromocao DATETIME NULL,
     PesoLiquido DECIMAL(18,4) NULL,
     PesoBruto DECIMAL(18,4) NULL,
     Volume DECIMAL(18,4) NULL,
@@ -252,7 +252,7 @@ CREATE TABLE CatCredito (
 );
 
 CREATE TABLE CCT (
-    Id BIGINT NULL,
+    Id VARCHAR(MAX) NULL,
     CSTRT VARCHAR(MAX) NULL,
     Descricao VARCHAR(MAX) NULL,
     Nome VARCHAR(MAX) NULL,
@@ -419,25 +419,25 @@ CREATE TABLE CNABContratos (
     Observacao VARCHAR(MAX) NULL,
     Agencia VARCHAR(MAX) NULL,
     AgenciaDV VARCHAR(MAX) NULL,
-    Conta INT NULL,
+    Conta VARCHAR(MAX) NULL,
     ContaDV VARCHAR(MAX) NULL,
     CarteiraPadrao VARCHAR(MAX) NULL,
     VariacaoCarteiraPadrao VARCHAR(MAX) NULL,
-    TipoCarteiraPadrao VARCHAR(MAX) NULL,
-    FormaCadastramento VARCHAR(MAX) NULL,
-    TipoImpressao VARCHAR(MAX) NULL,
+    TipoCarteiraPadrao DECIMAL(18,4) NULL,
+    FormaCadastramento DECIMAL(18,4) NULL,
+    TipoImpressao DECIMAL(18,4) NULL,
     CodCliente VARCHAR(MAX) NULL,
     CodClienteDV VARCHAR(MAX) NULL,
     CodTransmissao VARCHAR(MAX) NULL,
     PercMulta DECIMAL(18,4) NULL,
-    PercMora VARCHAR(MAX) NULL,
+    PercMora DECIMAL(18,4) NULL,
     Instrucao01 VARCHAR(MAX) NULL,
     Instrucao02 VARCHAR(MAX) NULL,
     Instrucao03 VARCHAR(MAX) NULL,
-    DiasProtesto VARCHAR(MAX) NULL,
+    DiasProtesto DECIMAL(18,4) NULL,
     NumeroExterno INT NULL,
-    NumeroRemessa VARCHAR(MAX) NULL,
-    DiasParaBaixar VARCHAR(MAX) NULL
+    NumeroRemessa INT NULL,
+    DiasParaBaixar INT NULL
 );
 
 CREATE TABLE Comissoes (
@@ -586,9 +586,9 @@ CREATE TABLE ConfiguracoesEmpresas (
 );
 
 CREATE TABLE ConfiguracoesEmpresasUsuarios (
-    ItensListaClientes VARCHAR(MAX) NULL,
-    ItensListaPedidos VARCHAR(MAX) NULL,
-    ItensListaProdutos VARCHAR(MAX) NULL,
+    ItensListaClientes INT NULL,
+    ItensListaPedidos INT NULL,
+    ItensListaProdutos INT NULL,
     Tema VARCHAR(MAX) NULL,
     EmpresaCNPJ VARCHAR(MAX) NULL,
     BloqueiaAlteracoesConfiguracoes VARCHAR(MAX) NULL,
@@ -603,16 +603,16 @@ CREATE TABLE ConfiguracoesEmpresasUsuarios (
 
 CREATE TABLE ConfiguracoesUsuarios (
     Usuario VARCHAR(MAX) NULL,
-    AtualizacaoCliente VARCHAR(MAX) NULL,
-    AtualizacaoConfiguracoes VARCHAR(MAX) NULL,
-    AtualizacaoEstoque VARCHAR(MAX) NULL,
-    AtualizacaoFinanceiro VARCHAR(MAX) NULL,
-    AtualizacaoPedido VARCHAR(MAX) NULL,
-    AtualizacaoPrecos VARCHAR(MAX) NULL,
-    AtualizacaoProduto VARCHAR(MAX) NULL,
-    ItensListaClientes VARCHAR(MAX) NULL,
-    ItensListaPedidos VARCHAR(MAX) NULL,
-    ItensListaProdutos VARCHAR(MAX) NULL,
+    AtualizacaoCliente INT NULL,
+    AtualizacaoConfiguracoes INT NULL,
+    AtualizacaoEstoque INT NULL,
+    AtualizacaoFinanceiro INT NULL,
+    AtualizacaoPedido INT NULL,
+    AtualizacaoPrecos INT NULL,
+    AtualizacaoProduto INT NULL,
+    ItensListaClientes INT NULL,
+    ItensListaPedidos INT NULL,
+    ItensListaProdutos INT NULL,
     Tema VARCHAR(MAX) NULL
 );
 
@@ -653,13 +653,13 @@ CREATE TABLE Contas (
     Usuario VARCHAR(MAX) NULL,
     DataEmissao DATETIME NULL,
     VRPago DECIMAL(18,4) NULL,
-    VrAcrescimo VARCHAR(MAX) NULL,
-    VrDesconto VARCHAR(MAX) NULL,
-    DataVencimentoOriginal VARCHAR(MAX) NULL,
+    VrAcrescimo DECIMAL(18,4) NULL,
+    VrDesconto DECIMAL(18,4) NULL,
+    DataVencimentoOriginal DATETIME NULL,
     Prazo INT NULL,
     DataCompensacao DATETIME NULL,
-    ValorOriginal VARCHAR(MAX) NULL,
-    VrCancelado VARCHAR(MAX) NULL,
+    ValorOriginal DECIMAL(18,4) NULL,
+    VrCancelado DECIMAL(18,4) NULL,
     VrVariacao DECIMAL(18,4) NULL,
     Comissao DECIMAL(18,4) NULL,
     NumInterno VARCHAR(MAX) NULL,
@@ -675,14 +675,14 @@ CREATE TABLE Contas (
     Liberacao VARCHAR(MAX) NULL,
     LiberacaoUsuario VARCHAR(MAX) NULL,
     DataCompetencia DATETIME NULL,
-    DataEmissaoBoleto VARCHAR(MAX) NULL,
+    DataEmissaoBoleto DATETIME NULL,
     FormaReajuste VARCHAR(MAX) NULL,
     Indice VARCHAR(MAX) NULL,
     VrIndexado DECIMAL(18,4) NULL,
     VrDespesas DECIMAL(18,4) NULL,
     PercMulta DECIMAL(18,4) NULL,
     CodigoBarra VARCHAR(MAX) NULL,
-    Remessa VARCHAR(MAX) NULL,
+    Remessa INT NULL,
     PixQRCode VARCHAR(MAX) NULL,
     Conta INT NULL,
     Fantasma VARCHAR(MAX) NULL
@@ -690,7 +690,7 @@ CREATE TABLE Contas (
 
 CREATE TABLE ContasApontamentos (
     Clifor VARCHAR(MAX) NULL,
-    NumeroConta VARCHAR(MAX) NULL,
+    NumeroConta INT NULL,
     Data DATETIME NULL,
     Responsavel VARCHAR(MAX) NULL,
     Evento VARCHAR(MAX) NULL,
@@ -699,16 +699,16 @@ CREATE TABLE ContasApontamentos (
     SituacaoAtual VARCHAR(MAX) NULL,
     MotivoAnterior VARCHAR(MAX) NULL,
     MotivoAtual VARCHAR(MAX) NULL,
-    DataVencimentoAnterior VARCHAR(MAX) NULL,
-    DataVencimentoAtual VARCHAR(MAX) NULL,
-    ValorAnterior VARCHAR(MAX) NULL,
-    ValorAtual VARCHAR(MAX) NULL,
+    DataVencimentoAnterior DATETIME NULL,
+    DataVencimentoAtual DATETIME NULL,
+    ValorAnterior DECIMAL(18,4) NULL,
+    ValorAtual DECIMAL(18,4) NULL,
     Numero INT IDENTITY(1,1) PRIMARY KEY
 );
 
 CREATE TABLE ContasCorrentesCaixas (
     Clifor VARCHAR(MAX) NULL,
-    LancamentoCaixa VARCHAR(MAX) NULL
+    LancamentoCaixa INT NULL
 );
 
 CREATE TABLE ContasCorrentesContas (
@@ -725,15 +725,16 @@ CREATE TABLE ContContas (
     ContaSuperior VARCHAR(MAX) NULL,
     Grau INT NULL,
     Natureza VARCHAR(MAX) NULL,
-    DataImplantacao VARCHAR(MAX) NULL
+    DataImplantacao DATETIME NULL
 );
 
 CREATE TABLE ContContasVinculadas (
     Agente VARCHAR(MAX) NULL,
     Especie VARCHAR(MAX) NULL,
     Plano VARCHAR(MAX) NULL,
-    Conta INT NULL,
-    ContaSintetica VARCHAR(MAX) NULL
+    Conta VARCHAR(MAX) NULL,
+    ContaSintetica VARCHAR(MAX) NULL,
+    Codigo VARCHAR(MAX) NULL
 );
 
 CREATE TABLE ContLancamentos (
@@ -771,7 +772,7 @@ CREATE TABLE Contratos (
     Status VARCHAR(MAX) NULL,
     Tipo VARCHAR(MAX) NULL,
     Texto VARCHAR(MAX) NULL,
-    Numero INT NULL,
+    Numero VARCHAR(MAX) NULL,
     Data DATETIME NULL,
     DataVigenciaInicial DATETIME NULL,
     DataVigenciaFinal DATETIME NULL,
@@ -850,7 +851,7 @@ CREATE TABLE ContratosNotasTerceiros (
 
 CREATE TABLE ContratosNotasTerceirosItens (
     nota INT NULL,
-    NotaTerceiro VARCHAR(MAX) NULL,
+    NotaTerceiro INT NULL,
     Item INT NULL,
     Produto VARCHAR(MAX) NULL,
     Quantidade DECIMAL(18,4) NULL,
@@ -861,7 +862,7 @@ CREATE TABLE ContratosNotasTerceirosItens (
 );
 
 CREATE TABLE ContratosNotasTerceirosParcelas (
-    NotaTerceiro VARCHAR(MAX) NULL,
+    NotaTerceiro INT NULL,
     Parcela INT NULL,
     Valor DECIMAL(18,4) NULL,
     DataVencimento DATETIME NULL,
@@ -915,7 +916,7 @@ CREATE TABLE Cpg (
 
 CREATE TABLE CPGParcelas (
     Codigo VARCHAR(MAX) NULL,
-    Parcela INT NULL,
+    Parcela VARCHAR(MAX) NULL,
     FormaContagem VARCHAR(MAX) NULL,
     Dias INT NULL,
     Taxa DECIMAL(18,4) NULL,
@@ -960,7 +961,7 @@ CREATE TABLE CRMAgendas (
 );
 
 CREATE TABLE CRMAssuntos (
-    Id BIGINT NULL,
+    Id VARCHAR(MAX) NULL,
     Nome VARCHAR(MAX) NULL,
     Categoria VARCHAR(MAX) NULL,
     Descricao VARCHAR(MAX) NULL,
@@ -984,13 +985,13 @@ CREATE TABLE CRMAtendimentos (
 );
 
 CREATE TABLE CRMAtividades (
-    Id BIGINT NULL,
+    Id VARCHAR(MAX) NULL,
     Nome VARCHAR(MAX) NULL,
     Categoria VARCHAR(MAX) NULL
 );
 
 CREATE TABLE CRMCategorias (
-    Id BIGINT NULL,
+    Id VARCHAR(MAX) NULL,
     Nome VARCHAR(MAX) NULL,
     Categoria VARCHAR(MAX) NULL
 );
@@ -1069,7 +1070,7 @@ CREATE TABLE CST (
 );
 
 CREATE TABLE CSTRT (
-    Id BIGINT NULL,
+    Id VARCHAR(MAX) NULL,
     Descricao VARCHAR(MAX) NULL,
     Finalidade VARCHAR(MAX) NULL
 );
@@ -1085,8 +1086,8 @@ CREATE TABLE DfesEventosManifestacao (
     Chave VARCHAR(MAX) NULL,
     TipoEvento VARCHAR(MAX) NULL,
     Emissao DATETIME NULL,
-    NumEvento VARCHAR(MAX) NULL,
-    CodRetorno VARCHAR(MAX) NULL,
+    NumEvento BIGINT NULL,
+    CodRetorno INT NULL,
     MsgRetorno VARCHAR(MAX) NULL
 );
 
@@ -1120,9 +1121,7 @@ CREATE TABLE Especies (
     MeioDestino VARCHAR(MAX) NULL,
     FlagPagamento VARCHAR(MAX) NULL,
     FlagRecebimento VARCHAR(MAX) NULL,
-    Tipo VARCHAR(MAX) NULL,
-    Usuario VARCHAR(MAX) NULL,
-    Numero INT IDENTITY(1,1) PRIMARY KEY
+    Tipo VARCHAR(MAX) NULL
 );
 
 CREATE TABLE Estados (
@@ -1145,7 +1144,7 @@ CREATE TABLE FiliaisRateios (
 
 CREATE TABLE FormasEntregas (
     Nome VARCHAR(MAX) NULL,
-    Id BIGINT NULL,
+    Id VARCHAR(MAX) NULL,
     CifFob VARCHAR(MAX) NULL
 );
 
@@ -1296,6 +1295,17 @@ CREATE TABLE LFCodObrigacoes (
     Descricao VARCHAR(MAX) NULL
 );
 
+CREATE TABLE LFGuiasDAE (
+    NumDAE VARCHAR(MAX) NULL,
+    NumProcesso VARCHAR(MAX) NULL,
+    IndProcesso VARCHAR(MAX) NULL,
+    DescProcesso VARCHAR(MAX) NULL,
+    CodObservacao VARCHAR(MAX) NULL,
+    TipoImposto VARCHAR(MAX) NULL,
+    Data DATETIME NULL,
+    Filial VARCHAR(MAX) NULL
+);
+
 CREATE TABLE LFGuiasImpostos (
     Filial VARCHAR(MAX) NULL,
     TipoImposto VARCHAR(MAX) NULL,
@@ -1311,20 +1321,32 @@ CREATE TABLE LFGuiasImpostos (
     TxtComplementar VARCHAR(MAX) NULL
 );
 
+CREATE TABLE LFObservacoes (
+    Descricao VARCHAR(MAX) NULL,
+    Codigo VARCHAR(MAX) NULL
+);
+
 CREATE TABLE LFTextos (
     Codigo VARCHAR(MAX) NULL,
     Descricao VARCHAR(MAX) NULL
 );
 
+CREATE TABLE LFValoresDeclaratorios (
+    Codigo VARCHAR(MAX) NULL,
+    Data DATETIME NULL,
+    Descricao VARCHAR(MAX) NULL,
+    Valor DECIMAL(18,4) NULL
+);
+
 CREATE TABLE LoginsUsuarios (
-    DataVerificacao VARCHAR(MAX) NULL,
-    Usuario VARCHAR(MAX) NULL,
-    SenhaHash VARCHAR(MAX) NULL,
-    SenhaSalt VARCHAR(MAX) NULL,
+    DataVerificacao DATETIME NULL,
+    Usuario INT NULL,
+    SenhaHash VARBINARY(MAX) NULL,
+    SenhaSalt VARBINARY(MAX) NULL,
     Login VARCHAR(MAX) NULL,
     TokenVerificacao VARCHAR(MAX) NULL,
     TokenAlteracaoSenha VARCHAR(MAX) NULL,
-    DataExpiracaoTokenAlteracaoSenha VARCHAR(MAX) NULL,
+    DataExpiracaoTokenAlteracaoSenha DATETIME NULL,
     RefreshToken VARCHAR(MAX) NULL,
     DataExpiracaoRefreshToken VARCHAR(MAX) NULL
 );
@@ -1334,7 +1356,7 @@ CREATE TABLE MarcasFornecedores (
 );
 
 CREATE TABLE MarmoProdutos (
-    Id BIGINT NULL,
+    Id VARCHAR(MAX) NULL,
     Produto VARCHAR(MAX) NULL,
     Nome VARCHAR(MAX) NULL,
     Preco DECIMAL(18,4) NULL,
@@ -1467,9 +1489,9 @@ CREATE TABLE MemoriaAPI (
 );
 
 CREATE TABLE Memorias (
-    Id BIGINT NULL,
+    Id VARCHAR(MAX) NULL,
     Usuario VARCHAR(MAX) NULL,
-    Valor DECIMAL(18,4) NULL
+    Valor VARCHAR(MAX) NULL
 );
 
 CREATE TABLE MenusFavoritos (
@@ -1610,7 +1632,8 @@ CREATE TABLE Mv (
     DataSaida DATETIME NULL,
     Estatus VARCHAR(MAX) NULL,
     Clifor VARCHAR(MAX) NULL,
-    Produtos VARCHAR(MAX) NULL
+    Produtos VARCHAR(MAX) NULL,
+    TextoInfFisco VARCHAR(MAX) NULL
 );
 
 CREATE TABLE MVCce (
@@ -1712,6 +1735,17 @@ CREATE TABLE MVDinamica (
     Mensagem VARCHAR(MAX) NULL
 );
 
+CREATE TABLE MVFormContingencia (
+    Serie VARCHAR(MAX) NULL,
+    NumInicFormSeg VARCHAR(MAX) NULL,
+    NumFinFormSeg VARCHAR(MAX) NULL,
+    Autorizacao VARCHAR(MAX) NULL,
+    Dispositivo VARCHAR(MAX) NULL,
+    Inutilizado VARCHAR(MAX) NULL,
+    DataConting VARCHAR(MAX) NULL,
+    Filial VARCHAR(MAX) NULL
+);
+
 CREATE TABLE MVImagens (
     SeqNota INT NULL,
     Imagem INT NULL
@@ -1764,7 +1798,9 @@ CREATE TABLE MVImpostosAjustes (
 );
 
 CREATE TABLE MVInformacoesAdicionais (
-    SeqNota INT NULL
+    SeqNota INT NULL,
+    CodTextoFisco VARCHAR(MAX) NULL,
+    TextoInfFisco VARCHAR(MAX) NULL
 );
 
 CREATE TABLE MVInternos (
@@ -1937,22 +1973,22 @@ CREATE TABLE MVXMLConsultas (
     CNPJ VARCHAR(MAX) NULL,
     Data DATETIME NULL,
     StatusUltConsulta VARCHAR(MAX) NULL,
-    NSU VARCHAR(MAX) NULL
+    NSU BIGINT NULL
 );
 
 CREATE TABLE MVXMLManifestacoes (
     Emissor VARCHAR(MAX) NULL,
     Chave VARCHAR(MAX) NULL,
-    Tipo VARCHAR(MAX) NULL,
+    Tipo INT NULL,
     FilialCNPJ VARCHAR(MAX) NULL,
     EmissorCNPJ VARCHAR(MAX) NULL,
     EmissorIE VARCHAR(MAX) NULL,
     Emissao DATETIME NULL,
     Valor DECIMAL(18,4) NULL,
-    IdXML VARCHAR(MAX) NULL,
+    IdXML INT NULL,
     Evento VARCHAR(MAX) NULL,
-    DataConsulta VARCHAR(MAX) NULL,
-    NSU VARCHAR(MAX) NULL
+    DataConsulta DATETIME NULL,
+    NSU BIGINT NULL
 );
 
 CREATE TABLE Naturezas (
@@ -2099,7 +2135,7 @@ CREATE TABLE P1Notas (
     Fato VARCHAR(MAX) NULL,
     Valor DECIMAL(18,4) NULL,
     Quantidade DECIMAL(18,4) NULL,
-    Itens VARCHAR(MAX) NULL,
+    Itens INT NULL,
     CFOP VARCHAR(MAX) NULL,
     ValorICMS DECIMAL(18,4) NULL,
     ValorST DECIMAL(18,4) NULL,
@@ -2324,12 +2360,14 @@ CREATE TABLE PatBens (
     Produto VARCHAR(MAX) NULL,
     Descricao VARCHAR(MAX) NULL,
     Codigo VARCHAR(MAX) NULL,
+    Caracteristica VARCHAR(MAX) NULL,
+    DataBaixa DATETIME NULL,
+    VrVenda DECIMAL(18,4) NULL,
+    Agregador VARCHAR(MAX) NULL,
     Filial VARCHAR(MAX) NULL,
     Localizacao VARCHAR(MAX) NULL,
     Grupo VARCHAR(MAX) NULL,
-    Agregador VARCHAR(MAX) NULL,
     NumPatrimonio VARCHAR(MAX) NULL,
-    Caracteristica VARCHAR(MAX) NULL,
     Observacao VARCHAR(MAX) NULL,
     Seguradora VARCHAR(MAX) NULL,
     VrSegurado DECIMAL(18,4) NULL,
@@ -2337,19 +2375,47 @@ CREATE TABLE PatBens (
     DataVencimentoSeguro DATETIME NULL,
     Responsavel VARCHAR(MAX) NULL,
     DataResponsavel DATETIME NULL,
-    DataBaixa DATETIME NULL,
     MotivoBaixa VARCHAR(MAX) NULL,
     VrCompra VARCHAR(MAX) NULL,
-    VrVenda DECIMAL(18,4) NULL,
     Grafico VARCHAR(MAX) NULL
 );
 
+CREATE TABLE PatBensAvaliacoes (
+    MesesVida INT NULL,
+    Bem VARCHAR(MAX) NULL,
+    Tipo VARCHAR(MAX) NULL
+);
+
 CREATE TABLE PatBensCIAP (
-    NfeUnidItem VARCHAR(MAX) NULL
+    NfeUnidItem VARCHAR(MAX) NULL,
+    CodigoSped VARCHAR(MAX) NULL,
+    QteParcelas VARCHAR(MAX) NULL,
+    VrICMS VARCHAR(MAX) NULL,
+    VrICMSST VARCHAR(MAX) NULL,
+    VrICMSFrete VARCHAR(MAX) NULL,
+    VrICMSDif VARCHAR(MAX) NULL,
+    TipoMov VARCHAR(MAX) NULL,
+    NFESerie VARCHAR(MAX) NULL,
+    NFENumero VARCHAR(MAX) NULL,
+    NFEChave VARCHAR(MAX) NULL,
+    NFEData VARCHAR(MAX) NULL,
+    NFEItem VARCHAR(MAX) NULL,
+    Bem VARCHAR(MAX) NULL
 );
 
 CREATE TABLE PatBensCIAPCalc (
-    Natureza VARCHAR(MAX) NULL
+    Natureza VARCHAR(MAX) NULL,
+    Data DATETIME NULL,
+    Seq INT NULL,
+    Filial VARCHAR(MAX) NULL
+);
+
+CREATE TABLE PatBensCIAPMov (
+    Tipo VARCHAR(MAX) NULL,
+    Parcela INT NULL,
+    VrParcela VARCHAR(MAX) NULL,
+    Bem VARCHAR(MAX) NULL,
+    SeqCiapCalc VARCHAR(MAX) NULL
 );
 
 CREATE TABLE PatBensDepreciacoes (
@@ -2389,8 +2455,8 @@ CREATE TABLE PatResponsaveis (
 CREATE TABLE PcpAjustes (
     Seq INT IDENTITY(1,1) PRIMARY KEY,
     Codigo VARCHAR(MAX) NULL,
-    QuantidadeInf VARCHAR(MAX) NULL,
-    QuantidadeSup VARCHAR(MAX) NULL,
+    QuantidadeInf DECIMAL(18,4) NULL,
+    QuantidadeSup DECIMAL(18,4) NULL,
     FatorAjuste DECIMAL(18,4) NULL
 );
 
@@ -2418,7 +2484,7 @@ CREATE TABLE PcpCQFormularios (
     Elaborado VARCHAR(MAX) NULL,
     Revisado VARCHAR(MAX) NULL,
     Aprovado VARCHAR(MAX) NULL,
-    Versao INT NULL
+    Versao VARCHAR(MAX) NULL
 );
 
 CREATE TABLE PcpCQLaudos (
@@ -2445,7 +2511,7 @@ CREATE TABLE PcpCQLaudosExames (
     Especificacao VARCHAR(MAX) NULL,
     ResultadoNumerico DECIMAL(18,4) NULL,
     ResultadoDescritivo VARCHAR(MAX) NULL,
-    Laudo VARCHAR(MAX) NULL
+    Laudo INT NULL
 );
 
 CREATE TABLE PcpEngenharias (
@@ -2481,7 +2547,7 @@ CREATE TABLE PcpEngenhariasInsumos (
     Produto VARCHAR(MAX) NULL,
     Fase VARCHAR(MAX) NULL,
     ProdutoUsado VARCHAR(MAX) NULL,
-    Ordem INT NULL,
+    Ordem VARCHAR(MAX) NULL,
     Quantidade DECIMAL(18,4) NULL,
     FlagQVariavel VARCHAR(MAX) NULL,
     Origem VARCHAR(MAX) NULL,
@@ -2519,7 +2585,7 @@ CREATE TABLE PcpMVOperadores (
 );
 
 CREATE TABLE PcpOperadores (
-    Id BIGINT NULL,
+    Id VARCHAR(MAX) NULL,
     Nome VARCHAR(MAX) NULL,
     Funcao VARCHAR(MAX) NULL,
     PercComissao DECIMAL(18,4) NULL
@@ -2567,7 +2633,7 @@ CREATE TABLE PcpOrcamentosApontamentos (
 CREATE TABLE PcpOrcamentosInsumos (
     Produto VARCHAR(MAX) NULL,
     NomeProduto VARCHAR(MAX) NULL,
-    Ordem INT NULL,
+    Ordem VARCHAR(MAX) NULL,
     Quantidade DECIMAL(18,4) NULL,
     QuantidadeTerc DECIMAL(18,4) NULL,
     QuantidadeOriginal DECIMAL(18,4) NULL,
@@ -2578,16 +2644,16 @@ CREATE TABLE PcpOrcamentosInsumos (
 CREATE TABLE PcpOS (
     Produto VARCHAR(MAX) NULL,
     Numero INT IDENTITY(1,1) PRIMARY KEY,
+    DataInicio DATETIME NULL,
+    DataTermino DATETIME NULL,
     Nome VARCHAR(MAX) NULL,
     Descricao VARCHAR(MAX) NULL,
     Filial VARCHAR(MAX) NULL,
-    DataInicio DATETIME NULL,
-    DataTermino DATETIME NULL,
     DataPrevInicio DATETIME NULL,
     DataPrevTermino DATETIME NULL,
     Quantidade DECIMAL(18,4) NULL,
     Status VARCHAR(MAX) NULL,
-    Ordem INT NULL,
+    Ordem VARCHAR(MAX) NULL,
     Modelo VARCHAR(MAX) NULL,
     Lote VARCHAR(MAX) NULL,
     Posicao VARCHAR(MAX) NULL
@@ -2620,7 +2686,7 @@ CREATE TABLE PcpOSFases (
     QProduzida DECIMAL(18,4) NULL,
     QNConformidade DECIMAL(18,4) NULL,
     MotivoNC VARCHAR(MAX) NULL,
-    Ordem INT NULL,
+    Ordem VARCHAR(MAX) NULL,
     Status VARCHAR(MAX) NULL,
     DataInicio DATETIME NULL,
     DataTermino DATETIME NULL,
@@ -2634,14 +2700,14 @@ CREATE TABLE PcpOSInsumos (
     CCusto VARCHAR(MAX) NULL,
     Produto VARCHAR(MAX) NULL,
     SeqFase INT NULL,
-    Ordem INT NULL,
+    Ordem VARCHAR(MAX) NULL,
     QPrevista DECIMAL(18,4) NULL,
     CustoPrevisto DECIMAL(18,4) NULL,
     QFixada DECIMAL(18,4) NULL,
     IndicePerda DECIMAL(18,4) NULL,
     Origem VARCHAR(MAX) NULL,
     QReal DECIMAL(18,4) NULL,
-    CustoReal VARCHAR(MAX) NULL
+    CustoReal DECIMAL(18,4) NULL
 );
 
 CREATE TABLE PcpOSModelos (
@@ -2682,7 +2748,7 @@ CREATE TABLE PcpPosicoes (
 );
 
 CREATE TABLE PDVs (
-    Id BIGINT NULL,
+    Id VARCHAR(MAX) NULL,
     Filial VARCHAR(MAX) NULL,
     Numero INT NULL,
     Descricao VARCHAR(MAX) NULL,
@@ -2709,7 +2775,7 @@ CREATE TABLE Pedidos (
     FlagEnviadoPDV VARCHAR(MAX) NULL,
     Filial VARCHAR(MAX) NULL,
     NumeroInterno VARCHAR(MAX) NULL,
-    NumeroExterno INT NULL,
+    NumeroExterno VARCHAR(MAX) NULL,
     CPG VARCHAR(MAX) NULL,
     DataPrevEntrega DATETIME NULL,
     Valor DECIMAL(18,4) NULL,
@@ -2864,7 +2930,7 @@ CREATE TABLE PedidosItens (
     Destinacao VARCHAR(MAX) NULL,
     Qualidade DECIMAL(18,4) NULL,
     CFOP VARCHAR(MAX) NULL,
-    NumeroExterno INT NULL,
+    NumeroExterno VARCHAR(MAX) NULL,
     Ordem INT NULL,
     QReal DECIMAL(18,4) NULL,
     DataPrevEntrega DATETIME NULL,
@@ -3191,7 +3257,7 @@ CREATE TABLE ReceitasTipos (
 
 CREATE TABLE Recentes (
     Codigo VARCHAR(MAX) NULL,
-    Valor DECIMAL(18,4) NULL,
+    Valor VARCHAR(MAX) NULL,
     Usuario VARCHAR(MAX) NULL,
     Funcionalidade VARCHAR(MAX) NULL,
     Nome VARCHAR(MAX) NULL
@@ -3341,7 +3407,7 @@ CREATE TABLE RegrasCST (
     Fato VARCHAR(MAX) NULL,
     Imposto VARCHAR(MAX) NULL,
     CST VARCHAR(MAX) NULL,
-    Ordem INT NULL,
+    Ordem VARCHAR(MAX) NULL,
     Nome VARCHAR(MAX) NULL,
     AgenteI VARCHAR(MAX) NULL,
     AgenteS VARCHAR(MAX) NULL,
@@ -3496,7 +3562,7 @@ CREATE TABLE RegrasPrecos (
 );
 
 CREATE TABLE RegrasQualidade (
-    Base DECIMAL(18,4) NULL,
+    Base VARCHAR(MAX) NULL,
     Codigo VARCHAR(MAX) NULL,
     Ordem INT NULL,
     Nome VARCHAR(MAX) NULL,
@@ -3565,7 +3631,7 @@ CREATE TABLE RegrasTributacoesFormulas (
     CodEnquadramentoIPI VARCHAR(MAX) NULL,
     MotivoDesoneraICMS VARCHAR(MAX) NULL,
     FlagSomaDescBaseST VARCHAR(MAX) NULL,
-    Regra VARCHAR(MAX) NULL,
+    Regra INT NULL,
     Descricao VARCHAR(MAX) NULL,
     CodTexto VARCHAR(MAX) NULL
 );
@@ -3584,7 +3650,7 @@ CREATE TABLE RegrasTributacoesPDV (
     AliquotaCOFINS DECIMAL(18,4) NULL,
     CstCofins VARCHAR(MAX) NULL,
     CodTributacaoLista VARCHAR(MAX) NULL,
-    Id BIGINT NULL,
+    Id VARCHAR(MAX) NULL,
     Nome VARCHAR(MAX) NULL,
     FiliaisLista VARCHAR(MAX) NULL,
     TributadoICMS VARCHAR(MAX) NULL,
@@ -4910,7 +4976,7 @@ CREATE TABLE SpfRegC116 (
     NR_SAT VARCHAR(MAX) NULL,
     CHV_CFE VARCHAR(MAX) NULL,
     NUM_CFE VARCHAR(MAX) NULL,
-    DT_DOC DATETIME NULL,
+    DT_DOC VARCHAR(MAX) NULL,
     ID BIGINT IDENTITY(1,1) PRIMARY KEY
 );
 
@@ -5596,7 +5662,7 @@ CREATE TABLE SpfRegC470 (
     REG VARCHAR(MAX) NULL,
     COD_ITEM VARCHAR(MAX) NULL,
     QTD DECIMAL(18,4) NULL,
-    QTD_CANC VARCHAR(MAX) NULL,
+    QTD_CANC DECIMAL(18,4) NULL,
     UNID VARCHAR(MAX) NULL,
     VL_ITEM DECIMAL(18,4) NULL,
     CST_ICMS VARCHAR(MAX) NULL,
@@ -5788,7 +5854,7 @@ CREATE TABLE SpfRegC600 (
     DT_DOC DATETIME NULL,
     VL_DOC DECIMAL(18,4) NULL,
     VL_DESC DECIMAL(18,4) NULL,
-    CONS DECIMAL(18,4) NULL,
+    CONS VARCHAR(MAX) NULL,
     VL_FORN DECIMAL(18,4) NULL,
     VL_SERV_NT DECIMAL(18,4) NULL,
     VL_TERC DECIMAL(18,4) NULL,
@@ -7386,7 +7452,7 @@ CREATE TABLE SpfRegK265 (
     HASH BIGINT NULL,
     REG VARCHAR(MAX) NULL,
     COD_ITEM VARCHAR(MAX) NULL,
-    QTD_CONS VARCHAR(MAX) NULL,
+    QTD_CONS DECIMAL(18,4) NULL,
     QTD_RET DECIMAL(18,4) NULL,
     ID BIGINT IDENTITY(1,1) PRIMARY KEY
 );
@@ -7522,7 +7588,7 @@ CREATE TABLE TabPrecosProdutos (
     Preco DECIMAL(18,4) NULL,
     PrecoMinimo DECIMAL(18,4) NULL,
     Usuario VARCHAR(MAX) NULL,
-    Edicao DATETIME NULL,
+    Edicao VARCHAR(MAX) NULL,
     Produtos VARCHAR(MAX) NULL,
     ProdutoCodigo VARCHAR(MAX) NULL,
     ValidadeFim DATETIME NULL,
@@ -7735,7 +7801,7 @@ CREATE TABLE WMSMapas (
 
 CREATE TABLE WMSMapasItens (
     Quantidade DECIMAL(18,4) NULL,
-    Mapa VARCHAR(MAX) NULL,
+    Mapa INT NULL,
     Produto VARCHAR(MAX) NULL,
     Lote VARCHAR(MAX) NULL,
     Endereco VARCHAR(MAX) NULL,
