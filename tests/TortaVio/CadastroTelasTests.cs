@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Modelo.Cadastro;
 using Servico.Cadastro;
 using Tests.Database;
+using Tests.Telas;
 using TortaVio.Cadastro;
 using Xunit;
 
@@ -89,6 +90,181 @@ namespace Tests.TortaVio
                 Assert.Equal("02/03/2026", anotacoes.Rows[0].Cells["Data"].Value);
                 Assert.Equal("Ligar na segunda", anotacoes.Rows[0].Cells["Observacao"].Value);
                 fm.Close();
+            }
+        }
+
+        private static int Conta(string tabela, string codigo)
+        {
+            using (var conexao = new Microsoft.Data.SqlClient.SqlConnection(CadastrosBancoTests.Conexao))
+            using (var comando = new Microsoft.Data.SqlClient.SqlCommand("select count(*) from " + tabela + " where Clifor = @Codigo", conexao))
+            {
+                conexao.Open();
+                comando.Parameters.AddWithValue("@Codigo", codigo);
+                return Convert.ToInt32(comando.ExecuteScalar());
+            }
+        }
+
+        /// <summary>The client of ClienteComAnotacao with two contacts of a type of the test's own.</summary>
+        private static void ClienteComContatos(string codigo)
+        {
+            ClienteComAnotacao(codigo);
+            CadastrosBancoTests.Executa("delete from CliforContatos where Clifor = @Codigo; delete from CliforImagens where Clifor = @Codigo; " +
+                "delete from CliforContatosTipos where Codigo = 'TSTC'; insert into CliforContatosTipos (Codigo, Nome, FlagPrincipal) values ('TSTC', 'Compras do teste', 'N'); " +
+                "insert into CliforContatos (Clifor, Codigo, Nome, Setor, Cargo, Telefone, Celular, Fax, EMail, Texto, Tipo, Data) values " +
+                "(@Codigo, 'C1', 'Maria', '', 'Compradora', '1144445555', '', '', '', '', 'TSTC', '2026-03-02'), " +
+                "(@Codigo, 'C2', 'Joao', '', 'Gerente', '1155556666', '', '', '', '', 'TSTC', '2026-03-02')", codigo);
+        }
+
+        private static void RemoveCliente(string codigo) =>
+            CadastrosBancoTests.Executa("delete from CliforContatos where Clifor = @Codigo; delete from CliforContatosTipos where Codigo = 'TSTC'; " +
+                "delete from CliforImagens where Clifor = @Codigo; delete from CliforAnotacoes where Clifor = @Codigo; " +
+                "delete from Variantes where Clifor = @Codigo; delete from Clifor where Codigo = @Codigo", codigo);
+
+        /// <summary>Works the modal dialog of type T once the screen opens it, then closes it.</summary>
+        private static void Dialogo<T>(Action<T> passo) where T : Form
+        {
+            var relogio = new System.Windows.Forms.Timer { Interval = 100 };
+            relogio.Tick += (s, e) =>
+            {
+                T dialogo = Application.OpenForms.OfType<T>().FirstOrDefault();
+                if (dialogo == null) return;
+                relogio.Stop();
+                try { passo(dialogo); }
+                finally { dialogo.Close(); }
+            };
+            relogio.Start();
+        }
+
+        /// <summary>Types into a grid cell as the user does: the cell must take the edit.</summary>
+        private static void Digita(DataGridView grade, DataGridViewCell celula, string texto)
+        {
+            grade.CurrentCell = celula;
+            Assert.True(grade.BeginEdit(true), "a célula não aceita digitação");
+            grade.EditingControl.Text = texto;
+            grade.EndEdit();
+        }
+
+        [Fact]
+        public void FmCliforCredito_GravaRendaENovaAnotacaoEGuardaContatosEEnderecos()
+        {
+            const string codigo = "TSTL04";
+            ClienteComContatos(codigo);
+            var cultura = System.Threading.Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                // as Program.Main sets it: the grid's dates are dd/MM/yyyy
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("pt-BR");
+                using (FmCliforCredito fm = new FmCliforCredito())
+                {
+                    Tela.Abre(fm, () =>
+                    {
+                        InformaId(fm, "CmId", codigo, "CmNome");
+                        DataGridView anotacoes = Controle<DataGridView>(fm, "CmAnotacoes");
+                        // the user enters the grid's row for a new note and types it
+                        Digita(anotacoes, anotacoes.Rows[1].Cells["Observacao"], "Cobrar em abril");
+                        Controle<TextBox>(fm, "cmRenda").Text = "30000";
+                        Controle<Button>(fm, "CmGravar").PerformClick();
+                    }, "Alterado");
+                    fm.Close();
+                }
+                var lido = new CliFor { Codigo = codigo };
+                global::Persistencia.Cadastro.CliforDAL.Ler(lido);
+                Assert.Equal(30000m, lido.Renda);
+                global::Persistencia.Cadastro.CliforDAL.LerAnotacoes(lido);
+                Assert.Equal(new[] { "Ligar na segunda", "Cobrar em abril" }, lido.Anotacoes.Select(a => a.Observacao.Trim()));
+                Assert.Equal(2, Conta("CliforContatos", codigo));
+                Assert.Equal(1, Conta("Variantes", codigo));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = cultura;
+                RemoveCliente(codigo);
+            }
+        }
+
+        [Fact]
+        public void FmClifor_GravaCSLLEImagemEMostraOTelefoneDoContatoEscolhido()
+        {
+            const string codigo = "TSTL05";
+            ClienteComContatos(codigo);
+            // a document no other client of the tests holds, as the screen refuses a duplicate, and the seeded country
+            CadastrosBancoTests.Executa("update Clifor set CNPJ = '44555666000181', Pais = 'BRASIL' where Codigo = @Codigo", codigo);
+            var imagem = new Modelo.Configuracao.Imagem { Origem = "LOGO", Nome = "Imagem do teste", Descricao = "" };
+            using (var desenho = new System.Drawing.Bitmap(4, 3))
+            using (var arquivo = new System.IO.MemoryStream())
+            {
+                desenho.Save(arquivo, System.Drawing.Imaging.ImageFormat.Png);
+                imagem.Conteudo = Convert.ToBase64String(arquivo.ToArray());
+            }
+            global::Persistencia.Cofiguracao.ImagemDAL.Incluir(imagem);
+            try
+            {
+                using (FmClifor fm = new FmClifor())
+                {
+                    Tela.Abre(fm, () =>
+                    {
+                        InformaId(fm, "TbId", codigo, "TbNome");
+                        // the second contact, then the first: each shows its own phone
+                        foreach (string contato in new[] { "C2", "C1" })
+                        {
+                            Controle<TextBox>(fm, "CmContatoId").Text = contato;
+                            Tela.Evento(fm, "CmContatoId_Leave");
+                        }
+                        Assert.Equal("1144445555", Controle<TextBox>(fm, "CmContatoTelefone").Text);
+                        Controle<TextBox>(fm, "CmIdImagem").Text = imagem.Id.ToString();
+                        Tela.Evento(fm, "CmEditarImagem_Click");
+                        Controle<TextBox>(fm, "CmPercRedBaseCSLL").Text = "10";
+                        Controle<Button>(fm, "BtGravar").PerformClick();
+                    }, "Alterado");
+
+                    // the client read again shows its image in the Imagens tab
+                    InformaId(fm, "TbId", codigo, "TbNome");
+                    DataGridViewRow linha = Assert.Single(Controle<DataGridView>(fm, "CmImagens").Rows.Cast<DataGridViewRow>());
+                    Assert.Equal(imagem.Id.ToString(), linha.Cells["ImagemId"].Value);
+                    Assert.IsAssignableFrom<System.Drawing.Image>(linha.Cells["ImagemImagem"].Value);
+                    fm.Close();
+                }
+                var lido = new CliFor { Codigo = codigo };
+                global::Persistencia.Cadastro.CliforDAL.Ler(lido);
+                Assert.Equal(10m, lido.PercRedBaseCSLL);
+                Assert.Equal(2, Conta("CliforContatos", codigo));
+                Assert.Equal(1, Conta("Variantes", codigo));
+            }
+            finally
+            {
+                RemoveCliente(codigo);
+                CadastrosBancoTests.Executa("delete from Imagens where Id = @Codigo", imagem.Id.ToString());
+            }
+        }
+
+        [Fact]
+        public void FmClifor_FuncoesCriaUmTipoDeEnderecoDigitadoNaGrade()
+        {
+            CadastrosBancoTests.Executa("delete from VariantesTipos where Codigo = @Codigo", "9");
+            try
+            {
+                using (FmClifor fm = new FmClifor())
+                {
+                    Tela.Abre(fm, () =>
+                    {
+                        Dialogo<FmCliforSecundarioTipos>(tipos =>
+                        {
+                            DataGridView grade = Controle<DataGridView>(tipos, "GridDados");
+                            Controle<Button>(tipos, "BtNovo").PerformClick();
+                            DataGridViewRow nova = grade.Rows[grade.Rows.Count - 1];
+                            Digita(grade, nova.Cells["Codigo"], "9");
+                            Digita(grade, nova.Cells["Nome"], "Tipo do teste");
+                            Controle<Button>(tipos, "BtGravar").PerformClick();
+                        });
+                        Controle<ComboBox>(fm, "cmFuncoes").SelectedItem = "Tipos de Secundário";
+                    });
+                    fm.Close();
+                }
+                Assert.True(global::Persistencia.Cadastro.CliforSecundarioTipoDAL.Existe("9"));
+            }
+            finally
+            {
+                CadastrosBancoTests.Executa("delete from VariantesTipos where Codigo = @Codigo", "9");
             }
         }
 
