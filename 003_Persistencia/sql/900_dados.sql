@@ -58,7 +58,7 @@ INSERT INTO Estados (Sigla, Nome, AliquotaInterestadual) VALUES ('SP', 'Sao Paul
 INSERT INTO Municipios (Codigo, Nome, Estado, Pais) VALUES ('3550308', 'Sao Paulo', 'SP', 'BRASIL');
 INSERT INTO Territorios (Codigo, Nome) VALUES ('01', 'Geral');
 INSERT INTO ImpostosGrupos (Codigo, Nome) VALUES ('01', 'Geral');
-INSERT INTO PrecosGrupos (Codigo, Nome) VALUES ('01', 'Geral');
+INSERT INTO PrecosGrupos (Codigo, Nome) VALUES ('01', 'Geral'), ('PADRAO', 'Padrao');
 INSERT INTO CatCredito (Codigo, Nome, Limite, AtrasoMaximo, AtrasoPendente, PrazoMaximo, PrazoMinimo, PercDescMax, PercDescMin,
     VrDescMax, Status, Classe, LimiteMensal, DiasSemCompras)
 VALUES ('01', 'Geral', 10000, 0, 0, 0, 0, 0, 0, 0, 'A', 'N', 0, 0);

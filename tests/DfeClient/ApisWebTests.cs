@@ -58,11 +58,33 @@ public class ApisWebTests : IDisposable
     /// <summary>A control of the screen by its field name (the dialogs' controls have no Name).</summary>
     static T Campo<T>(Form fm, string nome) => (T)fm.GetType().GetField(nome, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(fm);
 
-    /// <summary>Lets the screen's awaited calls come back, until the condition holds.</summary>
-    static void Espera(Func<bool> pronto)
+    /// <summary>Runs a handler of the screen and lets its awaited calls come back on this thread,
+    /// until the condition holds. (Mono's WinForms context posts them to the thread that first
+    /// made a control, which under xunit need not be the test's own.)</summary>
+    static void Espera(Action handler, Func<bool> pronto)
     {
-        for (var fim = DateTime.Now.AddSeconds(20); !pronto() && DateTime.Now < fim; Thread.Sleep(20))
-            Application.DoEvents();
+        var fila = new Fila();
+        var anterior = SynchronizationContext.Current;
+        SynchronizationContext.SetSynchronizationContext(fila);
+        try
+        {
+            handler();
+            for (var fim = DateTime.Now.AddSeconds(20); !pronto() && DateTime.Now < fim; Thread.Sleep(20))
+            {
+                while (fila.Passos.TryDequeue(out var passo)) passo();
+                Application.DoEvents();
+            }
+        }
+        finally
+        {
+            SynchronizationContext.SetSynchronizationContext(anterior);
+        }
+    }
+
+    sealed class Fila : SynchronizationContext
+    {
+        internal readonly System.Collections.Concurrent.ConcurrentQueue<Action> Passos = new();
+        public override void Post(SendOrPostCallback d, object state) => Passos.Enqueue(() => d(state));
     }
 
     [Fact]
@@ -78,9 +100,9 @@ public class ApisWebTests : IDisposable
                 var caixa = Tela.Controle<TextBox>(fm, "TbCEP");
                 caixa.Text = cep;
                 // leaving the box validates it
-                fm.GetType().GetMethod("TbCEP_Validating", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                    .Invoke(fm, new object[] { caixa, new System.ComponentModel.CancelEventArgs() });
-                Espera(() => Tela.Controle<TextBox>(fm, "TbBairro").Text != "");
+                Espera(() => fm.GetType().GetMethod("TbCEP_Validating", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(fm, new object[] { caixa, new System.ComponentModel.CancelEventArgs() }),
+                    () => Tela.Controle<TextBox>(fm, "TbBairro").Text != "");
             });
             Assert.Equal(("Avenida Paulista", "Bela Vista", "3550308", "São Paulo"), (Tela.Controle<TextBox>(fm, "CmEndereco").Text,
                 Tela.Controle<TextBox>(fm, "TbBairro").Text, Tela.Controle<TextBox>(fm, "TbCodMunicipio").Text, Tela.Controle<Label>(fm, "LbMunicipio").Text));
@@ -100,8 +122,7 @@ public class ApisWebTests : IDisposable
         using var fm = new FmConsultaCliFor("33.444.555/0001-81", "SP");
         Tela.Abre(fm, () =>
         {
-            Tela.Evento(fm, "BtConsultar_Click");
-            Espera(() => fm.retCadastro != null);
+            Espera(() => Tela.Evento(fm, "BtConsultar_Click"), () => fm.retCadastro != null);
         });
         Assert.Equal(("Padaria Pão Quente Ltda", "111222330008", "Avenida Paulista", 1500, "3550308"),
             (fm.retCadastro.Nome, fm.retCadastro.Ie, fm.retCadastro.Logradouro, fm.retCadastro.Numero, fm.retCadastro.CodMunicipio));
@@ -115,8 +136,7 @@ public class ApisWebTests : IDisposable
         Tela.Abre(fm, () =>
         {
             Campo<TextBox>(fm, "TbGtin").Text = "7891000100028";
-            Tela.Evento(fm, "BtConsultar_Click");
-            Espera(() => fm.retGtin != null);
+            Espera(() => Tela.Evento(fm, "BtConsultar_Click"), () => fm.retGtin != null);
         });
         Assert.Equal(("REFRIGERANTE DE COLA 2 L", "22021000", "0301000"), (fm.retGtin.Nome, fm.retGtin.Ncm, fm.retGtin.Cest));
         fm.Close();
@@ -175,8 +195,7 @@ public class ApisWebTests : IDisposable
             var resultado = Campo<TextBox>(fm, "CmResultado");
             Tela.Abre(fm, () =>
             {
-                Tela.Evento(fm, "BtEmitir_Click");
-                Espera(() => resultado.Text != "");
+                Espera(() => Tela.Evento(fm, "BtEmitir_Click"), () => resultado.Text != "");
             });
             depois(fm, resultado, chave);
             fm.Close();
@@ -202,8 +221,7 @@ public class ApisWebTests : IDisposable
 
             Tela.Abre(fm, () =>
             {
-                Tela.Evento(fm, "BtImprimir_Click");
-                Espera(() => resultado.Text.StartsWith("DANFE"));
+                Espera(() => Tela.Evento(fm, "BtImprimir_Click"), () => resultado.Text.StartsWith("DANFE"));
             });
             Assert.Equal("DANFE enviado para impressão.", resultado.Text);
         });

@@ -90,9 +90,6 @@ namespace Tests.Telas
             string arquivo = Path.Combine(Path.GetTempPath(), "tortavio-produtos.xlsx");
             Planilha(arquivo, new[] { "Codigo", "Nome" }, Produto("TSTP11", "Torta importada", "UNID", "40"),
                 Produto("TSTP12", "Bolo importado", "UNID", "25"), Produto("TSTP13", "Sem unidade", "XYZ", "10"));
-            var grupoPrecos = Generico.GrupoPrecos;
-            // The price group a new product takes is the business rules' preset; the seed holds group 01.
-            Generico.GrupoPrecos = "01";
             foreach (var codigo in new[] { "TSTP11", "TSTP12", "TSTP13" }) Tela.RemoveProduto(codigo);
             try
             {
@@ -117,7 +114,6 @@ namespace Tests.Telas
             }
             finally
             {
-                Generico.GrupoPrecos = grupoPrecos;
                 foreach (var codigo in new[] { "TSTP11", "TSTP12", "TSTP13" }) Tela.RemoveProduto(codigo);
                 File.Delete(arquivo);
             }
