@@ -22,16 +22,17 @@ namespace TortaVio.Comercial
             {
                 Pedido pedido = new Pedido();
                 pedido.Fato = "ENT";
+                pedido.Crud = "INCL";
                 string erro = "";
 
                 erro += PedidoDAL.ConsistirFilial(CmFilial.SelectedValue.ToString().Trim());
                 erro += PedidoDAL.ConsistirAgente("ENT", CmFornecedorPedido.Text.Trim());
                 erro += PedidoDAL.ConsistirDataPedido(CmData.Value.ToString());
                 erro += PedidoDAL.ConsistirDataPrevEntrega(CmData.Value.ToString(), CmDataEntrega.Value.ToString());
-                erro += PedidoDAL.ConsistirVendedor(CmCompradores.SelectedValue.ToString());
-                erro += PedidoDAL.ConsistirOperacao("ENT", CmTransacao.SelectedValue.ToString());
-                erro += PedidoDAL.ConsistirNatureza(CmNaturezas.SelectedValue.ToString());
-                erro += PedidoDAL.ConsistirCFOP("ENT", CmCFOP.SelectedValue.ToString(), "N");
+                erro += PedidoDAL.ConsistirVendedor(CmCompradores.SelectedValue?.ToString() ?? "");
+                erro += PedidoDAL.ConsistirOperacao("ENT", CmTransacao.SelectedValue?.ToString() ?? "");
+                erro += PedidoDAL.ConsistirNatureza(CmNaturezas.SelectedValue?.ToString() ?? "");
+                erro += PedidoDAL.ConsistirCFOP("ENT", CmCFOP.SelectedValue?.ToString() ?? "", "N");
                 erro += PedidoDAL.ConsistirTransportadora(CmTransportadora.Text.Trim());
                 // Every check runs before this test and appends to one string, so the user sees
                 // all problems at once. An empty result from each Consistir call means that field
@@ -55,6 +56,11 @@ namespace TortaVio.Comercial
                 // The buyer is set on both the order and its agent.
                 pedido.Agente.Vendedor.Codigo = CmCompradores.SelectedValue.ToString();
                 pedido.Natureza.Id = CmNaturezas.SelectedValue.ToString();
+                pedido.CodCCusto = CmCCustos.SelectedValue?.ToString() ?? "";
+                pedido.Liberacao = Generico.Liberacao;
+                pedido.Origem = Persistencia.Configuracao.OrigemDAL.GetCombo().Tables[0].Rows[0]["Codigo"].ToString();
+                pedido.FlagEnviadoPDV = "N";
+                pedido.Presencial = "1";
                 pedido.TipoPedido = "N";
                 pedido.Variante = "";
                 pedido.Transportadora.Codigo = CmTransportadora.Text.Trim();
@@ -77,7 +83,7 @@ namespace TortaVio.Comercial
                     item.Produto.Codigo = produtos[i].Produto.Codigo;
                     item.CodAlternativo = produtos[i].Produto.Codigo;
                     ProdutoDAL.Ler(item.Produto);
-                    item.QPedida = produtos[i].ARepor;
+                    item.QPedida = (Decimal.Truncate(produtos[i].ARepor * 10000)) / 10000;
                     item.Nome = item.Produto.Nome;
                     item.Proporcao = item.Produto.Secundario.Proporcao;
                     item.Categoria = item.Produto.Categoria.Id;
@@ -121,6 +127,8 @@ namespace TortaVio.Comercial
                     item.Custo = item.Produto.Custo;
                     item.Cest = item.Produto.CodCest;
                     item.NomeExtra = item.Produto.NomeExtra;
+                    item.CodVendedor = pedido.Vendedor.Codigo;
+                    pedido.Destinacao = item.Destinacao;
                     pedido.Itens.Add(item);
                     haItens = true;
                 }

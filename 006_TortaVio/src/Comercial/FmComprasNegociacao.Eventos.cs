@@ -44,8 +44,11 @@ namespace TortaVio.Comercial
                 CmMinimoSugerido.Text = giro.Minimo.ToString("N4");
                 CmCompraSugerida.Text = giro.ARepor.ToString("N4");
                 CmRelEstoqueVenda.Text = (periodo != 0 ? giro.Saldo / periodo : 0).ToString("N4");
-                CmPrecoVenda1.Text = giro.Produto.PrecoVenda1.ToString("N4");
-                CmMarkup.Text = giro.Produto.Markup.ToString("N4");
+                Produto produto = new Produto { Codigo = codigo };
+                Persistencia.Cadastro.ProdutoDAL.Ler(produto);
+                CmPrecoVenda1.Text = produto.PrecoVenda1.ToString("N4");
+                CmMarkup.Text = produto.Markup.ToString("N4");
+                CmPrecoVenda.Text = produto.PrecoVenda1.ToString();
                 CmTab.SelectedTab = tabPageAComprar;
             }
             catch (Exception ex)
@@ -67,7 +70,7 @@ namespace TortaVio.Comercial
                 {
                     if (p.ARepor <= 0) continue;
                     string erro = CompraSolicitacaoDAL.ConsistirProduto(p.Produto.Codigo)
-                        + CompraSolicitacaoDAL.ConsistirQuantidade(p.ARepor.ToString())
+                        + CompraSolicitacaoDAL.ConsistirQuantidade(Util.Truncar(p.ARepor, 4).ToString())
                         + CompraSolicitacaoDAL.ConsistirProdutoNome(p.Produto.Nome)
                         + CompraSolicitacaoDAL.ConsistirUnidade(p.Produto.Unidade)
                         + CompraSolicitacaoDAL.ConsistirObservacao(p.Observacao);
