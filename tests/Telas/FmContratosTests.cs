@@ -1,11 +1,14 @@
+using System.Reflection;
 using System.Windows.Forms;
+using Modelo.Comercial;
 using Tests.Database;
 using TortaVio.Comercial;
 using Xunit;
 
 namespace Tests.Telas
 {
-    /// <summary>The contracts screen shows a saved contract when its Id is entered.</summary>
+    /// <summary>The contracts screen shows a saved contract when its Id is entered, and makes a
+    /// new one with its items.</summary>
     [Collection("Banco")]
     public class FmContratosTests
     {
@@ -37,6 +40,55 @@ namespace Tests.Telas
             finally
             {
                 Limpa();
+            }
+        }
+
+        /// <summary>A new contract (Id 0) with two items typed in, as the user enters them item by
+        /// item, is saved with the header's billing day and payment condition.</summary>
+        [Fact]
+        public void Gravar_IncluiContratoNovoComDoisItens()
+        {
+            var produtos = new[] { Tela.Produto("TSTC01", "Servico do contrato"), Tela.Produto("TSTC02", "Peca do contrato") };
+            int id = 0;
+            try
+            {
+                using var fm = new FmContratos();
+                Tela.Abre(fm, () =>
+                {
+                    Tela.Controle<TextBox>(fm, "TbId").Text = "0";
+                    Tela.Controle<TextBox>(fm, "CmCliente").Focus();
+                    Tela.Evento(fm, "CmId_Leave");
+                    Tela.Controle<TextBox>(fm, "CmCliente").Text = "1";
+                    Tela.Evento(fm, "CmCliente_Leave");
+                    Tela.Controle<TextBox>(fm, "CmTexto").Text = "Contrato novo do teste";
+                    foreach (var (item, produto, quantidade, preco) in new[] { ("1", produtos[0], "2", "100"), ("2", produtos[1], "3", "50") })
+                    {
+                        Tela.Controle<TextBox>(fm, "CmItem").Text = item;
+                        Tela.Evento(fm, "CmItem_Leave");
+                        Tela.Controle<TextBox>(fm, "CmServico").Text = produto.Codigo;
+                        Tela.Evento(fm, "CmServico_Leave");
+                        Tela.Controle<TextBox>(fm, "CmQuantidade").Text = quantidade;
+                        Tela.Controle<TextBox>(fm, "CmVrUnitario").Text = preco;
+                        Tela.Controle<ComboBox>(fm, "CmVendedores").SelectedValue = "01";
+                        Tela.Controle<ComboBox>(fm, "CmCFOP").SelectedValue = "5102";
+                        Tela.Controle<ComboBox>(fm, "CmCPG").SelectedValue = "AVDIN";
+                        Tela.Controle<TextBox>(fm, "CmDiaFaturamento").Text = "10";
+                        Tela.Controle<TextBox>(fm, "CmMeses").Text = "12";
+                        Tela.Controle<TextBox>(fm, "CmTextoItem").Text = "Item " + item;
+                        Tela.Evento(fm, "CmEditarItem_Click");
+                    }
+                    Tela.Evento(fm, "CmGravar_Click");
+                    id = ((Contrato)fm.GetType().GetField("contrato", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fm)).Id;
+                }, "Incluído");
+                var gravado = new Contrato { Id = id };
+                Assert.Equal("", global::Persistencia.Comercial.ContratoDAL.Ler(gravado));
+                Assert.Equal((10, "AVDIN", 350m, 2), (gravado.DiaFaturamento, gravado.CodCPG.Trim(), gravado.Valor, gravado.Itens.Count));
+                fm.Close();
+            }
+            finally
+            {
+                CadastrosBancoTests.Executa("delete from ContratosItens where Contrato = @Codigo; delete from Contratos where Id = @Codigo", id.ToString());
+                foreach (var produto in produtos) Tela.RemoveProduto(produto.Codigo);
             }
         }
     }

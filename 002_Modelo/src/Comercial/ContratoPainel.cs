@@ -66,7 +66,7 @@ namespace Modelo.Comercial
     }
     /// <summary>
     /// Locados and Series are set to null explicitly, so callers must check them for null before
-    /// iterating or adding to them; Itens, CCusto and the products start empty.
+    /// iterating or adding to them; Itens, CCusto, the products, codes and texts start empty.
     /// </summary>
     public class ContratoItem
     {
@@ -77,9 +77,9 @@ namespace Modelo.Comercial
         public int Item { get; set; }
         public Cadastro.CCusto CCusto { get; set; } = new();
         public Cadastro.Produto Produto { get; set; } = new();
-        public string Descricao { get; set; }
-        public string Texto { get; set; }
-        public string TextoNota { get; set; }
+        public string Descricao { get; set; } = "";
+        public string Texto { get; set; } = "";
+        public string TextoNota { get; set; } = "";
         decimal vv;
         public decimal Quantidade
         {
@@ -94,7 +94,7 @@ namespace Modelo.Comercial
             set { vw = value; }
         }
         public Cadastro.Produto ProdutoLocado { get; set; } = new();
-        public string CodCPG { get; set; }
+        public string CodCPG { get; set; } = "";
 
         public int DiaFaturamento { get; set; }
         public DateTime DataInicioFaturamento { get; set; }
@@ -103,10 +103,10 @@ namespace Modelo.Comercial
 
         public DateTime DataUltimoReajuste { get; set; }
         public int PeriodoReajuste { get; set; }
-        public string CodCFOP { get; set; }
-        public string Status { get; set; }
+        public string CodCFOP { get; set; } = "";
+        public string Status { get; set; } = "";
         public string StatusNome { get; set; }
-        public string CodVendedor { get; set; }
+        public string CodVendedor { get; set; } = "";
         public int ParcelasFaturadas { get; set; }
         public string CodMunicipio { get; set; }
         public int IdOrcamento { get; set; }

@@ -473,6 +473,8 @@ namespace TortaVio.Comercial
 					contrato.Tipo                  = CmTipo.SelectedValue?.ToString() ?? "";
 					contrato.Status                = CmStatus.SelectedValue?.ToString() ?? "";
 					contrato.CCusto.Codigo         = CmCCusto.SelectedValue?.ToString() ?? "";
+					contrato.DiaFaturamento        = int.Parse(CmDiaFaturamento.Text);
+					contrato.CodCPG                = CmCPG.SelectedValue?.ToString() ?? "";
 					contrato.CodNatureza           = CmNatureza.SelectedValue?.ToString() ?? "";
 					contrato.Texto                 = CmTexto.Text.Trim();
 					contrato.Numero                = CmNumeroComplemento.Text.Trim();
