@@ -187,7 +187,7 @@ namespace TortaVio.Comercial
             V_Filtros = V_Filtros + "  select ";
             V_Filtros = V_Filtros + "  (select ";
             V_Filtros = V_Filtros + "    coalesce(sum(MVItens.QuantidadeReal), '0') as Quantidade ";
-            V_Filtros = V_Filtros + "   from MV, MVItens, Produtos  ";
+            V_Filtros = V_Filtros + "   from MV, MVItens  ";
             V_Filtros = V_Filtros + "  where MV.Fato = 'ENT'  ";
             V_Filtros = V_Filtros + "    and MV.TipoNota <> 'R'  ";
             V_Filtros = V_Filtros + "    and MVItens.SeqNota = MV.Seq  ";
@@ -207,7 +207,7 @@ namespace TortaVio.Comercial
             }
             V_Filtros = V_Filtros + "  (select  ";
             V_Filtros = V_Filtros + "    coalesce(sum(MVItens.QuantidadeReal), '0') as Quantidade  ";
-            V_Filtros = V_Filtros + "   from MV, MVItens, Produtos   ";
+            V_Filtros = V_Filtros + "   from MV, MVItens   ";
             V_Filtros = V_Filtros + "  where MV.Fato = 'ENT'   ";
             V_Filtros = V_Filtros + "    and MV.TipoNota <> 'R'   ";
             V_Filtros = V_Filtros + "    and MVItens.SeqNota = MV.Seq   ";
@@ -224,7 +224,7 @@ namespace TortaVio.Comercial
             }
             V_Filtros = V_Filtros + "  (select  ";
             V_Filtros = V_Filtros + "    coalesce(sum(MVItens.QuantidadeReal), '0') as Quantidade  ";
-            V_Filtros = V_Filtros + "   from MV, MVItens, Produtos   ";
+            V_Filtros = V_Filtros + "   from MV, MVItens   ";
             V_Filtros = V_Filtros + "  where MV.Fato = 'ENT'   ";
             V_Filtros = V_Filtros + "    and MV.TipoNota <> 'R'   ";
             V_Filtros = V_Filtros + "    and MVItens.SeqNota = MV.Seq   ";
@@ -241,7 +241,7 @@ namespace TortaVio.Comercial
             }
             V_Filtros = V_Filtros + "  (select  ";
             V_Filtros = V_Filtros + "    coalesce(sum(MVItens.QuantidadeReal), '0') as Quantidade  ";
-            V_Filtros = V_Filtros + "   from MV, MVItens, Produtos   ";
+            V_Filtros = V_Filtros + "   from MV, MVItens   ";
             V_Filtros = V_Filtros + "  where MV.Fato = 'ENT'   ";
             V_Filtros = V_Filtros + "    and MV.TipoNota <> 'R'   ";
             V_Filtros = V_Filtros + "    and MVItens.SeqNota = MV.Seq   ";
@@ -258,7 +258,7 @@ namespace TortaVio.Comercial
             }
             V_Filtros = V_Filtros + "  (select  ";
             V_Filtros = V_Filtros + "    coalesce(sum(MVItens.QuantidadeReal), '0') as Quantidade  ";
-            V_Filtros = V_Filtros + "   from MV, MVItens, Produtos   ";
+            V_Filtros = V_Filtros + "   from MV, MVItens   ";
             V_Filtros = V_Filtros + "  where MV.Fato = 'ENT'   ";
             V_Filtros = V_Filtros + "    and MV.TipoNota <> 'R'   ";
             V_Filtros = V_Filtros + "    and MVItens.SeqNota = MV.Seq   ";
@@ -275,7 +275,7 @@ namespace TortaVio.Comercial
             }
             V_Filtros = V_Filtros + "  (select  ";
             V_Filtros = V_Filtros + "    coalesce(sum(MVItens.QuantidadeReal), '0') as Quantidade  ";
-            V_Filtros = V_Filtros + "   from MV, MVItens, Produtos   ";
+            V_Filtros = V_Filtros + "   from MV, MVItens   ";
             V_Filtros = V_Filtros + "  where MV.Fato = 'ENT'   ";
             V_Filtros = V_Filtros + "    and MV.TipoNota <> 'R'   ";
             V_Filtros = V_Filtros + "    and MVItens.SeqNota = MV.Seq   ";
@@ -291,24 +291,24 @@ namespace TortaVio.Comercial
             // window.
             V_Filtros = V_Filtros + "  (select  ";
             V_Filtros = V_Filtros + "    coalesce(sum(MVItens.QuantidadeReal), '0') as Quantidade  ";
-            V_Filtros = V_Filtros + "   from MV, MVItens, Produtos   ";
+            V_Filtros = V_Filtros + "   from MV, MVItens   ";
             V_Filtros = V_Filtros + "  where MV.Fato = 'ENT'   ";
             V_Filtros = V_Filtros + "    and MV.TipoNota <> 'R'  ";
             V_Filtros = V_Filtros + "    and MV.ChaveNFe <> ''  ";
             V_Filtros = V_Filtros + "    and MVItens.SeqNota = MV.Seq   ";
             V_Filtros = V_Filtros + "    and MVItens.Produto = '" + codigoProduto.Trim() + "' ";
-            V_Filtros = V_Filtros + "    and MV.DataEmissao > '" + V_DataInf.Year.ToString("##") + V_DataInf.Month.ToString("##") + "01'  ";
+            V_Filtros = V_Filtros + "    and MV.DataEmissao > '" + V_DataInf.Year.ToString("##") + V_DataInf.Month.ToString("00") + "01'  ";
             V_Filtros = V_Filtros + "   ) as 'X',  ";
 
             V_Filtros = V_Filtros + "  (select  ";
             V_Filtros = V_Filtros + "    coalesce(sum(MVItens.QuantidadeReal), '0') as Quantidade  ";
-            V_Filtros = V_Filtros + "   from MV, MVItens, Produtos   ";
+            V_Filtros = V_Filtros + "   from MV, MVItens   ";
             V_Filtros = V_Filtros + "  where MV.Fato = 'ENT'   ";
             V_Filtros = V_Filtros + "    and MV.TipoNota <> 'R'  ";
             V_Filtros = V_Filtros + "    and MV.ChaveNFe = ''  ";
             V_Filtros = V_Filtros + "    and MVItens.SeqNota = MV.Seq   ";
             V_Filtros = V_Filtros + "    and MVItens.Produto = '" + codigoProduto.Trim() + "' ";
-            V_Filtros = V_Filtros + "    and MV.DataEmissao > '" + V_DataInf.Year.ToString() + V_DataInf.Month.ToString("##") + "01'  ";
+            V_Filtros = V_Filtros + "    and MV.DataEmissao > '" + V_DataInf.Year.ToString() + V_DataInf.Month.ToString("00") + "01'  ";
             V_Filtros = V_Filtros + "   ) as 'Y'  ";
 
             DataSet vResultado = new DataSet();
@@ -441,7 +441,7 @@ namespace TortaVio.Comercial
                 V_Filtros = V_Filtros + "  select ";
                 V_Filtros = V_Filtros + "  (select ";
                 V_Filtros = V_Filtros + "    coalesce(sum(MVItens.QuantidadeReal), '0') as Quantidade ";
-                V_Filtros = V_Filtros + "   from MV, MVItens, Produtos  ";
+                V_Filtros = V_Filtros + "   from MV, MVItens  ";
                 V_Filtros = V_Filtros + "  where (MV.Fato = 'SAI' or MV.Fato = 'SIN') ";
                 V_Filtros = V_Filtros + "    and MV.TipoNota <> 'R'  ";
                 V_Filtros = V_Filtros + "    and MVItens.SeqNota = MV.Seq  ";
@@ -458,7 +458,7 @@ namespace TortaVio.Comercial
                 }
                 V_Filtros = V_Filtros + "  (select  ";
                 V_Filtros = V_Filtros + "    coalesce(sum(MVItens.QuantidadeReal), '0') as Quantidade  ";
-                V_Filtros = V_Filtros + "   from MV, MVItens, Produtos   ";
+                V_Filtros = V_Filtros + "   from MV, MVItens   ";
                 V_Filtros = V_Filtros + "  where (MV.Fato = 'SAI' or MV.Fato = 'SIN') ";
                 V_Filtros = V_Filtros + "    and MV.TipoNota <> 'R'   ";
                 V_Filtros = V_Filtros + "    and MVItens.SeqNota = MV.Seq   ";
@@ -475,7 +475,7 @@ namespace TortaVio.Comercial
                 }
                 V_Filtros = V_Filtros + "  (select  ";
                 V_Filtros = V_Filtros + "    coalesce(sum(MVItens.QuantidadeReal), '0') as Quantidade  ";
-                V_Filtros = V_Filtros + "   from MV, MVItens, Produtos   ";
+                V_Filtros = V_Filtros + "   from MV, MVItens   ";
                 V_Filtros = V_Filtros + "  where (MV.Fato = 'SAI' or MV.Fato = 'SIN') ";
                 V_Filtros = V_Filtros + "    and MV.TipoNota <> 'R'   ";
                 V_Filtros = V_Filtros + "    and MVItens.SeqNota = MV.Seq   ";
@@ -492,7 +492,7 @@ namespace TortaVio.Comercial
                 }
                 V_Filtros = V_Filtros + "  (select  ";
                 V_Filtros = V_Filtros + "    coalesce(sum(MVItens.QuantidadeReal), '0') as Quantidade  ";
-                V_Filtros = V_Filtros + "   from MV, MVItens, Produtos   ";
+                V_Filtros = V_Filtros + "   from MV, MVItens   ";
                 V_Filtros = V_Filtros + "  where (MV.Fato = 'SAI' or MV.Fato = 'SIN') ";
                 V_Filtros = V_Filtros + "    and MV.TipoNota <> 'R'   ";
                 V_Filtros = V_Filtros + "    and MVItens.SeqNota = MV.Seq   ";
@@ -509,7 +509,7 @@ namespace TortaVio.Comercial
                 }
                 V_Filtros = V_Filtros + "  (select  ";
                 V_Filtros = V_Filtros + "    coalesce(sum(MVItens.QuantidadeReal), '0') as Quantidade  ";
-                V_Filtros = V_Filtros + "   from MV, MVItens, Produtos   ";
+                V_Filtros = V_Filtros + "   from MV, MVItens   ";
                 V_Filtros = V_Filtros + "  where (MV.Fato = 'SAI' or MV.Fato = 'SIN') ";
                 V_Filtros = V_Filtros + "    and MV.TipoNota <> 'R'   ";
                 V_Filtros = V_Filtros + "    and MVItens.SeqNota = MV.Seq   ";
@@ -526,7 +526,7 @@ namespace TortaVio.Comercial
                 }
                 V_Filtros = V_Filtros + "  (select  ";
                 V_Filtros = V_Filtros + "    coalesce(sum(MVItens.QuantidadeReal), '0') as Quantidade  ";
-                V_Filtros = V_Filtros + "   from MV, MVItens, Produtos   ";
+                V_Filtros = V_Filtros + "   from MV, MVItens   ";
                 V_Filtros = V_Filtros + "  where (MV.Fato = 'SAI' or MV.Fato = 'SIN') ";
                 V_Filtros = V_Filtros + "    and MV.TipoNota <> 'R'   ";
                 V_Filtros = V_Filtros + "    and MVItens.SeqNota = MV.Seq   ";
@@ -540,24 +540,24 @@ namespace TortaVio.Comercial
                 // starting from the same V_DataInf as the incoming totals.
                 V_Filtros = V_Filtros + "  (select  ";
                 V_Filtros = V_Filtros + "    coalesce(sum(MVItens.QuantidadeReal), '0') as Quantidade  ";
-                V_Filtros = V_Filtros + "   from MV, MVItens, Produtos   ";
+                V_Filtros = V_Filtros + "   from MV, MVItens   ";
                 V_Filtros = V_Filtros + "  where (MV.Fato = 'SAI' or MV.Fato = 'SIN') ";
                 V_Filtros = V_Filtros + "    and MV.TipoNota <> 'R'  ";
                 V_Filtros = V_Filtros + "    and MV.ChaveNFe <> ''  ";
                 V_Filtros = V_Filtros + "    and MVItens.SeqNota = MV.Seq   ";
                 V_Filtros = V_Filtros + "    and MVItens.Produto = '" + codigoProduto.Trim() + "' ";
-                V_Filtros = V_Filtros + "    and MV.DataEmissao > '" + V_DataInf.Year.ToString("##") + V_DataInf.Month.ToString("##") + "01'  ";
+                V_Filtros = V_Filtros + "    and MV.DataEmissao > '" + V_DataInf.Year.ToString("##") + V_DataInf.Month.ToString("00") + "01'  ";
                 V_Filtros = V_Filtros + "   ) as 'X',  ";
 
                 V_Filtros = V_Filtros + "  (select  ";
                 V_Filtros = V_Filtros + "    coalesce(sum(MVItens.QuantidadeReal), '0') as Quantidade  ";
-                V_Filtros = V_Filtros + "   from MV, MVItens, Produtos   ";
+                V_Filtros = V_Filtros + "   from MV, MVItens   ";
                 V_Filtros = V_Filtros + "  where (MV.Fato = 'SAI' or MV.Fato = 'SIN') ";
                 V_Filtros = V_Filtros + "    and MV.TipoNota <> 'R'  ";
                 V_Filtros = V_Filtros + "    and MV.ChaveNFe = ''  ";
                 V_Filtros = V_Filtros + "    and MVItens.SeqNota = MV.Seq   ";
                 V_Filtros = V_Filtros + "    and MVItens.Produto = '" + codigoProduto.Trim() + "' ";
-                V_Filtros = V_Filtros + "    and MV.DataEmissao > '" + V_DataInf.Year.ToString() + V_DataInf.Month.ToString("##") + "01'  ";
+                V_Filtros = V_Filtros + "    and MV.DataEmissao > '" + V_DataInf.Year.ToString() + V_DataInf.Month.ToString("00") + "01'  ";
                 V_Filtros = V_Filtros + "   ) as 'Y'  ";
 
                 DataSet vResultado1 = new DataSet();

@@ -525,6 +525,7 @@ namespace TortaVio.Comercial
             CmGerarSolicitacoes.Click += CmGerarSolicitacoes_Click;
             BtSair.Click += BtSair_Click;
             TbFiliaisLista.KeyDown += CmFiliaisLista_KeyDown;
+            BtImprimir.Click += BtImprimir_Click_1;
             BtDoc.Click += BtDoc_Click;
             BtMemoria.Click += BtMemoria_Click;
             TbCategoriasLista.KeyDown += TbCategoriasLista_KeyDown;

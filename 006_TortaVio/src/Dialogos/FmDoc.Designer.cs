@@ -5,6 +5,7 @@ namespace TortaVio.Configuracao
     {
         private System.ComponentModel.IContainer components = null;
         private TextBox CmTexto;
+        private Button BtSair;
 
         protected override void Dispose(bool disposing)
         {
@@ -16,6 +17,7 @@ namespace TortaVio.Configuracao
         private void InitializeComponent()
         {
             CmTexto = new TextBox();
+            BtSair = new Button();
             SuspendLayout();
             CmTexto.Location = new Point(0, 0);
             CmTexto.Name = "CmTexto";
@@ -25,7 +27,13 @@ namespace TortaVio.Configuracao
             CmTexto.ScrollBars = ScrollBars.Both;
             CmTexto.Dock = DockStyle.Fill;
             ClientSize = new Size(600, 420);
+            BtSair.Name = "BtSair";
+            BtSair.Text = "Sair";
+            BtSair.Dock = DockStyle.Bottom;
+            BtSair.DialogResult = DialogResult.Cancel;
             Controls.Add(CmTexto);
+            Controls.Add(BtSair);
+            CancelButton = BtSair;
             KeyPreview = true;
             Name = "FmDoc";
             ShowIcon = false;
