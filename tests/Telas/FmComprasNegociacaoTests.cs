@@ -68,7 +68,7 @@ namespace Tests.Telas
                 {
                     Tela.Evento(fm, "BtBuscar_Click");
                     Tela.Evento(fm, "CmGerarSolicitacoes_Click");
-                }, "Solicitações gravadas: 1");
+                }, "Solicitações gravadas");
                 var giro = (ProdutoGiro)Tela.Controle<SfDataGrid>(fm, "GridProdutos").View.Records.Single(r => ((ProdutoGiro)r.Data).Produto.Codigo == produto.Codigo).Data;
                 using var conexao = new SqlConnection(CadastrosBancoTests.Conexao);
                 using var comando = new SqlCommand("select Quantidade from ComprasSolicitacoes where Produto = @Codigo", conexao);

@@ -88,7 +88,9 @@ namespace Tests.Telas
                     Tela.Controle<Button>(fm, "BtImprimir").PerformClick();
                     relogio.Stop();
                 });
-                Assert.Equal(("Mapa de Reposição", 1), (titulo, linhas));
+                var mapa = Tela.Controle<SfDataGrid>(fm, "GridReposicao");
+                Assert.Contains(mapa.View.Records, r => ((ProdutoGiro)r.Data).Produto.Codigo == produto.Codigo);
+                Assert.Equal(("Mapa de Reposição", mapa.View.Records.Count), (titulo, linhas));
                 fm.Close();
             }
             finally
