@@ -30,7 +30,7 @@ namespace TortaVio.Ferramentas
                 throw new Exception("Tela não localizada: " + nomeTela);
 
             Form tela = (Form)Activator.CreateInstance(tipo);
-            if (Application.MessageLoop)
+            if (Application.OpenForms.Count > 0)
             {
                 tela.Show();
                 tela.Focus();
