@@ -60,12 +60,14 @@ public class ApisWebTests : IDisposable
 
     /// <summary>Runs a handler of the screen and lets its awaited calls come back on this thread,
     /// until the condition holds. (Mono's WinForms context posts them to the thread that first
-    /// made a control, which under xunit need not be the test's own.)</summary>
+    /// made a control, which under xunit need not be the test's own; so a control the handler
+    /// makes must not install that context in place of this one.)</summary>
     static void Espera(Action handler, Func<bool> pronto)
     {
         var fila = new Fila();
         var anterior = SynchronizationContext.Current;
         SynchronizationContext.SetSynchronizationContext(fila);
+        WindowsFormsSynchronizationContext.AutoInstall = false;
         try
         {
             handler();
@@ -77,6 +79,7 @@ public class ApisWebTests : IDisposable
         }
         finally
         {
+            WindowsFormsSynchronizationContext.AutoInstall = true;
             SynchronizationContext.SetSynchronizationContext(anterior);
         }
     }
