@@ -8,7 +8,7 @@ namespace Modelo.Cadastro
     public class CCT
     {
         public String Id { get; set; } = "";
-        public CSTRT CSTRT { get; set; }
+        public CSTRT CSTRT { get; set; } = new CSTRT();
         public String Descricao { get; set; }
         public String Nome { get; set; }
         public String Emenda { get; set; }

@@ -8,7 +8,7 @@ namespace Modelo.Cadastro
     /// </summary>
     public class CFOP
     {
-        public String Codigo { get; set; }
+        public String Codigo { get; set; } = "";
         public String Nome { get; set; }
         public String NomeExtenso { get; set; }
         public String EntSai { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace Modelo.Cadastro
 {
     /// <summary>
-    /// No initializers, so the strings and RegraFiscal are null until set.
+    /// No initializers, so the strings are null until set.
     /// </summary>
     public class CST
     {
@@ -15,7 +15,7 @@ namespace Modelo.Cadastro
         public string ContraPartida { get; set; }
         public string Tributado { get; set; }
         public string TributadoNome { get; set; }
-        public RegraFiscal RegraFiscal { get; set; }
+        public RegraFiscal RegraFiscal { get; set; } = new RegraFiscal();
         public DateTime Validade { get; set; }
         public static object EntSais = new[]
         {

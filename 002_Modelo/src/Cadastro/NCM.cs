@@ -46,7 +46,7 @@ namespace Modelo.Cadastro
 
         public String NaturezaNome { get; set; }
 
-        public CCT CCT { get; set; }
+        public CCT CCT { get; set; } = new CCT();
 
         /// <summary>
         /// The rate properties only pass values through to their fields, so any range check added

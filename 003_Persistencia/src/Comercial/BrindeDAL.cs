@@ -651,7 +651,7 @@ order by BrindesPremios.Data";
                     // The operation filter from the configuration is spliced into the join
                     // conditions here, before the MVClifor join. Whatever GetWhere returns has to
                     // fit inside an ON clause at this position.
-                    sql += Modelo._Util.Util.GetWhere("MV.Operacao", configuracao.OperacoesSomadasLista.Trim());
+                    sql += Modelo._Util.Util.GetWhere("MV.Operacao", configuracao.OperacoesSomadasLista?.Trim());
 
                     sql += "      inner join MVClifor ";
                     sql += "        on MVClifor.SeqNota = MVItens.SeqNota ";
@@ -682,7 +682,7 @@ order by BrindesPremios.Data";
        and MV.Status = 'N'
        and MV.TipoNota <> 'R'";
 
-                    sql += Modelo._Util.Util.GetWhere("MV.Operacao", configuracao.OperacoesSubtraidasLista.Trim());
+                    sql += Modelo._Util.Util.GetWhere("MV.Operacao", configuracao.OperacoesSubtraidasLista?.Trim());
 
                     sql += "      inner join MVClifor ";
                     sql += "        on MVClifor.SeqNota = MVItens.SeqNota ";
