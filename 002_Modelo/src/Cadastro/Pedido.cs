@@ -50,7 +50,7 @@ public class Pedido
 
 	public string NotaCompleta { get; set; } = "N";
 
-	public string Destinacao { get; set; } = "";
+	public string Destinacao { get; set; } = "R";
 
 	public string DestinacaoNome { get; set; } = "";
 
@@ -60,7 +60,7 @@ public class Pedido
 
 	public string Origem { get; set; } = "";
 
-	public string FlagEnviadoPDV { get; set; } = "";
+	public string FlagEnviadoPDV { get; set; } = "N";
 
 	public DateTime DataPedido { get; set; } = DateTime.Now;
 
@@ -68,7 +68,7 @@ public class Pedido
 
 	public DateTime DataPrevEntrega { get; set; } = DateTime.Now;
 
-	public string Liberacao { get; set; } = "";
+	public string Liberacao { get; set; } = Generico.Liberacao;
 
 	public string LiberacaoNome { get; set; } = "";
 
@@ -90,12 +90,11 @@ public class Pedido
 
 	public string CifFobNome
 	{
-		// Looks up the name for the current CifFob code; an unknown code yields "XX". ListaCIFFOBs
-		// has no initializer, so it must be filled before this is read or the lookup throws.
+		// Looks up the name for the current CifFob code; an unknown code yields "XX".
 		get { return this.ListaCIFFOBs.FirstOrDefault(x => x.Codigo == CifFob)?.Nome ?? "XX"; }
 	}
 
-	public List<CodigoNomeModelo> ListaCIFFOBs;
+	public List<CodigoNomeModelo> ListaCIFFOBs = MV.CifFobs.Select(x => new CodigoNomeModelo(x.C1, x.C2)).ToList();
 
 	/// <summary>
 	/// Option list for the freight responsibility combo: each entry pairs a display Nome with the
@@ -334,7 +333,7 @@ public class Pedido
 
 	public decimal ImpostoPresumido { get; set; } = 0M;
 
-	public string Presencial { get; set; } = "";
+	public string Presencial { get; set; } = "1";
 
 	public decimal Qualidade { get; set; } = 0M;
 

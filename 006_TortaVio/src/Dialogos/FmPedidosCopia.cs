@@ -33,7 +33,7 @@ namespace TortaVio.Pedidos
                     pedido.Status = "A";
                     pedido.DataPedido = DateTime.Now;
                     pedido.DataBase = DateTime.Now;
-                    pedido.Liberacao = "";
+                    pedido.Liberacao = Generico.Liberacao;
                     pedido.LiberacaoMotivo = "";
                     pedido.LiberacaoUsuario = "";
                     foreach (PedidoItem item in pedido.Itens)
