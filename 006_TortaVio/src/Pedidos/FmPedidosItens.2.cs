@@ -131,8 +131,8 @@ namespace TortaVio.Pedidos
                 return;
             }
             // Leaving the item field onto the edit button only triggers an automatic edit when the
-            // number is beyond the current line count.
-            if (int.Parse(TbItem.Text) > pedido.Itens.Count)
+            // number is beyond the current line count; a mouse click leaves the edit to its Click.
+            if (int.Parse(TbItem.Text) > pedido.Itens.Count && MouseButtons == MouseButtons.None)
             {
                 Editar();
             }
