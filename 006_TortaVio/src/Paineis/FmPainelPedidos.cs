@@ -198,14 +198,14 @@ namespace TortaVio.Paineis
                 
                 if (Tab.SelectedTab == AbaPedidos)
                 {
-                    if (this.GridBackorders.RowCount < 1) return;
+                    if (this.GridPedidos.RowCount < 1) return;
 
                     if (this.GridPedidos.RowCount > 0)
                     {
-                        PedidoPainel pp = (Modelo.Cadastro.PedidoPainel)this.GridBackorders.CurrentItem;
+                        PedidoPainelCab pp = (Modelo.Cadastro.PedidoPainelCab)this.GridPedidos.CurrentItem;
                         if (pp != null)
                         {
-                            codigo = pp.PedidoId;
+                            codigo = pp.Id;
                         }
                     }
                     if (codigo == -1)
