@@ -1,5 +1,8 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using Microsoft.Data.SqlClient;
 using Modelo.Cadastro;
 using Persistencia.Cadastro;
 using Syncfusion.WinForms.DataGrid;
@@ -11,7 +14,8 @@ namespace Tests.Telas
 {
     /// <summary>
     /// The outgoing order screen shows a saved order, with its items, when its number is entered;
-    /// its next step (the items screen) opens on that order with the same items.
+    /// its next step (the items screen) opens on that order with the same items; an order typed on
+    /// it is saved, copied, cancelled and printed through its dialogs.
     /// </summary>
     [Collection("Banco")]
     public class FmPedidosSaidaTests
@@ -81,6 +85,186 @@ namespace Tests.Telas
             {
                 Limpa();
                 Tela.RemoveProduto(produto.Codigo);
+            }
+        }
+
+        /// <summary>The orders of client 1 numbered after the given one.</summary>
+        static List<int> Pedidos(int depois)
+        {
+            var numeros = new List<int>();
+            using var conexao = new SqlConnection(CadastrosBancoTests.Conexao);
+            using var comando = new SqlCommand("select Pedido from PedidosClifor where Clifor = '1' and Pedido > @Numero order by Pedido", conexao);
+            comando.Parameters.AddWithValue("@Numero", depois);
+            conexao.Open();
+            using var leitor = comando.ExecuteReader();
+            while (leitor.Read()) numeros.Add(leitor.GetInt32(0));
+            return numeros;
+        }
+
+        static void Remove(IEnumerable<int> pedidos)
+        {
+            foreach (int numero in pedidos)
+            {
+                PedidoDAL.Excluir(new Pedido { Id = numero });
+                CadastrosBancoTests.Executa("delete from Logg where Tabela = 'Pedido' and Codigo = @Codigo", numero.ToString());
+            }
+            CadastrosBancoTests.Executa("delete from Recentes where Usuario = @Codigo and Funcionalidade in ('FmPedidosItens', 'FmModelunsSelecao')", Comum.CodUsuario);
+        }
+
+        /// <summary>
+        /// While a step runs, does each dialog's part once, as a user would, when the dialog shows
+        /// (found by its title). A dialog shown again, its input refused, is left with Voltar. A
+        /// timer does not tick again inside its own tick, so a dialog opened by a part needs its own.
+        /// </summary>
+        static System.Windows.Forms.Timer Conduz(params (string titulo, Action<Form> passo)[] passos)
+        {
+            var feitos = new HashSet<string>();
+            var correndo = new HashSet<string>();
+            var relogio = new System.Windows.Forms.Timer { Interval = 100 };
+            relogio.Tick += (s, e) =>
+            {
+                foreach (Form janela in Application.OpenForms.Cast<Form>().Where(f => f.Visible).Reverse().ToList())
+                {
+                    var (titulo, passo) = passos.FirstOrDefault(p => janela.Text.StartsWith(p.titulo));
+                    if (passo == null || correndo.Contains(titulo)) continue;
+                    if (!feitos.Add(titulo))
+                        Tela.Evento(janela, janela is FmPedidosItens ? "CmVoltar_Click" : "BtVoltar_Click");
+                    else
+                    {
+                        correndo.Add(titulo);
+                        passo(janela);
+                        correndo.Remove(titulo);
+                    }
+                    return;
+                }
+            };
+            relogio.Start();
+            return relogio;
+        }
+
+        static void Item(Form itens, string codigo, string quantidade)
+        {
+            Tela.Evento(itens, "CmItem_Enter");
+            Tela.Evento(itens, "CmItem_Leave");
+            Tela.Controle<TextBox>(itens, "TbProduto").Text = codigo;
+            Tela.Evento(itens, "CmProduto_Leave");
+            Tela.Controle<TextBox>(itens, "CmQuantidade").Text = quantidade;
+            Tela.Evento(itens, "CmQuantidade_Leave");
+            // Tabbing onto "Incluir Item" adds the line.
+            Tela.Evento(itens, "CmEditar_Enter");
+        }
+
+        /// <summary>Runs one of the screen's functions (Funções), with its dialog done by passo.</summary>
+        static void Funcao(FmPedidosSaida fm, string funcao, string titulo, Action<Form> passo, string aviso)
+        {
+            var relogio = Conduz((titulo, passo));
+            try
+            {
+                Tela.Abre(fm, () => Tela.Controle<ComboBox>(fm, "CmFuncoes").SelectedValue = funcao, aviso);
+            }
+            finally
+            {
+                relogio.Stop();
+            }
+        }
+
+        [Fact]
+        public void Avancar_GravaOPedidoDigitado_QueSeCopiaCancelaEEmite()
+        {
+            var agua = Tela.Produto("TSTM71", "Agua do pedido");
+            var refri = Tela.Produto("TSTM72", "Refrigerante do pedido");
+            int antes = Pedidos(0).DefaultIfEmpty(0).Max();
+            var cultura = System.Threading.Thread.CurrentThread.CurrentCulture;
+            // The program runs in pt-BR (Program.Main); the instalments grid reads its dates so.
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("pt-BR");
+            // The print takes the user's default order model (Modelos Seleção, Padrão).
+            CadastrosBancoTests.Executa("insert into Recentes (Codigo, Valor, Usuario, Funcionalidade) values ('ModeloPadraoPEDIDO', 'PEDIDO', @Codigo, 'FmModelunsSelecao')", Comum.CodUsuario);
+            var passos = Conduz(
+                ("Itens de Pedidos", itens =>
+                {
+                    Item(itens, agua.Codigo, "10");
+                    Item(itens, refri.Codigo, "3");
+                    Tela.Evento(itens, "CmAvancar_Click");
+                }),
+                ("Financeiro", financeiro => Tela.Evento(financeiro, "BtAvancar_Click")),
+                ("Fechamento", fechamento =>
+                {
+                    Tela.Controle<ComboBox>(fechamento, "CmCifFob").SelectedValue = "9";
+                    Tela.Evento(fechamento, "BtConfirmar_Click");
+                }));
+            try
+            {
+                using var fm = new FmPedidosSaida();
+                Tela.Abre(fm, () =>
+                {
+                    Tela.Controle<TextBox>(fm, "CmId").Text = "0";
+                    Tela.Controle<TextBox>(fm, "TbCliente").Text = "1";
+                    Tela.Controle<TextBox>(fm, "CmTransportadoraInicial").Text = "0000";
+                    Tela.Controle<ComboBox>(fm, "CmCPGInicial").SelectedValue = "3060";
+                    Tela.Evento(fm, "CmAvancar_Click");
+                }, "Pedido Gravado.");
+                passos.Stop();
+
+                var pedido = new Pedido { Id = Assert.Single(Pedidos(antes)) };
+                Assert.StartsWith("Pedido Gravado: " + pedido.Id, Tela.Controle<TextBox>(fm, "TbUltimoPedido").Text);
+                Assert.Equal("", PedidoDAL.Ler(pedido));
+                Assert.Equal(new[] { (agua.Codigo, 10m), (refri.Codigo, 3m) }, pedido.Itens.OrderBy(i => i.Item).Select(i => (i.Produto.Codigo.Trim(), i.QPedida)));
+                Assert.Equal(26m, pedido.Valor);
+                Assert.Equal(new[] { 13m, 13m }, pedido.Parcelas.Select(p => p.Valor));
+                Assert.Equal(("S", "R"), (pedido.Liberacao, pedido.Destinacao));
+
+                Funcao(fm, "Copiar", "Pedidos - Cópia", copia =>
+                {
+                    Tela.Controle<TextBox>(copia, "CmPedido").Text = pedido.Id.ToString();
+                    Tela.Evento(copia, "BtConfirmar_Click");
+                    copia.Close();
+                }, "copiado no pedido");
+                var copiado = new Pedido { Id = Pedidos(pedido.Id).Single() };
+                Assert.Equal("", PedidoDAL.Ler(copiado));
+                Assert.Equal((26m, "A", 2), (copiado.Valor, copiado.Status, copiado.Itens.Count));
+
+                Funcao(fm, "Cancelar", "Cancelamento de Pedidos", cancelamento =>
+                {
+                    Tela.Controle<TextBox>(cancelamento, "CmPedido").Text = copiado.Id.ToString();
+                    Tela.Controle<TextBox>(cancelamento, "CmMotivo").Text = "Cliente desistiu";
+                    Tela.Evento(cancelamento, "BtConfirmar_Click");
+                }, "cancelado");
+                copiado = new Pedido { Id = copiado.Id };
+                PedidoDAL.Ler(copiado);
+                Assert.Equal("F", copiado.Status);
+                Assert.All(copiado.Itens, i => Assert.Equal(i.QPedida, i.QCancelada));
+
+                // Emitir prints the order shown on the screen, through the FastReport stand-in's window.
+                string relatorio = null;
+                var relogio = Conduz(("Emissão de Pedido", emissao =>
+                {
+                    Tela.Evento(emissao, "BtExibir_Click");
+                    emissao.Close();
+                }));
+                var janela = Conduz(("Relatório", exibicao =>
+                {
+                    relatorio = exibicao.Controls[0].Text;
+                    exibicao.Close();
+                }));
+                Tela.Abre(fm, () =>
+                {
+                    Tela.Controle<TextBox>(fm, "CmId").Text = pedido.Id.ToString();
+                    Tela.Evento(fm, "CmPedido_Leave");
+                    Tela.Controle<ComboBox>(fm, "CmFuncoes").SelectedValue = "Emitir";
+                });
+                relogio.Stop();
+                janela.Stop();
+                Assert.Contains("Numero: " + pedido.Id, relatorio);
+                Assert.Contains("Codigo: " + refri.Codigo, relatorio);
+                fm.Close();
+            }
+            finally
+            {
+                passos.Stop();
+                System.Threading.Thread.CurrentThread.CurrentCulture = cultura;
+                Remove(Pedidos(antes));
+                Tela.RemoveProduto(agua.Codigo);
+                Tela.RemoveProduto(refri.Codigo);
             }
         }
     }

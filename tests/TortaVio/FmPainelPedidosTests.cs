@@ -30,16 +30,20 @@ namespace Tests.TortaVio
                 "delete from PedidosItens where Pedido in (990001, 990002); delete from PedidosClifor where Pedido in (990001, 990002); " +
                 "delete from Pedidos where Numero in (990001, 990002); delete from ProdutosFiliais where Produto = @Codigo; " +
                 "delete from Produtos where Codigo = @Codigo; delete from CCustos where Codigo = @Codigo; " +
-                "insert into CCustos (Codigo, Nome, Status, Filial) values (@Codigo, 'Painel', 'A', '01'); " +
+                "insert into CCustos (Codigo, Nome, Status, Filial, Limite) values (@Codigo, 'Painel', 'A', '01', 0); " +
                 "insert into Produtos (Codigo, Nome, Natureza, Tipo, Saldo, PesoBruto) values (@Codigo, 'Produto do painel', 'M', 'P', 5, 0); " +
                 "insert into ProdutosFiliais (Produto, Filial, Saldo) values (@Codigo, '01', 5); " +
-                "insert into Pedidos (Numero, Tipo, Status, Fato, Liberacao, Data, CCusto, Filial, Valor, Qualidade) values " +
-                "(990001, 'N', 'A', 'SAI', 'S', getdate(), @Codigo, '01', 70, 0), (990002, 'C', 'A', 'SAI', 'S', getdate(), @Codigo, '01', 50, 0); " +
-                "insert into PedidosClifor (Pedido, Clifor, TaxaEntrega) values (990001, '1', 0), (990002, '1', 0); " +
-                "insert into PedidosItens (Seq, Pedido, Item, Produto, Nome, Unidade, QPedida, QReal, QExpedida, QCancelada, Valor, Tipo, Status) values " +
-                "(9900011, 990001, 1, @Codigo, 'Produto do painel', 'UNID', 4, 4, 0, 0, 40, 'N', 'A'), " +
-                "(9900012, 990001, 2, @Codigo, 'Produto do painel', 'UNID', 3, 3, 0, 0, 30, 'B', 'A'), " +
-                "(9900021, 990002, 1, @Codigo, 'Produto do painel', 'UNID', 5, 5, 0, 0, 50, 'C', 'A')", Codigo);
+                "insert into Pedidos (Numero, Tipo, Status, Fato, Liberacao, Data, LiberacaoData, DataPrevEntrega, CCusto, Filial, Valor, Desconto, " +
+                "Deducoes, DespesaDentro, DespesaFora, DespesaComercial, Razao, Qualidade) values " +
+                "(990001, 'N', 'A', 'SAI', 'S', getdate(), getdate(), getdate(), @Codigo, '01', 70, 0, 0, 0, 0, 0, 1, 0), " +
+                "(990002, 'C', 'A', 'SAI', 'S', getdate(), getdate(), getdate(), @Codigo, '01', 50, 0, 0, 0, 0, 0, 1, 0); " +
+                "insert into PedidosClifor (Pedido, Clifor, Numero, TaxaEntrega) values (990001, '1', 0, 0), (990002, '1', 0, 0); " +
+                "insert into PedidosItens (Seq, Pedido, Item, Produto, Nome, Unidade, QPedida, QReal, QExpedida, QCancelada, Valor, Tipo, Status, " +
+                "QFaturada, PrecoUnit, PrecoUnitTab, PrecoUnitTabMin, PrecoUnitTabMax, Desconto, DescontoParteValor, DescontoPartePerc, DescontoCred, " +
+                "VrNeutralizado, Proporcao, Custo, CustoMedio, CustoVenda, Qualidade, NumeroExterno, Ordem, LiberacaoData, DataPrevEntrega) values " +
+                "(9900011, 990001, 1, @Codigo, 'Produto do painel', 'UNID', 4, 4, 0, 0, 40, 'N', 'A', 0, 10, 10, 10, 10, 0, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, getdate(), getdate()), " +
+                "(9900012, 990001, 2, @Codigo, 'Produto do painel', 'UNID', 3, 3, 0, 0, 30, 'B', 'A', 0, 10, 10, 10, 10, 0, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, getdate(), getdate()), " +
+                "(9900021, 990002, 1, @Codigo, 'Produto do painel', 'UNID', 5, 5, 0, 0, 50, 'C', 'A', 0, 10, 10, 10, 10, 0, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, getdate(), getdate())", Codigo);
         }
 
         static T Controle<T>(Form fm, string nome) where T : Control => (T)fm.Controls.Find(nome, true).Single();
@@ -76,6 +80,21 @@ namespace Tests.TortaVio
                 resumo = Linhas<PedidoItemResumo>(fm, "GridResumoProduto").Single(r => r.CodProduto == Codigo);
                 Assert.Equal(7m, resumo.Solicitada);
                 Assert.Equal(6m, resumo.AComprar);
+            }
+        }
+
+        [Fact]
+        public void Reverter_AbreAReversaoDoPedidoEscolhidoNaAbaPedidos()
+        {
+            using (FmPainelPedidos fm = new FmPainelPedidos())
+            {
+                Tests.Telas.Tela.Abre(fm, () =>
+                {
+                    Controle<SfDataGrid>(fm, "GridPedidos").SelectedItem = Linhas<PedidoPainelCab>(fm, "GridPedidos").Single(p => p.Id == 990001);
+                    Tests.Telas.Tela.Evento(fm, "BtReverter_Click");
+                });
+                using (Form reversao = Application.OpenForms.OfType<global::TortaVio.Pedidos.FmPedidosReversao>().Single())
+                    Assert.StartsWith("Pedido 990001 ", Controle<Label>(reversao, "CmPedido").Text);
             }
         }
     }
