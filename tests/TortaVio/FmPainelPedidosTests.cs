@@ -17,19 +17,21 @@ namespace Tests.TortaVio
     /// cost centre and two orders of their own).
     /// </summary>
     [Collection("Banco")]
-    public class FmPainelPedidosTests
+    public class FmPainelPedidosTests : IDisposable
     {
         private const string Codigo = "TSTPNL";
+
+        private const string Remove =
+            "delete from PedidosItens where Pedido in (990001, 990002); delete from PedidosClifor where Pedido in (990001, 990002); " +
+            "delete from Pedidos where Numero in (990001, 990002); delete from ProdutosFiliais where Produto = @Codigo; " +
+            "delete from Produtos where Codigo = @Codigo; delete from CCustos where Codigo = @Codigo; ";
 
         public FmPainelPedidosTests()
         {
             new CadastrosBancoTests();
             new Generico();
             // Stock of 5; order 990001 asks 4 (normal) and 3 (backorder), quote 990002 asks 5.
-            CadastrosBancoTests.Executa(
-                "delete from PedidosItens where Pedido in (990001, 990002); delete from PedidosClifor where Pedido in (990001, 990002); " +
-                "delete from Pedidos where Numero in (990001, 990002); delete from ProdutosFiliais where Produto = @Codigo; " +
-                "delete from Produtos where Codigo = @Codigo; delete from CCustos where Codigo = @Codigo; " +
+            CadastrosBancoTests.Executa(Remove +
                 "insert into CCustos (Codigo, Nome, Status, Filial, Limite) values (@Codigo, 'Painel', 'A', '01', 0); " +
                 "insert into Produtos (Codigo, Nome, Natureza, Tipo, Saldo, PesoBruto) values (@Codigo, 'Produto do painel', 'M', 'P', 5, 0); " +
                 "insert into ProdutosFiliais (Produto, Filial, Saldo) values (@Codigo, '01', 5); " +
@@ -45,6 +47,8 @@ namespace Tests.TortaVio
                 "(9900012, 990001, 2, @Codigo, 'Produto do painel', 'UNID', 3, 3, 0, 0, 30, 'B', 'A', 0, 10, 10, 10, 10, 0, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, getdate(), getdate()), " +
                 "(9900021, 990002, 1, @Codigo, 'Produto do painel', 'UNID', 5, 5, 0, 0, 50, 'C', 'A', 0, 10, 10, 10, 10, 0, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, getdate(), getdate())", Codigo);
         }
+
+        public void Dispose() => CadastrosBancoTests.Executa(Remove, Codigo);
 
         static T Controle<T>(Form fm, string nome) where T : Control => (T)fm.Controls.Find(nome, true).Single();
 
