@@ -101,5 +101,40 @@ namespace Tests.TortaVio
                     Assert.StartsWith("Pedido 990001 ", Controle<Label>(reversao, "CmPedido").Text);
             }
         }
+
+        [Fact]
+        public void Emitir_ImprimeOPedidoEscolhidoNoModeloEscolhido()
+        {
+            // the FastReport stand-in's window shows what was printed
+            string relatorio = null;
+            var relogio = new System.Windows.Forms.Timer { Interval = 100 };
+            relogio.Tick += (s, e) =>
+            {
+                Form janela = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text.StartsWith("Relatório"));
+                if (janela == null) return;
+                relatorio = janela.Controls[0].Text;
+                janela.Close();
+            };
+            relogio.Start();
+            try
+            {
+                using (FmPainelPedidos fm = new FmPainelPedidos())
+                    Tests.Telas.Tela.Abre(fm, () =>
+                    {
+                        Controle<SfDataGrid>(fm, "GridPedidos").SelectedItem = Linhas<PedidoPainelCab>(fm, "GridPedidos").Single(p => p.Id == 990001);
+                        Tests.Telas.Tela.Evento(fm, "CmEmissao_Click");
+                        Form selecao = Application.OpenForms.OfType<global::TortaVio.Configuracao.FmModelunsSelecao>().Single();
+                        ((ComboBox)selecao.GetType().GetField("CbModelo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(selecao)).SelectedIndex = 0;
+                        Tests.Telas.Tela.Evento(selecao, "BtImprimir_Click");
+                        // the dialog closes once the order is printed
+                        Assert.True(selecao.IsDisposed);
+                    });
+            }
+            finally
+            {
+                relogio.Stop();
+            }
+            Assert.Contains("Numero: 990001", relatorio);
+        }
     }
 }

@@ -28,7 +28,8 @@ namespace TortaVio.Configuracao
         public FmModelunsSelecao(object documento, EnumGeracaoFastReport modo, bool exibirPrevia)
         {
             InitializeComponent();
-            this.documento = documento;
+            // An order prints as its print view, as UtilFastReport's order overloads convert it.
+            this.documento = documento is Pedido pedido ? (PedidoImpressao)pedido : documento;
             this.modo = modo;
             this.exibirPrevia = exibirPrevia;
             origem = documento is MV ? EnumModelumOrigem.NOTA : EnumModelumOrigem.PEDIDO;
