@@ -42,8 +42,8 @@ namespace TortaVio.Movimentacao
             if (!int.TryParse(CmVolumes.Text, out int volumes)) erro += "Volumes inválidos. " + Environment.NewLine;
             if (!decimal.TryParse(CmPesoLiquido.Text, out decimal pl)) erro += "Peso líquido inválido. " + Environment.NewLine;
             if (!decimal.TryParse(CmPesoBruto.Text, out decimal pb)) erro += "Peso bruto inválido. " + Environment.NewLine;
-            // A carrier code typed differently from the note's is read from its register.
-            if (erro == "" && CmTransportadora.Text.Trim() != nota.Transportadora.Codigo.Trim())
+            // The carrier typed is read from its register (a new note holds only its code).
+            if (erro == "")
             {
                 Transportadora t = new Transportadora { Codigo = CmTransportadora.Text.Trim() };
                 string msg = TransportadoraDAL.Ler(t);

@@ -180,7 +180,7 @@ namespace TortaVio.Movimentacao
                         if (nota.Itens.Count < 1)
                         {
                             MessageBox.Show(Name + " - Nota sem itens.", "Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                            i = 0; continue;
+                            i = -1; continue;
                         }
                         else
                         {
