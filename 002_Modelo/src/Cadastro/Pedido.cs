@@ -29,7 +29,7 @@ public class Pedido
 	public Modelo.Configuracao.Operacao Operacao { get; set; } = new Modelo.Configuracao.Operacao();
 
 	public Filial Filial { get; set; } = new Filial();
-	public string TipoPedido { get; set; } = "";
+	public string TipoPedido { get; set; } = Generico.TipoPedido;
 	public Agente Agente { get; set; } = new Agente();
 	public CondicaoPagamento CPG { get; set; } = new CondicaoPagamento();
 	public Vendedor Vendedor { get; set; } = new Vendedor();

@@ -34,7 +34,7 @@ namespace TortaVio.Movimentacao
 
                 // A new order object is built on every leave, so edits held in the previous one
                 // are dropped; the grid is rebound to its item list before the id is set.
-                pedido = new Modelo.Cadastro.Pedido { Itens = new() };
+                pedido = new Modelo.Cadastro.Pedido { Fato = "SAI", Itens = new() };
                 GridItens.DataSource = pedido.Itens;
                 pedido.Id = int.Parse(TbPedido.Text);
                 // Zero means a new order: the first item number is preset to 1 and the rest of the

@@ -36,7 +36,7 @@ public partial class FmExpresso : System.Windows.Forms.Form
     private void Limpeza()
     {
         nota = new MV();
-        pedido = new Pedido { Itens = new() };
+        pedido = new Pedido { Fato = "SAI", Itens = new() };
         GridItens.DataSource = null;
         TbObservacaoPedido.Text = "";
         // Resets the delivery method and salesperson to the operator's saved starting choices.

@@ -168,7 +168,7 @@ namespace TortaVio.Movimentacao
         /// and never needs a null check before its fields are read or set.
         /// </summary>
         private Modelo.Cadastro.MV nota = new MV();
-        private Modelo.Cadastro.Pedido pedido = new Modelo.Cadastro.Pedido { Itens = new() };
+        private Modelo.Cadastro.Pedido pedido = new Modelo.Cadastro.Pedido { Fato = "SAI", Itens = new() };
         private TabPage TabAbaEntrega;
         private TextBox TbEntregaHorarioEntrega;
         private Label label25;
