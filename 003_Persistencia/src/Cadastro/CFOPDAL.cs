@@ -107,7 +107,8 @@ where Codigo = @Codigo ";
 
         /// <summary>
         /// The CFOPs for the direction of the fact (its first letter, "S" or "E") and for the
-        /// in-state flag dentro ("S" or "N"); each label shows the name and the code in brackets.
+        /// in-state flag dentro ("S" or "N", empty for both); each label shows the name and the
+        /// code in brackets.
         /// </summary>
         public static DataSet GetCombo(string fato, string dentro)
         {
@@ -117,7 +118,7 @@ where Codigo = @Codigo ";
  RTRIM(Codigo) as Codigo
  from CFOP
 where EntSai = @EntSai
-  and Dentro = @Dentro
+  and (Dentro = @Dentro or @Dentro = '')
 order by Codigo ";
             try
             {

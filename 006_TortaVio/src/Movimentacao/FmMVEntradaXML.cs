@@ -386,6 +386,7 @@ namespace TortaVio.Movimentacao
                     return;
                 }
 
+                conteudoXMLPassado = mvXML.TextoXML;
                 // The tree view and the printable invoice are shown before the parse result is
                 // checked. A document that fails to load is still displayed for inspection while
                 // the error is reported.
