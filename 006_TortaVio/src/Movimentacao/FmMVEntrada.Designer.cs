@@ -500,6 +500,7 @@ namespace TortaVio.Movimentacao
             CmNatureza.Leave += cmNatureza_Leave;
             CmAvancar.Click += cmEditar_Click;
             CmVoltar.Click += (s, e) => Close();
+            BtMemoria.Click += BtMemoria_Click;
             CmFuncoes.SelectionChangeCommitted += CmFuncoes_SelectionChangeCommitted;
             painel.Dock = DockStyle.Fill;
             painel.AutoScroll = true;

@@ -395,6 +395,26 @@ namespace TortaVio.Movimentacao
         }
 
         /// <summary>
+        /// Saves the starting values for this user and screen under the keys fm_Load reads.
+        /// </summary>
+        private void BtMemoria_Click(object sender, EventArgs e)
+        {
+            Memoria memoria = new Memoria(Comum.CodUsuario, Name);
+            memoria.Memorias.Add(new Tupla { C1 = "Filial", C2 = CmFilialInicial.SelectedValue?.ToString() ?? "" });
+            memoria.Memorias.Add(new Tupla { C1 = "Serie", C2 = CmSeriesInicial.SelectedValue?.ToString() ?? "" });
+            memoria.Memorias.Add(new Tupla { C1 = "Operacao", C2 = CmOperacaoInicial.SelectedValue?.ToString() ?? "" });
+            memoria.Memorias.Add(new Tupla { C1 = "CCusto", C2 = TbCCustoInicial.Text.Trim() });
+            memoria.Memorias.Add(new Tupla { C1 = "Natureza", C2 = CmNaturezaInicial.SelectedValue?.ToString() ?? "" });
+            memoria.Memorias.Add(new Tupla { C1 = "Agente", C2 = CmClienteInicial.Text.Trim() });
+            memoria.Memorias.Add(new Tupla { C1 = "Vendedor", C2 = CmVendedorInicial.SelectedValue?.ToString() ?? "" });
+            memoria.Memorias.Add(new Tupla { C1 = "Emitir", C2 = CKEmitirNota.Checked ? "S" : "N" });
+            memoria.Memorias.Add(new Tupla { C1 = "Variacao", C2 = CkVariacaoCusto.Checked ? "S" : "N" });
+            memoria.Memorias.Add(new Tupla { C1 = "Reajustar", C2 = CkReajuste.Checked ? "S" : "N" });
+            memoria.Memorias.Add(new Tupla { C1 = "CPG", C2 = CmCPGInicial.SelectedValue?.ToString() ?? "" });
+            MemoriaDAL.Gravar(memoria);
+        }
+
+        /// <summary>
         /// Entering the field brings back the id the form was opened with and clears the order
         /// number, so a zero id is treated as a new invoice.
         /// </summary>
