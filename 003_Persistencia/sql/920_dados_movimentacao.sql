@@ -39,13 +39,10 @@ INSERT INTO Estados (Sigla, Nome, AliquotaInterestadual) SELECT 'MG', 'Minas Ger
 INSERT INTO CPG (Codigo, Nome, Tipo, PercNegociacao, PercEntrada, NumPrestacoes, DiaVencimento, TaxaCredito, XComissao, Status, ValorMinimo)
 SELECT 'AVDIN', 'A vista em dinheiro', 'E', 0, 0, 1, 1, 0, 1, 'A', 0 WHERE NOT EXISTS (SELECT 1 FROM CPG WHERE Codigo = 'AVDIN');
 -- A quick sale (FmExpresso): the cash account it is received in, open to the seeded user ADMIN, and
--- for its order a route for every postal code and the postal code of the seeded client's address.
+-- for its order the postal code of the seeded client's delivery address.
 INSERT INTO CaixaContas (Codigo, Nome, Tipo, SaldoBloqueado, LimiteCredito, Filial, Saldo)
 SELECT '01', 'Caixa', 'C', 0, 0, '01', 0 WHERE NOT EXISTS (SELECT 1 FROM CaixaContas WHERE Codigo = '01');
 INSERT INTO UsuariosCaixas (Usuario, Caixa, FlagSaque, FlagDeposito)
 SELECT 'ADMIN', '01', 'S', 'S' WHERE NOT EXISTS (SELECT 1 FROM UsuariosCaixas WHERE Usuario = 'ADMIN' AND Caixa = '01');
-INSERT INTO Rotas (Codigo, Nome, CEPInicial, CEPFinal, Observacao, VRFrete)
-SELECT '01', 'Geral', '00000000', '99999999', '', 0 WHERE NOT EXISTS (SELECT 1 FROM Rotas WHERE Codigo = '01');
-INSERT INTO RotasCEPs (Rota, Inicio, Fim) SELECT '01', '00000000', '99999999' WHERE NOT EXISTS (SELECT 1 FROM RotasCEPs);
 INSERT INTO CEP (CEP, Logradouro, Cidade, Bairro, UF, Pais, CoDMunicipio)
 SELECT '01001000', 'Rua das Flores', 'Sao Paulo', 'Centro', 'SP', 'BRASIL', '3550308' WHERE NOT EXISTS (SELECT 1 FROM CEP WHERE CEP = '01001000');
