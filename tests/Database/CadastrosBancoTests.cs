@@ -43,6 +43,18 @@ namespace Tests.Database
             }
         }
 
+        /// <summary>The first value of a query of a test over its own rows, with @Codigo.</summary>
+        internal static object Consulta(string sql, string codigo)
+        {
+            using (var conexao = new SqlConnection(Conexao))
+            using (var comando = new SqlCommand(sql, conexao))
+            {
+                conexao.Open();
+                comando.Parameters.AddWithValue("@Codigo", codigo);
+                return comando.ExecuteScalar();
+            }
+        }
+
         [Fact]
         public void ListarCNPJsFiliais_DevolveAFilialDaCarga()
         {

@@ -1,13 +1,19 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Modelo.Cadastro;
 using Syncfusion.WinForms.DataGrid;
+using Tests.Database;
 using TortaVio.Movimentacao;
 using Xunit;
 
 namespace Tests.Telas
 {
-    /// <summary>The incoming note screen shows a saved note, with its item, when opened on its id.</summary>
+    /// <summary>
+    /// The incoming note screen shows a saved note, with its item, when opened on its id, and records
+    /// a new entry of the items typed in its items step.
+    /// </summary>
     [Collection("Banco")]
     public class FmMVEntradaTests
     {
@@ -32,6 +38,57 @@ namespace Tests.Telas
                 FmMVSaidaTests.Remove(nota);
                 Tela.RemoveProduto(produto.Codigo);
             }
+        }
+
+        /// <summary>A new entry of client 1 (number 990601, cost centre 01) closed with Avançar.</summary>
+        static void Entrada(FmMVEntrada fm, Dictionary<string, Action<Form>> respostas)
+        {
+            Tela.Controle<TextBox>(fm, "CmNumeracao").Text = "990601";
+            Tela.Controle<TextBox>(fm, "CmAgente").Text = "1";
+            Tela.Controle<TextBox>(fm, "TbCCusto").Text = "01";
+            Tela.Dialogos(() => Tela.Evento(fm, "cmEditar_Click"), respostas);
+        }
+
+        [Fact]
+        public void Nova_DoisItensDigitados_EntradaGravadaComOEstoque()
+        {
+            var agua = Tela.Produto("TSTN11", "Agua da entrada");
+            var suco = Tela.Produto("TSTN12", "Suco da entrada");
+            try
+            {
+                using var fm = new FmMVEntrada();
+                Tela.Abre(fm, () => Entrada(fm, FmMVItensTests.Respostas(agua.Codigo, "10", suco.Codigo, "6")), "Id da Nota");
+                var gravada = FmMVSaidaTests.NotaDoProduto("TSTN11");
+                Assert.Equal(("ENT", 990601, 32m), (gravada.Fato, gravada.Numero, gravada.Valor));
+                Assert.Equal(new[] { "TSTN11", "TSTN12" }, gravada.Itens.Select(i => i.Produto.Codigo).OrderBy(c => c));
+                // the carrier the closing step read from its register
+                Assert.Equal("Sem transportadora", gravada.Transportadora.Nome);
+                Assert.Equal((10m, 6m), (global::Persistencia.Cadastro.ProdutoDAL.GetDisponivel("G", "TSTN11", "01", "01"),
+                    global::Persistencia.Cadastro.ProdutoDAL.GetDisponivel("G", "TSTN12", "01", "01")));
+                fm.Close();
+            }
+            finally
+            {
+                var gravada = FmMVSaidaTests.NotaDoProduto("TSTN11");
+                if (gravada != null) FmMVSaidaTests.Remove(gravada);
+                Tela.RemoveProduto(agua.Codigo);
+                Tela.RemoveProduto(suco.Codigo);
+            }
+        }
+
+        /// <summary>Avançar with no item says so and goes back to the items step (where Voltar gives up the entry).</summary>
+        [Fact]
+        public void SemItens_VoltaAosItens()
+        {
+            int vezes = 0;
+            using var fm = new FmMVEntrada();
+            Tela.Abre(fm, () => Entrada(fm, new()
+            {
+                ["FmMVItens"] = d => Tela.Evento(d, ++vezes == 1 ? "CmAvancar_Click" : "CmVoltar_Click"),
+            }), "Nota sem itens.");
+            Assert.Equal(2, vezes);
+            Assert.Null(CadastrosBancoTests.Consulta("select Seq from MV where Numero = 990601", ""));
+            fm.Close();
         }
     }
 }

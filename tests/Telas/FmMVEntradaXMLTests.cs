@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using Modelo.Cadastro;
@@ -12,7 +13,7 @@ namespace Tests.Telas
 {
     /// <summary>
     /// The NF-e entry screen shows a saved XML, sent by a registered supplier to the branch, as a
-    /// note with its key and item, when opened on its id.
+    /// note with its key and items, when opened on its id, and records it as an entry.
     /// </summary>
     [Collection("Banco")]
     public class FmMVEntradaXMLTests
@@ -33,8 +34,11 @@ namespace Tests.Telas
             "<det nItem=\"1\"><prod><cProd>TSTN06</cProd><cEAN>SEM GTIN</cEAN><xProd>PRODUTO DO XML</xProd><NCM>22021000</NCM><CFOP>5102</CFOP><uCom>UNID</uCom>" +
             "<qCom>2.0000</qCom><vUnCom>5.00</vUnCom><vProd>10.00</vProd><cEANTrib>SEM GTIN</cEANTrib><uTrib>UNID</uTrib><qTrib>2.0000</qTrib><vUnTrib>5.00</vUnTrib><indTot>1</indTot></prod><imposto><ICMS><ICMS00><orig>0</orig><CST>00</CST>" +
             "<modBC>3</modBC><vBC>10.00</vBC><pICMS>18.00</pICMS><vICMS>1.80</vICMS></ICMS00></ICMS></imposto></det>" +
-            "<total><ICMSTot><vBC>10.00</vBC><vICMS>1.80</vICMS><vProd>10.00</vProd><vFrete>0.00</vFrete><vSeg>0.00</vSeg>" +
-            "<vDesc>0.00</vDesc><vOutro>0.00</vOutro><vNF>10.00</vNF></ICMSTot></total><transp><modFrete>9</modFrete></transp>" +
+            "<det nItem=\"2\"><prod><cProd>TSTN15</cProd><cEAN>SEM GTIN</cEAN><xProd>SUCO DO XML</xProd><NCM>22021000</NCM><CFOP>5102</CFOP><uCom>UNID</uCom>" +
+            "<qCom>3.0000</qCom><vUnCom>4.00</vUnCom><vProd>12.00</vProd><cEANTrib>SEM GTIN</cEANTrib><uTrib>UNID</uTrib><qTrib>3.0000</qTrib><vUnTrib>4.00</vUnTrib><indTot>1</indTot></prod><imposto><ICMS><ICMS00><orig>0</orig><CST>00</CST>" +
+            "<modBC>3</modBC><vBC>12.00</vBC><pICMS>18.00</pICMS><vICMS>2.16</vICMS></ICMS00></ICMS></imposto></det>" +
+            "<total><ICMSTot><vBC>22.00</vBC><vICMS>3.96</vICMS><vProd>22.00</vProd><vFrete>0.00</vFrete><vSeg>0.00</vSeg>" +
+            "<vDesc>0.00</vDesc><vOutro>0.00</vOutro><vNF>22.00</vNF></ICMSTot></total><transp><modFrete>9</modFrete></transp>" +
             "</infNFe></NFe><protNFe versao=\"4.00\"><infProt><tpAmb>2</tpAmb><chNFe>" + Chave + "</chNFe>" +
             "<dhRecbto>2024-01-15T10:31:00-03:00</dhRecbto><nProt>135240000000002</nProt><cStat>100</cStat>" +
             "<xMotivo>Autorizado o uso da NF-e</xMotivo></infProt></protNFe></nfeProc>";
@@ -42,19 +46,38 @@ namespace Tests.Telas
         static void Limpa() => CadastrosBancoTests.Executa("delete from MVXML where ChaveNFe = @Codigo; delete from Clifor where Codigo = 'TSTN06'; " +
             "delete from ProdutosTerceiros where CodTerceiro = 'TSTN06'", Chave);
 
-        [Fact]
-        public void Id_MostraANotaDoXml()
+        /// <summary>
+        /// The XML saved as the program keeps it (MVXMLServico.Grava), from a supplier of the
+        /// test's own (found by the emitter's CNPJ) whose two products are linked to ours.
+        /// </summary>
+        static MVXMLServico Prepara()
         {
             Limpa();
-            // a CNPJ of its own: the note's supplier is found by the emitter's CNPJ
             var fornecedor = CadastrosBancoTests.NovoCliente("TSTN06");
             fornecedor.CNPJ = "11444777000242";
             var clifor = new CliForServico();
             Assert.True(clifor.Incluir(fornecedor) != null, clifor.ExibeErros());
-            var produto = Tela.Produto("TSTN06", "Produto do XML");
-            Assert.Equal("", ProdutoTerceiroDAL.Incluir(new ProdutoTerceiro { CodProduto = "TSTN06", CodClifor = "TSTN06", CodProdutoTerceiro = "TSTN06", Unidade = "UNID" }));
+            foreach (var (codigo, nome) in new[] { ("TSTN06", "Produto do XML"), ("TSTN15", "Suco do XML") })
+            {
+                Tela.Produto(codigo, nome);
+                Assert.Equal("", ProdutoTerceiroDAL.Incluir(new ProdutoTerceiro { CodProduto = codigo, CodClifor = "TSTN06", CodProdutoTerceiro = codigo, Unidade = "UNID" }));
+            }
             var servico = new MVXMLServico();
             Assert.True(servico.Grava(Xml()), servico.ExibeErros());
+            return servico;
+        }
+
+        static void Remove()
+        {
+            Limpa();
+            Tela.RemoveProduto("TSTN06");
+            Tela.RemoveProduto("TSTN15");
+        }
+
+        [Fact]
+        public void Id_MostraANotaDoXml()
+        {
+            var servico = Prepara();
             try
             {
                 using var fm = new FmMVEntradaXML(servico.LerPorChave(Chave).Id);
@@ -67,8 +90,46 @@ namespace Tests.Telas
             }
             finally
             {
-                Limpa();
-                Tela.RemoveProduto(produto.Codigo);
+                Remove();
+            }
+        }
+
+        [Fact]
+        public void Id_Avancar_GravaAEntradaLigadaAoXml()
+        {
+            var servico = Prepara();
+            // the ICMS CST of the items (the supplier's and ours, its counterpart), where the seed holds none
+            bool cst = Convert.ToInt32(CadastrosBancoTests.Consulta("select count(*) from CST where Imposto = 'ICMS' and Codigo = @Codigo", "00")) == 0;
+            if (cst)
+                CadastrosBancoTests.Executa("insert into CST (Imposto, EntSai, Codigo, Descricao, ContraPartida, Tributado, Validade, RegraFiscal) values " +
+                    "('ICMS', 'S', @Codigo, 'Tributada integralmente', '00', 'S', '2099-12-31', 'LF11'), " +
+                    "('ICMS', 'E', @Codigo, 'Tributada integralmente', '00', 'S', '2099-12-31', 'LF11')", "00");
+            MV nota = null;
+            try
+            {
+                using var fm = new FmMVEntradaXML(servico.LerPorChave(Chave).Id);
+                Tela.Abre(fm, () => Tela.Dialogos(() =>
+                {
+                    Tela.Evento(fm, "CmId_Leave");
+                    // entered on the day it was issued (an entry more than a year after it is refused)
+                    Tela.Controle<DateTimePicker>(fm, "CmDataEntrada").Value = new DateTime(2024, 1, 15);
+                    Tela.Evento(fm, "CmAvancar_Click");
+                }, new()
+                {
+                    ["FmMVFinanceiro"] = d => Tela.Evento(d, "BtAvancar_Click"),
+                    ["FmMVFechamento"] = d => Tela.Evento(d, "BtConfirmar_Click"),
+                }), "Nota Gravada");
+                // the XML is linked to the entry it made
+                nota = new MVMVServico().Le(servico.LerPorChave(Chave).IdNota);
+                Assert.Equal(("ENT", 5678, Chave, 22m), (nota.Fato, nota.Numero, nota.ChaveNFE, nota.Valor));
+                Assert.Equal(new[] { ("TSTN06", 2m), ("TSTN15", 3m) }, nota.Itens.Select(i => (i.Produto.Codigo, i.Quantidade)).OrderBy(i => i));
+                fm.Close();
+            }
+            finally
+            {
+                if (nota != null) FmMVSaidaTests.Remove(nota);
+                if (cst) CadastrosBancoTests.Executa("delete from CST where Imposto = 'ICMS' and Codigo = @Codigo", "00");
+                Remove();
             }
         }
     }

@@ -1,5 +1,9 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Forms;
 using Modelo.Cadastro;
+using Persistencia.Cadastro;
 using Servico.Cadastro;
 using Syncfusion.WinForms.DataGrid;
 using TortaVio.Movimentacao;
@@ -7,7 +11,10 @@ using Xunit;
 
 namespace Tests.Telas
 {
-    /// <summary>The items step of a note shows the items of a saved note, handed over as the note screens do.</summary>
+    /// <summary>
+    /// The items step of a note: it shows the items of a saved note, handed over as the note screens
+    /// do, and makes the items of a new note from the products typed in.
+    /// </summary>
     [Collection("Banco")]
     public class FmMVItensTests
     {
@@ -34,6 +41,69 @@ namespace Tests.Telas
             {
                 FmMVSaidaTests.Remove(nota);
                 Tela.RemoveProduto(produto.Codigo);
+            }
+        }
+
+        /// <summary>One item typed into the items step: item number, product, its CCT, quantity and price, then Incluir Item.</summary>
+        internal static void Item(Form fm, int item, string produto, string quantidade, string preco)
+        {
+            Tela.Controle<TextBox>(fm, "CmItem").Text = item.ToString();
+            Tela.Controle<TextBox>(fm, "CmProduto").Text = produto;
+            Tela.Evento(fm, "CmProduto_Leave");
+            Tela.Controle<ComboBox>(fm, "CbCCT").SelectedValue = "000001";
+            Tela.Evento(fm, "CbCCT_Leave");
+            Tela.Controle<TextBox>(fm, "CmQuantidade").Text = quantidade;
+            Tela.Controle<TextBox>(fm, "CmVrUnitario").Text = preco;
+            Tela.Evento(fm, "CmEditar_Click");
+        }
+
+        /// <summary>
+        /// What a note's wizard is answered: two items typed into its items step, then Avançar there
+        /// and in the instalments and closing steps.
+        /// </summary>
+        internal static Dictionary<string, Action<Form>> Respostas(string produto1, string quantidade1, string produto2, string quantidade2) => new()
+        {
+            ["FmMVItens"] = d =>
+            {
+                Item(d, 1, produto1, quantidade1, "2");
+                Item(d, 2, produto2, quantidade2, "2");
+                Tela.Evento(d, "CmAvancar_Click");
+            },
+            ["FmMVFinanceiro"] = d => Tela.Evento(d, "BtAvancar_Click"),
+            ["FmMVFechamento"] = d => Tela.Evento(d, "BtConfirmar_Click"),
+        };
+
+        [Fact]
+        public void NovaNota_DoisProdutosViramItensComOCFOPDaRegra()
+        {
+            var agua = Tela.Produto("TSTN07", "Agua dos itens");
+            var suco = Tela.Produto("TSTN08", "Suco dos itens");
+            try
+            {
+                // a new outgoing note of client 1, as FmMVSaida hands it over
+                var nota = new MV { Fato = "SAI", TipoNota = "N" };
+                nota.Filial.Codigo = "01";
+                FilialDAL.Ler(nota.Filial);
+                var cliente = new CliFor { Codigo = "1" };
+                CliforDAL.Ler(cliente);
+                nota.Agente = new Agente(cliente);
+                nota.Operacao.Id = "VENDA";
+                nota.Natureza.Id = "01";
+                nota.CodCCusto = "01";
+                using var fm = new FmMVItens { nota = nota, fato = "SAI" };
+                Tela.Abre(fm, () =>
+                {
+                    Item(fm, 1, agua.Codigo, "3", "2");
+                    Item(fm, 2, suco.Codigo, "1", "2");
+                });
+                Assert.Equal(new[] { ("TSTN07", 3m, "5102", "000001"), ("TSTN08", 1m, "5102", "000001") },
+                    nota.Itens.Select(i => (i.Produto.Codigo, i.Quantidade, i.CFOP.Codigo, i.CCT.Id)));
+                fm.Close();
+            }
+            finally
+            {
+                Tela.RemoveProduto(agua.Codigo);
+                Tela.RemoveProduto(suco.Codigo);
             }
         }
     }

@@ -2,13 +2,17 @@ using System.Linq;
 using System.Windows.Forms;
 using Modelo.Cadastro;
 using Servico.Cadastro;
+using Tests.Database;
 using Syncfusion.WinForms.DataGrid;
 using TortaVio.Movimentacao;
 using Xunit;
 
 namespace Tests.Telas
 {
-    /// <summary>The outgoing note screen shows a saved note, with its item, when opened on its id.</summary>
+    /// <summary>
+    /// The outgoing note screen shows a saved note, with its item, when opened on its id, and records
+    /// a new note of the items typed in its items step.
+    /// </summary>
     [Collection("Banco")]
     public class FmMVSaidaTests
     {
@@ -39,7 +43,12 @@ namespace Tests.Telas
             return nota;
         }
 
-        internal static void Remove(MV nota) => new MVMVServico().Excluir(nota);
+        internal static void Remove(MV nota)
+        {
+            new MVMVServico().Excluir(nota);
+            // the note's partner row, which deleting the note keeps
+            CadastrosBancoTests.Executa("delete from MVClifor where SeqNota = @Codigo", nota.Seq.ToString());
+        }
 
         [Fact]
         public void Id_MostraANotaEOsItens()
@@ -59,6 +68,47 @@ namespace Tests.Telas
             {
                 Remove(nota);
                 Tela.RemoveProduto(produto.Codigo);
+            }
+        }
+
+        /// <summary>The note last recorded with the product, read through the note service.</summary>
+        internal static MV NotaDoProduto(string produto)
+        {
+            object seq = CadastrosBancoTests.Consulta("select max(SeqNota) from MVItens where Produto = @Codigo", produto);
+            return seq is int id ? new MVMVServico().Le(id) : null;
+        }
+
+        [Fact]
+        public void Nova_DoisItensDigitados_NotaGravadaComOEstoqueBaixado()
+        {
+            var agua = Tela.Produto("TSTN09", "Agua da saida");
+            var suco = Tela.Produto("TSTN10", "Suco da saida");
+            using var fm = new FmMVSaida();
+            try
+            {
+                Tela.Abre(fm, () =>
+                {
+                    Tela.Controle<ComboBox>(fm, "CmOperacao").SelectedValue = "VENDA";
+                    Tela.Evento(fm, "CmOperacao_Leave");
+                    Tela.Controle<ComboBox>(fm, "CmNatureza").SelectedValue = "01";
+                    Tela.Controle<TextBox>(fm, "CmAgente").Text = "1";
+                    Tela.Evento(fm, "CmAgente_Leave");
+                    Tela.Controle<TextBox>(fm, "TbCCusto").Text = "01";
+                    Tela.Dialogos(() => Tela.Evento(fm, "CmGravar_Click"), FmMVItensTests.Respostas(agua.Codigo, "3", suco.Codigo, "1"));
+                }, "Última Nota");
+                var gravada = NotaDoProduto("TSTN09");
+                Assert.Equal(("SAI", 8m), (gravada.Fato, gravada.Valor));
+                Assert.Equal(new[] { "TSTN09", "TSTN10" }, gravada.Itens.Select(i => i.Produto.Codigo).OrderBy(c => c));
+                Assert.Equal((-3m, -1m), (global::Persistencia.Cadastro.ProdutoDAL.GetDisponivel("G", "TSTN09", "01", "01"),
+                    global::Persistencia.Cadastro.ProdutoDAL.GetDisponivel("G", "TSTN10", "01", "01")));
+                fm.Close();
+            }
+            finally
+            {
+                var gravada = NotaDoProduto("TSTN09");
+                if (gravada != null) Remove(gravada);
+                Tela.RemoveProduto(agua.Codigo);
+                Tela.RemoveProduto(suco.Codigo);
             }
         }
     }

@@ -74,7 +74,7 @@ namespace Tests.Telas
 
         internal static void RemoveProduto(string codigo) =>
             CadastrosBancoTests.Executa("delete from Produtos where Codigo = @Codigo; delete from ProdutosFiliais where Produto = @Codigo; " +
-                "delete from ProdutosCodigos where Codigo = @Codigo", codigo);
+                "delete from ProdutosCodigos where Codigo = @Codigo; delete from ProdutosTerceiros where CodProduto = @Codigo", codigo);
 
         /// <summary>A work order of the test's own making the product in one phase from one input (the product itself).</summary>
         internal static Modelo.Producao.PcpOS OS(Modelo.Cadastro.Produto produto)
@@ -98,5 +98,52 @@ namespace Tests.Telas
                 .Invoke(fm, new object[] { null, EventArgs.Empty });
 
         internal static T Controle<T>(Form fm, string nome) where T : Control => (T)fm.Controls.Find(nome, true).First();
+
+        /// <summary>
+        /// Runs a step in the program's culture (Program.Main sets pt-br): the screens read back the
+        /// dates and values they write.
+        /// </summary>
+        internal static void NaCultura(Action passo)
+        {
+            var cultura = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("pt-br");
+            try
+            {
+                passo();
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = cultura;
+            }
+        }
+
+        /// <summary>
+        /// Runs a step of a screen that opens its dialogs one after another (ShowDialog), in the
+        /// program's culture: each dialog whose type is named in respostas is answered once, as the
+        /// user would fill and close it.
+        /// </summary>
+        internal static void Dialogos(Action passo, Dictionary<string, Action<Form>> respostas)
+        {
+            var respondidos = new HashSet<Form>();
+            var relogio = new System.Windows.Forms.Timer { Interval = 200 };
+            relogio.Tick += (s, e) =>
+            {
+                foreach (Form dialogo in Application.OpenForms.Cast<Form>()
+                    .Where(f => f.Visible && respostas.ContainsKey(f.GetType().Name) && !respondidos.Contains(f)).ToList())
+                {
+                    respondidos.Add(dialogo);
+                    respostas[dialogo.GetType().Name](dialogo);
+                }
+            };
+            relogio.Start();
+            try
+            {
+                NaCultura(passo);
+            }
+            finally
+            {
+                relogio.Stop();
+            }
+        }
     }
 }

@@ -1,0 +1,96 @@
+using System.Linq;
+using Modelo.Cadastro;
+using Modelo.Comercial;
+using Persistencia.Cadastro;
+using Persistencia.Comercial;
+using Persistencia.Configuracao;
+using Xunit;
+
+namespace Tests.Database
+{
+    /// <summary>
+    /// The rules an item of a note or an order rests on, against the seeded database: its CFOP rule,
+    /// the tax classification of its NCM, a CST's fiscal rule, the CFOPs an entry offers and the
+    /// customer's points read when a sale starts.
+    /// </summary>
+    [Collection("Banco")]
+    public class MovimentacaoBancoTests
+    {
+        public MovimentacaoBancoTests()
+        {
+            new CadastrosBancoTests();
+            new Generico();
+        }
+
+        static Agente Cliente()
+        {
+            var cliente = new CliFor { Codigo = "1" };
+            CliforDAL.Ler(cliente);
+            return new Agente(cliente);
+        }
+
+        [Fact]
+        public void RegraCFOP_DaSaidaNoEstado_OuNenhumaComCodigoVazio()
+        {
+            var nota = new MV { Fato = "SAI", TipoNota = "N", Agente = Cliente() };
+            nota.Filial.Codigo = "01";
+            FilialDAL.Ler(nota.Filial);
+            nota.Operacao.Id = "VENDA";
+            nota.Natureza.Id = "01";
+            var item = new MVItem();
+            item.Produto.NCM.Codigo = "22021000";
+            RegraCFOPDAL.Integrar(nota, item);
+            Assert.Equal("5102", item.CFOP.Codigo);
+
+            // no rule for the fact: the item keeps an empty code the screens can show
+            nota.Fato = "DEV";
+            item = new MVItem();
+            RegraCFOPDAL.Integrar(nota, item);
+            Assert.Equal("", item.CFOP.Codigo);
+
+            var pedido = new Pedido { Agente = Cliente(), Filial = nota.Filial };
+            var pedidoItem = new PedidoItem();
+            RegraCFOPDAL.Integrar(pedido, pedidoItem);
+            Assert.Equal("", pedidoItem.CFOP.Codigo);
+        }
+
+        [Fact]
+        public void Ler_NCMComOCCTESeuCSTRT_CSTComSuaRegraFiscal()
+        {
+            var ncm = new NCM { Codigo = "22021000" };
+            Assert.Equal("", NCMDAL.Ler(ncm));
+            Assert.Equal(("000001", "000"), (ncm.CCT.Id, ncm.CCT.CSTRT.Id));
+
+            var cst = new CST { CodImposto = "PIS", EntSai = "S", Codigo = "07" };
+            CSTDAL.Ler(cst);
+            Assert.Equal("LF11", cst.RegraFiscal.Codigo);
+        }
+
+        [Fact]
+        public void CFOPsDeEntrada_SemFlagDentroOsDoEstadoEOsDeFora()
+        {
+            var todos = CFOPDAL.GetCombo("ENT", "").Tables[0].Rows.Cast<System.Data.DataRow>().Select(r => r["Codigo"].ToString());
+            Assert.Equal(new[] { "1102", "2102" }, todos.OrderBy(c => c));
+            var dentro = CFOPDAL.GetCombo("ENT", "S").Tables[0].Rows.Cast<System.Data.DataRow>().Select(r => r["Codigo"].ToString());
+            Assert.Equal(new[] { "1102" }, dentro);
+        }
+
+        [Fact]
+        public void Pontos_SemConfiguracaoDoProgramaDeBrindes()
+        {
+            var configuracao = new BrindeConfiguracao();
+            BrindeDAL.LerConfiguracao(configuracao);
+            CadastrosBancoTests.Executa("delete from BrindesConfiguracoes", "");
+            try
+            {
+                var pontuacao = new BrindePontuacao { CodClifor = "1" };
+                BrindeDAL.GetPontos(pontuacao);
+                Assert.Equal(0, pontuacao.PontosSaldo);
+            }
+            finally
+            {
+                BrindeDAL.EditarConfiguracao(configuracao);
+            }
+        }
+    }
+}
