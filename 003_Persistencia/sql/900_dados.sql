@@ -89,4 +89,5 @@ INSERT INTO Cest (Codigo, Descricao) VALUES ('1708400', 'Agua mineral');
 INSERT INTO CestNCM (NCM, Cest, Codigo, Descricao) VALUES ('22021000', '1708400', '1708400', 'Agua mineral');
 INSERT INTO CST (Imposto, EntSai, Codigo, Descricao, ContraPartida, Tributado, Validade, RegraFiscal)
 VALUES ('PIS', 'E', '07', 'Isenta', '07', 'N', '2099-12-31', 'LF11'), ('PIS', 'S', '07', 'Isenta', '07', 'N', '2099-12-31', 'LF11'),
-    ('COFINS', 'E', '07', 'Isenta', '07', 'N', '2099-12-31', 'LF11'), ('COFINS', 'S', '07', 'Isenta', '07', 'N', '2099-12-31', 'LF11');
+    ('COFINS', 'E', '07', 'Isenta', '07', 'N', '2099-12-31', 'LF11'), ('COFINS', 'S', '07', 'Isenta', '07', 'N', '2099-12-31', 'LF11'),
+    ('ICMS', 'E', '00', 'Tributada integralmente', '00', 'S', '2099-12-31', 'LF11'), ('ICMS', 'S', '00', 'Tributada integralmente', '00', 'S', '2099-12-31', 'LF11');

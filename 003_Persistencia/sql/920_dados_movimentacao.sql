@@ -45,3 +45,11 @@ VALUES ('PEDIDO', 'Pedido', 'PEDIDO', 'F', '',
         compress('<?xml version="1.0" encoding="utf-8"?><Report><ReportPage Name="Page1"/></Report>'));
 INSERT INTO Modelos (Codigo, Origem, Tipo, Nome, Descricao, Layout, LogoMarca, Titulo, PrimeiroTexto, SegundoTexto, TerceiroTexto)
 VALUES ('PEDIDO', 'PEDIDO', 'F', 'Pedido', '', 'PEDIDO', 0, 'Pedido', '', '', '');
+-- A quick sale (FmExpresso): the cash account it is received in, open to the seeded user ADMIN, and
+-- for its order the postal code of the seeded client's delivery address.
+INSERT INTO CaixaContas (Codigo, Nome, Tipo, SaldoBloqueado, LimiteCredito, Filial, Saldo)
+SELECT '01', 'Caixa', 'C', 0, 0, '01', 0 WHERE NOT EXISTS (SELECT 1 FROM CaixaContas WHERE Codigo = '01');
+INSERT INTO UsuariosCaixas (Usuario, Caixa, FlagSaque, FlagDeposito)
+SELECT 'ADMIN', '01', 'S', 'S' WHERE NOT EXISTS (SELECT 1 FROM UsuariosCaixas WHERE Usuario = 'ADMIN' AND Caixa = '01');
+INSERT INTO CEP (CEP, Logradouro, Cidade, Bairro, UF, Pais, CoDMunicipio)
+SELECT '01001000', 'Rua das Flores', 'Sao Paulo', 'Centro', 'SP', 'BRASIL', '3550308' WHERE NOT EXISTS (SELECT 1 FROM CEP WHERE CEP = '01001000');
