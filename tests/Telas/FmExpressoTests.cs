@@ -11,7 +11,7 @@ namespace Tests.Telas
 {
     /// <summary>
     /// The express sale screen shows a saved order, with its customer and items, when its number is
-    /// entered, and finishes a sale of the products typed in as a note (F9 NFe).
+    /// entered, and finishes a sale of the products typed in as an order (F6 Pedido) or a note (F9 NFe).
     /// </summary>
     [Collection("Banco")]
     public class FmExpressoTests
@@ -66,33 +66,72 @@ namespace Tests.Telas
             Tela.Evento(fm, "BtEditar_Click");
         }
 
+        /// <summary>A client of the test's own, with no open order of other tests.</summary>
+        static void Cliente(string codigo)
+        {
+            CadastrosBancoTests.Executa("delete from Clifor where Codigo = @Codigo", codigo);
+            var cliente = CadastrosBancoTests.NovoCliente(codigo);
+            cliente.CNPJ = "11444777000404";
+            var clifor = new CliForServico();
+            Assert.True(clifor.Incluir(cliente) != null, clifor.ExibeErros());
+        }
+
+        /// <summary>
+        /// A sale typed in: the client, its route, 3 of one product and 1 of another, the payment
+        /// condition picked from the list as the user does; then the closing key's handler.
+        /// </summary>
+        static void Venda(FmExpresso fm, string cliente, string agua, string suco, string condicao, string fechar)
+        {
+            Tela.Controle<TextBox>(fm, "TbCliente").Text = cliente;
+            Tela.Evento(fm, "CmCliente_Leave");
+            // the delivery route, which the client's address does not give (an order checks it)
+            Tela.Controle<ComboBox>(fm, "CbRota").SelectedValue = "01";
+            Item(fm, 1, agua, "3");
+            Item(fm, 2, suco, "1");
+            var lista = Tela.Controle<ComboBox>(fm, "CbCondicao");
+            lista.SelectedIndex = ((System.Data.DataTable)lista.DataSource).Rows.IndexOf(
+                ((System.Data.DataTable)lista.DataSource).Select("Codigo = '" + condicao + "'").Single());
+            Tela.Evento(fm, "CmNegociacao_SelectedIndexChanged");
+            Tela.Evento(fm, fechar);
+        }
+
+        [Fact]
+        public void VendaExpressa_DoisProdutos_PedidoGravadoComOFreteDaFormaDeEntrega()
+        {
+            var agua = Tela.Produto("TSTN17", "Agua do pedido expresso");
+            var suco = Tela.Produto("TSTN18", "Suco do pedido expresso");
+            Cliente("TSTN19");
+            try
+            {
+                using var fm = new FmExpresso();
+                Tela.Abre(fm, () => Tela.NaCultura(() => Venda(fm, "TSTN19", agua.Codigo, suco.Codigo, "3060", "CmFecharPedido_Click")), "Pedido Gravado");
+                var pedido = new Pedido { Id = (int)CadastrosBancoTests.Consulta("select max(Pedido) from PedidosClifor where Clifor = @Codigo", "TSTN19") };
+                Assert.Equal("", global::Persistencia.Cadastro.PedidoDAL.Ler(pedido));
+                // the first origin of the list, and the freight terms of the delivery method (Balcão, 9)
+                Assert.Equal(("SAI", 8m, 2, "LOJ", "9"), (pedido.Fato, pedido.Valor, pedido.Parcelas.Count, pedido.Origem, pedido.CifFob));
+                Assert.Equal(new[] { ("TSTN17", 3m), ("TSTN18", 1m) }, pedido.Itens.Select(i => (i.Produto.Codigo.Trim(), i.QPedida)).OrderBy(i => i));
+                fm.Close();
+            }
+            finally
+            {
+                if (CadastrosBancoTests.Consulta("select max(Pedido) from PedidosClifor where Clifor = @Codigo", "TSTN19") is int numero)
+                    global::Persistencia.Cadastro.PedidoDAL.Excluir(new Pedido { Id = numero });
+                Tela.RemoveProduto(agua.Codigo);
+                Tela.RemoveProduto(suco.Codigo);
+                CadastrosBancoTests.Executa("delete from Clifor where Codigo = @Codigo", "TSTN19");
+            }
+        }
+
         [Fact]
         public void VendaExpressa_DoisProdutos_NotaGravadaComOEstoqueBaixado()
         {
             var agua = Tela.Produto("TSTN13", "Agua expressa");
             var suco = Tela.Produto("TSTN14", "Suco expresso");
-            // a client of its own, with no open order of other tests
-            CadastrosBancoTests.Executa("delete from Clifor where Codigo = @Codigo", "TSTN16");
-            var cliente = CadastrosBancoTests.NovoCliente("TSTN16");
-            cliente.CNPJ = "11444777000404";
-            var clifor = new CliForServico();
-            Assert.True(clifor.Incluir(cliente) != null, clifor.ExibeErros());
+            Cliente("TSTN16");
             try
             {
                 using var fm = new FmExpresso();
-                Tela.Abre(fm, () => Tela.NaCultura(() =>
-                {
-                    Tela.Controle<TextBox>(fm, "TbCliente").Text = "TSTN16";
-                    Tela.Evento(fm, "CmCliente_Leave");
-                    Item(fm, 1, agua.Codigo, "3");
-                    Item(fm, 2, suco.Codigo, "1");
-                    // the payment in two instalments, picked from the list as the user does
-                    var condicao = Tela.Controle<ComboBox>(fm, "CbCondicao");
-                    condicao.SelectedIndex = ((System.Data.DataTable)condicao.DataSource).Rows.IndexOf(
-                        ((System.Data.DataTable)condicao.DataSource).Select("Codigo = '3060'").Single());
-                    Tela.Evento(fm, "CmNegociacao_SelectedIndexChanged");
-                    Tela.Evento(fm, "CmFecharNota_Click");
-                }), "Nota Gravada");
+                Tela.Abre(fm, () => Tela.NaCultura(() => Venda(fm, "TSTN16", agua.Codigo, suco.Codigo, "3060", "CmFecharNota_Click")), "Nota Gravada");
                 var gravada = FmMVSaidaTests.NotaDoProduto("TSTN13");
                 Assert.Equal(("SAI", 8m, 2), (gravada.Fato, gravada.Valor, gravada.Parcelas.Count));
                 // each with the CFOP of the sales rule, matched while the items were typed

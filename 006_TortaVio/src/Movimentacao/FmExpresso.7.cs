@@ -113,6 +113,7 @@ namespace TortaVio.Movimentacao
                 if (pedido.Id == 0)
                 {
                     pedido.Filial.Codigo = CmFilial.SelectedValue?.ToString() ?? "";
+                    pedido.Origem = Persistencia.Configuracao.OrigemDAL.GetCombo().Tables[0].Rows[0]["Codigo"].ToString();
 
                     pedido.Agente    = new Agente(cliente);
                     nota.Agente      = new Agente(cliente);
@@ -191,6 +192,10 @@ namespace TortaVio.Movimentacao
                 {
                     pedido.Itens[x].FormaEntrega = CbFormaEntrega.SelectedValue?.ToString() ?? "";
                 }
+                // The order's freight terms are those of its delivery method.
+                FormaEntrega formaEntrega = new FormaEntrega { Id = CbFormaEntrega.SelectedValue?.ToString() ?? "" };
+                Persistencia.Configuracao.FormaEntregaDAL.Ler(formaEntrega);
+                pedido.CifFob = formaEntrega.CifFob;
 
                 // Any existing "FRETE" expense is removed first so that saving an order again does
                 // not add the delivery fee twice.
