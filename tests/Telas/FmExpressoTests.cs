@@ -149,5 +149,33 @@ namespace Tests.Telas
                 CadastrosBancoTests.Executa("delete from Clifor where Codigo = @Codigo", "TSTN16");
             }
         }
+
+        /// <summary>
+        /// The quick sale refuses an express condition (type E, AVDIN in the seed), whose days it
+        /// has no field for: the note is not recorded without its instalments.
+        /// </summary>
+        [Fact]
+        public void VendaExpressa_CondicaoExpressa_NotaNaoGravada()
+        {
+            var agua = Tela.Produto("TSTN20", "Agua a vista");
+            var suco = Tela.Produto("TSTN21", "Suco a vista");
+            Cliente("TSTN22");
+            try
+            {
+                using var fm = new FmExpresso();
+                Tela.Abre(fm, () => Tela.NaCultura(() => Venda(fm, "TSTN22", agua.Codigo, suco.Codigo, "AVDIN", "CmFecharNota_Click")),
+                    "não é um condição de pagamento válida neste contexto");
+                Assert.Null(FmMVSaidaTests.NotaDoProduto("TSTN20"));
+                fm.Close();
+            }
+            finally
+            {
+                var gravada = FmMVSaidaTests.NotaDoProduto("TSTN20");
+                if (gravada != null) FmMVSaidaTests.Remove(gravada);
+                Tela.RemoveProduto(agua.Codigo);
+                Tela.RemoveProduto(suco.Codigo);
+                CadastrosBancoTests.Executa("delete from Clifor where Codigo = @Codigo", "TSTN22");
+            }
+        }
     }
 }

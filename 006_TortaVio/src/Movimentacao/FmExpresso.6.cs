@@ -265,7 +265,7 @@ namespace TortaVio.Movimentacao
 
                 // Installments must exist before the series, number and credit checks run, because
                 // the credit check sums nota.Parcelas.
-                CalcularFinanceiro("MV");
+                if (!CalcularFinanceiro("MV")) return;
 
                 // NFe series is the default. NFSE and NFCE switch to their own series combos. The
                 // "1" and "A" fallbacks apply only when the combo has no selection.

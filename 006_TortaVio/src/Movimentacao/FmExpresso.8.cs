@@ -161,7 +161,7 @@ public partial class FmExpresso : System.Windows.Forms.Form
         variacao = Persistencia.Cadastro.CPGDAL.GetVariacao(codCondicao);
     }
 
-    private void CalcularFinanceiro(string origem)
+    private bool CalcularFinanceiro(string origem)
     {
 
         try
@@ -173,14 +173,14 @@ public partial class FmExpresso : System.Windows.Forms.Form
             {
                 MessageBox.Show(Name + " - A negociação não é um condição de pagamento válida.\n", "*", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 BtSair.Focus();
-                return;
+                return false;
             }
             // Payment terms of type "E" are refused here even when they exist in the register.
             if (cpg.Tipo == "E")
             {
                 MessageBox.Show(Name + " - A negociação não é um condição de pagamento válida neste contexto.\n", "*", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 BtSair.Focus();
-                return;
+                return false;
             }
 
             // ValorDebito starts at zero, so any origin other than "MV" or "PED" reaches the rule
@@ -271,7 +271,9 @@ public partial class FmExpresso : System.Windows.Forms.Form
         catch (Exception erro)
         {
             MessageBox.Show(Name + " - Falha no cálculo da condição de pagamento.\n " + erro.Message, "Falha", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            return false;
         }
+        return true;
     }
 
     private void RecargaCondicoes()
