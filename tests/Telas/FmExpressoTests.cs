@@ -177,5 +177,35 @@ namespace Tests.Telas
                 CadastrosBancoTests.Executa("delete from Clifor where Codigo = @Codigo", "TSTN22");
             }
         }
+
+        /// <summary>
+        /// After F5 Limpar (as after each finished sale) the next sale's items still take the CFOP
+        /// of the sales rule within the state: the client's state is compared with the branch's.
+        /// </summary>
+        [Fact]
+        public void Limpar_ProximaVenda_ItemComOCFOPDaRegra()
+        {
+            var agua = Tela.Produto("TSTN23", "Agua da proxima venda");
+            Cliente("TSTN24");
+            try
+            {
+                using var fm = new FmExpresso();
+                Tela.Abre(fm, () => Tela.NaCultura(() =>
+                {
+                    Tela.Evento(fm, "CmLimpar_Click");
+                    Tela.Controle<TextBox>(fm, "TbCliente").Text = "TSTN24";
+                    Tela.Evento(fm, "CmCliente_Leave");
+                    Item(fm, 1, agua.Codigo, "2");
+                }));
+                var item = (PedidoItem)Tela.Controle<SfDataGrid>(fm, "GridItens").View.Records.Single().Data;
+                Assert.Equal(("TSTN23", "5102"), (item.Produto.Codigo, item.CFOP.Codigo));
+                fm.Close();
+            }
+            finally
+            {
+                Tela.RemoveProduto(agua.Codigo);
+                CadastrosBancoTests.Executa("delete from Clifor where Codigo = @Codigo", "TSTN24");
+            }
+        }
     }
 }

@@ -35,7 +35,8 @@ public partial class FmExpresso : System.Windows.Forms.Form
 
     private void Limpeza()
     {
-        nota = new MV();
+        // The branch read when the screen opened stays: the client's leave compares its state.
+        nota = new MV { Filial = nota.Filial };
         pedido = new Pedido { Fato = "SAI", Itens = new() };
         GridItens.DataSource = null;
         TbObservacaoPedido.Text = "";
