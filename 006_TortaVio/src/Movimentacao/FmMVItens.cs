@@ -627,8 +627,8 @@ namespace TortaVio.Movimentacao
                 this.CmErro.SetError(this.CmCFOP, "CFOP inválido");
             }
             // Tabbing onto the button with a number past the last item saves the new item straight
-            // away. Existing items need an explicit click.
-            if (int.Parse(this.CmItem.Text) > this.nota.Itens.Count)
+            // away. Existing items need an explicit click; a mouse click leaves the edit to its Click.
+            if (int.Parse(this.CmItem.Text) > this.nota.Itens.Count && MouseButtons == MouseButtons.None)
             {
                 this.Editar();
             }
