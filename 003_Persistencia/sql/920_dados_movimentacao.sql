@@ -1,7 +1,7 @@
 -- Seed for the movement screens (FmExpresso, FmMVSaida, FmMVEntrada, FmMVItens): the first row of
 -- each list their Load selects at once. A row another seed file may also add is added only when missing.
 INSERT INTO Series (Codigo, Especie, Federal, Estadual, Municipal, Propria, Terceiro, FiliaisRestritasLista)
-SELECT '1', 'NFE', 'S', 'N', 'N', 'S', 'S', '' WHERE NOT EXISTS (SELECT 1 FROM Series WHERE Codigo = '1');
+SELECT '1', 'NFE', 'S', 'S', 'N', 'S', 'S', '' WHERE NOT EXISTS (SELECT 1 FROM Series WHERE Codigo = '1');
 INSERT INTO Naturezas (Id, Nome, Tipo, Grupo)
 SELECT '01', 'Geral', 'ROP', '' WHERE NOT EXISTS (SELECT 1 FROM Naturezas WHERE Id = '01');
 INSERT INTO Operacoes (Codigo, Nome, Fato, Transacao, XComissao, NaturezaOperacao, NaturezaFinanceira)

@@ -15,10 +15,11 @@ using Xunit;
 
 namespace Tests.Persistencia;
 
-// The EFD file of this month, made by Fluxo over notes saved through the note service: purchases and
-// a sale of a pie, a pie divided into slices (an internal exit and entry marked DIV) and the slices'
-// inventory recorded on the last day. Block H lists the inventory under its total, block K the stock
-// and the division, and every closing count (H990, K990, 9900, 9990, 9999) matches the lines.
+// The EFD file of this month, made by Fluxo over notes of the seeded series saved through the note
+// service: purchases and a sale of a pie, a pie divided into slices (an internal exit and entry marked
+// DIV) and the slices' inventory recorded on the last day. Block H lists the inventory under its
+// total, block K the stock and the division, and every closing count (H990, K990, 9900, 9990, 9999)
+// matches the lines.
 [Collection("Banco")]
 public class SpedFiscalFluxoTests
 {
@@ -30,7 +31,6 @@ public class SpedFiscalFluxoTests
         Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
         var torta = Tela.Produto("TSTH01", "Torta inteira");
         var fatia = Tela.Produto("TSTH02", "Fatia de torta");
-        var serie = new SerieNota { Codigo = "TH", Federal = "S", Estadual = "S", Propria = "S", Terceiro = "S", FiliaisRestritasLista = "" };
         var producao = new Operacao { Id = "TSTHPROD", Nome = "Producao", Fato = "EIN", Transacao = "PRODUCAO", NaturezaOperacao = "Producao", NaturezaFinanceira = "01" };
         var consumo = new Operacao { Id = "TSTHCONS", Nome = "Consumo", Fato = "SIN", Transacao = "CONSUMOIND", NaturezaOperacao = "Consumo", NaturezaFinanceira = "01" };
         DateTime fim = DateTime.Today.AddDays(1 - DateTime.Today.Day).AddMonths(1).AddDays(-1);
@@ -38,7 +38,6 @@ public class SpedFiscalFluxoTests
         MV Nota(string fato, Produto produto, Operacao operacao = null, string tipoProducao = "NEN") =>
             FmMVSaidaTests.Nota(fato, produto, n =>
             {
-                n.Serie.Codigo = serie.Codigo;
                 n.DataEntSai = DateTime.Today;
                 n.TipoProducao = tipoProducao;
                 if (fato == "ENT") n.Numero = notas.Count + 1;
@@ -52,7 +51,6 @@ public class SpedFiscalFluxoTests
             });
         try
         {
-            SerieNotaDAL.Incluir(serie);
             OperacaoDAL.Incluir(producao);
             OperacaoDAL.Incluir(consumo);
             notas.Add(Nota("ENT", torta));
@@ -86,7 +84,6 @@ public class SpedFiscalFluxoTests
             CadastrosBancoTests.Executa("delete from InventarioProdutos where Produto = @Codigo", fatia.Codigo);
             OperacaoDAL.Excluir(producao);
             OperacaoDAL.Excluir(consumo);
-            SerieNotaDAL.Excluir(serie);
             Tela.RemoveProduto(torta.Codigo);
             Tela.RemoveProduto(fatia.Codigo);
             Thread.CurrentThread.CurrentCulture = cultura;
