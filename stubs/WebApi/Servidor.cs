@@ -135,8 +135,9 @@ namespace WebApi
             return resto < 2 ? 0 : 11 - resto;
         }
 
-        /// <summary>Brasília time, as the tax authority stamps it.</summary>
-        internal static string Agora() => DateTimeOffset.UtcNow.ToOffset(TimeSpan.FromHours(-3)).ToString("yyyy-MM-ddTHH:mm:sszzz", CultureInfo.InvariantCulture);
+        /// <summary>The time now, written as the program writes its notes' times: the machine's clock
+        /// read as Brasília time.</summary>
+        internal static string Agora() => DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture) + "-03:00";
 
         /// <summary>Lines of a data file, fields split on ';', blank and '#' lines left out.</summary>
         internal static List<string[]> LeDados(string arquivo) =>
