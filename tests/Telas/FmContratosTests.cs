@@ -44,7 +44,8 @@ namespace Tests.Telas
         }
 
         /// <summary>A new contract (Id 0) with two items typed in, as the user enters them item by
-        /// item, is saved with the header's billing day and payment condition.</summary>
+        /// item, is saved with the header's billing day and payment condition,
+        /// and the screen shows its number.</summary>
         [Fact]
         public void Gravar_IncluiContratoNovoComDoisItens()
         {
@@ -80,6 +81,8 @@ namespace Tests.Telas
                     Tela.Evento(fm, "CmGravar_Click");
                     id = ((Contrato)fm.GetType().GetField("contrato", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fm)).Id;
                 }, "Incluído");
+                // the screen shows the new number, so billing and a second Gravar find the contract
+                Assert.Equal(id.ToString(), Tela.Controle<TextBox>(fm, "TbId").Text);
                 var gravado = new Contrato { Id = id };
                 Assert.Equal("", global::Persistencia.Comercial.ContratoDAL.Ler(gravado));
                 Assert.Equal((10, "AVDIN", 350m, 2), (gravado.DiaFaturamento, gravado.CodCPG.Trim(), gravado.Valor, gravado.Itens.Count));

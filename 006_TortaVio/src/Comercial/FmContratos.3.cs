@@ -521,6 +521,7 @@ namespace TortaVio.Comercial
 					erro = Persistencia.Comercial.ContratoDAL.Incluir(contrato);
 					if ( erro == "")
 					{
+						TbId.Text = contrato.Id.ToString();
 						MessageBox.Show("Incluído","Confirmação",MessageBoxButtons.OK,MessageBoxIcon.Information);
 					}
 					else
