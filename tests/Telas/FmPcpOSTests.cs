@@ -36,6 +36,8 @@ namespace Tests.Telas
                     Assert.All(lista.Items.Cast<ListViewItem>(), l => Assert.True(l.SubItems.Count <= lista.Columns.Count, lista.Name));
                 var arvore = Tela.Controle<ListView>(fm, "CmArvore").Items.Cast<ListViewItem>().Select(l => l.Text).ToArray();
                 Assert.Equal(new[] { produto.Codigo, "01", produto.Codigo }, arvore);
+                // the order's own row holds its origin, unit and quantity under those columns, as its inputs do
+                Assert.Equal("Estoque", Tela.Controle<ListView>(fm, "CmArvore").Items[0].SubItems[2].Text);
                 Assert.Equal(produto.Codigo, Tela.Controle<ListView>(fm, "CmResumo").Items.Cast<ListViewItem>().Single().Text);
                 Assert.True(Tela.Controle<SfDataGrid>(fm, "GridModelos").Top >= Tela.Controle<Button>(fm, "CmModeloEditar").Bottom);
                 fm.Close();

@@ -476,9 +476,9 @@ namespace TortaVio.Producao
             // Aqui adiciona o pai ou produto principal... ex: Peça, Conjunto, Mensagem, Acabamento...
             ListViewItem itemCapa = new ListViewItem(os.Produto.Codigo);
             itemCapa.SubItems.Add(os.Produto.Nome);
-            itemCapa.SubItems.Add(os.Quantidade.ToString("0.0000"));
-            itemCapa.SubItems.Add(os.Produto.Unidade);
             itemCapa.SubItems.Add("Estoque");
+            itemCapa.SubItems.Add(os.Produto.Unidade);
+            itemCapa.SubItems.Add(os.Quantidade.ToString("0.0000"));
             itemCapa.SubItems.Add(os.Produto.CustoMedio.ToString("0.0000"));
             // The header row's total is unit cost × quantity × os.Proporcao. The final column
             // holds the sum of all "E" insumo costs, which is a separate figure.
