@@ -95,6 +95,8 @@ public class ApisWebTests : IDisposable
     {
         const string cep = "01310100";
         CadastrosBancoTests.Executa("delete from CEP where CEP = @Codigo", cep);
+        // no values remembered from an earlier client on the screen (a remembered municipality is kept)
+        CadastrosBancoTests.Executa("delete from Recentes where Funcionalidade = 'FmClifor' and Usuario = @Codigo", Comum.CodUsuario);
         try
         {
             using var fm = new FmClifor();
