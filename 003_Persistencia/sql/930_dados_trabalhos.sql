@@ -3,7 +3,7 @@
 -- ConsumoInd, Producao, VendaUso and CompraRev, CCT 000001 with CSTRT 000) and the first row of each
 -- list a job needs.
 INSERT INTO VariantesTipos (Codigo, Nome) VALUES ('C', 'Geral');
-INSERT INTO CliforContatosTipos (Codigo, Nome, FlagPrincipal) VALUES ('01', 'Geral', 'S');
+INSERT INTO CliforContatosTipos (Codigo, Nome, FlagPrincipal) VALUES ('1', 'Geral', 'S');
 INSERT INTO CCustos (Codigo, Nome, NomeReduzido, Status, Armazenador, Filial, Tipo, Limite)
 VALUES ('101', 'Principal', 'Principal', 'A', 'S', '01', '', 0);
 INSERT INTO Vendedores (Codigo, Nome, NomeReduzido, CNPJ, InscEstadual, TipoDoc, Doc, Endereco, Bairro, Cidade, CEP, Estado,

@@ -269,6 +269,36 @@ namespace Tests.TortaVio
         }
 
         [Fact]
+        public void FmClifor_FuncoesRenomeiaOTipoDeContatoDoCadastroInicial()
+        {
+            try
+            {
+                using (FmClifor fm = new FmClifor())
+                {
+                    Tela.Abre(fm, () =>
+                    {
+                        Dialogo<FmCliforContatosTipos>(tipos =>
+                        {
+                            DataGridView grade = Controle<DataGridView>(tipos, "GridDados");
+                            DataGridViewRow geral = grade.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["Codigo"].Value == "1");
+                            Digita(grade, geral.Cells["Nome"], "Geral do teste");
+                            Controle<Button>(tipos, "BtGravar").PerformClick();
+                        });
+                        Controle<ComboBox>(fm, "cmFuncoes").SelectedItem = "Tipos de Contatos";
+                    });
+                    fm.Close();
+                }
+                var tipo = new CliForContatoTipo { Codigo = "1" };
+                Assert.Equal("", global::Persistencia.Cadastro.CliforContatoTipoDAL.Ler(tipo));
+                Assert.Equal("Geral do teste", tipo.Nome);
+            }
+            finally
+            {
+                CadastrosBancoTests.Executa("update CliforContatosTipos set Nome = 'Geral' where Codigo = @Codigo", "1");
+            }
+        }
+
+        [Fact]
         public void FmProdutos_SimuladorBuscaOsAcrescimosDaRegraDeQualidade()
         {
             const string codigo = "TSTL03";
