@@ -64,3 +64,6 @@ VALUES ('ORCAMENTO', 'Orçamento', 'ORCAMENTO', 'F', '',
 INSERT INTO Modelos (Codigo, Origem, Tipo, Nome, Descricao, Layout, LogoMarca, Titulo, PrimeiroTexto, SegundoTexto, TerceiroTexto)
 VALUES ('ORCAMENTO', 'ORCAMENTO', 'F', 'Orçamento', '', 'ORCAMENTO', 0, 'Orçamento', '', '', ''),
     ('ORDEM', 'ORDEM', 'F', 'Ordem de serviço', '', 'ORDEM', 0, 'Ordem de serviço', '', '', '');
+
+-- Products: the CEST the program writes for a product without one (Generico.Cest; FmProdutos pairs it with the NCM).
+INSERT INTO Cest (Codigo, Descricao) VALUES ('0000000', 'Sem CEST');

@@ -41,19 +41,21 @@ namespace Tests.Telas
                     Tela.Controle<TextBox>(fm, "CmNome").Text = "Bolo de teste";
                     Tela.Controle<TextBox>(fm, "CmPrecoVenda1").Text = "25,90";
                     Tela.Controle<TextBox>(fm, "CmFornecedor").Text = "1";
+                    // No CEST typed: the screen saves the program's own, paired with the NCM.
                     Tela.Controle<TextBox>(fm, "CmNCM").Text = "22021000";
-                    Tela.Controle<TextBox>(fm, "CmCest").Text = "1708400";
                     Tela.Evento(fm, "CmGravar_Click");
                 }, "Incluído");
                 var produto = new Modelo.Cadastro.Produto { Codigo = codigo };
                 Assert.Equal("", ProdutoDAL.Ler(produto));
                 Assert.Equal("Bolo de teste", produto.Nome);
                 Assert.Equal(25.9m, produto.PrecoVenda1);
+                Assert.Equal("0000000", produto.CodCest);
                 fm.Close();
             }
             finally
             {
                 Tela.RemoveProduto(codigo);
+                CadastrosBancoTests.Executa("delete from CestNCM where Cest = '0000000' and NCM = @Codigo", "22021000");
             }
         }
 
