@@ -67,3 +67,7 @@ VALUES ('ORCAMENTO', 'ORCAMENTO', 'F', 'Orçamento', '', 'ORCAMENTO', 0, 'Orçam
 
 -- Products: the CEST the program writes for a product without one (Generico.Cest; FmProdutos pairs it with the NCM).
 INSERT INTO Cest (Codigo, Descricao) VALUES ('0000000', 'Sem CEST');
+
+-- Images: image 1 is "Sem Imagem", the fallback ImagemDAL.Excluir points logos at and refuses to delete (a blank 1x1 PNG).
+INSERT INTO Imagens (Origem, Nome, Descricao, Conteudo)
+VALUES ('LOGO', 'Sem Imagem', '', compress('iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg=='));
