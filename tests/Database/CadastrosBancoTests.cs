@@ -123,27 +123,40 @@ namespace Tests.Database
         {
             Executa("delete from Clifor where Codigo = @Codigo", "TST001");
             var servico = new CliForServico();
+            try
+            {
+                Assert.NotNull(servico.Incluir(NovoCliente("TST001")));
 
-            Assert.NotNull(servico.Incluir(NovoCliente("TST001")));
-
-            var lido = new CliForServico().Ler("TST001");
-            Assert.Equal("Cliente de Teste Ltda", lido.Nome);
-            Assert.Equal("11444777000161", lido.CNPJ);
-            Assert.Equal("J", lido.Pessoa);
-            Assert.Equal(1234.56m, lido.Renda);
-            Assert.Equal(new DateTime(1980, 5, 17), lido.DataNascimento);
-            Assert.Equal("Rua do Teste", lido.Secundario.Logradouro);
-            Assert.Equal(42, lido.Secundario.Numero);
+                var lido = new CliForServico().Ler("TST001");
+                Assert.Equal("Cliente de Teste Ltda", lido.Nome);
+                Assert.Equal("11444777000161", lido.CNPJ);
+                Assert.Equal("J", lido.Pessoa);
+                Assert.Equal(1234.56m, lido.Renda);
+                Assert.Equal(new DateTime(1980, 5, 17), lido.DataNascimento);
+                Assert.Equal("Rua do Teste", lido.Secundario.Logradouro);
+                Assert.Equal(42, lido.Secundario.Numero);
+            }
+            finally
+            {
+                Executa("delete from Clifor where Codigo = @Codigo", "TST001");
+            }
         }
 
         [Fact]
         public void Clifor_CodigoRepetidoRecusado()
         {
             Executa("delete from Clifor where Codigo = @Codigo", "TST002");
-            Assert.Equal("", CliforDAL.Incluir(NovoCliente("TST002")));
+            try
+            {
+                Assert.Equal("", CliforDAL.Incluir(NovoCliente("TST002")));
 
-            var ex = Assert.Throws<Exception>(() => CliforDAL.Incluir(NovoCliente("TST002")));
-            Assert.Contains("Já existe clifor", ex.Message);
+                var ex = Assert.Throws<Exception>(() => CliforDAL.Incluir(NovoCliente("TST002")));
+                Assert.Contains("Já existe clifor", ex.Message);
+            }
+            finally
+            {
+                Executa("delete from Clifor where Codigo = @Codigo", "TST002");
+            }
         }
 
         [Fact]
@@ -167,15 +180,22 @@ namespace Tests.Database
             novo.Secundario.CodigoSecundario = "TSTP01";
             novo.Secundario.Nome = "Produto de Teste";
 
-            Assert.NotNull(new ProdutoServico().Incluir(novo));
+            try
+            {
+                Assert.NotNull(new ProdutoServico().Incluir(novo));
 
-            var lido = new ProdutoServico().Ler("TSTP01");
-            Assert.Equal("Produto de Teste", lido.Nome);
-            Assert.Equal(19.9m, lido.PrecoVenda1);
-            Assert.Equal(0.25m, lido.Peso);
-            Assert.Equal("UNID", lido.Unidade);
-            // one stock row per branch, written by position (insert ... select from Filiais)
-            Assert.Equal("01", Assert.Single(lido.ProdutosFiliais).CodFilial);
+                var lido = new ProdutoServico().Ler("TSTP01");
+                Assert.Equal("Produto de Teste", lido.Nome);
+                Assert.Equal(19.9m, lido.PrecoVenda1);
+                Assert.Equal(0.25m, lido.Peso);
+                Assert.Equal("UNID", lido.Unidade);
+                // one stock row per branch, written by position (insert ... select from Filiais)
+                Assert.Equal("01", Assert.Single(lido.ProdutosFiliais).CodFilial);
+            }
+            finally
+            {
+                Tests.Telas.Tela.RemoveProduto("TSTP01");
+            }
         }
 
         [Fact]

@@ -34,13 +34,20 @@ namespace Tests.Database
 
             long id = SpfReg0600DAL.Incluir(reg);
             long outro = SpfReg0600DAL.Incluir(reg);
-
-            Assert.Equal(id + 1, outro);
-            var lido = SpfReg0600DAL.Ler(id);
-            Assert.Equal(id, lido.ID);
-            Assert.Equal(7, lido.ID_PAI);
-            Assert.Equal("CC1", lido.COD_CCUS.Trim());
-            Assert.Equal(new DateTime(2024, 2, 29), lido.DT_ALT);
+            try
+            {
+                Assert.Equal(id + 1, outro);
+                var lido = SpfReg0600DAL.Ler(id);
+                Assert.Equal(id, lido.ID);
+                Assert.Equal(7, lido.ID_PAI);
+                Assert.Equal("CC1", lido.COD_CCUS.Trim());
+                Assert.Equal(new DateTime(2024, 2, 29), lido.DT_ALT);
+            }
+            finally
+            {
+                SpfReg0600DAL.Excluir(id);
+                SpfReg0600DAL.Excluir(outro);
+            }
         }
 
         [Fact]
@@ -49,9 +56,15 @@ namespace Tests.Database
             var imagem = new Imagem { Origem = "LOGO", Nome = "logo", Descricao = "Logomarca", Conteudo = "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg==" };
 
             Assert.Equal("", ImagemDAL.Incluir(imagem));
-
-            Assert.True(imagem.Id > 0);
-            Assert.Equal(imagem.Conteudo, ImagemDAL.Ler(imagem.Id).Conteudo);
+            try
+            {
+                Assert.True(imagem.Id > 0);
+                Assert.Equal(imagem.Conteudo, ImagemDAL.Ler(imagem.Id).Conteudo);
+            }
+            finally
+            {
+                ImagemDAL.Excluir(imagem.Id);
+            }
         }
 
         [Fact]
@@ -62,8 +75,15 @@ namespace Tests.Database
             CadastrosBancoTests.Executa("insert into Produtos (Codigo, Nome) values (@Codigo, 'Produto de terceiro')", "TSTT01");
             CadastrosBancoTests.Executa("insert into ProdutosTerceiros (CodProduto, CodTerceiro, CodProdutoTerceiro) values (@Codigo, '1', 'FORN-77')", "TSTT01");
 
-            Assert.Equal("TSTT01", ProdutoDAL.LerPorCodTerceiro("FORN-77", "1"));
-            Assert.Equal("", ProdutoDAL.LerPorCodTerceiro("FORN-77", "2"));
+            try
+            {
+                Assert.Equal("TSTT01", ProdutoDAL.LerPorCodTerceiro("FORN-77", "1"));
+                Assert.Equal("", ProdutoDAL.LerPorCodTerceiro("FORN-77", "2"));
+            }
+            finally
+            {
+                Tests.Telas.Tela.RemoveProduto("TSTT01");
+            }
         }
 
         [Fact]
@@ -78,17 +98,23 @@ namespace Tests.Database
                     " FatorCorrecao, Entradas, Saidas, QLiberada, QQuarentena, QBloqueada, Saldo) " +
                     "values (@Codigo, '" + lote + "', '', '1', 'S', '', getdate(), dateadd(day, " + dias + ", getdate()), 1, 1, 0, 1, 0, 0, 1)", "TSTL01");
 
-            var vencidos = ProdutoLoteDAL.GetTableVencidos().Where(x => x.CodProduto == "TSTL01").ToList();
+            try
+            {
+                var vencidos = ProdutoLoteDAL.GetTableVencidos().Where(x => x.CodProduto == "TSTL01").ToList();
 
-            Assert.Equal("L5", Assert.Single(vencidos).CodLote);
-            Assert.Equal(hoje.AddDays(5), vencidos[0].DataValidade.Date);
+                Assert.Equal("L5", Assert.Single(vencidos).CodLote);
+                Assert.Equal(hoje.AddDays(5), vencidos[0].DataValidade.Date);
+            }
+            finally
+            {
+                CadastrosBancoTests.Executa("delete from ProdutosLotes where Produto = @Codigo; delete from Produtos where Codigo = @Codigo", "TSTL01");
+            }
         }
 
         /// <summary>An open receivable of TST003, due days ago, as the fixture of the credit tests.</summary>
         static void ContaEmAberto(int diasAtraso)
         {
-            CadastrosBancoTests.Executa("delete from Clifor where Codigo = @Codigo", "TST003");
-            CadastrosBancoTests.Executa("delete from Contas where Clifor = @Codigo", "TST003");
+            RemoveContaEmAberto();
             Assert.Equal("", CliforDAL.Incluir(CadastrosBancoTests.NovoCliente("TST003")));
             CadastrosBancoTests.Executa("insert into Especies (Codigo, Nome) select 'BOL', 'Boleto' where not exists (select 1 from Especies where Codigo = 'BOL')", "");
             CadastrosBancoTests.Executa(
@@ -96,30 +122,45 @@ namespace Tests.Database
                 "values (900001, @Codigo, 'R', 'A', 'A', '', 150.75, dateadd(day, -40, getdate()), dateadd(day, -" + diasAtraso + ", getdate()), 'BOL', '01', '01', '', '', 0)", "TST003");
         }
 
+        static void RemoveContaEmAberto() =>
+            CadastrosBancoTests.Executa("delete from Contas where Clifor = @Codigo; delete from Clifor where Codigo = @Codigo", "TST003");
+
         [Fact]
         public void AnaliseCredito_AtrasoEmDiasDoVencimentoAberto()
         {
             ContaEmAberto(12);
             var clifor = new CliFor { Codigo = "TST003" };
+            try
+            {
+                Assert.Equal("", CliforDAL.AnaliseCredito(clifor));
 
-            Assert.Equal("", CliforDAL.AnaliseCredito(clifor));
-
-            Assert.Equal(12, clifor.Atraso);
-            Assert.Equal(150.75m, clifor.Debito);
-            Assert.Equal(150.75m, clifor.DebitoAtraso);
+                Assert.Equal(12, clifor.Atraso);
+                Assert.Equal(150.75m, clifor.Debito);
+                Assert.Equal(150.75m, clifor.DebitoAtraso);
+            }
+            finally
+            {
+                RemoveContaEmAberto();
+            }
         }
 
         [Fact]
         public void FichaFinanceira_DatasComoDiaMesAno()
         {
             ContaEmAberto(3);
+            try
+            {
+                var linha = Assert.Single(CliforDAL.GetFicha("TST003").Tables[0].Rows.Cast<System.Data.DataRow>());
 
-            var linha = Assert.Single(CliforDAL.GetFicha("TST003").Tables[0].Rows.Cast<System.Data.DataRow>());
-
-            Assert.Equal(hoje.AddDays(-3).ToString("dd/MM/yyyy"), linha["DataVenc"].ToString().Trim());
-            Assert.Equal("", linha["DataPag"].ToString().Trim());
-            Assert.Equal(3, Convert.ToInt32(linha["Atraso"]));
-            Assert.Equal("Rec", linha["RP"]);
+                Assert.Equal(hoje.AddDays(-3).ToString("dd/MM/yyyy"), linha["DataVenc"].ToString().Trim());
+                Assert.Equal("", linha["DataPag"].ToString().Trim());
+                Assert.Equal(3, Convert.ToInt32(linha["Atraso"]));
+                Assert.Equal("Rec", linha["RP"]);
+            }
+            finally
+            {
+                RemoveContaEmAberto();
+            }
         }
 
         [Fact]
@@ -129,10 +170,17 @@ namespace Tests.Database
             CadastrosBancoTests.Executa("delete from tblGrupo where Nome = @Codigo", "Grupo de teste");
             CadastrosBancoTests.Executa("insert into tblGrupo (IdGrupo, Nome, Observacao) values (77, @Codigo, null)", "Grupo de teste");
 
-            var grupo = new BancoDados().CargaGrupo().Single(x => x.IdGrupo == 77);
+            try
+            {
+                var grupo = new BancoDados().CargaGrupo().Single(x => x.IdGrupo == 77);
 
-            Assert.Equal("Grupo de teste", grupo.Nome);
-            Assert.Equal("", grupo.Observacao);
+                Assert.Equal("Grupo de teste", grupo.Nome);
+                Assert.Equal("", grupo.Observacao);
+            }
+            finally
+            {
+                CadastrosBancoTests.Executa("delete from tblGrupo where Nome = @Codigo", "Grupo de teste");
+            }
         }
     }
 }

@@ -28,6 +28,7 @@ public class SpedFiscalRegistroTests
 
         long id = SpfRegK200DAL.Incluir(new SpfRegK200(doArquivo, 1, 77, 5));
         SpfRegK200 lido = SpfRegK200DAL.Ler(id);
+        SpfRegK200DAL.Excluir(id);
 
         Assert.Equal(5, lido.LINHA);
         var relido = new RegistroK200

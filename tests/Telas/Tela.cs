@@ -74,7 +74,8 @@ namespace Tests.Telas
 
         internal static void RemoveProduto(string codigo) =>
             CadastrosBancoTests.Executa("delete from Produtos where Codigo = @Codigo; delete from ProdutosFiliais where Produto = @Codigo; " +
-                "delete from ProdutosCodigos where Codigo = @Codigo; delete from ProdutosTerceiros where CodProduto = @Codigo", codigo);
+                "delete from ProdutosCodigos where Codigo = @Codigo; delete from ProdutosTerceiros where CodProduto = @Codigo; " +
+                "delete from ProdutosCCustos where Produto = @Codigo", codigo);
 
         /// <summary>The stock notes that moved the product, and its cost-centre balances.</summary>
         internal static void RemoveMovimentos(string codigo) =>

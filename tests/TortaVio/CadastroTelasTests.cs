@@ -56,20 +56,27 @@ namespace Tests.TortaVio
         public void FmClifor_MostraOClienteSeuEnderecoESuaAnotacao()
         {
             ClienteComAnotacao("TSTL01");
-            using (FmClifor fm = new FmClifor())
+            try
             {
-                fm.Show();
-                Application.DoEvents();
-                InformaId(fm, "TbId", "TSTL01", "TbNome");
+                using (FmClifor fm = new FmClifor())
+                {
+                    fm.Show();
+                    Application.DoEvents();
+                    InformaId(fm, "TbId", "TSTL01", "TbNome");
 
-                Assert.Equal("Cliente de Teste Ltda", Controle<TextBox>(fm, "TbNome").Text);
-                ListViewItem endereco = Assert.Single(Controle<ListView>(fm, "CmSecundarios").Items.Cast<ListViewItem>());
-                Assert.Equal("Deposito", endereco.SubItems[1].Text);
-                Assert.StartsWith("Rua da Entrega 7", endereco.SubItems[5].Text);
-                ListViewItem anotacao = Assert.Single(Controle<ListView>(fm, "CmAnotacoes").Items.Cast<ListViewItem>());
-                Assert.Equal("02/03/2026", anotacao.SubItems[1].Text);
-                Assert.Equal("Ligar na segunda", anotacao.SubItems[2].Text);
-                fm.Close();
+                    Assert.Equal("Cliente de Teste Ltda", Controle<TextBox>(fm, "TbNome").Text);
+                    ListViewItem endereco = Assert.Single(Controle<ListView>(fm, "CmSecundarios").Items.Cast<ListViewItem>());
+                    Assert.Equal("Deposito", endereco.SubItems[1].Text);
+                    Assert.StartsWith("Rua da Entrega 7", endereco.SubItems[5].Text);
+                    ListViewItem anotacao = Assert.Single(Controle<ListView>(fm, "CmAnotacoes").Items.Cast<ListViewItem>());
+                    Assert.Equal("02/03/2026", anotacao.SubItems[1].Text);
+                    Assert.Equal("Ligar na segunda", anotacao.SubItems[2].Text);
+                    fm.Close();
+                }
+            }
+            finally
+            {
+                RemoveCliente("TSTL01");
             }
         }
 
@@ -77,19 +84,26 @@ namespace Tests.TortaVio
         public void FmCliforCredito_MostraAsAnotacoesNaGradeEditavel()
         {
             ClienteComAnotacao("TSTL02");
-            using (FmCliforCredito fm = new FmCliforCredito())
+            try
             {
-                fm.Show();
-                Application.DoEvents();
-                InformaId(fm, "CmId", "TSTL02", "CmNome");
+                using (FmCliforCredito fm = new FmCliforCredito())
+                {
+                    fm.Show();
+                    Application.DoEvents();
+                    InformaId(fm, "CmId", "TSTL02", "CmNome");
 
-                Assert.Equal("Cliente de Teste Ltda", Controle<TextBox>(fm, "CmNome").Text);
-                DataGridView anotacoes = Controle<DataGridView>(fm, "CmAnotacoes");
-                // the saved note, then the grid's row for a new one
-                Assert.Equal(2, anotacoes.Rows.Count);
-                Assert.Equal("02/03/2026", anotacoes.Rows[0].Cells["Data"].Value);
-                Assert.Equal("Ligar na segunda", anotacoes.Rows[0].Cells["Observacao"].Value);
-                fm.Close();
+                    Assert.Equal("Cliente de Teste Ltda", Controle<TextBox>(fm, "CmNome").Text);
+                    DataGridView anotacoes = Controle<DataGridView>(fm, "CmAnotacoes");
+                    // the saved note, then the grid's row for a new one
+                    Assert.Equal(2, anotacoes.Rows.Count);
+                    Assert.Equal("02/03/2026", anotacoes.Rows[0].Cells["Data"].Value);
+                    Assert.Equal("Ligar na segunda", anotacoes.Rows[0].Cells["Observacao"].Value);
+                    fm.Close();
+                }
+            }
+            finally
+            {
+                RemoveCliente("TSTL02");
             }
         }
 
@@ -118,7 +132,8 @@ namespace Tests.TortaVio
         private static void RemoveCliente(string codigo) =>
             CadastrosBancoTests.Executa("delete from CliforContatos where Clifor = @Codigo; delete from CliforContatosTipos where Codigo = 'TSTC'; " +
                 "delete from CliforImagens where Clifor = @Codigo; delete from CliforAnotacoes where Clifor = @Codigo; " +
-                "delete from Variantes where Clifor = @Codigo; delete from Clifor where Codigo = @Codigo", codigo);
+                "delete from Variantes where Clifor = @Codigo; delete from Clifor where Codigo = @Codigo; " +
+                "delete from VariantesTipos where Codigo = 'TSTL'; delete from CEP where CEP = '01001099'", codigo);
 
         /// <summary>Works the modal dialog of type T once the screen opens it, then closes it.</summary>
         private static void Dialogo<T>(Action<T> passo) where T : Form
@@ -340,6 +355,7 @@ namespace Tests.TortaVio
             finally
             {
                 CadastrosBancoTests.Executa("delete from RegrasQualidade where Codigo = @Codigo", codigo);
+                Tela.RemoveProduto(codigo);
             }
         }
     }

@@ -12,7 +12,7 @@ namespace Tests.TortaVio
     /// code, against the database stand-in (a payment condition of its own).
     /// </summary>
     [Collection("Banco")]
-    public class FmMVFinanceiroTests
+    public class FmMVFinanceiroTests : IDisposable
     {
         private const string Cpg = "TSTFIN1";
 
@@ -25,6 +25,9 @@ namespace Tests.TortaVio
                 "insert into CPG (Codigo, Nome, Tipo, PercNegociacao, PercEntrada, NumPrestacoes, DiaVencimento, TaxaCredito, XComissao, Status, ValorMinimo) " +
                 "values (@Codigo, 'A vista', 'E', '0', '0', '1', '1', '0', 1, 'A', '0')", Cpg);
         }
+
+        public void Dispose() =>
+            CadastrosBancoTests.Executa("delete from CPGParcelas where Codigo = @Codigo; delete from CPG where Codigo = @Codigo", Cpg);
 
         [Fact]
         public void Parcelas_CalculadasEditadasEConferidasPeloValorDaNota()
