@@ -3,7 +3,7 @@
 -- ConsumoInd, Producao, VendaUso and CompraRev, CCT 000001 with CSTRT 000) and the first row of each
 -- list a job needs.
 INSERT INTO VariantesTipos (Codigo, Nome) VALUES ('C', 'Geral');
-INSERT INTO CliforContatosTipos (Codigo, Nome, FlagPrincipal) VALUES ('01', 'Geral', 'S');
+INSERT INTO CliforContatosTipos (Codigo, Nome, FlagPrincipal) VALUES ('1', 'Geral', 'S');
 INSERT INTO CCustos (Codigo, Nome, NomeReduzido, Status, Armazenador, Filial, Tipo, Limite)
 VALUES ('101', 'Principal', 'Principal', 'A', 'S', '01', '', 0);
 INSERT INTO Vendedores (Codigo, Nome, NomeReduzido, CNPJ, InscEstadual, TipoDoc, Doc, Endereco, Bairro, Cidade, CEP, Estado,
@@ -64,3 +64,10 @@ VALUES ('ORCAMENTO', 'Orçamento', 'ORCAMENTO', 'F', '',
 INSERT INTO Modelos (Codigo, Origem, Tipo, Nome, Descricao, Layout, LogoMarca, Titulo, PrimeiroTexto, SegundoTexto, TerceiroTexto)
 VALUES ('ORCAMENTO', 'ORCAMENTO', 'F', 'Orçamento', '', 'ORCAMENTO', 0, 'Orçamento', '', '', ''),
     ('ORDEM', 'ORDEM', 'F', 'Ordem de serviço', '', 'ORDEM', 0, 'Ordem de serviço', '', '', '');
+
+-- Products: the CEST the program writes for a product without one (Generico.Cest; FmProdutos pairs it with the NCM).
+INSERT INTO Cest (Codigo, Descricao) VALUES ('0000000', 'Sem CEST');
+
+-- Images: image 1 is "Sem Imagem", the fallback ImagemDAL.Excluir points logos at and refuses to delete (a blank 1x1 PNG).
+INSERT INTO Imagens (Origem, Nome, Descricao, Conteudo)
+VALUES ('LOGO', 'Sem Imagem', '', compress('iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg=='));
