@@ -1,5 +1,5 @@
 -- Seed for the screens' jobs: the codes the program presets (address type C, Generico: cost centre
--- 101, seller 0000, carteira 000, espécie 01, position ND, delivery BALCAO, tax rule LF11, operations
+-- 101, client and supplier 0000, seller 0000, carteira 000, espécie 01, position ND, delivery BALCAO, tax rule LF11, operations
 -- ConsumoInd, Producao, VendaUso and CompraRev, CCT 000001 with CSTRT 000) and the first row of each
 -- list a job needs.
 INSERT INTO VariantesTipos (Codigo, Nome) VALUES ('C', 'Geral');
@@ -11,6 +11,14 @@ INSERT INTO Vendedores (Codigo, Nome, NomeReduzido, CNPJ, InscEstadual, TipoDoc,
 VALUES ('0000', 'Sem vendedor', 'Sem vendedor', '', 'ISENTO', '', '', '', '', 'Sao Paulo', '', 'SP', 'BRASIL', '01', 'F', 'A',
     '01', '01', 'V', '', '', '', 1);
 INSERT INTO Carteiras (Codigo, Nome, Status) VALUES ('000', 'Carteira', 'A');
+INSERT INTO Clifor (Codigo, Nome, NomeReduzido, CNPJ, InscEstadual, Estado, Pais, Cidade, Status, Pessoa, Territorio,
+    GrupoImpostos, GrupoPrecos, CatCredito, Vendedor, Carteira, Centralizadora, Perfil, TipoContribuinte, Essencia, Sexo,
+    EnderecoNumero, Renda, Compras, DiasAtraso, UltimaCompra, MorAtraso, Data, DataInclusao, DataNascimento, XComissao,
+    XCusto, HabilitacaoSituacao, HabilitacaoData, Qualidade, DescIncondicional, PercRedBaseISS, PercRedBasePIS,
+    PercRedBaseCOFINS, PercRedBaseCSLL, PercRedBasePCC, Endereco, Bairro, CEP, CodigoMunicipio, Telefone)
+VALUES ('0000', 'Consumidor', 'Consumidor', '', 'ISENTO', 'SP', 'BRASIL', 'Sao Paulo', 'A', 'F', '01', '01', '01', '01',
+    '0000', '000', '0000', '1', '3', 'A', 'M', 0, 0, 0, 0, '1900-01-01', 0, '2020-01-01', '2020-01-01', '1900-01-01', 0, 1,
+    'S', '1900-01-01', 0, 0, 0, 0, 0, 0, 0, '', '', '', '3550308', '');
 INSERT INTO Especies (Codigo, Nome, MeioPagamento, MeioDestino, EndTEF, PermitePrazo, FlagCaixa, FlagPDV, FlagPagamento,
     FlagRecebimento)
 VALUES ('01', 'Dinheiro', '01', '01', '', 'S', 'S', 'S', 'S', 'S');

@@ -40,7 +40,6 @@ namespace Tests.Telas
                     Tela.Evento(fm, "CmCodigo_Leave");
                     Tela.Controle<TextBox>(fm, "CmNome").Text = "Bolo de teste";
                     Tela.Controle<TextBox>(fm, "CmPrecoVenda1").Text = "25,90";
-                    Tela.Controle<TextBox>(fm, "CmFornecedor").Text = "1";
                     // No CEST typed: the screen saves the program's own, paired with the NCM.
                     Tela.Controle<TextBox>(fm, "CmNCM").Text = "22021000";
                     Tela.Evento(fm, "CmGravar_Click");
