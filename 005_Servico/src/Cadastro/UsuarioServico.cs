@@ -206,6 +206,7 @@ namespace Servico.Cadastro
             FilialServico entFilial = new FilialServico(ProgramaExecucao);
             Comum.ListaFiliaisCNPJ = entFilial.ListarCNPJsFiliais();
             Comum.ListaCodigoCNPJNomeFiliais = entFilial.ListarCodigoNomeCNPJsFiliais();
+            Comum.FilialCNPJ = Comum.ListaCodigoCNPJNomeFiliais.FirstOrDefault(x => x.Codigo == Comum.CodFilial)?.CNPJ;
 
             return usuario;
         }

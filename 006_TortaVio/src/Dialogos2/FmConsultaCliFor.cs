@@ -27,7 +27,7 @@ namespace TortaVio.Cadastro
             try
             {
                 string documento = new string(Array.FindAll(TbDocumento.Text.ToCharArray(), char.IsDigit));
-                RespCadastro resp = await new NfeClient("").ConsultarCad(Comum.ListaCodigoCNPJNomeFiliais?.FirstOrDefault(f => f.Codigo == Comum.CodFilial)?.CNPJ ?? "", TbUF.Text, documento, documento.Length == 11 ? "CPF" : "CNPJ");
+                RespCadastro resp = await new NfeClient("").ConsultarCad(Comum.FilialCNPJ ?? "", TbUF.Text, documento, documento.Length == 11 ? "CPF" : "CNPJ");
                 if (resp?.retornoCad == null || !string.IsNullOrEmpty(resp.retornoDfe?.Erro))
                 {
                     MessageBox.Show(Name + " - Cadastro não localizado.\n" + (resp?.retornoDfe?.Erro ?? resp?.retornoDfe?.XMotivo ?? ""), "Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);

@@ -22,7 +22,7 @@ namespace TortaVio.Comercial
         {
             try
             {
-                RespGtin resp = await new GtinClient("").ConsultarGtin(Comum.ListaCodigoCNPJNomeFiliais?.FirstOrDefault(f => f.Codigo == Comum.CodFilial)?.CNPJ ?? "", TbGtin.Text);
+                RespGtin resp = await new GtinClient("").ConsultarGtin(Comum.FilialCNPJ ?? "", TbGtin.Text);
                 if (resp?.retornoGtin == null || !string.IsNullOrEmpty(resp.retornoDfe?.Erro))
                 {
                     MessageBox.Show(Name + " - GTIN não localizado.\n" + (resp?.retornoDfe?.Erro ?? resp?.retornoDfe?.XMotivo ?? ""), "Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);

@@ -27,7 +27,7 @@ namespace TortaVio.Ferramentas
             LbGtin.Text = "GTIN " + gtin;
             try
             {
-                RespGtin resp = await new GtinClient("").ConsultarGtin(Comum.ListaCodigoCNPJNomeFiliais?.FirstOrDefault(f => f.Codigo == Comum.CodFilial)?.CNPJ ?? "", gtin);
+                RespGtin resp = await new GtinClient("").ConsultarGtin(Comum.FilialCNPJ ?? "", gtin);
                 if (resp?.retornoGtin == null || !string.IsNullOrEmpty(resp.retornoDfe?.Erro))
                 {
                     LbGtin.Text += " - não localizado. " + (resp?.retornoDfe?.Erro ?? resp?.retornoDfe?.XMotivo ?? "");
