@@ -608,8 +608,9 @@ namespace Persistencia.Producao
 
             try
             {
-                // The time of day is removed from both dates here as well, and Valor is truncated
-                // to two decimals. Unlike Incluir, Valor is not recomputed from the items.
+                // The time of day is removed from both dates here as well. Unlike Incluir, Valor is
+                // not recomputed from the items; the discount is taken off it, floored at zero, as
+                // Incluir does, and the result truncated to two decimals.
                 orcamento.DataOrcamento= DateTime.Parse(orcamento.DataOrcamento.ToShortDateString());
                 orcamento.DataValidade= DateTime.Parse(orcamento.DataValidade.ToShortDateString());
                 orcamento.Valor -= orcamento.Desconto;

@@ -680,8 +680,9 @@ namespace TortaVio.Cadastro
 
                 // Every iteration loads its thumbnail into the same picture box, so the last image
                 // listed is the one that stays visible.
-                UtilTortaVio.CarregaImagemPictureBox(CmImagem, imagem.RenderizaMiniatura(200, 150), null, PictureBoxSizeMode.StretchImage);
-                CmImagens.Rows[i].Cells["ImagemImagem"].Value = imagem.RenderizaMiniatura(200, 150);
+                var miniatura = imagem.RenderizaMiniatura(200, 150);
+                UtilTortaVio.CarregaImagemPictureBox(CmImagem, miniatura, null, PictureBoxSizeMode.StretchImage);
+                CmImagens.Rows[i].Cells["ImagemImagem"].Value = miniatura;
 
 
             }

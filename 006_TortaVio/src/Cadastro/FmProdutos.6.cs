@@ -439,15 +439,16 @@ namespace TortaVio.Cadastro
                 var img = new Imagem();
                 img.Id = int.Parse(produto.Imagens[i].Imagem.Id.ToString());
                 string erro = ImagemDAL.Ler(img);
+                var miniatura = img.RenderizaMiniatura(200, 150);
 
                 // Only images flagged principal are marked "Sim" and drawn in the preview as a
                 // 200x150 thumbnail; with several flagged, the last one drawn stays visible.
                 if (produto.Imagens[i].FlagPrincipal)
                 {
                     CmImagens.Rows[i].Cells["ImagemTipo"].Value = "Sim";
-                    TortaVio._Util.UtilTortaVio.CarregaImagemPictureBox(CmImagem, img.RenderizaMiniatura(200, 150), null, PictureBoxSizeMode.StretchImage);
+                    TortaVio._Util.UtilTortaVio.CarregaImagemPictureBox(CmImagem, miniatura, null, PictureBoxSizeMode.StretchImage);
                 }                
-                CmImagens.Rows[i].Cells["ImagemImagem"].Value = produto.Imagens[i].Imagem.RenderizaMiniatura(200, 150);
+                CmImagens.Rows[i].Cells["ImagemImagem"].Value = miniatura;
             }
         }
 

@@ -57,10 +57,7 @@ namespace TortaVio.Comercial
                 pedido.Agente.Vendedor.Codigo = CmCompradores.SelectedValue.ToString();
                 pedido.Natureza.Id = CmNaturezas.SelectedValue.ToString();
                 pedido.CodCCusto = CmCCustos.SelectedValue?.ToString() ?? "";
-                pedido.Liberacao = Generico.Liberacao;
                 pedido.Origem = Persistencia.Configuracao.OrigemDAL.GetCombo().Tables[0].Rows[0]["Codigo"].ToString();
-                pedido.FlagEnviadoPDV = "N";
-                pedido.Presencial = "1";
                 pedido.TipoPedido = "N";
                 pedido.Variante = "";
                 pedido.Transportadora.Codigo = CmTransportadora.Text.Trim();
