@@ -3137,8 +3137,8 @@ CREATE TABLE ProdutosLotes (
     LB VARCHAR(MAX) NULL,
     BL VARCHAR(MAX) NULL,
     BQ VARCHAR(MAX) NULL,
-    Saldo DECIMAL(18,4) NULL,
-    Disponivel DECIMAL(18,4) NULL,
+    Saldo AS (Entradas - Saidas),
+    Disponivel AS (IIF(QLiberada > Saidas, QLiberada - Saidas, 0)),
     Produtos VARCHAR(MAX) NULL
 );
 

@@ -272,6 +272,10 @@ FIXOS = dict((tuple(x.split('.')), tipo) for lista, tipo in ((TEXTO, 'VARCHAR(MA
 # (CaixaLancamentos' Usuario and Numero in CaixaLancamentoDAL, Impostos' DestacaNF) or a word of a comment
 # there (REGISTRO): left out
 FORA = {('especies', 'usuario'), ('especies', 'numero'), ('especies', 'registro'), ('regrasimpostos', 'destacanf')}
+# computed columns: the data layer reads a lot's balance as Entradas - Saidas and what is available as
+# QLiberada - Saidas, not below 0, and writes neither
+CALCULADAS = {('produtoslotes', 'saldo'): '(Entradas - Saidas)',
+              ('produtoslotes', 'disponivel'): '(IIF(QLiberada > Saidas, QLiberada - Saidas, 0))'}
 
 def tipo_de(tab, col):
     if (tab, col.lower()) in FIXOS:
@@ -315,6 +319,8 @@ for k, (tn, cols) in sorted(tabelas.items()):
         if idcol and c.lower() == idcol.lower():
             t = tipo_de(k, c)
             linhas.append('    %s %s IDENTITY(1,1) PRIMARY KEY' % (c, 'BIGINT' if t == 'BIGINT' else 'INT'))
+        elif (k, c.lower()) in CALCULADAS:
+            linhas.append('    %s AS %s' % (c, CALCULADAS[(k, c.lower())]))
         else:
             linhas.append('    %s %s NULL' % (c, tipo_de(k, c)))
     print('CREATE TABLE %s (\n%s\n);\n' % (tn, ',\n'.join(linhas)))

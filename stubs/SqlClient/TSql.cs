@@ -3,7 +3,7 @@
 // [name], N'..', table hints, TOP n, CONVERT/CAST types, SCOPE_IDENTITY(), OUTPUT INSERTED,
 // the date-part words of DATEADD/DATEDIFF/DATEPART, isnull, IIF, LIKE (case-insensitive as SQL Server's
 // default collation, as are the text columns: citext), COUNT (int, as SQL Server) and the T-SQL DDL
-// types; @name parameters become $n.
+// types and computed columns; @name parameters become $n.
 // What PostgreSQL can define itself (+ on text, getdate, len, charindex...) is in Preparo.cs.
 using System;
 using System.Collections.Generic;
@@ -706,6 +706,15 @@ namespace Microsoft.Data.SqlClient
                 return d.Where(x => !x.E("CLUSTERED") && !x.E("NONCLUSTERED")).ToList();
             var r = new List<Token> { d[0] };
             nomes.Add(d[0].Texto);
+            // computed column name AS (expr): a stored generated column, typed numeric (PostgreSQL
+            // wants a type; the schema's computed columns are quantities)
+            if (d.Count > 2 && d[1].E("AS"))
+            {
+                r.AddRange(new[] { N("numeric"), N("GENERATED"), N("ALWAYS") });
+                r.AddRange(d.Skip(1));
+                r.Add(N("STORED"));
+                return r;
+            }
             int i = 1;
             var tipo = new List<Token>();
             if (i < d.Count) { tipo.Add(d[i]); i++; }

@@ -95,8 +95,8 @@ namespace Tests.Database
             foreach (var (lote, dias) in new[] { ("L5", 5), ("L30", 30) })
                 CadastrosBancoTests.Executa(
                     "insert into ProdutosLotes (Produto, Lote, Descricao, OrdemUso, VaiParaNFe, LoteFabricante, DataFabricacao, DataValidade, " +
-                    " FatorCorrecao, Entradas, Saidas, QLiberada, QQuarentena, QBloqueada, Saldo) " +
-                    "values (@Codigo, '" + lote + "', '', '1', 'S', '', getdate(), dateadd(day, " + dias + ", getdate()), 1, 1, 0, 1, 0, 0, 1)", "TSTL01");
+                    " FatorCorrecao, Entradas, Saidas, QLiberada, QQuarentena, QBloqueada) " +
+                    "values (@Codigo, '" + lote + "', '', '1', 'S', '', getdate(), dateadd(day, " + dias + ", getdate()), 1, 1, 0, 1, 0, 0)", "TSTL01");
 
             try
             {

@@ -40,6 +40,12 @@ namespace TortaVio.Movimentacao
             try
             {
                 MVXMLServico servico = new MVXMLServico();
+                var preValidacao = MVXMLDAL.PreValidaNfe(nota);
+                if (preValidacao.Count > 0)
+                {
+                    CmResultado.Text = string.Join(Environment.NewLine, preValidacao);
+                    return;
+                }
                 string arqIni = servico.GeraIni(nota);
                 if (arqIni == null)
                 {

@@ -319,6 +319,7 @@ namespace TortaVio.Movimentacao
                     o.Secundario.Cidade;
 
                 this.nota.Agente = new Agente(o);
+                this.nota.EnderecoEntrega = this.nota.Agente.EnderecoEntrega;
                 // The supplier's default buyer is filled in only when no order id is given ("0"),
                 // so it does not override a buyer that comes from an order.
                 if (this.CmPedido.Text.Equals(0.ToString()))

@@ -210,7 +210,7 @@ namespace TortaVio.Movimentacao
                             f.ShowDialog();
                             if (!Comum.Prosseguir)
                             {
-                                i = 0; continue;
+                                i = -1; continue;
                             }
                         }
                         i = 2;
@@ -232,7 +232,7 @@ namespace TortaVio.Movimentacao
                                 MostrarFinanceiro(nota);
                                 if (!Comum.Prosseguir)
                                 {
-                                    i = 0; continue;
+                                    i = -1; continue;
                                 }
                             }
                         }
@@ -254,9 +254,8 @@ namespace TortaVio.Movimentacao
                     if (resulado != "")
                     {
                         MessageBox.Show(Name + " - Erro detectado na montagem.\n" + resulado, "Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                        // There is no continue here, so the body ends and i++ makes it 2. The next
-                        // pass reopens the instalments step and then closing.
-                        i = 1;
+                        // The body ends here and i++ makes it 0: the next pass reopens the items.
+                        i = -1;
                     }
                     else
                     {

@@ -202,6 +202,7 @@ private async void Confirmar()
                     // The agent is rebuilt from the full customer record, replacing the code-only
                     // agent assigned above.
                     nota.Agente = new Agente(cliente);
+                    nota.EnderecoEntrega = nota.Agente.EnderecoEntrega;
                     NaturezaDAL.Ler(nota.Natureza);
                     OperacaoDAL.Ler(nota.Operacao);
                     VendedorDAL.Ler(nota.Vendedor);
