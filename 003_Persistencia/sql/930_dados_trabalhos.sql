@@ -79,3 +79,7 @@ INSERT INTO Cest (Codigo, Descricao) VALUES ('0000000', 'Sem CEST');
 -- Images: image 1 is "Sem Imagem", the fallback ImagemDAL.Excluir points logos at and refuses to delete (a blank 1x1 PNG).
 INSERT INTO Imagens (Origem, Nome, Descricao, Conteudo)
 VALUES ('LOGO', 'Sem Imagem', '', compress('iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg=='));
+
+-- Routes: route Z, the one the program presets for an address without a route (the Rota model's default; the
+-- order services set it for a client without one), so notes keep their client's address with it.
+INSERT INTO Rotas (Codigo, Nome, CEPInicial, CEPFinal, Observacao, VRFrete) VALUES ('Z', 'Sem rota', '', '', '', 0);
