@@ -163,7 +163,7 @@ public class ApisWebTests : IDisposable
         Assert.Equal("GTIN 7891000100029 inválido.", gtin.retornoDfe.Erro);
     }
 
-    /// <summary>A sale of the branch to a registered taxpayer, one item with ICMS, as the outgoing note screens fill it.</summary>
+    /// <summary>A sale of the branch to a registered taxpayer, one item with ICMS, PIS and COFINS, as the outgoing note screens fill it.</summary>
     static MV Nota()
     {
         var nota = new MV { Numero = 123, Fato = "S", NomeNaturezaOperacao = "VENDA", DataEmissao = new DateTime(2026, 1, 20), Valor = 11m };
@@ -184,6 +184,9 @@ public class ApisWebTests : IDisposable
         item.Produto.Codigo = "P1";
         item.Produto.NCM.Codigo = "22021000";
         item.Impostos.Add(new MVImposto { CodImposto = "ICMS", CodCST = "00", OrigemFiscal = "0", ModalidadeBC = "3", DestacaNF = "S", VrBase = 11m, Aliquota = 18m, Valor = 1.98m });
+        // the contributions a branch outside the Simples must carry on each item (MVXMLDAL.PreValidaNfe)
+        item.Impostos.Add(new MVImposto { CodImposto = "PIS", CodCST = "01", VrBase = 11m, Aliquota = 1.65m, Valor = 0.18m });
+        item.Impostos.Add(new MVImposto { CodImposto = "COFINS", CodCST = "01", VrBase = 11m, Aliquota = 7.6m, Valor = 0.84m });
         nota.Itens.Add(item);
         return nota;
     }
@@ -242,6 +245,19 @@ public class ApisWebTests : IDisposable
             Assert.StartsWith("225 Rejeição: campo obrigatório ausente: [Identificacao] natOp", resultado.Text);
             Assert.Equal(("225", "Rejeição: campo obrigatório ausente: [Identificacao] natOp"), (nota.NFeResultado, nota.ProtocoloNFe));
             Assert.Equal("ER", new MVXMLServico().LerPorChave(chave).StatusSEFAZ);
+        });
+    }
+
+    [Fact]
+    public void Emissao_UmaNotaDeTerceirosNaoEEnviada()
+    {
+        var nota = Nota();
+        nota.FlagEmissao = "T";
+        Emite(nota, (fm, resultado, chave) =>
+        {
+            Assert.Equal("Pré-Validação: Nota Fiscal com tipo de emissão de terceiros não pode ser transmitida.", resultado.Text);
+            Assert.Equal(("", ""), (nota.ChaveNFE, nota.NFeResultado));
+            Assert.Null(CadastrosBancoTests.Consulta("select ChaveNFe from MVXML where ChaveNFe = @Codigo", chave));
         });
     }
 

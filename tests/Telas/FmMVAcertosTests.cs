@@ -32,5 +32,35 @@ namespace Tests.Telas
                 Tela.RemoveProduto(produto.Codigo);
             }
         }
+
+        /// <summary>A sale made on FmMVSaida keeps its client's address (and route) and is adjusted without retyping it.</summary>
+        [Fact]
+        public void NotaDaSaida_AcertadaComOEnderecoDoCliente()
+        {
+            var produto = Tela.Produto("TSTA37", "Produto do acerto da saida");
+            try
+            {
+                using (var saida = new FmMVSaida())
+                {
+                    Tela.Abre(saida, () => FmMVSaidaTests.Venda(saida, FmMVItensTests.Respostas(d => FmMVItensTests.Item(d, 1, produto.Codigo, "1", "2"))), "Última Nota");
+                    saida.Close();
+                }
+                using var fm = new FmMVAcertos(FmMVSaidaTests.NotaDoProduto(produto.Codigo).Seq);
+                Tela.Abre(fm, () =>
+                {
+                    Tela.Evento(fm, "CmNota_Leave");
+                    Tela.Evento(fm, "CmAcertarNota_Click");
+                }, "Nota Acertada");
+                var endereco = FmMVSaidaTests.NotaDoProduto(produto.Codigo).EnderecoEntrega;
+                Assert.Equal(("Rua das Flores", "3550308", "Z"), (endereco.Logradouro, endereco.CodigoMunicipio, endereco.Rota.Id));
+                fm.Close();
+            }
+            finally
+            {
+                var nota = FmMVSaidaTests.NotaDoProduto(produto.Codigo);
+                if (nota != null) FmMVSaidaTests.Remove(nota);
+                Tela.RemoveProduto(produto.Codigo);
+            }
+        }
     }
 }

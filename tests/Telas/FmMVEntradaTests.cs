@@ -90,5 +90,50 @@ namespace Tests.Telas
             Assert.Null(CadastrosBancoTests.Consulta("select Seq from MV where Numero = 990601", ""));
             fm.Close();
         }
+
+        /// <summary>
+        /// An entry whose item names a lot not registered fails the last check, goes back to its items
+        /// and, with the item's lot mended there, is recorded.
+        /// </summary>
+        [Fact]
+        public void UltimaConsistenciaFalha_VoltaAosItensEGrava()
+        {
+            var produto = Tela.ProdutoComLotes("TSTE37", "Cola da entrada");
+            int vezes = 0, financeiro = 0;
+            var respostas = FmMVItensTests.Respostas(d =>
+            {
+                vezes++;
+                FmMVItensTests.Item(d, 1, produto.Codigo, "3", "2");
+            });
+            respostas["FmMVLotesEntrada"] = d =>
+            {
+                var lotes = Tela.Controle<DataGridView>(d, "GridLotes");
+                lotes.Rows.Clear();
+                lotes.Rows.Add(vezes == 1 ? "LX" : "L1", "01/12/2026", "01/12/2027", "3");
+                Tela.Evento(d, "BtConfirmar_Click");
+            };
+            var avancar = respostas["FmMVFinanceiro"];
+            respostas["FmMVFinanceiro"] = d =>
+            {
+                // a wizard that never went back to its items could only end with lot LX registered
+                if (++financeiro > vezes) Tela.Lote(produto.Codigo, "LX");
+                avancar(d);
+            };
+            try
+            {
+                using var fm = new FmMVEntrada();
+                Tela.Abre(fm, () => Entrada(fm, respostas), "Erro detectado na montagem", "Id da Nota");
+                Assert.Equal(2, vezes);
+                Assert.Equal("L1", CadastrosBancoTests.Consulta("select Lote from MVLotes where Produto = @Codigo", produto.Codigo));
+                fm.Close();
+            }
+            finally
+            {
+                var gravada = FmMVSaidaTests.NotaDoProduto(produto.Codigo);
+                if (gravada != null) FmMVSaidaTests.Remove(gravada);
+                Tela.RemoveLotes(produto.Codigo);
+                Tela.RemoveProduto(produto.Codigo);
+            }
+        }
     }
 }

@@ -61,12 +61,18 @@ namespace Tests.Telas
         /// What a note's wizard is answered: two items typed into its items step, then Avançar there
         /// and in the instalments and closing steps.
         /// </summary>
-        internal static Dictionary<string, Action<Form>> Respostas(string produto1, string quantidade1, string produto2, string quantidade2) => new()
+        internal static Dictionary<string, Action<Form>> Respostas(string produto1, string quantidade1, string produto2, string quantidade2) => Respostas(d =>
+        {
+            Item(d, 1, produto1, quantidade1, "2");
+            Item(d, 2, produto2, quantidade2, "2");
+        });
+
+        /// <summary>The same with the items typed by the given step.</summary>
+        internal static Dictionary<string, Action<Form>> Respostas(Action<Form> itens) => new()
         {
             ["FmMVItens"] = d =>
             {
-                Item(d, 1, produto1, quantidade1, "2");
-                Item(d, 2, produto2, quantidade2, "2");
+                itens(d);
                 Tela.Evento(d, "CmAvancar_Click");
             },
             ["FmMVFinanceiro"] = d => Tela.Evento(d, "BtAvancar_Click"),

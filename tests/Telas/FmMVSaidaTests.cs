@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Modelo.Cadastro;
@@ -80,6 +82,18 @@ namespace Tests.Telas
             return seq is int id ? new MVMVServico().Le(id) : null;
         }
 
+        /// <summary>A new sale to client 1 (nature 01, cost centre 01) closed with Gravar.</summary>
+        internal static void Venda(FmMVSaida fm, Dictionary<string, Action<Form>> respostas)
+        {
+            Tela.Controle<ComboBox>(fm, "CmOperacao").SelectedValue = "VENDA";
+            Tela.Evento(fm, "CmOperacao_Leave");
+            Tela.Controle<ComboBox>(fm, "CmNatureza").SelectedValue = "01";
+            Tela.Controle<TextBox>(fm, "CmAgente").Text = "1";
+            Tela.Evento(fm, "CmAgente_Leave");
+            Tela.Controle<TextBox>(fm, "TbCCusto").Text = "01";
+            Tela.Dialogos(() => Tela.Evento(fm, "CmGravar_Click"), respostas);
+        }
+
         [Fact]
         public void Nova_DoisItensDigitados_NotaGravadaComOEstoqueBaixado()
         {
@@ -88,16 +102,7 @@ namespace Tests.Telas
             using var fm = new FmMVSaida();
             try
             {
-                Tela.Abre(fm, () =>
-                {
-                    Tela.Controle<ComboBox>(fm, "CmOperacao").SelectedValue = "VENDA";
-                    Tela.Evento(fm, "CmOperacao_Leave");
-                    Tela.Controle<ComboBox>(fm, "CmNatureza").SelectedValue = "01";
-                    Tela.Controle<TextBox>(fm, "CmAgente").Text = "1";
-                    Tela.Evento(fm, "CmAgente_Leave");
-                    Tela.Controle<TextBox>(fm, "TbCCusto").Text = "01";
-                    Tela.Dialogos(() => Tela.Evento(fm, "CmGravar_Click"), FmMVItensTests.Respostas(agua.Codigo, "3", suco.Codigo, "1"));
-                }, "Última Nota");
+                Tela.Abre(fm, () => Venda(fm, FmMVItensTests.Respostas(agua.Codigo, "3", suco.Codigo, "1")), "Última Nota");
                 var gravada = NotaDoProduto("TSTN09");
                 Assert.Equal(("SAI", 8m), (gravada.Fato, gravada.Valor));
                 Assert.Equal(new[] { "TSTN09", "TSTN10" }, gravada.Itens.Select(i => i.Produto.Codigo).OrderBy(c => c));
@@ -111,6 +116,41 @@ namespace Tests.Telas
                 if (gravada != null) Remove(gravada);
                 Tela.RemoveProduto(agua.Codigo);
                 Tela.RemoveProduto(suco.Codigo);
+            }
+        }
+
+        /// <summary>After an entry of 3 in lots L1 (2) and L2 (1), a sale of 2 from L1 is recorded and leaves each lot its balance.</summary>
+        [Fact]
+        public void Nova_UmLoteDoProduto_NotaGravadaComOSaldoDosLotes()
+        {
+            var produto = Tela.ProdutoComLotes("TSTL37", "Cola da saida");
+            var entrada = Nota("ENT", produto, n =>
+            {
+                n.Itens[0].Produto.Lote = "S";
+                n.Itens[0].Lotes = new List<MVLote> { new MVLote { CodLote = "L1", Quantidade = 2, SeqItem = 1 }, new MVLote { CodLote = "L2", Quantidade = 1, SeqItem = 1 } };
+            });
+            using var fm = new FmMVSaida();
+            try
+            {
+                var respostas = FmMVItensTests.Respostas(d => FmMVItensTests.Item(d, 1, produto.Codigo, "2", "2"));
+                respostas["FmMVLotesSaida"] = d =>
+                {
+                    Tela.Controle<DataGridView>(d, "GridLotes").Rows.Add("L1", "2");
+                    Tela.Evento(d, "BtConfirmar_Click");
+                };
+                Tela.Abre(fm, () => Venda(fm, respostas), "Última Nota");
+                Assert.Equal("SAI", NotaDoProduto(produto.Codigo).Fato);
+                Assert.Equal((0m, 1m), ((decimal)CadastrosBancoTests.Consulta("select Saldo from ProdutosLotes where Lote = 'L1' and Produto = @Codigo", produto.Codigo),
+                    (decimal)CadastrosBancoTests.Consulta("select Saldo from ProdutosLotes where Lote = 'L2' and Produto = @Codigo", produto.Codigo)));
+                fm.Close();
+            }
+            finally
+            {
+                var venda = NotaDoProduto(produto.Codigo);
+                if (venda != null && venda.Seq != entrada.Seq) Remove(venda);
+                Remove(entrada);
+                Tela.RemoveLotes(produto.Codigo);
+                Tela.RemoveProduto(produto.Codigo);
             }
         }
     }

@@ -12,7 +12,8 @@ namespace Tests.Telas
     /// <summary>
     /// Opens a screen as the program does, logged in against the test database, and runs a step
     /// on it. A dialog the screen raises (or an exception its events let through) fails the test
-    /// with its text instead of waiting for a click, unless it is the one notice the step expects.
+    /// with its text instead of waiting for a click, unless it is one of the notices the step expects
+    /// (in their order).
     /// </summary>
     internal static class Tela
     {
@@ -22,7 +23,7 @@ namespace Tests.Telas
             new Modelo.Cadastro.Generico();
         }
 
-        internal static void Abre(Form fm, Action passo = null, string aviso = null)
+        internal static void Abre(Form fm, Action passo = null, params string[] avisos)
         {
             var erros = new List<string>();
             ThreadExceptionEventHandler excecao = (s, e) => erros.Add(e.Exception.ToString());
@@ -50,10 +51,7 @@ namespace Tests.Telas
                 relogio.Stop();
                 Application.ThreadException -= excecao;
             }
-            if (aviso != null)
-                Assert.Contains(aviso, Assert.Single(erros));
-            else
-                Assert.True(erros.Count == 0, string.Join("\n", erros));
+            Assert.True(erros.Count == avisos.Length && avisos.Zip(erros, (a, e) => e.Contains(a)).All(x => x), string.Join("\n", erros));
             Assert.False(fm.IsDisposed);
         }
 
@@ -71,6 +69,26 @@ namespace Tests.Telas
             Assert.True(servico.Incluir(produto) != null, servico.Notificacoes.ExibeErros);
             return produto;
         }
+
+        /// <summary>A product of the test's own that controls lots, with lots L1 and L2 (as FmProdutosLotes saves them).</summary>
+        internal static Modelo.Cadastro.Produto ProdutoComLotes(string codigo, string nome)
+        {
+            RemoveLotes(codigo);
+            var produto = Produto(codigo, nome);
+            CadastrosBancoTests.Executa("update Produtos set Lote = 'S' where Codigo = @Codigo", codigo);
+            Lote(codigo, "L1");
+            Lote(codigo, "L2");
+            return produto;
+        }
+
+        internal static void Lote(string produto, string lote) =>
+            global::Persistencia.Cadastro.ProdutoLoteDAL.Incluir(new Modelo.Cadastro.ProdutoLote
+                { CodProduto = produto, CodLote = lote, Descricao = "Lote de teste", OrdemUso = "299912012359", DataValidade = DateTime.Now.Date.AddYears(1) });
+
+        /// <summary>The product's lots and what the notes moved in them.</summary>
+        internal static void RemoveLotes(string codigo) =>
+            CadastrosBancoTests.Executa("delete from ProdutosLotes where Produto = @Codigo; delete from ProdutosLotesApontamentos where Produto = @Codigo; " +
+                "delete from MVLotes where Produto = @Codigo", codigo);
 
         internal static void RemoveProduto(string codigo) =>
             CadastrosBancoTests.Executa("delete from Produtos where Codigo = @Codigo; delete from ProdutosFiliais where Produto = @Codigo; " +
@@ -128,7 +146,7 @@ namespace Tests.Telas
         /// <summary>
         /// Runs a step of a screen that opens its dialogs one after another (ShowDialog), in the
         /// program's culture: each dialog whose type is named in respostas is answered once, as the
-        /// user would fill and close it.
+        /// user would fill and close it, the dialogs an answer opens included.
         /// </summary>
         internal static void Dialogos(Action passo, Dictionary<string, Action<Form>> respostas)
         {
@@ -140,7 +158,10 @@ namespace Tests.Telas
                     .Where(f => f.Visible && respostas.ContainsKey(f.GetType().Name) && !respondidos.Contains(f)).ToList())
                 {
                     respondidos.Add(dialogo);
-                    respostas[dialogo.GetType().Name](dialogo);
+                    // posted to the dialog, not run in the tick: a dialog the answer itself opens
+                    // (a lot dialog of an item typed) is answered by a later tick
+                    var resposta = respostas[dialogo.GetType().Name];
+                    dialogo.BeginInvoke(new Action(() => resposta(dialogo)));
                 }
             };
             relogio.Start();
