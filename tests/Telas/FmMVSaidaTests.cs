@@ -73,6 +73,42 @@ namespace Tests.Telas
             }
         }
 
+        [Fact]
+        public void AtenderAoPedido_ComAsOpcoesPadrao_TrazAsDuasMercadoriasDoPedido()
+        {
+            var agua = Tela.Produto("TSTN11", "Agua do pedido atendido");
+            var suco = Tela.Produto("TSTN12", "Suco do pedido atendido");
+            const string remove = "delete from PedidosItens where Pedido = 990411; delete from PedidosClifor where Pedido = 990411; delete from Pedidos where Numero = 990411";
+            CadastrosBancoTests.Executa(remove + "; insert into Pedidos (Numero, Tipo, Status, Fato, Liberacao, Data, LiberacaoData, DataPrevEntrega, CCusto, Filial, " +
+                "NumeroExterno, Valor, Desconto, Deducoes, DespesaDentro, DespesaFora, DespesaComercial, Razao, Qualidade) values " +
+                "(990411, 'N', 'A', 'SAI', 'S', getdate(), getdate(), getdate(), '01', '01', 0, 10, 0, 0, 0, 0, 0, 1, 0); " +
+                "insert into PedidosClifor (Pedido, Clifor, Numero, TaxaEntrega) values (990411, '1', 0, 0); " +
+                "insert into PedidosItens (Seq, Pedido, Item, Produto, Nome, Unidade, QPedida, QReal, QExpedida, QCancelada, QFaturada, PrecoUnit, " +
+                "PrecoUnitTab, PrecoUnitTabMin, PrecoUnitTabMax, Valor, Desconto, DescontoParteValor, DescontoPartePerc, DescontoCred, VrNeutralizado, " +
+                "Proporcao, Custo, CustoMedio, CustoVenda, Qualidade, NumeroExterno, Ordem, LiberacaoData, DataPrevEntrega, Tipo, Status) values " +
+                "(9904111, 990411, 1, 'TSTN11', 'Agua', 'UNID', 3, 3, 0, 0, 0, 2, 2, 2, 2, 6, 0, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, getdate(), getdate(), 'N', 'A'), " +
+                "(9904112, 990411, 2, 'TSTN12', 'Suco', 'UNID', 2, 2, 0, 0, 0, 2, 2, 2, 2, 4, 0, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, getdate(), getdate(), 'N', 'A')", "");
+            try
+            {
+                using var fm = new FmMVSaida();
+                // the order's dialog confirmed as it opens, with its options untouched
+                Tela.Abre(fm, () =>
+                {
+                    Tela.Controle<TextBox>(fm, "CmPedido").Text = "990411";
+                    Tela.Dialogos(() => Tela.Evento(fm, "CmPedido_Leave"), new() { ["FmMVPedidos"] = d => Tela.Evento(d, "BtConfirmar_Click") });
+                });
+                var itens = Tela.Controle<SfDataGrid>(fm, "CmItensSync").View.Records.Select(r => ((MVItem)r.Data).Produto.Codigo);
+                Assert.Equal(new[] { "TSTN11", "TSTN12" }, itens.OrderBy(c => c));
+                fm.Close();
+            }
+            finally
+            {
+                CadastrosBancoTests.Executa(remove, "");
+                Tela.RemoveProduto(agua.Codigo);
+                Tela.RemoveProduto(suco.Codigo);
+            }
+        }
+
         /// <summary>The note last recorded with the product, read through the note service.</summary>
         internal static MV NotaDoProduto(string produto)
         {

@@ -88,6 +88,26 @@ namespace Tests.TortaVio
         }
 
         [Fact]
+        public void Marcar_OTiqueDaGradeMarcaAsLinhasQueExpandirPromoverECancelarLeem()
+        {
+            using (FmPainelPedidos fm = new FmPainelPedidos())
+            {
+                fm.Show();
+                foreach (var (grade, id) in new[] { ("GridBackorders", 9900012), ("GridOrcamentos", 9900021) })
+                {
+                    // the user ticks the line's "*" box, the grid's only editable column
+                    DataGridView linhas = Controle<SfDataGrid>(fm, grade).Controls.OfType<DataGridView>().Single();
+                    PedidoPainel linha = Linhas<PedidoPainel>(fm, grade).Single(i => i.ItemId == id);
+                    linhas.CurrentCell = linhas.Rows[Linhas<PedidoPainel>(fm, grade).ToList().IndexOf(linha)].Cells[1];
+                    Assert.True(linhas.BeginEdit(true), grade + ": a caixa não aceita o tique");
+                    ((IDataGridViewEditingCell)linhas.CurrentCell).EditingCellFormattedValue = true;
+                    linhas.EndEdit();
+                    Assert.Equal("S", linha.Marcado);
+                }
+            }
+        }
+
+        [Fact]
         public void Reverter_AbreAReversaoDoPedidoEscolhidoNaAbaPedidos()
         {
             using (FmPainelPedidos fm = new FmPainelPedidos())

@@ -43,7 +43,7 @@ namespace TortaVio.Movimentacao
                 pedido = new Pedido { Id = id };
                 nota.Fato = fato;
                 string retorno = MVDAL.AtenderPedido(nota, pedido, "N",
-                    CmTodasNaturezas.Checked ? "T" : "N",
+                    CmTodasNaturezas.Checked ? "T" : "M",
                     CmVencimentoPedido.Checked ? "S" : "N",
                     CmSomenteSaldo.Checked ? "S" : "N",
                     CmDesdobraKit.Checked ? "S" : "N",

@@ -16,13 +16,15 @@ namespace Syncfusion.WinForms.DataGrid
         string headerText;
         double width = double.NaN;
         bool visible = true;
-        bool allowEditing = true;
+        bool? allowEditing;
 
         public string MappingName { get => mappingName; set { mappingName = value; Changed(); } }
         public string HeaderText { get => headerText ?? mappingName; set { headerText = value; Changed(); } }
         public double Width { get => double.IsNaN(width) ? 0 : width; set { width = value; Changed(); } }
         public bool Visible { get => visible; set { visible = value; Changed(); } }
-        public bool AllowEditing { get => allowEditing; set { allowEditing = value; Changed(); } }
+        /// <summary>Editable unless set false; when set, it wins over the grid's own AllowEditing.</summary>
+        public bool AllowEditing { get => allowEditing ?? true; set { allowEditing = value; Changed(); } }
+        internal bool? OwnAllowEditing => allowEditing;
         public bool AllowFocus { get; set; } = true;
 
         internal virtual string FormatString => null;

@@ -156,7 +156,8 @@ namespace Syncfusion.WinForms.DataGrid
 
         // ----- appearance and behaviour settings -----
 
-        public bool AllowEditing { get => !grid.ReadOnly; set { grid.ReadOnly = !value; ApplyColumnSettings(); } }
+        bool allowEditing = true;
+        public bool AllowEditing { get => allowEditing; set { allowEditing = value; ApplyColumnSettings(); } }
         public bool AllowFiltering { get; set; }
         public bool AllowDeleting { get; set; }
         public bool AllowResizingColumns { get => grid.AllowUserToResizeColumns; set => grid.AllowUserToResizeColumns = value; }
@@ -336,13 +337,8 @@ namespace Syncfusion.WinForms.DataGrid
             foreach (var c in Columns)
             {
                 DataGridViewColumn col;
-                if (c is GridCheckBoxColumn check)
-                {
-                    var box = new DataGridViewCheckBoxColumn();
-                    if (check.TrueValue != null) box.TrueValue = check.TrueValue;
-                    if (check.FalseValue != null) box.FalseValue = check.FalseValue;
-                    col = box;
-                }
+                // a tick box shows and gives a bool; the bound value is the column's true or false value
+                if (c is GridCheckBoxColumn) col = new DataGridViewCheckBoxColumn();
                 else if (c is GridImageColumn)
                 {
                     col = new DataGridViewImageColumn { ImageLayout = DataGridViewImageCellLayout.Zoom };
@@ -368,7 +364,7 @@ namespace Syncfusion.WinForms.DataGrid
                 var col = grid.Columns[i];
                 col.HeaderText = c.HeaderText ?? c.MappingName;
                 col.Visible = c.Visible;
-                col.ReadOnly = grid.ReadOnly || !c.AllowEditing;
+                col.ReadOnly = !(c.OwnAllowEditing ?? allowEditing);
                 col.DefaultCellStyle.Format = c.FormatString;
                 col.DefaultCellStyle.Alignment = c is GridNumericColumn ? DataGridViewContentAlignment.MiddleRight : DataGridViewContentAlignment.MiddleLeft;
                 if (c is GridImageColumn) col.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
@@ -468,7 +464,7 @@ namespace Syncfusion.WinForms.DataGrid
                 try { using (var ms = new MemoryStream(bytes)) using (var image = Image.FromStream(ms)) value = new Bitmap(image); }
                 catch (ArgumentException) { value = null; }
             }
-            if (c is GridCheckBoxColumn check && value == null) value = check.FalseValue ?? false;
+            if (c is GridCheckBoxColumn check) value = value != null && value.Equals(check.TrueValue ?? true);
             e.Value = value;
         }
 
@@ -476,7 +472,9 @@ namespace Syncfusion.WinForms.DataGrid
         {
             var c = ColumnAt(e.ColumnIndex);
             if (c == null || e.RowIndex < 0 || e.RowIndex >= View.Records.Count) return;
-            try { WriteValue(View.Records[e.RowIndex].Data, c.MappingName, e.Value); }
+            var value = e.Value;
+            if (c is GridCheckBoxColumn check && value is bool ticado) value = ticado ? check.TrueValue ?? true : check.FalseValue ?? false;
+            try { WriteValue(View.Records[e.RowIndex].Data, c.MappingName, value); }
             catch (FormatException) { }
             catch (InvalidCastException) { }
             catch (OverflowException) { }
