@@ -61,7 +61,7 @@ INSERT INTO ImpostosGrupos (Codigo, Nome) VALUES ('01', 'Geral');
 INSERT INTO PrecosGrupos (Codigo, Nome) VALUES ('01', 'Geral'), ('PADRAO', 'Padrao');
 INSERT INTO CatCredito (Codigo, Nome, Limite, AtrasoMaximo, AtrasoPendente, PrazoMaximo, PrazoMinimo, PercDescMax, PercDescMin,
     VrDescMax, Status, Classe, LimiteMensal, DiasSemCompras)
-VALUES ('01', 'Geral', 10000, 0, 0, 0, 0, 0, 0, 0, 'A', 'N', 0, 0);
+VALUES ('01', 'Geral', 10000, 0, 0, 0, 0, 0, 0, 0, 'A', 'N', 0, 0), ('02', 'Restrito', 100, 0, 0, 0, 0, 0, 0, 0, 'A', 'N', 0, 0);
 INSERT INTO Carteiras (Codigo, Nome, Status) VALUES ('01', 'Carteira', 'A');
 INSERT INTO Equipes (Codigo, Nome, XComissao, XPreco) VALUES ('01', 'Geral', 1, 1);
 INSERT INTO Vendedores (Codigo, Nome, NomeReduzido, CNPJ, InscEstadual, TipoDoc, Doc, Endereco, Bairro, Cidade, CEP, Estado,
@@ -73,10 +73,11 @@ INSERT INTO Clifor (Codigo, Nome, NomeReduzido, CNPJ, InscEstadual, Estado, Pais
     GrupoImpostos, GrupoPrecos, CatCredito, Vendedor, Carteira, Centralizadora, Perfil, TipoContribuinte, Essencia, Sexo,
     EnderecoNumero, Renda, Compras, DiasAtraso, UltimaCompra, MorAtraso, Data, DataInclusao, DataNascimento, XComissao,
     XCusto, HabilitacaoSituacao, HabilitacaoData, Qualidade, DescIncondicional, PercRedBaseISS, PercRedBasePIS,
-    PercRedBaseCOFINS, PercRedBaseCSLL, PercRedBasePCC, Endereco, Bairro, CEP, CodigoMunicipio, Telefone)
+    PercRedBaseCOFINS, PercRedBaseCSLL, PercRedBasePCC, Endereco, Bairro, CEP, CodigoMunicipio, Telefone,
+    FlagDeducaoPISCOFINS, FlagDeducaoISS)
 VALUES ('1', 'Geral', 'Geral', '39053344705', 'ISENTO', 'SP', 'BRASIL', 'Sao Paulo', 'A', 'F', '01', '01', '01', '01', '01', '01', '1', '1',
     '2', 'A', 'M', 100, 0, 0, 0, '1900-01-01', 0, '2020-01-01', '2020-01-01', '1900-01-01', 0, 1, 'S', '1900-01-01', 0, 0,
-    0, 0, 0, 0, 0, 'Rua das Flores', 'Centro', '01001000', '3550308', '1133334444');
+    0, 0, 0, 0, 0, 'Rua das Flores', 'Centro', '01001000', '3550308', '1133334444', 'N', 'N');
 INSERT INTO Unidades (Codigo, Nome) VALUES ('UNID', 'Unidade');
 INSERT INTO ProdutosMarcas (Codigo, Nome) VALUES ('1', 'Geral');
 INSERT INTO ProdutosCategorias (Codigo, Nome) VALUES ('1', 'Geral');

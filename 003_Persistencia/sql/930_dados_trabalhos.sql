@@ -15,10 +15,11 @@ INSERT INTO Clifor (Codigo, Nome, NomeReduzido, CNPJ, InscEstadual, Estado, Pais
     GrupoImpostos, GrupoPrecos, CatCredito, Vendedor, Carteira, Centralizadora, Perfil, TipoContribuinte, Essencia, Sexo,
     EnderecoNumero, Renda, Compras, DiasAtraso, UltimaCompra, MorAtraso, Data, DataInclusao, DataNascimento, XComissao,
     XCusto, HabilitacaoSituacao, HabilitacaoData, Qualidade, DescIncondicional, PercRedBaseISS, PercRedBasePIS,
-    PercRedBaseCOFINS, PercRedBaseCSLL, PercRedBasePCC, Endereco, Bairro, CEP, CodigoMunicipio, Telefone)
+    PercRedBaseCOFINS, PercRedBaseCSLL, PercRedBasePCC, Endereco, Bairro, CEP, CodigoMunicipio, Telefone,
+    FlagDeducaoPISCOFINS, FlagDeducaoISS)
 VALUES ('0000', 'Consumidor', 'Consumidor', '', 'ISENTO', 'SP', 'BRASIL', 'Sao Paulo', 'A', 'F', '01', '01', '01', '01',
     '0000', '000', '0000', '1', '3', 'A', 'M', 0, 0, 0, 0, '1900-01-01', 0, '2020-01-01', '2020-01-01', '1900-01-01', 0, 1,
-    'S', '1900-01-01', 0, 0, 0, 0, 0, 0, 0, '', '', '', '3550308', '');
+    'S', '1900-01-01', 0, 0, 0, 0, 0, 0, 0, '', '', '', '3550308', '', 'N', 'N');
 INSERT INTO Especies (Codigo, Nome, MeioPagamento, MeioDestino, EndTEF, PermitePrazo, FlagCaixa, FlagPDV, FlagPagamento,
     FlagRecebimento)
 VALUES ('01', 'Dinheiro', '01', '01', '', 'S', 'S', 'S', 'S', 'S');

@@ -178,6 +178,41 @@ namespace Tests.Telas
             }
         }
 
+        [Fact]
+        public void Produto_SemImagemDepoisDeUmComImagem_NaoMostraImagem()
+        {
+            var comImagem = Tela.Produto("TSTN25", "Produto com imagem");
+            var semImagem = Tela.Produto("TSTN26", "Produto sem imagem");
+            var imagem = new Modelo.Configuracao.Imagem { Origem = "PRODUTO", Nome = "Imagem do teste", Descricao = "" };
+            using (var desenho = new System.Drawing.Bitmap(4, 3))
+            using (var arquivo = new System.IO.MemoryStream())
+            {
+                desenho.Save(arquivo, System.Drawing.Imaging.ImageFormat.Png);
+                imagem.Conteudo = System.Convert.ToBase64String(arquivo.ToArray());
+            }
+            global::Persistencia.Cofiguracao.ImagemDAL.Incluir(imagem);
+            CadastrosBancoTests.Executa("insert into ProdutosImagens (Produto, FlagPrincipal, Imagem, FlagECommerce, Ordem) values (@Codigo, 'S', " + imagem.Id + ", 'N', 1)", comImagem.Codigo);
+            try
+            {
+                using var fm = new FmExpresso();
+                var figura = Tela.Controle<PictureBox>(fm, "ImProdutoMenor");
+                Tela.Abre(fm, () => Tela.NaCultura(() =>
+                {
+                    Item(fm, 1, comImagem.Codigo, "1");
+                    Assert.NotNull(figura.Image);
+                    Item(fm, 2, semImagem.Codigo, "1");
+                }));
+                Assert.Null(figura.Image);
+                fm.Close();
+            }
+            finally
+            {
+                CadastrosBancoTests.Executa("delete from ProdutosImagens where Produto = @Codigo; delete from Imagens where Id = " + imagem.Id, comImagem.Codigo);
+                Tela.RemoveProduto(comImagem.Codigo);
+                Tela.RemoveProduto(semImagem.Codigo);
+            }
+        }
+
         /// <summary>
         /// After F5 Limpar (as after each finished sale) the next sale's items still take the CFOP
         /// of the sales rule within the state: the client's state is compared with the branch's.

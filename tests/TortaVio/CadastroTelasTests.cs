@@ -198,6 +198,31 @@ namespace Tests.TortaVio
         }
 
         [Fact]
+        public void FmCliforCredito_GravaOClienteSemeadoNaCategoriaDeLimitePequeno()
+        {
+            try
+            {
+                using (FmCliforCredito fm = new FmCliforCredito())
+                {
+                    Tela.Abre(fm, () =>
+                    {
+                        InformaId(fm, "CmId", "1", "CmNome");
+                        Controle<ComboBox>(fm, "CmCategoriaCredito").SelectedValue = "02";
+                        Controle<Button>(fm, "CmGravar").PerformClick();
+                    }, "Alterado");
+                    fm.Close();
+                }
+                var lido = new CliFor { Codigo = "1" };
+                global::Persistencia.Cadastro.CliforDAL.Ler(lido);
+                Assert.Equal("02", lido.CodCatCredito);
+            }
+            finally
+            {
+                CadastrosBancoTests.Executa("update Clifor set CatCredito = '01' where Codigo = @Codigo", "1");
+            }
+        }
+
+        [Fact]
         public void FmClifor_GravaCSLLEImagemEMostraOTelefoneDoContatoEscolhido()
         {
             const string codigo = "TSTL05";

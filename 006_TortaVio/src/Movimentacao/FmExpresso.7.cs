@@ -532,15 +532,15 @@ namespace TortaVio.Movimentacao
         void MostrarProduto(Produto produto)
         {
             Persistencia.Cadastro.ProdutoDAL.AgregarImagens(produto);
+            ImProdutoMenor.Image = null;
             for (int x = 0; x < produto.Imagens.Count; x++)
             {
-                ImProdutoMenor.Image = null;
                 Modelo.Configuracao.Imagem imagem = new Modelo.Configuracao.Imagem();
                 imagem.Id = int.Parse(produto.Imagens[x].Imagem.Id.ToString());
                 string txRetorno = Persistencia.Cofiguracao.ImagemDAL.Ler(imagem);
 
-                // Only the image marked as principal is shown. The picture is cleared on each
-                // pass, so a product with images but no principal one shows nothing.
+                // Only the image marked as principal is shown. The picture is cleared first,
+                // so a product without a principal image shows nothing.
                 if (produto.Imagens[x].FlagPrincipal)
                 { 
                     TortaVio._Util.UtilTortaVio.CarregaImagemPictureBox(ImProdutoMenor, imagem.RenderizaMiniatura(100, 150), null, SF.PictureBoxSizeMode.StretchImage);
