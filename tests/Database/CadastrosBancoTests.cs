@@ -143,6 +143,27 @@ namespace Tests.Database
         }
 
         [Fact]
+        public void Clifor_ExcluidoLevaSuasImagens()
+        {
+            const string remove = "delete from CliforImagens where Clifor = @Codigo; delete from Clifor where Codigo = @Codigo; " +
+                "delete from Logg where Tabela = 'Clifor' and Codigo = @Codigo";
+            Executa(remove, "TST004");
+            try
+            {
+                var cliente = NovoCliente("TST004");
+                Assert.Equal("", CliforDAL.Incluir(cliente));
+                Executa("insert into CliforImagens (Clifor, Imagem) values (@Codigo, 1)", "TST004");
+
+                Assert.Equal("", CliforDAL.Excluir(cliente));
+                Assert.Equal(0, Convert.ToInt32(Consulta("select count(*) from CliforImagens where Clifor = @Codigo", "TST004")));
+            }
+            finally
+            {
+                Executa(remove, "TST004");
+            }
+        }
+
+        [Fact]
         public void Clifor_CodigoRepetidoRecusado()
         {
             Executa("delete from Clifor where Codigo = @Codigo", "TST002");

@@ -3,12 +3,13 @@ using Persistencia.Producao;
 using Syncfusion.WinForms.DataGrid;
 using System.Linq;
 using System.Windows.Forms;
+using Tests.Database;
 using TortaVio.Producao;
 using Xunit;
 
 namespace Tests.Telas
 {
-    /// <summary>The work order screen shows a saved order, with its phases and its views, when its number is entered.</summary>
+    /// <summary>The work order screen shows a saved order, with its phases and its views, when its number is entered, and copies it.</summary>
     [Collection("Banco")]
     public class FmPcpOSTests
     {
@@ -45,6 +46,40 @@ namespace Tests.Telas
             finally
             {
                 PcpOSDAL.Excluir(os);
+                Tela.RemoveProduto(produto.Codigo);
+            }
+        }
+
+        [Fact]
+        public void Copiar_DaOrdemConcluidaGravaUmaOrdemNova()
+        {
+            var produto = Tela.Produto("TSTM35", "Produto da copia");
+            var os = Tela.OS(produto);
+            os.Fases[0].QuantidadeProduzida = 3;
+            PcpOSDAL.ConcluirGeral(os);
+            var copia = new PcpOS();
+            try
+            {
+                using var fm = new FmPcpOS();
+                Tela.Abre(fm, () =>
+                {
+                    Tela.Controle<TextBox>(fm, "CmId").Text = os.Id.ToString();
+                    Tela.Evento(fm, "CmNumero_Leave");
+                    Tela.Controle<ComboBox>(fm, "CmFuncoes").SelectedItem = "Copiar";
+                    Tela.Evento(fm, "CmFuncoes_SelectionChangeCommitted");
+                    Tela.Evento(fm, "BtGravar_Click");
+                }, "Incluída");
+                fm.Close();
+                copia.Id = System.Convert.ToInt32(CadastrosBancoTests.Consulta("select max(Numero) from PcpOS where Produto = @Codigo", produto.Codigo));
+                Assert.NotEqual(os.Id, copia.Id);
+                Assert.Equal("", PcpOSDAL.Ler(copia));
+                var fase = copia.Fases.Single();
+                Assert.Equal(("IN", "IN", 0m), (copia.Status, fase.Status, fase.QuantidadeProduzida));
+            }
+            finally
+            {
+                PcpOSDAL.Excluir(os);
+                if (copia.Id != 0) PcpOSDAL.Excluir(copia);
                 Tela.RemoveProduto(produto.Codigo);
             }
         }

@@ -134,6 +134,9 @@ namespace Tests.Telas
                 fecha.Stop();
                 Assert.Contains("@Titulo: Orçamento", relatorio);
                 Assert.Contains("Codigo: " + insumo.Codigo, relatorio);
+                // the client of the seed, with its address
+                Assert.Contains("DestinatarioNome: Geral", relatorio);
+                Assert.Contains("DestinatarioLogradouro: Rua das Flores", relatorio);
                 fm.Close();
             }
             finally

@@ -5,6 +5,9 @@ using Modelo.Cadastro;
 using Modelo.Configuracao;
 using Persistencia.Cadastro;
 using Servico.Cadastro;
+using Tests.Database;
+using Tests.Telas;
+using TortaVio.Cadastro;
 using TortaVio.Configuracao;
 using Xunit;
 
@@ -12,7 +15,7 @@ namespace Tests.TortaVio;
 
 // The units register that the product screen opens as its unit lookup: rows added and changed in
 // the grid are written through UnidadeDAL, and the picked row's code comes back in
-// Comum.PesquisaColuna1.
+// Comum.PesquisaColuna1. The lots register of a product: each new row takes the next lot code.
 [Collection("Banco")]
 public class CadastroGradeTests
 {
@@ -66,6 +69,38 @@ public class CadastroGradeTests
         finally
         {
             Limpa();
+        }
+    }
+
+    [Fact]
+    public void LotsMadeWithNovoKeepTheirOwnCodes()
+    {
+        Tela.Prepara();
+        var produto = Tela.Produto("TSTL31", "Produto com lotes");
+        const string remove = "delete from ProdutosLotes where Produto = @Codigo; delete from Logg where Tabela = 'Lote' and charindex(@Codigo, Codigo) = 1";
+        CadastrosBancoTests.Executa(remove + "; update Produtos set Lote = 'S' where Codigo = @Codigo", produto.Codigo);
+        try
+        {
+            using var f = new FmProdutosLotes();
+            Tela.Abre(f, () =>
+            {
+                Controle<TextBox>(f, "TbFiltro").Text = produto.Codigo;
+                Controle<Button>(f, "BtCarregar").PerformClick();
+                var grid = Controle<DataGridView>(f, "GridDados");
+                foreach (string descricao in new[] { "LOTE A", "LOTE B" })
+                {
+                    Controle<Button>(f, "BtNovo").PerformClick();
+                    grid.Rows[grid.Rows.Count - 1].Cells["Descricao"].Value = descricao;
+                    Controle<Button>(f, "BtGravar").PerformClick();
+                }
+            });
+            Assert.Equal(new[] { ("1", "LOTE A"), ("2", "LOTE B") },
+                ProdutoLoteDAL.GetTable(produto.Codigo).Select(l => (l.CodLote.Trim(), l.Descricao.Trim())).OrderBy(l => l.Item1));
+        }
+        finally
+        {
+            CadastrosBancoTests.Executa(remove, produto.Codigo);
+            Tela.RemoveProduto(produto.Codigo);
         }
     }
 }

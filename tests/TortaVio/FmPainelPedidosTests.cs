@@ -72,24 +72,26 @@ namespace Tests.TortaVio
                 Assert.Equal(9900021, Linhas<PedidoPainel>(fm, "GridOrcamentos").Single(i => i.ItemCodProduto == Codigo).ItemId);
 
                 // The summary keeps only the ticked kinds of line: normal alone asks 4, normal and
-                // backorder 7; what is asked beyond the 1 available is to buy.
+                // backorder 7; what is asked beyond the stock of 5 is to buy.
                 MethodInfo calcular = typeof(FmPainelPedidos).GetMethod("BtCalcularResumo_Click", BindingFlags.NonPublic | BindingFlags.Instance);
                 calcular.Invoke(fm, new object[] { null, EventArgs.Empty });
                 PedidoItemResumo resumo = Linhas<PedidoItemResumo>(fm, "GridResumoProduto").Single(r => r.CodProduto == Codigo);
                 Assert.Equal(4m, resumo.Solicitada);
-                Assert.Equal(3m, resumo.AComprar);
+                Assert.Equal(0m, resumo.AComprar);
 
                 Controle<CheckBox>(fm, "CkBackOrder").Checked = true;
                 calcular.Invoke(fm, new object[] { null, EventArgs.Empty });
                 resumo = Linhas<PedidoItemResumo>(fm, "GridResumoProduto").Single(r => r.CodProduto == Codigo);
                 Assert.Equal(7m, resumo.Solicitada);
-                Assert.Equal(6m, resumo.AComprar);
+                Assert.Equal(2m, resumo.AComprar);
             }
         }
 
         [Fact]
         public void Reverter_AbreAReversaoDoPedidoEscolhidoNaAbaPedidos()
         {
+            // the open order carries a cancelled quantity, which the reversal can open again
+            CadastrosBancoTests.Executa("update PedidosItens set QCancelada = 1 where Seq = 9900011", Codigo);
             using (FmPainelPedidos fm = new FmPainelPedidos())
             {
                 Tests.Telas.Tela.Abre(fm, () =>
@@ -98,7 +100,10 @@ namespace Tests.TortaVio
                     Tests.Telas.Tela.Evento(fm, "BtReverter_Click");
                 });
                 using (Form reversao = Application.OpenForms.OfType<global::TortaVio.Pedidos.FmPedidosReversao>().Single())
+                {
                     Assert.StartsWith("Pedido 990001 ", Controle<Label>(reversao, "CmPedido").Text);
+                    Assert.True(Controle<Button>(reversao, "BtConfirmar").Enabled);
+                }
             }
         }
 

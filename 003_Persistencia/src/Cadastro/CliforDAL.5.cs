@@ -659,6 +659,11 @@ namespace Persistencia.Cadastro
                             command.Parameters.Add(new SqlParameter("@Codigo", clifor.Codigo));
                             command.ExecuteNonQuery();
 
+                            command.CommandText = " delete from CliforImagens where Clifor = @Codigo ";
+                            command.Parameters.Clear();
+                            command.Parameters.Add(new SqlParameter("@Codigo", clifor.Codigo));
+                            command.ExecuteNonQuery();
+
 
                             command.CommandText = " delete from Clifor where Codigo = @Codigo ";
                             command.Parameters.Clear();

@@ -6,8 +6,8 @@ using Persistencia.Cadastro;
 namespace TortaVio.Pedidos
 {
     /// <summary>
-    /// Reverts the closing of an order: what was cancelled and not invoiced is open again, the
-    /// order is reopened and saved, and the reversal is recorded as an event of the order.
+    /// Reverts the cancellations of an order: what was cancelled and not invoiced is open again,
+    /// the order is reopened and saved, and the reversal is recorded as an event of the order.
     /// </summary>
     public partial class FmPedidosReversao : Form
     {
@@ -25,7 +25,7 @@ namespace TortaVio.Pedidos
             pedido = new Pedido { Id = codigo };
             string erro = PedidoDAL.Ler(pedido);
             CmPedido.Text = erro != "" ? erro : "Pedido " + pedido.Id + "   " + pedido.Agente.Codigo.Trim() + " " + pedido.Agente.Nome + "   Situação " + pedido.StatusNome;
-            BtConfirmar.Enabled = erro == "" && pedido.Status == "F";
+            BtConfirmar.Enabled = erro == "" && pedido.Itens.Any(x => x.QCancelada > 0);
         }
 
         private void BtConfirmar_Click(object sender, EventArgs e)

@@ -22,7 +22,7 @@ namespace TortaVio.Cadastro
 
         protected override string Filtro => "Produto";
         protected override IList Carregar(string filtro) => ProdutoLoteDAL.GetTable(filtro).ToList();
-        protected override object Novo(string filtro) => new ProdutoLote { CodProduto = filtro };
+        protected override object Novo(string filtro) => new ProdutoLote { CodProduto = filtro, CodLote = ProdutoLoteDAL.GetProximo(filtro) };
         protected override bool Existe(object item) => ProdutoLoteDAL.Existe(((ProdutoLote)item).CodProduto, ((ProdutoLote)item).CodLote);
         protected override string Incluir(object item) => ProdutoLoteDAL.Incluir((ProdutoLote)item);
         protected override string Alterar(object item) => ProdutoLoteDAL.Alterar((ProdutoLote)item);

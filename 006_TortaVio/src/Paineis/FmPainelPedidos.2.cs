@@ -321,8 +321,8 @@ namespace TortaVio.Paineis
         /// <summary>
         /// Sums the lines of the last search by product, keeping the types ticked (normal, quote,
         /// backorder) and the branches, sellers and facts listed ("*" or blank is all). The
-        /// balance and availability are the product's, and what is asked beyond what is
-        /// available is to buy.
+        /// balance and availability are the product's, and what is asked beyond the balance is
+        /// to buy.
         /// </summary>
         private void BtCalcularResumo_Click(object sender, EventArgs e)
         {
@@ -354,7 +354,7 @@ namespace TortaVio.Paineis
                         CodFilial = p.CodFilial,
                         CodCCusto = p.CodCCusto
                     };
-                    r.AComprar = Math.Max(0, r.Solicitada - r.Disponivel);
+                    r.AComprar = Math.Max(0, r.Solicitada - r.Saldo);
                     resumo.Add(r);
                 }
                 GridResumoProduto.DataSource = resumo.OrderBy(x => x.CodProduto).ToList();

@@ -84,7 +84,8 @@ namespace TortaVio.Producao
         /// <summary>
         /// Runs the function chosen in the list (filled by position in fm_Load): the views of the
         /// order open their tab, Emissão prints it, Copiar turns the shown order into a new one
-        /// (number zero) that Gravar then includes; the list goes back to "+ Funções".
+        /// (number zero, initial status, nothing produced or executed) that Gravar then includes;
+        /// the list goes back to "+ Funções".
         /// </summary>
         private void CmFuncoes_SelectionChangeCommitted(object sender, EventArgs e)
         {
@@ -97,6 +98,20 @@ namespace TortaVio.Producao
                 case 4:
                     if (os == null || os.Id == 0) break;
                     os.Id = 0;
+                    os.Status = "IN";
+                    os.StatusNome = "Inicial";
+                    os.Apontamentos.Clear();
+                    foreach (Modelo.Producao.PcpOSFase fase in os.Fases)
+                    {
+                        var inicial = new Modelo.Producao.PcpOSFase();
+                        fase.Status = inicial.Status;
+                        fase.StatusNome = inicial.StatusNome;
+                        fase.QuantidadeProduzida = fase.QuantidadeNaoConformidade = 0;
+                        fase.MotivoNaoConformidade = inicial.MotivoNaoConformidade;
+                        fase.DataInicio = fase.DataTermino = inicial.DataInicio;
+                        fase.Insumos.ForEach(i => i.QuantidadeConsumidaReal = i.CustoReal = 0);
+                    }
+                    Mostragem(os);
                     CmId.Text = "0";
                     CmExcluir.Enabled = false;
                     CmGravar.Enabled = permissao.Incluir == "S";

@@ -785,6 +785,7 @@ namespace TortaVio.Producao
             Persistencia.Cadastro.FilialDAL.Ler(filial);
             Vendedor vendedor = new Vendedor(orcamento.CodVendedor);
             Persistencia.Cadastro.VendedorDAL.Ler(vendedor);
+            Persistencia.Cadastro.CliforDAL.Ler(orcamento.Cliente);
             if (TortaVio._Util.UtilFastReport.GeraRelatorioModelo(new System.Collections.Generic.List<object> { Modelo.Producao.PcpOrcamentoImpressao.Converte(orcamento, filial, vendedor) }, modelo) == null)
                 MessageBox.Show(Name + " - Falha na impressão.\n" + TortaVio._Util.UtilFastReport.ExibeErros(), "Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
