@@ -79,3 +79,12 @@ INSERT INTO Cest (Codigo, Descricao) VALUES ('0000000', 'Sem CEST');
 -- Images: image 1 is "Sem Imagem", the fallback ImagemDAL.Excluir points logos at and refuses to delete (a blank 1x1 PNG).
 INSERT INTO Imagens (Origem, Nome, Descricao, Conteudo)
 VALUES ('LOGO', 'Sem Imagem', '', compress('iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg=='));
+
+-- Bank slips: the collection contract of carteira 000 (the wallet the payment conditions preset), whose NumeroExterno is
+-- the next nosso número the slip step hands out.
+INSERT INTO CNABContratos (Codigo, Filial, Nome, Layout, Banco, Carteira, Observacao, Agencia, AgenciaDV, Conta, ContaDV,
+    CarteiraPadrao, VariacaoCarteiraPadrao, TipoCarteiraPadrao, FormaCadastramento, TipoImpressao, CodCliente, CodClienteDV,
+    CodTransmissao, PercMulta, PercMora, Instrucao01, Instrucao02, Instrucao03, DiasProtesto, NumeroExterno, NumeroRemessa,
+    DiasParaBaixar)
+VALUES ('001', '01', 'Cobrança carteira 000', '400', '341', '000', '', '1234', '', '56789', '0', '109', '', 1, 1, 2, '123456',
+    '', '01', 0, 0, '', '', '', 0, 1, 0, 0);

@@ -226,7 +226,8 @@ namespace WebApi
         /// <summary>
         /// The INI's values as the layout writes them: decimals (written by the program in its own
         /// culture) with a point, quantities with 4 places, values with 2, unit values with 2 to 10,
-        /// rates with 2 to 4; dates and times as AAAA-MM-DD and AAAA-MM-DDThh:mm:ss-03:00.
+        /// rates with 2 to 4, weights (pesoL, pesoB) with 3; dates and times as AAAA-MM-DD and
+        /// AAAA-MM-DDThh:mm:ss-03:00.
         /// </summary>
         static string Formata(string tag, string valor)
         {
@@ -234,9 +235,10 @@ namespace WebApi
                 return dh.ToString("yyyy-MM-ddTHH:mm:ss", Inv) + "-03:00";
             if (DateTime.TryParseExact(valor, "dd/MM/yyyy", Inv, DateTimeStyles.None, out DateTime d))
                 return d.ToString("yyyy-MM-dd", Inv);
-            if (tag.Length < 2 || "vqp".IndexOf(tag[0]) < 0 || !char.IsUpper(tag[1]) || !Regex.IsMatch(valor, @"^-?\d+([.,]\d+)?$") || tag == "qVol")
+            bool peso = tag == "pesoL" || tag == "pesoB";
+            if (tag.Length < 2 || "vqp".IndexOf(tag[0]) < 0 || (!char.IsUpper(tag[1]) && !peso) || !Regex.IsMatch(valor, @"^-?\d+([.,]\d+)?$") || tag == "qVol")
                 return valor;
-            string formato = tag[0] == 'q' ? "0.0000" : tag[0] == 'p' ? "0.00##" : tag.StartsWith("vUn") ? "0.00########" : "0.00";
+            string formato = peso ? "0.000" : tag[0] == 'q' ? "0.0000" : tag[0] == 'p' ? "0.00##" : tag.StartsWith("vUn") ? "0.00########" : "0.00";
             return Valor(valor).ToString(formato, Inv);
         }
 

@@ -11,8 +11,9 @@ namespace TortaVio.Ferramentas
 {
     /// <summary>
     /// Makes the bank slips of the accounts given, on the wallet given and its collection
-    /// contract, through the slips API, while showing that it is working. The slip file it gets
-    /// back is saved in the temporary folder and opened.
+    /// contract, through the slips API, while showing that it is working. An account without a
+    /// nosso número gets the contract's next one, and each slip's number and bar code are kept on
+    /// its account. The slip file it gets back is saved in the temporary folder and opened.
     /// </summary>
     public partial class FmCarregandoBoleto : Form
     {
@@ -45,11 +46,15 @@ namespace TortaVio.Ferramentas
                     contas.Add(conta);
                 }
                 if (erro != "") throw new Exception(erro);
+                foreach (Conta conta in contas.Where(c => c.NumExterno.Trim() == ""))
+                    conta.NumExterno = CNABContratoDAL.GetNumeroExterno(contrato);
 
                 ACBRBoleto boleto = new ACBRBoleto(contrato, carteira, contas);
                 if (boleto.TemErros) throw new Exception(boleto.ExibeErros);
                 RetornoBoleto retorno = await new BoletoClient("").GeraBoletoAsync(boleto);
                 if (retorno.Resultado != Result.Ok || retorno.Base64 == "") throw new Exception(retorno.Erro);
+                foreach (RetornosPorContaDTO titulo in retorno.ListaRetornosPorConta)
+                    ContaDAL.AlterarNumeroExternoLinhaDigitavelPixFlagEmitido(int.Parse(titulo.ContaNumero), titulo.NossoNumeroBanco, titulo.CodigoBarras);
 
                 string arquivo = Path.Combine(Path.GetTempPath(), retorno.NomeArquivoGerado != "" ? Path.GetFileName(retorno.NomeArquivoGerado) : "boletos.pdf");
                 File.WriteAllBytes(arquivo, Convert.FromBase64String(retorno.Base64));

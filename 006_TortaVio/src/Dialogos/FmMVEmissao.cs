@@ -53,8 +53,9 @@ namespace TortaVio.Movimentacao
                 // protocol field, cut to its 60 characters.
                 nota.ProtocoloNFe = ret.CStat == "100" ? ret.NProt ?? "" : Util.Truncar(ret.XMotivo ?? ret.Erro ?? "", 60);
                 MVDAL.AlterarProtocolo(nota);
-                servico.GravaConsistindoRetornoDFEdeMV(ret, nota);
+                bool gravado = servico.GravaConsistindoRetornoDFEdeMV(ret, nota);
                 CmResultado.Text = (ret.CStat ?? "") + " " + (ret.XMotivo ?? ret.Erro ?? "") + Environment.NewLine + "Chave: " + nota.ChaveNFE + Environment.NewLine + "Protocolo: " + nota.ProtocoloNFe;
+                if (!gravado && servico.TemErros()) CmResultado.Text += Environment.NewLine + servico.ExibeErros();
             }
             catch (Exception ex)
             {
