@@ -10,11 +10,13 @@ using DfeClient.NfeClient;
 using Modelo.Cadastro;
 using Modelo.Financeiro;
 using Persistencia.Cadastro;
+using Persistencia.Financeiro;
 using Servico.Fiscal;
 using Tests.Database;
 using Tests.Telas;
 using TortaVio.Cadastro;
 using TortaVio.Comercial;
+using TortaVio.Ferramentas;
 using TortaVio.Movimentacao;
 using Xunit;
 
@@ -233,6 +235,16 @@ public class ApisWebTests : IDisposable
     }
 
     [Fact]
+    public void Emissao_ANotaComVolumesTemOXMLGravado()
+    {
+        var nota = Nota();
+        (nota.Transportadora.Volumes, nota.Transportadora.PesoLiquido, nota.Transportadora.PesoBruto) = (2, 8m, 8.5m);
+        // the weights go into the INI in the program's culture
+        Tela.NaCultura(() => Emite(nota, (fm, resultado, chave) =>
+            Assert.Contains("<pesoL>8.000</pesoL><pesoB>8.500</pesoB>", new MVXMLServico().LerPorChave(chave).TextoXML)));
+    }
+
+    [Fact]
     public void Emissao_UmaNotaSemNaturezaERecusadaComOCampo()
     {
         var nota = Nota();
@@ -307,5 +319,45 @@ public class ApisWebTests : IDisposable
 
         var recusado = new BoletoClient("").GeraBoletoAsync(Boleto("")).GetAwaiter().GetResult();
         Assert.Equal((Result.Falha, "Boleto recusado. Campo obrigatório ausente ou inválido: Cedente.Agencia"), (recusado.Resultado, recusado.Erro));
+    }
+
+    /// <summary>FmCarregandoBoleto on the accounts, as the sale screens open it after a note, until it closes.</summary>
+    static void Boletos(List<int> contas)
+    {
+        using var fm = new FmCarregandoBoleto(contas, "000");
+        using var tela = new Form();
+        Tela.Abre(tela, () => Espera(() => fm.Show(), () => fm.IsDisposed), "Boletos gerados");
+    }
+
+    [Fact]
+    public void Boleto_AsParcelasRecebemNossoNumeroECodigoDeBarrasUmaVezSo()
+    {
+        var contas = new List<int> { 990321, 990322 };
+        const string apaga = "delete from Contas where Numero in (990321, 990322)";
+        int proximo = (int)CadastrosBancoTests.Consulta("select NumeroExterno from CNABContratos where Carteira = @Codigo", "000");
+        CadastrosBancoTests.Executa(apaga, "");
+        CadastrosBancoTests.Executa("insert into Contas (Numero, Clifor, Essencia, Situacao, Motivo, Posicao, Parcela, Valor, DataEmissao, DataVencimento, " +
+            "Especie, Vendedor, Carteira, Natureza, CCusto, Texto, SeqNota, NumExterno, CodigoBarra, FlagEmitido) values " +
+            "(990321, @Codigo, 'R', 'A', 'A', 'C', 1, 10, getdate(), dateadd(day, 30, getdate()), '01', '01', '000', '01', '01', '', 0, '', '', 'N'), " +
+            "(990322, @Codigo, 'R', 'A', 'A', 'C', 2, 10, getdate(), dateadd(day, 60, getdate()), '01', '01', '000', '01', '01', '', 0, '', '', 'N')", "1");
+        List<Conta> Lidas() => contas.Select(n => { var c = new Conta { Numero = n }; Assert.Equal("", ContaDAL.Ler(c)); return c; }).ToList();
+        try
+        {
+            Boletos(contas);
+            var emitidas = Lidas();
+            // the contract's next numbers, and the bar code of bank 341 the API gave back
+            Assert.Equal(new[] { proximo.ToString(), (proximo + 1).ToString() }, emitidas.Select(c => c.NumExterno));
+            Assert.All(emitidas, c => Assert.Matches(@"^3419\d{40}$", c.CodigoBarra));
+            Assert.All(emitidas, c => Assert.Equal("S", c.FlagEmitido));
+
+            Boletos(contas);
+            Assert.Equal(emitidas.Select(c => (c.NumExterno, c.CodigoBarra)), Lidas().Select(c => (c.NumExterno, c.CodigoBarra)));
+            Assert.Equal(proximo + 2, (int)CadastrosBancoTests.Consulta("select NumeroExterno from CNABContratos where Carteira = @Codigo", "000"));
+        }
+        finally
+        {
+            CadastrosBancoTests.Executa(apaga, "");
+            CadastrosBancoTests.Executa("update CNABContratos set NumeroExterno = " + proximo + " where Carteira = @Codigo", "000");
+        }
     }
 }
