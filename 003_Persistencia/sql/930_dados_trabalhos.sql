@@ -79,3 +79,8 @@ INSERT INTO Cest (Codigo, Descricao) VALUES ('0000000', 'Sem CEST');
 -- Images: image 1 is "Sem Imagem", the fallback ImagemDAL.Excluir points logos at and refuses to delete (a blank 1x1 PNG).
 INSERT INTO Imagens (Origem, Nome, Descricao, Conteudo)
 VALUES ('LOGO', 'Sem Imagem', '', compress('iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg=='));
+
+-- NCM: the generic NCM (Generico.NCM), whose nature, rate origin and CCT the spreadsheet import gives each NCM it adds.
+INSERT INTO NCM (Codigo, Nome, Natureza, CCT, AliquotaImpostoNac, AliquotaImpostoImp, AliquotaImpostoFederal,
+    AliquotaImpostoEstadual, AliquotaImpostoMunicipal, AliquotaImpostoData, AliquotaImpostoOrigem, Validade)
+VALUES ('27101249', 'NCM genérico', 'M', '000001', 0, 0, 0, 0, 0, '2020-01-01', 'M', '2099-12-31');

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.IO.Compression;
 using System.Text;
@@ -117,6 +118,130 @@ namespace Tests.Telas
                 foreach (var codigo in new[] { "TSTP11", "TSTP12", "TSTP13" }) Tela.RemoveProduto(codigo);
                 File.Delete(arquivo);
             }
+        }
+
+        /// <summary>
+        /// Writes the rows to a sheet and imports it into the table of the option, from row 2, as the
+        /// user does, expecting the notices; then runs the checks on the screen. The rows of the
+        /// test are removed before and after, and the sheet after.
+        /// </summary>
+        static void Importa(string opcao, string[][] linhas, Action remove, Action<FmImportaExcel> confere, params string[] avisos)
+        {
+            string arquivo = Path.Combine(Path.GetTempPath(), "tortavio-" + opcao + ".xlsx");
+            Planilha(arquivo, linhas);
+            remove();
+            try
+            {
+                using var fm = new FmImportaExcel();
+                Tela.Abre(fm, () =>
+                {
+                    Tela.Controle<RadioButton>(fm, opcao).Checked = true;
+                    Tela.Controle<TextBox>(fm, "CmPrimeiraLinha").Text = "2";
+                    Tela.Controle<TextBox>(fm, "CmArquivo").Text = arquivo;
+                    Tela.Evento(fm, "CmImportar_Click");
+                }, avisos);
+                confere(fm);
+                fm.Close();
+            }
+            finally
+            {
+                remove();
+                File.Delete(arquivo);
+            }
+        }
+
+        [Fact]
+        public void Categorias_ImportaAsLinhasBoasAteAUltima()
+        {
+            // A code with a hyphen is refused by the category's own check and left out without a word.
+            Importa("CmCategorias", new[] { new[] { "Codigo", "Nome" }, new[] { "TSTC1", "Categoria importada" }, new[] { "TST-C", "Recusada" },
+                new[] { "TSTC2", "Ultima categoria" } },
+                () => CadastrosBancoTests.Executa("delete from ProdutosCategorias where Codigo in (@Codigo, 'TST-C', 'TSTC2')", "TSTC1"), fm =>
+                {
+                    Assert.Equal("Categoria importada", CadastrosBancoTests.Consulta("select Nome from ProdutosCategorias where Codigo = @Codigo", "TSTC1"));
+                    Assert.True(ProdutoCategoriaDAL.Existe("TSTC2"));
+                    Assert.False(ProdutoCategoriaDAL.Existe("TST-C"));
+                }, "Importação Feita");
+        }
+
+        [Fact]
+        public void NCM_ImportaComNaturezaOrigemECCTDoNCMGenerico()
+        {
+            // A code with dots is refused by the NCM's own check and left out without a word.
+            Importa("CmNCM", new[] { new[] { "Codigo", "Nome" }, new[] { "TSTNCM1", "NCM importado" }, new[] { "TST.NCM", "Recusado" },
+                new[] { "TSTNCM2", "Ultimo NCM" } },
+                () => CadastrosBancoTests.Executa("delete from NCM where Codigo in (@Codigo, 'TST.NCM', 'TSTNCM2')", "TSTNCM1"), fm =>
+                {
+                    var generico = new NCM { Codigo = Generico.NCM };
+                    Assert.Equal("", NCMDAL.Ler(generico));
+                    var ncm = new NCM { Codigo = "TSTNCM1" };
+                    Assert.Equal("", NCMDAL.Ler(ncm));
+                    Assert.Equal(("NCM importado", generico.Natureza, generico.AliquotaImpostoOrigem, generico.CCT.Id),
+                        (ncm.Nome, ncm.Natureza, ncm.AliquotaImpostoOrigem, ncm.CCT.Id));
+                    Assert.True(NCMDAL.Existe("TSTNCM2"));
+                    Assert.False(NCMDAL.Existe("TST.NCM"));
+                }, "Importação Feita");
+        }
+
+        [Fact]
+        public void Cest_ImportaCodigoDescricaoEDuplaComONCM()
+        {
+            // A code with dots is refused by the CEST's own check and left out without a word.
+            Importa("CmCest", new[] { new[] { "NCM", "Cest", "Descricao" }, new[] { "22021000", "TSTCE1", "Cest importado" },
+                new[] { "22021000", "TS.CE", "Recusado" }, new[] { "22021000", "TSTCE2", "Ultimo cest" } },
+                () => CadastrosBancoTests.Executa("delete from Cest where Codigo in (@Codigo, 'TS.CE', 'TSTCE2'); " +
+                    "delete from CestNCM where Cest in (@Codigo, 'TS.CE', 'TSTCE2')", "TSTCE1"), fm =>
+                {
+                    var cest = new Cest { Codigo = "TSTCE1" };
+                    Assert.Equal("", CestDAL.Ler(cest));
+                    Assert.Equal("Cest importado", cest.Descricao);
+                    Assert.Equal(new[] { "22021000" }, cest.NCM.ConvertAll(n => n.Codigo));
+                    Assert.True(CestDAL.Existe("TSTCE2", "22021000"));
+                    Assert.False(CestDAL.Existe("TS.CE"));
+                }, "Importação Feita");
+        }
+
+        /// <summary>A product row in the Produto Norvale layout the README names (columns A to AP).</summary>
+        static string[] ProdutoNorvale(string gtin, string nome, string unidade)
+        {
+            var linha = new string[42];
+            for (int i = 0; i < linha.Length; i++) linha[i] = "";
+            (linha[0], linha[2], linha[4], linha[5], linha[6], linha[9], linha[12], linha[16], linha[25], linha[41]) =
+                (gtin, "1", nome, nome, unidade, "22021000", "1", "2", "180", "N");
+            return linha;
+        }
+
+        [Fact]
+        public void ProdutoNorvale_ImportaAsLinhasBoasEApontaARecusada()
+        {
+            // The import numbers its products 0001, 0002 ... on each run.
+            Importa("CmProdutosMitra", new[] { new[] { "GTIN" }, ProdutoNorvale("7891000100042", "Biscoito importado", "UNID"),
+                ProdutoNorvale("7891000100066", "Sem unidade", "XYZ"), ProdutoNorvale("7891000100073", "Cafe importado", "UNID") },
+                () => Array.ForEach(new[] { "0001", "0002", "0003" }, Tela.RemoveProduto), fm =>
+                {
+                    var produto = new Produto { Codigo = "0001" };
+                    Assert.Equal("", ProdutoDAL.Ler(produto));
+                    Assert.Equal(("Biscoito importado", "1", "7891000100042"), (produto.Nome, produto.Categoria.Id, produto.GTIN));
+                    Assert.Equal("Cafe importado", CadastrosBancoTests.Consulta("select Nome from Produtos where Codigo = @Codigo", "0002"));
+                    Assert.False(ProdutoDAL.Existe("0003"));
+                    Assert.Contains("Linha: 3 - Unidade inválida. XYZ", Tela.Controle<RichTextBox>(fm, "CmObs").Text);
+                }, "Importação Feita");
+        }
+
+        /// <summary>An account row in the Plano layout the README names: Tipo in column 4, Conta in 8, the name in 12.</summary>
+        static string[] Conta(string conta, string nome) =>
+            new[] { "1", "03", "", "S", "", "", "", conta, "", "", "", nome, "", "", "", "", "", "", "", "", "1" };
+
+        [Fact]
+        public void Plano_IgnoraALinhaRecusadaEImportaAteAUltima()
+        {
+            // The question on the refused row is closed without a No, so the import goes on past it.
+            Importa("CmPlano", new[] { new[] { "Seq" }, Conta("9", "CONTA IMPORTADA"), Conta("9.X", "RECUSADA"), Conta("9.1", "ULTIMA CONTA") },
+                () => CadastrosBancoTests.Executa("delete from ContContas where Plano = '03' and Codigo in (@Codigo, '9.X', '9.1')", "9"), fm =>
+                {
+                    Assert.True(global::Persistencia.Contabil.ContContaDAL.Existe("03", "9"));
+                    Assert.Equal("ULTIMA CONTA", CadastrosBancoTests.Consulta("select Nome from ContContas where Plano = '03' and Codigo = @Codigo", "9.1"));
+                }, "Linha: 3\nCódigo de conta inválido. 9.X", "Importação Feita");
         }
     }
 }

@@ -12,7 +12,8 @@ namespace Tests.Telas
     /// <summary>
     /// Opens a screen as the program does, logged in against the test database, and runs a step
     /// on it. A dialog the screen raises (or an exception its events let through) fails the test
-    /// with its text instead of waiting for a click, unless it is the one notice the step expects.
+    /// with its text instead of waiting for a click, unless it is one of the notices the step
+    /// expects, in their order.
     /// </summary>
     internal static class Tela
     {
@@ -22,7 +23,7 @@ namespace Tests.Telas
             new Modelo.Cadastro.Generico();
         }
 
-        internal static void Abre(Form fm, Action passo = null, string aviso = null)
+        internal static void Abre(Form fm, Action passo = null, params string[] avisos)
         {
             var erros = new List<string>();
             ThreadExceptionEventHandler excecao = (s, e) => erros.Add(e.Exception.ToString());
@@ -50,10 +51,9 @@ namespace Tests.Telas
                 relogio.Stop();
                 Application.ThreadException -= excecao;
             }
-            if (aviso != null)
-                Assert.Contains(aviso, Assert.Single(erros));
-            else
-                Assert.True(erros.Count == 0, string.Join("\n", erros));
+            Assert.True(erros.Count == avisos.Length, string.Join("\n", erros));
+            for (int i = 0; i < avisos.Length; i++)
+                Assert.Contains(avisos[i], erros[i]);
             Assert.False(fm.IsDisposed);
         }
 

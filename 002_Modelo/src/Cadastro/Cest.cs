@@ -4,13 +4,13 @@ using System.Collections.Generic;
 namespace Modelo.Cadastro
 {
     /// <summary>
-    /// NCM is a public field, not a property, and is left null until assigned.
+    /// NCM is a public field, not a property.
     /// </summary>
     public class Cest
     {
         public string Codigo { get; set; }
         public string Descricao { get; set; }
         public DateTime Validade { get; set; }
-        public List<NCM> NCM;
+        public List<NCM> NCM = new List<NCM>();
     }
 }

@@ -34,6 +34,8 @@ public partial class FmImportaExcel : Form
                 // passes against a maximum of 8.
                 CmProgresso.Maximum = liTotalLinhas - liLinha;
                 CmProgressoGravados.Maximum = liTotalLinhas - liLinha;
+                var lGenerico = new NCM { Codigo = Generico.NCM };
+                NCMDAL.Ler(lGenerico);
                 for (var lcLinha = liLinha; lcLinha <= liTotalLinhas; lcLinha++)
                 {
                     CmProgresso.Increment(1);
@@ -61,7 +63,10 @@ public partial class FmImportaExcel : Form
                         var lNCM = new NCM
                         {
                             Codigo = lRange.Cells[lcLinha, 1].Value.ToString().Trim(),
-                            Nome = lRange.Cells[lcLinha, 2].Value.ToString().Trim()
+                            Nome = lRange.Cells[lcLinha, 2].Value.ToString().Trim(),
+                            AliquotaImpostoOrigem = lGenerico.AliquotaImpostoOrigem,
+                            Natureza = lGenerico.Natureza,
+                            CCT = lGenerico.CCT
                         };
 
                         // Codes are cut to 10 characters and names to 512 after validation, so a

@@ -62,7 +62,7 @@ namespace TortaVio.Ferramentas
                                 }
                             }
 
-                            texto += Persistencia.Cadastro.CestDAL.ConsistirDescricao(oRng.Cells[i, 2].Value.ToString());
+                            texto += Persistencia.Cadastro.CestDAL.ConsistirDescricao(oRng.Cells[i, 3].Value.ToString());
 
                             if (!texto.Equals(""))
                             {
@@ -77,7 +77,7 @@ namespace TortaVio.Ferramentas
                             {
                                 cest.Codigo = cest.Codigo.Substring(0, 7);
                             }
-                            cest.Descricao = oRng.Cells[i, 2].Value.ToString().Trim();
+                            cest.Descricao = oRng.Cells[i, 3].Value.ToString().Trim();
 
                             if (cest.Descricao.Length > 512)
                             {

@@ -152,7 +152,7 @@ namespace TortaVio.Ferramentas
                                     step++;
                                     pro.Peso = Decimal.Parse(range.Cells[i, peso].Value.ToString().Trim());
                                     step++;
-                                    pro.Categoria.Id = int.Parse(range.Cells[i, categoria].Value.ToString().Trim());
+                                    pro.Categoria.Id = range.Cells[i, categoria].Value.ToString().Trim();
                                     step++;
                                     pro.NCM.Codigo = range.Cells[i, ncm].Value.ToString().Trim();
                                     step++;

@@ -34,8 +34,8 @@ public partial class FmImportaExcel : Form
                     CmProgresso.Maximum = nL;
                     // Indexed by the worksheet row number itself, so rows before the first line
                     // stay null. Column 0 is never filled because Excel cells are 1-based.
-                    string[,] mDados = new string[nL, 30];
-                    for (int nX = mIni; nX <= nL - 1; nX++)
+                    string[,] mDados = new string[nL + 1, 30];
+                    for (int nX = mIni; nX <= nL; nX++)
                     {
                         for (int nY = 1; nY < 30; nY++)
                         {
@@ -44,7 +44,7 @@ public partial class FmImportaExcel : Form
                             mDados[nX, nY] = (cell ?? "").ToString().Trim();
                         }
                     }
-                    for (int nX = mIni; nX <= nL - 1; nX++)
+                    for (int nX = mIni; nX <= nL; nX++)
                     {
                         mConta = mDados[nX, 8].Trim();
                         if (mConta == "")
@@ -80,6 +80,7 @@ public partial class FmImportaExcel : Form
                                 // finally block still closes Excel.
                                 return;
                             }
+                            continue;
                         }
                         ContConta mReg = new ContConta();
                         mReg.CodPlano = "03";

@@ -22,8 +22,7 @@ namespace TortaVio.Ferramentas
             int primeiraLinha = int.Parse(CmPrimeiraLinha.Text);
             try
             {
-                Type typeFromProgID = Type.GetTypeFromProgID("Excel.Application");
-                dynamic excel = Activator.CreateInstance(typeFromProgID);
+                dynamic excel = new Microsoft.Office.Interop.Excel.Application();
                 dynamic workbooks = excel.Workbooks;
                 dynamic workbook = workbooks.Open(CmArquivo.Text.Trim());
                 dynamic planilha = workbook.Sheets[1];
