@@ -144,6 +144,68 @@ namespace Tests.Telas
             }
         }
 
+        /// <summary>The orders, work orders and engineering of the test's product, and its inputs' requisitions.</summary>
+        static void RemoveAutorizacao(string produto) => CadastrosBancoTests.Executa(
+            "delete from PcpOSInsumos where SeqFase in (select Seq from PcpOSFases where OS in (select Numero from PcpOS where Produto = @Codigo)); " +
+            "delete from PcpOSFases where OS in (select Numero from PcpOS where Produto = @Codigo); delete from PcpOS where Produto = @Codigo; " +
+            "delete from PedidosInternos where Pedido in (select Pedido from PedidosItens where Produto like @Codigo + '%'); " +
+            "delete from PedidosClifor where Pedido in (select Pedido from PedidosItens where Produto like @Codigo + '%'); " +
+            "delete from PedidosParcelas where Pedido in (select Pedido from PedidosItens where Produto like @Codigo + '%'); " +
+            "delete from Pedidos where Numero in (select Pedido from PedidosItens where Produto like @Codigo + '%'); " +
+            "delete from PedidosItens where Produto like @Codigo + '%'; " +
+            "delete from PcpEngenhariasInsumos where Produto = @Codigo; delete from PcpEngenhariasFases where Produto = @Codigo; delete from PcpEngenharias where Produto = @Codigo", produto);
+
+        [Fact]
+        public void Autorizar_GravaPedidoRequisicaoEOSDoOrcamento()
+        {
+            var produto = Tela.Produto("TSTM4", "Bolo autorizado");
+            Tela.Produto("TSTM41", "Farinha autorizada");
+            Tela.Produto("TSTM42", "Acucar autorizado");
+            CadastrosBancoTests.Executa("update Produtos set CustoMedio = 3 where Codigo like @Codigo + '%'; update ProdutosFiliais set CustoMedio = 3 where Produto like @Codigo + '%'; " +
+                "insert into PcpEngenharias (Produto, Batelada, Quantitativo, Modelo) values (@Codigo, 1, 10, ''); " +
+                "insert into PcpEngenhariasFases (CCusto, Produto, Codigo, Nome, Descricao, ProdutoGerado, Quantidade, Destino, FatorAjuste) values ('01', @Codigo, 'F1', 'Mistura', 'Mistura', @Codigo, 10, 'E', 1); " +
+                "insert into PcpEngenhariasInsumos (CCusto, Produto, Fase, ProdutoUsado, Ordem, Quantidade, FlagQVariavel, Origem, IndicePerda) values " +
+                "('01', @Codigo, 'F1', @Codigo + '1', '1', 5, 'V', 'E', 0), ('01', @Codigo, 'F1', @Codigo + '2', '2', 3, 'V', 'E', 0)", produto.Codigo);
+            var orcamento = new PcpOrcamento { CodFilial = "01", ProdutoNome = produto.Nome, Quantidade = 20, CodCCusto = "01", CodVendedor = "01", Descricao = "Orcamento autorizado", VrUnitario = 2, Valor = 40 };
+            orcamento.Produto.Codigo = produto.Codigo;
+            orcamento.Cliente.Codigo = "1";
+            orcamento.Condicao.Codigo = "AVDIN";
+            orcamento.Modelo.Codigo = "ORCAMENTO";
+            foreach (var (codigo, quantidade) in new[] { ("TSTM41", 10m), ("TSTM42", 6m) })
+            {
+                var item = new PcpOrcamentoItem { ProdutoNome = codigo, Quantidade = quantidade, QuantidadeOriginal = quantidade, VrUnitario = 2 };
+                item.Produto.Codigo = codigo;
+                orcamento.Itens.Add(item);
+            }
+            try
+            {
+                PcpOrcamentoDAL.Incluir(orcamento);
+                using var fm = new FmPcpOrcamentos();
+                Tela.Abre(fm, () =>
+                {
+                    Tela.Controle<TextBox>(fm, "CmId").Text = orcamento.Id.ToString();
+                    Tela.Evento(fm, "CmId_Leave");
+                    Tela.Evento(fm, "CmAutorizar_Click");
+                });
+                var lido = new PcpOrcamento { Id = orcamento.Id };
+                Assert.Equal("", PcpOrcamentoDAL.Ler(lido));
+                Assert.Equal(lido.Pedido.Id.ToString(), Tela.Controle<Control>(fm, "TbPedido").Text);
+                Assert.Equal(lido.OS.Id.ToString(), Tela.Controle<Control>(fm, "TbOS").Text);
+                var pedido = new Modelo.Cadastro.Pedido { Id = lido.Pedido.Id };
+                Assert.Equal("", global::Persistencia.Cadastro.PedidoDAL.Ler(pedido));
+                Assert.Equal(("SAI", "1", produto.Codigo, 20m), (pedido.Fato, pedido.Agente.Codigo.Trim(), pedido.Itens.Single().Produto.Codigo.Trim(), pedido.Itens.Single().QPedida));
+                Assert.Equal((produto.Codigo, 20m), (lido.OS.Produto.Codigo.Trim(), lido.OS.Quantidade));
+                Assert.Equal(new[] { "TSTM41 10", "TSTM42 6" }, lido.OS.Fases.Single().Insumos.Select(i => i.Produto.Codigo.Trim() + " " + i.QuantidadeConsumidaPrevista.ToString("0.##")));
+                fm.Close();
+            }
+            finally
+            {
+                Remove(produto.Codigo);
+                RemoveAutorizacao(produto.Codigo);
+                foreach (var codigo in new[] { "TSTM4", "TSTM41", "TSTM42" }) Tela.RemoveProduto(codigo);
+            }
+        }
+
         [Fact]
         public void Imprimir_LayoutSemModeloDizPorQue()
         {

@@ -799,9 +799,9 @@ namespace Persistencia.Producao
 
         /// <summary>
         /// Approval. Inside one transaction it inserts the customer order, inserts the requisition,
-        /// inserts the work order when one is linked, updates the requisition with the first phase
-        /// of the work order, and then stores the new order and work-order ids on the quote. After
-        /// the commit it records a note and a log entry.
+        /// inserts the work order when it is new, updates the requisition with the first phase of
+        /// the work order, stores the new order and work-order ids on the quote and records a note.
+        /// After the commit it records a log entry.
         /// </summary>
         public static string Autorizacao(PcpOrcamento orcamento)
         {
@@ -869,12 +869,10 @@ namespace Persistencia.Producao
                             try
                             {
                                 //OS
-                                if (orcamento.OS.Id != 0)
+                                // A work order built for the quote has no Id yet; it is written as
+                                // a new record and the insert gives it its Id.
+                                if (orcamento.OS.Id == 0)
                                 {
-                                    // The Id is cleared before the insert, so the work order is
-                                    // written as a new record. This happens only when the quote
-                                    // already carried a non-zero work-order id.
-                                    orcamento.OS.Id= 0;
                                     Erros= Persistencia.Producao.PcpOSDAL.Incluir(orcamento.OS, command);
                                     if (Erros != "")
                                     {
@@ -927,14 +925,14 @@ where Numero = @Numero ";
 
                             command.ExecuteNonQuery();
 
-                            objTransacao.Commit();
-
                             //Gravar apontamento
                             PcpOrcamentoApontamento obj = new PcpOrcamentoApontamento();
                             obj.Data = DateTime.Now;
                             obj.Responsavel = Modelo.Cadastro.Comum.CodUsuario;
                             obj.Observacao = "Autorização do orçamento.";
                             EditarApontamento(orcamento, obj, command);
+
+                            objTransacao.Commit();
 
                             Persistencia.Cadastro.LoggDAL.Incluir("PcpOrcamento", orcamento.Id.ToString(), "ALTE", "");
                             return Erros;

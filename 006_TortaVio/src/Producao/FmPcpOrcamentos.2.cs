@@ -91,11 +91,12 @@ namespace TortaVio.Producao
                             Persistencia.Cadastro.ProdutoDAL.Ler(item.Produto);
                             item.ProdutoNome = item.Produto.Nome;
                             item.VrUnitario = item.Produto.PrecoVenda1;
-                            item.Quantidade = pc.Quantidade;
-                            // The composition quantity is given per batch, so the value is divided
-                            // by the batch size. Because the prices are recalculated below, this
-                            // value is only provisional.
-                            item.Valor = (item.Quantidade * item.VrUnitario) / pc.Batelada;
+                            // The composition quantity is given per batch, so it is scaled by the
+                            // quote's quantity over the batch size, as the engineering path above.
+                            // Because the prices are recalculated below, the value is only
+                            // provisional.
+                            item.Quantidade = Modelo._Util.Util.Truncar(pc.Quantidade * quantidade / pc.Batelada, 8);
+                            item.Valor = item.Quantidade * item.VrUnitario;
                             // The shortage is what stock does not cover. For example, 10 needed, 2
                             // from third parties and 5 on hand gives 3. A negative result is
                             // clamped to 0 two lines below.
@@ -704,6 +705,7 @@ namespace TortaVio.Producao
                     CCustoCod = orcamento.CodCCusto,
                     CodFilial = orcamento.CodFilial,
                     Origem = "ORC",
+                    IdOrigem = orcamento.Id.ToString(),
                     Observacao = "Orçamento " + orcamento.Id
                 });
             }
@@ -745,15 +747,73 @@ namespace TortaVio.Producao
         }
 
         /// <summary>
-        /// Approves the saved quote: PcpOrcamentoDAL.Autorizacao writes its order, requisition
-        /// and work order, and the quote is read again to show their numbers.
+        /// Approves the saved quote. From the quote as saved it builds the client's order of the
+        /// quote's product, as the orders screen makes one (first operation, nature and origin of
+        /// its lists, the first freight terms, the price, discount and payment condition of the
+        /// quote); the requisition of the quote's inputs for its cost centre, as a work-order
+        /// phase opens one; and the work order of the quote's product and quantity, as FmPcpOS's
+        /// Buscar Ficha Técnica makes one. PcpOrcamentoDAL.Autorizacao writes them, and the quote
+        /// is read again to show their numbers.
         /// </summary>
         private void CmAutorizar_Click(object sender, EventArgs e)
         {
             try
             {
-                orcamento.Pedido.CodCCusto = orcamento.CodCCusto;
-                orcamento.Requisicao.CodCCusto = orcamento.CodCCusto;
+                Modelo.Producao.PcpOrcamento orcamento = new Modelo.Producao.PcpOrcamento { Id = int.Parse(CmId.Text) };
+                if (Persistencia.Producao.PcpOrcamentoDAL.Ler(orcamento) == "")
+                {
+                    Servico.Cadastro.PedidoServico servico = new Servico.Cadastro.PedidoServico(Name);
+                    Pedido pedido = orcamento.Pedido;
+                    pedido.Fato = "SAI";
+                    pedido.Filial.Codigo = orcamento.CodFilial;
+                    Persistencia.Cadastro.FilialDAL.Ler(pedido.Filial);
+                    pedido.Agente = new Agente(orcamento.Cliente);
+                    pedido.EnderecoEntrega = orcamento.Cliente.Endereco;
+                    pedido.Vendedor.Codigo = orcamento.CodVendedor;
+                    pedido.CodCCusto = orcamento.CodCCusto;
+                    pedido.Operacao.Id = Persistencia.Cadastro.OperacaoDAL.GetCombo("SAI").Tables[0].Rows[0]["Codigo"].ToString();
+                    pedido.Natureza.Id = Persistencia.Cadastro.NaturezaDAL.GetCombo().Tables[0].Rows[0]["Codigo"].ToString();
+                    pedido.Origem = Persistencia.Configuracao.OrigemDAL.GetCombo().Tables[0].Rows[0]["Codigo"].ToString();
+                    pedido.CifFob = MV.CifFobs[0].C1;
+                    pedido.Observacao = "Orçamento " + orcamento.Id;
+                    PedidoItem pedidoItem = servico.IniciaItemPedido(pedido, orcamento.Produto.Codigo, orcamento.Quantidade) ?? throw new Exception(servico.ExibeErros());
+                    pedidoItem.Item = 1;
+                    pedidoItem.VrUnit = orcamento.VrUnitario;
+                    pedido.Itens.Add(pedidoItem);
+                    pedido.DescontoGeralValor = orcamento.Desconto;
+                    Persistencia.Cadastro.PedidoDAL.Calculo(pedido);
+                    servico.CarregaRegraCreditoEParcelas(pedido, orcamento.Condicao.Codigo, pedido.Valor, DateTime.Now);
+
+                    Pedido requisicao = orcamento.Requisicao;
+                    requisicao.Fato = "SIN";
+                    requisicao.Filial = pedido.Filial;
+                    requisicao.Operacao.Id = Persistencia.Cadastro.OperacaoDAL.GetCombo("SIN").Tables[0].Rows[0]["Codigo"].ToString();
+                    requisicao.Natureza.Id = pedido.Natureza.Id;
+                    requisicao.Origem = pedido.Origem;
+                    requisicao.CifFob = pedido.CifFob;
+                    requisicao.Tic = "IN";
+                    requisicao.Agente.Codigo = orcamento.CodCCusto;
+                    requisicao.CodCCusto = orcamento.CodCCusto;
+                    requisicao.TipoProducao = "OS";
+                    requisicao.Observacao = pedido.Observacao;
+                    foreach (Modelo.Producao.PcpOrcamentoItem item in orcamento.Itens)
+                    {
+                        // Priced at average cost, as the requisition of a work-order phase is.
+                        PedidoItem insumo = new PedidoItem { Item = requisicao.Itens.Count + 1, CodAlternativo = item.Produto.Codigo, Produto = item.Produto, Nome = item.Produto.Nome, QPedida = item.Quantidade, QReal = item.Quantidade };
+                        insumo.VrUnit = insumo.PrecoUnitTabela = insumo.PrecoUnitTabelaMin = insumo.PrecoUnitTabelaMax = item.Produto.CustoMedio;
+                        insumo.Valor = Modelo._Util.Util.Truncar(insumo.VrUnit * insumo.QPedida, 2);
+                        insumo.CFOP.Codigo = Generico.CfopSaiDentro;
+                        requisicao.Itens.Add(insumo);
+                        requisicao.Valor += insumo.Valor;
+                    }
+
+                    orcamento.OS.Nome = pedido.Observacao;
+                    orcamento.OS.Descricao = orcamento.Descricao;
+                    orcamento.OS.CodFilial = orcamento.CodFilial;
+                    orcamento.OS.Produto = orcamento.Produto;
+                    orcamento.OS.Quantidade = orcamento.Quantidade;
+                    Persistencia.Producao.PcpOSDAL.BuscaEngenharia(orcamento.OS);
+                }
                 string erro = Persistencia.Producao.PcpOrcamentoDAL.Autorizacao(orcamento);
                 if (erro != "")
                 {
