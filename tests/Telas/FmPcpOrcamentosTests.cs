@@ -151,6 +151,7 @@ namespace Tests.Telas
             "delete from PedidosInternos where Pedido in (select Pedido from PedidosItens where Produto like @Codigo + '%'); " +
             "delete from PedidosClifor where Pedido in (select Pedido from PedidosItens where Produto like @Codigo + '%'); " +
             "delete from PedidosParcelas where Pedido in (select Pedido from PedidosItens where Produto like @Codigo + '%'); " +
+            "delete from PedidosApontamentos where Pedido in (select Pedido from PedidosItens where Produto like @Codigo + '%'); " +
             "delete from Pedidos where Numero in (select Pedido from PedidosItens where Produto like @Codigo + '%'); " +
             "delete from PedidosItens where Produto like @Codigo + '%'; " +
             "delete from PcpEngenhariasInsumos where Produto = @Codigo; delete from PcpEngenhariasFases where Produto = @Codigo; delete from PcpEngenharias where Produto = @Codigo", produto);
@@ -197,12 +198,105 @@ namespace Tests.Telas
                 Assert.Equal((produto.Codigo, 20m), (lido.OS.Produto.Codigo.Trim(), lido.OS.Quantidade));
                 Assert.Equal(new[] { "TSTM41 10", "TSTM42 6" }, lido.OS.Fases.Single().Insumos.Select(i => i.Produto.Codigo.Trim() + " " + i.QuantidadeConsumidaPrevista.ToString("0.##")));
                 fm.Close();
+                // the work order's Requisições tab lists the requisition of the inputs, tied to its phase
+                using var os = new FmPcpOS();
+                Tela.Abre(os, () =>
+                {
+                    Tela.Controle<TextBox>(os, "CmId").Text = lido.OS.Id.ToString();
+                    Tela.Evento(os, "CmNumero_Leave");
+                });
+                var requisicoes = Tela.Controle<SfDataGrid>(os, "GridRequisicoes").View.Records.Select(r => (PcpOsRequisicoesGrid)r.Data).ToList();
+                Assert.Equal(new[] { "F1 TSTM41 10", "F1 TSTM42 6" }, requisicoes.Select(r => r.FaseId + " " + r.ProdutoCodigo + " " + r.ProdutoQuantidade.ToString("0.##")));
+                Assert.All(requisicoes, r => Assert.NotEqual(pedido.Id.ToString(), r.PedidoId));
+                os.Close();
             }
             finally
             {
                 Remove(produto.Codigo);
                 RemoveAutorizacao(produto.Codigo);
                 foreach (var codigo in new[] { "TSTM4", "TSTM41", "TSTM42" }) Tela.RemoveProduto(codigo);
+            }
+        }
+
+        [Fact]
+        public void GravarSolicitacoes_VoltamComOOrcamentoLidoESemDuplicar()
+        {
+            var produto = Tela.Produto("TSTM5", "Bolo das compras");
+            Tela.Produto("TSTM51", "Insumo em falta");
+            var orcamento = new PcpOrcamento { CodFilial = "01", ProdutoNome = produto.Nome, Quantidade = 1, CodCCusto = "01", CodVendedor = "01", Descricao = "Compras", VrUnitario = 2, Valor = 8 };
+            orcamento.Produto.Codigo = produto.Codigo;
+            orcamento.Cliente.Codigo = "1";
+            orcamento.Condicao.Codigo = "AVDIN";
+            orcamento.Modelo.Codigo = "ORCAMENTO";
+            var item = new PcpOrcamentoItem { ProdutoNome = "Insumo em falta", Quantidade = 4, QuantidadeOriginal = 4, VrUnitario = 2 };
+            item.Produto.Codigo = "TSTM51";
+            orcamento.Itens.Add(item);
+            try
+            {
+                PcpOrcamentoDAL.Incluir(orcamento);
+                void Le(Form fm)
+                {
+                    Tela.Controle<TextBox>(fm, "CmId").Text = orcamento.Id.ToString();
+                    Tela.Evento(fm, "CmId_Leave");
+                }
+                using (var fm = new FmPcpOrcamentos())
+                {
+                    Tela.Abre(fm, () =>
+                    {
+                        Le(fm);
+                        Tela.Evento(fm, "BtCalcularSolicitacoes_Click");
+                        Tela.Evento(fm, "BtGravarSolicitacoes_Click");
+                    });
+                    fm.Close();
+                }
+                using (var fm = new FmPcpOrcamentos())
+                {
+                    Tela.Abre(fm, () =>
+                    {
+                        Le(fm);
+                        Tela.Evento(fm, "BtGravarSolicitacoes_Click");
+                    });
+                    var solicitacao = (Modelo.Comercial.CompraSolicitacao)Tela.Controle<SfDataGrid>(fm, "GridSolicitacoes").View.Records.Single().Data;
+                    Assert.Equal(("TSTM51", 4m), (solicitacao.ProdutoCod.Trim(), solicitacao.Quantidade));
+                    fm.Close();
+                }
+                Assert.Equal(1, System.Convert.ToInt32(CadastrosBancoTests.Consulta("select count(*) from ComprasSolicitacoes where Origem = 'ORC' and IdOrigem = @Codigo", orcamento.Id.ToString())));
+            }
+            finally
+            {
+                CadastrosBancoTests.Executa("delete from ComprasSolicitacoes where Origem = 'ORC' and IdOrigem = @Codigo", orcamento.Id.ToString());
+                Remove(produto.Codigo);
+                Tela.RemoveProduto(produto.Codigo);
+                Tela.RemoveProduto("TSTM51");
+            }
+        }
+
+        [Fact]
+        public void BuscarInsumos_ComposicaoPelaQuantidadeDoOrcamento()
+        {
+            var produto = Tela.Produto("TSTM6", "Torta da composicao");
+            Tela.Produto("TSTM61", "Componente da torta");
+            produto.Componentes.Add(new Modelo.Cadastro.ProdutoComposicao { CodComponente = "TSTM61", Quantidade = 2, Batelada = 1 });
+            try
+            {
+                Assert.Equal("", global::Persistencia.Cadastro.ProdutoDAL.AtualizacaoComponentes(produto));
+                using var fm = new FmPcpOrcamentos();
+                Tela.Abre(fm, () =>
+                {
+                    Tela.Controle<TextBox>(fm, "CmCliente").Focus();
+                    Tela.Controle<TextBox>(fm, "CmProduto").Text = produto.Codigo;
+                    Tela.Controle<TextBox>(fm, "CmQuantidade").Text = "10";
+                    Tela.Evento(fm, "CmBuscarInsumos_Click");
+                });
+                var item = (PcpOrcamentoItem)Tela.Controle<SfDataGrid>(fm, "GridItens").View.Records.Single().Data;
+                Assert.Equal(("TSTM61", 20m), (item.Produto.Codigo.Trim(), item.Quantidade));
+                fm.Close();
+            }
+            finally
+            {
+                CadastrosBancoTests.Executa("delete from ProdutosComposicoes where Produto = @Codigo", produto.Codigo);
+                Tela.RemoveProduto(produto.Codigo);
+                Tela.RemoveProduto("TSTM61");
             }
         }
 

@@ -740,6 +740,11 @@ namespace TortaVio.Producao
                 // A null result leaves the grid showing whatever it had before.
                 if (requisicoes == null)
                     return;
+                // The requisitions written for the order's phases (a quote's authorisation writes
+                // one for the first phase) are listed with the notes.
+                foreach (System.Data.DataRow linha in PcpOSDAL.GetRequisicoes(os).Tables[0].Rows)
+                    requisicoes.Add(new PcpOsRequisicoesGrid { FaseId = linha["Fase"].ToString(), PedidoId = linha["Pedido"].ToString(), ProdutoOrdem = Util.ConverteParaInteiro(linha["Item"]),
+                        ProdutoCodigo = linha["Produto"].ToString(), ProdutoNome = linha["Nome do Produto"].ToString(), ProdutoQuantidade = Util.ConverteParaDecimal(linha["Quantidade"]) });
                 
                 // The source is cleared before AutoGenerateColumns is set, so the columns are
                 // built again from the new list.
