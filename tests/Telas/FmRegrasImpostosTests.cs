@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Modelo.Configuracao;
 using Persistencia.Configuracao;
@@ -90,6 +93,23 @@ namespace Tests.Telas
                 Limpa(regra, imposto);
             }
         }
+
+        /// <summary>The screens laid out without a designer of the first commit: each tab page holds
+        /// fields of its own, and no caption is a control's name or a placeholder such as label23.</summary>
+        [Theory]
+        [InlineData(typeof(FmRegrasImpostos))]
+        [InlineData(typeof(global::TortaVio.Comercial.FmMapaCompras))]
+        [InlineData(typeof(global::TortaVio.Movimentacao.FmMVEntrada))]
+        public void Legendas_CadaAbaMostraOsSeusCamposComPalavras(Type tela)
+        {
+            using var fm = (Form)Activator.CreateInstance(tela);
+            var controles = Todos(fm).ToList();
+            Assert.DoesNotContain(controles, c => c.Text != "" && (c.Text == c.Name || c.Name.EndsWith(c.Text) && Regex.IsMatch(c.Text, "[a-z][A-Z]")
+                || Regex.IsMatch(c.Text, "^(label|groupBox|tabPage|radioButton|textBox)[0-9]*$")));
+            Assert.All(controles.OfType<TabPage>(), aba => Assert.Contains(Todos(aba), c => !(c is Panel || c is GroupBox)));
+        }
+
+        static IEnumerable<Control> Todos(Control pai) => pai.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Todos(c)));
 
         static void Limpa(RegraImposto regra, Imposto imposto)
         {

@@ -1799,6 +1799,34 @@ namespace TortaVio._Util
         }
 
         /// <summary>
+        /// A plain layout panel on a tab page, group box or form: its controls in rows, in the
+        /// order they are added. With a height, it docks at the given side instead of filling.
+        /// </summary>
+        public static FlowLayoutPanel Painel(Control pai, DockStyle lado = DockStyle.Fill, int altura = 0)
+        {
+            FlowLayoutPanel painel = new FlowLayoutPanel { Dock = lado, AutoScroll = true };
+            if (altura > 0) painel.Height = altura;
+            pai.Controls.Add(painel);
+            return painel;
+        }
+
+        /// <summary>
+        /// A caption and the field it names, side by side at fixed widths, so every pair takes the
+        /// same room and the rows of a layout panel line up.
+        /// </summary>
+        public static void Campo(Control painel, Label rotulo, string texto, Control campo)
+        {
+            rotulo.AutoSize = false;
+            rotulo.Size = new Size(130, 23);
+            rotulo.TextAlign = ContentAlignment.MiddleRight;
+            rotulo.Text = texto;
+            campo.Width = 170;
+            if (campo is Label valor) valor.TextAlign = ContentAlignment.MiddleLeft;
+            painel.Controls.Add(rotulo);
+            painel.Controls.Add(campo);
+        }
+
+        /// <summary>
         /// Moves past read-only cells by simulating a Right key press. SendKeys sends the key to
         /// whichever control has focus.
         /// </summary>
