@@ -307,14 +307,14 @@ namespace TortaVio.Configuracao
             label48.Name = "label48";
             CmTab.Dock = DockStyle.Fill;
             Controls.Add(CmTab);
+            CmAbaRegra.Text = "Regra";
+            CmTab.Controls.Add(CmAbaRegra);
             CmAbaListaRegras.Text = "Regras";
             CmTab.Controls.Add(CmAbaListaRegras);
             CmAbaListaFormulas.Text = "Fórmulas";
             CmTab.Controls.Add(CmAbaListaFormulas);
             CmAbaSimulacao.Text = "Simulação";
             CmTab.Controls.Add(CmAbaSimulacao);
-            CmAbaRegra.Text = "Regra";
-            CmTab.Controls.Add(CmAbaRegra);
             FlowLayoutPanel rodape = Painel(this, DockStyle.Bottom, 36);
             CmSair.Text = "&Sair";
             rodape.Controls.Add(CmSair);
