@@ -89,6 +89,7 @@ INSERT INTO CNABContratos (Codigo, Filial, Nome, Layout, Banco, Carteira, Observ
     DiasParaBaixar)
 VALUES ('001', '01', 'Cobrança carteira 000', '400', '341', '000', '', '1234', '', '56789', '0', '109', '', 1, 1, 2, '123456',
     '', '01', 0, 0, '', '', '', 0, 1, 0, 0);
+
 -- NCM: the generic NCM (Generico.NCM), whose nature, rate origin and CCT the spreadsheet import gives each NCM it adds.
 INSERT INTO NCM (Codigo, Nome, Natureza, CCT, AliquotaImpostoNac, AliquotaImpostoImp, AliquotaImpostoFederal,
     AliquotaImpostoEstadual, AliquotaImpostoMunicipal, AliquotaImpostoData, AliquotaImpostoOrigem, Validade)
