@@ -18,6 +18,8 @@ public class ParametrosProgramaTests
         var conexao = new StringConexao(p.StringConexao);
         Assert.Equal(("localhost,55432", "tortavio", "tortavio", "pw"),
             (conexao.Instancia, conexao.Banco, conexao.Usuario, conexao.Senha));
+        // as Program.Main completes it, the services' connection reader takes it
+        Assert.True(Modelo.Configuracao.BancoStringConexao.RetornaValorMultipleActiveResultSets(p.StringConexao + ";MultipleActiveResultSets=True;"));
     }
 
     [Fact]

@@ -31,8 +31,10 @@ namespace TortaVio.Ferramentas
             this.Senha = Valor(lista, "Senha");
 
             var conexao = new Ferramentas.StringConexao(linhaComando);
+            // Sem MultipleActiveResultSets, que Program.Main acrescenta (repetida, a chave derruba
+            // a leitura de BancoStringConexao).
             if (conexao.Instancia != "")
-                this.StringConexao = conexao.ToString();
+                this.StringConexao = $"Data Source={conexao.Instancia};Initial Catalog={conexao.Banco};User ID={conexao.Usuario};Password={conexao.Senha}";
         }
 
         /// <summary>
