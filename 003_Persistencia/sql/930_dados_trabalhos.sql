@@ -79,3 +79,11 @@ INSERT INTO Cest (Codigo, Descricao) VALUES ('0000000', 'Sem CEST');
 -- Images: image 1 is "Sem Imagem", the fallback ImagemDAL.Excluir points logos at and refuses to delete (a blank 1x1 PNG).
 INSERT INTO Imagens (Origem, Nome, Descricao, Conteudo)
 VALUES ('LOGO', 'Sem Imagem', '', compress('iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg=='));
+
+-- Quick sale: manager GER1 (password "gerente", stored as Util.Crypto of code and password, as the login checks it), whose
+-- code fits FmExpresso's 4-character manager box; operation VendaServ, the one service notes and Ajustar Serviços take.
+INSERT INTO Usuarios (Codigo, Nome, RegraSeguranca, Senha, ValidadeSenha, Liberacao, EMail, Conexao, Funcao,
+    DescontoAdicional, XComissao, FiliaisRestritasLista)
+VALUES ('GER1', 'Gerente', 'ADM', 'mwBQ4W+TApbY0vx2d8IujUicK+4sCymi6XqSmh6EYF0=', '2099-12-31', 'G', 'gerente@tortavio.local', '', '', 0, 0, '');
+INSERT INTO Operacoes (Codigo, Nome, Fato, Transacao, XComissao, NaturezaOperacao, NaturezaFinanceira)
+VALUES ('VendaServ', 'Venda de serviço', 'SAI', 'VENDASERV', 1, 'Venda', '01');

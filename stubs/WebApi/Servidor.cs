@@ -1,5 +1,5 @@
 // Stand-in for the remote web APIs that 001_DfeClient calls, which can't be had here: the DF-e API
-// (Comum.UrlApiDFE and UrlApiManifestacao, port 9000: NF-e emission and DANFE print, the tax
+// (Comum.UrlApiDFE and UrlApiManifestacao, port 9000: NF-e and NFS-e emission and DANFE print, the tax
 // register and GTIN lookups, distribution of received documents), the bank slip API
 // (UrlApiBoleto, 9100) and the postal code API (UrlApiCEP, 9200). It answers only the routes the
 // program's screens and MVXMLServico call, in the shapes those clients send and read, from the
@@ -15,7 +15,8 @@ namespace WebApi
     /// <summary>
     /// One HttpListener on the three localhost ports; a request is routed by the port it came in on.
     /// The folder holds recebidas/ (the NF-e XML files served by distribution), and what the
-    /// stand-in writes: autorizadas/ (the notes it authorised), danfe/, eventos/.
+    /// stand-in writes: autorizadas/ (the notes it authorised), nfse/ (the NFS-e it generated), danfe/,
+    /// eventos/.
     /// </summary>
     public sealed class Servidor : IDisposable
     {
@@ -23,6 +24,7 @@ namespace WebApi
         readonly HttpListener ouvinte = new HttpListener();
         readonly int portaDfe, portaBoleto, portaCep;
         readonly Nfe nfe;
+        readonly Nfse nfse;
         readonly Consultas consultas;
         readonly Distribuicao distribuicao;
 
@@ -33,6 +35,7 @@ namespace WebApi
             this.portaCep = portaCep;
             string dados = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "dados");
             nfe = new Nfe(pasta);
+            nfse = new Nfse(pasta);
             consultas = new Consultas(dados);
             distribuicao = new Distribuicao(pasta);
             foreach (int porta in new[] { portaDfe, portaBoleto, portaCep })
@@ -98,6 +101,8 @@ namespace WebApi
         {
             if (verbo == "GET" && rota.Length == 5 && E(rota, 0, "api") && E(rota, 1, "gtin") && E(rota, 2, "Consulta"))
                 return consultas.Gtin(rota[3], rota[4]);
+            if (verbo == "POST" && rota.Length == 3 && E(rota, 0, "api") && E(rota, 1, "nfse"))
+                return nfse.Envia(rota[2], recebido);
             if (!E(rota, 0, "api") || !E(rota, 1, "nfe"))
                 return NaoAtendida(verbo, rota);
             if (verbo == "GET" && rota.Length == 7 && E(rota, 2, "ConsultaCad"))

@@ -245,6 +245,32 @@ public class ApisWebTests : IDisposable
         });
     }
 
+    /// <summary>A service note (kind NFSE) goes as an NFS-e: the stand-in gives it its number and
+    /// the access key made from the DPS's municipality, CNPJ, number and month.</summary>
+    [Fact]
+    public void Emissao_UmaNotaDeServicoRecebeONumeroDaNFSe()
+    {
+        var nota = Nota();
+        nota.EspecieNota = "NFSE";
+        nota.VrServico = 11m;
+        (nota.Servico.CodServicoNacional, nota.Servico.CodServicoMunicipal, nota.Servico.Descricao, nota.Servico.MunicipioPrestacaoServico) =
+            ("140101", "1401", "Instalacao de equipamento", "3550308");
+        Emite(nota, (fm, resultado, chave) =>
+        {
+            try
+            {
+                Assert.StartsWith("100 NFS-e gerada", resultado.Text);
+                Assert.Equal(("100", "1"), (nota.NFeResultado, nota.ProtocoloNFe));
+                Assert.Matches("^355030822" + Filial + "0000000000001" + "2601" + @"\d{10}$", nota.ChaveNFE);
+                Assert.Equal("OK", new MVXMLServico().LerPorChave(nota.ChaveNFE).StatusSEFAZ);
+            }
+            finally
+            {
+                CadastrosBancoTests.Executa("delete from MVXML where ChaveNFe = @Codigo", nota.ChaveNFE);
+            }
+        });
+    }
+
     [Fact]
     public void Distribuicao_ANotaDaPastaDoServicoChegaAoMVXML()
     {

@@ -88,39 +88,149 @@ namespace Tests.Telas
             Tela.Controle<ComboBox>(fm, "CbRota").SelectedValue = "01";
             Item(fm, 1, agua, "3");
             Item(fm, 2, suco, "1");
+            Condicao(fm, condicao);
+            if (fechar != null) Tela.Evento(fm, fechar);
+        }
+
+        /// <summary>The payment condition picked from the list as the user does.</summary>
+        static void Condicao(FmExpresso fm, string condicao)
+        {
             var lista = Tela.Controle<ComboBox>(fm, "CbCondicao");
             lista.SelectedIndex = ((System.Data.DataTable)lista.DataSource).Rows.IndexOf(
                 ((System.Data.DataTable)lista.DataSource).Select("Codigo = '" + condicao + "'").Single());
             Tela.Evento(fm, "CmNegociacao_SelectedIndexChanged");
-            Tela.Evento(fm, fechar);
         }
 
-        [Fact]
-        public void VendaExpressa_DoisProdutos_PedidoGravadoComOFreteDaFormaDeEntrega()
+        /// <summary>The order the test's client last made, removed with its rows.</summary>
+        static void RemovePedido(string cliente)
         {
-            var agua = Tela.Produto("TSTN17", "Agua do pedido expresso");
-            var suco = Tela.Produto("TSTN18", "Suco do pedido expresso");
-            Cliente("TSTN19");
+            if (CadastrosBancoTests.Consulta("select max(Pedido) from PedidosClifor where Clifor = @Codigo", cliente) is int numero)
+                global::Persistencia.Cadastro.PedidoDAL.Excluir(new Pedido { Id = numero });
+        }
+
+        static Pedido PedidoDoCliente(string cliente)
+        {
+            var pedido = new Pedido { Id = (int)CadastrosBancoTests.Consulta("select max(Pedido) from PedidosClifor where Clifor = @Codigo", cliente) };
+            Assert.Equal("", global::Persistencia.Cadastro.PedidoDAL.Ler(pedido));
+            return pedido;
+        }
+
+        /// <summary>
+        /// A sale of two products of the test's own (codes 0 and 1) to a client of its own (code 2),
+        /// closed by fechar with the notice it shows; confere checks the order saved, which is removed
+        /// after with the rest.
+        /// </summary>
+        static void PedidoDeDoisProdutos(string[] codigos, System.Action<FmExpresso> fechar, string aviso, System.Action<Pedido> confere)
+        {
+            var agua = Tela.Produto(codigos[0], "Agua do pedido expresso");
+            var suco = Tela.Produto(codigos[1], "Suco do pedido expresso");
+            Cliente(codigos[2]);
             try
             {
                 using var fm = new FmExpresso();
-                Tela.Abre(fm, () => Tela.NaCultura(() => Venda(fm, "TSTN19", agua.Codigo, suco.Codigo, "3060", "CmFecharPedido_Click")), "Pedido Gravado");
-                var pedido = new Pedido { Id = (int)CadastrosBancoTests.Consulta("select max(Pedido) from PedidosClifor where Clifor = @Codigo", "TSTN19") };
-                Assert.Equal("", global::Persistencia.Cadastro.PedidoDAL.Ler(pedido));
-                // the first origin of the list, and the freight terms of the delivery method (Balcão, 9)
-                Assert.Equal(("SAI", 8m, 2, "LOJ", "9"), (pedido.Fato, pedido.Valor, pedido.Parcelas.Count, pedido.Origem, pedido.CifFob));
-                Assert.Equal(new[] { ("TSTN17", 3m), ("TSTN18", 1m) }, pedido.Itens.Select(i => (i.Produto.Codigo.Trim(), i.QPedida)).OrderBy(i => i));
+                Tela.Abre(fm, () => Tela.NaCultura(() =>
+                {
+                    Venda(fm, codigos[2], agua.Codigo, suco.Codigo, "3060", null);
+                    fechar(fm);
+                }), aviso);
+                confere(PedidoDoCliente(codigos[2]));
                 fm.Close();
             }
             finally
             {
-                if (CadastrosBancoTests.Consulta("select max(Pedido) from PedidosClifor where Clifor = @Codigo", "TSTN19") is int numero)
-                    global::Persistencia.Cadastro.PedidoDAL.Excluir(new Pedido { Id = numero });
+                RemovePedido(codigos[2]);
                 Tela.RemoveProduto(agua.Codigo);
                 Tela.RemoveProduto(suco.Codigo);
-                CadastrosBancoTests.Executa("delete from Clifor where Codigo = @Codigo", "TSTN19");
+                CadastrosBancoTests.Executa("delete from Clifor where Codigo = @Codigo", codigos[2]);
             }
         }
+
+        /// <summary>The F7 key closes the sale as the F7 Orçamento button does: a quote, its items too.</summary>
+        [Fact]
+        public void TeclaF7_DoisProdutos_OrcamentoGravado() =>
+            PedidoDeDoisProdutos(new[] { "TSTN25", "TSTN26", "TSTN27" }, fm => fm.GetType().GetMethod("fm_KeyDown", System.Reflection.BindingFlags.NonPublic |
+                System.Reflection.BindingFlags.Instance).Invoke(fm, new object[] { fm, new KeyEventArgs(Keys.F7) }), "Tipo: Orçamento", pedido =>
+            {
+                Assert.Equal(("C", 8m), (pedido.TipoPedido, pedido.Valor));
+                Assert.All(pedido.Itens, i => Assert.Equal("C", i.Tipo));
+            });
+
+        /// <summary>
+        /// A kit incorporated into the items (Kit tab) gives each component its price, value, whole
+        /// CFOP and CCT, as a typed item gets them: F6 then saves the order with the components' total.
+        /// </summary>
+        [Fact]
+        public void IncorporarKit_F6_PedidoComOsValoresDosComponentes()
+        {
+            var agua = Tela.Produto("TSTN28", "Agua do kit");
+            var suco = Tela.Produto("TSTN29", "Suco do kit");
+            var kit = Tela.Produto("TSTN30", "Kit de bebidas");
+            kit.Componentes.Add(new ProdutoComposicao { CodProduto = kit.Codigo, CodComponente = agua.Codigo, Quantidade = 3 });
+            kit.Componentes.Add(new ProdutoComposicao { CodProduto = kit.Codigo, CodComponente = suco.Codigo, Quantidade = 1 });
+            global::Persistencia.Cadastro.ProdutoDAL.AtualizacaoComponentes(kit);
+            Cliente("TSTN31");
+            try
+            {
+                using var fm = new FmExpresso();
+                Tela.Abre(fm, () => Tela.NaCultura(() =>
+                {
+                    // as after a finished sale: the next order keeps the screen's branch
+                    Tela.Evento(fm, "CmLimpar_Click");
+                    Tela.Controle<TextBox>(fm, "TbCliente").Text = "TSTN31";
+                    Tela.Evento(fm, "CmCliente_Leave");
+                    Tela.Controle<ComboBox>(fm, "CbRota").SelectedValue = "01";
+                    Tela.Controle<TextBox>(fm, "CmProduto").Text = kit.Codigo;
+                    Tela.Evento(fm, "BtIncorporar_Click");
+                    Condicao(fm, "3060");
+                    Tela.Evento(fm, "CmFecharPedido_Click");
+                }), "Pedido Gravado");
+                var pedido = PedidoDoCliente("TSTN31");
+                Assert.Equal(8m, pedido.Valor);
+                Assert.Equal(new[] { ("TSTN28", 6m, "5102", "000001"), ("TSTN29", 2m, "5102", "000001") },
+                    pedido.Itens.Select(i => (i.Produto.Codigo.Trim(), i.Valor, i.CFOP.Codigo, i.CCT.Id)).OrderBy(i => i));
+                fm.Close();
+            }
+            finally
+            {
+                RemovePedido("TSTN31");
+                CadastrosBancoTests.Executa("delete from ProdutosComposicoes where Produto = @Codigo", kit.Codigo);
+                Tela.RemoveProduto(agua.Codigo);
+                Tela.RemoveProduto(suco.Codigo);
+                Tela.RemoveProduto(kit.Codigo);
+                CadastrosBancoTests.Executa("delete from Clifor where Codigo = @Codigo", "TSTN31");
+            }
+        }
+
+        /// <summary>The seeded manager GER1 is enabled with its password only.</summary>
+        [Fact]
+        public void Gerente_SenhaErradaRecusadaECertaHabilita()
+        {
+            using var fm = new FmExpresso();
+            var botao = Tela.Controle<Button>(fm, "BtGerente");
+            Tela.Abre(fm, () =>
+            {
+                Tela.Controle<TextBox>(fm, "CmOperador").Text = "GER1";
+                Tela.Controle<TextBox>(fm, "CmSenha").Text = "errada";
+                Tela.Evento(fm, "BtGerente_Click");
+            });
+            Assert.Equal("Habilitar Senha de Gerente", botao.Text);
+            Tela.Abre(fm, () =>
+            {
+                Tela.Controle<TextBox>(fm, "CmSenha").Text = "gerente";
+                Tela.Evento(fm, "BtGerente_Click");
+            });
+            Assert.Equal("Desabilitar Senha de Gerente", botao.Text);
+            fm.Close();
+        }
+
+        [Fact]
+        public void VendaExpressa_DoisProdutos_PedidoGravadoComOFreteDaFormaDeEntrega() =>
+            PedidoDeDoisProdutos(new[] { "TSTN17", "TSTN18", "TSTN19" }, fm => Tela.Evento(fm, "CmFecharPedido_Click"), "Pedido Gravado", pedido =>
+            {
+                // the first origin of the list, and the freight terms of the delivery method (Balcão, 9)
+                Assert.Equal(("SAI", 8m, 2, "LOJ", "9"), (pedido.Fato, pedido.Valor, pedido.Parcelas.Count, pedido.Origem, pedido.CifFob));
+                Assert.Equal(new[] { ("TSTN17", 3m), ("TSTN18", 1m) }, pedido.Itens.Select(i => (i.Produto.Codigo.Trim(), i.QPedida)).OrderBy(i => i));
+            });
 
         [Fact]
         public void VendaExpressa_DoisProdutos_NotaGravadaComOEstoqueBaixado()

@@ -32,5 +32,27 @@ namespace Tests.Telas
                 Tela.RemoveProduto(produto.Codigo);
             }
         }
+
+        /// <summary>A note of the seeded service sale operation (VendaServ) gets its service row and
+        /// opens with Ajustar Serviços enabled.</summary>
+        [Fact]
+        public void NotaDeServico_AjustarServicosHabilitado()
+        {
+            var produto = Tela.Produto("TSTN32", "Servico do acerto");
+            var nota = FmMVSaidaTests.Nota("SAI", produto, n => n.Operacao.Id = "VendaServ");
+            try
+            {
+                using var fm = new FmMVAcertos(nota.Seq);
+                Tela.Abre(fm, () => Tela.Evento(fm, "CmNota_Leave"));
+                Assert.True(Tela.Controle<Button>(fm, "BtAjustarServico").Enabled);
+                Assert.Equal(1L, Convert.ToInt64(Database.CadastrosBancoTests.Consulta("select count(*) from MVServicos where IdNota = @Codigo", nota.Seq.ToString())));
+                fm.Close();
+            }
+            finally
+            {
+                FmMVSaidaTests.Remove(nota);
+                Tela.RemoveProduto(produto.Codigo);
+            }
+        }
     }
 }

@@ -211,7 +211,7 @@ namespace Servico.Cadastro
             return usuario;
         }
 
-        private bool ConsisteSenha(Usuario usuario, string senhaDigitada)
+        public bool ConsisteSenha(Usuario usuario, string senhaDigitada)
         {
             string nomeAcao = "ConsisteSenha";
             if (usuario is null)

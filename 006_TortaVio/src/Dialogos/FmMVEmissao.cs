@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using DfeClient;
 using DfeClient.NfeClient;
+using DfeClient.NfseClient;
 using Modelo._Util;
 using Modelo.Cadastro;
 using Persistencia.Cadastro;
@@ -40,13 +41,15 @@ namespace TortaVio.Movimentacao
             try
             {
                 MVXMLServico servico = new MVXMLServico();
-                string arqIni = servico.GeraIni(nota);
+                // A service note (NFSE) goes as an NFS-e: its own INI and client.
+                bool nfse = nota.EspecieNota == "NFSE";
+                string arqIni = nfse ? MVXMLDAL.GeraIniNfse(nota) : servico.GeraIni(nota);
                 if (arqIni == null)
                 {
                     CmResultado.Text = servico.ExibeErros();
                     return;
                 }
-                RetornoDfe ret = await new NfeClient("").Enviar(nota.Filial.CNPJ, impressora, arqIni);
+                RetornoDfe ret = nfse ? await new NfseClient("").Enviar(nota.Filial.CNPJ, arqIni) : await new NfeClient("").Enviar(nota.Filial.CNPJ, impressora, arqIni);
                 nota.ChaveNFE = ret.ChNFe ?? "";
                 nota.NFeResultado = ret.CStat ?? "ERR";
                 // Only status 100 is an authorisation; otherwise the reason is kept in the

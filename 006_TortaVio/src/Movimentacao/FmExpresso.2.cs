@@ -260,9 +260,8 @@ namespace TortaVio.Movimentacao
                 { MessageBox.Show(this.Name + " - Para cadastrar um novo pedido use zero no Id. ", "Erro.", MessageBoxButtons.OK, MessageBoxIcon.Error); BtSair.Focus(); return; }
                 FecharPedido(); BtSair.Focus();
             }
-            // This is the same check and closing as F6. The closing type is left as whatever was
-            // set last.
-            if (e.KeyCode == Keys.F7) { if (Util.ConsistirNum(TbPedido.Text, 0, 0, 9999999) != "") { MessageBox.Show(this.Name + " - Id de pedido inválido ", "Erro.", MessageBoxButtons.OK, MessageBoxIcon.Error); BtSair.Focus(); return; } if (System.Int32.Parse(TbPedido.Text) != 0) { MessageBox.Show(this.Name + " - Para cadastrar um novo pedido use zero no Id. ", "Erro.", MessageBoxButtons.OK, MessageBoxIcon.Error); BtSair.Focus(); return; } FecharPedido(); BtSair.Focus(); }
+            // The same check as F6, then the quote closing of the F7 Orçamento button.
+            if (e.KeyCode == Keys.F7) { if (Util.ConsistirNum(TbPedido.Text, 0, 0, 9999999) != "") { MessageBox.Show(this.Name + " - Id de pedido inválido ", "Erro.", MessageBoxButtons.OK, MessageBoxIcon.Error); BtSair.Focus(); return; } if (System.Int32.Parse(TbPedido.Text) != 0) { MessageBox.Show(this.Name + " - Para cadastrar um novo pedido use zero no Id. ", "Erro.", MessageBoxButtons.OK, MessageBoxIcon.Error); BtSair.Focus(); return; } BtFecharOrcamento_Click(sender, e); BtSair.Focus(); }
             if (e.KeyCode == Keys.F8) { FecharServico(); BtSair.Focus(); }
             if (e.KeyCode == Keys.F9) { FecharNota(); BtSair.Focus(); }
             // F10 does not move the focus afterwards, unlike F8 and F9.

@@ -290,11 +290,7 @@ namespace TortaVio.Movimentacao
                     Item.Texto = (TbObservacaoItem.Text).Trim();
                     Item.Tipo = CmTipoItem.SelectedValue?.ToString() ?? "N";
 
-                    Item.Valor = Item.VrUnit * Item.QAEntregar;
-                    Item.Desconto = Item.DescontoParteValor + (Item.Valor * Item.DescontoPartePerc / 100);
-                    Item.Desconto = decimal.Truncate(Item.Desconto * 100) / 100;
-                    Item.Valor = Item.Valor - Item.Desconto;
-                    Item.Valor = decimal.Truncate(Item.Valor * 100) / 100;
+                    CompletarItem(Item);
                     CmValor.Text = Item.Valor.ToString();
                     TbPesoUnit.Text = Item.Produto.PesoBruto.ToString("N4");
                     TbVolumeUnit.Text = Item.Produto.Volume.ToString("N4");
@@ -304,16 +300,6 @@ namespace TortaVio.Movimentacao
 
                 if (ok)
                 {
-                    CFOPDAL.Ler(Item.CFOP);
-                    CCTDAL.Ler(Item.CCT);
-                    Item.Destinacao = Item.CFOP.Destinacao;
-                    Item.CustoMedio = Item.Produto.CustoMedio;
-                    Item.CustoMedioAnterior = Item.Produto.CustoMedio;
-                    Item.CustoMedioAtual = Item.Produto.CustoMedio;
-                    Item.Custo = Item.Produto.Custo;
-                    Item.Cest = Item.Produto.CodCest;
-                    Item.NomeExtra = Item.Produto.NomeExtra;
-                    RegraQualidadeDAL.Integrar(pedido, Item);
                     if (!Existe) pedido.Itens.Add(Item);
                 }
 
@@ -343,6 +329,29 @@ namespace TortaVio.Movimentacao
             }
 
             CmItem.Focus();
+        }
+
+        /// <summary>
+        /// What an item gets after its price and CFOP: its value less discount, the whole CFOP and
+        /// CCT, the costs and the quality rule. BtEditar and BtIncorporar (kit components) use it.
+        /// </summary>
+        private void CompletarItem(PedidoItem Item)
+        {
+            Item.Valor = Item.VrUnit * Item.QAEntregar;
+            Item.Desconto = Item.DescontoParteValor + (Item.Valor * Item.DescontoPartePerc / 100);
+            Item.Desconto = decimal.Truncate(Item.Desconto * 100) / 100;
+            Item.Valor = Item.Valor - Item.Desconto;
+            Item.Valor = decimal.Truncate(Item.Valor * 100) / 100;
+            CFOPDAL.Ler(Item.CFOP);
+            CCTDAL.Ler(Item.CCT);
+            Item.Destinacao = Item.CFOP.Destinacao;
+            Item.CustoMedio = Item.Produto.CustoMedio;
+            Item.CustoMedioAnterior = Item.Produto.CustoMedio;
+            Item.CustoMedioAtual = Item.Produto.CustoMedio;
+            Item.Custo = Item.Produto.Custo;
+            Item.Cest = Item.Produto.CodCest;
+            Item.NomeExtra = Item.Produto.NomeExtra;
+            RegraQualidadeDAL.Integrar(pedido, Item);
         }
 
         private void BtExcluir_Click(object sender, EventArgs e)
@@ -582,6 +591,8 @@ namespace TortaVio.Movimentacao
             {
                 string Mensagem = "";
                 if (!UsuarioDAL.Existe(CmOperador.Text.Trim())) return;
+                Servico.Cadastro.UsuarioServico usuarioServico = new();
+                if (!usuarioServico.ConsisteSenha(usuarioServico.Ler(CmOperador.Text.Trim()), CmSenha.Text)) Mensagem = usuarioServico.Notificacoes.ExibeErros;
 
                 if (Mensagem == "")
                 {

@@ -37,7 +37,7 @@ public partial class FmExpresso : System.Windows.Forms.Form
     {
         // The branch read when the screen opened stays: the client's leave compares its state.
         nota = new MV { Filial = nota.Filial };
-        pedido = new Pedido { Fato = "SAI", Itens = new() };
+        pedido = new Pedido { Fato = "SAI", Itens = new(), Filial = nota.Filial };
         GridItens.DataSource = null;
         TbObservacaoPedido.Text = "";
         // Resets the delivery method and salesperson to the operator's saved starting choices.
@@ -445,6 +445,10 @@ public partial class FmExpresso : System.Windows.Forms.Form
             Persistencia.Configuracao.RegraPrecoDAL.Integrar(pedido, itemPedido);
             itemPedido.VrUnit = itemPedido.PrecoUnitTabela * itemPedido.Produto.Secundario.Proporcao;
             Persistencia.Configuracao.RegraCFOPDAL.Integrar(pedido, itemPedido);
+            itemPedido.QAEntregar = itemPedido.QPedida;
+            Persistencia.Cadastro.NCMDAL.Ler(itemPedido.Produto.NCM);
+            itemPedido.CCT.Id = itemPedido.Produto.NCM.CCT.Id;
+            CompletarItem(itemPedido);
 
             pedido.Itens.Add(itemPedido);
         }
@@ -474,13 +478,13 @@ public partial class FmExpresso : System.Windows.Forms.Form
             for (int u = 0; u < item.Componentes.Count; u++)
             {
                 valorTotal += item.Componentes[u].Valor;
-                // The balance and the price are looked up for the kit product itself, not for each
-                // component, so every row gets the same values.
-                if (item.Natureza == "M")
-                    item.Componentes[u].Saldo = Persistencia.Cadastro.ProdutoDAL.GetDisponivel(Modelo.Configuracao.RegraNegocio.SaldoVerificacao, item.Codigo, CmFilial.SelectedValue?.ToString(), CmCCustos.SelectedValue?.ToString());
-
+                // The balance and the price are looked up for the row's component.
                 PedidoItem pedidoItem = new();
-                pedidoItem.Produto = item;
+                pedidoItem.Produto.Codigo = item.Componentes[u].CodComponente;
+                Persistencia.Cadastro.ProdutoDAL.Ler(pedidoItem.Produto);
+                if (pedidoItem.Produto.Natureza == "M")
+                    item.Componentes[u].Saldo = Persistencia.Cadastro.ProdutoDAL.GetDisponivel(Modelo.Configuracao.RegraNegocio.SaldoVerificacao, pedidoItem.Produto.Codigo, CmFilial.SelectedValue?.ToString(), CmCCustos.SelectedValue?.ToString());
+
                 Persistencia.Configuracao.RegraPrecoDAL.Integrar(pedido, pedidoItem);
                 item.Componentes[u].CustoMedio = pedidoItem.PrecoUnitTabela;
             }
