@@ -94,3 +94,11 @@ VALUES ('001', '01', 'Cobrança carteira 000', '400', '341', '000', '', '1234', 
 INSERT INTO NCM (Codigo, Nome, Natureza, CCT, AliquotaImpostoNac, AliquotaImpostoImp, AliquotaImpostoFederal,
     AliquotaImpostoEstadual, AliquotaImpostoMunicipal, AliquotaImpostoData, AliquotaImpostoOrigem, Validade)
 VALUES ('27101249', 'NCM genérico', 'M', '000001', 0, 0, 0, 0, 0, '2020-01-01', 'M', '2099-12-31');
+
+-- Quick sale: manager GER1 (password "gerente", stored as Util.Crypto of code and password, as the login checks it), whose
+-- code fits FmExpresso's 4-character manager box; operation VendaServ, the one service notes and Ajustar Serviços take.
+INSERT INTO Usuarios (Codigo, Nome, RegraSeguranca, Senha, ValidadeSenha, Liberacao, EMail, Conexao, Funcao,
+    DescontoAdicional, XComissao, FiliaisRestritasLista)
+VALUES ('GER1', 'Gerente', 'ADM', 'mwBQ4W+TApbY0vx2d8IujUicK+4sCymi6XqSmh6EYF0=', '2099-12-31', 'G', 'gerente@tortavio.local', '', '', 0, 0, '');
+INSERT INTO Operacoes (Codigo, Nome, Fato, Transacao, XComissao, NaturezaOperacao, NaturezaFinanceira)
+VALUES ('VendaServ', 'Venda de serviço', 'SAI', 'VENDASERV', 1, 'Venda', '01');
