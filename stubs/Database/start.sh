@@ -31,9 +31,7 @@ fi
 if ! como_pg "'$bin/pg_isready' -q -h '$dir' -p $porta"; then
   # not answering: lock files left by a server that was killed are stale
   rm -f "$dir/data/postmaster.pid" "$dir/.s.PGSQL.$porta" "$dir/.s.PGSQL.$porta.lock"
-  # SQL Server takes thousands of connections, PostgreSQL 100 by default: the data layer leaves some
-  # open for its client's pool to reclaim, which Npgsql's does not, so a long run holds many.
-  como_pg "'$bin/pg_ctl' -D '$dir/data' -l '$dir/server.log' -w -o \"-p $porta -k '$dir' -c listen_addresses=localhost -c max_connections=1000\" start" >/dev/null
+  como_pg "'$bin/pg_ctl' -D '$dir/data' -l '$dir/server.log' -w -o \"-p $porta -k '$dir' -c listen_addresses=localhost\" start" >/dev/null
 fi
 
 psql_pg() { como_pg "'$bin/psql' -h '$dir' -p $porta -U postgres -v ON_ERROR_STOP=1 -qAt $*"; }

@@ -356,6 +356,7 @@ namespace Persistencia.Cadastro
                 {
                     qDados.Close();
                 }
+                qConn.Close();
             }
             return lista;
         }
