@@ -79,3 +79,34 @@ INSERT INTO Cest (Codigo, Descricao) VALUES ('0000000', 'Sem CEST');
 -- Images: image 1 is "Sem Imagem", the fallback ImagemDAL.Excluir points logos at and refuses to delete (a blank 1x1 PNG).
 INSERT INTO Imagens (Origem, Nome, Descricao, Conteudo)
 VALUES ('LOGO', 'Sem Imagem', '', compress('iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg=='));
+
+-- Rows the jobs still missed: the ICMS of a sale (CST 00, 18 %) and the rule that applies it to every
+-- line, so a note has its ICMS group; the municipalities the CEP service answers; the NCM and CEST the
+-- GTIN service answers; a layout and model for work order phases (FASE; blank placeholder
+-- 006_TortaVio/RPT/FASE/Fase.frx); and ADMIN's default order model, as Modelos Seleção > Padrão stores it.
+INSERT INTO Impostos (Codigo, Descricao, TipoImposto, Aliquota, FlagAliquotas, PercRedBase, PercAgregado, CST, DestacaNF,
+    FlagSomaNota, FlagCredDeb, FlagSomaICMS, FlagSomaICMR, FlagSomaIPI, FlagSomaISS, FlagSomaRed, RegraFiscal,
+    PercAproveitamento, ModalidadeBC, FlagDifal, FlagFCP, CodEnquadramentoIPI, MotivoDesoneraICMS, FlagSomaDescBaseST)
+VALUES ('ICMS18', 'ICMS 18%', 'ICMS', 18, 'R', 0, 0, '00', 'S', 'N', 'D', 'N', 'N', 'N', 'N', 'N', 'LF11', 100, '3', 'N', 'N',
+    '', '', 'N');
+INSERT INTO RegrasImpostos (Codigo, Ordem, Nome, Imposto, CodTexto, DataVigenciaInicial, DataVigenciaFinal, SubstituidaPor,
+    FatoLista, AgenteLista, TipoNotaLista, GrImpAgenteLista, CodTributacaoLista, NCMLista, OrigemFiscalLista, CFOPLista,
+    CCTLista, DestinacaoLista, FilialLista, EstadoOrigemLista, EstadoDestinoLista, OperacaoLista, CategoriaLista, ProdutoLista,
+    NaturezaLista, PerfilAgenteLista, CestLista, TipoContribuinteLista, CSTPISCOFINSLista, FlagDentroForaLista)
+VALUES ('ICMS18', 10, 'ICMS 18%', 'ICMS18', '', '2020-01-01', '2099-12-31', '', '*', '*', '*', '*', '*', '*', '*', '*', '*',
+    '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*');
+INSERT INTO Municipios (Codigo, Nome, Estado, Pais)
+VALUES ('3509502', 'Campinas', 'SP', 'BRASIL'), ('3106200', 'Belo Horizonte', 'MG', 'BRASIL');
+INSERT INTO NCM (Codigo, Nome, Natureza, CCT, AliquotaImpostoNac, AliquotaImpostoImp, AliquotaImpostoFederal,
+    AliquotaImpostoEstadual, AliquotaImpostoMunicipal, AliquotaImpostoData, AliquotaImpostoOrigem, Validade)
+VALUES ('22011000', 'Aguas minerais e aguas gaseificadas', 'M', '000001', 0, 0, 0, 0, 0, '2020-01-01', '', '2099-12-31'),
+    ('19053100', 'Bolachas e biscoitos adicionados de edulcorante', 'M', '000001', 0, 0, 0, 0, 0, '2020-01-01', '', '2099-12-31'),
+    ('18063210', 'Chocolate em barras, sem recheio', 'M', '000001', 0, 0, 0, 0, 0, '2020-01-01', '', '2099-12-31');
+INSERT INTO Cest (Codigo, Descricao)
+VALUES ('0300400', 'Agua mineral'), ('0301000', 'Refrigerante'), ('1705700', 'Biscoito'), ('1100100', 'Chocolate');
+INSERT INTO ModelosLayoutes (Codigo, Nome, Origem, Tipo, Descricao, Conteudo)
+VALUES ('FASE', 'Fase', 'FASE', 'F', '',
+        compress('<?xml version="1.0" encoding="utf-8"?><Report><ReportPage Name="Page1"/></Report>'));
+INSERT INTO Modelos (Codigo, Origem, Tipo, Nome, Descricao, Layout, LogoMarca, Titulo, PrimeiroTexto, SegundoTexto, TerceiroTexto)
+VALUES ('FASE', 'FASE', 'F', 'Fase', '', 'FASE', 0, 'Fase', '', '', '');
+INSERT INTO Recentes (Codigo, Valor, Usuario, Funcionalidade) VALUES ('ModeloPadraoPEDIDO', 'PEDIDO', 'ADMIN', 'FMMODELUNSSELECAO');

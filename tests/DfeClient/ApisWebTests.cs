@@ -93,7 +93,7 @@ public class ApisWebTests : IDisposable
     [Fact]
     public void Cep_OEnderecoDoServicoPreencheOClienteEFicaGravado()
     {
-        const string cep = "01310100";
+        const string cep = "13015100";
         CadastrosBancoTests.Executa("delete from CEP where CEP = @Codigo", cep);
         // no values remembered from an earlier client on the screen (a remembered municipality is kept)
         CadastrosBancoTests.Executa("delete from Recentes where Funcionalidade = 'FmClifor' and Usuario = @Codigo", Comum.CodUsuario);
@@ -109,9 +109,9 @@ public class ApisWebTests : IDisposable
                     .Invoke(fm, new object[] { caixa, new System.ComponentModel.CancelEventArgs() }),
                     () => Tela.Controle<TextBox>(fm, "TbBairro").Text != "");
             });
-            Assert.Equal(("Avenida Paulista", "Bela Vista", "3550308", "São Paulo"), (Tela.Controle<TextBox>(fm, "CmEndereco").Text,
+            Assert.Equal(("Rua Barão de Jaguara", "Centro", "3509502", "Campinas"), (Tela.Controle<TextBox>(fm, "CmEndereco").Text,
                 Tela.Controle<TextBox>(fm, "TbBairro").Text, Tela.Controle<TextBox>(fm, "TbCodMunicipio").Text, Tela.Controle<Label>(fm, "LbMunicipio").Text));
-            // kept for the next lookup, which the database answers
+            // kept for the next lookup, which the database answers (a municipality outside the branch's city)
             Assert.True(CEPDAL.Existe(cep));
             fm.Close();
         }
@@ -144,6 +144,8 @@ public class ApisWebTests : IDisposable
             Espera(() => Tela.Evento(fm, "BtConsultar_Click"), () => fm.retGtin != null);
         });
         Assert.Equal(("REFRIGERANTE DE COLA 2 L", "22021000", "0301000"), (fm.retGtin.Nome, fm.retGtin.Ncm, fm.retGtin.Cest));
+        // a NCM and CEST the product screen saves
+        Assert.Equal("", ProdutoDAL.ConsistirNCM(fm.retGtin.Ncm) + ProdutoDAL.ConsistirCest(fm.retGtin.Cest));
         fm.Close();
     }
 

@@ -115,7 +115,7 @@ namespace Tests.Telas
             finally
             {
                 if (CadastrosBancoTests.Consulta("select max(Pedido) from PedidosClifor where Clifor = @Codigo", "TSTN19") is int numero)
-                    global::Persistencia.Cadastro.PedidoDAL.Excluir(new Pedido { Id = numero });
+                    FmPedidosSaidaTests.Remove(new[] { numero });
                 Tela.RemoveProduto(agua.Codigo);
                 Tela.RemoveProduto(suco.Codigo);
                 CadastrosBancoTests.Executa("delete from Clifor where Codigo = @Codigo", "TSTN19");
@@ -136,6 +136,8 @@ namespace Tests.Telas
                 Assert.Equal(("SAI", 8m, 2), (gravada.Fato, gravada.Valor, gravada.Parcelas.Count));
                 // each with the CFOP of the sales rule, matched while the items were typed
                 Assert.Equal(new[] { ("TSTN13", "5102"), ("TSTN14", "5102") }, gravada.Itens.Select(i => (i.Produto.Codigo, i.CFOP.Codigo)).OrderBy(c => c));
+                // and the ICMS of the seeded tax rule, which the note's XML needs (CST 00, 18 %)
+                Assert.All(gravada.Itens, i => Assert.Equal(("ICMS", "00", 18m), i.Impostos.Select(t => (t.CodImposto, t.CodCST, t.Aliquota)).Single()));
                 Assert.Equal((-3m, -1m), (global::Persistencia.Cadastro.ProdutoDAL.GetDisponivel("G", "TSTN13", "01", "01"),
                     global::Persistencia.Cadastro.ProdutoDAL.GetDisponivel("G", "TSTN14", "01", "01")));
                 fm.Close();

@@ -48,5 +48,31 @@ namespace Tests.Telas
                 Tela.RemoveProduto(produto.Codigo);
             }
         }
+
+        [Fact]
+        public void ModeloDeFase_IncluiOModeloNaFase()
+        {
+            var produto = Tela.Produto("TSTM03", "Produto da OS com modelo");
+            var os = Tela.OS(produto);
+            try
+            {
+                using var fm = new FmPcpOS();
+                Tela.Abre(fm, () =>
+                {
+                    Tela.Controle<TextBox>(fm, "CmId").Text = os.Id.ToString();
+                    Tela.Evento(fm, "CmNumero_Leave");
+                    Tela.Controle<TextBox>(fm, "CmCodigoFaseModelo").Text = "01";
+                    Tela.Controle<ComboBox>(fm, "CmModeloFase").SelectedValue = "FASE";
+                    Tela.Evento(fm, "CmModeloEditar_Click");
+                });
+                Assert.Equal("FASE", ((PcpOSModelo)Tela.Controle<SfDataGrid>(fm, "GridModelos").View.Records.Single().Data).Modelo);
+                fm.Close();
+            }
+            finally
+            {
+                PcpOSDAL.Excluir(os);
+                Tela.RemoveProduto(produto.Codigo);
+            }
+        }
     }
 }

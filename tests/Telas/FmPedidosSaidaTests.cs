@@ -101,14 +101,16 @@ namespace Tests.Telas
             return numeros;
         }
 
-        static void Remove(IEnumerable<int> pedidos)
+        internal static void Remove(IEnumerable<int> pedidos)
         {
             foreach (int numero in pedidos)
             {
+                // the items' taxes (of the seeded tax rule), which deleting the order keeps
+                CadastrosBancoTests.Executa("delete from PedidosImpostos where Item in (select Seq from PedidosItens where Pedido = @Codigo)", numero.ToString());
                 PedidoDAL.Excluir(new Pedido { Id = numero });
                 CadastrosBancoTests.Executa("delete from Logg where Tabela = 'Pedido' and Codigo = @Codigo", numero.ToString());
             }
-            CadastrosBancoTests.Executa("delete from Recentes where Usuario = @Codigo and Funcionalidade in ('FmPedidosItens', 'FmModelunsSelecao')", Comum.CodUsuario);
+            CadastrosBancoTests.Executa("delete from Recentes where Usuario = @Codigo and Funcionalidade = 'FmPedidosItens'", Comum.CodUsuario);
         }
 
         /// <summary>
@@ -177,8 +179,6 @@ namespace Tests.Telas
             var cultura = System.Threading.Thread.CurrentThread.CurrentCulture;
             // The program runs in pt-BR (Program.Main); the instalments grid reads its dates so.
             System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("pt-BR");
-            // The print takes the user's default order model (Modelos Seleção, Padrão).
-            CadastrosBancoTests.Executa("insert into Recentes (Codigo, Valor, Usuario, Funcionalidade) values ('ModeloPadraoPEDIDO', 'PEDIDO', @Codigo, 'FmModelunsSelecao')", Comum.CodUsuario);
             var passos = Conduz(
                 ("Itens de Pedidos", itens =>
                 {
@@ -234,7 +234,8 @@ namespace Tests.Telas
                 Assert.Equal("F", copiado.Status);
                 Assert.All(copiado.Itens, i => Assert.Equal(i.QPedida, i.QCancelada));
 
-                // Emitir prints the order shown on the screen, through the FastReport stand-in's window.
+                // Emitir prints the order shown on the screen, through the FastReport stand-in's window, with
+                // the default order model the seed holds for ADMIN (Modelos Seleção, Padrão).
                 string relatorio = null;
                 var relogio = Conduz(("Emissão de Pedido", emissao =>
                 {

@@ -22,6 +22,7 @@ namespace Tests.TortaVio
         {
             using var fm = new FmAAB();
             bool aberta = false, seguiu = false;
+            var programas = new System.Collections.Generic.List<string>();
             // closes the refused login's notice, and the screen should it run as the program's window
             var relogio = new System.Windows.Forms.Timer { Interval = 200 };
             relogio.Tick += (s, e) =>
@@ -37,8 +38,9 @@ namespace Tests.TortaVio
                 Tela.Evento(fm, "BtEntrar_Click");
                 Campo<TextBox>(fm, "CmSenha").Text = "admin";
                 Tela.Evento(fm, "BtEntrar_Click");
-                Campo<MenuStrip>(fm, "MenuPrincipal").Items.Cast<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.OfType<ToolStripMenuItem>())
-                    .First(m => ((Modelo.Configuracao.MenuItem)m.Tag).Programa == "FmPcpOS").PerformClick();
+                var itens = Campo<MenuStrip>(fm, "MenuPrincipal").Items.Cast<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.OfType<ToolStripMenuItem>()).ToList();
+                programas = itens.Select(m => ((Modelo.Configuracao.MenuItem)m.Tag).Programa).ToList();
+                itens.First(m => ((Modelo.Configuracao.MenuItem)m.Tag).Programa == "FmPcpOS").PerformClick();
                 var tela = Application.OpenForms.OfType<FmPcpOS>().SingleOrDefault();
                 aberta = tela != null;
                 tela?.Close();
@@ -52,6 +54,8 @@ namespace Tests.TortaVio
             relogio.Stop();
             Assert.True(aberta);
             Assert.True(seguiu);
+            // the items step of a note opens only from the notes that save it
+            Assert.DoesNotContain("FmMVItens", programas);
         }
     }
 }
