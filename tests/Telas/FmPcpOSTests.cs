@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests.Telas
 {
-    /// <summary>The work order screen shows a saved order, with its phases and its views, when its number is entered.</summary>
+    /// <summary>The work order screen shows a saved order, with its phases and its views, when its number is entered, and attaches a print model to a phase.</summary>
     [Collection("Banco")]
     public class FmPcpOSTests
     {
@@ -52,7 +52,7 @@ namespace Tests.Telas
         [Fact]
         public void ModeloDeFase_IncluiOModeloNaFase()
         {
-            var produto = Tela.Produto("TSTM03", "Produto da OS com modelo");
+            var produto = Tela.Produto("TSTM36", "Produto da OS com modelo");
             var os = Tela.OS(produto);
             try
             {
