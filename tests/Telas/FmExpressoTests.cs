@@ -105,7 +105,7 @@ namespace Tests.Telas
         static void RemovePedido(string cliente)
         {
             if (CadastrosBancoTests.Consulta("select max(Pedido) from PedidosClifor where Clifor = @Codigo", cliente) is int numero)
-                global::Persistencia.Cadastro.PedidoDAL.Excluir(new Pedido { Id = numero });
+                FmPedidosSaidaTests.Remove(new[] { numero });
         }
 
         static Pedido PedidoDoCliente(string cliente)
@@ -246,6 +246,8 @@ namespace Tests.Telas
                 Assert.Equal(("SAI", 8m, 2), (gravada.Fato, gravada.Valor, gravada.Parcelas.Count));
                 // each with the CFOP of the sales rule, matched while the items were typed
                 Assert.Equal(new[] { ("TSTN13", "5102"), ("TSTN14", "5102") }, gravada.Itens.Select(i => (i.Produto.Codigo, i.CFOP.Codigo)).OrderBy(c => c));
+                // and the ICMS of the seeded tax rule, which the note's XML needs (CST 00, 18 %)
+                Assert.All(gravada.Itens, i => Assert.Equal(("ICMS", "00", 18m), i.Impostos.Select(t => (t.CodImposto, t.CodCST, t.Aliquota)).Single()));
                 Assert.Equal((-3m, -1m), (global::Persistencia.Cadastro.ProdutoDAL.GetDisponivel("G", "TSTN13", "01", "01"),
                     global::Persistencia.Cadastro.ProdutoDAL.GetDisponivel("G", "TSTN14", "01", "01")));
                 fm.Close();
@@ -291,8 +293,8 @@ namespace Tests.Telas
         [Fact]
         public void Produto_SemImagemDepoisDeUmComImagem_NaoMostraImagem()
         {
-            var comImagem = Tela.Produto("TSTN25", "Produto com imagem");
-            var semImagem = Tela.Produto("TSTN26", "Produto sem imagem");
+            var comImagem = Tela.Produto("TSTI01", "Produto com imagem");
+            var semImagem = Tela.Produto("TSTI02", "Produto sem imagem");
             var imagem = new Modelo.Configuracao.Imagem { Origem = "PRODUTO", Nome = "Imagem do teste", Descricao = "" };
             using (var desenho = new System.Drawing.Bitmap(4, 3))
             using (var arquivo = new System.IO.MemoryStream())

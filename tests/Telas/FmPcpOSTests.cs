@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests.Telas
 {
-    /// <summary>The work order screen shows a saved order, with its phases and its views, when its number is entered, and copies it.</summary>
+    /// <summary>The work order screen shows a saved order, with its phases and its views, when its number is entered, copies it, and attaches a print model to a phase.</summary>
     [Collection("Banco")]
     public class FmPcpOSTests
     {
@@ -80,6 +80,32 @@ namespace Tests.Telas
             {
                 PcpOSDAL.Excluir(os);
                 if (copia.Id != 0) PcpOSDAL.Excluir(copia);
+                Tela.RemoveProduto(produto.Codigo);
+            }
+        }
+
+        [Fact]
+        public void ModeloDeFase_IncluiOModeloNaFase()
+        {
+            var produto = Tela.Produto("TSTM36", "Produto da OS com modelo");
+            var os = Tela.OS(produto);
+            try
+            {
+                using var fm = new FmPcpOS();
+                Tela.Abre(fm, () =>
+                {
+                    Tela.Controle<TextBox>(fm, "CmId").Text = os.Id.ToString();
+                    Tela.Evento(fm, "CmNumero_Leave");
+                    Tela.Controle<TextBox>(fm, "CmCodigoFaseModelo").Text = "01";
+                    Tela.Controle<ComboBox>(fm, "CmModeloFase").SelectedValue = "FASE";
+                    Tela.Evento(fm, "CmModeloEditar_Click");
+                });
+                Assert.Equal("FASE", ((PcpOSModelo)Tela.Controle<SfDataGrid>(fm, "GridModelos").View.Records.Single().Data).Modelo);
+                fm.Close();
+            }
+            finally
+            {
+                PcpOSDAL.Excluir(os);
                 Tela.RemoveProduto(produto.Codigo);
             }
         }
