@@ -15,10 +15,11 @@ INSERT INTO Clifor (Codigo, Nome, NomeReduzido, CNPJ, InscEstadual, Estado, Pais
     GrupoImpostos, GrupoPrecos, CatCredito, Vendedor, Carteira, Centralizadora, Perfil, TipoContribuinte, Essencia, Sexo,
     EnderecoNumero, Renda, Compras, DiasAtraso, UltimaCompra, MorAtraso, Data, DataInclusao, DataNascimento, XComissao,
     XCusto, HabilitacaoSituacao, HabilitacaoData, Qualidade, DescIncondicional, PercRedBaseISS, PercRedBasePIS,
-    PercRedBaseCOFINS, PercRedBaseCSLL, PercRedBasePCC, Endereco, Bairro, CEP, CodigoMunicipio, Telefone)
+    PercRedBaseCOFINS, PercRedBaseCSLL, PercRedBasePCC, Endereco, Bairro, CEP, CodigoMunicipio, Telefone,
+    FlagDeducaoPISCOFINS, FlagDeducaoISS)
 VALUES ('0000', 'Consumidor', 'Consumidor', '', 'ISENTO', 'SP', 'BRASIL', 'Sao Paulo', 'A', 'F', '01', '01', '01', '01',
     '0000', '000', '0000', '1', '3', 'A', 'M', 0, 0, 0, 0, '1900-01-01', 0, '2020-01-01', '2020-01-01', '1900-01-01', 0, 1,
-    'S', '1900-01-01', 0, 0, 0, 0, 0, 0, 0, '', '', '', '3550308', '');
+    'S', '1900-01-01', 0, 0, 0, 0, 0, 0, 0, '', '', '', '3550308', '', 'N', 'N');
 INSERT INTO Especies (Codigo, Nome, MeioPagamento, MeioDestino, EndTEF, PermitePrazo, FlagCaixa, FlagPDV, FlagPagamento,
     FlagRecebimento)
 VALUES ('01', 'Dinheiro', '01', '01', '', 'S', 'S', 'S', 'S', 'S');
@@ -79,6 +80,59 @@ INSERT INTO Cest (Codigo, Descricao) VALUES ('0000000', 'Sem CEST');
 -- Images: image 1 is "Sem Imagem", the fallback ImagemDAL.Excluir points logos at and refuses to delete (a blank 1x1 PNG).
 INSERT INTO Imagens (Origem, Nome, Descricao, Conteudo)
 VALUES ('LOGO', 'Sem Imagem', '', compress('iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg=='));
+
+-- Bank slips: the collection contract of carteira 000 (the wallet the payment conditions preset), whose NumeroExterno is
+-- the next nosso número the slip step hands out.
+INSERT INTO CNABContratos (Codigo, Filial, Nome, Layout, Banco, Carteira, Observacao, Agencia, AgenciaDV, Conta, ContaDV,
+    CarteiraPadrao, VariacaoCarteiraPadrao, TipoCarteiraPadrao, FormaCadastramento, TipoImpressao, CodCliente, CodClienteDV,
+    CodTransmissao, PercMulta, PercMora, Instrucao01, Instrucao02, Instrucao03, DiasProtesto, NumeroExterno, NumeroRemessa,
+    DiasParaBaixar)
+VALUES ('001', '01', 'Cobrança carteira 000', '400', '341', '000', '', '1234', '', '56789', '0', '109', '', 1, 1, 2, '123456',
+    '', '01', 0, 0, '', '', '', 0, 1, 0, 0);
+
+-- NCM: the generic NCM (Generico.NCM), whose nature, rate origin and CCT the spreadsheet import gives each NCM it adds.
+INSERT INTO NCM (Codigo, Nome, Natureza, CCT, AliquotaImpostoNac, AliquotaImpostoImp, AliquotaImpostoFederal,
+    AliquotaImpostoEstadual, AliquotaImpostoMunicipal, AliquotaImpostoData, AliquotaImpostoOrigem, Validade)
+VALUES ('27101249', 'NCM genérico', 'M', '000001', 0, 0, 0, 0, 0, '2020-01-01', 'M', '2099-12-31');
+
+-- Quick sale: manager GER1 (password "gerente", stored as Util.Crypto of code and password, as the login checks it), whose
+-- code fits FmExpresso's 4-character manager box; operation VendaServ, the one service notes and Ajustar Serviços take.
+INSERT INTO Usuarios (Codigo, Nome, RegraSeguranca, Senha, ValidadeSenha, Liberacao, EMail, Conexao, Funcao,
+    DescontoAdicional, XComissao, FiliaisRestritasLista)
+VALUES ('GER1', 'Gerente', 'ADM', 'mwBQ4W+TApbY0vx2d8IujUicK+4sCymi6XqSmh6EYF0=', '2099-12-31', 'G', 'gerente@tortavio.local', '', '', 0, 0, '');
+INSERT INTO Operacoes (Codigo, Nome, Fato, Transacao, XComissao, NaturezaOperacao, NaturezaFinanceira)
+VALUES ('VendaServ', 'Venda de serviço', 'SAI', 'VENDASERV', 1, 'Venda', '01');
+
+-- Rows the jobs still missed: the ICMS of a sale (CST 00, 18 %) and the rule that applies it to every
+-- line, so a note has its ICMS group; the municipalities the CEP service answers; the NCM and CEST the
+-- GTIN service answers; a layout and model for work order phases (FASE; blank placeholder
+-- 006_TortaVio/RPT/FASE/Fase.frx); and ADMIN's default order model, as Modelos Seleção > Padrão stores it.
+INSERT INTO Impostos (Codigo, Descricao, TipoImposto, Aliquota, FlagAliquotas, PercRedBase, PercAgregado, CST, DestacaNF,
+    FlagSomaNota, FlagCredDeb, FlagSomaICMS, FlagSomaICMR, FlagSomaIPI, FlagSomaISS, FlagSomaRed, RegraFiscal,
+    PercAproveitamento, ModalidadeBC, FlagDifal, FlagFCP, CodEnquadramentoIPI, MotivoDesoneraICMS, FlagSomaDescBaseST)
+VALUES ('ICMS18', 'ICMS 18%', 'ICMS', 18, 'R', 0, 0, '00', 'S', 'N', 'D', 'N', 'N', 'N', 'N', 'N', 'LF11', 100, '3', 'N', 'N',
+    '', '', 'N');
+INSERT INTO RegrasImpostos (Codigo, Ordem, Nome, Imposto, CodTexto, DataVigenciaInicial, DataVigenciaFinal, SubstituidaPor,
+    FatoLista, AgenteLista, TipoNotaLista, GrImpAgenteLista, CodTributacaoLista, NCMLista, OrigemFiscalLista, CFOPLista,
+    CCTLista, DestinacaoLista, FilialLista, EstadoOrigemLista, EstadoDestinoLista, OperacaoLista, CategoriaLista, ProdutoLista,
+    NaturezaLista, PerfilAgenteLista, CestLista, TipoContribuinteLista, CSTPISCOFINSLista, FlagDentroForaLista)
+VALUES ('ICMS18', 10, 'ICMS 18%', 'ICMS18', '', '2020-01-01', '2099-12-31', '', '*', '*', '*', '*', '*', '*', '*', '*', '*',
+    '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*');
+INSERT INTO Municipios (Codigo, Nome, Estado, Pais)
+VALUES ('3509502', 'Campinas', 'SP', 'BRASIL'), ('3106200', 'Belo Horizonte', 'MG', 'BRASIL');
+INSERT INTO NCM (Codigo, Nome, Natureza, CCT, AliquotaImpostoNac, AliquotaImpostoImp, AliquotaImpostoFederal,
+    AliquotaImpostoEstadual, AliquotaImpostoMunicipal, AliquotaImpostoData, AliquotaImpostoOrigem, Validade)
+VALUES ('22011000', 'Aguas minerais e aguas gaseificadas', 'M', '000001', 0, 0, 0, 0, 0, '2020-01-01', '', '2099-12-31'),
+    ('19053100', 'Bolachas e biscoitos adicionados de edulcorante', 'M', '000001', 0, 0, 0, 0, 0, '2020-01-01', '', '2099-12-31'),
+    ('18063210', 'Chocolate em barras, sem recheio', 'M', '000001', 0, 0, 0, 0, 0, '2020-01-01', '', '2099-12-31');
+INSERT INTO Cest (Codigo, Descricao)
+VALUES ('0300400', 'Agua mineral'), ('0301000', 'Refrigerante'), ('1705700', 'Biscoito'), ('1100100', 'Chocolate');
+INSERT INTO ModelosLayoutes (Codigo, Nome, Origem, Tipo, Descricao, Conteudo)
+VALUES ('FASE', 'Fase', 'FASE', 'F', '',
+        compress('<?xml version="1.0" encoding="utf-8"?><Report><ReportPage Name="Page1"/></Report>'));
+INSERT INTO Modelos (Codigo, Origem, Tipo, Nome, Descricao, Layout, LogoMarca, Titulo, PrimeiroTexto, SegundoTexto, TerceiroTexto)
+VALUES ('FASE', 'FASE', 'F', 'Fase', '', 'FASE', 0, 'Fase', '', '', '');
+INSERT INTO Recentes (Codigo, Valor, Usuario, Funcionalidade) VALUES ('ModeloPadraoPEDIDO', 'PEDIDO', 'ADMIN', 'FMMODELUNSSELECAO');
 
 -- Routes: route Z, the one the program presets for an address without a route (the Rota model's default; the
 -- order services set it for a client without one), so notes keep their client's address with it.

@@ -10,11 +10,13 @@ using DfeClient.NfeClient;
 using Modelo.Cadastro;
 using Modelo.Financeiro;
 using Persistencia.Cadastro;
+using Persistencia.Financeiro;
 using Servico.Fiscal;
 using Tests.Database;
 using Tests.Telas;
 using TortaVio.Cadastro;
 using TortaVio.Comercial;
+using TortaVio.Ferramentas;
 using TortaVio.Movimentacao;
 using Xunit;
 
@@ -93,7 +95,7 @@ public class ApisWebTests : IDisposable
     [Fact]
     public void Cep_OEnderecoDoServicoPreencheOClienteEFicaGravado()
     {
-        const string cep = "01310100";
+        const string cep = "13015100";
         CadastrosBancoTests.Executa("delete from CEP where CEP = @Codigo", cep);
         // no values remembered from an earlier client on the screen (a remembered municipality is kept)
         CadastrosBancoTests.Executa("delete from Recentes where Funcionalidade = 'FmClifor' and Usuario = @Codigo", Comum.CodUsuario);
@@ -109,9 +111,9 @@ public class ApisWebTests : IDisposable
                     .Invoke(fm, new object[] { caixa, new System.ComponentModel.CancelEventArgs() }),
                     () => Tela.Controle<TextBox>(fm, "TbBairro").Text != "");
             });
-            Assert.Equal(("Avenida Paulista", "Bela Vista", "3550308", "São Paulo"), (Tela.Controle<TextBox>(fm, "CmEndereco").Text,
+            Assert.Equal(("Rua Barão de Jaguara", "Centro", "3509502", "Campinas"), (Tela.Controle<TextBox>(fm, "CmEndereco").Text,
                 Tela.Controle<TextBox>(fm, "TbBairro").Text, Tela.Controle<TextBox>(fm, "TbCodMunicipio").Text, Tela.Controle<Label>(fm, "LbMunicipio").Text));
-            // kept for the next lookup, which the database answers
+            // kept for the next lookup, which the database answers (a municipality outside the branch's city)
             Assert.True(CEPDAL.Existe(cep));
             fm.Close();
         }
@@ -144,6 +146,8 @@ public class ApisWebTests : IDisposable
             Espera(() => Tela.Evento(fm, "BtConsultar_Click"), () => fm.retGtin != null);
         });
         Assert.Equal(("REFRIGERANTE DE COLA 2 L", "22021000", "0301000"), (fm.retGtin.Nome, fm.retGtin.Ncm, fm.retGtin.Cest));
+        // a NCM and CEST the product screen saves
+        Assert.Equal("", ProdutoDAL.ConsistirNCM(fm.retGtin.Ncm) + ProdutoDAL.ConsistirCest(fm.retGtin.Cest));
         fm.Close();
     }
 
@@ -236,6 +240,16 @@ public class ApisWebTests : IDisposable
     }
 
     [Fact]
+    public void Emissao_ANotaComVolumesTemOXMLGravado()
+    {
+        var nota = Nota();
+        (nota.Transportadora.Volumes, nota.Transportadora.PesoLiquido, nota.Transportadora.PesoBruto) = (2, 8m, 8.5m);
+        // the weights go into the INI in the program's culture
+        Tela.NaCultura(() => Emite(nota, (fm, resultado, chave) =>
+            Assert.Contains("<pesoL>8.000</pesoL><pesoB>8.500</pesoB>", new MVXMLServico().LerPorChave(chave).TextoXML)));
+    }
+
+    [Fact]
     public void Emissao_UmaNotaSemNaturezaERecusadaComOCampo()
     {
         var nota = Nota();
@@ -245,6 +259,34 @@ public class ApisWebTests : IDisposable
             Assert.StartsWith("225 Rejeição: campo obrigatório ausente: [Identificacao] natOp", resultado.Text);
             Assert.Equal(("225", "Rejeição: campo obrigatório ausente: [Identificacao] natOp"), (nota.NFeResultado, nota.ProtocoloNFe));
             Assert.Equal("ER", new MVXMLServico().LerPorChave(chave).StatusSEFAZ);
+        });
+    }
+
+    /// <summary>A service note (kind NFSE) goes as an NFS-e: the stand-in gives it its number and
+    /// the access key made from the DPS's municipality, CNPJ, number and month.</summary>
+    [Fact]
+    public void Emissao_UmaNotaDeServicoRecebeONumeroDaNFSe()
+    {
+        var nota = Nota();
+        nota.EspecieNota = "NFSE";
+        nota.VrServico = 11m;
+        (nota.Servico.CodServicoNacional, nota.Servico.CodServicoMunicipal, nota.Servico.Descricao, nota.Servico.MunicipioPrestacaoServico) =
+            ("140101", "1401", "Instalacao de equipamento", "3550308");
+        // the ISS a service note must carry on each item (MVXMLDAL.PreValidaNfe)
+        nota.Itens[0].Impostos.Add(new MVImposto { CodImposto = "ISS", VrBase = 11m, Aliquota = 5m, Valor = 0.55m });
+        Emite(nota, (fm, resultado, chave) =>
+        {
+            try
+            {
+                Assert.StartsWith("100 NFS-e gerada", resultado.Text);
+                Assert.Equal(("100", "1"), (nota.NFeResultado, nota.ProtocoloNFe));
+                Assert.Matches("^355030822" + Filial + "0000000000001" + "2601" + @"\d{10}$", nota.ChaveNFE);
+                Assert.Equal("OK", new MVXMLServico().LerPorChave(nota.ChaveNFE).StatusSEFAZ);
+            }
+            finally
+            {
+                CadastrosBancoTests.Executa("delete from MVXML where ChaveNFe = @Codigo", nota.ChaveNFE);
+            }
         });
     }
 
@@ -323,5 +365,45 @@ public class ApisWebTests : IDisposable
 
         var recusado = new BoletoClient("").GeraBoletoAsync(Boleto("")).GetAwaiter().GetResult();
         Assert.Equal((Result.Falha, "Boleto recusado. Campo obrigatório ausente ou inválido: Cedente.Agencia"), (recusado.Resultado, recusado.Erro));
+    }
+
+    /// <summary>FmCarregandoBoleto on the accounts, as the sale screens open it after a note, until it closes.</summary>
+    static void Boletos(List<int> contas)
+    {
+        using var fm = new FmCarregandoBoleto(contas, "000");
+        using var tela = new Form();
+        Tela.Abre(tela, () => Espera(() => fm.Show(), () => fm.IsDisposed), "Boletos gerados");
+    }
+
+    [Fact]
+    public void Boleto_AsParcelasRecebemNossoNumeroECodigoDeBarrasUmaVezSo()
+    {
+        var contas = new List<int> { 990321, 990322 };
+        const string apaga = "delete from Contas where Numero in (990321, 990322)";
+        int proximo = (int)CadastrosBancoTests.Consulta("select NumeroExterno from CNABContratos where Carteira = @Codigo", "000");
+        CadastrosBancoTests.Executa(apaga, "");
+        CadastrosBancoTests.Executa("insert into Contas (Numero, Clifor, Essencia, Situacao, Motivo, Posicao, Parcela, Valor, DataEmissao, DataVencimento, " +
+            "Especie, Vendedor, Carteira, Natureza, CCusto, Texto, SeqNota, NumExterno, CodigoBarra, FlagEmitido) values " +
+            "(990321, @Codigo, 'R', 'A', 'A', 'C', 1, 10, getdate(), dateadd(day, 30, getdate()), '01', '01', '000', '01', '01', '', 0, '', '', 'N'), " +
+            "(990322, @Codigo, 'R', 'A', 'A', 'C', 2, 10, getdate(), dateadd(day, 60, getdate()), '01', '01', '000', '01', '01', '', 0, '', '', 'N')", "1");
+        List<Conta> Lidas() => contas.Select(n => { var c = new Conta { Numero = n }; Assert.Equal("", ContaDAL.Ler(c)); return c; }).ToList();
+        try
+        {
+            Boletos(contas);
+            var emitidas = Lidas();
+            // the contract's next numbers, and the bar code of bank 341 the API gave back
+            Assert.Equal(new[] { proximo.ToString(), (proximo + 1).ToString() }, emitidas.Select(c => c.NumExterno));
+            Assert.All(emitidas, c => Assert.Matches(@"^3419\d{40}$", c.CodigoBarra));
+            Assert.All(emitidas, c => Assert.Equal("S", c.FlagEmitido));
+
+            Boletos(contas);
+            Assert.Equal(emitidas.Select(c => (c.NumExterno, c.CodigoBarra)), Lidas().Select(c => (c.NumExterno, c.CodigoBarra)));
+            Assert.Equal(proximo + 2, (int)CadastrosBancoTests.Consulta("select NumeroExterno from CNABContratos where Carteira = @Codigo", "000"));
+        }
+        finally
+        {
+            CadastrosBancoTests.Executa(apaga, "");
+            CadastrosBancoTests.Executa("update CNABContratos set NumeroExterno = " + proximo + " where Carteira = @Codigo", "000");
+        }
     }
 }

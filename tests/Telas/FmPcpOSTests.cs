@@ -3,12 +3,13 @@ using Persistencia.Producao;
 using Syncfusion.WinForms.DataGrid;
 using System.Linq;
 using System.Windows.Forms;
+using Tests.Database;
 using TortaVio.Producao;
 using Xunit;
 
 namespace Tests.Telas
 {
-    /// <summary>The work order screen shows a saved order, with its phases and its views, when its number is entered.</summary>
+    /// <summary>The work order screen shows a saved order, with its phases and its views, when its number is entered, copies it, and attaches a print model to a phase.</summary>
     [Collection("Banco")]
     public class FmPcpOSTests
     {
@@ -40,6 +41,66 @@ namespace Tests.Telas
                 Assert.Equal("Estoque", Tela.Controle<ListView>(fm, "CmArvore").Items[0].SubItems[2].Text);
                 Assert.Equal(produto.Codigo, Tela.Controle<ListView>(fm, "CmResumo").Items.Cast<ListViewItem>().Single().Text);
                 Assert.True(Tela.Controle<SfDataGrid>(fm, "GridModelos").Top >= Tela.Controle<Button>(fm, "CmModeloEditar").Bottom);
+                fm.Close();
+            }
+            finally
+            {
+                PcpOSDAL.Excluir(os);
+                Tela.RemoveProduto(produto.Codigo);
+            }
+        }
+
+        [Fact]
+        public void Copiar_DaOrdemConcluidaGravaUmaOrdemNova()
+        {
+            var produto = Tela.Produto("TSTM35", "Produto da copia");
+            var os = Tela.OS(produto);
+            os.Fases[0].QuantidadeProduzida = 3;
+            PcpOSDAL.ConcluirGeral(os);
+            var copia = new PcpOS();
+            try
+            {
+                using var fm = new FmPcpOS();
+                Tela.Abre(fm, () =>
+                {
+                    Tela.Controle<TextBox>(fm, "CmId").Text = os.Id.ToString();
+                    Tela.Evento(fm, "CmNumero_Leave");
+                    Tela.Controle<ComboBox>(fm, "CmFuncoes").SelectedItem = "Copiar";
+                    Tela.Evento(fm, "CmFuncoes_SelectionChangeCommitted");
+                    Tela.Evento(fm, "BtGravar_Click");
+                }, "Incluída");
+                fm.Close();
+                copia.Id = System.Convert.ToInt32(CadastrosBancoTests.Consulta("select max(Numero) from PcpOS where Produto = @Codigo", produto.Codigo));
+                Assert.NotEqual(os.Id, copia.Id);
+                Assert.Equal("", PcpOSDAL.Ler(copia));
+                var fase = copia.Fases.Single();
+                Assert.Equal(("IN", "IN", 0m), (copia.Status, fase.Status, fase.QuantidadeProduzida));
+            }
+            finally
+            {
+                PcpOSDAL.Excluir(os);
+                if (copia.Id != 0) PcpOSDAL.Excluir(copia);
+                Tela.RemoveProduto(produto.Codigo);
+            }
+        }
+
+        [Fact]
+        public void ModeloDeFase_IncluiOModeloNaFase()
+        {
+            var produto = Tela.Produto("TSTM36", "Produto da OS com modelo");
+            var os = Tela.OS(produto);
+            try
+            {
+                using var fm = new FmPcpOS();
+                Tela.Abre(fm, () =>
+                {
+                    Tela.Controle<TextBox>(fm, "CmId").Text = os.Id.ToString();
+                    Tela.Evento(fm, "CmNumero_Leave");
+                    Tela.Controle<TextBox>(fm, "CmCodigoFaseModelo").Text = "01";
+                    Tela.Controle<ComboBox>(fm, "CmModeloFase").SelectedValue = "FASE";
+                    Tela.Evento(fm, "CmModeloEditar_Click");
+                });
+                Assert.Equal("FASE", ((PcpOSModelo)Tela.Controle<SfDataGrid>(fm, "GridModelos").View.Records.Single().Data).Modelo);
                 fm.Close();
             }
             finally

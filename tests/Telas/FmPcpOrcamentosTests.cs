@@ -134,6 +134,9 @@ namespace Tests.Telas
                 fecha.Stop();
                 Assert.Contains("@Titulo: Orçamento", relatorio);
                 Assert.Contains("Codigo: " + insumo.Codigo, relatorio);
+                // the client of the seed, with its address
+                Assert.Contains("DestinatarioNome: Geral", relatorio);
+                Assert.Contains("DestinatarioLogradouro: Rua das Flores", relatorio);
                 fm.Close();
             }
             finally
@@ -141,6 +144,162 @@ namespace Tests.Telas
                 Remove(produto.Codigo);
                 Tela.RemoveProduto(produto.Codigo);
                 Tela.RemoveProduto(insumo.Codigo);
+            }
+        }
+
+        /// <summary>The orders, work orders and engineering of the test's product, and its inputs' requisitions.</summary>
+        static void RemoveAutorizacao(string produto) => CadastrosBancoTests.Executa(
+            "delete from PcpOSInsumos where SeqFase in (select Seq from PcpOSFases where OS in (select Numero from PcpOS where Produto = @Codigo)); " +
+            "delete from PcpOSFases where OS in (select Numero from PcpOS where Produto = @Codigo); delete from PcpOS where Produto = @Codigo; " +
+            "delete from PedidosInternos where Pedido in (select Pedido from PedidosItens where Produto like @Codigo + '%'); " +
+            "delete from PedidosClifor where Pedido in (select Pedido from PedidosItens where Produto like @Codigo + '%'); " +
+            "delete from PedidosParcelas where Pedido in (select Pedido from PedidosItens where Produto like @Codigo + '%'); " +
+            "delete from PedidosApontamentos where Pedido in (select Pedido from PedidosItens where Produto like @Codigo + '%'); " +
+            "delete from Pedidos where Numero in (select Pedido from PedidosItens where Produto like @Codigo + '%'); " +
+            "delete from PedidosItens where Produto like @Codigo + '%'; " +
+            "delete from PcpEngenhariasInsumos where Produto = @Codigo; delete from PcpEngenhariasFases where Produto = @Codigo; delete from PcpEngenharias where Produto = @Codigo", produto);
+
+        [Fact]
+        public void Autorizar_GravaPedidoRequisicaoEOSDoOrcamento()
+        {
+            var produto = Tela.Produto("TSTM4", "Bolo autorizado");
+            Tela.Produto("TSTM41", "Farinha autorizada");
+            Tela.Produto("TSTM42", "Acucar autorizado");
+            CadastrosBancoTests.Executa("update Produtos set CustoMedio = 3 where Codigo like @Codigo + '%'; update ProdutosFiliais set CustoMedio = 3 where Produto like @Codigo + '%'; " +
+                "insert into PcpEngenharias (Produto, Batelada, Quantitativo, Modelo) values (@Codigo, 1, 10, ''); " +
+                "insert into PcpEngenhariasFases (CCusto, Produto, Codigo, Nome, Descricao, ProdutoGerado, Quantidade, Destino, FatorAjuste) values ('01', @Codigo, 'F1', 'Mistura', 'Mistura', @Codigo, 10, 'E', 1); " +
+                "insert into PcpEngenhariasInsumos (CCusto, Produto, Fase, ProdutoUsado, Ordem, Quantidade, FlagQVariavel, Origem, IndicePerda) values " +
+                "('01', @Codigo, 'F1', @Codigo + '1', '1', 5, 'V', 'E', 0), ('01', @Codigo, 'F1', @Codigo + '2', '2', 3, 'V', 'E', 0)", produto.Codigo);
+            var orcamento = new PcpOrcamento { CodFilial = "01", ProdutoNome = produto.Nome, Quantidade = 20, CodCCusto = "01", CodVendedor = "01", Descricao = "Orcamento autorizado", VrUnitario = 2, Valor = 40 };
+            orcamento.Produto.Codigo = produto.Codigo;
+            orcamento.Cliente.Codigo = "1";
+            orcamento.Condicao.Codigo = "AVDIN";
+            orcamento.Modelo.Codigo = "ORCAMENTO";
+            foreach (var (codigo, quantidade) in new[] { ("TSTM41", 10m), ("TSTM42", 6m) })
+            {
+                var item = new PcpOrcamentoItem { ProdutoNome = codigo, Quantidade = quantidade, QuantidadeOriginal = quantidade, VrUnitario = 2 };
+                item.Produto.Codigo = codigo;
+                orcamento.Itens.Add(item);
+            }
+            try
+            {
+                PcpOrcamentoDAL.Incluir(orcamento);
+                using var fm = new FmPcpOrcamentos();
+                Tela.Abre(fm, () =>
+                {
+                    Tela.Controle<TextBox>(fm, "CmId").Text = orcamento.Id.ToString();
+                    Tela.Evento(fm, "CmId_Leave");
+                    Tela.Evento(fm, "CmAutorizar_Click");
+                });
+                var lido = new PcpOrcamento { Id = orcamento.Id };
+                Assert.Equal("", PcpOrcamentoDAL.Ler(lido));
+                Assert.Equal(lido.Pedido.Id.ToString(), Tela.Controle<Control>(fm, "TbPedido").Text);
+                Assert.Equal(lido.OS.Id.ToString(), Tela.Controle<Control>(fm, "TbOS").Text);
+                var pedido = new Modelo.Cadastro.Pedido { Id = lido.Pedido.Id };
+                Assert.Equal("", global::Persistencia.Cadastro.PedidoDAL.Ler(pedido));
+                Assert.Equal(("SAI", "1", produto.Codigo, 20m), (pedido.Fato, pedido.Agente.Codigo.Trim(), pedido.Itens.Single().Produto.Codigo.Trim(), pedido.Itens.Single().QPedida));
+                Assert.Equal((produto.Codigo, 20m), (lido.OS.Produto.Codigo.Trim(), lido.OS.Quantidade));
+                Assert.Equal(new[] { "TSTM41 10", "TSTM42 6" }, lido.OS.Fases.Single().Insumos.Select(i => i.Produto.Codigo.Trim() + " " + i.QuantidadeConsumidaPrevista.ToString("0.##")));
+                fm.Close();
+                // the work order's Requisições tab lists the requisition of the inputs, tied to its phase
+                using var os = new FmPcpOS();
+                Tela.Abre(os, () =>
+                {
+                    Tela.Controle<TextBox>(os, "CmId").Text = lido.OS.Id.ToString();
+                    Tela.Evento(os, "CmNumero_Leave");
+                });
+                var requisicoes = Tela.Controle<SfDataGrid>(os, "GridRequisicoes").View.Records.Select(r => (PcpOsRequisicoesGrid)r.Data).ToList();
+                Assert.Equal(new[] { "F1 TSTM41 10", "F1 TSTM42 6" }, requisicoes.Select(r => r.FaseId + " " + r.ProdutoCodigo + " " + r.ProdutoQuantidade.ToString("0.##")));
+                Assert.All(requisicoes, r => Assert.NotEqual(pedido.Id.ToString(), r.PedidoId));
+                os.Close();
+            }
+            finally
+            {
+                Remove(produto.Codigo);
+                RemoveAutorizacao(produto.Codigo);
+                foreach (var codigo in new[] { "TSTM4", "TSTM41", "TSTM42" }) Tela.RemoveProduto(codigo);
+            }
+        }
+
+        [Fact]
+        public void GravarSolicitacoes_VoltamComOOrcamentoLidoESemDuplicar()
+        {
+            var produto = Tela.Produto("TSTM5", "Bolo das compras");
+            Tela.Produto("TSTM51", "Insumo em falta");
+            var orcamento = new PcpOrcamento { CodFilial = "01", ProdutoNome = produto.Nome, Quantidade = 1, CodCCusto = "01", CodVendedor = "01", Descricao = "Compras", VrUnitario = 2, Valor = 8 };
+            orcamento.Produto.Codigo = produto.Codigo;
+            orcamento.Cliente.Codigo = "1";
+            orcamento.Condicao.Codigo = "AVDIN";
+            orcamento.Modelo.Codigo = "ORCAMENTO";
+            var item = new PcpOrcamentoItem { ProdutoNome = "Insumo em falta", Quantidade = 4, QuantidadeOriginal = 4, VrUnitario = 2 };
+            item.Produto.Codigo = "TSTM51";
+            orcamento.Itens.Add(item);
+            try
+            {
+                PcpOrcamentoDAL.Incluir(orcamento);
+                void Le(Form fm)
+                {
+                    Tela.Controle<TextBox>(fm, "CmId").Text = orcamento.Id.ToString();
+                    Tela.Evento(fm, "CmId_Leave");
+                }
+                using (var fm = new FmPcpOrcamentos())
+                {
+                    Tela.Abre(fm, () =>
+                    {
+                        Le(fm);
+                        Tela.Evento(fm, "BtCalcularSolicitacoes_Click");
+                        Tela.Evento(fm, "BtGravarSolicitacoes_Click");
+                    });
+                    fm.Close();
+                }
+                using (var fm = new FmPcpOrcamentos())
+                {
+                    Tela.Abre(fm, () =>
+                    {
+                        Le(fm);
+                        Tela.Evento(fm, "BtGravarSolicitacoes_Click");
+                    });
+                    var solicitacao = (Modelo.Comercial.CompraSolicitacao)Tela.Controle<SfDataGrid>(fm, "GridSolicitacoes").View.Records.Single().Data;
+                    Assert.Equal(("TSTM51", 4m), (solicitacao.ProdutoCod.Trim(), solicitacao.Quantidade));
+                    fm.Close();
+                }
+                Assert.Equal(1, System.Convert.ToInt32(CadastrosBancoTests.Consulta("select count(*) from ComprasSolicitacoes where Origem = 'ORC' and IdOrigem = @Codigo", orcamento.Id.ToString())));
+            }
+            finally
+            {
+                CadastrosBancoTests.Executa("delete from ComprasSolicitacoes where Origem = 'ORC' and IdOrigem = @Codigo", orcamento.Id.ToString());
+                Remove(produto.Codigo);
+                Tela.RemoveProduto(produto.Codigo);
+                Tela.RemoveProduto("TSTM51");
+            }
+        }
+
+        [Fact]
+        public void BuscarInsumos_ComposicaoPelaQuantidadeDoOrcamento()
+        {
+            var produto = Tela.Produto("TSTM6", "Torta da composicao");
+            Tela.Produto("TSTM61", "Componente da torta");
+            produto.Componentes.Add(new Modelo.Cadastro.ProdutoComposicao { CodComponente = "TSTM61", Quantidade = 2, Batelada = 1 });
+            try
+            {
+                Assert.Equal("", global::Persistencia.Cadastro.ProdutoDAL.AtualizacaoComponentes(produto));
+                using var fm = new FmPcpOrcamentos();
+                Tela.Abre(fm, () =>
+                {
+                    Tela.Controle<TextBox>(fm, "CmCliente").Focus();
+                    Tela.Controle<TextBox>(fm, "CmProduto").Text = produto.Codigo;
+                    Tela.Controle<TextBox>(fm, "CmQuantidade").Text = "10";
+                    Tela.Evento(fm, "CmBuscarInsumos_Click");
+                });
+                var item = (PcpOrcamentoItem)Tela.Controle<SfDataGrid>(fm, "GridItens").View.Records.Single().Data;
+                Assert.Equal(("TSTM61", 20m), (item.Produto.Codigo.Trim(), item.Quantidade));
+                fm.Close();
+            }
+            finally
+            {
+                CadastrosBancoTests.Executa("delete from ProdutosComposicoes where Produto = @Codigo", produto.Codigo);
+                Tela.RemoveProduto(produto.Codigo);
+                Tela.RemoveProduto("TSTM61");
             }
         }
 

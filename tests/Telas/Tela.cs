@@ -12,8 +12,8 @@ namespace Tests.Telas
     /// <summary>
     /// Opens a screen as the program does, logged in against the test database, and runs a step
     /// on it. A dialog the screen raises (or an exception its events let through) fails the test
-    /// with its text instead of waiting for a click, unless it is one of the notices the step expects
-    /// (in their order).
+    /// with its text instead of waiting for a click, unless it is one of the notices the step
+    /// expects, in their order.
     /// </summary>
     internal static class Tela
     {
@@ -51,7 +51,9 @@ namespace Tests.Telas
                 relogio.Stop();
                 Application.ThreadException -= excecao;
             }
-            Assert.True(erros.Count == avisos.Length && avisos.Zip(erros, (a, e) => e.Contains(a)).All(x => x), string.Join("\n", erros));
+            Assert.True(erros.Count == avisos.Length, string.Join("\n", erros));
+            for (int i = 0; i < avisos.Length; i++)
+                Assert.Contains(avisos[i], erros[i]);
             Assert.False(fm.IsDisposed);
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using DfeClient;
 using DfeClient.NfeClient;
+using DfeClient.NfseClient;
 using Modelo._Util;
 using Modelo.Cadastro;
 using Persistencia.Cadastro;
@@ -46,21 +47,24 @@ namespace TortaVio.Movimentacao
                     CmResultado.Text = string.Join(Environment.NewLine, preValidacao);
                     return;
                 }
-                string arqIni = servico.GeraIni(nota);
+                // A service note (NFSE) goes as an NFS-e: its own INI and client.
+                bool nfse = nota.EspecieNota == "NFSE";
+                string arqIni = nfse ? MVXMLDAL.GeraIniNfse(nota) : servico.GeraIni(nota);
                 if (arqIni == null)
                 {
                     CmResultado.Text = servico.ExibeErros();
                     return;
                 }
-                RetornoDfe ret = await new NfeClient("").Enviar(nota.Filial.CNPJ, impressora, arqIni);
+                RetornoDfe ret = nfse ? await new NfseClient("").Enviar(nota.Filial.CNPJ, arqIni) : await new NfeClient("").Enviar(nota.Filial.CNPJ, impressora, arqIni);
                 nota.ChaveNFE = ret.ChNFe ?? "";
                 nota.NFeResultado = ret.CStat ?? "ERR";
                 // Only status 100 is an authorisation; otherwise the reason is kept in the
                 // protocol field, cut to its 60 characters.
                 nota.ProtocoloNFe = ret.CStat == "100" ? ret.NProt ?? "" : Util.Truncar(ret.XMotivo ?? ret.Erro ?? "", 60);
                 MVDAL.AlterarProtocolo(nota);
-                servico.GravaConsistindoRetornoDFEdeMV(ret, nota);
+                bool gravado = servico.GravaConsistindoRetornoDFEdeMV(ret, nota);
                 CmResultado.Text = (ret.CStat ?? "") + " " + (ret.XMotivo ?? ret.Erro ?? "") + Environment.NewLine + "Chave: " + nota.ChaveNFE + Environment.NewLine + "Protocolo: " + nota.ProtocoloNFe;
+                if (!gravado && servico.TemErros()) CmResultado.Text += Environment.NewLine + servico.ExibeErros();
             }
             catch (Exception ex)
             {
