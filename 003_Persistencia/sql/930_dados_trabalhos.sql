@@ -103,21 +103,32 @@ VALUES ('GER1', 'Gerente', 'ADM', 'mwBQ4W+TApbY0vx2d8IujUicK+4sCymi6XqSmh6EYF0='
 INSERT INTO Operacoes (Codigo, Nome, Fato, Transacao, XComissao, NaturezaOperacao, NaturezaFinanceira)
 VALUES ('VendaServ', 'Venda de serviço', 'SAI', 'VENDASERV', 1, 'Venda', '01');
 
--- Rows the jobs still missed: the ICMS of a sale (CST 00, 18 %) and the rule that applies it to every
--- line, so a note has its ICMS group; the municipalities the CEP service answers; the NCM and CEST the
+-- Rows the jobs still missed: the ICMS of a sale (CST 00, 18 %), PIS and COFINS (CST 07, exempt) and the
+-- rules that apply them to every line, so a note has the groups its pre-validation asks of a branch
+-- outside the Simples, and the ISS (5 %) of a service note (operation VendaServ); the municipalities the CEP service answers; the NCM and CEST the
 -- GTIN service answers; a layout and model for work order phases (FASE; blank placeholder
 -- 006_TortaVio/RPT/FASE/Fase.frx); and ADMIN's default order model, as Modelos Seleção > Padrão stores it.
 INSERT INTO Impostos (Codigo, Descricao, TipoImposto, Aliquota, FlagAliquotas, PercRedBase, PercAgregado, CST, DestacaNF,
     FlagSomaNota, FlagCredDeb, FlagSomaICMS, FlagSomaICMR, FlagSomaIPI, FlagSomaISS, FlagSomaRed, RegraFiscal,
     PercAproveitamento, ModalidadeBC, FlagDifal, FlagFCP, CodEnquadramentoIPI, MotivoDesoneraICMS, FlagSomaDescBaseST)
 VALUES ('ICMS18', 'ICMS 18%', 'ICMS', 18, 'R', 0, 0, '00', 'S', 'N', 'D', 'N', 'N', 'N', 'N', 'N', 'LF11', 100, '3', 'N', 'N',
-    '', '', 'N');
+    '', '', 'N'),
+    ('PIS07', 'PIS isento', 'PIS', 0, 'R', 0, 0, '07', 'S', 'N', 'N', 'N', 'N', 'N', 'N', 'N', 'LF11', 100, '3', 'N', 'N', '', '', 'N'),
+    ('COFINS07', 'COFINS isento', 'COFINS', 0, 'R', 0, 0, '07', 'S', 'N', 'N', 'N', 'N', 'N', 'N', 'N', 'LF11', 100, '3', 'N', 'N',
+    '', '', 'N'),
+    ('ISS5', 'ISS 5%', 'ISS', 5, 'R', 0, 0, '', 'S', 'N', 'D', 'N', 'N', 'N', 'N', 'N', 'LF11', 100, '3', 'N', 'N', '', '', 'N');
 INSERT INTO RegrasImpostos (Codigo, Ordem, Nome, Imposto, CodTexto, DataVigenciaInicial, DataVigenciaFinal, SubstituidaPor,
     FatoLista, AgenteLista, TipoNotaLista, GrImpAgenteLista, CodTributacaoLista, NCMLista, OrigemFiscalLista, CFOPLista,
     CCTLista, DestinacaoLista, FilialLista, EstadoOrigemLista, EstadoDestinoLista, OperacaoLista, CategoriaLista, ProdutoLista,
     NaturezaLista, PerfilAgenteLista, CestLista, TipoContribuinteLista, CSTPISCOFINSLista, FlagDentroForaLista)
 VALUES ('ICMS18', 10, 'ICMS 18%', 'ICMS18', '', '2020-01-01', '2099-12-31', '', '*', '*', '*', '*', '*', '*', '*', '*', '*',
-    '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*');
+    '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*'),
+    ('PIS07', 10, 'PIS isento', 'PIS07', '', '2020-01-01', '2099-12-31', '', '*', '*', '*', '*', '*', '*', '*', '*', '*',
+    '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*'),
+    ('COFINS07', 10, 'COFINS isento', 'COFINS07', '', '2020-01-01', '2099-12-31', '', '*', '*', '*', '*', '*', '*', '*', '*', '*',
+    '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*'),
+    ('ISS5', 10, 'ISS 5%', 'ISS5', '', '2020-01-01', '2099-12-31', '', '*', '*', '*', '*', '*', '*', '*', '*', '*',
+    '*', '*', '*', '*', 'VendaServ', '*', '*', '*', '*', '*', '*', '*', '*');
 INSERT INTO Municipios (Codigo, Nome, Estado, Pais)
 VALUES ('3509502', 'Campinas', 'SP', 'BRASIL'), ('3106200', 'Belo Horizonte', 'MG', 'BRASIL');
 INSERT INTO NCM (Codigo, Nome, Natureza, CCT, AliquotaImpostoNac, AliquotaImpostoImp, AliquotaImpostoFederal,

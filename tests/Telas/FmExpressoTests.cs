@@ -246,8 +246,9 @@ namespace Tests.Telas
                 Assert.Equal(("SAI", 8m, 2), (gravada.Fato, gravada.Valor, gravada.Parcelas.Count));
                 // each with the CFOP of the sales rule, matched while the items were typed
                 Assert.Equal(new[] { ("TSTN13", "5102"), ("TSTN14", "5102") }, gravada.Itens.Select(i => (i.Produto.Codigo, i.CFOP.Codigo)).OrderBy(c => c));
-                // and the ICMS of the seeded tax rule, which the note's XML needs (CST 00, 18 %)
-                Assert.All(gravada.Itens, i => Assert.Equal(("ICMS", "00", 18m), i.Impostos.Select(t => (t.CodImposto, t.CodCST, t.Aliquota)).Single()));
+                // and the ICMS, PIS and COFINS of the seeded tax rules, which the note's XML and its pre-validation need
+                Assert.All(gravada.Itens, i => Assert.Equal(new[] { ("COFINS", "07", 0m), ("ICMS", "00", 18m), ("PIS", "07", 0m) },
+                    i.Impostos.Select(t => (t.CodImposto.Trim(), t.CodCST.Trim(), t.Aliquota)).OrderBy(t => t.Item1)));
                 Assert.Equal((-3m, -1m), (global::Persistencia.Cadastro.ProdutoDAL.GetDisponivel("G", "TSTN13", "01", "01"),
                     global::Persistencia.Cadastro.ProdutoDAL.GetDisponivel("G", "TSTN14", "01", "01")));
                 fm.Close();
