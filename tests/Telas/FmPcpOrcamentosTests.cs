@@ -257,6 +257,7 @@ namespace Tests.Telas
                     Tela.Abre(fm, () =>
                     {
                         Le(fm);
+                        Tela.Evento(fm, "BtCalcularSolicitacoes_Click");
                         Tela.Evento(fm, "BtGravarSolicitacoes_Click");
                     });
                     var solicitacao = (Modelo.Comercial.CompraSolicitacao)Tela.Controle<SfDataGrid>(fm, "GridSolicitacoes").View.Records.Single().Data;

@@ -686,14 +686,15 @@ namespace TortaVio.Producao
 
         /// <summary>
         /// Proposes one purchase request for each line short of stock, for the missing quantity
-        /// less what is already on its way.
+        /// less what is already on its way and what the quote's saved requests already ask for;
+        /// the saved requests stay, the unsaved proposals are made again.
         /// </summary>
         private void BtCalcularSolicitacoes_Click(object sender, EventArgs e)
         {
-            orcamento.Solicitacoes.Clear();
+            orcamento.Solicitacoes = orcamento.Solicitacoes.Where(s => s.Id != 0).ToList();
             foreach (Modelo.Producao.PcpOrcamentoItem item in orcamento.Itens)
             {
-                decimal quantidade = item.QuantidadeFalta - item.QuantidadeAChegar;
+                decimal quantidade = item.QuantidadeFalta - item.QuantidadeAChegar - orcamento.Solicitacoes.Where(s => s.Id != 0 && s.ProdutoCod.Trim() == item.Produto.Codigo.Trim()).Sum(s => s.Quantidade);
                 if (quantidade <= 0) continue;
                 orcamento.Solicitacoes.Add(new CompraSolicitacao
                 {
