@@ -1,7 +1,8 @@
 -- Seed for the screens' jobs: the codes the program presets (address type C, Generico: cost centre
 -- 101, client and supplier 0000, seller 0000, carteira 000, espécie 01, position ND, delivery BALCAO, tax rule LF11, operations
 -- ConsumoInd, Producao, VendaUso and CompraRev, CCT 000001 with CSTRT 000) and the first row of each
--- list a job needs.
+-- list a job needs; LF11's items book a note's ICMS for the SPED EFD (EscrituraDAL: the note value as
+-- accounting value, the ICMS base as base, the ICMS as tax).
 INSERT INTO VariantesTipos (Codigo, Nome) VALUES ('C', 'Geral');
 INSERT INTO CliforContatosTipos (Codigo, Nome, FlagPrincipal) VALUES ('1', 'Geral', 'S');
 INSERT INTO CCustos (Codigo, Nome, NomeReduzido, Status, Armazenador, Filial, Tipo, Limite)
@@ -30,6 +31,8 @@ INSERT INTO Rotas (Codigo, Nome, CEPInicial, CEPFinal, Observacao, VRFrete) VALU
 INSERT INTO BrindesConfiguracoes (DiasExpiracao, ValorPonto, OperacoesSomadasLista, OperacoesSubtraidasLista, PerfisLista)
 VALUES (365, 0, 'VENDA', '', '*');
 INSERT INTO RegrasFiscais (Codigo, Nome) VALUES ('LF11', 'Padrão');
+INSERT INTO RegrasFiscaisItens (RegraFiscal, Imposto, Coluna, TipoValor, FlagSoma)
+VALUES ('LF11', 'ICMS', 'PCONT', 'NOTA', '+'), ('LF11', 'ICMS', 'PBASE', 'BICMS', '+'), ('LF11', 'ICMS', 'PTRIB', 'ICMS', '+');
 INSERT INTO Operacoes (Codigo, Nome, Fato, Transacao, XComissao, NaturezaOperacao, NaturezaFinanceira)
 VALUES ('ConsumoInd', 'Consumo na produção', 'SIN', 'CONSUMOIND', 0, 'Consumo', '01'),
     ('Producao', 'Produção', 'EIN', 'PRODUCAO', 0, 'Producao', '01'),

@@ -18,7 +18,8 @@ namespace Tests.Persistencia;
 // The EFD file of this month, made by Fluxo over notes of the seeded series saved through the note
 // service: purchases and a sale of a pie, a pie divided into slices (an internal exit and entry marked
 // DIV) and the slices' inventory recorded on the last day. Block H lists the inventory under its
-// total, block K the stock and the division, and every closing count (H990, K990, 9900, 9990, 9999)
+// total, block K the stock and the division, the sale's ICMS of the seeded rules (18 % of 6,00) goes into
+// its C100, its C190 and the E110 debits, and every closing count (H990, K990, 9900, 9990, 9999)
 // matches the lines.
 [Collection("Banco")]
 public class SpedFiscalFluxoTests
@@ -41,6 +42,8 @@ public class SpedFiscalFluxoTests
                 n.DataEntSai = DateTime.Today;
                 n.TipoProducao = tipoProducao;
                 if (fato == "ENT") n.Numero = notas.Count + 1;
+                // the sale's ICMS as the seeded tax ICMS18 gives it, under its fiscal rule LF11
+                if (fato == "SAI") n.Itens[0].Impostos.Add(new MVImposto { CodImposto = "ICMS", CodCST = "00", VrBase = 6m, Aliquota = 18m, Valor = 1.08m, FlagCredDeb = "D", CodRegraFiscal = "LF11" });
                 if (operacao == null) return;
                 // An internal note's agent is the cost centre, as the production screens make it.
                 var ccusto = new CCusto { Codigo = "01" };
@@ -67,6 +70,10 @@ public class SpedFiscalFluxoTests
 
             string hoje = DateTime.Today.ToString("ddMMyyyy");
             Assert.Equal(3, linhas.Count(l => l.StartsWith("|C100|")));
+            var venda = linhas.Single(l => l.StartsWith("|C100|1|")).Split('|');
+            Assert.Equal((6m, 1.08m), (decimal.Parse(venda[21]), decimal.Parse(venda[22])));
+            Assert.Contains("|C190|000|5102|18,00|6,00|6,00|1,08|0,00|0,00|0,00|0,00||", linhas);
+            Assert.StartsWith("|E110|1,08|", linhas.Single(l => l.StartsWith("|E110|")));
             Assert.Equal(new[] { "|H001|0|", "|H005|" + fim.ToString("ddMMyyyy") + "|7,50|01|", "|H010|TSTH02|UNID|3,000|2,500000|7,50|0|||||", "|H990|4|" },
                 linhas.Where(l => l.StartsWith("|H")));
             Assert.Contains("|K200|" + fim.ToString("ddMMyyyy") + "|TSTH02|3,000|0||", linhas);
