@@ -257,7 +257,8 @@ public class ApisWebTests : IDisposable
         Emite(nota, (fm, resultado, chave) =>
         {
             Assert.StartsWith("225 Rejeição: campo obrigatório ausente: [Identificacao] natOp", resultado.Text);
-            Assert.Equal(("225", "Rejeição: campo obrigatório ausente: [Identificacao] natOp"), (nota.NFeResultado, nota.ProtocoloNFe));
+            // the reason is shown, not kept as the protocol (read elsewhere as the authorisation's)
+            Assert.Equal(("225", ""), (nota.NFeResultado, nota.ProtocoloNFe));
             Assert.Equal("ER", new MVXMLServico().LerPorChave(chave).StatusSEFAZ);
         });
     }

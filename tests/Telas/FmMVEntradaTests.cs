@@ -40,11 +40,11 @@ namespace Tests.Telas
             }
         }
 
-        /// <summary>A new entry of client 1 (number 990601, cost centre 01) closed with Avançar.</summary>
-        static void Entrada(FmMVEntrada fm, Dictionary<string, Action<Form>> respostas)
+        /// <summary>A new entry of client 1 or the supplier given (number 990601, cost centre 01) closed with Avançar.</summary>
+        static void Entrada(FmMVEntrada fm, Dictionary<string, Action<Form>> respostas, string fornecedor = "1")
         {
             Tela.Controle<TextBox>(fm, "CmNumeracao").Text = "990601";
-            Tela.Controle<TextBox>(fm, "CmAgente").Text = "1";
+            Tela.Controle<TextBox>(fm, "CmAgente").Text = fornecedor;
             Tela.Controle<TextBox>(fm, "TbCCusto").Text = "01";
             Tela.Dialogos(() => Tela.Evento(fm, "cmEditar_Click"), respostas);
         }
@@ -88,6 +88,18 @@ namespace Tests.Telas
             }), "Nota sem itens.");
             Assert.Equal(2, vezes);
             Assert.Null(CadastrosBancoTests.Consulta("select Seq from MV where Numero = 990601", ""));
+            fm.Close();
+        }
+
+        /// <summary>Avançar with no supplier is refused at the header: the items step does not open.</summary>
+        [Fact]
+        public void SemFornecedor_RecusadaNoCabecalho()
+        {
+            int vezes = 0;
+            using var fm = new FmMVEntrada();
+            Tela.Abre(fm, () => Entrada(fm, new() { ["FmMVItens"] = d => { vezes++; Tela.Evento(d, "CmVoltar_Click"); } }, ""),
+                "Clifor inválida. ENT");
+            Assert.Equal(0, vezes);
             fm.Close();
         }
 

@@ -58,10 +58,13 @@ namespace TortaVio.Movimentacao
                 RetornoDfe ret = nfse ? await new NfseClient("").Enviar(nota.Filial.CNPJ, arqIni) : await new NfeClient("").Enviar(nota.Filial.CNPJ, impressora, arqIni);
                 nota.ChaveNFE = ret.ChNFe ?? "";
                 nota.NFeResultado = ret.CStat ?? "ERR";
-                // Only status 100 is an authorisation; otherwise the reason is kept in the
-                // protocol field, cut to its 60 characters.
-                nota.ProtocoloNFe = ret.CStat == "100" ? ret.NProt ?? "" : Util.Truncar(ret.XMotivo ?? ret.Erro ?? "", 60);
-                MVDAL.AlterarProtocolo(nota);
+                // Only status 100 is an authorisation, and only its protocol (nProt) is stored
+                // with the key and result; a rejection's reason is shown below, not stored.
+                if (ret.CStat == "100")
+                {
+                    nota.ProtocoloNFe = ret.NProt ?? "";
+                    MVDAL.AlterarProtocolo(nota);
+                }
                 bool gravado = servico.GravaConsistindoRetornoDFEdeMV(ret, nota);
                 CmResultado.Text = (ret.CStat ?? "") + " " + (ret.XMotivo ?? ret.Erro ?? "") + Environment.NewLine + "Chave: " + nota.ChaveNFE + Environment.NewLine + "Protocolo: " + nota.ProtocoloNFe;
                 if (!gravado && servico.TemErros()) CmResultado.Text += Environment.NewLine + servico.ExibeErros();

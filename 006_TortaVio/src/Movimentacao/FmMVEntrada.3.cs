@@ -93,7 +93,7 @@ namespace TortaVio.Movimentacao
                 {
                     local += "Data bloqueada.";
                 }
-                local += MVDAL.ConsistirAgente(CmAgente.Text, "ENT");
+                local += MVDAL.ConsistirAgente("ENT", CmAgente.Text);
                 local += MVDAL.ConsistirVendedor(CmCompradores.SelectedValue?.ToString() ?? "");
                 local += MVDAL.ConsistirOperacao("ENT", CmOperacao.SelectedValue?.ToString() ?? "");
                 local += MVDAL.ConsistirNatureza(CmNatureza.SelectedValue?.ToString() ?? "");

@@ -129,7 +129,7 @@ private async void Confirmar()
                     {
                         retorno += "Data bloqueada.";
                     }
-                    retorno += MVDAL.ConsistirAgente(CmAgente.Text, "SAI");
+                    retorno += MVDAL.ConsistirAgente("SAI", CmAgente.Text);
                     retorno += MVDAL.ConsistirVendedor(CmVendedores.SelectedValue?.ToString() ?? "");
                     retorno += MVDAL.ConsistirOperacao("SAI", CmOperacao.SelectedValue?.ToString() ?? "");
                     retorno += MVDAL.ConsistirNatureza(CmNatureza.SelectedValue?.ToString() ?? "");
