@@ -15,7 +15,8 @@ namespace Tests.TortaVio;
 
 // The units register that the product screen opens as its unit lookup: rows added and changed in
 // the grid are written through UnidadeDAL, and the picked row's code comes back in
-// Comum.PesquisaColuna1. The lots register of a product: each new row takes the next lot code.
+// Comum.PesquisaColuna1. The lots register of a product: each new row takes the next lot code,
+// after the saved lots and the rows not saved yet.
 [Collection("Banco")]
 public class CadastroGradeTests
 {
@@ -87,14 +88,18 @@ public class CadastroGradeTests
                 Controle<TextBox>(f, "TbFiltro").Text = produto.Codigo;
                 Controle<Button>(f, "BtCarregar").PerformClick();
                 var grid = Controle<DataGridView>(f, "GridDados");
-                foreach (string descricao in new[] { "LOTE A", "LOTE B" })
+                // one lot saved alone, then two made with Novo before one Gravar
+                foreach (string[] descricoes in new[] { new[] { "LOTE A" }, new[] { "LOTE B", "LOTE C" } })
                 {
-                    Controle<Button>(f, "BtNovo").PerformClick();
-                    grid.Rows[grid.Rows.Count - 1].Cells["Descricao"].Value = descricao;
+                    foreach (string descricao in descricoes)
+                    {
+                        Controle<Button>(f, "BtNovo").PerformClick();
+                        grid.Rows[grid.Rows.Count - 1].Cells["Descricao"].Value = descricao;
+                    }
                     Controle<Button>(f, "BtGravar").PerformClick();
                 }
             });
-            Assert.Equal(new[] { ("1", "LOTE A"), ("2", "LOTE B") },
+            Assert.Equal(new[] { ("1", "LOTE A"), ("2", "LOTE B"), ("3", "LOTE C") },
                 ProdutoLoteDAL.GetTable(produto.Codigo).Select(l => (l.CodLote.Trim(), l.Descricao.Trim())).OrderBy(l => l.Item1));
         }
         finally

@@ -14,7 +14,8 @@ namespace Tests.TortaVio
     /// <summary>
     /// The orders panel: the open lines PedidoDAL.GetPainel reads, split by the screen into orders,
     /// backorders and quotes, and summed by product, against the database stand-in (a product,
-    /// cost centre and two orders of their own).
+    /// cost centre and two orders of their own). A backorder line cancelled there and reverted is a
+    /// backorder line again.
     /// </summary>
     [Collection("Banco")]
     public class FmPainelPedidosTests : IDisposable
@@ -22,7 +23,9 @@ namespace Tests.TortaVio
         private const string Codigo = "TSTPNL";
 
         private const string Remove =
-            "delete from PedidosItens where Pedido in (990001, 990002); delete from PedidosClifor where Pedido in (990001, 990002); " +
+            "delete from PedidosItens where Pedido in (990001, 990002); delete from PedidosApontamentos where Pedido in (990001, 990002); " +
+            "delete from PedidosParcelas where Pedido in (990001, 990002); delete from PedidosImpostos where Item in (9900011, 9900012, 9900021); " +
+            "delete from Logg where Tabela = 'Pedido' and Codigo = '990001'; delete from PedidosClifor where Pedido in (990001, 990002); " +
             "delete from Pedidos where Numero in (990001, 990002); delete from ProdutosFiliais where Produto = @Codigo; " +
             "delete from Produtos where Codigo = @Codigo; delete from CCustos where Codigo = @Codigo; ";
 
@@ -48,7 +51,11 @@ namespace Tests.TortaVio
                 "(9900021, 990002, 1, @Codigo, 'Produto do painel', 'UNID', 5, 5, 0, 0, 50, 'C', 'A', 0, 10, 10, 10, 10, 0, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, getdate(), getdate())", Codigo);
         }
 
-        public void Dispose() => CadastrosBancoTests.Executa(Remove, Codigo);
+        public void Dispose()
+        {
+            CadastrosBancoTests.Executa(Remove, Codigo);
+            Tests.Telas.Tela.RemoveProduto(Codigo);
+        }
 
         static T Controle<T>(Form fm, string nome) where T : Control => (T)fm.Controls.Find(nome, true).Single();
 
@@ -108,22 +115,32 @@ namespace Tests.TortaVio
         }
 
         [Fact]
-        public void Reverter_AbreAReversaoDoPedidoEscolhidoNaAbaPedidos()
+        public void Reverter_ReabreALinhaCanceladaNaAbaBackordersComoBackorder()
         {
-            // the open order carries a cancelled quantity, which the reversal can open again
-            CadastrosBancoTests.Executa("update PedidosItens set QCancelada = 1 where Seq = 9900011", Codigo);
+            // order 990001 made a whole backorder, as the order screen saves one (its cancel and reversal save it again)
+            Tests.Telas.Tela.Produto(Codigo, "Produto do painel");
+            CadastrosBancoTests.Executa("update Pedidos set Tipo = 'B', Natureza = '01', Operacao = 'VENDA', CPG = '3060', Transportadora = '0000', " +
+                "Destinacao = 'R', Origem = 'LOJ', CiFob = '9' where Numero = 990001; update PedidosClifor set Vendedor = '01' where Pedido = 990001; " +
+                "update PedidosItens set Tipo = 'B', Vendedor = '01', CFOP = '5102', FormaEntrega = 'BALCAO' where Pedido = 990001; " +
+                "insert into PedidosParcelas (Pedido, Parcela, DataVenc, Valor, Situacao, Especie, Carteira, Natureza, DescIncond, XComissao, TaxaPermanencia, " +
+                "DiasPermanencia, TaxaAdminist, VrVariacao, FormaReajuste, Indice, VrIndexado, VrDespesas, PercMulta) values " +
+                "(990001, 1, getdate(), 70, 'A', '01', '000', '01', 0, 1, 0, 0, 0, 0, 'NN', '', 0, 0, 0)", Codigo);
             using (FmPainelPedidos fm = new FmPainelPedidos())
             {
                 Tests.Telas.Tela.Abre(fm, () =>
                 {
+                    // one line of the backorder cancelled on the Backorders tab
+                    Linhas<PedidoPainel>(fm, "GridBackorders").Single(i => i.ItemId == 9900012).Marcado = "S";
+                    Tests.Telas.Tela.Evento(fm, "BtCancelarBackorder_Click");
                     Controle<SfDataGrid>(fm, "GridPedidos").SelectedItem = Linhas<PedidoPainelCab>(fm, "GridPedidos").Single(p => p.Id == 990001);
                     Tests.Telas.Tela.Evento(fm, "BtReverter_Click");
-                });
-                using (Form reversao = Application.OpenForms.OfType<global::TortaVio.Pedidos.FmPedidosReversao>().Single())
-                {
+                    Form reversao = Application.OpenForms.OfType<global::TortaVio.Pedidos.FmPedidosReversao>().Single();
                     Assert.StartsWith("Pedido 990001 ", Controle<Label>(reversao, "CmPedido").Text);
-                    Assert.True(Controle<Button>(reversao, "BtConfirmar").Enabled);
-                }
+                    Tests.Telas.Tela.Evento(reversao, "BtConfirmar_Click");
+                    Tests.Telas.Tela.Evento(fm, "CmReciclar_Click");
+                }, "Pedido 990001 reaberto");
+                // listed again as a backorder line, not as a quote
+                Assert.Contains(Linhas<PedidoPainel>(fm, "GridBackorders"), i => i.ItemId == 9900012);
             }
         }
 

@@ -34,6 +34,8 @@ namespace TortaVio.Pedidos
             {
                 foreach (PedidoItem item in pedido.Itens)
                 {
+                    // the panel's cancel marks the line a quote ('C'): reopened, it takes the type of an order that is not one
+                    if (item.QCancelada > 0 && pedido.TipoPedido != "C") item.Tipo = pedido.TipoPedido;
                     item.QCancelada = 0;
                     item.Status = "A";
                 }

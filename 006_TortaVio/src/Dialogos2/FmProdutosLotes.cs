@@ -22,7 +22,13 @@ namespace TortaVio.Cadastro
 
         protected override string Filtro => "Produto";
         protected override IList Carregar(string filtro) => ProdutoLoteDAL.GetTable(filtro).ToList();
-        protected override object Novo(string filtro) => new ProdutoLote { CodProduto = filtro, CodLote = ProdutoLoteDAL.GetProximo(filtro) };
+        protected override object Novo(string filtro)
+        {
+            // the rows added and not saved yet count as well: the next code is one no row has
+            string lote = ProdutoLoteDAL.GetProximo(filtro);
+            while (GridDados.Rows.Cast<DataGridViewRow>().Any(r => ((ProdutoLote)r.DataBoundItem).CodLote?.Trim() == lote)) lote = Modelo._Util.Util.Aproximar(lote);
+            return new ProdutoLote { CodProduto = filtro, CodLote = lote };
+        }
         protected override bool Existe(object item) => ProdutoLoteDAL.Existe(((ProdutoLote)item).CodProduto, ((ProdutoLote)item).CodLote);
         protected override string Incluir(object item) => ProdutoLoteDAL.Incluir((ProdutoLote)item);
         protected override string Alterar(object item) => ProdutoLoteDAL.Alterar((ProdutoLote)item);
