@@ -77,8 +77,12 @@ INSERT INTO Modelos (Codigo, Origem, Tipo, Nome, Descricao, Layout, LogoMarca, T
 VALUES ('ORCAMENTO', 'ORCAMENTO', 'F', 'Orçamento', '', 'ORCAMENTO', 0, 'Orçamento', '', '', ''),
     ('ORDEM', 'ORDEM', 'F', 'Ordem de serviço', '', 'ORDEM', 0, 'Ordem de serviço', '', '', '');
 
--- Products: the CEST the program writes for a product without one (Generico.Cest; FmProdutos pairs it with the NCM).
+-- Products: the CEST the program writes for a product without one (Generico.Cest; FmProdutos pairs it with the NCM), and
+-- the NCM the spreadsheet import writes for a product without a valid one, with the generic NCM's nature and CCT.
 INSERT INTO Cest (Codigo, Descricao) VALUES ('0000000', 'Sem CEST');
+INSERT INTO NCM (Codigo, Nome, Natureza, CCT, AliquotaImpostoNac, AliquotaImpostoImp, AliquotaImpostoFederal,
+    AliquotaImpostoEstadual, AliquotaImpostoMunicipal, AliquotaImpostoData, AliquotaImpostoOrigem, Validade)
+VALUES ('00000000', 'Sem NCM', 'M', '000001', 0, 0, 0, 0, 0, '2020-01-01', 'M', '2099-12-31');
 
 -- Images: image 1 is "Sem Imagem", the fallback ImagemDAL.Excluir points logos at and refuses to delete (a blank 1x1 PNG).
 INSERT INTO Imagens (Origem, Nome, Descricao, Conteudo)
@@ -106,15 +110,19 @@ VALUES ('GER1', 'Gerente', 'ADM', 'mwBQ4W+TApbY0vx2d8IujUicK+4sCymi6XqSmh6EYF0='
 INSERT INTO Operacoes (Codigo, Nome, Fato, Transacao, XComissao, NaturezaOperacao, NaturezaFinanceira)
 VALUES ('VendaServ', 'Venda de serviço', 'SAI', 'VENDASERV', 1, 'Venda', '01');
 
--- Rows the jobs still missed: the ICMS of a sale (CST 00, 18 %), PIS and COFINS (CST 07, exempt) and the
--- rules that apply them to every line, so a note has the groups its pre-validation asks of a branch
--- outside the Simples, and the ISS (5 %) of a service note (operation VendaServ); the municipalities the CEP service answers; the NCM and CEST the
+-- Rows the jobs still missed: the ICMS (CST 00, 18 %) of a sale of goods (fact SAI, operations VENDA and VendaUso; the
+-- rules cannot exclude an operation) as a debit and of a purchase (fact ENT) as a credit, none on service notes or on
+-- production's internal notes (EIN/SIN); PIS and COFINS (CST 07, exempt) and the rules that apply them to every line, so
+-- a note has the groups its pre-validation asks of a branch outside the Simples, and the ISS (5 %) of a service note
+-- (operation VendaServ); the municipalities the CEP service answers; the NCM and CEST the
 -- GTIN service answers; a layout and model for work order phases (FASE; blank placeholder
 -- 006_TortaVio/RPT/FASE/Fase.frx); and ADMIN's default order model, as Modelos Seleção > Padrão stores it.
 INSERT INTO Impostos (Codigo, Descricao, TipoImposto, Aliquota, FlagAliquotas, PercRedBase, PercAgregado, CST, DestacaNF,
     FlagSomaNota, FlagCredDeb, FlagSomaICMS, FlagSomaICMR, FlagSomaIPI, FlagSomaISS, FlagSomaRed, RegraFiscal,
     PercAproveitamento, ModalidadeBC, FlagDifal, FlagFCP, CodEnquadramentoIPI, MotivoDesoneraICMS, FlagSomaDescBaseST)
 VALUES ('ICMS18', 'ICMS 18%', 'ICMS', 18, 'R', 0, 0, '00', 'S', 'N', 'D', 'N', 'N', 'N', 'N', 'N', 'LF11', 100, '3', 'N', 'N',
+    '', '', 'N'),
+    ('ICME18', 'ICMS 18% de entrada', 'ICMS', 18, 'R', 0, 0, '00', 'S', 'N', 'C', 'N', 'N', 'N', 'N', 'N', 'LF11', 100, '3', 'N', 'N',
     '', '', 'N'),
     ('PIS07', 'PIS isento', 'PIS', 0, 'R', 0, 0, '07', 'S', 'N', 'N', 'N', 'N', 'N', 'N', 'N', 'LF11', 100, '3', 'N', 'N', '', '', 'N'),
     ('COFINS07', 'COFINS isento', 'COFINS', 0, 'R', 0, 0, '07', 'S', 'N', 'N', 'N', 'N', 'N', 'N', 'N', 'LF11', 100, '3', 'N', 'N',
@@ -124,8 +132,10 @@ INSERT INTO RegrasImpostos (Codigo, Ordem, Nome, Imposto, CodTexto, DataVigencia
     FatoLista, AgenteLista, TipoNotaLista, GrImpAgenteLista, CodTributacaoLista, NCMLista, OrigemFiscalLista, CFOPLista,
     CCTLista, DestinacaoLista, FilialLista, EstadoOrigemLista, EstadoDestinoLista, OperacaoLista, CategoriaLista, ProdutoLista,
     NaturezaLista, PerfilAgenteLista, CestLista, TipoContribuinteLista, CSTPISCOFINSLista, FlagDentroForaLista)
-VALUES ('ICMS18', 10, 'ICMS 18%', 'ICMS18', '', '2020-01-01', '2099-12-31', '', '*', '*', '*', '*', '*', '*', '*', '*', '*',
-    '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*'),
+VALUES ('ICMS18', 10, 'ICMS 18%', 'ICMS18', '', '2020-01-01', '2099-12-31', '', 'SAI', '*', '*', '*', '*', '*', '*', '*', '*',
+    '*', '*', '*', '*', 'VENDA,VendaUso', '*', '*', '*', '*', '*', '*', '*', '*'),
+    ('ICME18', 10, 'ICMS 18% de entrada', 'ICME18', '', '2020-01-01', '2099-12-31', '', 'ENT', '*', '*', '*', '*', '*', '*', '*',
+    '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*'),
     ('PIS07', 10, 'PIS isento', 'PIS07', '', '2020-01-01', '2099-12-31', '', '*', '*', '*', '*', '*', '*', '*', '*', '*',
     '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*'),
     ('COFINS07', 10, 'COFINS isento', 'COFINS07', '', '2020-01-01', '2099-12-31', '', '*', '*', '*', '*', '*', '*', '*', '*', '*',

@@ -10,8 +10,8 @@ namespace Tests.Database
 {
     /// <summary>
     /// The rules an item of a note or an order rests on, against the seeded database: its CFOP rule,
-    /// the tax classification of its NCM, a CST's fiscal rule, the CFOPs an entry offers and the
-    /// customer's points read when a sale starts.
+    /// its taxes, the tax classification of its NCM, a CST's fiscal rule, the CFOPs an entry offers and
+    /// the customer's points read when a sale starts.
     /// </summary>
     [Collection("Banco")]
     public class MovimentacaoBancoTests
@@ -52,6 +52,26 @@ namespace Tests.Database
             var pedidoItem = new PedidoItem();
             RegraCFOPDAL.Integrar(pedido, pedidoItem);
             Assert.Equal("", pedidoItem.CFOP.Codigo);
+        }
+
+        [Fact]
+        public void RegraImposto_ICMSDebitoNaVendaCreditoNaCompraNenhumNoServicoENaProducao()
+        {
+            string Impostos(string fato, string operacao)
+            {
+                var nota = new MV { Fato = fato, TipoNota = "N", Agente = Cliente() };
+                nota.Filial.Codigo = "01";
+                FilialDAL.Ler(nota.Filial);
+                nota.Operacao.Id = operacao;
+                nota.Natureza.Id = "01";
+                var item = new MVItem { Valor = 10m };
+                item.Produto.NCM.Codigo = "22021000";
+                item.CFOP.Destinacao = "R";
+                RegraImpostoDAL.Integrar(nota, item);
+                return string.Join(" ", item.Impostos.Where(i => i.CodImposto is "ICMS" or "ISS").Select(i => i.CodImposto + i.FlagCredDeb));
+            }
+            Assert.Equal(("ICMSD", "ICMSC", "ISSD", "", ""), (Impostos("SAI", "VENDA"), Impostos("ENT", "COMPRA"), Impostos("SAI", "VendaServ"),
+                Impostos("EIN", "Producao"), Impostos("SIN", "ConsumoInd")));
         }
 
         [Fact]

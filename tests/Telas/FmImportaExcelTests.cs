@@ -89,8 +89,11 @@ namespace Tests.Telas
         public void Produtos_ImportaCadaColunaNoSeuCampoEApontaALinhaRecusada()
         {
             string arquivo = Path.Combine(Path.GetTempPath(), "tortavio-produtos.xlsx");
+            // TSTP12 with the columns that may be blank left blank: Texto, the two dates, GTIN, NCM and Cest
+            var bolo = Produto("TSTP12", "Bolo importado", "UNID", "25");
+            foreach (int coluna in new[] { 24, 36, 38, 39, 43, 53 }) bolo[coluna - 1] = "";
             Planilha(arquivo, new[] { "Codigo", "Nome" }, Produto("TSTP11", "Torta importada", "UNID", "40"),
-                Produto("TSTP12", "Bolo importado", "UNID", "25"), Produto("TSTP13", "Sem unidade", "XYZ", "10"));
+                bolo, Produto("TSTP13", "Sem unidade", "XYZ", "10"));
             foreach (var codigo in new[] { "TSTP11", "TSTP12", "TSTP13" }) Tela.RemoveProduto(codigo);
             try
             {
@@ -108,7 +111,9 @@ namespace Tests.Telas
                     produto.CodFornecedor, produto.CodMarca, produto.PrazoEntrega, produto.Peso, produto.PesoBruto));
                 Assert.Equal(("SEMCOD", "22021000", "1708400", "REV", "Da planilha", 60), (produto.CodTributacao, produto.NCM.Codigo,
                     produto.CodCest, produto.Tipo, produto.Texto, produto.DiasValidade));
-                Assert.True(ProdutoDAL.Existe("TSTP12"));
+                var semNcm = new Produto { Codigo = "TSTP12" };
+                Assert.Equal("", ProdutoDAL.Ler(semNcm));
+                Assert.Equal(("00000000", "0000000"), (semNcm.NCM.Codigo, semNcm.CodCest));
                 Assert.False(ProdutoDAL.Existe("TSTP13"));
                 Assert.Contains("4:Sem unidadeUnidade inválida. XYZ", Tela.Controle<RichTextBox>(fm, "CmObs").Text);
                 fm.Close();

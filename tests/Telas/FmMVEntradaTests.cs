@@ -65,6 +65,9 @@ namespace Tests.Telas
                 Assert.Equal("Sem transportadora", gravada.Transportadora.Nome);
                 Assert.Equal((10m, 6m), (global::Persistencia.Cadastro.ProdutoDAL.GetDisponivel("G", "TSTN11", "01", "01"),
                     global::Persistencia.Cadastro.ProdutoDAL.GetDisponivel("G", "TSTN12", "01", "01")));
+                // the seeded ICMS of a purchase (18 %) is a credit, which the average cost leaves out: 2,00 - 0,36
+                Assert.All(gravada.Itens, i => Assert.Equal(("C", i.Valor * 0.18m), i.Impostos.Where(t => t.CodImposto.Trim() == "ICMS").Select(t => (t.FlagCredDeb, t.Valor)).Single()));
+                Assert.Equal(1.64m, Convert.ToDecimal(CadastrosBancoTests.Consulta("select CustoMedio from Produtos where Codigo = @Codigo", "TSTN11")));
                 fm.Close();
             }
             finally
