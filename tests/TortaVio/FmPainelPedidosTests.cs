@@ -15,7 +15,7 @@ namespace Tests.TortaVio
     /// The orders panel: the open lines PedidoDAL.GetPainel reads, split by the screen into orders,
     /// backorders and quotes, and summed by product, against the database stand-in (a product,
     /// cost centre and two orders of their own). A backorder line cancelled there and reverted is a
-    /// backorder line again.
+    /// backorder line again when the stock does not cover it, even in an order made normal.
     /// </summary>
     [Collection("Banco")]
     public class FmPainelPedidosTests : IDisposable
@@ -117,8 +117,9 @@ namespace Tests.TortaVio
         [Fact]
         public void Reverter_ReabreALinhaCanceladaNaAbaBackordersComoBackorder()
         {
-            // order 990001 made a whole backorder, as the order screen saves one (its cancel and reversal save it again)
+            // order 990001 made a whole backorder, as the order screen saves one (its promotion, cancel and reversal save it again)
             Tests.Telas.Tela.Produto(Codigo, "Produto do painel");
+            CadastrosBancoTests.Executa("update Produtos set Saldo = 5 where Codigo = @Codigo; update ProdutosFiliais set Saldo = 5 where Produto = @Codigo", Codigo);
             CadastrosBancoTests.Executa("update Pedidos set Tipo = 'B', Natureza = '01', Operacao = 'VENDA', CPG = '3060', Transportadora = '0000', " +
                 "Destinacao = 'R', Origem = 'LOJ', CiFob = '9' where Numero = 990001; update PedidosClifor set Vendedor = '01' where Pedido = 990001; " +
                 "update PedidosItens set Tipo = 'B', Vendedor = '01', CFOP = '5102', FormaEntrega = 'BALCAO' where Pedido = 990001; " +
@@ -129,9 +130,15 @@ namespace Tests.TortaVio
             {
                 Tests.Telas.Tela.Abre(fm, () =>
                 {
-                    // one line of the backorder cancelled on the Backorders tab
+                    // on the Backorders tab the line of 4 is promoted (stock 5), which makes the order normal,
+                    // and the line of 3, no longer covered (1 left), is cancelled
+                    Controle<TabControl>(fm, "Tab").SelectedTab = Controle<TabPage>(fm, "AbaBackorder");
+                    Linhas<PedidoPainel>(fm, "GridBackorders").Single(i => i.ItemId == 9900011).Marcado = "S";
+                    Tests.Telas.Tela.Evento(fm, "CmPromoverBackorder_Click");
+                    Tests.Telas.Tela.Evento(fm, "CmReciclar_Click");
                     Linhas<PedidoPainel>(fm, "GridBackorders").Single(i => i.ItemId == 9900012).Marcado = "S";
                     Tests.Telas.Tela.Evento(fm, "BtCancelarBackorder_Click");
+                    Controle<TabControl>(fm, "Tab").SelectedTab = Controle<TabPage>(fm, "AbaPedidos");
                     Controle<SfDataGrid>(fm, "GridPedidos").SelectedItem = Linhas<PedidoPainelCab>(fm, "GridPedidos").Single(p => p.Id == 990001);
                     Tests.Telas.Tela.Evento(fm, "BtReverter_Click");
                     Form reversao = Application.OpenForms.OfType<global::TortaVio.Pedidos.FmPedidosReversao>().Single();
@@ -139,8 +146,8 @@ namespace Tests.TortaVio
                     Tests.Telas.Tela.Evento(reversao, "BtConfirmar_Click");
                     Tests.Telas.Tela.Evento(fm, "CmReciclar_Click");
                 }, "Pedido 990001 reaberto");
-                // listed again as a backorder line, not as a quote
-                Assert.Contains(Linhas<PedidoPainel>(fm, "GridBackorders"), i => i.ItemId == 9900012);
+                // listed again as a backorder line, not as a quote nor as a normal line of the normal order
+                Assert.Equal(new[] { 9900012 }, Linhas<PedidoPainel>(fm, "GridBackorders").Where(i => i.PedidoId == 990001).Select(i => i.ItemId));
             }
         }
 

@@ -34,8 +34,11 @@ namespace TortaVio.Pedidos
             {
                 foreach (PedidoItem item in pedido.Itens)
                 {
-                    // the panel's cancel marks the line a quote ('C'): reopened, it takes the type of an order that is not one
-                    if (item.QCancelada > 0 && pedido.TipoPedido != "C") item.Tipo = pedido.TipoPedido;
+                    // the panel's cancel marks the line a quote ('C'): reopened in an order that is not one, it is a back order
+                    // when the available stock does not cover it (as the items step classifies a line), else a normal line
+                    if (item.QCancelada > 0 && pedido.TipoPedido != "C")
+                        item.Tipo = ProdutoDAL.GetDisponivel(Modelo.Configuracao.RegraNegocio.SaldoVerificacao, item.Produto.Codigo,
+                            pedido.Filial.Codigo, pedido.CodCCusto) < item.QPedida - item.QExpedida ? "B" : "N";
                     item.QCancelada = 0;
                     item.Status = "A";
                 }
