@@ -3,8 +3,9 @@
 // MVXMLDAL.GeraIniNfe writes, base64 in {TipoArq "ini", Conteudo}. The INI's required fields are
 // checked, the access key is computed as the NF-e layout defines it, and the note is authorised
 // (RetornoDfe: cStat 100, protocol, key and the nfeProc XML built from the INI) or rejected naming
-// what is missing. GET api/nfe/Imprime/{cnpj}/{chave}[/{impressora}] (NfeClient.Imprimir) prints
-// the DANFE of a note it authorised as text into danfe/{impressora}/ and answers Resultado Ok.
+// what is missing; a key already authorised is rejected as a duplicate (cStat 204, with its key).
+// GET api/nfe/Imprime/{cnpj}/{chave}[/{impressora}] (NfeClient.Imprimir) prints the DANFE of a
+// note it authorised as text into danfe/{impressora}/ and answers Resultado Ok.
 using System.Globalization;
 using System.Security.Cryptography;
 using System.Text;
@@ -64,10 +65,14 @@ namespace WebApi
             string xml, nProt;
             lock (this)
             {
+                // a key already authorised is refused (cStat 204), naming the protocol it has
+                string arquivo = Path.Combine(autorizadas, chave + "-procNFe.xml");
+                if (File.Exists(arquivo))
+                    return (400, new { Resultado = 2, CStat = "204", XMotivo = $"Rejeição: Duplicidade de NF-e [nProt:{Texto(XDocument.Load(arquivo).Root, "infProt", "nProt")}]", ChNFe = chave });
                 // cUF, year and a sequence of the notes authorised here: 15 digits
                 nProt = "1" + nota["Emitente", "cUF"] + dhRecbto.Substring(2, 2) + (Directory.GetFiles(autorizadas).Length + 1).ToString("D10");
                 xml = Xml(nota, chave, nProt, dhRecbto);
-                File.WriteAllText(Path.Combine(autorizadas, chave + "-procNFe.xml"), xml, new UTF8Encoding(false));
+                File.WriteAllText(arquivo, xml, new UTF8Encoding(false));
             }
             return (200, new { Resultado = 0, CStat = "100", XMotivo = "Autorizado o uso da NF-e", NProt = nProt, ChNFe = chave, DhRegEvento = dhRecbto, Xml = xml });
         }

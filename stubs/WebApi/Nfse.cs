@@ -4,7 +4,8 @@
 // rejected naming what is missing (cStat 225, as the NF-e stand-in answers, with the DPS's id as the
 // key the program stores) or generated (cStat 100): its number, the emitter's next one, in NProt, its
 // 50-digit access key computed from the INI (the verification code) in ChNFe, and the NFSe XML, kept
-// in nfse/.
+// in nfse/. A DPS id already received is refused as the NF-e stand-in refuses a duplicate (cStat
+// 204), with the key of the NFS-e it gave.
 using System.Globalization;
 using System.Security.Cryptography;
 using System.Text;
@@ -55,6 +56,10 @@ namespace WebApi
             long numero;
             lock (this)
             {
+                // a DPS already received is refused as a duplicate (cStat 204), with the NFS-e it gave
+                string id = IdDps(dps), gerada = id == null ? null : Directory.GetFiles(geradas).FirstOrDefault(f => File.ReadAllText(f).Contains($"Id=\"{id}\""));
+                if (gerada != null)
+                    return (400, new { Resultado = 2, CStat = "204", XMotivo = $"Rejeição: DPS já recebida [nNFSe:{XDocument.Load(gerada).Root.Descendants(Ns + "nNFSe").First().Value}]", ChNFe = Path.GetFileName(gerada).Split('-')[0] });
                 numero = Directory.GetFiles(geradas).Count(f => Path.GetFileName(f).Substring(9, 14) == cnpj) + 1;
                 chave = Chave(dps, cnpj, numero);
                 xml = Xml(dps, chave, numero, dhProc);

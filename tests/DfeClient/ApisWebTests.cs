@@ -205,10 +205,7 @@ public class ApisWebTests : IDisposable
         {
             using var fm = new FmMVEmissao(nota);
             var resultado = Campo<TextBox>(fm, "CmResultado");
-            Tela.Abre(fm, () =>
-            {
-                Espera(() => Tela.Evento(fm, "BtEmitir_Click"), () => resultado.Text != "");
-            });
+            Emitir(fm, resultado);
             depois(fm, resultado, chave);
             fm.Close();
         }
@@ -216,6 +213,16 @@ public class ApisWebTests : IDisposable
         {
             CadastrosBancoTests.Executa("delete from MVXML where ChaveNFe = @Codigo", chave);
         }
+    }
+
+    /// <summary>Presses Emitir on the open dialog and waits for its answer.</summary>
+    static void Emitir(FmMVEmissao fm, TextBox resultado)
+    {
+        resultado.Text = "";
+        Tela.Abre(fm, () =>
+        {
+            Espera(() => Tela.Evento(fm, "BtEmitir_Click"), () => resultado.Text != "");
+        });
     }
 
     [Fact]
@@ -236,6 +243,13 @@ public class ApisWebTests : IDisposable
                 Espera(() => Tela.Evento(fm, "BtImprimir_Click"), () => resultado.Text.StartsWith("DANFE"));
             });
             Assert.Equal("DANFE enviado para impressão.", resultado.Text);
+
+            // sent again, it is refused as a duplicate and keeps its key and protocol
+            string protocolo = nota.ProtocoloNFe;
+            Emitir(fm, resultado);
+            Assert.StartsWith("204 Rejeição: Duplicidade de NF-e [nProt:" + protocolo + "]", resultado.Text);
+            Assert.Equal((chave, protocolo), (nota.ChaveNFE, nota.ProtocoloNFe));
+            Assert.Contains("<nProt>" + protocolo + "</nProt>", new MVXMLServico().LerPorChave(chave).TextoXML);
         });
     }
 
@@ -283,6 +297,11 @@ public class ApisWebTests : IDisposable
                 Assert.Equal(("100", "1"), (nota.NFeResultado, nota.ProtocoloNFe));
                 Assert.Matches("^355030822" + Filial + "0000000000001" + "2601" + @"\d{10}$", nota.ChaveNFE);
                 Assert.Equal("OK", new MVXMLServico().LerPorChave(nota.ChaveNFE).StatusSEFAZ);
+                // the same DPS sent again is refused, and the note keeps its NFS-e
+                string chaveNfse = nota.ChaveNFE;
+                Emitir(fm, resultado);
+                Assert.StartsWith("204 Rejeição: DPS já recebida [nNFSe:1]", resultado.Text);
+                Assert.Equal((chaveNfse, "1"), (nota.ChaveNFE, nota.ProtocoloNFe));
             }
             finally
             {
