@@ -4,7 +4,8 @@
 // rejected naming what is missing (cStat 225, as the NF-e stand-in answers, with the DPS's id as the
 // key the program stores) or generated (cStat 100): its number, the emitter's next one, in NProt, its
 // 50-digit access key computed from the INI (the verification code) in ChNFe, and the NFSe XML, kept
-// in nfse/.
+// in nfse/. GET api/nfseOld/Imprime/{cnpj}/{serie}/{numero} (NfseClient.Imprimir) prints an NFS-e it
+// generated, found by the emitter, its number and its DPS's series, as text into danfse/.
 using System.Globalization;
 using System.Security.Cryptography;
 using System.Text;
@@ -28,7 +29,13 @@ namespace WebApi
             ("tribMun", new[] { "tribISSQN", "tpRetISSQN" }),
         };
 
-        public Nfse(string pasta) => geradas = Directory.CreateDirectory(Path.Combine(pasta, "nfse")).FullName;
+        readonly string danfse;
+
+        public Nfse(string pasta)
+        {
+            geradas = Directory.CreateDirectory(Path.Combine(pasta, "nfse")).FullName;
+            danfse = Directory.CreateDirectory(Path.Combine(pasta, "danfse")).FullName;
+        }
 
         public (int, object) Envia(string cnpj, string corpo)
         {
@@ -61,6 +68,26 @@ namespace WebApi
                 File.WriteAllText(Path.Combine(geradas, chave + "-NFSe.xml"), xml, new UTF8Encoding(false));
             }
             return (200, new { Resultado = 0, CStat = "100", XMotivo = "NFS-e gerada", NProt = numero.ToString(), ChNFe = chave, DhRegEvento = dhProc, Xml = xml });
+        }
+
+        public (int, object) Imprime(string cnpj, string serie, string numero)
+        {
+            if (Servidor.CnpjDaRota(cnpj) == null)
+                return (400, Servidor.Falha($"CNPJ do emitente inválido: {cnpj}."));
+            // the key holds the emitter's CNPJ and the NFS-e number (see Chave)
+            string arquivo = numero.All(char.IsDigit) && numero.Length is > 0 and <= 13 ? Directory.GetFiles(geradas)
+                .FirstOrDefault(f => Path.GetFileName(f).Substring(9, 27) == cnpj + long.Parse(numero).ToString("D13")) : null;
+            var nfse = arquivo == null ? null : XDocument.Load(arquivo).Root;
+            string T(string tag, string grupo = "infNFSe") => (string)nfse.Descendants(Ns + grupo).Descendants(Ns + tag).FirstOrDefault() ?? "";
+            if (nfse == null || T("serie") != serie)
+                return (404, Servidor.Falha($"NFS-e {numero} série {serie} não gerada para o emitente {cnpj}."));
+            string chave = Path.GetFileName(arquivo).Substring(0, 50), impresso = Path.Combine(danfse, chave + ".txt");
+            File.WriteAllText(impresso, string.Join(Environment.NewLine, "DANFSe - Documento Auxiliar da NFS-e",
+                $"Nº {T("nNFSe")}   DPS {T("nDPS")} série {T("serie")}   Emissão {T("dhEmi")}   Processamento {T("dhProc")}", "Chave de acesso: " + chave,
+                $"PRESTADOR: CNPJ {T("CNPJ", "emit")}   IM {T("IM", "emit")}", $"TOMADOR: {T("xNome", "toma")}   CNPJ/CPF {T("CNPJ", "toma")}{T("CPF", "toma")}",
+                $"SERVIÇO: {T("cTribNac")} / {T("cTribMun")} - {T("xDescServ")}   Local {T("cLocPrestacao")}", $"VALOR DO SERVIÇO: {T("vServ")}   LÍQUIDO: {T("vLiq")}",
+                "Emitida em ambiente de homologação - sem valor fiscal", ""), new UTF8Encoding(false));
+            return (200, new { Resultado = 0, ChNFe = chave, NProt = T("nNFSe"), XMotivo = "DANFSe impresso em " + impresso });
         }
 
         /// <summary>The DPS's id: "DPS", municipality of the emitter (7), kind of register (2 CNPJ), CNPJ

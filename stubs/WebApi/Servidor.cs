@@ -1,5 +1,5 @@
 // Stand-in for the remote web APIs that 001_DfeClient calls, which can't be had here: the DF-e API
-// (Comum.UrlApiDFE and UrlApiManifestacao, port 9000: NF-e and NFS-e emission and DANFE print, the tax
+// (Comum.UrlApiDFE and UrlApiManifestacao, port 9000: NF-e and NFS-e emission and print, the tax
 // register and GTIN lookups, distribution of received documents), the bank slip API
 // (UrlApiBoleto, 9100) and the postal code API (UrlApiCEP, 9200). It answers only the routes the
 // program's screens and MVXMLServico call, in the shapes those clients send and read, from the
@@ -15,7 +15,7 @@ namespace WebApi
     /// <summary>
     /// One HttpListener on the three localhost ports; a request is routed by the port it came in on.
     /// The folder holds recebidas/ (the NF-e XML files served by distribution), and what the
-    /// stand-in writes: autorizadas/ (the notes it authorised), nfse/ (the NFS-e it generated), danfe/,
+    /// stand-in writes: autorizadas/ (the notes it authorised), nfse/ (the NFS-e it generated), danfe/, danfse/,
     /// eventos/.
     /// </summary>
     public sealed class Servidor : IDisposable
@@ -103,6 +103,8 @@ namespace WebApi
                 return consultas.Gtin(rota[3], rota[4]);
             if (verbo == "POST" && rota.Length == 3 && E(rota, 0, "api") && E(rota, 1, "nfse"))
                 return nfse.Envia(rota[2], recebido);
+            if (verbo == "GET" && rota.Length == 6 && E(rota, 0, "api") && E(rota, 1, "nfseOld") && E(rota, 2, "Imprime"))
+                return nfse.Imprime(rota[3], rota[4], rota[5]);
             if (!E(rota, 0, "api") || !E(rota, 1, "nfe"))
                 return NaoAtendida(verbo, rota);
             if (verbo == "GET" && rota.Length == 7 && E(rota, 2, "ConsultaCad"))

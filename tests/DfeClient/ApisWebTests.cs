@@ -264,9 +264,10 @@ public class ApisWebTests : IDisposable
     }
 
     /// <summary>A service note (kind NFSE) goes as an NFS-e: the stand-in gives it its number and
-    /// the access key made from the DPS's municipality, CNPJ, number and month.</summary>
+    /// the access key made from the DPS's municipality, CNPJ, number and month; it prints as its
+    /// NFS-e (series and number), not as an NF-e's DANFE.</summary>
     [Fact]
-    public void Emissao_UmaNotaDeServicoRecebeONumeroDaNFSe()
+    public void Emissao_UmaNotaDeServicoRecebeONumeroDaNFSeEEImpressa()
     {
         var nota = Nota();
         nota.EspecieNota = "NFSE";
@@ -283,6 +284,13 @@ public class ApisWebTests : IDisposable
                 Assert.Equal(("100", "1"), (nota.NFeResultado, nota.ProtocoloNFe));
                 Assert.Matches("^355030822" + Filial + "0000000000001" + "2601" + @"\d{10}$", nota.ChaveNFE);
                 Assert.Equal("OK", new MVXMLServico().LerPorChave(nota.ChaveNFE).StatusSEFAZ);
+
+                Tela.Abre(fm, () =>
+                {
+                    Espera(() => Tela.Evento(fm, "BtImprimir_Click"), () => !resultado.Text.StartsWith("100"));
+                });
+                Assert.Equal("DANFE enviado para impressão.", resultado.Text);
+                Assert.Contains("Nº 1   DPS 123 série 1", File.ReadAllText(Path.Combine(pasta, "danfse", nota.ChaveNFE + ".txt")));
             }
             finally
             {

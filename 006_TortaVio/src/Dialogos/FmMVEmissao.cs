@@ -88,7 +88,8 @@ namespace TortaVio.Movimentacao
                     MessageBox.Show(Name + " - A nota ainda não foi emitida.", "Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
-                RetornoDfe ret = await new NfeClient("").Imprimir(nota.Filial.CNPJ, nota.ChaveNFE, impressora);
+                // A service note prints as its NFS-e: the series and the NFS-e number, kept as its protocol.
+                RetornoDfe ret = nota.EspecieNota == "NFSE" ? await new NfseClient("").Imprimir(nota.Filial.CNPJ, nota.Serie.Codigo, nota.ProtocoloNFe) : await new NfeClient("").Imprimir(nota.Filial.CNPJ, nota.ChaveNFE, impressora);
                 CmResultado.Text = ret.Resultado == DfeResult.Ok ? "DANFE enviado para impressão." : ret.Erro ?? ret.XMotivo ?? "";
             }
             catch (Exception ex)
