@@ -68,9 +68,10 @@ namespace WebApi
                 // the note it authorised sent again is refused (cStat 204), naming the protocol it has; a note of another
                 // test database with the same key (its number and cNF) but its own content is authorised anew
                 string arquivo = Path.Combine(autorizadas, chave + "-procNFe.xml");
-                var dado = File.Exists(arquivo) ? XDocument.Load(arquivo).Root : null;
-                if (dado != null && Xml(nota, chave, Texto(dado, "infProt", "nProt"), Texto(dado, "infProt", "dhRecbto")) == File.ReadAllText(arquivo))
-                    return (400, new { Resultado = 2, CStat = "204", XMotivo = $"Rejeição: Duplicidade de NF-e [nProt:{Texto(dado, "infProt", "nProt")}]", ChNFe = chave });
+                string dado = File.Exists(arquivo) ? File.ReadAllText(arquivo) : null;
+                var raiz = dado == null ? null : XDocument.Parse(dado).Root;
+                if (raiz != null && Xml(nota, chave, Texto(raiz, "infProt", "nProt"), Texto(raiz, "infProt", "dhRecbto")) == dado)
+                    return (400, new { Resultado = 2, CStat = "204", XMotivo = $"Rejeição: Duplicidade de NF-e [nProt:{Texto(raiz, "infProt", "nProt")}]", ChNFe = chave });
                 // cUF, year and a sequence of the notes authorised here: 15 digits
                 nProt = "1" + nota["Emitente", "cUF"] + dhRecbto.Substring(2, 2) + (Directory.GetFiles(autorizadas).Length + 1).ToString("D10");
                 xml = Xml(nota, chave, nProt, dhRecbto);
