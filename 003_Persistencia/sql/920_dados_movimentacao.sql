@@ -2,6 +2,10 @@
 -- each list their Load selects at once. A row another seed file may also add is added only when missing.
 INSERT INTO Series (Codigo, Especie, Federal, Estadual, Municipal, Propria, Terceiro, FiliaisRestritasLista)
 SELECT '1', 'NFE', 'S', 'S', 'N', 'S', 'S', '' WHERE NOT EXISTS (SELECT 1 FROM Series WHERE Codigo = '1');
+-- The series of service notes: Saídas takes a note's kind from its series, so a sale (VendaServ) on series 2 is an NFS-e,
+-- kept in the municipal books only (not the state ones, out of the SPED EFD's block C).
+INSERT INTO Series (Codigo, Especie, Federal, Estadual, Municipal, Propria, Terceiro, FiliaisRestritasLista)
+SELECT '2', 'NFSE', 'N', 'N', 'S', 'S', 'N', '' WHERE NOT EXISTS (SELECT 1 FROM Series WHERE Codigo = '2');
 INSERT INTO Naturezas (Id, Nome, Tipo, Grupo)
 SELECT '01', 'Geral', 'ROP', '' WHERE NOT EXISTS (SELECT 1 FROM Naturezas WHERE Id = '01');
 INSERT INTO Operacoes (Codigo, Nome, Fato, Transacao, XComissao, NaturezaOperacao, NaturezaFinanceira)

@@ -279,12 +279,15 @@ public class ApisWebTests : IDisposable
 
     /// <summary>A service note (kind NFSE) goes as an NFS-e: the stand-in gives it its number and
     /// the access key made from the DPS's municipality, CNPJ, number and month; it prints as its
-    /// NFS-e (series and number), not as an NF-e's DANFE.</summary>
+    /// NFS-e (series and number), not as an NF-e's DANFE. Its kind comes from the seeded series 2, as
+    /// Saídas takes it.</summary>
     [Fact]
     public void Emissao_UmaNotaDeServicoRecebeONumeroDaNFSeEEImpressa()
     {
         var nota = Nota();
-        nota.EspecieNota = "NFSE";
+        nota.Serie.Codigo = "2";
+        Assert.Equal("", SerieNotaDAL.Ler(nota.Serie));
+        nota.EspecieNota = nota.Serie.Especie;
         nota.VrServico = 11m;
         (nota.Servico.CodServicoNacional, nota.Servico.CodServicoMunicipal, nota.Servico.Descricao, nota.Servico.MunicipioPrestacaoServico) =
             ("140101", "1401", "Instalacao de equipamento", "3550308");
@@ -304,7 +307,7 @@ public class ApisWebTests : IDisposable
                     Espera(() => Tela.Evento(fm, "BtImprimir_Click"), () => !resultado.Text.StartsWith("100"));
                 });
                 Assert.Equal("DANFE enviado para impressão.", resultado.Text);
-                Assert.Contains("Nº 1   DPS 123 série 1", File.ReadAllText(Path.Combine(pasta, "danfse", nota.ChaveNFE + ".txt")));
+                Assert.Contains("Nº 1   DPS 123 série 2", File.ReadAllText(Path.Combine(pasta, "danfse", nota.ChaveNFE + ".txt")));
                 // the same DPS sent again is refused, and the note keeps its NFS-e
                 string chaveNfse = nota.ChaveNFE;
                 Emitir(fm, resultado);
