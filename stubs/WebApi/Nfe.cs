@@ -3,7 +3,7 @@
 // MVXMLDAL.GeraIniNfe writes, base64 in {TipoArq "ini", Conteudo}. The INI's required fields are
 // checked, the access key is computed as the NF-e layout defines it, and the note is authorised
 // (RetornoDfe: cStat 100, protocol, key and the nfeProc XML built from the INI) or rejected naming
-// what is missing; a note it authorised sent again is rejected as a duplicate (cStat 204, with its key).
+// what is missing; a key already authorised is rejected as a duplicate (cStat 204, with its key).
 // GET api/nfe/Imprime/{cnpj}/{chave}[/{impressora}] (NfeClient.Imprimir) prints the DANFE of a
 // note it authorised as text into danfe/{impressora}/ and answers Resultado Ok.
 using System.Globalization;
@@ -65,13 +65,10 @@ namespace WebApi
             string xml, nProt;
             lock (this)
             {
-                // the note it authorised sent again is refused (cStat 204), naming the protocol it has; a note of another
-                // test database with the same key (its number and cNF) but its own content is authorised anew
+                // a key already authorised is refused (cStat 204), whatever the rest of the note, naming the protocol it has
                 string arquivo = Path.Combine(autorizadas, chave + "-procNFe.xml");
-                string dado = File.Exists(arquivo) ? File.ReadAllText(arquivo) : null;
-                var raiz = dado == null ? null : XDocument.Parse(dado).Root;
-                if (raiz != null && Xml(nota, chave, Texto(raiz, "infProt", "nProt"), Texto(raiz, "infProt", "dhRecbto")) == dado)
-                    return (400, new { Resultado = 2, CStat = "204", XMotivo = $"Rejeição: Duplicidade de NF-e [nProt:{Texto(raiz, "infProt", "nProt")}]", ChNFe = chave });
+                if (File.Exists(arquivo))
+                    return (400, new { Resultado = 2, CStat = "204", XMotivo = $"Rejeição: Duplicidade de NF-e [nProt:{Texto(XDocument.Load(arquivo).Root, "infProt", "nProt")}]", ChNFe = chave });
                 // cUF, year and a sequence of the notes authorised here: 15 digits
                 nProt = "1" + nota["Emitente", "cUF"] + dhRecbto.Substring(2, 2) + (Directory.GetFiles(autorizadas).Length + 1).ToString("D10");
                 xml = Xml(nota, chave, nProt, dhRecbto);

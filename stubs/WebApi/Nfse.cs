@@ -4,8 +4,8 @@
 // rejected naming what is missing (cStat 225, as the NF-e stand-in answers, with the DPS's id as the
 // key the program stores) or generated (cStat 100): its number, the emitter's next one, in NProt, its
 // 50-digit access key computed from the INI (the verification code) in ChNFe, and the NFSe XML, kept
-// in nfse/. A DPS already received (its id and content) is refused as the NF-e stand-in refuses a
-// duplicate (cStat 204), with the key of the NFS-e it gave. GET api/nfseOld/Imprime/{cnpj}/{serie}/{numero}
+// in nfse/. A DPS id already received is refused as the NF-e stand-in refuses a duplicate (cStat
+// 204), with the key of the NFS-e it gave. GET api/nfseOld/Imprime/{cnpj}/{serie}/{numero}
 // (NfseClient.Imprimir) prints an NFS-e it generated, found by the emitter, its number and its DPS's
 // series, as text into danfse/.
 using System.Globalization;
@@ -64,9 +64,8 @@ namespace WebApi
             long numero;
             lock (this)
             {
-                // a DPS already received is refused as a duplicate (cStat 204), with the NFS-e it gave; a DPS of another test
-                // database with the same id (its number) but its own content is a new one
-                string id = IdDps(dps), gerada = id == null ? null : Directory.GetFiles(geradas).FirstOrDefault(f => Recebida(dps, cnpj, id, f));
+                // a DPS id already received is refused as a duplicate (cStat 204), whatever the rest of the DPS, with the NFS-e it gave
+                string id = IdDps(dps), gerada = id == null ? null : Directory.GetFiles(geradas).FirstOrDefault(f => File.ReadAllText(f).Contains($"Id=\"{id}\""));
                 if (gerada != null)
                     return (400, new { Resultado = 2, CStat = "204", XMotivo = $"Rejeição: DPS já recebida [nNFSe:{XDocument.Load(gerada).Root.Descendants(Ns + "nNFSe").First().Value}]", ChNFe = Path.GetFileName(gerada).Split('-')[0] });
                 numero = Directory.GetFiles(geradas).Count(f => Path.GetFileName(f).Substring(9, 14) == cnpj) + 1;
@@ -95,17 +94,6 @@ namespace WebApi
                 $"SERVIÇO: {T("cTribNac")} / {T("cTribMun")} - {T("xDescServ")}   Local {T("cLocPrestacao")}", $"VALOR DO SERVIÇO: {T("vServ")}   LÍQUIDO: {T("vLiq")}",
                 "Emitida em ambiente de homologação - sem valor fiscal", ""), new UTF8Encoding(false));
             return (200, new { Resultado = 0, ChNFe = chave, NProt = T("nNFSe"), XMotivo = "DANFSe impresso em " + impresso });
-        }
-
-        /// <summary>Whether the NFS-e in the file was generated from this DPS: its id and all it carries.</summary>
-        static bool Recebida(Ini dps, string cnpj, string id, string arquivo)
-        {
-            string xml = File.ReadAllText(arquivo);
-            if (!xml.Contains($"Id=\"{id}\""))
-                return false;
-            var raiz = XDocument.Parse(xml).Root;
-            long numero = long.Parse(raiz.Descendants(Ns + "nNFSe").First().Value);
-            return Xml(dps, Chave(dps, cnpj, numero), numero, raiz.Descendants(Ns + "dhProc").First().Value) == xml;
         }
 
         /// <summary>The DPS's id: "DPS", municipality of the emitter (7), kind of register (2 CNPJ), CNPJ
