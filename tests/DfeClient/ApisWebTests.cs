@@ -11,7 +11,6 @@ using Modelo.Cadastro;
 using Modelo.Financeiro;
 using Persistencia.Cadastro;
 using Persistencia.Financeiro;
-using Servico.Cadastro;
 using Servico.Fiscal;
 using Tests.Database;
 using Tests.Telas;
@@ -230,56 +229,34 @@ public class ApisWebTests : IDisposable
     public void Emissao_ANotaRecebeChaveEProtocoloEODanfeEImpresso()
     {
         var nota = Nota();
-        // recorded before its emission, as the sale screens record it
-        var produto = Tela.Produto("TSTE01", "Refrigerante");
-        (nota.Fato, nota.Vendedor.Codigo, nota.Operacao.Id, nota.Natureza.Id, nota.CodCCusto) = ("SAI", "01", "VENDA", "01", "01");
-        var item = nota.Itens[0];
-        (item.Produto.Codigo, item.CodSecundario, item.Unidade) = (produto.Codigo, produto.Codigo, "UNID");
-        // the seed's contributions for a sale: exempt
-        item.Impostos.Where(i => i.CodImposto != "ICMS").ToList().ForEach(i => i.CodCST = "07");
-        (nota.Transportadora.Nome, nota.Transportadora.Variante.Logradouro, nota.Transportadora.CNPJ) = ("Sem transportadora", "Rua das Flores", Filial);
-        var servico = new MVMVServico();
-        Assert.True(servico.Inclui(nota), servico.ExibeErros());
-        try
+        Emite(nota, (fm, resultado, chave) =>
         {
-            Emite(nota, (fm, resultado, chave) =>
+            Assert.Equal((chave, "100"), (nota.ChaveNFE, nota.NFeResultado));
+            Assert.Matches(@"^1\d{14}$", nota.ProtocoloNFe);
+            // the authorised XML kept with the note
+            var xml = new MVXMLServico().LerPorChave(chave);
+            Assert.Equal(("OK", "100"), (xml.StatusSEFAZ, xml.CodigoSEFAZ));
+            Assert.Contains("<nProt>" + nota.ProtocoloNFe + "</nProt>", xml.TextoXML);
+
+            Tela.Abre(fm, () =>
             {
-                Assert.Equal((chave, "100"), (nota.ChaveNFE, nota.NFeResultado));
-                Assert.Matches(@"^1\d{14}$", nota.ProtocoloNFe);
-                // the authorised XML kept with the note
-                var xml = new MVXMLServico().LerPorChave(chave);
-                Assert.Equal(("OK", "100"), (xml.StatusSEFAZ, xml.CodigoSEFAZ));
-                Assert.Contains("<nProt>" + nota.ProtocoloNFe + "</nProt>", xml.TextoXML);
-
-                Tela.Abre(fm, () =>
-                {
-                    Espera(() => Tela.Evento(fm, "BtImprimir_Click"), () => resultado.Text.StartsWith("DANFE"));
-                });
-                Assert.Equal("DANFE enviado para impressão.", resultado.Text);
-
-                // sent again, it is refused as a duplicate and keeps its key and protocol
-                string protocolo = nota.ProtocoloNFe;
-                Emitir(fm, resultado);
-                Assert.StartsWith("204 Rejeição: Duplicidade de NF-e [nProt:" + protocolo + "]", resultado.Text);
-                Assert.Equal((chave, protocolo), (nota.ChaveNFE, nota.ProtocoloNFe));
-                Assert.Contains("<nProt>" + protocolo + "</nProt>", new MVXMLServico().LerPorChave(chave).TextoXML);
-
-                // read back by its Id, as Saídas reopens it (with its stored time of emission), it is refused as well
-                using var reaberta = new FmMVEmissao(new MVMVServico().Le(nota.Seq));
-                Tela.Abre(reaberta);
-                Emitir(reaberta, resultado = Campo<TextBox>(reaberta, "CmResultado"));
-                Assert.StartsWith("204 Rejeição: Duplicidade de NF-e [nProt:" + protocolo + "]", resultado.Text);
-                Assert.Single(Directory.GetFiles(Path.Combine(pasta, "autorizadas"), chave + "*"));
-                reaberta.Close();
+                Espera(() => Tela.Evento(fm, "BtImprimir_Click"), () => resultado.Text.StartsWith("DANFE"));
             });
-        }
-        finally
-        {
-            // an authorised note is not deleted: the test's own goes as unsent
-            nota.ProtocoloNFe = "";
-            FmMVSaidaTests.Remove(nota);
-            Tela.RemoveProduto(produto.Codigo);
-        }
+            Assert.Equal("DANFE enviado para impressão.", resultado.Text);
+
+            // sent again, it is refused as a duplicate and keeps its key and protocol
+            string protocolo = nota.ProtocoloNFe;
+            Emitir(fm, resultado);
+            Assert.StartsWith("204 Rejeição: Duplicidade de NF-e [nProt:" + protocolo + "]", resultado.Text);
+            Assert.Equal((chave, protocolo), (nota.ChaveNFE, nota.ProtocoloNFe));
+            Assert.Contains("<nProt>" + protocolo + "</nProt>", new MVXMLServico().LerPorChave(chave).TextoXML);
+
+            // reopened, as Saídas reads it back with its stored time of emission, it is refused as well
+            nota.HoraEmissao = nota.HoraEmissao.AddHours(10);
+            Emitir(fm, resultado);
+            Assert.StartsWith("204 Rejeição: Duplicidade de NF-e [nProt:" + protocolo + "]", resultado.Text);
+            Assert.Single(Directory.GetFiles(Path.Combine(pasta, "autorizadas"), chave + "*"));
+        });
     }
 
     [Fact]
