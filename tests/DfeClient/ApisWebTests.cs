@@ -250,6 +250,12 @@ public class ApisWebTests : IDisposable
             Assert.StartsWith("204 Rejeição: Duplicidade de NF-e [nProt:" + protocolo + "]", resultado.Text);
             Assert.Equal((chave, protocolo), (nota.ChaveNFE, nota.ProtocoloNFe));
             Assert.Contains("<nProt>" + protocolo + "</nProt>", new MVXMLServico().LerPorChave(chave).TextoXML);
+
+            // reopened, as Saídas reads it back with its stored time of emission, it is refused as well
+            nota.HoraEmissao = nota.HoraEmissao.AddHours(10);
+            Emitir(fm, resultado);
+            Assert.StartsWith("204 Rejeição: Duplicidade de NF-e [nProt:" + protocolo + "]", resultado.Text);
+            Assert.Single(Directory.GetFiles(Path.Combine(pasta, "autorizadas"), chave + "*"));
         });
     }
 
