@@ -15,7 +15,8 @@ namespace Tests.TortaVio
     /// The orders panel: the open lines PedidoDAL.GetPainel reads, split by the screen into orders,
     /// backorders and quotes, and summed by product, against the database stand-in (a product,
     /// cost centre and two orders of their own). A backorder line cancelled there and reverted is a
-    /// backorder line again when the stock does not cover it, even in an order made normal.
+    /// backorder line again when the stock does not cover it, even in an order made normal; the stock
+    /// that covers it is less what the lines reverted before it as normal take.
     /// </summary>
     [Collection("Banco")]
     public class FmPainelPedidosTests : IDisposable
@@ -24,7 +25,7 @@ namespace Tests.TortaVio
 
         private const string Remove =
             "delete from PedidosItens where Pedido in (990001, 990002); delete from PedidosApontamentos where Pedido in (990001, 990002); " +
-            "delete from PedidosParcelas where Pedido in (990001, 990002); delete from PedidosImpostos where Item in (9900011, 9900012, 9900021); " +
+            "delete from PedidosParcelas where Pedido in (990001, 990002); delete from PedidosImpostos where Item in (9900011, 9900012, 9900013, 9900021); " +
             "delete from Logg where Tabela = 'Pedido' and Codigo = '990001'; delete from PedidosClifor where Pedido in (990001, 990002); " +
             "delete from Pedidos where Numero in (990001, 990002); delete from ProdutosFiliais where Produto = @Codigo; " +
             "delete from Produtos where Codigo = @Codigo; delete from CCustos where Codigo = @Codigo; ";
@@ -115,28 +116,33 @@ namespace Tests.TortaVio
         }
 
         [Fact]
-        public void Reverter_ReabreALinhaCanceladaNaAbaBackordersComoBackorder()
+        public void Reverter_ReabreAsLinhasCanceladasNaAbaBackordersComoNormalEBackorderConformeOSaldo()
         {
-            // order 990001 made a whole backorder, as the order screen saves one (its promotion, cancel and reversal save it again)
+            // order 990001 made a whole backorder, as the order screen saves one (its promotion, cancel and reversal save it again),
+            // with a third line of 3 of the product; stock 7
             Tests.Telas.Tela.Produto(Codigo, "Produto do painel");
-            CadastrosBancoTests.Executa("update Produtos set Saldo = 5 where Codigo = @Codigo; update ProdutosFiliais set Saldo = 5 where Produto = @Codigo", Codigo);
-            CadastrosBancoTests.Executa("update Pedidos set Tipo = 'B', Natureza = '01', Operacao = 'VENDA', CPG = '3060', Transportadora = '0000', " +
+            CadastrosBancoTests.Executa("update Produtos set Saldo = 7 where Codigo = @Codigo; update ProdutosFiliais set Saldo = 7 where Produto = @Codigo", Codigo);
+            CadastrosBancoTests.Executa("insert into PedidosItens (Seq, Pedido, Item, Produto, Nome, Unidade, QPedida, QReal, QExpedida, QCancelada, Valor, Tipo, Status, " +
+                "QFaturada, PrecoUnit, PrecoUnitTab, PrecoUnitTabMin, PrecoUnitTabMax, Desconto, DescontoParteValor, DescontoPartePerc, DescontoCred, " +
+                "VrNeutralizado, Proporcao, Custo, CustoMedio, CustoVenda, Qualidade, NumeroExterno, Ordem, LiberacaoData, DataPrevEntrega) values " +
+                "(9900013, 990001, 3, @Codigo, 'Produto do painel', 'UNID', 3, 3, 0, 0, 30, 'B', 'A', 0, 10, 10, 10, 10, 0, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, getdate(), getdate()); " +
+                "update Pedidos set Tipo = 'B', Natureza = '01', Operacao = 'VENDA', CPG = '3060', Transportadora = '0000', Valor = 100, " +
                 "Destinacao = 'R', Origem = 'LOJ', CiFob = '9' where Numero = 990001; update PedidosClifor set Vendedor = '01' where Pedido = 990001; " +
                 "update PedidosItens set Tipo = 'B', Vendedor = '01', CFOP = '5102', FormaEntrega = 'BALCAO' where Pedido = 990001; " +
                 "insert into PedidosParcelas (Pedido, Parcela, DataVenc, Valor, Situacao, Especie, Carteira, Natureza, DescIncond, XComissao, TaxaPermanencia, " +
                 "DiasPermanencia, TaxaAdminist, VrVariacao, FormaReajuste, Indice, VrIndexado, VrDespesas, PercMulta) values " +
-                "(990001, 1, getdate(), 70, 'A', '01', '000', '01', 0, 1, 0, 0, 0, 0, 'NN', '', 0, 0, 0)", Codigo);
+                "(990001, 1, getdate(), 100, 'A', '01', '000', '01', 0, 1, 0, 0, 0, 0, 'NN', '', 0, 0, 0)", Codigo);
             using (FmPainelPedidos fm = new FmPainelPedidos())
             {
                 Tests.Telas.Tela.Abre(fm, () =>
                 {
-                    // on the Backorders tab the line of 4 is promoted (stock 5), which makes the order normal,
-                    // and the line of 3, no longer covered (1 left), is cancelled
+                    // on the Backorders tab the line of 4 is promoted (stock 7), which makes the order normal,
+                    // and the two lines of 3, together no longer covered (3 left), are cancelled
                     Controle<TabControl>(fm, "Tab").SelectedTab = Controle<TabPage>(fm, "AbaBackorder");
                     Linhas<PedidoPainel>(fm, "GridBackorders").Single(i => i.ItemId == 9900011).Marcado = "S";
                     Tests.Telas.Tela.Evento(fm, "CmPromoverBackorder_Click");
                     Tests.Telas.Tela.Evento(fm, "CmReciclar_Click");
-                    Linhas<PedidoPainel>(fm, "GridBackorders").Single(i => i.ItemId == 9900012).Marcado = "S";
+                    foreach (PedidoPainel linha in Linhas<PedidoPainel>(fm, "GridBackorders").Where(i => i.PedidoId == 990001)) linha.Marcado = "S";
                     Tests.Telas.Tela.Evento(fm, "BtCancelarBackorder_Click");
                     Controle<TabControl>(fm, "Tab").SelectedTab = Controle<TabPage>(fm, "AbaPedidos");
                     Controle<SfDataGrid>(fm, "GridPedidos").SelectedItem = Linhas<PedidoPainelCab>(fm, "GridPedidos").Single(p => p.Id == 990001);
@@ -146,8 +152,10 @@ namespace Tests.TortaVio
                     Tests.Telas.Tela.Evento(reversao, "BtConfirmar_Click");
                     Tests.Telas.Tela.Evento(fm, "CmReciclar_Click");
                 }, "Pedido 990001 reaberto");
-                // listed again as a backorder line, not as a quote nor as a normal line of the normal order
-                Assert.Equal(new[] { 9900012 }, Linhas<PedidoPainel>(fm, "GridBackorders").Where(i => i.PedidoId == 990001).Select(i => i.ItemId));
+                // the first reverted line takes the 3 left and is normal, the second is listed again as a backorder line,
+                // not as a quote nor as a normal line of the normal order
+                Assert.Equal("N", CadastrosBancoTests.Consulta("select Tipo from PedidosItens where Seq = 9900012", Codigo));
+                Assert.Equal(new[] { 9900013 }, Linhas<PedidoPainel>(fm, "GridBackorders").Where(i => i.PedidoId == 990001).Select(i => i.ItemId));
             }
         }
 

@@ -32,13 +32,20 @@ namespace TortaVio.Pedidos
         {
             try
             {
-                foreach (PedidoItem item in pedido.Itens)
+                List<PedidoItem> reabertos = new List<PedidoItem>();
+                foreach (PedidoItem item in pedido.Itens.OrderBy(x => x.Item))
                 {
                     // the panel's cancel marks the line a quote ('C'): reopened in an order that is not one, it is a back order
-                    // when the available stock does not cover it (as the items step classifies a line), else a normal line
+                    // when the available stock does not cover it (as the items step classifies a line), else a normal line.
+                    // The stock read is less what the lines reopened before it here (in item order) as normal take of the
+                    // same product: they are saved only after the loop, so the database does not count them yet.
                     if (item.QCancelada > 0 && pedido.TipoPedido != "C")
+                    {
                         item.Tipo = ProdutoDAL.GetDisponivel(Modelo.Configuracao.RegraNegocio.SaldoVerificacao, item.Produto.Codigo,
-                            pedido.Filial.Codigo, pedido.CodCCusto) < item.QPedida - item.QExpedida ? "B" : "N";
+                            pedido.Filial.Codigo, pedido.CodCCusto) - reabertos.Where(x => x.Produto.Codigo == item.Produto.Codigo).Sum(x => x.QPedida - x.QExpedida)
+                            < item.QPedida - item.QExpedida ? "B" : "N";
+                        if (item.Tipo == "N") reabertos.Add(item);
+                    }
                     item.QCancelada = 0;
                     item.Status = "A";
                 }
