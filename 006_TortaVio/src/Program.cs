@@ -86,6 +86,9 @@ internal static class Program
         Comum.ListaFiliaisCNPJ = filialServico.ListarCNPJsFiliais();
         Comum.ListaCodigoCNPJNomeFiliais = filialServico.ListarCodigoNomeCNPJsFiliais();
 
+        //carrega regras de negócio
+        Persistencia.Configuracao.RegraNegocioDAL.Carga();
+
         // A specific screen opens only when screen, user and password are all non-blank; otherwise
         // the main window runs.
         if (!Util.StringVaziaNulaEmBranco(parametros.Tela) && !Util.StringVaziaNulaEmBranco(parametros.Usuario) &&

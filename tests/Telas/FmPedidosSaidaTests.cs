@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Data.SqlClient;
 using Modelo.Cadastro;
@@ -15,7 +16,8 @@ namespace Tests.Telas
     /// <summary>
     /// The outgoing order screen shows a saved order, with its items, when its number is entered;
     /// its next step (the items screen) opens on that order with the same items; an order typed on
-    /// it is saved, copied, cancelled and printed through its dialogs.
+    /// it is saved, copied, cancelled and printed through its dialogs. The items step follows the
+    /// business rules the program's start loads.
     /// </summary>
     [Collection("Banco")]
     public class FmPedidosSaidaTests
@@ -83,6 +85,44 @@ namespace Tests.Telas
             }
             finally
             {
+                Limpa();
+                Tela.RemoveProduto(produto.Codigo);
+            }
+        }
+
+        /// <summary>
+        /// The program's start loads the business rules of RegrasNegocios: with ProdutoSaldoPedido 'B', the
+        /// items step makes a line the stock does not cover a back order.
+        /// </summary>
+        [Fact]
+        public void Inicio_CarregaAsRegras_LinhaSemSaldoViraBackOrder()
+        {
+            var produto = Grava();
+            var (aceitacao, cultura) = (Modelo.Configuracao.RegraNegocio.PedAceitacao, System.Threading.Thread.CurrentThread.CurrentCulture);
+            CadastrosBancoTests.Executa("insert into RegrasNegocios (Codigo, Valor) values ('ProdutoSaldoPedido', @Codigo)", "B");
+            // the screen the start opens is closed once shown
+            var fecha = new System.Windows.Forms.Timer { Interval = 200 };
+            fecha.Tick += (s, e) => Application.OpenForms.OfType<FmPedidosSaida>().ToList().ForEach(f => f.Close());
+            try
+            {
+                fecha.Start();
+                typeof(FmPedidosSaida).Assembly.GetType("TortaVio.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static)
+                    .Invoke(null, new object[] { new[] { "Tela=FmPedidosSaida;Usuario=ADMIN;Senha=admin;" + CadastrosBancoTests.Conexao } });
+                fecha.Stop();
+
+                var pedido = new Pedido { Id = Numero };
+                Assert.Equal("", PedidoDAL.Ler(pedido));
+                using var fm = new FmPedidosItens(pedido);
+                Tela.Abre(fm, () => Item(fm, produto.Codigo, "3"), "Item classificado como Back Order.");
+                Assert.Equal("B", pedido.Itens.Last().Tipo);
+                fm.Close();
+            }
+            finally
+            {
+                fecha.Stop();
+                CadastrosBancoTests.Executa("delete from RegrasNegocios where Codigo = 'ProdutoSaldoPedido'", "");
+                Modelo.Configuracao.RegraNegocio.PedAceitacao = aceitacao;
+                System.Threading.Thread.CurrentThread.CurrentCulture = cultura;
                 Limpa();
                 Tela.RemoveProduto(produto.Codigo);
             }
