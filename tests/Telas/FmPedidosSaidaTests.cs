@@ -98,7 +98,7 @@ namespace Tests.Telas
         public void Inicio_CarregaAsRegras_LinhaSemSaldoViraBackOrder()
         {
             var produto = Grava();
-            var (aceitacao, cultura) = (Modelo.Configuracao.RegraNegocio.PedAceitacao, System.Threading.Thread.CurrentThread.CurrentCulture);
+            var aceitacao = Modelo.Configuracao.RegraNegocio.PedAceitacao;
             CadastrosBancoTests.Executa("insert into RegrasNegocios (Codigo, Valor) values ('ProdutoSaldoPedido', @Codigo)", "B");
             // the screen the start opens is closed once shown
             var fecha = new System.Windows.Forms.Timer { Interval = 200 };
@@ -106,8 +106,9 @@ namespace Tests.Telas
             try
             {
                 fecha.Start();
-                typeof(FmPedidosSaida).Assembly.GetType("TortaVio.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static)
-                    .Invoke(null, new object[] { new[] { "Tela=FmPedidosSaida;Usuario=ADMIN;Senha=admin;" + CadastrosBancoTests.Conexao } });
+                // Main sets pt-br on this thread; NaCultura gives the test's culture back
+                Tela.NaCultura(() => typeof(FmPedidosSaida).Assembly.GetType("TortaVio.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static)
+                    .Invoke(null, new object[] { new[] { "Tela=FmPedidosSaida;Usuario=ADMIN;Senha=admin;" + CadastrosBancoTests.Conexao } }));
                 fecha.Stop();
 
                 var pedido = new Pedido { Id = Numero };
@@ -122,7 +123,6 @@ namespace Tests.Telas
                 fecha.Stop();
                 CadastrosBancoTests.Executa("delete from RegrasNegocios where Codigo = 'ProdutoSaldoPedido'", "");
                 Modelo.Configuracao.RegraNegocio.PedAceitacao = aceitacao;
-                System.Threading.Thread.CurrentThread.CurrentCulture = cultura;
                 Limpa();
                 Tela.RemoveProduto(produto.Codigo);
             }
