@@ -143,6 +143,7 @@ namespace DfeClient.BoletoClient
                     {
                         // The error body is put beside the parse message. A failure here falls
                         // through to the outer catch.
+                        content.Position = 0;
                         var objRetornoErro = await JsonSerializer.DeserializeAsync<object>(content);
                         var strRetornoErro = objRetornoErro.ToString().Replace("ValueKind = Object : ", "");
 
@@ -209,6 +210,7 @@ namespace DfeClient.BoletoClient
                     catch (Exception)
                     {
                         // Fallback for bodies that are not a RetornoBoleto, such as error details.
+                        content.Position = 0;
                         var objRetornoErro = await JsonSerializer.DeserializeAsync<object>(content);
                         var strRetornoErro = objRetornoErro.ToString().Replace("ValueKind = Object : ", "");
                         var retornoErro = System.Text.Json.JsonSerializer.Deserialize<RetornoErroEx>(strRetornoErro);

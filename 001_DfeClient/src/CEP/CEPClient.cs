@@ -90,8 +90,8 @@ namespace DfeClient.CEP
                 try { retorno = await System.Text.Json.JsonSerializer.DeserializeAsync<RetornoCep>(content); }
                 catch (Exception e)
                 {
-                    // The second read uses the same stream after the first attempt, so it starts
-                    // where that attempt stopped.
+                    // The second read starts again from the beginning of the stream.
+                    content.Position = 0;
                     object objRetornoErro = await System.Text.Json.JsonSerializer.DeserializeAsync<Object>(content);
                     // Strips the prefix JsonElement.ToString adds so only the JSON text remains in
                     // the message.
