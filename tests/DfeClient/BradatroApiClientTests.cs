@@ -87,6 +87,27 @@ public class BradatroApiClientTests
     }
 
     [Fact]
+    public async Task Refresh_recusado_faz_o_login_com_as_credenciais_e_a_leitura_repetida()
+    {
+        using var api = new EndpointLocal((req, corpo) => req.Url.AbsolutePath switch
+        {
+            "/api/login" when corpo.Contains("\"usuario@empresa\"") => (200, "{\"token\":\"novo\",\"refreshToken\":\"r2\"}"),
+            "/api/admin/empresa/lerConfiguracoes/123" when req.Headers["Authorization"] == "Bearer novo" => (200, "{\"empresaCNPJ\":\"123\"}"),
+            _ => (401, "")
+        });
+        var configuracao = Configuracao(api.Url);
+        configuracao.UsuarioKey = "usuario@empresa";
+        configuracao.SenhaSecret = "senha";
+        var cliente = new BradatroApiAdminEmpresaConfiguracaoClient(configuracao);
+
+        var configs = await cliente.LerAsync("123");
+
+        Assert.Equal("123", configs?.EmpresaCNPJ);
+        Assert.False(cliente.TemErros(), cliente.ExibeErros());
+        Assert.Equal(("novo", "r2"), (configuracao.TokenChave, configuracao.RefreshToken));
+    }
+
+    [Fact]
     public async Task Corpo_de_erro_vira_erro_do_cliente_e_a_gravacao_falha()
     {
         using var api = new EndpointLocal((req, corpo) =>

@@ -98,8 +98,8 @@ namespace DfeClient.BradatroApi {
             }
 
 
-            // Any count of 1 or more stops the call, records an error and marks erroAutenticacao.
-            if (this.ccTentativasAutenticacao >= 1) {
+            // Any count above 1 stops the call, records an error and marks erroAutenticacao.
+            if (this.ccTentativasAutenticacao > 1) {
                 this.AdicionaErro("Número máximo de tentativas de autenticação atingido.", idErro);
                 this.erroAutenticacao = true;
                 return null;
