@@ -85,9 +85,9 @@ namespace DfeClient.CEP
                 RetornoCep? retorno = null;
 
                 using var content = await response.Content.ReadAsStreamAsync();
-                // Uses default options here, unlike ConsultaCEPAsync, so name matching is
-                // case-sensitive.
-                try { retorno = await System.Text.Json.JsonSerializer.DeserializeAsync<RetornoCep>(content); }
+                // Uses the same options as ConsultaCEPAsync, so name matching is
+                // case-insensitive.
+                try { retorno = await System.Text.Json.JsonSerializer.DeserializeAsync<RetornoCep>(content, _jsonSerializeOptions); }
                 catch (Exception e)
                 {
                     // The second read starts again from the beginning of the stream.
