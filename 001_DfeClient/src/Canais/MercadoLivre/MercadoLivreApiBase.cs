@@ -22,7 +22,10 @@ public class MercadoLivreApiBase<TApi, TApiRetornoConsulta, TApiRetornoInsercao,
         base.ConfiguraClientHttp(configuracao);
 
         if(Modelo._Util.Util.StringVaziaNulaEmBranco(configuracao.TokenChave))
+        {
             AdicionaErro("Token / Chave não pode ser nulo ou em branco.", nameof(ConfiguraClientHttp));
+            return;
+        }
 
         // Strips a "Basic" or "basic" prefix so a key stored in Basic form can still be sent as a
         // Bearer token. Only one casing is removed, and surrounding spaces are kept.

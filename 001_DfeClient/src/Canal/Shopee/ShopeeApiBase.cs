@@ -27,10 +27,12 @@ namespace DfeClient.Canal.Shopee
         {
             base.ConfiguraClientHttp(configuracao);
 
-            // An empty token only records an error; configuration still continues and the header
-            // is added with the empty value.
+            // An empty token records an error and no Authorization header is added.
             if(Util.StringVaziaNulaEmBranco(configuracao.TokenChave))
+            {
                 AdicionaErro("Token / Chave não pode ser nulo ou em branco.", "ConfiguraClientHttp");
+                return;
+            }
 
             // Strips a leading "Basic" or "basic" already present in the stored token so the
             // prefix is not doubled when the header is built below.

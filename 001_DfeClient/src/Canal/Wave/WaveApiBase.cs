@@ -18,7 +18,10 @@ public class WaveApiBase<TApi, TApiRetornoConsulta, TApiRetornoInsercao, TApiRet
         base.ConfiguraClientHttp(configuracao);
 
         if(Modelo._Util.Util.StringVaziaNulaEmBranco(configuracao.TokenChave))
+        {
             AdicionaErro("Token / Chave não pode ser nulo ou em branco.", nameof(ConfiguraClientHttp));
+            return;
+        }
 
         // Removes any "Basic" word already present so the prefix below is not doubled.
         configuracao.TokenChave = configuracao.TokenChave.Contains("Basic") ? configuracao.TokenChave.Replace("Basic","") : configuracao.TokenChave.Contains("basic") ? configuracao.TokenChave.Replace("basic","") : configuracao.TokenChave;
