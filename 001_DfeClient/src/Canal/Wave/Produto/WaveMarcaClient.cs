@@ -28,13 +28,14 @@ public class WaveMarcaClient : WaveApiBase<WaveProdutoMarca, WaveRespostaProduto
     }
 
     /// <summary>
-    /// Decides between update and insert based on a lookup by CdCadastro. A code of 0 or -1 makes
-    /// the lookup fail and add an error, and after the insert TemErros() then reports failure.
+    /// Decides between update and insert based on a lookup by CdCadastro. A code of 0 or -1 skips
+    /// the lookup and goes straight to the insert.
     /// </summary>
     public async Task<bool> GravarAsync(WaveProdutoMarca produtoMarcaApi)
     {
         //verifica se tem marca
-        bool existe = await ExisteAsync(produtoMarcaApi.CdCadastro);
+        bool existe = produtoMarcaApi.CdCadastro != 0 && produtoMarcaApi.CdCadastro != -1
+            && await ExisteAsync(produtoMarcaApi.CdCadastro);
         bool sucesso = false;
         if (existe)
         {//Atualizar
