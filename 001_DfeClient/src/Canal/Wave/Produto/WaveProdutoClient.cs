@@ -32,30 +32,34 @@ namespace DfeClient.Canal.Wave.Produto
             EndPointRemocao = endPointRemocao;
         }
         /// <summary>
-        /// Existence is checked only for the first product in the list, so the whole list is either
-        /// updated or inserted by that single result. An empty list throws on the index.
+        /// Existence is checked for each product in the list; existing products are updated and
+        /// the others are inserted.
         /// </summary>
         public async Task<bool> GravarAsync(WaveProdutoLista produtoApi)
         {
-            //procura produto cadastrado
-            bool existe = await ExisteAsync(produtoApi.Produto[0].CdProdutoCustom);
+            WaveProdutoLista produtosAtualizar = new WaveProdutoLista();
+            WaveProdutoLista produtosInserir = new WaveProdutoLista();
 
-            bool sucesso = false;    
+            foreach (WaveProduto produtoWave in produtoApi.Produto)
+            {
+                //procura produto cadastrado
+                if (await ExisteAsync(produtoWave.CdProdutoCustom))
+                    produtosAtualizar.Produto.Add(produtoWave);
+                else
+                    produtosInserir.Produto.Add(produtoWave);
+            }
+
+            bool sucesso = true;    
 
             //se já existe edita
-            if (existe)
+            if (produtosAtualizar.Produto.Count > 0)
             {
-                sucesso = await AtualizarAsync(produtoApi);
+                sucesso = await AtualizarAsync(produtosAtualizar);
             }
             //se não existe então insere
-            else
+            if (produtosInserir.Produto.Count > 0)
             {
-                await InserirAsync(produtoApi);
-                // Insert result is read through the recorded errors instead of the returned value.
-                if (produtoApi is null || TemErros())
-                    sucesso = false;
-                else
-                    sucesso = true;
+                sucesso = await InserirAsync(produtosInserir) && sucesso;
             }
 
             return sucesso;
