@@ -38,6 +38,13 @@ namespace DfeClient.Certificado
                 StringContent strCont = new StringContent(json, Encoding.UTF8, "application/json");
 
                 var response = await Client.PostAsync(path, strCont);
+                if (!response.IsSuccessStatusCode)
+                {
+                    RespCertificado falha = new RespCertificado();
+                    falha.Resultado = DfeResult.Falha;
+                    falha.Erro = ((int)response.StatusCode) + " " + await response.Content.ReadAsStringAsync();
+                    return falha;
+                }
                 using var content = await response.Content.ReadAsStreamAsync();
 
                 // The reply is read as a bare JSON string and then discarded.
