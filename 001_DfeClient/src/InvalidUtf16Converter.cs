@@ -64,6 +64,7 @@ namespace DfeClient {
                         break;
 
                     default:
+                        reader.Skip();
                         result = string.Empty;
                         break;
                 }
