@@ -368,7 +368,7 @@ public class NfeClient : DfeClient
         
         var path = UrlBase + "api/nfe/ObterPdf/" + cnpjEmitente;
         
-        var fileContent = System.Text.Encoding.ASCII.GetBytes(chaveOuXml);
+        var fileContent = System.Text.Encoding.UTF8.GetBytes(chaveOuXml);
         var tipoArq = "xml";
         // A value that is 44 characters after trimming is sent as a key ("str"); anything else is
         // sent as XML. The content is encoded untrimmed, so surrounding whitespace is still sent.
