@@ -90,10 +90,9 @@ public class NfseClient : DfeClient
             throw new ArgumentException("O CNPJ/Identificação do emitente não foi informado.");
         if (string.IsNullOrEmpty(chaveNfse))
             throw new ArgumentException("Arquivo Ini Nfse está vazio");
-        // chaveNfse is already part of this path, and the line below appends it again, so the
-        // request path contains the key twice.
+        // chaveNfse is already part of this path.
         string path = UrlBase + "api/nfse/ObterXml/" + cnpjEmitente + "/" + chaveNfse;
-        var response = await Client.GetAsync(path + "/" + chaveNfse);
+        var response = await Client.GetAsync(path);
         RetornoDfe retorno = await ConsisteRetornoConsulta(response);
         return retorno;
     }
