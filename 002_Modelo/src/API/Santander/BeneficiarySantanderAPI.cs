@@ -85,7 +85,7 @@ namespace Modelo.API.Santander
         }
         public string AdicionaErro(string mensagem)
         {
-            if (Modelo._Util.Util.StringVaziaNulaEmBranco())
+            if (Modelo._Util.Util.StringVaziaNulaEmBranco(mensagem))
                 return "";
             this.ListaErros.Add(mensagem);
             return mensagem;
