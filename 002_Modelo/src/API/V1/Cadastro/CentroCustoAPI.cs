@@ -72,6 +72,7 @@ namespace Modelo.API.V1.Cadastro
             result.Status = centroCusto.StatusCodigo ?? "A";
             result.StatusNome = centroCusto.StatusCodigo ?? "";
             result.CodFilial = centroCusto.FilialCodigo ?? "";
+            result.Responsavel = centroCusto.Responsavel;
             result.Contato = centroCusto.Contato;
             result.Telefone = centroCusto.Telefone;
             result.Limite = centroCusto.Limite;
