@@ -62,11 +62,11 @@ namespace Modelo.API.V1
 
         /// <summary>
         /// Inactivates the customer and appends a note to the name when the trimmed CPF_CNPJ has
-        /// fewer than 14 characters. A null CPF_CNPJ throws at Trim.
+        /// fewer than 11 characters, or 12 or 13 characters. A null CPF_CNPJ throws at Trim.
         /// </summary>
         public static ClientePdvAPI ConsiteInativaCliente(ClientePdvAPI cliente)
         {
-            if (cliente.CPF_CNPJ.Trim().Length < 11 || cliente.CPF_CNPJ.Trim().Length < 14)
+            if (cliente.CPF_CNPJ.Trim().Length < 11 || (cliente.CPF_CNPJ.Trim().Length > 11 && cliente.CPF_CNPJ.Trim().Length < 14))
             {
                 cliente.Situacao = "I";
                 cliente.Nome += " - Cliente inativado cnpj/cpf inválido.";
