@@ -42,7 +42,7 @@ namespace Modelo.API.V1
         public static OperadorPdvAPI ConsiteInativaTipoOperador(OperadorPdvAPI operador)
         {
             if (operador.Tipo.ToUpper() == "SUPERVISOR" || operador.Tipo.ToUpper() == "GERENTE" || operador.Tipo.ToUpper() == "CAIXA")
-                operador.Tipo = operador.Tipo.Substring(0, 1);
+                operador.Tipo = operador.Tipo.Substring(0, 1).ToUpper();
 
             if (operador.Tipo != "S" && operador.Tipo != "G" && operador.Tipo != "C")
             {
