@@ -93,10 +93,9 @@ namespace Modelo.API.V1
             itemRetorno.DescontoPerc = itemConverter.DescontoPartePerc;
             itemRetorno.Valor = itemConverter.Valor;
             itemRetorno.Desconto = itemConverter.Desconto;
-            // Both weight totals are taken from the product's PesoBruto, so the net total here
-            // always equals the gross total.
+            // The weight totals are taken from the product's PesoBruto and Peso (its net weight).
             itemRetorno.PesoBrutoTotal = itemConverter.Produto.PesoBruto;
-            itemRetorno.PesoLiquidoTotal = itemConverter.Produto.PesoBruto;
+            itemRetorno.PesoLiquidoTotal = itemConverter.Produto.Peso;
             itemRetorno.Volumes = itemConverter.Produto.Volume;
             itemRetorno.DadosAdicionais = itemConverter.Produto.Texto?.Trim() ?? "";
 
@@ -164,7 +163,7 @@ namespace Modelo.API.V1
             itemRetorno.DescontoPerc = mvItem.DescontoPartePerc;
             itemRetorno.Valor = mvItem.Valor;
             itemRetorno.Desconto = mvItem.Desconto;
-            // Unlike the explicit cast, this path keeps gross and net weights apart.
+            // Like the explicit cast, this path keeps gross and net weights apart.
             itemRetorno.PesoBrutoTotal = mvItem.PesoBruto;
             itemRetorno.PesoLiquidoTotal = mvItem.PesoLiquido;
             itemRetorno.Volumes = mvItem.Volume;
