@@ -212,13 +212,10 @@ namespace Modelo.API.V1
                     tributacao = "I";
                 }
                 else {
-                    if(v.AliquotaIcms == 0)
-                    {
-                        tributacao = "T" + string.Format(v.AliquotaIcms % 1 == 0 ? "{0:0}" : "{0:0.00}", v.AliquotaIcms);
-                        // Pads on the right with zeros until the code is 5 characters long. Longer
-                        // results, such as "T12.50", are left as they are.
-                        if (tributacao.Length < 5) tributacao += string.Concat(Enumerable.Repeat("0", 5 - tributacao.Length));
-                    }
+                    tributacao = "T" + string.Format(v.AliquotaIcms % 1 == 0 ? "{0:0}" : "{0:0.00}", v.AliquotaIcms);
+                    // Pads on the right with zeros until the code is 5 characters long. Longer
+                    // results, such as "T12.50", are left as they are.
+                    if (tributacao.Length < 5) tributacao += string.Concat(Enumerable.Repeat("0", 5 - tributacao.Length));
                 }
             }
             else
