@@ -141,10 +141,10 @@ namespace Modelo.APIExternas.MercadoLivre.Produto
             this.Channels = canais;
         }
         /// <summary>
-        /// Same body as PublicarMarketplaceMercadoShops: both assign the full channel list from
-        /// ListaCodigosCanais.
+        /// Sets only the Marketplace channel, unlike PublicarMarketplaceMercadoShops, which assigns
+        /// the full channel list from ListaCodigosCanais.
         /// </summary>
-        public void PublicarMarketplace() { this.Channels = MercadoLivreCanaisPublicacao.ListaCodigosCanais(); }
+        public void PublicarMarketplace() { this.Channels = new List<string>() { MercadoLivreCanaisPublicacao.Marketplace }; }
         public void PublicarMercadoShops()
         {
             List<string> canais = new List<string>();
