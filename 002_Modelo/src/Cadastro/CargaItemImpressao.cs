@@ -86,7 +86,7 @@ namespace Modelo.Cadastro
 
             // Order rows are appended after all invoice rows. An order line that already has an
             // invoice is printed from that invoice's data (see the CargaPedido overload).
-            for (int i = 0; i < carga.CargaPedidos.Count; i++)
+            for (int i = 0; carga.CargaPedidos != null && i < carga.CargaPedidos.Count; i++)
             {
                 var item = carga.CargaPedidos[i];
                 CargaItemImpressao impressao = Converte(item, usaEnderecoDeposito, usaNomeExtraSePreenchido, exibirObservacaoItem);
