@@ -203,9 +203,9 @@ namespace Modelo.Cadastro
             this.Documento = "";
             this.CodCarteira = Modelo.Cadastro.Generico.Carteira;
             this.TipoContribuinte = "1";
-            // The new record names its own code as centralizer, not the parent customer's code.
-            this.CodCentralizadora = secundario.Id;
-            this.CentralizadoraNome = secundario.Nome;
+            // The new record names the parent customer as its centralizer.
+            this.CodCentralizadora = clifor.Codigo;
+            this.CentralizadoraNome = clifor.Nome;
             this.CodPerfil = clifor.CodPerfil;
             this.Status = "A";
             this.StatusNome = "Ativo";
