@@ -43,8 +43,8 @@ namespace Modelo.Cadastro
     public static Tupla[] Meios = [
     new Tupla("01", "Dinheiro"),
     new Tupla("02", "Cheque"),
-    new Tupla("03", "Cartão de Débito"),
-    new Tupla("04", "Cartão de Crédito"),
+    new Tupla("03", "Cartão de Crédito"),
+    new Tupla("04", "Cartão de Débito"),
     new Tupla("05", "Crediário"),
     new Tupla("10", "Vale Refeição"),
     new Tupla("12", "Vale Presente"),
