@@ -9,9 +9,9 @@ namespace Modelo.Cadastro
     {
       Codigo = "";
       Nome = "";
-      // Default "NOTAS" is not in OrigensValidas, whose notes code is "NOTA", so a new layout
-      // starts with an origin outside the valid set.
-      Origem = "NOTAS";
+      // Default is the notes code "NOTA" from OrigensValidas, so a new layout
+      // starts with an origin inside the valid set.
+      Origem = "NOTA";
       Colunas = new List<FormatoColuna>();
       Permissoes = new List<FormatoPermissao>();
       SubFuncoes = new List<FormatoSubFuncao>();
