@@ -104,10 +104,10 @@ namespace Modelo.Cadastro
         public string ChaveNFe { get; set; }
         public string Evento { get; set; }
         /// <summary>
-        /// FirstOrDefault returns null for a code not in ListaEventos, so reading Nome throws
-        /// NullReferenceException when Evento is unknown or null.
+        /// FirstOrDefault returns null for a code not in ListaEventos, so the description is null
+        /// when Evento is unknown or null.
         /// </summary>
-        public string EventoDescricao { get { return ListaEventos.FirstOrDefault<Modelo.Configuracao.CodigoNomeModelo>(x => x.Codigo == Evento).Nome; } }
+        public string EventoDescricao { get { return ListaEventos.FirstOrDefault<Modelo.Configuracao.CodigoNomeModelo>(x => x.Codigo == Evento)?.Nome; } }
         public int IdNota { get; set; }
         public string Evolucao { get; set; } = "A";
         /// <summary>
