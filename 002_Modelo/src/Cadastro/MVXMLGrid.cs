@@ -15,9 +15,9 @@ namespace Modelo.Cadastro
         public string StatusNota { get; set; }
         public string Evento { get; set; }
         /// <summary>
-        /// Throws NullReferenceException when Evento is not in MVXML.ListaEventos.
+        /// Returns null when Evento is not in MVXML.ListaEventos.
         /// </summary>
-        public string EventoDescricao { get { return MVXML.ListaEventos.FirstOrDefault<Modelo.Configuracao.CodigoNomeModelo>(x => x.Codigo == Evento).Nome; } }
+        public string EventoDescricao { get { return MVXML.ListaEventos.FirstOrDefault<Modelo.Configuracao.CodigoNomeModelo>(x => x.Codigo == Evento)?.Nome; } }
         public int IdNota { get; set; }
         public string OperacaoNota { get; set; }
         public string Evolucao { get; set; } = "A";
