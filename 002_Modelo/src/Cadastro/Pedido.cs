@@ -464,8 +464,8 @@ public class Pedido
 		pedido.CifFob           = converter.CIFFOBCodigo;
 		pedido.EnderecoEntrega  = EnderecoAPI.Converte(converter.EnderecoEntrega);
 		// Variante is taken as the part after the first '-' in the delivery address code, except
-		// for pickup addresses. A code with no '-' makes the [1] index throw.
-		pedido.Variante         = converter.EnderecoEntrega != null && converter.EnderecoEntrega.Codigo != null && Enums.EnumTipoEnderecoAPI.RETIRADA != converter.EnderecoEntrega.Tipo ? converter.EnderecoEntrega.Codigo.Split('-')[1] : "";
+		// for pickup addresses. A code with no '-' yields an empty Variante.
+		pedido.Variante         = converter.EnderecoEntrega != null && converter.EnderecoEntrega.Codigo != null && Enums.EnumTipoEnderecoAPI.RETIRADA != converter.EnderecoEntrega.Tipo ? converter.EnderecoEntrega.Codigo.Split('-').ElementAtOrDefault(1) ?? "" : "";
 		pedido.Origem = converter.Origem?.Trim() ?? "";
 		pedido.DataPedido       = converter.Data;
 		pedido.DataDigitacao    = converter.Data;
@@ -540,10 +540,9 @@ public class Pedido
 		pedido.EnderecoEntrega = null;
 		pedido.Origem = "TortaVioNeogrid";
 		pedido.Tic = "NEO";
-		// The two time comparisons together cover every date other than the current instant, so in
-		// practice this always yields DateTime.Now.
-		pedido.DataPedido = ((converter.Cabecalho.DataEmissao == DateTime.MinValue) || (DateTime.Now > converter.Cabecalho.DataEmissao) || (DateTime.Now < converter.Cabecalho.DataEmissao)) ? DateTime.Now : converter.Cabecalho.DataEmissao;
-		pedido.DataDigitacao = ((converter.Cabecalho.DataEmissao == DateTime.MinValue) || (DateTime.Now > converter.Cabecalho.DataEmissao) || (DateTime.Now < converter.Cabecalho.DataEmissao)) ? DateTime.Now : converter.Cabecalho.DataEmissao;
+		// Falls back to DateTime.Now when the issue date is missing or lies in the future.
+		pedido.DataPedido = ((converter.Cabecalho.DataEmissao == DateTime.MinValue) || (DateTime.Now < converter.Cabecalho.DataEmissao)) ? DateTime.Now : converter.Cabecalho.DataEmissao;
+		pedido.DataDigitacao = ((converter.Cabecalho.DataEmissao == DateTime.MinValue) || (DateTime.Now < converter.Cabecalho.DataEmissao)) ? DateTime.Now : converter.Cabecalho.DataEmissao;
 		// Falls back to now when either end of the delivery window is missing or already past;
 		// otherwise it takes the later of the two dates.
 		pedido.DataPrevEntrega = (converter.Cabecalho.DataEntregaInicio == DateTime.MinValue || DateTime.Now > converter.Cabecalho.DataEntregaInicio) || (converter.Cabecalho.DataEntregaFim == DateTime.MinValue || DateTime.Now > converter.Cabecalho.DataEntregaFim) ? DateTime.Now : (converter.Cabecalho.DataEntregaInicio > converter.Cabecalho.DataEntregaFim ? converter.Cabecalho.DataEntregaInicio : converter.Cabecalho.DataEntregaFim);
