@@ -174,8 +174,8 @@ namespace Modelo.Cadastro
             var produtoConvertido = Converte(pedidoItem);
             // The first entry whose CodFilial equals filialCodigo is used. When codes repeat,
             // later entries are ignored.
-            produtoConvertido.Endereco = pedidoItem.Produto.ProdutosFiliais?.FirstOrDefault(x => x.CodFilial == filialCodigo)?.Endereco ?? "";
-            produtoConvertido.EnderecoDeposito = pedidoItem.Produto.ProdutosFiliais?.FirstOrDefault(x => x.CodFilial == filialCodigo)?.EnderecoDeposito ?? "";
+            produtoConvertido.Endereco = pedidoItem?.Produto.ProdutosFiliais?.FirstOrDefault(x => x.CodFilial == filialCodigo)?.Endereco ?? "";
+            produtoConvertido.EnderecoDeposito = pedidoItem?.Produto.ProdutosFiliais?.FirstOrDefault(x => x.CodFilial == filialCodigo)?.EnderecoDeposito ?? "";
             return produtoConvertido;
         }
         public static PedidoItemImpressao Converte(PedidoItem pedidoItem) 
