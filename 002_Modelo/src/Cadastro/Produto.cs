@@ -374,10 +374,10 @@ namespace Modelo.Cadastro
         public System.DateTime DataVigenciaInicial { get; set; } = System.DateTime.Now.AddYears(-15);
         public System.DateTime DataVigenciaFinal { get; set; } = System.DateTime.Now.AddYears(15);
         /// <summary>
-        /// ImpostosBaseValidos holds "ST" but not "DIFAL", while ImpostosBase offers "DIFAL" and
-        /// shows "ICMR" under the name "ST"; the two lists do not hold the same set of Ids.
+        /// ImpostosBaseValidos holds the same Ids as ImpostosBase, which shows "ICMR" under the
+        /// name "ST".
         /// </summary>
-        public static String[] ImpostosBaseValidos = new String[] { "ICMS", "ICMR", "ST" };
+        public static String[] ImpostosBaseValidos = new String[] { "ICMS", "ICMR", "DIFAL" };
         /// <summary>
         /// Ids "4" and "5" carry the same Nome texts as "0" and "1", so a list built from these
         /// entries shows repeated names.

@@ -499,7 +499,7 @@ where Id = @Id";
         public static string ConsistirImpostoBase(string x)
         {
             string mensagem = "";
-            if (!Util.ConsistirAlfaBranco(x, 4).Equals(""))
+            if (!Util.ConsistirAlfaBranco(x, 5).Equals(""))
                 mensagem = "Imposto base inválido. " + x.Trim() + Environment.NewLine;
             return mensagem;
         }
