@@ -74,9 +74,9 @@ namespace Modelo.Cadastro
             transportadoraAPI.ModeloVeiculo = transportadora.ModeloVeiculo;
             transportadoraAPI.CorVeiculo = transportadora.CorVeiculo;
             transportadoraAPI.AnoVeiculo = transportadora.AnoVeiculo;
-            // Load capacity is filled from PesoBruto here, but the reverse conversion writes it to
-            // PesoLiquido, so a round trip does not return the same fields.
-            transportadoraAPI.CapacidadeCargaKg = transportadora.PesoBruto;
+            // Load capacity is filled from PesoLiquido here, the same field the reverse conversion
+            // writes it to.
+            transportadoraAPI.CapacidadeCargaKg = transportadora.PesoLiquido;
             transportadoraAPI.Cubagem = transportadora.Cubagem;
 
             return transportadoraAPI;
