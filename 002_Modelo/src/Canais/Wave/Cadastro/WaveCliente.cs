@@ -79,8 +79,8 @@ namespace Modelo.Canais.Wave.Cadastro
             agente.Codigo = $"WAVE{converter.CdCadastro}";
             agente.Nome = converter.RazaoSocial;
             // With no trade name the short name is the company name truncated to 10 characters;
-            // with one, the full company name is used rather than the trade name.
-            agente.NomeReduzido = Util.StringVaziaNulaEmBranco(converter.NomeFantasia) ? Util.Truncar(converter.RazaoSocial, 10) : converter.RazaoSocial;
+            // with one, the trade name is used.
+            agente.NomeReduzido = Util.StringVaziaNulaEmBranco(converter.NomeFantasia) ? Util.Truncar(converter.RazaoSocial, 10) : converter.NomeFantasia;
             // A non-blank CPF makes the record an individual and wins over any CNPJ; the CPF is
             // stored in the CNPJ field and state registration becomes "ISENTO".
             if (!Util.StringVaziaNulaEmBranco(converter.Cpf))
