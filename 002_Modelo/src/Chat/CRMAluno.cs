@@ -149,7 +149,7 @@ namespace Modelo.Chat
         /// </summary>
         public static object Situacoes = new[] {
                 new KeyValuePair<string, string> ("Em Prospecção", "Em Prospecção"),
-                new KeyValuePair<string, string> ("Em Demonstração", "Em Demostração"),
+                new KeyValuePair<string, string> ("Em Demonstração", "Em Demonstração"),
                 new KeyValuePair<string, string> ("Em Negociação", "Em Negociação"),
                 new KeyValuePair<string, string> ("Perdido", "Perdido"),
                 new KeyValuePair<string, string> ("Fechado", "Fechado")
