@@ -405,11 +405,11 @@ public class ApisWebTests : IDisposable
     }
 
     /// <summary>FmCarregandoBoleto on the accounts, as the sale screens open it after a note, until it closes.</summary>
-    static void Boletos(List<int> contas)
+    static void Boletos(List<int> contas, string aviso = "Boletos gerados")
     {
         using var fm = new FmCarregandoBoleto(contas, "000");
         using var tela = new Form();
-        Tela.Abre(tela, () => Espera(() => fm.Show(), () => fm.IsDisposed), "Boletos gerados");
+        Tela.Abre(tela, () => Espera(() => fm.Show(), () => fm.IsDisposed), aviso);
     }
 
     [Fact]
@@ -419,10 +419,11 @@ public class ApisWebTests : IDisposable
         const string apaga = "delete from Contas where Numero in (990321, 990322)";
         int proximo = (int)CadastrosBancoTests.Consulta("select NumeroExterno from CNABContratos where Carteira = @Codigo", "000");
         CadastrosBancoTests.Executa(apaga, "");
+        // the slip's issue date is the day the note wrote the installments (MVDAL gives each a new Conta)
         CadastrosBancoTests.Executa("insert into Contas (Numero, Clifor, Essencia, Situacao, Motivo, Posicao, Parcela, Valor, DataEmissao, DataVencimento, " +
-            "Especie, Vendedor, Carteira, Natureza, CCusto, Texto, SeqNota, NumExterno, CodigoBarra, FlagEmitido) values " +
-            "(990321, @Codigo, 'R', 'A', 'A', 'C', 1, 10, getdate(), dateadd(day, 30, getdate()), '01', '01', '000', '01', '01', '', 0, '', '', 'N'), " +
-            "(990322, @Codigo, 'R', 'A', 'A', 'C', 2, 10, getdate(), dateadd(day, 60, getdate()), '01', '01', '000', '01', '01', '', 0, '', '', 'N')", "1");
+            "Especie, Vendedor, Carteira, Natureza, CCusto, Texto, SeqNota, NumExterno, CodigoBarra, FlagEmitido, DataEmissaoBoleto) values " +
+            "(990321, @Codigo, 'R', 'A', 'A', 'C', 1, 10, getdate(), dateadd(day, 30, getdate()), '01', '01', '000', '01', '01', '', 0, '', '', 'N', getdate()), " +
+            "(990322, @Codigo, 'R', 'A', 'A', 'C', 2, 10, getdate(), dateadd(day, 60, getdate()), '01', '01', '000', '01', '01', '', 0, '', '', 'N', getdate())", "1");
         List<Conta> Lidas() => contas.Select(n => { var c = new Conta { Numero = n }; Assert.Equal("", ContaDAL.Ler(c)); return c; }).ToList();
         try
         {
@@ -436,6 +437,29 @@ public class ApisWebTests : IDisposable
             Boletos(contas);
             Assert.Equal(emitidas.Select(c => (c.NumExterno, c.CodigoBarra)), Lidas().Select(c => (c.NumExterno, c.CodigoBarra)));
             Assert.Equal(proximo + 2, (int)CadastrosBancoTests.Consulta("select NumeroExterno from CNABContratos where Carteira = @Codigo", "000"));
+        }
+        finally
+        {
+            CadastrosBancoTests.Executa(apaga, "");
+            CadastrosBancoTests.Executa("update CNABContratos set NumeroExterno = " + proximo + " where Carteira = @Codigo", "000");
+        }
+    }
+
+    [Fact]
+    public void Boleto_DuasParcelasSemDataDeEmissaoDoBoletoSaoRecusadas()
+    {
+        const string apaga = "delete from Contas where Numero in (990323, 990324)";
+        int proximo = (int)CadastrosBancoTests.Consulta("select NumeroExterno from CNABContratos where Carteira = @Codigo", "000");
+        CadastrosBancoTests.Executa(apaga, "");
+        CadastrosBancoTests.Executa("insert into Contas (Numero, Clifor, Essencia, Situacao, Motivo, Posicao, Parcela, Valor, DataEmissao, DataVencimento, " +
+            "Especie, Vendedor, Carteira, Natureza, CCusto, Texto, SeqNota, NumExterno, CodigoBarra, FlagEmitido) values " +
+            "(990323, @Codigo, 'R', 'A', 'A', 'C', 1, 10, getdate(), dateadd(day, 30, getdate()), '01', '01', '000', '01', '01', '', 0, '', '', 'N'), " +
+            "(990324, @Codigo, 'R', 'A', 'A', 'C', 2, 10, getdate(), dateadd(day, 60, getdate()), '01', '01', '000', '01', '01', '', 0, '', '', 'N')", "1");
+        try
+        {
+            // the titles' errors reach the dialog, and no slip is issued
+            Boletos(new List<int> { 990323, 990324 }, "Data emissão boleto inválida");
+            Assert.Equal(2, Convert.ToInt32(CadastrosBancoTests.Consulta("select count(*) from Contas where Numero in (990323, 990324) and FlagEmitido = 'N' and CodigoBarra = @Codigo", "")));
         }
         finally
         {

@@ -114,8 +114,8 @@ namespace Modelo.Financeiro
 
             // Each title reports its own errors. The method returns true only when every title's
             // text is empty, and also for an empty list.
-            var erroTitulos = string.Join(Environment.NewLine, ListaBoletos.Select(x => x.ExibeErros()).ToList());
-            if (!string.IsNullOrEmpty(erroTitulos) && !erroTitulos.Contains(Environment.NewLine)) this.ListaErros.Add(erroTitulos);
+            var erroTitulos = string.Join(Environment.NewLine, ListaBoletos.Select(x => x.ExibeErros()).Where(e => !string.IsNullOrEmpty(e)).ToList());
+            if (!string.IsNullOrEmpty(erroTitulos)) this.ListaErros.Add(erroTitulos);
 
             return string.IsNullOrEmpty(erro) && string.IsNullOrEmpty(erroTitulos);
         }
