@@ -33,7 +33,7 @@ public class CNABContrato{
  /// Check codes for the Banco do Brasil variation. When an option is added to VariacaoBrasil,
  /// update this array too.
  /// </summary>
- static public string[] TiposVariacaoBrasil=new[]{"019","027","35"};
+ static public string[] TiposVariacaoBrasil=new[]{"019","027","035"};
  static public object VariacaoSantander=new[]{new Tupla<string,string>("Sem Variacao","000"),new Tupla<string,string>("Carteira 101","101")};
  static public object SemVariacao=new[]{ new Tupla<string,string>("Sem Variacao","000") };
  static public string[] TiposSemVariacao=new[]                {"000"};
