@@ -109,9 +109,8 @@ namespace Modelo.Financeiro
 			conta.DataPagamento = contaPainel.DataPagamento;
 			conta.DataPagamentoNull = contaPainel.DataPagamentoNull;
 			conta.VrPago = contaPainel.VrPago;
-			// This second assignment overwrites the one above, so Conta.VrPago ends up holding
-			// VrCorrigido.
-			conta.VrPago = contaPainel.VrCorrigido;
+			// The corrected amount is kept in its own field, apart from VrPago.
+			conta.VrCorrigido = contaPainel.VrCorrigido;
 			conta.Parcela = contaPainel.Parcela;
 			conta.DataUltimaCobranca =contaPainel.DataUltimaCobranca;
 			conta.DataUltimaCartaCobranca = contaPainel.DataUltimaCartaCobranca;
