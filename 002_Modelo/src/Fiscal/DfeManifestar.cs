@@ -359,9 +359,9 @@ namespace Modelo.Fiscal
             c.InsereEmissor(v.NomeEmitente);
             c.InsereEmissorCNPJ(v.CNPJEmitente);
             c.InsereEmissorIE("");
-            // If no branch matches CodFilial, FirstOrDefault returns null and reading .CNPJ
-            // throws; the ?? only covers a null CNPJ on a branch that is found.
-            c.InsereFilialCNPJ(Cadastro.Comum.ListaCodigoCNPJNomeFiliais.FirstOrDefault(x => x.Codigo == v.CodFilial).CNPJ ?? "");
+            // If no branch matches CodFilial, or the branch found has a null CNPJ, the branch
+            // CNPJ is stored as blank.
+            c.InsereFilialCNPJ(Cadastro.Comum.ListaCodigoCNPJNomeFiliais.FirstOrDefault(x => x.Codigo == v.CodFilial)?.CNPJ ?? "");
             c.InsereManifestadoCiencia(false);
             c.InsereManifestadoDesconhecimento(false);
             c.InsereManifestadoNaoRealizada(false);
