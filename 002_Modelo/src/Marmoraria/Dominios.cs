@@ -92,8 +92,8 @@ namespace Modelo.Marmoraria
         new KeyValuePair<string, string>("Criação Orçamento","Criação Orçamento"),
         new KeyValuePair<string, string>("Edição Orçamento","Edição Orçamento"),
         new KeyValuePair<string, string>("Aprovação","Aprovação"),
-        new KeyValuePair<string, string>("Versão","Versão") }; public static string[] EventosValidos = { "Inicialização OS", "Impressão OS", "Renegociação OS", "Liberação OS", "Fim de projeto OPM", "Inicio de projeto OPM", "Agendamento de OPM",
-            "Liberação de OPM", "Exclusão de OPM", "Ordem de Pré-Medições", "Faturamento", "Remessa", "Finalização OS", "Edição Romaneio", "Edição OS", "Finalização Orçamento",
+        new KeyValuePair<string, string>("Versão","Versão") }; public static string[] EventosValidos = { "Inicialização OS", "Impressão OS", "Renegociação OS", "Liberação", "Fim de projeto OPM", "Início de projeto OPM", "Agendamento de OPM",
+            "Liberação de OPM", "Exclusão de OPM", "Ordem de Pré-Medição", "Faturamento", "Remessa", "Finalização OS", "Edição Romaneio", "Edição OS", "Finalização Orçamento",
             "Aprovação", "Versão", "Edição Orçamento", "Criação Orçamento"};
     }
 
