@@ -70,7 +70,7 @@ namespace Modelo.Pesquisa
             {
                 if (EnumSQLClausulaOperador.NotIn == clausula)
                     clausula = EnumSQLClausulaOperador.NotEquals;
-                else
+                else if (EnumSQLClausulaOperador.In == clausula)
                     clausula = EnumSQLClausulaOperador.Equals;
             }
 
@@ -85,7 +85,7 @@ namespace Modelo.Pesquisa
             {
                 if (EnumSQLClausulaOperador.NotIn == clausula)
                     clausula = EnumSQLClausulaOperador.NotEquals;
-                else
+                else if (EnumSQLClausulaOperador.In == clausula)
                     clausula = EnumSQLClausulaOperador.Equals;
 
                 Valores = new List<string> { valores[0].ToString() };
@@ -258,16 +258,16 @@ namespace Modelo.Pesquisa
                     valoresClausula = $" {ColunaReferencia} not in ({string.Join(", ", Valores.Select(x => $"'{EscapaValor(x)}'").ToList())}) ";
                     break;
                 case EnumSQLClausulaOperador.Between:
-                    valoresClausula = $" {ColunaReferencia} between {string.Join(" and ", Valores.Select(x => $"'{EscapaValor(x)}'").Take(2).ToList())} ";
+                    valoresClausula = $" {ColunaReferencia} between {string.Join(" and ", new[] { Valores.First(), Valores.Last() }.Select(x => $"'{EscapaValor(x)}'").ToList())} ";
                     break;
                 case EnumSQLClausulaOperador.NotBetween:
                     valoresClausula = $" {ColunaReferencia} not between {string.Join(" and ", Valores.Select(x => $"'{EscapaValor(x)}'").Take(2).ToList())} ";
                     break;
                 case EnumSQLClausulaOperador.Equals:
-                    valoresClausula = " " + string.Join(" " + operadorSeparadorValores + " ", Valores.Select(x => ColunaReferencia + " = '" + EscapaValor(x) + "'").ToList()) + " ";
+                    valoresClausula = " (" + string.Join(" " + operadorSeparadorValores + " ", Valores.Select(x => ColunaReferencia + " = '" + EscapaValor(x) + "'").ToList()) + ") ";
                     break;
                 case EnumSQLClausulaOperador.Like:
-                    valoresClausula = " " + string.Join(" " + operadorSeparadorValores + " ", Valores.Select(x => ColunaReferencia + " like '%" + EscapaValor(x) + "%'").ToList()) + " ";
+                    valoresClausula = " (" + string.Join(" " + operadorSeparadorValores + " ", Valores.Select(x => ColunaReferencia + " like '%" + EscapaValor(x) + "%'").ToList()) + ") ";
                     break;
                 case EnumSQLClausulaOperador.Inicia__:
                     valoresClausula = " " + string.Join(" " + operadorSeparadorValores + " ", Valores.Select(x => ColunaReferencia + " like '" + EscapaValor(x) + "%'").ToList()) + " ";
@@ -276,7 +276,7 @@ namespace Modelo.Pesquisa
                     valoresClausula = " " + string.Join(" " + operadorSeparadorValores + " ", Valores.Select(x => ColunaReferencia + " not like '%" + EscapaValor(x) + "%'").ToList()) + " ";
                     break;
                 case EnumSQLClausulaOperador.NotEquals:
-                    valoresClausula = " " + string.Join(" " + operadorSeparadorValores + " ", Valores.Select(x => ColunaReferencia + " <> '" + EscapaValor(x) + "'").ToList()) + " ";
+                    valoresClausula = " " + string.Join(" and ", Valores.Select(x => ColunaReferencia + " <> '" + EscapaValor(x) + "'").ToList()) + " ";
                     break;
                 case EnumSQLClausulaOperador.GreaterThan:
                     valoresClausula = " " + string.Join(" " + operadorSeparadorValores + " ", Valores.Select(x => ColunaReferencia + " > '" + EscapaValor(x) + "'").ToList()) + " ";
@@ -327,7 +327,10 @@ namespace Modelo.Pesquisa
 
         public static string GeraVerificaCampo(string coluna, string valoresComSeparacao, EnumSQLClausulaOperador clausula)
         {
-            return new ValorClausulaSQL(valoresComSeparacao, clausula, coluna).GeraQueryCampo();
+            ValorClausulaSQL valor = new ValorClausulaSQL(valoresComSeparacao, clausula, coluna);
+            if (clausula == EnumSQLClausulaOperador.VerificaClausulaSeparadorValores || clausula == EnumSQLClausulaOperador.VerificaClausulaSeparadorValoresLike)
+                valor.DefineValores(valoresComSeparacao, clausula);
+            return valor.GeraQueryCampo();
         }
 
         public static string GeraVerificaCampo(string coluna, List<string> valores, EnumSQLClausulaOperador clausula)
@@ -339,7 +342,7 @@ namespace Modelo.Pesquisa
         {
             string valorNulo = aceitaValorNulo ? " or " + coluna + " is null" : "";
             string query = new ValorClausulaSQL(valores, clausula, coluna, "").GeraQueryCampo();
-            return Util.StringVaziaNulaEmBranco(query) || Util.StringVaziaNulaEmBranco(valorNulo) ? "" : $"({query} {valorNulo})";
+            return Util.StringVaziaNulaEmBranco(query) ? "" : Util.StringVaziaNulaEmBranco(valorNulo) ? query : $"({query} {valorNulo})";
         }
     }
 
