@@ -73,7 +73,7 @@ namespace Persistencia.API
                             command.Transaction = transacao;
                             command.CommandText = strConexao;
 
-                            command.Parameters.Add(new SqlParameter("@EmpresaCNPJ", usuario.EmpresaCNPJ?.Trim()));
+                            command.Parameters.Add(new SqlParameter("@EmpresaCNPJ", (object)usuario.EmpresaCNPJ?.Trim() ?? System.DBNull.Value));
                             command.Parameters.Add(new SqlParameter("@VendedorCodigo", usuario.Codigo.Trim()));
                             command.Parameters.Add(new SqlParameter("@Nome", usuario.Nome.Trim()));
                             command.Parameters.Add(new SqlParameter("@CPF", usuario.CPF.Trim()));
@@ -666,8 +666,8 @@ namespace Persistencia.API
                 command.Parameters.Add(new SqlParameter("@TokenVerificacao", login.TokenVerificacao == null ? System.DBNull.Value : (object)login.TokenVerificacao));
                 command.Parameters.Add(new SqlParameter("@DataVerificacao", !login.DataVerificacao.HasValue ? System.DBNull.Value : (object)login.DataVerificacao));
                 command.Parameters.Add(new SqlParameter("@TokenAlteracaoSenha", login.TokenAlteracaoSenha == null ? System.DBNull.Value : (object)login.TokenAlteracaoSenha));
-                // This parameter has no DBNull mapping, unlike the others.
-                command.Parameters.Add(new SqlParameter("@DataExpiracaoTokenAlteracaoSenha", login.DataExpiracaoTokenAlteracaoSenha));
+                // This parameter is mapped to DBNull like the others.
+                command.Parameters.Add(new SqlParameter("@DataExpiracaoTokenAlteracaoSenha", login.DataExpiracaoTokenAlteracaoSenha == null ? System.DBNull.Value : (object)login.DataExpiracaoTokenAlteracaoSenha));
                 command.Parameters.Add(new SqlParameter("@RefreshToken", login.RefreshToken == null ? System.DBNull.Value : (object)login.RefreshToken));
                 command.Parameters.Add(new SqlParameter("@DataExpiracaoRefreshToken", !login.DataExpiracaoRefreshToken.HasValue ? System.DBNull.Value : (object)login.DataExpiracaoRefreshToken));
                 command.ExecuteScalar();
