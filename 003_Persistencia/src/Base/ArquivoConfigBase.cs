@@ -10,7 +10,7 @@ namespace Persistencia.Base;
 public abstract class ArquivoConfigBase
 {
     public string NomeArquivoConfiguracao { get; set; }
-    public List< string> ListaErros { get; set; }
+    public List< string> ListaErros { get; set; } = new List<string>();
 
     public ArquivoConfigBase(string nomeArquivoConfiguracao) => NomeArquivoConfiguracao =
         nomeArquivoConfiguracao;
