@@ -1126,13 +1126,10 @@ namespace
                                     += " @Bandeira ";
                                 q
                                     += " ) ";
-                                // Before binding, the fixed date, commission multiplier and
+                                // Before binding, the commission multiplier and
                                 // unconditional discount are overwritten on the caller's own
-                                // parcel objects. Whatever the form held for these three is
+                                // parcel objects. Whatever the form held for these two is
                                 // neither stored nor kept in memory.
-                                cpg
-                                    .
-                                    Parcelas[i].DataFixa = DateTime.Now;
                                 cpg
                                     .
                                     Parcelas[i].XComissao = 1;
@@ -1779,11 +1776,9 @@ namespace
                                         " @Bandeira ";
                                     s
                                         += " ) ";
-                                    // As in Incluir, the date, commission multiplier and discount
+                                    // As in Incluir, the commission multiplier and discount
                                     // on the caller's parcel objects are overwritten before
                                     // binding.
-                                    cpg
-                                        .Parcelas[i].DataFixa = DateTime.Now;
                                     cpg
                                         .Parcelas[i].XComissao = 1;
                                     cpg
@@ -3869,12 +3864,18 @@ namespace
                                             CondicaoPagamentoParcelaAtual);
                                 }
                                 // The last term read is added after the loop, since the loop only
-                                // adds a term when the next code begins. With no rows, this adds
-                                // one empty CondicaoPagamento.
-                                listaTodos
-                                    .
-                                    Add(
-                                        CondicaoPagamentoAtual);
+                                // adds a term when the next code begins. With no rows, nothing is
+                                // added.
+                                if (CondicaoPagamentoAtual
+                                        .
+                                        Parcelas
+                                        .
+                                        Count >
+                                    0)
+                                    listaTodos
+                                        .
+                                        Add(
+                                            CondicaoPagamentoAtual);
                             }
                             else
                                 return
@@ -4532,8 +4533,8 @@ namespace
                         out long
                             ultimoNumeroAtualizar)
         {
-            // The out value is set to the input before any work and is not changed later in this
-            // method.
+            // The out value is set to the input before any work and is raised below to the
+            // highest log number read.
             ultimoNumeroAtualizar
                 =
                 ultimoNumeroProcessado;
@@ -4652,11 +4653,14 @@ namespace
                     contextQuery
                         +=
                         " ON Lg.Codigo = CPG.Codigo ";
-                    // This query has no ORDER BY. The change-of-code grouping below assumes that
-                    // the rows of one code come out together.
+                    // The rows are sorted by code, so the change-of-code grouping below sees the
+                    // rows of one code together.
                     contextQuery
                         +=
                         " WHERE rn = 1 ";
+                    contextQuery
+                        +=
+                        " order by Lg.Codigo, CPGParcelas.Parcela ";
                     using (SqlCommand
                            command =
                                databaseConnection
@@ -4871,6 +4875,15 @@ namespace
                                     chaveAnterior
                                         =
                                         codigo;
+                                    long
+                                        numeroLogg =
+                                            Convert.ToInt64(
+                                                reader[
+                                                    "NUMERO"]);
+                                    if (numeroLogg >
+                                        ultimoNumeroAtualizar)
+                                        ultimoNumeroAtualizar =
+                                            numeroLogg;
                                     CondicaoPagamentoParcela
                                         CondicaoPagamentoParcelaAtual =
                                             new
@@ -5106,12 +5119,18 @@ namespace
                                         Parcelas.Add(
                                             CondicaoPagamentoParcelaAtual);
                                 }
-                                // The last group is added unconditionally after the loop, so with
-                                // no rows at all the list holds one empty CondicaoPagamento.
-                                listaTodos
-                                    .
-                                    Add(
-                                        CondicaoPagamentoAtual);
+                                // The last group is added after the loop when it holds parcels, so
+                                // with no rows at all the list stays empty.
+                                if (CondicaoPagamentoAtual
+                                        .
+                                        Parcelas
+                                        .
+                                        Count >
+                                    0)
+                                    listaTodos
+                                        .
+                                        Add(
+                                            CondicaoPagamentoAtual);
                             }
                             else
                                 return
