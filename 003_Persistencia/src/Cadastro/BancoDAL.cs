@@ -168,6 +168,7 @@ namespace Persistencia.Cadastro
                 // becomes 'EXCLUIDO', which tells deletions apart.
                 strCmd += " ) AS Lg LEFT JOIN Bancos ON Lg.Codigo = Bancos.Codigo ";
                 strCmd += " WHERE rn = 1 " ;
+                strCmd += " ORDER BY Lg.Numero " ;
                 {
 
                     using (var con = new SqlConnection(stringConexao))
@@ -183,8 +184,8 @@ namespace Persistencia.Cadastro
                                     var item = new Banco();
                                     item.Codigo = dr["Codigo"]?.ToString().Trim() ?? "";
                                     item.Nome = dr["Nome"]?.ToString().Trim() ?? "";
-                                    // The checkpoint moves with each row read, so its final value
-                                    // depends on the order in which rows arrive.
+                                    // The checkpoint moves with each row read; the rows come in
+                                    // Numero order, so it ends at the highest one.
                                     ultimoNumeroAtualizar = long.Parse(dr["Numero"].ToString());
                                     retorno.Add(item);
                                 }
@@ -213,8 +214,8 @@ namespace Persistencia.Cadastro
                 throw new System.Exception("BancoDAL - Erros detectados.\n" + strRes);
             }
 
-            // Existe is called without stringConexao, so it checks the default connection.
-            if (Existe(banco.Codigo))
+            // Existe is called with stringConexao, so it checks the same connection.
+            if (Existe(banco.Codigo, stringConexao))
             {
                 throw new Exception("BancoDAL - Já existe o banco.");
             }
@@ -291,7 +292,7 @@ namespace Persistencia.Cadastro
                 throw new System.Exception("BancoDAL - Erros detectados.\n" + strRes);
             }
 
-            if (!Existe(banco.Codigo))
+            if (!Existe(banco.Codigo, stringConexao))
             {
                 throw new System.Exception("BancoDAL - Banco não existe.");
             }
@@ -354,7 +355,7 @@ namespace Persistencia.Cadastro
         {
             stringConexao = string.IsNullOrEmpty(stringConexao) ? RegraNegocio.Conexao : stringConexao;
             String strRes = "";
-            if (!Existe(banco.Codigo))
+            if (!Existe(banco.Codigo, stringConexao))
             {
                 throw new System.Exception("BancoDAL - Não existe o banco.");
             }
@@ -436,9 +437,9 @@ namespace Persistencia.Cadastro
                 }
             }
 
-            // The current rows are read before the transaction opens, using the default
-            // connection.
-            IList<Banco> collAtu = GetTable();
+            // The current rows are read before the transaction opens, using the same
+            // connection string.
+            IList<Banco> collAtu = GetTable(stringConexao);
 
             using (SqlConnection con = new SqlConnection(stringConexao))
             {
