@@ -339,6 +339,7 @@ namespace Persistencia.Cadastro
 
             r += ConsistirId(cst.Id);
             r += ConsistirCSTRT(cst.CSTRT.Id);
+            if (cst.Id != null && cst.Id.Length >= 3 && cst.CSTRT.Id != cst.Id.Substring(0, 3)) r += "CST RT inválida. " + cst.CSTRT.Id + Environment.NewLine;
             r += ConsistirDescricao(cst.Descricao);
             r += ConsistirNome(cst.Nome);
             r += ConsistirEmenda(cst.Emenda);
