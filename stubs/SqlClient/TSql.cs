@@ -1,6 +1,6 @@
 // Stand-in for Microsoft.Data.SqlClient: turns the T-SQL the data layer sends into PostgreSQL.
 // Own code written from the callers' SQL. It splits a batch into statements and, in each, rewrites
-// [name], N'..', table hints, TOP n, CONVERT/CAST types, SCOPE_IDENTITY(), OUTPUT INSERTED,
+// [name], N'..', table hints, TOP n (UPDATE TOP n too), CONVERT/CAST types, SCOPE_IDENTITY(), OUTPUT INSERTED,
 // the date-part words of DATEADD/DATEDIFF/DATEPART, isnull, IIF, LIKE (case-insensitive as SQL Server's
 // default collation, as are the text columns: citext), COUNT (int, as SQL Server) and the T-SQL DDL
 // types and computed columns; @name parameters become $n.
@@ -125,6 +125,7 @@ namespace Microsoft.Data.SqlClient
                 toks = Normalizar(toks);
                 toks = CaseVazio(toks);
                 toks = Funcoes(toks);
+                toks = UpdateTop(toks);
                 toks = Top(toks, 0, toks.Count);
                 toks = Output(toks);
                 toks = ColunasInsert(toks);
@@ -557,6 +558,28 @@ namespace Microsoft.Data.SqlClient
                 r.Add(N("LIMIT"));
                 r.AddRange(limite);
             }
+            return r;
+        }
+
+        // UPDATE TOP (n) t SET ... WHERE c -> UPDATE t SET ... WHERE ctid IN (SELECT ctid FROM t WHERE c LIMIT n)
+        static List<Token> UpdateTop(List<Token> t)
+        {
+            if (t.Count < 5 || !t[0].E("UPDATE") || !t[1].E("TOP")) return t;
+            int j = 2;
+            List<Token> n;
+            if (t[j].E("(")) { int f = Fecha(t, j); n = t.GetRange(j + 1, f - j - 1); j = f + 1; }
+            else { n = new List<Token> { t[j] }; j++; }
+            int w = t.Count, prof = 0;
+            for (int i = j; i < t.Count; i++)
+            {
+                if (t[i].E("(")) prof++; else if (t[i].E(")")) prof--;
+                else if (prof == 0 && t[i].E("WHERE")) { w = i; break; }
+            }
+            var r = new List<Token> { t[0] };
+            r.AddRange(t.GetRange(j, w - j));
+            r.AddRange(new[] { N("WHERE"), N("ctid"), N("IN"), S("("), N("SELECT"), N("ctid"), N("FROM"), t[j] });
+            r.AddRange(t.GetRange(w, t.Count - w));
+            r.Add(N("LIMIT")); r.AddRange(n); r.Add(S(")"));
             return r;
         }
 

@@ -892,6 +892,8 @@ namespace Persistencia.Cadastro
                 {
                     connection.Open();
                     command.Connection = connection;
+                    SqlTransaction transaction = connection.BeginTransaction();
+                    command.Transaction = transaction;
                     try
                     {
                         // Balances are reassigned by code. If the new center already has a row for
@@ -1014,6 +1016,7 @@ namespace Persistencia.Cadastro
                             command.Parameters.Add(new SqlParameter("@Antiga", antiga.Trim()));
                             command.ExecuteNonQuery();
                         }
+                        transaction.Commit();
                     }
                     catch (System.Exception ex)
                     {
@@ -1133,18 +1136,18 @@ namespace Persistencia.Cadastro
                     command.Parameters.Add(new SqlParameter("@CCusto", ccusto.Trim()));
                     command.ExecuteNonQuery();
                 }
-                // The new balance is worked out in code from the value read above, not with Saldo
-                // = Saldo + @x in SQL. Example: read 10, quantidade -3, so 7 is written.
+                // The new balance is worked out in SQL with Saldo = Saldo + @Quantidade on a single
+                // row. Example: read 10, quantidade -3, so 7 is written.
                 Saldo = Saldo + quantidade;
-                select = "update ProdutosCCustos set " +
-                         "      Saldo = @Saldo " +
+                select = "update top (1) ProdutosCCustos set " +
+                         "      Saldo = Saldo + @Quantidade " +
                          "where Produto = @Produto " +
                          "  and CCusto = @CCusto ";
                 command.CommandText = select;
                 command.Parameters.Clear();
                 command.Parameters.Add(new SqlParameter("@Produto", produto.Trim()));
                 command.Parameters.Add(new SqlParameter("@CCusto", ccusto.Trim()));
-                command.Parameters.Add(new SqlParameter("@Saldo", Saldo));
+                command.Parameters.Add(new SqlParameter("@Quantidade", quantidade));
                 command.ExecuteNonQuery();
             }
             catch (System.Exception ex)

@@ -632,9 +632,8 @@ namespace Persistencia.Cadastro
         /// Moves every reference to wallet "antiga" over to "nova" in CPGParcelas, PedidosParcelas,
         /// Clifor, Contas and CNABContratos, and when excluir is true it also deletes the old
         /// wallet row. Only the new code is validated. Its existence, the old code and the caller's
-        /// permission are not checked here. The statements run one after another on a single
-        /// connection with no transaction, so if one fails, the tables already updated keep the new
-        /// code.
+        /// permission are not checked here. The statements run in one transaction, so if one fails,
+        /// none of the tables keep the new code.
         /// </summary>
         public static string Alterar(string antiga, string nova, bool excluir)
         {
@@ -648,6 +647,8 @@ namespace Persistencia.Cadastro
                 using var cmd = conn.CreateCommand();
                 conn.Open();
                 cmd.Connection = conn;
+                var trans = conn.BeginTransaction();
+                cmd.Transaction = trans;
                 try
                 {
                     // The new code is written upper-cased and trimmed, but the old code is only
@@ -691,6 +692,7 @@ namespace Persistencia.Cadastro
                         cmd.Parameters.Add(new SqlParameter("@Antiga", antiga.Trim()));
                         cmd.ExecuteNonQuery();
                     }
+                    trans.Commit();
                 }
                 catch (Exception ex)
                 {

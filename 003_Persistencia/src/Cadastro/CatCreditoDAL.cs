@@ -318,6 +318,8 @@ namespace Persistencia.Cadastro
                 {
                     objConn.Open();
                     objQuery.Connection = objConn;
+                    Microsoft.Data.SqlClient.SqlTransaction trans = objConn.BeginTransaction();
+                    objQuery.Transaction = trans;
                     try
                     {
                         // The customers are reassigned before the delete, so no Clifor row is left
@@ -339,6 +341,7 @@ namespace Persistencia.Cadastro
                             objQuery.Parameters.Add(new Microsoft.Data.SqlClient.SqlParameter("@Antiga", antiga.Trim()));
                             objQuery.ExecuteNonQuery();
                         }
+                        trans.Commit();
 
                     }
                     catch (System.Exception objErro)

@@ -389,6 +389,8 @@ namespace Persistencia.Cadastro
                 {
                     c.Open();
                     command.Connection = c;
+                    SqlTransaction trans = c.BeginTransaction();
+                    command.Transaction = trans;
                     try
                     {
 
@@ -401,8 +403,8 @@ namespace Persistencia.Cadastro
                         command.Parameters.Add(new SqlParameter("@Antiga", antiga.Trim()));
                         command.ExecuteNonQuery();
 
-                        // The update and the delete run without a transaction. If the delete
-                        // fails, the records have already moved to nova.
+                        // The update and the delete run in one transaction. If the delete
+                        // fails, the records stay on antiga.
                         if (excluir)
                         {
                             command.CommandText = "delete from CliforPerfis where Codigo = @Antiga ";
@@ -413,6 +415,7 @@ namespace Persistencia.Cadastro
                             command.Parameters.Add(new SqlParameter("@Antiga", antiga.Trim()));
                             command.ExecuteNonQuery();
                         }
+                        trans.Commit();
 
                     }
                     catch (Exception e)

@@ -333,8 +333,7 @@ namespace Persistencia.Cadastro
         /// <summary>
         /// Moves every Clifor customer from the old group to the new one and, if excluir is set,
         /// then deletes the old group. The new group must exist; the old one is not checked. Both
-        /// statements share one connection but run without a transaction, so a failed delete leaves
-        /// the customers already moved.
+        /// statements run in one transaction, so a failed delete leaves no customer moved.
         /// </summary>
         public static string Alterar(string antiga, string nova, bool excluir)
         {
@@ -350,6 +349,8 @@ namespace Persistencia.Cadastro
                 {
                     conn.Open();
                     qry.Connection = conn;
+                    SqlTransaction trans = conn.BeginTransaction();
+                    qry.Transaction = trans;
                     try
                     {
                         qry.CommandText = "update Clifor set GrupoImpostos = @Nova where GrupoImpostos = @Antiga ";
@@ -369,6 +370,7 @@ namespace Persistencia.Cadastro
                             qry.Parameters.Add(new SqlParameter("@Antiga", antiga.Trim()));
                             qry.ExecuteNonQuery();
                         }
+                        trans.Commit();
                     }
                     catch (Exception ex)
                     {

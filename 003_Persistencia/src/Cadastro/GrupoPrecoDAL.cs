@@ -218,6 +218,8 @@ namespace Persistencia.Cadastro
                 {
                     connection.Open();
                     command.Connection = (SqlConnection)connection;
+                    var trans = connection.BeginTransaction();
+                    command.Transaction = trans;
                     string origem = "";
                     try
                     {
@@ -257,6 +259,7 @@ namespace Persistencia.Cadastro
                             command.Parameters.Add(new SqlParameter("@Antiga", antiga.Trim()));
                             command.ExecuteNonQuery();
                         }
+                        trans.Commit();
                     }
                     catch (Exception ex)
                     {

@@ -387,9 +387,9 @@ namespace Persistencia.Cadastro
 		/// <summary>
 		/// Moves every reference from antiga to nova across the dependent tables, then optionally
 		/// deletes antiga. nova must already exist. nova is uppercased and trimmed, while antiga is
-		/// only trimmed, so antiga must match the stored value exactly, including its case. No
-		/// transaction wraps these statements, so each update commits on its own. If one fails, the
-		/// tables before it stay moved, and the exception names the failing table.
+		/// only trimmed, so antiga must match the stored value exactly, including its case. One
+		/// transaction wraps these statements, so if one fails, no table stays moved, and the
+		/// exception names the failing table.
 		/// </summary>
 		public static string Alterar(
 			string antiga,
@@ -414,6 +414,8 @@ namespace Persistencia.Cadastro
 				{
 					con.Open();
 					command.Connection = con;
+					var trans = con.BeginTransaction();
+					command.Transaction = trans;
 					// Set before each statement so the error message names the table that failed.
 					var tabela = "";
 					try
@@ -505,6 +507,7 @@ namespace Persistencia.Cadastro
 							command.Parameters.Add(new SqlParameter("@Antiga", antiga.Trim()));
 							command.ExecuteNonQuery();
 						}
+						trans.Commit();
 					}
 					catch (Exception erro)
 					{

@@ -198,6 +198,8 @@ namespace Persistencia.Cadastro
                 {
                     c1.Open();             
                     command.Connection = c1;
+                    SqlTransaction trans = c1.BeginTransaction();
+                    command.Transaction = trans;
                     try
                     {
                         command.CommandText = "update Naturezas set Grupo = @Nova where Grupo = @Antiga ";
@@ -210,8 +212,8 @@ namespace Persistencia.Cadastro
                         command.ExecuteNonQuery();
 
                         // The delete runs after the reassignment, so no operation types still
-                        // point to antiga when its row is removed. The two statements run without
-                        // a shared transaction.
+                        // point to antiga when its row is removed. The two statements run in one
+                        // transaction.
                         if (excluir) 
                         {
                             command.CommandText = "delete from NaturezasGrupos where Codigo = @Antiga ";
@@ -220,6 +222,7 @@ namespace Persistencia.Cadastro
                             command.Parameters.Add(new SqlParameter("@Antiga", antiga.Trim()));
                             command.ExecuteNonQuery();
                         }
+                        trans.Commit();
                     }
                     catch (Exception error)
                     {

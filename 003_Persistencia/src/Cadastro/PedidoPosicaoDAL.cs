@@ -273,6 +273,8 @@ namespace Persistencia.Cadastro
                 {
                     cn.Open();
                     cmd.Connection = cn;
+                    SqlTransaction trans = cn.BeginTransaction();
+                    cmd.Transaction = trans;
                     try
                     {
                         cmd.CommandText = "update Pedidos set Posicao = @Nova where Posicao = @Antiga ";
@@ -301,6 +303,7 @@ namespace Persistencia.Cadastro
                             cmd.Parameters.Add(new SqlParameter("@Antiga", antiga.Trim()));
                             cmd.ExecuteNonQuery();
                         }
+                        trans.Commit();
                     }
                     catch (Exception ex)
                     {

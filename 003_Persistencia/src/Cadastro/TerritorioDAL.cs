@@ -355,9 +355,11 @@ namespace Persistencia.Cadastro
                 {
                     cn.Open();
                     cmd.Connection = cn;
+                    Microsoft.Data.SqlClient.SqlTransaction trans = cn.BeginTransaction();
+                    cmd.Transaction = trans;
                     // Names the step in progress, so the error message shows which table failed.
-                    // The updates are not in a transaction, so tables updated before the failure
-                    // keep the new code.
+                    // The updates run in one transaction, so after a failure no table keeps the
+                    // new code.
                     string oQue = "";
                     try
                     {
@@ -396,6 +398,7 @@ namespace Persistencia.Cadastro
                             cmd.Parameters.Add(new Microsoft.Data.SqlClient.SqlParameter("@Antiga", antiga.Trim()));
                             cmd.ExecuteNonQuery();
                         }
+                        trans.Commit();
 
                     }
                     catch (Exception ex)

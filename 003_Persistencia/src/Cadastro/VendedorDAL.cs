@@ -1095,10 +1095,12 @@ namespace Persistencia.Cadastro
                 {
                     cn.Open();
                     cm.Connection = cn;
+                    var trans = cn.BeginTransaction();
+                    cm.Transaction = trans;
                     try
                     {
-                        // Each statement executes on its own, in this order. A failure stops the
-                        // sequence, and the tables already updated keep the new code.
+                        // The statements run in this order in one transaction. A failure stops
+                        // the sequence, and no table keeps the new code.
                         cm.CommandText = "update ContratosItens set Vendedor = @Nova where Vendedor = @Antiga ";
                         cm.Parameters.Clear();
                         // nova is uppercased and trimmed, while antiga is only trimmed. The old
@@ -1186,6 +1188,7 @@ namespace Persistencia.Cadastro
                             cm.Parameters.Add(new SqlParameter("@Antiga", antiga.Trim()));
                             cm.ExecuteNonQuery();
                         }
+                        trans.Commit();
                     }
                     catch (Exception ex)
                     {

@@ -234,7 +234,7 @@ where Id = @Id";
         /// <summary>
         /// Moves every PedidosItens row from the old Id to the new one and, if requested, deletes
         /// the old form; the new Id is stored upper-cased and trimmed while the old one is only
-        /// trimmed. The two statements run without a transaction, so the update stays even if the
+        /// trimmed. The two statements run in one transaction, so the update is rolled back if the
         /// delete fails.
         /// </summary>
         public static String Alterar(string antiga, string nova, bool excluir)
@@ -249,6 +249,8 @@ where Id = @Id";
                 {
                     connection.Open();
                     command.Connection = connection;
+                    SqlTransaction trans = connection.BeginTransaction();
+                    command.Transaction = trans;
                     try
                     {
                         command.CommandText = "update PedidosItens set FormaEntrega = @Nova where FormaEntrega = @Antiga ";
@@ -266,6 +268,7 @@ where Id = @Id";
                             command.Parameters.Add(new SqlParameter("@Antiga", antiga.Trim()));
                             command.ExecuteNonQuery();
                         }
+                        trans.Commit();
                     }
                     catch (Exception er)
                     {

@@ -868,8 +868,10 @@ from Impostos ";
                 {
                     conn.Open();
                     cmd.Connection = conn;
-                    // The statements run one after another with no transaction. If one fails, the
-                    // earlier updates stay applied and the later ones are skipped.
+                    SqlTransaction trans = conn.BeginTransaction();
+                    cmd.Transaction = trans;
+                    // The statements run one after another in one transaction. If one fails, the
+                    // earlier updates are rolled back and the later ones are skipped.
                     try
                     {
                         cmd.CommandText = "update RegrasImpostos set Imposto = @Nova where Imposto = @Antiga ";
@@ -910,6 +912,7 @@ from Impostos ";
                             cmd.Parameters.Add(new SqlParameter("@Antiga", antiga.Trim()));
                             cmd.ExecuteNonQuery();
                         }
+                        trans.Commit();
 
                     }
                     catch (Exception ex)

@@ -286,9 +286,11 @@ namespace Persistencia.Configuracao
                 {
                     connection.Open();
                     command.Connection = connection;
+                    SqlTransaction trans = connection.BeginTransaction();
+                    command.Transaction = trans;
 
-                    // Each statement commits on its own. If a later statement fails, the earlier
-                    // updates stay applied.
+                    // The statements run in one transaction. If a later statement fails, the
+                    // earlier updates are rolled back.
                     try
                     {
                         command.CommandText = "update Pedidos set Origem = @Nova where Origem = @Antiga ";
@@ -313,6 +315,7 @@ namespace Persistencia.Configuracao
                             command.Parameters.Add(new SqlParameter("@Antiga", antiga.Trim()));
                             command.ExecuteNonQuery();
                         }
+                        trans.Commit();
                     }
                     catch (Exception error)
                     {
