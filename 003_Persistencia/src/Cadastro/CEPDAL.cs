@@ -178,10 +178,9 @@ namespace Persistencia.Cadastro
                             sqlCommand.Parameters.Clear();
                             sqlCommand.Parameters.Add(new SqlParameter("@CEP", cep.Id.Trim()));
                             sqlCommand.Parameters.Add(new SqlParameter("@Logradouro", cep.Logradouro.Trim()));
-                            // The Cidade column is written from NomeMunicipio. Consistir, however,
-                            // validated cep.Cidade, so the value that is checked and the value
-                            // that is stored come from different properties.
-                            sqlCommand.Parameters.Add(new SqlParameter("@Cidade", cep.NomeMunicipio.Trim()));
+                            // The Cidade column is written from cep.Cidade, the same value that
+                            // Consistir validated.
+                            sqlCommand.Parameters.Add(new SqlParameter("@Cidade", cep.Cidade.Trim()));
                             sqlCommand.Parameters.Add(new SqlParameter("@Bairro", cep.Bairro.Trim()));
                             sqlCommand.Parameters.Add(new SqlParameter("@UF", cep.Estado.Trim()));
                             sqlCommand.Parameters.Add(new SqlParameter("@Pais", cep.Pais.Trim()));
@@ -243,8 +242,8 @@ namespace Persistencia.Cadastro
                             sqlCommand.Parameters.Clear();
                             sqlCommand.Parameters.Add(new SqlParameter("@Id", cep.Id.Trim()));
                             sqlCommand.Parameters.Add(new SqlParameter("@Logradouro", cep.Logradouro.Trim()));
-                            // As in Incluir, Cidade is stored from NomeMunicipio.
-                            sqlCommand.Parameters.Add(new SqlParameter("@Cidade", cep.NomeMunicipio.Trim()));
+                            // As in Incluir, Cidade is stored from cep.Cidade.
+                            sqlCommand.Parameters.Add(new SqlParameter("@Cidade", cep.Cidade.Trim()));
                             sqlCommand.Parameters.Add(new SqlParameter("@Bairro", cep.Bairro.Trim()));
                             sqlCommand.Parameters.Add(new SqlParameter("@UF", cep.Estado.Trim()));
                             sqlCommand.Parameters.Add(new SqlParameter("@Pais", cep.Pais.Trim()));
