@@ -538,7 +538,7 @@ where Imposto = @Imposto
             }
             else
             {
-                if (Existe(x, imposto))
+                if (!Existe(imposto, x))
                 {
                     strRetorno = "Código de contrapartida não existe. " + x + " do imposto " + imposto + Environment.NewLine;
                 }
