@@ -229,8 +229,8 @@ namespace Persistencia.Cadastro
 
 
         /// <summary>
-        /// Deletes without checking for CCT rows whose first three Id characters point to this Id.
-        /// Those rows then fail validation in CCTDAL and read as found but with an empty CSTRT.
+        /// Refuses to delete while CCT rows whose first three Id characters point to this Id exist.
+        /// Those rows would otherwise fail validation in CCTDAL and read as found but with an empty CSTRT.
         /// </summary>
         public static string Excluir(Modelo.Cadastro.CSTRT cst)
         {
@@ -250,14 +250,20 @@ namespace Persistencia.Cadastro
                     try
                     {
 
+                        cmd.CommandText = "select count(*) from CCT where LEFT(Id, 3) = @Id ";
+                        cmd.Parameters.Add(new SqlParameter("@Id", cst.Id));
+
+                        if (int.Parse(cmd.ExecuteScalar().ToString()) > 0)
+                        {
+                            throw new Exception("Existem CCT com a CSTRT " + cst.Id);
+                        }
+
                         string stringSQL = "";
 
                         stringSQL += "delete from CSTRT ";
                         stringSQL += " where Id = @Id ";
 
                         cmd.CommandText = stringSQL;
-
-                        cmd.Parameters.Add(new SqlParameter("@Id", cst.Id));
 
                         cmd.ExecuteNonQuery();
                         LoggDAL.Incluir("CSTRT", cst.Id, "EXCL", "");
