@@ -316,8 +316,7 @@ namespace Persistencia.Cadastro
                     instrucaoSQL += " Fax = @Fax, ";
                     instrucaoSQL += " Celular = @Celular, ";
                     instrucaoSQL += " EMail = @EMail, ";
-                    // CodigoMunicipio is validated but is not part of this update, so it keeps its
-                    // stored value after an edit.
+                    instrucaoSQL += " CodigoMunicipio = @CodigoMunicipio, ";
                     instrucaoSQL += " ModeloDefault = @ModeloDefault ";
                     instrucaoSQL += " where Codigo = @Codigo ";
                     cmd.CommandText = instrucaoSQL;
@@ -345,6 +344,7 @@ namespace Persistencia.Cadastro
                     cmd.Parameters.Add(new SqlParameter("@Celular", ""));
                     cmd.Parameters.Add(new SqlParameter("@EMail", ""));
                     cmd.Parameters.Add(new SqlParameter("@ModeloDefault", carteira.CodModelo));
+                    cmd.Parameters.Add(new SqlParameter("@CodigoMunicipio", carteira.Endereco.CodigoMunicipio));
                     cmd.ExecuteNonQuery();
                     LoggDAL.Incluir("Carteira", carteira.Codigo, "ALTE", "");
                 }
