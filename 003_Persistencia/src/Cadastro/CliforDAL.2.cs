@@ -110,10 +110,10 @@ namespace Persistencia.Cadastro
                     query += "    when Clifor.HabilitacaoSituacao = 'S' then 'Sim' ";
                     query += "    else 'Não' ";
                     query += "   end as HabilitacaoSituacaoNome, ";
-                    query += "  Clifor.HabilitacaoData, ";
-                    // HabilitacaoData is selected twice under the same name. The reader's lookup
-                    // by name takes the first one, the raw column, so this 1900-01-01 default is
-                    // not the value that gets parsed.
+                    query += "  Clifor.HabilitacaoData as HabilitacaoDataOriginal, ";
+                    // The raw HabilitacaoData column is selected under another name, so the
+                    // reader's lookup by name finds this one and a missing date is read as
+                    // 1900-01-01.
                     query += "  coalesce(Clifor.HabilitacaoData, '1900-01-01') as HabilitacaoData, ";
                     query += "  Clifor.HabilitacaoCodigo, ";
                     query += "  Clifor.TipoContribuinte, ";
@@ -302,7 +302,7 @@ namespace Persistencia.Cadastro
                 // A change-log number is turned into a list of codes first, and then the full
                 // records are loaded by code. The out mark comes from the code query, so it moves
                 // forward even when no records come back.
-                List<string> clientesRetornar = ListarCodigosClientesAPartirLogg(ultimoNumeroProcessado, out ultimoNumeroAtualizar, filtros);
+                List<string> clientesRetornar = ListarCodigosClientesAPartirLogg(ultimoNumeroProcessado, out ultimoNumeroAtualizar, filtros ?? new());
 
                 // With no changed codes the method returns at once. Without this, Listar would run
                 // with no code filter and return every record.
@@ -409,7 +409,8 @@ namespace Persistencia.Cadastro
                         // filters and the same Numero floor. A log row written between the two
                         // reads can therefore show up in the code list while lying above the mark,
                         // and it will be read again on the next run.
-                        ultimoNumeroAtualizar = Util.ConverteParaInteiro(cmd.ExecuteScalar());
+                        object ultimoNumeroLido = cmd.ExecuteScalar();
+                        ultimoNumeroAtualizar = ultimoNumeroLido is null || ultimoNumeroLido is DBNull ? ultimoNumeroProcessado : Util.ConverteParaInteiro(ultimoNumeroLido);
 
                         cmd.CommandText = queryTraz;
                         // The parameters are cleared before the second FiltraQuery call, so the

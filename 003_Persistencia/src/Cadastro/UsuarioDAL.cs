@@ -423,9 +423,10 @@ namespace Persistencia.Cadastro
                         FiltraQuery(command, filtros);
                         command.Parameters.Add(new SqlParameter("@UltimoNumeroProcessado", ultimoNumeroProcessado));
                         Conexao.Open();
-                        // MAX returns NULL when no entries match, and ConverteParaInteiro receives
-                        // that value.
-                        ultimoNumeroAtualizar = ConverteParaInteiro(command.ExecuteScalar());
+                        // MAX returns NULL when no entries match, and the mark then stays where it
+                        // was.
+                        object ultimoNumeroLido = command.ExecuteScalar();
+                        ultimoNumeroAtualizar = ultimoNumeroLido is null || ultimoNumeroLido is DBNull ? ultimoNumeroProcessado : ConverteParaInteiro(ultimoNumeroLido);
 
                         command.CommandText = query;
                         // Parameters are cleared because FiltraQuery adds its filter parameters
