@@ -403,9 +403,8 @@ where Clifor = @Codigo";
                             vSecundario.Classe = reader["Classe"].ToString().Trim();
                             vSecundario.ClasseNome = reader["ClasseNome"].ToString().Trim();
                             vSecundario.Logradouro = reader["Endereco"].ToString().Trim();
-                            // A null EnderecoNumero makes this parse fail, and the whole read is
-                            // reported as a failure.
-                            vSecundario.Numero = Int32.Parse(reader["EnderecoNumero"].ToString());
+                            // A null EnderecoNumero is converted without failing the read.
+                            vSecundario.Numero = Util.ConverteParaInteiro(reader["EnderecoNumero"]);
                             vSecundario.Complemento = reader["EnderecoComplemento"].ToString().Trim();
                             vSecundario.Bairro = reader["Bairro"].ToString().Trim();
                             vSecundario.Cidade = reader["Cidade"].ToString().Trim();
@@ -601,7 +600,7 @@ where Clifor = @Clifor
                             secundario.Tipo = reader["Tipo"].ToString();
                             secundario.Classe = reader["Classe"].ToString();
                             secundario.Logradouro = reader["Endereco"].ToString();
-                            secundario.Numero = Int32.Parse(reader["EnderecoNumero"].ToString());
+                            secundario.Numero = Util.ConverteParaInteiro(reader["EnderecoNumero"]);
                             secundario.Complemento = reader["EnderecoComplemento"].ToString();
                             secundario.Bairro = reader["Bairro"].ToString();
                             secundario.Cidade = reader["Cidade"].ToString();
