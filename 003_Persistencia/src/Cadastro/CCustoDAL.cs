@@ -854,7 +854,7 @@ namespace Persistencia.Cadastro
                         }
                     }
 
-                    sql = " select top 1 CCustos.Codigo from CCustos where CCustos.Codigo > @Codigo ";
+                    sql = " select top 1 CCustos.Codigo from CCustos where CCustos.Codigo > @Codigo order by CCustos.Codigo ";
                     command.CommandText = sql;
                     command.Parameters.Clear();
                     command.Parameters.Add(new SqlParameter("@Codigo", codigo.Trim()));

@@ -716,7 +716,7 @@ namespace Persistencia.Cadastro {
                     }
                     // The comparison with the trimmed code is a string comparison, just like the
                     // max above.
-                    sql=" select top 1 Clifor.Codigo from Clifor (ReadUncommitted) where Clifor.Codigo > @Codigo ";
+                    sql=" select top 1 Clifor.Codigo from Clifor (ReadUncommitted) where Clifor.Codigo > @Codigo order by Clifor.Codigo ";
                     command.CommandText = sql;
                     // The first two queries take no parameters, so clearing is needed only before
                     // this one adds @Codigo.

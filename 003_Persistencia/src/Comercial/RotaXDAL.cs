@@ -1023,9 +1023,9 @@ where RotasVendedores.Rota = @Rota";
                         }
                     }
 
-                    // The comparison is a string comparison on the trimmed code. Without ORDER BY
-                    // the row returned by top 1 is not fixed.
-                    stringSQL=" select top 1 Rotas.Codigo from Rotas where Rotas.Codigo > @Codigo ";
+                    // The comparison is a string comparison on the trimmed code. The ORDER BY
+                    // makes top 1 the smallest greater code.
+                    stringSQL=" select top 1 Rotas.Codigo from Rotas where Rotas.Codigo > @Codigo order by Rotas.Codigo ";
 
                     command.CommandText=stringSQL;
                     command.Parameters.Clear();

@@ -745,9 +745,8 @@ namespace Persistencia.Patrimonio
                     }
 
 
-                    // The query has no order by, so top 1 is not guaranteed to be the smallest
-                    // greater code.
-                    sql = " select top 1 PatBens.Codigo from PatBens where PatBens.Codigo > @Codigo ";
+                    // The order by makes top 1 the smallest greater code.
+                    sql = " select top 1 PatBens.Codigo from PatBens where PatBens.Codigo > @Codigo order by PatBens.Codigo ";
                     command.CommandText = sql;
                     // The parameter is added only before the last query. The earlier queries on
                     // this command have none.
