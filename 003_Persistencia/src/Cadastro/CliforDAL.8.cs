@@ -190,10 +190,9 @@ namespace Persistencia.Cadastro
                             entidade.Classe = reader["Classe"].ToString();
                             entidade.Logradouro = reader["Endereco"].ToString();
                             entidade.Complemento = reader["EnderecoComplemento"].ToString();
-                            // Int32.Parse throws when EnderecoNumero is empty, null or not
-                            // numeric. That throw aborts the whole list and surfaces through the
-                            // catch below.
-                            entidade.Numero = Int32.Parse(reader["EnderecoNumero"].ToString());
+                            // When EnderecoNumero is empty, null or not numeric, Numero is set
+                            // to 0 and the rest of the list still loads.
+                            entidade.Numero = Int32.TryParse(reader["EnderecoNumero"].ToString(), out int numero) ? numero : 0;
                             entidade.Bairro = reader["Bairro"].ToString();
                             entidade.Cidade = reader["Cidade"].ToString();
                             entidade.CEP = reader["CEP"].ToString();
