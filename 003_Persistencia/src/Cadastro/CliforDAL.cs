@@ -28,7 +28,8 @@ namespace Persistencia.Cadastro
         }
 
         /// <summary>
-        /// Fills clifor in place from the row whose Codigo equals clifor.Codigo. The command must
+        /// Fills clifor in place from the row whose Codigo equals clifor.Codigo, or from the row
+        /// matching the given filters when any are passed. The command must
         /// already have an open connection.
         /// </summary>
         public static string Ler(CliFor clifor, SqlCommand command, params SqlParameter[] filtros)
@@ -147,7 +148,17 @@ where Clifor.Codigo = @Codigo ";
                 // The command can be shared with other readers, such as VendedorDAL below, so
                 // parameters from the previous statement are cleared before @Codigo is added.
                 command.Parameters.Clear();
-                command.Parameters.Add(new SqlParameter("@Codigo", clifor.Codigo));
+                if (filtros == null || filtros.Length == 0)
+                    command.Parameters.Add(new SqlParameter("@Codigo", clifor.Codigo));
+                else
+                {
+                    query = query.Replace("where Clifor.Codigo = @Codigo ", "where 1 = 1 ");
+                    for (int i = 0; i < filtros.Length; i++)
+                    {
+                        query += " and " + filtros[i].ParameterName.TrimStart('@') + " = @Filtro" + i + " ";
+                        command.Parameters.Add(new SqlParameter("@Filtro" + i, filtros[i].Value));
+                    }
+                }
                 command.CommandText = query;
                 bool encontrou = false;
 
