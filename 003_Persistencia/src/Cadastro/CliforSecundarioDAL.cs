@@ -102,9 +102,9 @@ where Clifor = @Clifor
                         secundario.Classe = reader["Classe"].ToString().Trim();
                         secundario.ClasseNome = reader["ClasseNome"].ToString().Trim();
                         secundario.Logradouro = reader["Endereco"].ToString().Trim();
-                        // Unlike the text fields, this parse throws on NULL or non-numeric
-                        // content. The catch below turns that into a read failure.
-                        secundario.Numero = int.Parse(reader["EnderecoNumero"].ToString());
+                        // Unlike the text fields, the number goes through Util's conversion, as in
+                        // LerSecundarios, so a NULL column is handled there.
+                        secundario.Numero = Util.ConverteParaInteiro(reader["EnderecoNumero"]);
                         secundario.Complemento = reader["EnderecoComplemento"].ToString().Trim();
                         secundario.Bairro = reader["Bairro"].ToString().Trim();
                         secundario.Cidade = reader["Cidade"].ToString().Trim();
