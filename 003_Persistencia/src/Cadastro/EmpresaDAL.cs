@@ -326,10 +326,15 @@ namespace Persistencia.Cadastro
 
 						EmpresaDAL.Parametrizar(cmd,empresa);
 			
-						// The two updates are separate statements with no transaction. If the
-						// second fails, the Empresas change made by the first stays committed.
+						// The two updates run in one transaction. If the second fails, the
+						// Empresas change made by the first is not committed.
+						SqlTransaction trans = conn.BeginTransaction();
+						cmd.Transaction = trans;
 						cmd.ExecuteNonQuery();
 
+						// Only version 44 and above have the Bloqueios table.
+						if (empresa.Versao > 43)
+						{
 						SQL = "";
 						SQL += " update Bloqueios set "; 
 						SQL += " Data = @Data,";
@@ -345,6 +350,10 @@ namespace Persistencia.Cadastro
 			
 						cmd.ExecuteNonQuery();
 
+
+						}
+
+						trans.Commit();
 
 						// This runs after both updates, so it is skipped if either one throws.
 						LoggDAL.Incluir("Empresa", empresa.Codigo, "ALTE", "");
