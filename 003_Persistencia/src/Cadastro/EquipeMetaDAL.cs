@@ -360,14 +360,13 @@ namespace Persistencia.Cadastro
               {
                 achou = false;
                 bool alterou = false;
+                meta.Data = meta.Data.AddDays(-meta.Data.Day + 1);
                 foreach(EquipeMeta metaBanco in metasBanco)
                 {
                   if (meta.CodEquipe.Trim().ToUpper().Equals(metaBanco.CodEquipe.Trim().ToUpper()))
                   {
-                    // Dates are compared exactly. Row dates are first of month, so list dates must
-                    // already be first of month to match. A list date that is not would be
-                    // inserted as a new row, because Incluir normalises it, and the old row would
-                    // then be deleted.
+                    // Dates are compared exactly. Row dates are first of month, and each list date
+                    // is moved to the first of its month above, so the same month matches.
                     if (meta.Data == metaBanco.Data)
                     {
                       achou = true;
