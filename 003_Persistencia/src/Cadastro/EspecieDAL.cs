@@ -554,6 +554,8 @@ namespace Persistencia.Cadastro
                 {
                     Con.Open();
                     oCmd.Connection = Con;
+                    SqlTransaction oTrans = Con.BeginTransaction();
+                    oCmd.Transaction = oTrans;
                     try
                     {
                         // The new code is upper-cased but the old one is only trimmed, so whether
@@ -562,8 +564,8 @@ namespace Persistencia.Cadastro
                         oCmd.Parameters.Clear();
                         oCmd.Parameters.Add(new SqlParameter("@Nova", nova.ToUpper().Trim()));
                         oCmd.Parameters.Add(new SqlParameter("@Antiga", antiga.Trim()));
-                        // Each statement commits on its own. If a later table fails, the tables
-                        // already updated keep the new code.
+                        // All statements run in one transaction, so if a later table fails, none
+                        // of the tables keep the new code.
                         oCmd.ExecuteNonQuery();
                         oCmd.CommandText = "update CPGParcelas set Especie = @Nova where Especie = @Antiga ";
                         oCmd.Parameters.Clear();
@@ -590,6 +592,7 @@ namespace Persistencia.Cadastro
                             oCmd.Parameters.Add(new SqlParameter("@Antiga", antiga.Trim()));
                             oCmd.ExecuteNonQuery();
                         }
+                        oTrans.Commit();
                     }
                     catch (Exception ex)
                     {
@@ -761,21 +764,21 @@ namespace Persistencia.Cadastro
             return " select " +
                     " Codigo, " +
                     " case " +
-                    "   when Tipo = '01' then 'Dinheiro' " +
-                    "   when Tipo = '02' then 'Cheque' " +
-                    "   when Tipo = '03' then 'C de Crédito' " +
-                    "   when Tipo = '04' then 'C de Débito' " +
-                    "   when Tipo = '05' then 'Crediário' " +
-                    "   when Tipo = '10' then 'V Refeição' " +
-                    "   when Tipo = '12' then 'V Presente' " +
-                    "   when Tipo = '13' then 'V Combustível' " +
-                    "   when Tipo = '15' then 'Boleto' " +
-                    "   when Tipo = '16' then 'Depósito' " +
-                    "   when Tipo = '17' then 'PIX' " +
-                    "   when Tipo = '18' then 'Transferência' " +
-                    "   when Tipo = '19' then 'Fid, CashBack' " +
-                    "   when Tipo = '90' then 'Sem Pagto' " +
-                    "   when Tipo = '99' then 'Outros' " +
+                    "   when MeioPagamento = '01' then 'Dinheiro' " +
+                    "   when MeioPagamento = '02' then 'Cheque' " +
+                    "   when MeioPagamento = '03' then 'C de Crédito' " +
+                    "   when MeioPagamento = '04' then 'C de Débito' " +
+                    "   when MeioPagamento = '05' then 'Crediário' " +
+                    "   when MeioPagamento = '10' then 'V Refeição' " +
+                    "   when MeioPagamento = '12' then 'V Presente' " +
+                    "   when MeioPagamento = '13' then 'V Combustível' " +
+                    "   when MeioPagamento = '15' then 'Boleto' " +
+                    "   when MeioPagamento = '16' then 'Depósito' " +
+                    "   when MeioPagamento = '17' then 'PIX' " +
+                    "   when MeioPagamento = '18' then 'Transferência' " +
+                    "   when MeioPagamento = '19' then 'Fid, CashBack' " +
+                    "   when MeioPagamento = '90' then 'Sem Pagto' " +
+                    "   when MeioPagamento = '99' then 'Outros' " +
                     "   else 'Outros' " +
                     " end as Tipo, " +
                     " Nome, " +
