@@ -824,21 +824,20 @@ namespace Persistencia.Cadastro
                 msg += ConsistirCodigo(filial.Codigo);
                 msg += ConsistirNome(filial.Nome);
                 msg += ConsistirCNPJ(filial.CNPJ);
-                // The state registration is checked against Variante.Estado, so that state must be
+                // The state registration is checked against Endereco.Estado, so that state must be
                 // set before validating.
-                msg += ConsistirInscricao(filial.InscricaoEstadual, filial.Variante.Estado);
+                msg += ConsistirInscricao(filial.InscricaoEstadual, filial.Endereco.Estado);
                 msg += ConsistirTerritorio(filial.CodTerritorio);
-                // The address checks read the Variante fields. Parametrizar, however, saves the
-                // address from Endereco.
-                msg += ConsistirEndereco(filial.Variante.Logradouro);
+                // The address checks read the Endereco fields, the same ones Parametrizar saves.
+                msg += ConsistirEndereco(filial.Endereco.Logradouro);
                 // Numeric and date fields are converted to text here and checked with the helpers'
                 // text rules.
-                msg += ConsistirNumero(filial.Variante.Numero.ToString());
-                msg += ConsistirEnderecoComplemento(filial.Variante.Complemento);
-                msg += ConsistirBairro(filial.Variante.Bairro);
-                msg += ConsistirCidade(filial.Variante.Cidade);
-                msg += ConsistirCEP(filial.Variante.CEP);
-                msg += ConsistirEstado(filial.Variante.Estado);
+                msg += ConsistirNumero(filial.Endereco.Numero.ToString());
+                msg += ConsistirEnderecoComplemento(filial.Endereco.Complemento);
+                msg += ConsistirBairro(filial.Endereco.Bairro);
+                msg += ConsistirCidade(filial.Endereco.Cidade);
+                msg += ConsistirCEP(filial.Endereco.CEP);
+                msg += ConsistirEstado(filial.Endereco.Estado);
                 msg += ConsistirContato(filial.Variante.Contato);
                 msg += ConsistirTelefone(filial.Variante.TelefonePrincipal);
                 msg += ConsistirFax(filial.Variante.TelefoneOutros);
