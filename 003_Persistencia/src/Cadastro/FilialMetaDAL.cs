@@ -411,6 +411,7 @@ namespace Persistencia.Cadastro
                             {
                                 achou = false;
                                 bool mudou = false;
+                                m.Data = m.Data.AddDays(-(m.Data.Day - 1));
                                 foreach (FilialMeta l in lista)
                                 {
                                     // Branch codes match ignoring case and surrounding spaces, and
