@@ -133,11 +133,12 @@ namespace Persistencia.Cadastro
 			return ret;
 		}
 		/// <summary>
-		/// The existence check runs before the date is normalised, so a record dated mid-month is
-		/// looked up on that exact day, not the month's first.
+		/// The date is normalised before the existence check, so a record dated mid-month is
+		/// looked up on the month's first.
 		/// </summary>
 		public static string Incluir(LFApuraImposto local)
 		{
+			local.Data = new DateTime(local.Data.Year, local.Data.Month, 1);
 			if (LFApuraImpostoDAL.VerSeExiste(local) > 0) throw new Exception("FmLFSaldoImpostoDAL - Já existe.");
 			string ret = Consistir(local);
 			// Validation errors are returned as text rather than thrown, unlike the duplicate case
@@ -173,7 +174,8 @@ namespace Persistencia.Cadastro
 		{
 			string ret = "";
 			// Returns "Não existe." instead of throwing; as in Incluir, the lookup uses the date
-			// before normalisation.
+			// after normalisation.
+			local.Data = new DateTime(local.Data.Year, local.Data.Month, 1);
 			if (LFApuraImpostoDAL.VerSeExiste(local) == 0) return "Não existe.";
 			else
 			{
@@ -214,12 +216,12 @@ namespace Persistencia.Cadastro
 			}
 		}
 		/// <summary>
-		/// Unlike Ler and Alterar, the date is used exactly as passed, so it must already be the
-		/// first of the month to match.
+		/// As in Ler and Alterar, the date is moved to the first of its month before the lookup.
 		/// </summary>
 		public static string Excluir(LFApuraImposto local)
 		{
 			string ret = "";
+			local.Data = new DateTime(local.Data.Year, local.Data.Month, 1);
 			if (LFApuraImpostoDAL.VerSeExiste(local) == 0) return "Não existe.";
 			else
 			{
