@@ -203,8 +203,8 @@ namespace Persistencia.Cadastro
         // Inclusão Geral
         public static string Incluir(Modelo.Fiscal.LFGuiaImposto local)
         {
-            // The existence check runs before MesRef is moved to day 1, so it uses the date
-            // exactly as the caller gave it.
+            // The existence check runs after MesRef is moved to day 1, as it is stored.
+            local.MesRef = new DateTime(year: local.MesRef.Year, month: local.MesRef.Month, day: 1);
             if (VerSeExiste(local) > 0) throw new Exception("LFGuiaImpostoDAL - Já existe.");
 
             var retorno = Consistir(local);
@@ -259,6 +259,7 @@ namespace Persistencia.Cadastro
         {
             var retorno = "";
 
+            local.MesRef = new DateTime(year: local.MesRef.Year, month: local.MesRef.Month, day: 1);
             if (VerSeExiste(local) == 0)
                 return "Não existe.";
 
@@ -319,12 +320,13 @@ namespace Persistencia.Cadastro
 
         /// <summary>
         /// Deletes by the five key columns and logs "EXCL". Returns "Não existe." when nothing
-        /// matches the key as given.
+        /// matches the key, with MesRef moved to the first day of its month.
         /// </summary>
         public static string Excluir(Modelo.Fiscal.LFGuiaImposto local)
         {
             var retorno = "";
 
+            local.MesRef = new DateTime(year: local.MesRef.Year, month: local.MesRef.Month, day: 1);
             if (VerSeExiste(local) == 0)
                 return "Não existe.";
 
