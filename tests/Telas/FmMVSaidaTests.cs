@@ -189,5 +189,18 @@ namespace Tests.Telas
                 Tela.RemoveProduto(produto.Codigo);
             }
         }
+
+
+        /// <summary>A tax whose reduction adds to the note (1.50 on an item of 6.00) is in the note's value.</summary>
+        [Fact]
+        public void CalculoFinal_ReducaoDeImpostoSomada_EntraNoValorDaNota()
+        {
+            var nota = new MV { Fato = "SAI" };
+            var item = new MVItem { Item = 1, Quantidade = 3, VrUnit = 2m };
+            item.Impostos.Add(new MVImposto { CodImposto = "ICMS", FlagSomaRed = "+", VrRedImposto = 1.5m });
+            nota.Itens.Add(item);
+            global::Persistencia.Cadastro.MVDAL.CalculoFinal(nota);
+            Assert.Equal(7.5m, nota.Valor);
+        }
     }
 }

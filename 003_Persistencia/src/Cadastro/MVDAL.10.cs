@@ -170,10 +170,10 @@ namespace Persistencia.Cadastro
                     }
 
                     if (imposto.FlagSomaRed == "+")
-                        nota.Valor += imposto.VrRedImposto;
+                        vrTotal += imposto.VrRedImposto;
 
                     if (imposto.FlagSomaRed == "-")
-                        nota.Valor -= imposto.VrRedImposto;
+                        vrTotal -= imposto.VrRedImposto;
 
                 }
                 item.Valor = Math.Round(item.Valor, 2);
@@ -470,7 +470,7 @@ namespace Persistencia.Cadastro
                 }
                 if (coluna.Equals("Despesa Fora"))
                 {
-                    query += ", MV.DespesaDentro as 'Despesa Fora' ";
+                    query += ", MV.DespesaFora as 'Despesa Fora' ";
                 }
                 if (coluna.Equals("C de Custo"))
                 {

@@ -545,9 +545,9 @@ namespace Persistencia.Cadastro
                             }
 
                             if (imposto1.FlagSomaRed == "+")
-                                pedido.Valor += imposto1.VrRedImposto;
+                                total += imposto1.VrRedImposto;
                             if (imposto1.FlagSomaRed == "-")
-                                pedido.Valor -= imposto1.VrRedImposto;
+                                total -= imposto1.VrRedImposto;
                         }
 
                         item.Valor = Util.Truncar(item.Valor, 2);
