@@ -108,7 +108,7 @@ namespace Persistencia.Cadastro
                     && painel.OperacoesLista.ToString().Trim() != "*")
                     SQL += UtilPersistencia.GetWhere("MV.Operacao", painel.OperacoesLista.ToString());
 
-                if (painel.Status.ToString().Trim() != ""
+                if (painel.StatusLista.ToString().Trim() != ""
                     && painel.StatusLista.ToString().Trim() != "*")
                     SQL += UtilPersistencia.GetWhere("MV.Status", painel.StatusLista.ToString());
 
@@ -471,7 +471,6 @@ namespace Persistencia.Cadastro
             textoFiscal = textoFiscal.Replace("#05", "");
             textoFiscal = textoFiscal.Replace("#06", "");
             textoFiscal = textoFiscal.Replace("#07", "");
-            textoFiscal = textoFiscal.Replace("#08", "");
             textoFiscal = textoFiscal.Replace("#08", ipiBase.ToString());
             textoFiscal = textoFiscal.Replace("#09", ipi.ToString());
             textoFiscal = textoFiscal.Replace("#10", cofins.ToString());
