@@ -265,6 +265,7 @@ namespace Persistencia.Cadastro
             nota.Transportadora.PesoBruto = 0;
             nota.Transportadora.PesoLiquido = 0;
             nota.Transportadora.Volumes = 0;
+            nota.Transportadora.Cubagem = 0;
             foreach (MVItem item in nota.Itens)
             {
                 // Weights are per unit times QuantidadeReal, then truncated to four decimals
