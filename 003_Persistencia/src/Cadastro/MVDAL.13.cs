@@ -199,6 +199,13 @@ namespace Persistencia.Cadastro
 
                         foreach (DataRow row in dtCustoProdFiliais.Rows)
                         {
+                            if (dtCustoProdFiliais.Rows.IndexOf(row) > 0 && codigo != row["Produto"].ToString().Trim())
+                            {
+                                dtCustoMedioTotal.Rows.Add(new object[] { codigo, custoMedioFinalTotProd, custoFinalTotProd });
+                                custoMedioFinalTotProd = 0;
+                                custoFinalTotProd = 0;
+                                ultimaData = DateTime.MinValue;
+                            }
                             Boolean zerar = true;
                             Decimal custoMedioAnterior = 0;
                             String fato = "ENT";
@@ -217,6 +224,7 @@ namespace Persistencia.Cadastro
                                 custoMedio = Decimal.Parse(row["CustoMedio"].ToString());
                             }
                             Decimal custo = 0;
+                            custoItem = Decimal.Parse(row["CustoMedio"].ToString());
                             dtItens.Rows.Clear();
                             int seqMaiorEntrada = 0;
 
@@ -267,6 +275,7 @@ namespace Persistencia.Cadastro
                             foreach (DataRow rowNotas in dtItens.Rows)
                             {
                                 int itemVerificando = (int)rowNotas["Seq"];
+                                Boolean lido = false;
 
                                 // Dados do item com base no maior sequencial das notas de entrada - desconsidera o que está acima do sequencial
                                 if (itemVerificando > seqMaiorEntrada) { continue; }
@@ -347,6 +356,7 @@ namespace Persistencia.Cadastro
                                                 custoItem = 0;
                                                 zerar = false;
                                             }
+                                            lido = true;
 
                                             if (fato.StartsWith("E"))
                                             {
@@ -419,6 +429,8 @@ namespace Persistencia.Cadastro
                                         }
                                     }
                                 }
+
+                                if (!lido) { continue; }
 
                                 // One row is added per replayed item, including exits. The running
                                 // average then carries on into the next item.
