@@ -49,9 +49,10 @@ namespace Persistencia.Cadastro {
                 Campos_VendCompNome += "          WHEN mv.fato IN ( 'SAI', 'ENT' ) THEN vendedores.nome ";
             }
             if (bolFirma) {
-                Join += "        LEFT JOIN mvtransferencias  ON mvtransferencias.seqnota = mv.seq ";
+                Join += "        LEFT JOIN mvtransferencias  ON mvtransferencias.seqnota = mv.seq " +
+                        "        LEFT JOIN filiais filiaistransf ON filiaistransf.codigo = mvtransferencias.filial ";
                 Campos_CliforCodigo += "          WHEN mv.fato IN ( 'STF', 'ETF' ) THEN mvtransferencias.filial ";
-                Campos_CliforNome += "            WHEN mv.fato IN ( 'STF', 'ETF' ) THEN filiais.nome ";
+                Campos_CliforNome += "            WHEN mv.fato IN ( 'STF', 'ETF' ) THEN filiaistransf.nome ";
             }
             if (bolClifor) {
                 Join += "        LEFT JOIN mvinternos ON mvinternos.seqnota = mv.seq " +
