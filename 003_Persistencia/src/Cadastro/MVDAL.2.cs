@@ -533,6 +533,10 @@ where MVImpostos.SeqItem  = @Seq ";
                             {
                                 myTrans.Commit();
                             }
+                            else
+                            {
+                                throw new Exception("MVDAL - Erros detectados na inclusão de nota.");
+                            }
                         }
                     }
                 }
@@ -619,6 +623,10 @@ where MVImpostos.SeqItem  = @Seq ";
                             if (strRetorno.Equals(""))
                             {
                                 myTrans.Commit();
+                            }
+                            else
+                            {
+                                throw new Exception("MVDAL - Erros detectados na inclusão de lista de notas.");
                             }
                         }
                     }
