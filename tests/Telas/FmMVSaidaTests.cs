@@ -202,5 +202,26 @@ namespace Tests.Telas
             global::Persistencia.Cadastro.MVDAL.CalculoFinal(nota);
             Assert.Equal(7.5m, nota.Valor);
         }
+
+        /// <summary>A sale by seller 0000 to a client whose promoter for the day is 01 records promoter 01.</summary>
+        [Fact]
+        public void Nova_ClienteComPromotorNoDia_GravaOPromotor()
+        {
+            var produto = Tela.Produto("TSTP42", "Agua do promotor");
+            const string remove = "delete from PromotoresClientes where Cliente = '1' and Promotor = '01'";
+            CadastrosBancoTests.Executa(remove + "; insert into PromotoresClientes (Cliente, Promotor, DataInicial, DataFinal) values ('1', '01', '2000-01-01', '2100-12-31')", "");
+            MV nota = null;
+            try
+            {
+                nota = Nota("SAI", produto, n => n.Vendedor.Codigo = "0000");
+                Assert.Equal("01", CadastrosBancoTests.Consulta("select Promotor from MVClifor where SeqNota = @Codigo", nota.Seq.ToString()).ToString().Trim());
+            }
+            finally
+            {
+                if (nota != null) Remove(nota);
+                CadastrosBancoTests.Executa(remove, "");
+                Tela.RemoveProduto(produto.Codigo);
+            }
+        }
     }
 }

@@ -214,7 +214,9 @@ namespace Persistencia.Cadastro
                 query = query + ")";
 
 
-                command.CommandText = query;
+                // Seq is the key that every child row below refers to. It is read in the same
+                // batch as the insert, so Scope_Identity sees this insert and no other.
+                command.CommandText = query + " select Scope_Identity(); ";
                 // The same command object is reused for every statement in this method, so each
                 // step clears the previous step's parameters before adding its own.
                 command.Parameters.Clear();
@@ -278,7 +280,7 @@ namespace Persistencia.Cadastro
                 // The installments further down use nota.CodUsuario instead.
                 command.Parameters.Add(new SqlParameter("@Usuario", Modelo.Cadastro.Comum.CodUsuario.Trim()));
                 command.Parameters.Add(new SqlParameter("@Pedido", Modelo._Util.Util.GetDBNull<int>(nota.IdPedido)));
-                command.ExecuteNonQuery();
+                nota.Seq = Convert.ToInt32(command.ExecuteScalar());
 
                 #endregion
             }
@@ -297,15 +299,6 @@ namespace Persistencia.Cadastro
 
                 #endregion
             }
-            #endregion
-
-            #region Captura o sequencial
-
-            // Seq is the key that every child row below refers to, so it must be read right after
-            // the header insert and before any of them.
-            command.CommandText = "select Ident_Current('MV'); ";
-            nota.Seq = Convert.ToInt32(command.ExecuteScalar());
-
             #endregion
 
             #region Cliente, esta aqui para evitar violação de chave estrangeira
@@ -407,7 +400,7 @@ namespace Persistencia.Cadastro
                     // Equipe is always written as null.
                     command.Parameters.Add(new SqlParameter("@Equipe", DBNull.Value));
                     command.Parameters.Add(new SqlParameter("@Variante", Modelo._Util.Util.GetDBNull<string>(nota.Agente.Variante.Id.Trim())));
-                    command.Parameters.Add(new SqlParameter("@Promotor", Modelo._Util.Util.GetDBNull<string>(nota.Vendedor.Codigo.Trim())));
+                    command.Parameters.Add(new SqlParameter("@Promotor", Modelo._Util.Util.GetDBNull<string>(nota.Agente.CodPromotor.Trim())));
                     command.Parameters.Add(new SqlParameter("@Intermediador", Modelo._Util.Util.GetDBNull<string>(nota.CodIntermediador.Trim())));
                     command.Parameters.Add(new SqlParameter("@Logradouro", nota.EnderecoEntrega.Logradouro));
                     command.Parameters.Add(new SqlParameter("@Numero", nota.EnderecoEntrega.Numero));
@@ -760,7 +753,9 @@ namespace Persistencia.Cadastro
                             "   @Qualidade  " +
                             " )  ";
 
-                    command.CommandText = query;
+                    // The item's Seq becomes the key for its lot, tax and serial rows. It is read
+                    // in the same batch as the insert, so Scope_Identity sees this insert only.
+                    command.CommandText = query + " select Scope_Identity(); ";
                     command.Parameters.Clear();
                     command.Parameters.Add(new SqlParameter("@SeqNota", nota.Seq));
                     command.Parameters.Add(new SqlParameter("@Item", nfi.Item));
@@ -800,11 +795,6 @@ namespace Persistencia.Cadastro
                     command.Parameters.Add(new SqlParameter("@ImpostoPresumido", nfi.ImpostoPresumido));
                     command.Parameters.Add(new SqlParameter("@Cest", nfi.Cest));
                     command.Parameters.Add(new SqlParameter("@Qualidade", nfi.Qualidade));
-                    command.ExecuteNonQuery();
-
-                    // The item's Seq becomes the key for its lot, tax and serial rows, so it must
-                    // be read before the loops below.
-                    command.CommandText = "select Ident_Current('MVItens'); ";
                     nfi.Seq = Convert.ToInt32(command.ExecuteScalar());
 
                     #endregion
