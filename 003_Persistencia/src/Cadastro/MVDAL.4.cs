@@ -285,7 +285,7 @@ namespace Persistencia.Cadastro
             imp.ModalidadeBC = imposto.ModalidadeBC;
             imp.ModalidadeBCNome = imposto.ModalidadeBCNome;
             imp.OrigemFiscal = imposto.OrigemFiscal;
-            imp.STFlagDevido = imposto.FlagDevido;
+            imp.STFlagDevido = imposto.STFlagDevido;
             imp.FlagDifal = imposto.FlagDifal;
             imp.FlagFCP = imposto.FlagFCP;
             imp.VrSTRetidoEntrada = imposto.VrSTRetidoEntrada;
