@@ -223,5 +223,37 @@ namespace Tests.Telas
                 Tela.RemoveProduto(produto.Codigo);
             }
         }
+
+        /// <summary>Of two sales of 3 against an order line of 10, deleting one gives its 3 back to the order once.</summary>
+        [Fact]
+        public void Excluir_UmaDeDuasNotasDoPedido_DevolveSoAQuantidadeDela()
+        {
+            var produto = Tela.Produto("TSTP43", "Agua do pedido faturado");
+            const string remove = "delete from PedidosItens where Pedido = 990413; delete from PedidosClifor where Pedido = 990413; delete from Pedidos where Numero = 990413";
+            CadastrosBancoTests.Executa(remove + "; insert into Pedidos (Numero, Tipo, Status, Fato, Liberacao, Data, LiberacaoData, DataPrevEntrega, CCusto, Filial, " +
+                "NumeroExterno, Valor, Desconto, Deducoes, DespesaDentro, DespesaFora, DespesaComercial, Razao, Qualidade) values " +
+                "(990413, 'N', 'A', 'SAI', 'S', getdate(), getdate(), getdate(), '01', '01', 0, 20, 0, 0, 0, 0, 0, 1, 0); " +
+                "insert into PedidosClifor (Pedido, Clifor, Numero, TaxaEntrega) values (990413, '1', 0, 0); " +
+                "insert into PedidosItens (Seq, Pedido, Item, Produto, Nome, Unidade, QPedida, QReal, QExpedida, QCancelada, QFaturada, PrecoUnit, " +
+                "PrecoUnitTab, PrecoUnitTabMin, PrecoUnitTabMax, Valor, Desconto, DescontoParteValor, DescontoPartePerc, DescontoCred, VrNeutralizado, " +
+                "Proporcao, Custo, CustoMedio, CustoVenda, Qualidade, NumeroExterno, Ordem, LiberacaoData, DataPrevEntrega, Tipo, Status) values " +
+                "(9904131, 990413, 1, 'TSTP43', 'Agua', 'UNID', 10, 10, 0, 0, 0, 2, 2, 2, 2, 20, 0, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, getdate(), getdate(), 'N', 'A')", "");
+            MV primeira = null, segunda = null;
+            try
+            {
+                primeira = Nota("SAI", produto, n => n.Itens[0].SeqPedidoItem = 9904131);
+                segunda = Nota("SAI", produto, n => n.Itens[0].SeqPedidoItem = 9904131);
+                Remove(segunda);
+                segunda = null;
+                Assert.Equal(3m, (decimal)CadastrosBancoTests.Consulta("select QFaturada from PedidosItens where Seq = 9904131", ""));
+            }
+            finally
+            {
+                if (segunda != null) Remove(segunda);
+                if (primeira != null) Remove(primeira);
+                CadastrosBancoTests.Executa(remove, "");
+                Tela.RemoveProduto(produto.Codigo);
+            }
+        }
     }
 }

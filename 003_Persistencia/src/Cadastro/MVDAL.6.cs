@@ -674,7 +674,7 @@ namespace Persistencia.Cadastro
                     // installment keeps its previous one.
                     if (ret == "")
                         parcela.Caixa = caixa;
-                    msg = Persistencia.Financeiro.ContaDAL.Estorno(parcela, command);
+                    msg += Persistencia.Financeiro.ContaDAL.Estorno(parcela, command);
                 }
             }
             return msg;
@@ -748,8 +748,6 @@ namespace Persistencia.Cadastro
                                 {
                                     msg += PedidoDAL.Atualizar(nota, command);
                                 }
-
-                                msg += PedidoDAL.Atualizar(nota, command);
                                 
                                 if (RegraNegocio.SistemaWMS == "S")
                                 {
