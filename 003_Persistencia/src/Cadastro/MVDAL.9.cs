@@ -83,14 +83,20 @@ namespace Persistencia.Cadastro
                         foreach (Modelo.Cadastro.MVLote lote1 in item.Lotes)
                         {
                             // The running total starts with this lot's own quantity and adds the
-                            // same lot from the other item. For example, 4 units here and 3 there
-                            // give 7, checked against the stored balance.
+                            // same lot from every other item of the same product. For example, 4
+                            // units here and 3 there give 7, checked against the stored balance.
                             decimal quantLoteTotal = lote1.Quantidade;
 
-                            foreach (Modelo.Cadastro.MVLote lote2 in item2.Lotes)
+                            foreach (Modelo.Cadastro.MVItem item3 in nota.Itens)
                             {
-                                if (lote1.CodLote.Equals(lote2.CodLote))
-                                    quantLoteTotal += lote2.Quantidade;
+                                if ((item3.Produto.Codigo.Equals(item.Produto.Codigo)) && (item3 != item))
+                                {
+                                    foreach (Modelo.Cadastro.MVLote lote2 in item3.Lotes)
+                                    {
+                                        if (lote1.CodLote.Equals(lote2.CodLote))
+                                            quantLoteTotal += lote2.Quantidade;
+                                    }
+                                }
                             }
 
                             if (!lote1.CodLote.Equals("AUTOMATICO"))
@@ -100,12 +106,13 @@ namespace Persistencia.Cadastro
                                 opLp.CodLote = lote1.CodLote;
 
                                 // A lookup failure message replaces any earlier lot error. Only
-                                // the result of the last lot examined is returned, not an
-                                // accumulated list.
-                                errosLote = ProdutoLoteDAL.Ler(opLp);
+                                // the most recent lot error is returned, not an accumulated list.
+                                string erroLeitura = ProdutoLoteDAL.Ler(opLp);
+                                if (!erroLeitura.Equals(""))
+                                    errosLote = erroLeitura;
 
                                 //Lote consistido
-                                if (errosLote.Equals(""))
+                                if (erroLeitura.Equals(""))
                                 {
                                     if (quantLoteTotal > opLp.Saldo)
                                         errosLote = "(Nota) Lote " + lote1.CodLote.Trim() + " do produto " + item.Produto.Codigo.Trim() + " com saldo insuficiente." + Environment.NewLine;
