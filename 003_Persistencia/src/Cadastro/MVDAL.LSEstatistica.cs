@@ -42,13 +42,14 @@ public partial class MVDAL
 			if ( parametros.FatoSTF || parametros.FatoETF )
 			{
 				innerMVCliFor += "        LEFT JOIN mvtransferencias                ON mvtransferencias.seqnota = mv.seq ";
+				innerMVCliFor += "        LEFT JOIN filiais as filiaistransferencia                ON filiaistransferencia.codigo = mvtransferencias.filial ";
 				Fato += "          WHEN mv.fato IN ( 'STF', 'ETF' ) THEN mvtransferencias.filial ";
-				FiscalFato += "                    WHEN mv.fato IN ( 'STF', 'ETF' ) THEN filiais.nome ";
+				FiscalFato += "                    WHEN mv.fato IN ( 'STF', 'ETF' ) THEN filiaistransferencia.nome ";
 
 				VendedorCodigo += "          WHEN mv.fato IN (  'STF', 'ETF' ) THEN mvtransferencias.filial ";
-				VendedorNome += "          WHEN mv.fato IN (  'STF', 'ETF' ) THEN filiais.nome ";
+				VendedorNome += "          WHEN mv.fato IN (  'STF', 'ETF' ) THEN filiaistransferencia.nome ";
 				VendedorEquipe += "          WHEN mv.fato IN (  'STF', 'ETF' ) THEN mvtransferencias.filial ";
-				VendedorEquipeNome += "          WHEN mv.fato IN (  'STF', 'ETF' ) THEN filiais.nome";
+				VendedorEquipeNome += "          WHEN mv.fato IN (  'STF', 'ETF' ) THEN filiaistransferencia.nome";
 			}
 
 			if ( parametros.FatoSIN || parametros.FatoEIN )
