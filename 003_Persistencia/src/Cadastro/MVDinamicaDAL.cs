@@ -31,9 +31,9 @@ namespace Persistencia.Cadastro {
                            strSql += "From MVDinamica ";
                            strSql += "Where Seq = @Seq ";
                     sqlCommand.CommandText = strSql;
-                    // The value bound to @Seq is taken from din.SeqNota and compared with the Seq
+                    // The value bound to @Seq is taken from din.Seq and compared with the Seq
                     // column.
-                    sqlCommand.Parameters.Add(new SqlParameter("@Seq", din.SeqNota));
+                    sqlCommand.Parameters.Add(new SqlParameter("@Seq", din.Seq));
                     sqlReader = sqlCommand.ExecuteReader();
                     bool registroExiste = false;
                     while (sqlReader.Read()) {
