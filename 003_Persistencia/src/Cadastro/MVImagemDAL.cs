@@ -297,10 +297,9 @@ insert into MVImagens (
                                     command.CommandText = sql;
                                     command.Parameters.Clear();
                                     command.Parameters.Add(new SqlParameter("@Imagem", imagemNova.Imagem.Id));
-                                    // The insert uses each item's own IdNota rather than idNota,
-                                    // so every item in the list has to carry the target invoice
-                                    // id.
-                                    command.Parameters.Add(new SqlParameter("@Nota", imagemNova.IdNota));
+                                    // The insert uses the validated idNota, so items need not
+                                    // carry the target invoice id.
+                                    command.Parameters.Add(new SqlParameter("@Nota", idNota));
                                     command.ExecuteNonQuery();
                                 }
                                 catch (Exception ex)
