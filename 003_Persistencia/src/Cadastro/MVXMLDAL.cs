@@ -735,12 +735,14 @@ from MVXML
                 command.CommandText += $" and ({queryCampoCargaNota} or {queryCampoCargaPedido})";
             }
 
-            // The emitter filter is ORed across name, CNPJ and manifestation fields. Without
-            // parentheses, the "or" parts bind against the whole preceding WHERE.
+            // The emitter filter is ORed across name, CNPJ and manifestation fields, grouped in
+            // parentheses so the "or" parts stay apart from the preceding WHERE.
+            command.CommandText += " and (1=1 ";
             UtilPersistencia.FiltraQuery("Clifor.Nome", parametros.EmissorCNPJ, command, "and");
             UtilPersistencia.FiltraQuery("Clifor.CNPJ", parametros.EmissorCNPJ, command, "or");
             UtilPersistencia.FiltraQuery("MVXMLManifestacoes.Emissor", parametros.EmissorCNPJ, command, "or");
             UtilPersistencia.FiltraQuery("MVXMLManifestacoes.EmissorCNPJ", parametros.EmissorCNPJ, command, "or");
+            command.CommandText += ") ";
 
             if (!Util.StringVaziaNulaEmBranco(parametros.Ordenacao))
                 command.CommandText += " order by MVXML.DataEmissao " + DirecaoOrdenacao(parametros.Ordenacao) + " ";
@@ -1568,7 +1570,7 @@ where Id = @Id";
 
                     string cmd = @"select Id
  from MVXML 
-where Emissao < @Data
+where DataEmissao < @Data
 order by Id";
                     command.CommandText = cmd;
                     command.Parameters.Clear();
@@ -1621,7 +1623,7 @@ order by Id";
             }
         }
         /// <summary>
-        /// Same criterion as Limpar (Emissao before the date); the date is inlined as yyyyMMdd, a
+        /// Same criterion as Limpar (DataEmissao before the date); the date is inlined as yyyyMMdd, a
         /// fixed format.
         /// </summary>
         public static int Contar(DateTime data)
@@ -1636,7 +1638,7 @@ order by Id";
                     {
                         conexao.Open();
                         command.CommandText = " select count(*) from MVXML " +
-                               " where Emissao < '" + data.ToString("yyyyMMdd") + "' ";
+                               " where DataEmissao < '" + data.ToString("yyyyMMdd") + "' ";
                         r = (int)command.ExecuteScalar();
                     }
 
@@ -1997,9 +1999,9 @@ order by Id";
                         vOutro += totalOutras - somaOutras;
                 ini["Produto" + (cont + 1).ToString("D3")]["vOutro"] = vOutro.ToString();
 
-                // Customs expense uses fatorAduana/100 and is not rounded, unlike the other
+                // Customs expense uses fatorAduana and is not rounded, unlike the other
                 // prorations. The last-item correction then forces the sum to equal totalAduana.
-                decimal vDespAdu = nota.Itens[cont].Quantidade * nota.Itens[cont].VrUnit * (fatorAduana / 100);
+                decimal vDespAdu = nota.Itens[cont].Quantidade * nota.Itens[cont].VrUnit * fatorAduana;
                 somaAduana += vDespAdu;
                 if (cont == nota.Itens.Count - 1)
                     if (somaAduana != totalAduana)
@@ -2078,13 +2080,12 @@ order by Id";
 
                     for (int j = 0; j < nota.DI.Adicoes.Count; j++)
                     {
-                        // Every addition writes the same LADI section name, so with several
-                        // additions only the last one remains in the INI.
-                        ini["LADI" + (cont + 1).ToString("D3") + "001001"]["nAdicao"] = nota.DI.Adicoes[j].NumeroAdicao.ToString();
-                        ini["LADI" + (cont + 1).ToString("D3") + "001001"]["nSeqAdi"] = nota.DI.Adicoes[j].Item;
-                        ini["LADI" + (cont + 1).ToString("D3") + "001001"]["cFabricante"] = nota.DI.Adicoes[j].CodFabricante;
-                        ini["LADI" + (cont + 1).ToString("D3") + "001001"]["vDescDI"] = nota.DI.Adicoes[j].ValorDesconto.ToString();
-                        ini["LADI" + (cont + 1).ToString("D3") + "001001"]["nDraw"] = nota.DI.DrawBack;
+                        // Each addition writes its own LADI section, numbered by its position.
+                        ini["LADI" + (cont + 1).ToString("D3") + "001" + (j + 1).ToString("D3")]["nAdicao"] = nota.DI.Adicoes[j].NumeroAdicao.ToString();
+                        ini["LADI" + (cont + 1).ToString("D3") + "001" + (j + 1).ToString("D3")]["nSeqAdi"] = nota.DI.Adicoes[j].Item;
+                        ini["LADI" + (cont + 1).ToString("D3") + "001" + (j + 1).ToString("D3")]["cFabricante"] = nota.DI.Adicoes[j].CodFabricante;
+                        ini["LADI" + (cont + 1).ToString("D3") + "001" + (j + 1).ToString("D3")]["vDescDI"] = nota.DI.Adicoes[j].ValorDesconto.ToString();
+                        ini["LADI" + (cont + 1).ToString("D3") + "001" + (j + 1).ToString("D3")]["nDraw"] = nota.DI.DrawBack;
                     }
                 }
 
