@@ -827,7 +827,7 @@ namespace Persistencia.Cadastro
                 comandoSql += " @CPFCONDUTOR3,";
                 comandoSql += " @NOMECONDUTOR3,";
                 comandoSql += " @DataSaida";
-                comandoSql += ")";
+                comandoSql += "); select Scope_Identity(); ";
 
                 command.CommandText = comandoSql;
                 command.Parameters.Clear();
@@ -877,7 +877,7 @@ namespace Persistencia.Cadastro
                 command.Parameters.Add(new SqlParameter("@NOMECONDUTOR2", mdfe.NOMECONDUTOR2));
                 command.Parameters.Add(new SqlParameter("@NOMECONDUTOR3", mdfe.NOMECONDUTOR3));
                 command.Parameters.Add(new SqlParameter("@DataSaida", global::Modelo._Util.Util.GetDBNull<DateTime?>(mdfe.DataSaida)));
-                command.ExecuteNonQuery();
+                mdfe.Seq = Convert.ToInt32(command.ExecuteScalar());
             }
             catch (Exception excecao)
             {
@@ -889,8 +889,6 @@ namespace Persistencia.Cadastro
                 throw new Exception("MdfeDAL - Falha na gravação de cabeçalho de manifesto\n" + excecao.Message + comandoSql);
             }
 
-            command.CommandText = "select Ident_Current('Mdfe'); ";
-            mdfe.Seq = Convert.ToInt32(command.ExecuteScalar());
             IncluirMdfeFilhos(mdfe, command);
 
             return msg;

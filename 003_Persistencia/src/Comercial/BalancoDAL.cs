@@ -184,7 +184,7 @@ namespace Persistencia.Comercial
                             sql += " @CategoriaFinal, ";
                             sql += " @CategoriasLista, ";
                             sql += " @Observacao ";
-                            sql += " ) ";
+                            sql += " ); select Scope_Identity(); ";
                             command.CommandText = sql;
 
                             command.Parameters.Clear();
@@ -196,12 +196,9 @@ namespace Persistencia.Comercial
                             command.Parameters.Add(new SqlParameter("@CategoriasLista", balanco.CategoriasLista));
                             command.Parameters.Add(new SqlParameter("@Observacao", balanco.Observacao));
 
-                            command.ExecuteNonQuery();
-
-                            // Ident_Current is read on the same connection and transaction, right
-                            // after the insert. Numero must be set before Editar runs, because
-                            // every item row carries it as its Balanco key.
-                            command.CommandText = "select Ident_Current('Balancos'); ";
+                            // The insert returns its own identity (Scope_Identity). Numero must be
+                            // set before Editar runs, because every item row carries it as its
+                            // Balanco key.
                             balanco.Numero = Convert.ToInt32(command.ExecuteScalar());
                             // Editar reuses this command, so it runs inside the same transaction.
                             // If an item fails, the header insert is rolled back with it.

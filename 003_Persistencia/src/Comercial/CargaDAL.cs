@@ -679,7 +679,7 @@ namespace Persistencia.Comercial
               "    @Volume,\r\n" +
               "    @Status,\r\n" +
               "    @Tipo\r\n" +
-              ") ";
+              "); select Scope_Identity(); ";
 
               command.CommandText = strsql;
               command.Parameters.Clear();
@@ -693,11 +693,7 @@ namespace Persistencia.Comercial
               command.Parameters.Add(new SqlParameter("@Tipo",                carga.Tipo));
 
 
-              command.ExecuteNonQuery();
-
-              // Ident_Current returns the last identity for the table from any session, so a
-              // concurrent insert can yield another load's Id.
-              command.CommandText = "select Ident_Current('Cargas'); ";
+              // The insert returns its own identity (Scope_Identity), not another session's.
               carga.Id = Convert.ToInt32(command.ExecuteScalar());
 
               // Editar rewrites the lines on this same transaction, so a failure there rolls back

@@ -566,18 +566,16 @@ namespace Persistencia.Comercial
 "      @DataEncerramento, \r\n" +
 "      @Comprador, \r\n" +
 "      @Observacao \r\n" +
-") ";
+"); select Scope_Identity(); ";
                             command.CommandText = insert;
                             command.Parameters.Clear();
                             command.Parameters.Add(new SqlParameter("@DataColeta", cotacao.DataColeta));
                             command.Parameters.Add(new SqlParameter("@DataEncerramento", cotacao.DataEncerramento));
                             command.Parameters.Add(new SqlParameter("@Comprador", cotacao.CodComprador));
                             command.Parameters.Add(new SqlParameter("@Observacao", cotacao.Observacao.Trim()));
-                            command.ExecuteNonQuery();
 
                             // The new identity must be read before Editar, because every child row
                             // below is keyed by cotacao.Id.
-                            command.CommandText = "select Ident_Current('ComprasColetas'); ";
                             cotacao.Id = Convert.ToInt32(command.ExecuteScalar());
 
                             // Children are written inside the same transaction. A failure in

@@ -208,7 +208,7 @@ namespace Persistencia.Comercial
                         sql += " @Marca, ";
                         sql += " @Origem, ";
                         sql += " @IdOrigem ";
-                        sql += " ) ";
+                        sql += " ); select Scope_Identity(); ";
 
                         command.CommandText = sql;
                         command.Parameters.Clear();
@@ -231,8 +231,6 @@ namespace Persistencia.Comercial
                         command.Parameters.Add(new SqlParameter("@PedidoItem", Util.GetDBNull<int>(solicitacao.SeqPedidoItem)));
                         command.Parameters.Add(new SqlParameter("@PedidoItemOrigem", Util.GetDBNull<int>(solicitacao.SeqPedidoItemOrigem)));
                         command.Parameters.Add(new SqlParameter("@SeqNotaItem", Util.GetDBNull<int>(solicitacao.SeqMVItem)));
-                        command.ExecuteNonQuery();
-                        command.CommandText = "select Ident_Current('ComprasSolicitacoes'); ";
                         solicitacao.Id = Convert.ToInt32(command.ExecuteScalar());
 
                         LoggDAL.Incluir("CompraSolicitacao", solicitacao.Id.ToString(), "INCL", "");

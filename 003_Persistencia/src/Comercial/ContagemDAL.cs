@@ -168,16 +168,14 @@ namespace Persistencia.Comercial
                             // coalesce.
                             cmdTexto += " null, ";
                             cmdTexto += " @Observacao ";
-                            cmdTexto += " ) ";
+                            cmdTexto += " ); select Scope_Identity(); ";
 
                             cmd.CommandText = cmdTexto;
                             cmd.Parameters.Clear ();
                             cmd.Parameters.Add ( new SqlParameter ( "@Data", contagem.Data ) );
                             cmd.Parameters.Add ( new SqlParameter ( "@Observacao", contagem.Observacao ) );
-                            cmd.ExecuteNonQuery ();
 
                             // pega o numero gerado
-                            cmd.CommandText = "select Ident_Current('Contagens'); ";
                             // The generated number is written back into the object before the
                             // items are inserted, so every item row and the log entry use it.
                             contagem.Numero = Convert.ToInt32 ( cmd.ExecuteScalar () );

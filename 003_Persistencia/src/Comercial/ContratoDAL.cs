@@ -567,7 +567,7 @@ from Contratos inner join ContratosTipos on ContratosTipos.Codigo = Contratos.Ti
    @Parcelas,
    @ValorParcela,
    @DataCancelamento,
-   @Objeto                                                         ) ";
+   @Objeto                                                         ); select Scope_Identity(); ";
 
                      cm.CommandText = comando;
                      cm.Parameters.Clear();
@@ -592,12 +592,8 @@ from Contratos inner join ContratosTipos on ContratosTipos.Codigo = Contratos.Ti
                      cm.Parameters.Add(new SqlParameter("@Objeto", contrato.Objeto));
                      cm.Parameters.Add(new SqlParameter("@DataCancelamento", Modelo._Util.Util.GetDBNull<DateTime>(contrato.DataCancelamento)));
 
-                     cm.ExecuteNonQuery();
-
-                     // Ident_Current returns the last identity value generated for the table. The
-                     // new Id is taken from it so the child rows written by Editar point to this
-                     // contract.
-                     cm.CommandText = "select Ident_Current('Contratos'); ";
+                     // The insert returns its own identity (Scope_Identity). The new Id is taken
+                     // from it so the child rows written by Editar point to this contract.
                      contrato.Id = Convert.ToInt32(cm.ExecuteScalar());
 
                      // Editar runs on the same command, and so inside this transaction, before the

@@ -292,7 +292,7 @@ namespace Persistencia.Comercial
 "   @Fornecedor, \r\n" +
 "   @Valor,\r\n" +
 "   @Observacao\r\n" +
-" )";
+" ); select Scope_Identity(); ";
 
                             command.CommandText = sql;
                             command.Parameters.Clear();
@@ -304,9 +304,6 @@ namespace Persistencia.Comercial
                             command.Parameters.Add(new SqlParameter("@Fornecedor", nota.Fornecedor.Codigo));
                             command.Parameters.Add(new SqlParameter("@Valor", nota.Valor));
                             command.Parameters.Add(new SqlParameter("@Observacao", nota.Observacao));
-                            command.ExecuteNonQuery();
-
-                            command.CommandText = "select Ident_Current('ContratosNotasTerceiros'); ";
                             nota.Id = Convert.ToInt32(command.ExecuteScalar());
 
                             // Items and instalments are rewritten through the same command, so

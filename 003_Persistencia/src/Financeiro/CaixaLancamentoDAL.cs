@@ -562,16 +562,13 @@ namespace Persistencia.Financeiro
         sql += " @SeqPedido, ";
         sql += " @CCusto, ";
         sql += " @Usuario ";
-        sql += " ) ";
+        sql += " ); select Scope_Identity(); ";
 
         command.CommandText = sql;
         Parametrizar(command, lancamento);
-        command.ExecuteNonQuery();
 
-        // Ident_Current returns the last identity of the table in any session, not only this one.
-        // Under concurrent inserts the Id read back can belong to another user's row, and the
-        // balance update and log would then refer to that row.
-        command.CommandText = "select Ident_Current('CaixaLancamentos'); ";
+        // The insert returns its own identity (Scope_Identity), not another session's, so the
+        // balance update and log refer to this row.
         lancamento.Id = Convert.ToInt32(command.ExecuteScalar());
 
         // The balance update shares the insert's command and transaction, so a failure there rolls

@@ -331,7 +331,7 @@ namespace Persistencia.Financeiro
 
         /// <summary>
         /// Shared insert step; the caller owns the connection and any transaction. On return,
-        /// cheque.Id holds the identity read back with Ident_Current.
+        /// cheque.Id holds the identity of this insert, read back with Scope_Identity.
         /// </summary>
         public static string Incluir(Cheque cheque, SqlCommand command)
         {
@@ -376,15 +376,13 @@ namespace Persistencia.Financeiro
                             + "   @Observacao,  \r\n"
                             + "   @NumFinanceiro, \r\n"
                             + "   @SeqNota  \r\n"
-                            + " ) ";
+                            + " ); select Scope_Identity(); ";
 
                 command.CommandText = query;
                 Parametrizar(command, cheque);
-                command.ExecuteNonQuery();
 
-                // Reads the identity on the same command after the insert, so that callers can
+                // Reads the identity of this insert on the same command, so that callers can
                 // link and log the new row.
-                command.CommandText = "select Ident_Current('Cheques'); ";
                 cheque.Id = Convert.ToInt32(command.ExecuteScalar());
             }
             catch (Exception erro)

@@ -281,7 +281,7 @@ namespace Persistencia.Producao
                                         mSql += " @DataAnalise, ";
                                         mSql += " @Descricao, ";
                                         mSql += " @Modelo ";
-                                        mSql += " ) ";
+                                        mSql += " ); select Scope_Identity(); ";
                                     }
                                     else
                                     {
@@ -319,16 +319,15 @@ namespace Persistencia.Producao
                                     cmd.Parameters.Add(new SqlParameter("@DataAnalise", laudo.DataAnalise.Date));
                                     cmd.Parameters.Add(new SqlParameter("@Descricao", laudo.Descricao));
                                     cmd.Parameters.Add(new SqlParameter("@Modelo", laudo.Modelo.Codigo.Trim()));
-                                    cmd.ExecuteNonQuery();
-
                                     if (laudo.Id == 0)
                                     {
-                                        // This reads the last identity value generated for
-                                        // PcpCQLaudos. It runs on the same connection and
-                                        // transaction right after the insert, and the exam rows
-                                        // below need this number.
-                                        cmd.CommandText = "select Ident_Current('PcpCQLaudos'); ";
+                                        // The insert returns its own identity (Scope_Identity),
+                                        // and the exam rows below need this number.
                                         laudo.Id = Convert.ToInt32(cmd.ExecuteScalar());
+                                    }
+                                    else
+                                    {
+                                        cmd.ExecuteNonQuery();
                                     }
                                 }
                                 // Incluir apontamento no lote

@@ -716,7 +716,7 @@ namespace Persistencia.Producao {
           comm          += " @Modelo, ";
           comm          += " @Lote, ";
           comm          += " @Posicao ";
-          comm          += " ) ";                    
+          comm          += " ); select Scope_Identity(); ";                    
           command.CommandText                       = comm;                            
           command.Parameters.Clear();
     
@@ -753,10 +753,7 @@ namespace Persistencia.Producao {
             command.Parameters.Add( new SqlParameter( "@Lote", os.CodLote ) );
           }
 
-          command.ExecuteNonQuery();          
-
           // Obter identidade 
-          command.CommandText = "select Ident_Current('PcpOS'); ";
           // os.Id must be set before the phase loop, because every phase row takes it as its OS.
           os.Id = Convert.ToInt32( command.ExecuteScalar() );
           command.Parameters.Clear();
@@ -980,7 +977,7 @@ namespace Persistencia.Producao {
         comm        += " @DataPrevTermino, ";
         comm        += " @Destino, ";
         comm        += " @Posicao ";
-        comm        += " ) ";  
+        comm        += " ); select Scope_Identity(); ";  
         command.Parameters.Clear();        
         command.CommandText                       = comm;   
         
@@ -1012,10 +1009,7 @@ namespace Persistencia.Producao {
           command.Parameters.Add( new SqlParameter( "@DataTermino", fase.DataTermino ) );
         }            
         
-        command.ExecuteNonQuery();
-
         // Obter identidade 
-        command.CommandText = "select Ident_Current('PcpOSFases'); ";
         fase.Seq  = Convert.ToInt32( command.ExecuteScalar() );
 
         // Insumos

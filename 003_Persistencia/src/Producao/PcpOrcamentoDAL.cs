@@ -486,7 +486,7 @@ namespace Persistencia.Producao
                             sqlComando += " @Valor, ";
                             sqlComando += " @Condicao, ";
                             sqlComando += " @Modelo ";
-                            sqlComando += " ) ";
+                            sqlComando += " ); select Scope_Identity(); ";
 
                             command.CommandText = sqlComando;
                             command.Parameters.Clear();
@@ -521,12 +521,9 @@ namespace Persistencia.Producao
                             command.Parameters.Add(new SqlParameter("@Modelo", orcamento.Modelo.Codigo));
 
                             //Executar
-                            command.ExecuteNonQuery();
-
-                            // Numero is assigned by the database, so the new value is read back
-                            // and stored in the model before the items and the note are written
+                            // Numero is assigned by the database, so the insert returns its new
+                            // value, stored in the model before the items and the note are written
                             // with it.
-                            command.CommandText = "select Ident_Current('PcpOrcamentos'); ";
                             orcamento.Id = (int)Convert.ToInt32(command.ExecuteScalar());
 
                             // Items and the note share the command, and therefore the transaction,

@@ -228,17 +228,15 @@ namespace Persistencia.Producao
                        q = q + " @Descricao, ";
                        q = q + " @Status, ";
                        q = q + " @CCusto ";
-                       q = q + " ) ";
+                       q = q + " ); select Scope_Identity(); ";
                         cmd.CommandText = q;
                         cmd.Parameters.Clear();
                         cmd.Parameters.Add(new SqlParameter("@Descricao", plano.Descricao.Trim()));
                         cmd.Parameters.Add(new SqlParameter("@Status", plano.Status));
                         cmd.Parameters.Add(new SqlParameter("@CCusto", plano.CCusto.Codigo ));
-                        cmd.ExecuteNonQuery();
 
-                        // Reads the identity last generated for PcpPlanos and writes it back to
+                        // Reads the identity of this insert and writes it back to
                         // plano.Seq, so the line inserts and the log below use the new key.
-                        cmd.CommandText = "select IDENT_CURRENT('PcpPlanos') ";
                         plano.Seq = Convert.ToInt32(cmd.ExecuteScalar());
 
                    }

@@ -235,7 +235,7 @@ namespace Persistencia.WMS
                 q += "  @EnderecoEntrada, ";
                 q += "  @Produto, ";
                 q += "  @Quantidade ";
-                q += ") ";
+                q += "); select Scope_Identity(); ";
 
                 command.CommandText = q;
                 command.Parameters.Clear();
@@ -265,13 +265,8 @@ namespace Persistencia.WMS
                 command.Parameters.Add(new SqlParameter("@Produto", mv.Produto.Codigo));
                 command.Parameters.Add(new SqlParameter("@Quantidade", mv.Quantidade));
 
-                command.ExecuteNonQuery();
-
-                // Reads the last identity value generated for WMSMV so each batch row inserted
-                // below can carry the same movement number. It runs on the same command and
-                // transaction, right after the insert, before any other insert into WMSMV on this
-                // path.
-                command.CommandText = "select Ident_Current('WMSMV'); ";
+                // Reads the identity of this WMSMV insert so each batch row inserted below can
+                // carry the same movement number.
                 mv.Numero = Convert.ToInt32(command.ExecuteScalar());
 
                 decimal s = new decimal();

@@ -653,7 +653,7 @@ namespace Persistencia.WMS
                 comando += "  @EnderecoEntrada, ";
                 comando += "  @Produto, ";
                 comando += "  @Quantidade ";
-                comando += ") ";
+                comando += "); select Scope_Identity(); ";
 
                 command.CommandText = comando;
                 command.Parameters.Clear();
@@ -669,12 +669,9 @@ namespace Persistencia.WMS
                 command.Parameters.Add(new SqlParameter("@Produto", mv.Produto.Codigo));
                 command.Parameters.Add(new SqlParameter("@Quantidade", mv.Quantidade));
 
-                command.ExecuteNonQuery();
-
-                // Reads the identity last generated for the WMSMV table and stores it in
+                // Reads the identity of this WMSMV insert and stores it in
                 // mv.Numero. Every WMSMVLotes row inserted below is linked to the header through
                 // this number.
-                command.CommandText = "select Ident_Current('WMSMV'); ";
                 mv.Numero = Convert.ToInt32(command.ExecuteScalar());
 
                 decimal quantidade = 0;

@@ -223,7 +223,7 @@ namespace Persistencia.WMS
                             q += "  @Data, \n";
                             q += "  @Pedido,  \n";
                             q += "  @Endereco  \n";
-                            q += ") \n";
+                            q += "); select Scope_Identity(); \n";
 
                             command.CommandText = q;
                             command.Parameters.Clear();
@@ -242,10 +242,8 @@ namespace Persistencia.WMS
                                 command.Parameters.Add(new SqlParameter("@Pedido", mapa.Pedido.Id));
                             }
                             command.Parameters.Add(new SqlParameter("@Endereco", mapa.CodEndereco));
-                            command.ExecuteNonQuery();
 
-                            command.CommandText = "select Ident_Current('WMSMapas'); ";
-                            // Reads the identity value of WMSMapas inside the same transaction, so
+                            // Reads the identity of this WMSMapas insert, so
                             // the item rows below point at the map that was just inserted. The new
                             // value also overwrites mapa.Id, which the caller sees after return.
                             mapa.Id = System.Convert.ToInt32(command.ExecuteScalar());
