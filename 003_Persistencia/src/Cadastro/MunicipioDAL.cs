@@ -188,8 +188,7 @@ namespace Persistencia.Cadastro
             try
             {
                 sqlConnection.Open();
-                // Pais is written as the literal 'BRASIL', so the validated municipio.Pais is not
-                // what gets stored. The @Pais parameter is bound but the SQL never references it.
+                // Pais is written from the validated municipio.Pais through the @Pais parameter.
                 command.CommandText = @"  insert into Municipios (
     Codigo, 
     Nome, 
@@ -198,7 +197,7 @@ namespace Persistencia.Cadastro
   ) Values (
     @Codigo, 
     @Nome, 
-    'BRASIL', 
+    @Pais, 
     @Estado
   )";
                 command.Parameters.Add(new SqlParameter("@Codigo", municipio.Codigo));
