@@ -317,7 +317,7 @@ namespace Persistencia.Cadastro
 			try
 			{
 				var sql =
-						" select Id from Naturezas (ReadUncommitted) ";
+						" select Id, Nome, Tipo from Naturezas (ReadUncommitted) ";
 				command.CommandText = sql;
 
 				using (var sqlreader = command.ExecuteReader())
@@ -326,6 +326,8 @@ namespace Persistencia.Cadastro
 					{
 						var reg = new Natureza();
 						reg.Id = sqlreader["Id"].ToString();
+						reg.Nome = sqlreader["Nome"].ToString();
+						reg.Tipo = sqlreader["Tipo"].ToString();
 						var wid = reg.Id.Split('.');
 						if (wid.Length > 0) reg.Grupo = wid[0].Trim();
 						lista.Add(reg);
@@ -406,6 +408,12 @@ namespace Persistencia.Cadastro
 				{
 					throw new Exception("NaturezaDAL - Nova natureza inválida");
 				}
+			}
+
+			if (!PermissaoDAL.PodeOperar(Comum.RegraSeguranca, "Naturezas", "ALTE") ||
+				(excluir && !PermissaoDAL.PodeOperar(Comum.RegraSeguranca, "Naturezas", "EXCL")))
+			{
+				throw new Exception("NaturezaDAL - Operação negada.");
 			}
 
 			using (var con = new SqlConnection(RegraNegocio.Conexao))
@@ -494,10 +502,12 @@ namespace Persistencia.Cadastro
 						command.Parameters.Add(new SqlParameter("@Antiga", antiga.Trim()));
 						command.ExecuteNonQuery();
 
+						//Logar
+						LoggDAL.Incluir("Natureza", antiga.Trim(), "ALTE", "");
+
 						// The delete comes last so that no row still points at the old code when
-						// it is removed. This path skips the permission check and the log entry
-						// that Excluir uses.
-						if (excluir)
+						// it is removed. This path checks permission and logs as Excluir does.
+						if (excluir && !string.Equals(antiga.Trim(), nova.Trim(), StringComparison.OrdinalIgnoreCase))
 						{
 							tabela = "Naturezas";
 							command.CommandText =
@@ -506,6 +516,9 @@ namespace Persistencia.Cadastro
 							command.Parameters.Add(new SqlParameter("@Nova", nova.ToUpper().Trim()));
 							command.Parameters.Add(new SqlParameter("@Antiga", antiga.Trim()));
 							command.ExecuteNonQuery();
+
+							//Logar
+							LoggDAL.Incluir("Natureza", antiga.Trim(), "EXCL", "");
 						}
 						trans.Commit();
 					}
