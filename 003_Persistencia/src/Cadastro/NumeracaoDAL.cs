@@ -46,7 +46,7 @@ namespace Persistencia.Cadastro
                      comandoSql += " select top 1 ";
                      comandoSql += " Codigo, ";
                      comandoSql += " Numero ";
-                     comandoSql += " from Numeracoes ";
+                     comandoSql += " from Numeracoes with (updlock, holdlock) ";
                      comandoSql += " where Finalidade = @Finalidade ";
                      comandoSql += "   and Filial     = @Filial ";
                      comandoSql += "   and SerieEspecie = @SerieEspecie ";
@@ -118,10 +118,7 @@ namespace Persistencia.Cadastro
                         comandoSql += " NumeroSup, ";
                         comandoSql += " CodigoInf, ";
                         comandoSql += " CodigoSup, ";
-                        comandoSql += " Fiscal, ";
-                        comandoSql += " Edicao, ";
-                        comandoSql += " Operador ";
-                        comandoSql += " Empresa ";
+                        comandoSql += " Fiscal ";
                         comandoSql += " ) values ( ";
                         comandoSql += " '001', ";
                         comandoSql += " @Finalidade, ";
