@@ -190,8 +190,7 @@ namespace Persistencia.Cadastro
             }
         }
         /// <summary>
-        /// Updates every column except XComissao. A changed commission factor passes validation
-        /// here but is not written.
+        /// Updates every column except the code, including the commission factor XComissao.
         /// </summary>
         public static string Alterar(Operacao operacao)
         {
@@ -217,6 +216,7 @@ namespace Persistencia.Cadastro
                         comando += " update Operacoes set ";
                         comando += " Nome = @Nome, ";
                         comando += " Fato = @Fato, ";
+                        comando += " XComissao = @XComissao, ";
                         comando += " Transacao = @Transacao, ";
                         comando += " NaturezaOperacao = @NaturezaOperacao, ";
                         comando += " NaturezaFinanceira = @NaturezaFinanceira ";
@@ -225,6 +225,7 @@ namespace Persistencia.Cadastro
                         command.Parameters.Add(new SqlParameter("@Codigo", operacao.Id));
                         command.Parameters.Add(new SqlParameter("@Nome", operacao.Nome));
                         command.Parameters.Add(new SqlParameter("@Fato", operacao.Fato));
+                        command.Parameters.Add(new SqlParameter("@XComissao", operacao.XComissao));
                         command.Parameters.Add(new SqlParameter("@Transacao", operacao.Transacao.ToUpper()));
                         command.Parameters.Add(new SqlParameter("@NaturezaOperacao", operacao.NaturezaOperacao));
                         command.Parameters.Add(new SqlParameter("@NaturezaFinanceira", operacao.NaturezaFinanceira));
