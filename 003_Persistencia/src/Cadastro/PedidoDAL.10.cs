@@ -28,7 +28,7 @@ namespace Persistencia.Cadastro
                             {
                                 sql = "update PedidosItens " +
                                       "   set Tipo = 'C'," +
-                                      "       QCancelada = QPedida - QFaturada - QCancelada" +
+                                      "       QCancelada = QPedida - QFaturada" +
                                       " where PedidosItens.Seq = @SeqItem ";
                                 command.CommandText = sql;
                                 command.Parameters.Clear();
@@ -325,7 +325,7 @@ namespace Persistencia.Cadastro
                     if (coluna == "Valor Desconto") sql += ", Pedidos.Desconto as 'Desconto' ";
                     if (coluna == "Valor Dedução") sql += ", Pedidos.Deducoes as 'Dedução' ";
                     if (coluna == "Despesa Dentro") sql += ", Pedidos.DespesaDentro as 'Despesa Dentro' ";
-                    if (coluna == "Despesa Fora") sql += ", Pedidos.DespesaDentro as 'Despesa Fora' ";
+                    if (coluna == "Despesa Fora") sql += ", Pedidos.DespesaFora as 'Despesa Fora' ";
                     if (coluna == "C de Custo") sql += ", Pedidos.CCusto as 'C Custo' ";
                     if (coluna == "Rota") sql += ",  (select rtrim(Rotas.Nome) from Rotas where Codigo = PedidosClifor.Rota) as 'Rota' ";
 
