@@ -277,11 +277,9 @@ namespace Persistencia.Cadastro
                     Sql += "     and Pedidos.Tipo            <> 'C' ";
                     Sql += "     and Pedidos.Fato            in ('SAI', 'SIN') ";
                     Sql += "     and PedidosItens.QPedida    > (QExpedida + QCancelada) ";
-                    // This overload keeps lines whose Tipo is anything other than 'N', while the
-                    // overload without a branch and the one with a cost centre keep only Tipo =
-                    // 'N'; totals from the three overloads are therefore not comparable subsets of
-                    // each other.
-                    Sql += "     and PedidosItens.Tipo       <> 'N' ";
+                    // Like the overload without a branch and the one with a cost centre, this
+                    // overload keeps only lines with Tipo = 'N'.
+                    Sql += "     and PedidosItens.Tipo       = 'N' ";
 
                     command.CommandText = Sql;
 
@@ -388,10 +386,9 @@ namespace Persistencia.Cadastro
                     Sql += " select coalesce(SUM(QPedida - QExpedida - QCancelada), 0) ";
                     Sql += "    from PedidosItens (ReadUncommitted), Pedidos (ReadUncommitted), Produtos (ReadUncommitted) ";
                     Sql += "   where Produtos.Codigo = @Codigo ";
-                    // This join compares against Produtos.Produto, while every other total in this
-                    // class joins on Produtos.Codigo; a change to either column name or meaning
-                    // affects this query alone.
-                    Sql += "     and PedidosItens.Produto = Produtos.Produto ";
+                    // This join compares against Produtos.Codigo, as every other total in this
+                    // class does.
+                    Sql += "     and PedidosItens.Produto = Produtos.Codigo ";
                     Sql += "     and Pedidos.Numero = PedidosItens.Pedido ";
                     Sql += "     and Pedidos.Status          = 'A' ";
                     Sql += "     and Pedidos.Tipo            <> 'C' ";
