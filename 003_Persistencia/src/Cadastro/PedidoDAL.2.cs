@@ -1008,7 +1008,7 @@ WHERE PedidosDespesas.Pedido = @Numero";
                             // ordered quantity of zero, and the whole item section then fails.
                             if (item.VrNeutralizado != 0)
                             {
-                                item.VrNeutralizadoValor = item.Valor + item.VrNeutralizadoValor;
+                                item.VrNeutralizadoValor = item.Valor + item.VrNeutralizado;
                                 item.VrNeutralizadoPreco = item.VrNeutralizadoValor / item.QPedida;
                             }
 
