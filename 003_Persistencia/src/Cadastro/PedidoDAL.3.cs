@@ -344,7 +344,7 @@ select
        PedidosItens.CodAlternativo as CodAlternativo,
        PedidosItens.Nome as Nome,
        (select top 1 Nome from Produtos where Codigo = PedidosItens.Produto) as ProdutoNome,
-       PedidosItens.Tipo as Tipo,
+       PedidosItens.Tipo as TipoItem,
        case
           when PedidosItens.Tipo = 'N' then 'Normal'
           when PedidosItens.Tipo = 'B' then 'Backorder'
@@ -409,7 +409,7 @@ select
        PedidosItens.CodAlternativo as CodAlternativo,
        PedidosItens.Nome as Nome,
        (select top 1 Nome from Produtos where Codigo = PedidosItens.Produto) as ProdutoNome,
-       PedidosItens.Tipo as Tipo,
+       PedidosItens.Tipo as TipoItem,
        'Normal' as TipoNome
 
   from PedidosItens (ReadUncommitted), Pedidos (ReadUncommitted), PedidosTransferencias (ReadUncommitted)";
@@ -479,7 +479,7 @@ select
                             cargaPedido.PedidoItem.Unidade = dr["Unidade"].ToString();
                             cargaPedido.PedidoItem.Volume = decimal.Parse(dr["Volume"].ToString());
                             cargaPedido.PedidoItem.PesoBruto = decimal.Parse(dr["Peso"].ToString());
-                            cargaPedido.PedidoItem.Tipo = dr["Tipo"].ToString();
+                            cargaPedido.PedidoItem.Tipo = dr["TipoItem"].ToString();
                             cargaPedido.PedidoItem.TipoNome = dr["TipoNome"].ToString();
 
                             carga.CargaPedidos.Add(cargaPedido);
