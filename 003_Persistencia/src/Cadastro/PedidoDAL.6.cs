@@ -146,9 +146,8 @@ namespace Persistencia.Cadastro
                             pedido.Liberacao = "S";
                         }
                         // Runs last, so a minimum-value hold always wins over the release above.
-                        // It compares the overdue amount with the payment condition's minimum, not
-                        // the order value.
-                        if (valoratraso < pedido.CPG.ValorMinimo){
+                        // It compares the order value with the payment condition's minimum.
+                        if (pedido.Valor < pedido.CPG.ValorMinimo){
                             pedido.Liberacao = "P";
                             pedido.LiberacaoMotivo = "M";
                         }
@@ -331,15 +330,13 @@ namespace Persistencia.Cadastro
                                  "      @Cifob,\n" +
                                  "      @FlagEnviadoPDV\n" +
                                  ") ";
-                       command.CommandText = comando;
+                       command.CommandText = comando + " select Scope_Identity(); ";
                        // Fills the parameters from the order. It must come after CommandText is
                        // set and after the normalising above, because the parameters carry the
                        // adjusted values.
                        Parametrizar(command,pedido);
-                       command.ExecuteNonQuery();
                        // Reads the identity of the new header into the order. Every child table
                        // below uses pedido.Id, so this must run before any of them.
-                       command.CommandText = "select Ident_Current('Pedidos'); ";
                        pedido.Id = Convert.ToInt32(command.ExecuteScalar());
                    }
                    catch (Exception ex){
@@ -958,10 +955,8 @@ namespace Persistencia.Cadastro
                                          "   @NumeroExterno,\n" +
                                          "   @FormaEntrega\n" +
                                          ")  ";
-                            command.CommandText = comando;
+                            command.CommandText = comando + " select Scope_Identity(); ";
                             ParametrizarItem(command,pedido,item);
-                            command.ExecuteNonQuery();
-                            command.CommandText = "select Ident_Current('PedidosItens'); ";
                             // Stores the new key on the item, so a later save of the same object
                             // takes the update path instead of inserting again.
                             item.Seq = Convert.ToInt32(command.ExecuteScalar());
