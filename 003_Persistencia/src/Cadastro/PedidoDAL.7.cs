@@ -290,9 +290,9 @@ namespace Persistencia.Cadastro
                         throw new Exception("PedidoDAL - Pedido não pode ser cancelado. Há pendência a faturar ou a entregar.\n");
                     }
                     // Cancels whatever is still unshipped. For example, ordered 10, shipped 4 and
-                    // already cancelled 0 gives a cancelled quantity of 6. Calling this twice adds
-                    // the remainder again, and the clamp below caps it.
-                    pedidoItem.QCancelada += pedidoItem.QPedida - pedidoItem.QExpedida;
+                    // already cancelled 0 gives a cancelled quantity of 6. Calling this twice gives
+                    // the same result, as any earlier cancelled quantity is replaced.
+                    pedidoItem.QCancelada = pedidoItem.QPedida - pedidoItem.QExpedida;
                     // The cancelled quantity is kept within 0..QPedida. A shipped quantity above
                     // the ordered quantity would otherwise drive it negative.
                     if (pedidoItem.QCancelada < 0)
