@@ -51,6 +51,7 @@ namespace Persistencia.Cadastro
         public static string ConsistirTransportadoraEstado(string x)
         {
             Estado e = new Estado();
+            e.Sigla = x;
             string m = EstadoDAL.Ler(e);
             if (!m.Equals(""))
             {
@@ -883,8 +884,8 @@ where PedidosItens.Seq = @SeqItem ";
                                 // stays open.
                                 if (it.QPedida != 0)
                                 {
-                                    percFaturado = Decimal.Truncate((it.QFaturada - it.QCancelada) / it.QPedida * 100);
-                                    percExpedido = Decimal.Truncate((it.QExpedida - it.QCancelada) / it.QPedida * 100);
+                                    percFaturado = Decimal.Truncate((it.QFaturada + it.QCancelada) / it.QPedida * 100);
+                                    percExpedido = Decimal.Truncate((it.QExpedida + it.QCancelada) / it.QPedida * 100);
                                 }
 
                                 it.Status = "A";
