@@ -32,8 +32,8 @@ namespace Persistencia.Cadastro
                 try
                 {
                     // The municipality origin column is aliased as MunicipiosLista, and the reader
-                    // below reads it under that name. MunicipiosDestinoLista is not selected, so
-                    // it keeps whatever value the object already had.
+                    // below reads it under that name. MunicipiosDestinoLista is read under its own
+                    // name.
                     string strSql = @" select top 1
        Id,
        CodImposto,
@@ -41,6 +41,7 @@ namespace Persistencia.Cadastro
        RTRIM(ProdutosLista) as ProdutosLista,
        RTRIM(CestsLista) as CestsLista,
        RTRIM(MunicipiosOrigemLista) as MunicipiosLista,
+       RTRIM(MunicipiosDestinoLista) as MunicipiosDestinoLista,
        RTRIM(EstadosOrigemLista) as 'EstadosOrigemLista',
        RTRIM(EstadosDestinoLista) as 'EstadosDestinoLista',
        Aliquota,
@@ -83,6 +84,7 @@ namespace Persistencia.Cadastro
                             aliquota.ProdutosLista = dataReader["ProdutosLista"].ToString().Trim();
                             aliquota.CestsLista = dataReader["CestsLista"].ToString().Trim();
                             aliquota.MunicipiosOrigemLista = dataReader["MunicipiosLista"].ToString().Trim();
+                            aliquota.MunicipiosDestinoLista = dataReader["MunicipiosDestinoLista"].ToString().Trim();
                             aliquota.EstadosOrigemLista = dataReader["EstadosOrigemLista"].ToString().Trim();
                             aliquota.EstadosDestinoLista = dataReader["EstadosDestinoLista"].ToString().Trim();
                             // Numbers and dates are parsed from their text form with the current
@@ -847,10 +849,9 @@ where Id = @Id";
             UtilPersistencia.FiltraQuery("Id", parametros.IdAliquota, command, "and", "");
             UtilPersistencia.FiltraQuery("CodImposto", parametros.CodigoImposto, command, "and", "");
 
-            // Within one list the values are joined with "or" after a leading "and". With no
-            // parentheses around the whole group, SQL precedence binds "a and b or c" as "(a and
-            // b) or c". For example, NCM values X and Y with CodImposto Z match rows where (Z and
-            // X) or Y holds.
+            // Within one list the values are joined with "or" inside one parenthesised group after
+            // a leading "and". For example, NCM values X and Y with CodImposto Z match rows where
+            // Z and (X or Y) holds.
             if (parametros.NCM.Valores.Count > 0)
             {
                 for (int i = 0; i < parametros.NCM.Valores.Count; i++)
@@ -859,7 +860,7 @@ where Id = @Id";
                     // The index in the parameter name keeps each value's parameter unique inside
                     // one command, for example @NCM0 and @NCM1.
                     string nomeParametro = $"@NCM{i}";
-                    string operador = (i == 0) ? "and" : "or";
+                    string operador = (i == 0) ? "and (" : "or";
                     // A row matches when the value is one of the comma-separated entries in
                     // NCMsLista, or when the list is exactly '*'. string_split does not trim, so
                     // an entry written after ", " keeps its leading space and no longer matches
@@ -867,6 +868,7 @@ where Id = @Id";
                     command.CommandText += $" {operador} ({nomeParametro} in (select value from string_split(NCMsLista, ',')) or (RTRIM(NCMsLista) = '*'))  ";
                     command.Parameters.AddWithValue(nomeParametro, x);
                 }
+                command.CommandText += ") ";
             }
             if (parametros.CodigoProduto.Valores.Count > 0)
             {
@@ -874,10 +876,11 @@ where Id = @Id";
                 {
                     object x = parametros.CodigoProduto.Valores[i];
                     string nomeParametro = $"@ProdutosLista{i}";
-                    string operador = (i == 0) ? "and" : "or";
+                    string operador = (i == 0) ? "and (" : "or";
                     command.CommandText += $" {operador} ({nomeParametro} in (select value from string_split(ProdutosLista, ',')) or (RTRIM(ProdutosLista) = '*'))  ";
                     command.Parameters.AddWithValue(nomeParametro, x);
                 }
+                command.CommandText += ") ";
             }
             if (parametros.Cest.Valores.Count > 0)
             {
@@ -885,10 +888,11 @@ where Id = @Id";
                 {
                     object x = parametros.Cest.Valores[i];
                     string nomeParametro = $"@CestsLista{i}";
-                    string operador = (i == 0) ? "and" : "or";
+                    string operador = (i == 0) ? "and (" : "or";
                     command.CommandText += $" {operador} ({nomeParametro} in (select value from string_split(CestsLista, ',')) or (RTRIM(CestsLista) = '*'))  ";
                     command.Parameters.AddWithValue(nomeParametro, x);
                 }
+                command.CommandText += ") ";
             }
 
             // The ordering text is only passed in through MontaOrdenacao, which accepts nothing
@@ -901,7 +905,7 @@ where Id = @Id";
             if (parametros.AtivaPaginacao)
             {
                 if (Util.StringVaziaNulaEmBranco(parametros.Ordenacao))
-                    command.CommandText += " order by Produtos.Nome ";
+                    command.CommandText += " order by Id ";
 
                 command.CommandText = UtilPersistencia.InserePaginacaoQuery(command.CommandText, parametros.PaginaAtual, parametros.ItensPorPagina);
             }
