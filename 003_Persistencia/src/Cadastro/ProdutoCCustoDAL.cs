@@ -290,15 +290,16 @@ where Produto = @CodProduto
                 if (msg != "")
                 {
                     Incluir(pcc, command);
+                    pcc.Saldo = 0;
                 }
-                // This adds to the balance held in memory and writes the absolute result, rather
-                // than running Saldo = Saldo + @Qtd in SQL.
+                // This adds to the balance held in memory and runs Saldo = Saldo + @Quantidade in
+                // SQL, so the stored row is moved from its current value.
                 pcc.Saldo += pcc.Quantidade;
 
                 #region SQL
 
                 string sql = @"update ProdutosCCustos set 
- Saldo = @Saldo
+ Saldo = Saldo + @Quantidade
 where Produto = @CodProduto 
   and CCusto  = @CodCCusto";
 
@@ -308,7 +309,7 @@ where Produto = @CodProduto
                 command.Parameters.Clear();
                 command.Parameters.Add(new SqlParameter("@CodProduto", pcc.CodProduto.Trim()));
                 command.Parameters.Add(new SqlParameter("@CodCCusto", pcc.CodCCusto.Trim()));
-                command.Parameters.Add(new SqlParameter("@Saldo", pcc.Saldo));
+                command.Parameters.Add(new SqlParameter("@Quantidade", pcc.Quantidade));
 
                 command.ExecuteNonQuery();
 
