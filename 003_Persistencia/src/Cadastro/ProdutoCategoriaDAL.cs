@@ -645,7 +645,7 @@ namespace Persistencia.Cadastro
 
                         command.ExecuteNonQuery();
 
-                        if (excluir)
+                        if (excluir && !antiga.Trim().Equals(nova.Trim(), StringComparison.OrdinalIgnoreCase))
                         {
                             texto = "ProdutosCategorias";
                             
