@@ -289,7 +289,7 @@ namespace Persistencia.Cadastro
         public static string ConsistirAlternativoGrade(string tipo, string x)
         {
             string m = "";
-            if (x == "S")
+            if (x == "S" || (x != null && tipo == "GRD"))
             {
                 if (tipo.Equals("GRD"))
                 {
@@ -405,7 +405,8 @@ namespace Persistencia.Cadastro
 
                         // seguinte
                         q = " select top 1 coalesce(Produtos.Codigo, '') as Codigo " +
-                            " from Produtos (ReadUncommitted) where Produtos.Codigo > @Codigo ";
+                            " from Produtos (ReadUncommitted) where Produtos.Codigo > @Codigo " +
+                            " order by Produtos.Codigo ";
                         x.CommandText = q;
                         // The parameter is added only now because the two earlier queries take
                         // none.
