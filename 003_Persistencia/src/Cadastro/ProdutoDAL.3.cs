@@ -25,7 +25,7 @@ namespace Persistencia.Cadastro
    ProdutosCodigos.Nome, 
    ProdutosCodigos.Unidade, 
    Produtos.CustoMedio,
-   (select PC.Saldo from Produtos PC where Pc.Codigo = ProdutosComposicoes.Componente) as Saldo
+   (select PC.Saldo from Produtos PC where Pc.Codigo = ProdutosCodigos.CodigoPrincipal) as Saldo
   from ProdutosComposicoes, Produtos, ProdutosCodigos 
  where ProdutosComposicoes.Produto = @Codigo 
    and ProdutosCodigos.Codigo = ProdutosComposicoes.Componente 
