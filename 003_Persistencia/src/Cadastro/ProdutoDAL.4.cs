@@ -156,7 +156,7 @@ namespace Persistencia.Cadastro
    ProdutosCodigos.Grade as CodGrade,    
    ProdutosCodigos.VaiParaCupom,    
    ProdutosCodigos.VaiParaMobile,    
-   ProdutosCodigos.GTIN,    
+   ProdutosCodigos.GTIN as GTINSecundario,    
    ProdutosCodigos.VaiParaECommerce,    
    ProdutosCodigos.Altura,    
    ProdutosCodigos.Largura,    
@@ -299,7 +299,7 @@ where
                                 produto.Secundario.ProporcaoPreco = Util.ConverteParaDecimal(dr["ProporcaoPrecoBase"]);
                                 produto.Secundario.VaiParaCupom = Util.ConverteParaString(dr["VaiParaCupom"]);
                                 produto.Secundario.VaiParaMobile = Util.ConverteParaString(dr["VaiParaMobile"]);
-                                produto.Secundario.GTIN = Util.ConverteParaString(dr["GTIN"]);
+                                produto.Secundario.GTIN = Util.ConverteParaString(dr["GTINSecundario"]);
                                 produto.Secundario.VaiParaECommerce = Util.ConverteParaString(dr["VaiParaECommerce"]);
                                 produto.Secundario.Altura = Util.ConverteParaDecimal(dr["Altura"]);
                                 produto.Secundario.Largura = Util.ConverteParaDecimal(dr["Largura"]);
