@@ -81,12 +81,13 @@ namespace Persistencia.Cadastro
                   Coalesce(Produtos.OrigemFiscal + REGRASTRIBUTACOESPDV.CstCofins,'') as CstCofins";
 
             // Zero means a full load. Any other value returns only products logged after that
-            // number. Both branches add one extra unnamed column after CstCofins: the literal
-            // 'INCL' here, or the logged operation below. That keeps the row shape the same for
-            // either branch.
+            // number. Both branches add one unnamed column after CstCofins: the literal
+            // 'INCL' here, or the logged operation below. Then comes CodigoLog, the main product
+            // code, which the incremental branch takes from the log so a deletion still carries
+            // it. That keeps the row shape the same for either branch.
             if (idUltimoProc == 0)
             {
-                query += @" ,'INCL' ";
+                query += @" ,'INCL', Produtos.Codigo as CodigoLog ";
                 // There is one row per entry in ProdutosCodigos. A product with several codes is
                 // repeated, once for each code, with the main product data.
                 query += "from Produtos inner join ProdutosCodigos on Produtos.Codigo = ProdutosCodigos.CodigoPrincipal ";
@@ -102,7 +103,7 @@ namespace Persistencia.Cadastro
             }
             else
             {
-                query += @",lg.Operacao FROM ";
+                query += @",lg.Operacao, Lg.Codigo as CodigoLog FROM ";
                 query += "  (SELECT Numero, Tabela, Codigo, Operacao, ";
                 // ROW_NUMBER numbers log entries per product from newest to oldest. rn = 1 picks
                 // the latest operation, so a product added, changed and then deleted since the
@@ -126,7 +127,7 @@ namespace Persistencia.Cadastro
                 query += " and Produtos.Natureza = 'M') ";
                 // A deleted product has no Produtos or ProdutosCodigos row, so it would fail the
                 // VaiParaCupom and Natureza test. This OR lets the deletion through anyway.
-                query += " or Lg.Operacao = 'EXCL' ";
+                query += " or (Lg.Operacao = 'EXCL' and Lg.rn = 1) ";
             }
 
             var produtos = new List<ProdutoPdv>();
@@ -152,8 +153,8 @@ namespace Persistencia.Cadastro
                             while (datareader.Read())
                             {
                                 var produto = new ProdutoPdv();
-                                produto.Codigo = Util.ConverteParaString(datareader["Codigo"]);
-                                produto.CodigoPrincipal = Util.ConverteParaString(datareader["CodigoPrincipal"]);
+                                produto.Codigo = Util.ConverteParaString(datareader["Codigo"] is DBNull ? datareader["CodigoLog"] : datareader["Codigo"]);
+                                produto.CodigoPrincipal = Util.ConverteParaString(datareader["CodigoLog"]);
                                 produto.Nome = Util.ConverteParaString(datareader["Nome"]);
                                 produto.NomePrincipal = Util.ConverteParaString(datareader["NomePrincipal"]);
                                 produto.Unidade = Util.ConverteParaString(datareader["Unidade"]);
