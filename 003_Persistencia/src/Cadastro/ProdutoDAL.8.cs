@@ -772,6 +772,7 @@ namespace Persistencia.Cadastro
                                     if (erro != "")
                                     {
                                         ProdutoLoteDAL.Incluir(produtoLote, command);
+                                        erro = "";
                                     }
 
                                     decimal q = mvLote.Quantidade;
