@@ -155,9 +155,9 @@ namespace Persistencia.Cadastro
                             {
                                 mult = decimal.Negate(mult);
                             }
-                            // Here either Estocavel "S" or Natureza "M" is enough to move
-                            // SaldoProprio or SaldoTerceiro. The "SAI" block above requires both.
-                            if (item.Produto.Estocavel == "S" || item.Produto.Natureza == "M")
+                            // As in the "SAI" block above, both Estocavel "S" and Natureza "M" are
+                            // needed to move SaldoProprio or SaldoTerceiro.
+                            if (item.Produto.Estocavel == "S" && item.Produto.Natureza == "M")
                             {
                                 if (obj.Saldo >= 0)
                                 {
