@@ -174,7 +174,7 @@ namespace Persistencia.Cadastro
                 sql += "   ProdutosCodigos.Grade as CodGrade,  " + System.Environment.NewLine;
                 sql += "   ProdutosCodigos.VaiParaCupom,  " + System.Environment.NewLine;
                 sql += "   ProdutosCodigos.VaiParaMobile,  " + System.Environment.NewLine;
-                sql += "   ProdutosCodigos.GTIN,  " + System.Environment.NewLine;
+                sql += "   ProdutosCodigos.GTIN as GTINCodigo,  " + System.Environment.NewLine;
                 sql += "   ProdutosCodigos.VaiParaECommerce,  " + System.Environment.NewLine;
                 sql += "   ProdutosCodigos.Altura,  " + System.Environment.NewLine;
                 sql += "   ProdutosCodigos.Largura,  " + System.Environment.NewLine;
@@ -307,7 +307,7 @@ namespace Persistencia.Cadastro
                             produto.Secundario.ProporcaoPreco = decimal.Parse(reader["ProporcaoPrecoBase"].ToString());
                             produto.Secundario.VaiParaCupom = reader["VaiParaCupom"].ToString().Trim();
                             produto.Secundario.VaiParaMobile = reader["VaiParaMobile"].ToString().Trim();
-                            produto.Secundario.GTIN = reader["GTIN"].ToString().Trim();
+                            produto.Secundario.GTIN = reader["GTINCodigo"].ToString().Trim();
                             produto.Secundario.VaiParaECommerce = reader["VaiParaECommerce"].ToString().Trim();
                             produto.Secundario.Altura = decimal.Parse(reader["Altura"].ToString());
                             produto.Secundario.Largura = decimal.Parse(reader["Largura"].ToString());
