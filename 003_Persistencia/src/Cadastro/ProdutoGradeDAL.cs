@@ -166,6 +166,7 @@ namespace Persistencia.Cadastro
                     sql += "   from Filiais, Produtos, ProdutosFiliais, ProdutosCodigos ";
                     sql += "        left join ProdutosGrades ";
                     sql += "          on ProdutosGrades.Produto = ProdutosCodigos.Codigo ";
+                    sql += "         and ProdutosGrades.Filial = @CodFilial ";
                     sql += "  where Produtos.Codigo = @CodProduto ";
                     sql += "    and Produtos.Grade = 'S' ";
                     sql += "    and ProdutosCodigos.CodigoPrincipal = Produtos.Codigo ";
