@@ -108,4 +108,38 @@ public class CadastroGradeTests
             Tela.RemoveProduto(produto.Codigo);
         }
     }
+
+    /// <summary>A lot the user marks as not going to the NF-e is stored so; one left as it comes goes.</summary>
+    [Fact]
+    public void LotMarkedNotForTheInvoiceIsStoredSo()
+    {
+        Tela.Prepara();
+        var produto = Tela.Produto("TSTL32", "Produto com lotes");
+        const string remove = "delete from ProdutosLotes where Produto = @Codigo; delete from Logg where Tabela = 'Lote' and charindex(@Codigo, Codigo) = 1";
+        CadastrosBancoTests.Executa(remove + "; update Produtos set Lote = 'S' where Codigo = @Codigo", produto.Codigo);
+        try
+        {
+            using var f = new FmProdutosLotes();
+            Tela.Abre(f, () =>
+            {
+                Controle<TextBox>(f, "TbFiltro").Text = produto.Codigo;
+                Controle<Button>(f, "BtCarregar").PerformClick();
+                var grid = Controle<DataGridView>(f, "GridDados");
+                foreach (string vai in new[] { null, "N" })
+                {
+                    Controle<Button>(f, "BtNovo").PerformClick();
+                    grid.Rows[grid.Rows.Count - 1].Cells["Descricao"].Value = "LOTE " + (vai ?? "S");
+                    if (vai != null) grid.Rows[grid.Rows.Count - 1].Cells["VaiParaNFe"].Value = vai;
+                }
+                Controle<Button>(f, "BtGravar").PerformClick();
+            });
+            Assert.Equal(new[] { ("1", "S"), ("2", "N") },
+                ProdutoLoteDAL.GetTable(produto.Codigo).Select(l => (l.CodLote.Trim(), l.VaiParaNFe.Trim())).OrderBy(l => l.Item1));
+        }
+        finally
+        {
+            CadastrosBancoTests.Executa(remove, produto.Codigo);
+            Tela.RemoveProduto(produto.Codigo);
+        }
+    }
 }

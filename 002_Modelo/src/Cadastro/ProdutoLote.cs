@@ -22,7 +22,7 @@ namespace Modelo.Cadastro
         /// usable use order by string comparison.
         /// </summary>
         public string OrdemUso { get; set; } = System.DateTime.Now.ToString("yyyyMMddHHmmss");
-        public string VaiParaNFe { get; set; } = "N";
+        public string VaiParaNFe { get; set; } = "S";
         public string LoteFabricante { get; set; } = "";
         public string Fornecedor { get; set; } = "";
         /// <summary>

@@ -815,7 +815,7 @@ namespace Persistencia.Cadastro {
             command.Parameters.Add(new SqlParameter("@Produto", lote.CodProduto));
             command.Parameters.Add(new SqlParameter("@Descricao", lote.Descricao));
             command.Parameters.Add(new SqlParameter("@OrdemUso", lote.OrdemUso));
-            command.Parameters.Add(new SqlParameter("@VaiParaNFe", "S"));
+            command.Parameters.Add(new SqlParameter("@VaiParaNFe", lote.VaiParaNFe));
             command.Parameters.Add(new SqlParameter("@LoteFabricante", lote.LoteFabricante));
             if (lote.Fornecedor.Trim().Equals("")) {
                 command.Parameters.Add(new SqlParameter("@Fornecedor", DBNull.Value));
