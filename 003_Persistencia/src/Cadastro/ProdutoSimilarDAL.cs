@@ -405,10 +405,10 @@ namespace Persistencia.Cadastro
                 dSql += "         when ProdutosSimilares.Tipo = 'F' then 'Fiscal' ";
                 dSql += "       else ProdutosSimilares.Tipo ";
                 dSql += "       end as TipoNome, ";
-                // Saldo is always the stock of the stored ProdutoSimilar column. After a row is
+                // Saldo is the stock of whichever stored column is not this product. After a row is
                 // flipped below it is the balance of the product that ends up as CodSimilar, which
                 // is the other product.
-                dSql += "       (select top 1 coalesce(Produtos.Saldo, 0) from Produtos where Produtos.Codigo = ProdutosSimilares.ProdutoSimilar) as Saldo  ";
+                dSql += "       (select top 1 coalesce(Produtos.Saldo, 0) from Produtos where Produtos.Codigo = case when ProdutosSimilares.ProdutoSimilar = @Codigo then ProdutosSimilares.Produto else ProdutosSimilares.ProdutoSimilar end) as Saldo  ";
                 dSql += "  from ProdutosSimilares, Produtos P1, Produtos P2 ";
                 dSql += " where (ProdutosSimilares.Produto = @Codigo or ProdutosSimilares.ProdutoSimilar = @Codigo) ";
                 dSql += "   and P1.Codigo = ProdutosSimilares.Produto ";
