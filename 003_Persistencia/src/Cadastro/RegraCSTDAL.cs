@@ -581,12 +581,13 @@ namespace Persistencia.Cadastro
             // on the document.
             regra.Operador = Modelo.Cadastro.Comum.CodUsuario.Trim();
             regra.Natureza = mv.Natureza.Id.Trim();
-            // The loop only assigns each tax name in turn and runs no lookup. When it ends,
+            // One lookup runs per tax, reusing the same regra object each time. When it ends,
             // regra.Imposto holds "II".
             string[] impostos = new string[] { "IPI", "ICMS", "ICMR", "ISS", "PIS", "COFINS", "II" };
             foreach (string item2 in impostos)
             {
                 regra.Imposto = item2;
+                Integrar(regra);
             }
         }
         // Regras de CST para Pedidos
