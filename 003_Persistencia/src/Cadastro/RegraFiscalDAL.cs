@@ -38,11 +38,11 @@ namespace Persistencia.Cadastro
                     expl += " RegrasFiscaisItens.Coluna, ";
                     expl += " RegrasFiscaisItens.TipoValor, ";
                     expl += " RegrasFiscaisItens.FlagSoma ";
-                    // Inner join by comma: a rule that exists but has no items returns no rows, so
-                    // Ler reports it as missing even though Existe would say it exists.
-                    expl += "   from RegrasFiscais, RegrasFiscaisItens ";
+                    // Left join: a rule that exists but has no items returns one row with null
+                    // item columns, so it is still read.
+                    expl += "   from RegrasFiscais left join RegrasFiscaisItens ";
+                    expl += "     on RegrasFiscaisItens.RegraFiscal = RegrasFiscais.Codigo ";
                     expl += "  where RegrasFiscais.Codigo = @Codigo ";
-                    expl += "    and RegrasFiscaisItens.RegraFiscal = RegrasFiscais.Codigo ";
                     comd.CommandText = expl;
                     comd.Parameters.Clear();
                     comd.Parameters.Add(new SqlParameter("@Codigo", regra.Codigo));
@@ -56,6 +56,7 @@ namespace Persistencia.Cadastro
                             // simply overwritten per row with the same values.
                             regra.Codigo = rdr["Codigo"].ToString();
                             regra.Nome = rdr["Nome"].ToString();
+                            if (rdr["Imposto"] == DBNull.Value) continue;
                             RegraFiscaItem item = new RegraFiscaItem();
                             item.Codigo = regra.Codigo;
                             item.TipoImposto = rdr["Imposto"].ToString().Trim();
