@@ -347,9 +347,8 @@ namespace Persistencia.Cadastro
                                 usuario.DescontoAdicional = decimal.Parse(reader["DescontoAdicional"]?.ToString().Trim() ?? "0");
                                 usuario.FiliaisRestritasLista = reader["FiliaisRestritasLista"].ToString().Trim();
                                 usuario.FiliaisRestritas = usuario.FiliaisRestritasLista.Split(',');
-                                // Overwritten on every row, so the out value is the Numero of the
-                                // last row read. The query has no order by.
-                                ultimoNumeroAtualizar = long.Parse(reader["Numero"]?.ToString());
+                                // Keeps the highest Numero seen, since the query has no order by.
+                                ultimoNumeroAtualizar = Math.Max(ultimoNumeroAtualizar, long.Parse(reader["Numero"]?.ToString()));
 
                                 lista.Add(usuario);
                             }
@@ -499,7 +498,7 @@ namespace Persistencia.Cadastro
                      "    @Codigo,  \r\n" +
                      "    @Nome,  \r\n" +
                      "    @RegraSeguranca, \r\n" +
-                     "    '', \r\n" +
+                     "    @Senha, \r\n" +
                      "    @ValidadeSenha, \r\n" +
                      "    @Liberacao, \r\n" +
                      "    @EMail, \r\n" +

@@ -512,9 +512,8 @@ namespace Persistencia.Cadastro
                                 vendedor.PessoaNome = reader["PessoaNome"]?.ToString().Trim() ?? "";
                                 vendedor.StatusNome = reader["StatusNome"]?.ToString().Trim() ?? "";
                                 vendedor.TipoNome = reader["TipoNome"]?.ToString().Trim() ?? "";
-                                // Overwritten on every row, so it ends as the LogNumero of the
-                                // last row read.
-                                ultimoNumeroAtualizar = int.Parse(reader["LogNumero"]?.ToString());
+                                // Keeps the highest LogNumero seen, since the query has no order by.
+                                ultimoNumeroAtualizar = Math.Max(ultimoNumeroAtualizar, int.Parse(reader["LogNumero"]?.ToString()));
 
                                 ret.Add(vendedor);
                             }
