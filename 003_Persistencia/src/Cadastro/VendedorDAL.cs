@@ -309,7 +309,7 @@ namespace Persistencia.Cadastro
 
             UtilPersistencia.FiltraQuery("Vendedores.CNPJ", parametros.CNPJ, command, pColuna: "");
 
-            UtilPersistencia.FiltraQuery("Vendedores.InscEstadual", parametros.Territorio, command, pColuna: "");
+            UtilPersistencia.FiltraQuery("Vendedores.Territorio", parametros.Territorio, command, pColuna: "");
 
             UtilPersistencia.FiltraQuery("Vendedores.Email", parametros.Email, command, pColuna: "");
 
