@@ -356,6 +356,7 @@ namespace Persistencia.Cadastro
             var Retorno = "";
             foreach (var meta in metas)
             {
+                meta.Data = meta.Data.AddDays(-(meta.Data.Day - 1));
                 // The exception is raised inside the loop, so the message names the first target
                 // that fails validation. Nothing has been written to the database at that point.
                 if (!Consistir(meta).Equals(""))
