@@ -518,6 +518,7 @@ namespace Persistencia.Calnelio
                     cmd += "     and MVClifor.SeqNota = MV.Seq   ";
                     cmd += "     and MVItens.SeqNota = MV.Seq   ";
                     cmd += "     and MVItens.Produto = P1Produtos.Codigo    ";
+                    cmd = cmd + "     and P1Produtos.Contribuinte = @Contribuinte ";
                     cmd += "     and MV.Status = 'N'   ";
                     cmd += "     and MV.TipoNota <> 'S'   ";
                     cmd += "     order by 3, 4  ";
@@ -691,8 +692,10 @@ namespace Persistencia.Calnelio
                     cmd += "      and P1NotasItens.Serie = SpfRegC100.ser ";
                     cmd += "      and P1NotasItens.Numero = SpfRegC100.num_doc ";
                     cmd += "      and P1NotasItens.NumItem = SpfRegC170.num_item ";
+                    cmd += "      and SpfRegC170.id_pai = SpfRegC100.id ";
                     cmd = cmd + "      and P1NotasItens.Contribuinte = @Contribuinte ";
-                    cmd += " 	); ";
+                    cmd += " 	) ";
+                    cmd = cmd + " where P1NotasItens.Contribuinte = @Contribuinte; ";
 
                     command.CommandText = cmd;
                     DefinirParametros(command, new SqlParameter("@Contribuinte", codContribuinte.Trim()));
@@ -893,6 +896,13 @@ namespace Persistencia.Calnelio
                             acmEntrada = 0;
                             acmSaida = 0;
                             acmSaldo = 0;
+                        }
+                        else
+                        {
+                            kAgente = lAgente;
+                            kSerie = lSerie;
+                            kNumero = lNumero;
+                            kData = lData;
                         }
                     }
 
