@@ -1113,7 +1113,7 @@ namespace Persistencia.Calnelio
         public static string GetQuery()
         {
             // This only builds and returns select text. Nothing runs it here, and it reads from
-            // Filiais rather than P1Contribuintes.
+            // P1Contribuintes.
             return
                 " select " +
                 " Codigo, " +
@@ -1148,7 +1148,7 @@ namespace Persistencia.Calnelio
                 " DataValidadePercSimples, " +
                 " DataConstituicao, " +
                 " RegimeTributario " +
-                "   from Filiais ";
+                "   from P1Contribuintes ";
         }
         /// <summary>
         /// the <see cref="GetCombo()"/>
