@@ -353,8 +353,8 @@ namespace Persistencia.Calnelio.SpedFiscal
             VL_UNIT_CONV = Convert.ToDecimal(spedObj.VlUnitConv);
             VL_UNIT_ICMS_NA_OPERACAO_CONV = Convert.ToDecimal(spedObj.VlUnitIcmsNaOperacaoConv);
             VL_UNIT_ICMS_OP_CONV = Convert.ToDecimal(spedObj.VlUnitIcmsOpConv);
-            // This field is always set to 0, whatever the parsed record holds.
-            VL_UNIT_BC_ICMS_ST_ESTOQUE_CONV = 0;
+            // This field takes the stock ICMS-ST base value of the parsed record.
+            VL_UNIT_BC_ICMS_ST_ESTOQUE_CONV = Convert.ToDecimal(spedObj.VlUnitBcIcmsStEstoqueConv);
             VL_UNIT_ICMS_ST_ESTOQUE_CONV = Convert.ToDecimal(spedObj.VlUnitIcmsStEstoqueConv);
             VL_UNIT_FCP_ICMS_ST_ESTOQUE_CONV = Convert.ToDecimal(spedObj.VlUnitFcpIcmsStEstoqueConv);
             VL_UNIT_ICMS_ST_CONV_REST = Convert.ToDecimal(spedObj.VlUnitIcmsStConvRest);
