@@ -34,6 +34,7 @@ namespace FiscalBr.EFDFiscal.Bloco0
     public class Registro0002 : RegistroBaseSped
     {
         public Registro0002() : base("0002") { }
+        public string ClasEstabInd { get; set; }
     }
 
     public class Registro0005 : RegistroBaseSped

@@ -28,9 +28,8 @@ namespace Persistencia.Calnelio.SpedFiscal
 			this.LINHA = linha;
 			this.HASH = hash;
 			this.REG = Convert.ToString(spedObj.Reg);
-			// The classification is always stored empty here; the parsed record's value is not
-			// copied.
-			this.CLAS_ESTAB_IND = string.Empty;
+			// The classification is copied from the parsed record.
+			this.CLAS_ESTAB_IND = Convert.ToString(spedObj.ClasEstabInd);
 
 		}
 
