@@ -42,6 +42,7 @@ namespace FiscalBr.EFDFiscal.Bloco0
         public Registro0005() : base("0005") { }
         public string Fantasia { get; set; }
         public string Cep { get; set; }
+        public string End { get; set; }
         public string Num { get; set; }
         public string Compl { get; set; }
         public string Bairro { get; set; }

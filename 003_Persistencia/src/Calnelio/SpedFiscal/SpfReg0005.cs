@@ -43,8 +43,8 @@ namespace Persistencia.Calnelio.SpedFiscal
 			this.REG = Convert.ToString(spedObj.Reg);
 			this.FANTASIA = Convert.ToString(spedObj.Fantasia);
 			this.CEP = Convert.ToString(spedObj.Cep);
-			// The address is always stored empty here; the parsed record's value is not copied.
-			this.ENDERECO = string.Empty;
+			// The address is copied from the parsed record.
+			this.ENDERECO = Convert.ToString(spedObj.End);
 			this.NUM = Convert.ToString(spedObj.Num);
 			this.COMPL = Convert.ToString(spedObj.Compl);
 			this.BAIRRO = Convert.ToString(spedObj.Bairro);
