@@ -66,6 +66,7 @@ namespace FiscalBr.EFDFiscal.Bloco0
         public string Crc { get; set; }
         public string Cnpj { get; set; }
         public string Cep { get; set; }
+        public string End { get; set; }
         public string Num { get; set; }
         public string Compl { get; set; }
         public string Bairro { get; set; }

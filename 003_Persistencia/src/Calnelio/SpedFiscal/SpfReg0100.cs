@@ -44,8 +44,8 @@ namespace Persistencia.Calnelio.SpedFiscal
 			this.CRC = Convert.ToString(spedObj.Crc);
 			this.CNPJ = Convert.ToString(spedObj.Cnpj);
 			this.CEP = Convert.ToString(spedObj.Cep);
-			// The address is always stored empty here, whatever the source record holds.
-			this.ENDERECO = string.Empty;
+			// The address is copied from the source record.
+			this.ENDERECO = Convert.ToString(spedObj.End);
 			this.NUM = Convert.ToString(spedObj.Num);
 			this.COMPL = Convert.ToString(spedObj.Compl);
 			this.BAIRRO = Convert.ToString(spedObj.Bairro);
