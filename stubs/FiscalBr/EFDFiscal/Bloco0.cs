@@ -87,6 +87,7 @@ namespace FiscalBr.EFDFiscal.Bloco0
         public string Ie { get; set; }
         public string CodMun { get; set; }
         public string Suframa { get; set; }
+        public string End { get; set; }
         public string Num { get; set; }
         public string Compl { get; set; }
         public string Bairro { get; set; }

@@ -33,7 +33,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 
         /// <summary>
         /// Builds the model from a parsed Registro0150. ID starts at 0 until storage assigns one.
-        /// ENDERECO is always set to an empty string rather than copied from spedObj.
+        /// ENDERECO is copied from the End field of spedObj.
         /// </summary>
         public SpfReg0150(Registro0150 spedObj, long idPai, long hash, long linha)
         {
@@ -52,7 +52,7 @@ namespace Persistencia.Calnelio.SpedFiscal
             this.IE = Convert.ToString(spedObj.Ie);
             this.COD_MUN = Convert.ToString(spedObj.CodMun);
             this.SUFRAMA = Convert.ToString(spedObj.Suframa);
-            this.ENDERECO = string.Empty;
+            this.ENDERECO = Convert.ToString(spedObj.End);
             this.NUM = Convert.ToString(spedObj.Num);
             this.COMPL = Convert.ToString(spedObj.Compl);
             this.BAIRRO = Convert.ToString(spedObj.Bairro);
