@@ -50,6 +50,7 @@ namespace FiscalBr.EFDFiscal.Bloco1
     {
         public Registro1105() : base("1105") { }
         public string CodMod { get; set; }
+        public string Ser { get; set; }
         public string NumDoc { get; set; }
         public string ChvNfe { get; set; }
         public DateTime? DtDoc { get; set; }

@@ -29,8 +29,8 @@ namespace Persistencia.Calnelio.SpedFiscal
 			this.HASH = hash;
 			this.REG = Convert.ToString(spedObj.Reg);
 			this.COD_MOD = Convert.ToString(spedObj.CodMod);
-			// SER is always set to empty and is never taken from the ledger record.
-			this.SER = string.Empty;
+			// SER is taken from the ledger record.
+			this.SER = Convert.ToString(spedObj.Ser);
 			this.NUM_DOC = Convert.ToString(spedObj.NumDoc);
 			this.CHV_NFE = Convert.ToString(spedObj.ChvNfe);
 			// DT_DOC is copied as is and may be null.
