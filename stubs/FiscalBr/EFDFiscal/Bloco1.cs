@@ -135,6 +135,7 @@ namespace FiscalBr.EFDFiscal.Bloco1
         public decimal? VolSaidas { get; set; }
         public decimal? EstqEscr { get; set; }
         public decimal? ValAjPerda { get; set; }
+        public decimal? ValAjGanho { get; set; }
         public decimal? FechFisico { get; set; }
     }
 

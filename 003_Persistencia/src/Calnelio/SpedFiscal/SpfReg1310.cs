@@ -145,7 +145,7 @@ namespace Persistencia.Calnelio.SpedFiscal
             VAL_AJ_PERDA = Convert.ToDecimal(spedObj.ValAjPerda);
 
             /* campo 09 */
-            VAL_AJ_GANHO = Convert.ToDecimal(0);
+            VAL_AJ_GANHO = Convert.ToDecimal(spedObj.ValAjGanho);
 
             /* campo 10 */
             FECH_FISICO = Convert.ToDecimal(spedObj.FechFisico);
