@@ -167,6 +167,7 @@ namespace FiscalBr.EFDFiscal.Bloco1
     {
         public Registro1360() : base("1360") { }
         public string NumLacre { get; set; }
+        public DateTime? DatAplicacao { get; set; }
     }
 
     public class Registro1370 : RegistroBaseSped

@@ -33,9 +33,8 @@ namespace Persistencia.Calnelio.SpedFiscal
 			this.HASH = hash;
 			this.REG = Convert.ToString(spedObj.Reg);
 			this.NUM_LACRE = Convert.ToString(spedObj.NumLacre);
-			// The application date is always set to DateTime.MinValue here, not read from the
-			// parsed entry.
-			this.DAT_APLICACAO = DateTime.MinValue;
+			// The application date is read from the parsed entry.
+			this.DAT_APLICACAO = spedObj.DatAplicacao;
 		}
 	}
 }
