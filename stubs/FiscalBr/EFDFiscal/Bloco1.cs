@@ -241,6 +241,7 @@ namespace FiscalBr.EFDFiscal.Bloco1
         public decimal? VlIcmsSt { get; set; }
         public string CodInf { get; set; }
         public decimal? VlPis { get; set; }
+        public decimal? VlCofins { get; set; }
         public string TpLigacao { get; set; }
         public string CodGrupoTensao { get; set; }
     }

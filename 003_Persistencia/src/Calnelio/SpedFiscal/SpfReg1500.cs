@@ -79,8 +79,8 @@ namespace Persistencia.Calnelio.SpedFiscal
 			this.VL_ICMS_ST = Convert.ToDecimal(spedObj.VlIcmsSt);
 			this.COD_INF = Convert.ToString(spedObj.CodInf);
 			this.VL_PIS = Convert.ToDecimal(spedObj.VlPis);
-			// VL_COFIS is always set to 0 here rather than read from the parsed record.
-			this.VL_COFIS = default(decimal);
+			// VL_COFIS is read from the parsed record's COFINS amount.
+			this.VL_COFIS = Convert.ToDecimal(spedObj.VlCofins);
 			this.TP_LIGACAO = Convert.ToString(spedObj.TpLigacao);
 			this.COD_GRUPO_TENSAO = Convert.ToString(spedObj.CodGrupoTensao);
 		}
