@@ -15,6 +15,8 @@ namespace FiscalBr.EFDFiscal.Bloco9
     public class Registro9900 : RegistroBaseSped
     {
         public Registro9900() : base("9900") { }
+        public string RegBlc { get; set; }
+        public string QtdRegBlc { get; set; }
     }
 
     public class Registro9990 : RegistroBaseSped

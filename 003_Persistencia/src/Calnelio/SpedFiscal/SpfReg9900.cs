@@ -38,10 +38,9 @@ namespace Persistencia.Calnelio.SpedFiscal
             this.LINHA = linha;
             this.HASH = hash;
             this.REG = Convert.ToString(spedObj.Reg);
-            // Both block fields start as empty strings rather than null, whatever the source
-            // record holds.
-            this.SpfRegBLC = string.Empty;
-            this.QTD_SpfRegBLC = string.Empty;
+            // Both block fields are copied from the source record.
+            this.SpfRegBLC = Convert.ToString(spedObj.RegBlc);
+            this.QTD_SpfRegBLC = Convert.ToString(spedObj.QtdRegBlc);
         }
 
     }
