@@ -9,6 +9,7 @@ namespace FiscalBr.EFDFiscal.BlocoB
     public class RegistroB001 : RegistroBaseSped
     {
         public RegistroB001() : base("B001") { }
+        public string IndMov { get; set; }
     }
 
     public class RegistroB020 : RegistroBaseSped

@@ -300,9 +300,8 @@ namespace Persistencia.Calnelio.SpedFiscal
             LINHA = linha;
             HASH = hash;
             REG = Convert.ToString(spedObj.Reg);
-            // IND_MOV is always set to an empty string here, whatever the parsed object holds. It
-            // is saved as an empty string, not NULL.
-            IND_MOV = String.Empty;
+            // IND_MOV is taken from the parsed object.
+            IND_MOV = Convert.ToString(spedObj.IndMov);
         }
     }
 }
