@@ -17,6 +17,7 @@ namespace FiscalBr.EFDFiscal.BlocoB
         public RegistroB020() : base("B020") { }
         public string IndOper { get; set; }
         public string IndEmit { get; set; }
+        public string CodPart { get; set; }
         public string CodMod { get; set; }
         public string CodSit { get; set; }
         public string Ser { get; set; }

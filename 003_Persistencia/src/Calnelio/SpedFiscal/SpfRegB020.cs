@@ -152,8 +152,8 @@ namespace Persistencia.Calnelio.SpedFiscal
             REG = Convert.ToString(spedObj.Reg);
             IND_OPER = Convert.ToString(spedObj.IndOper);
             IND_EMIT = Convert.ToString(spedObj.IndEmit);
-            // COD_PART is always empty here, whatever the parsed object holds.
-            COD_PART = String.Empty;
+            // COD_PART is copied from the parsed object.
+            COD_PART = Convert.ToString(spedObj.CodPart);
             COD_MOD = Convert.ToString(spedObj.CodMod);
             COD_SIT = Convert.ToString(spedObj.CodSit);
             SER = Convert.ToString(spedObj.Ser);
