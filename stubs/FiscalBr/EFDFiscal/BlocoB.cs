@@ -56,6 +56,7 @@ namespace FiscalBr.EFDFiscal.BlocoB
         public string NumDocIni { get; set; }
         public string NumDocFin { get; set; }
         public DateTime? DtDoc { get; set; }
+        public string QtdCanc { get; set; }
         public decimal? VlCont { get; set; }
         public decimal? VlIsntIss { get; set; }
         public decimal? VlBcIss { get; set; }

@@ -49,8 +49,8 @@ SER = Convert.ToString(spedObj.Ser);
 NUM_DOC_INI = Convert.ToString(spedObj.NumDocIni);
 NUM_DOC_FIN = Convert.ToString(spedObj.NumDocFin);
 DT_DOC = spedObj.DtDoc;
-// QTD_CANC is always set to an empty string here and never taken from the entry.
-QTD_CANC = string.Empty;
+// QTD_CANC is taken from the entry.
+QTD_CANC = Convert.ToString(spedObj.QtdCanc);
 VL_CONT = Convert.ToDecimal(spedObj.VlCont);
 VL_ISNT_ISS = Convert.ToDecimal(spedObj.VlIsntIss);
 VL_BC_ISS = Convert.ToDecimal(spedObj.VlBcIss);
