@@ -69,6 +69,7 @@ namespace FiscalBr.EFDFiscal.BlocoB
         public RegistroB035() : base("B035") { }
         public decimal? VlContP { get; set; }
         public decimal? VlBcIssP { get; set; }
+        public decimal? AliqIss { get; set; }
         public decimal? VlIssP { get; set; }
         public decimal? VlIsntIssP { get; set; }
         public string CodServ { get; set; }

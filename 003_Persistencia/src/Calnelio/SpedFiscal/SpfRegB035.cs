@@ -75,7 +75,7 @@ namespace Persistencia.Calnelio.SpedFiscal
             this.REG = Convert.ToString(spedObj.Reg);
             this.VL_CONT_P = Convert.ToDecimal(spedObj.VlContP);
             this.VL_BC_ISS_P = Convert.ToDecimal(spedObj.VlBcIssP);
-            this.ALIQ_ISS = default(decimal);
+            this.ALIQ_ISS = Convert.ToDecimal(spedObj.AliqIss);
             this.VL_ISS_P = Convert.ToDecimal(spedObj.VlIssP);
             this.VL_ISNT_ISS_P = Convert.ToDecimal(spedObj.VlIsntIssP);
             this.COD_SERV = Convert.ToString(spedObj.CodServ);
