@@ -57,6 +57,7 @@ namespace FiscalBr.EFDFiscal.BlocoC
     {
         public RegistroC105() : base("C105") { }
         public string Oper { get; set; }
+        public string Uf { get; set; }
     }
 
     public class RegistroC110 : RegistroBaseSped

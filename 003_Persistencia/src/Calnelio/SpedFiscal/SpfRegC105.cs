@@ -19,7 +19,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 
             REG = Convert.ToString(spedObj.Reg);
             OPER = Convert.ToString(spedObj.Oper);
-            COD_UF = string.Empty;
+            COD_UF = Convert.ToString(spedObj.Uf);
 
         }
 
