@@ -80,6 +80,7 @@ namespace FiscalBr.EFDFiscal.BlocoC
         public string CodDa { get; set; }
         public string Uf { get; set; }
         public string NumDa { get; set; }
+        public string CodAut { get; set; }
         public decimal? VlDa { get; set; }
         public DateTime? DtVcto { get; set; }
         public DateTime? DtPgto { get; set; }

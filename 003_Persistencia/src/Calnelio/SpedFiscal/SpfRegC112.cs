@@ -49,8 +49,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 			COD_DA = Convert.ToString(spedObj.CodDa);
 			UF = Convert.ToString(spedObj.Uf);
 			NUM_DA = Convert.ToString(spedObj.NumDa);
-			// COD_AUT is always set to an empty string, never read from spedObj.
-			COD_AUT = string.Empty;
+			COD_AUT = Convert.ToString(spedObj.CodAut);
 			// Convert.ToDecimal turns a null into 0, so VL_DA is never null after this
 			// constructor, even though the property allows it.
 			VL_DA = Convert.ToDecimal(spedObj.VlDa);
