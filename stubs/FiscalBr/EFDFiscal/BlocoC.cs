@@ -230,11 +230,13 @@ namespace FiscalBr.EFDFiscal.BlocoC
         public decimal? VlIpi { get; set; }
         public string CstPis { get; set; }
         public decimal? VlBcPis { get; set; }
+        public decimal? AliqPisPerc { get; set; }
         public decimal? QuantBcPis { get; set; }
         public decimal? AliqPisReais { get; set; }
         public decimal? VlPis { get; set; }
         public string CstCofins { get; set; }
         public decimal? VlBcCofins { get; set; }
+        public decimal? AliqCofinsPerc { get; set; }
         public decimal? QuantBcCofins { get; set; }
         public decimal? AliqCofinsReais { get; set; }
         public decimal? VlCofins { get; set; }

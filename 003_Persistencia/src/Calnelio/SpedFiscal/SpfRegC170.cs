@@ -102,16 +102,15 @@ namespace Persistencia.Calnelio.SpedFiscal
             VL_IPI = Convert.ToDecimal(spedObj.VlIpi);
             CST_PIS = Convert.ToString(spedObj.CstPis);
             VL_BC_PIS = Convert.ToDecimal(spedObj.VlBcPis);
-            // The percentage rate is always set to 0 here rather than read from the record. The
-            // per-unit rate and quantity base are copied.
-            ALIQ_PIS_PERC = 0;
+            // The percentage rate, per-unit rate and quantity base are copied.
+            ALIQ_PIS_PERC = Convert.ToDecimal(spedObj.AliqPisPerc);
             QUANT_BC_PIS = Convert.ToDecimal(spedObj.QuantBcPis);
             ALIQ_PIS_REAIS = Convert.ToDecimal(spedObj.AliqPisReais);
             VL_PIS = Convert.ToDecimal(spedObj.VlPis);
             CST_COFINS = Convert.ToString(spedObj.CstCofins);
             VL_BC_COFINS = Convert.ToDecimal(spedObj.VlBcCofins);
-            // Same as the PIS rate above: the COFINS percentage is fixed at 0.
-            ALIQ_COFINS_PERC = 0;
+            // Same as the PIS rate above: the COFINS percentage is copied.
+            ALIQ_COFINS_PERC = Convert.ToDecimal(spedObj.AliqCofinsPerc);
             QUANT_BC_COFINS = Convert.ToDecimal(spedObj.QuantBcCofins);
             ALIQ_COFINS_REAIS = Convert.ToDecimal(spedObj.AliqCofinsReais);
             VL_COFINS = Convert.ToDecimal(spedObj.VlCofins);
