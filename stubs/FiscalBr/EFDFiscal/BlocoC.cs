@@ -358,6 +358,7 @@ namespace FiscalBr.EFDFiscal.BlocoC
         public decimal? VlUnitFcpIcmsStEstoqueConvSaida { get; set; }
         public decimal? VlUnitIcmsNaOperacaoConvSaida { get; set; }
         public decimal? VlUnitIcmsOpConvSaida { get; set; }
+        public decimal? VlUnitIcmsStConvRest { get; set; }
         public decimal? VlUnitFcpStConvRest { get; set; }
         public decimal? VlUnitIcmsStConvCompl { get; set; }
         public decimal? VlUnitFcpStConvCompl { get; set; }

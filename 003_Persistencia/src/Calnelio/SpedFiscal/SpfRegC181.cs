@@ -68,7 +68,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 			this.VL_UNIT_FCP_ICMS_ST_ESTOQUE_CONV_SAIDA = Convert.ToDecimal(spedObj.VlUnitFcpIcmsStEstoqueConvSaida);
 			this.VL_UNIT_ICMS_NA_OPERACAO_CONV_SAIDA = Convert.ToDecimal(spedObj.VlUnitIcmsNaOperacaoConvSaida);
 			this.VL_UNIT_ICMS_OP_CONV_SAIDA = Convert.ToDecimal(spedObj.VlUnitIcmsOpConvSaida);
-			this.VL_UNIT_ICMS_ST_CONV_REST = VL_UNIT_ICMS_ST_CONV_REST ?? 0;
+			this.VL_UNIT_ICMS_ST_CONV_REST = Convert.ToDecimal(spedObj.VlUnitIcmsStConvRest);
 			this.VL_UNIT_FCP_ST_CONV_REST = Convert.ToDecimal(spedObj.VlUnitFcpStConvRest);
 			this.VL_UNIT_ICMS_ST_CONV_COMPL = Convert.ToDecimal(spedObj.VlUnitIcmsStConvCompl);
 			this.VL_UNIT_FCP_ST_CONV_COMPL = Convert.ToDecimal(spedObj.VlUnitFcpStConvCompl);
