@@ -529,6 +529,7 @@ namespace FiscalBr.EFDFiscal.BlocoC
         public decimal? VlDoc { get; set; }
         public decimal? VlDesc { get; set; }
         public decimal? VlPis { get; set; }
+        public decimal? VlCofins { get; set; }
         public string CodCta { get; set; }
     }
 

@@ -45,7 +45,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 						this.VL_DOC = Convert.ToDecimal(spedObj.VlDoc);
 						this.VL_DESC = Convert.ToDecimal(spedObj.VlDesc);
 						this.VL_PIS = Convert.ToDecimal(spedObj.VlPis);
-						this.VL_COFIS = 0;
+						this.VL_COFIS = Convert.ToDecimal(spedObj.VlCofins);
 						this.COD_CTA = Convert.ToString(spedObj.CodCta);
 				}
     }
