@@ -688,6 +688,7 @@ namespace FiscalBr.EFDFiscal.BlocoC
         public decimal? VlUnitConv { get; set; }
         public decimal? VlUnitIcmsNaOperacaoConv { get; set; }
         public decimal? VlUnitIcmsOpConv { get; set; }
+        public decimal? VlUnitBcIcmsStEstoqueConv { get; set; }
         public decimal? VlUnitIcmsStEstoqueConv { get; set; }
         public decimal? VlUnitFcpIcmsStEstoqueConv { get; set; }
         public decimal? VlUnitIcmsStConvRest { get; set; }

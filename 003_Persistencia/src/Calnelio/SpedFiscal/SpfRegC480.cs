@@ -119,9 +119,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 			this.VL_UNIT_CONV = Convert.ToDecimal(spedObj.VlUnitConv);
 			this.VL_UNIT_ICMS_NA_OPERACAO_CONV = Convert.ToDecimal(spedObj.VlUnitIcmsNaOperacaoConv);
 			this.VL_UNIT_ICMS_OP_CONV = Convert.ToDecimal(spedObj.VlUnitIcmsOpConv);
-			// This field is always set to zero here and is never read from the file entry,
-			// whatever the entry holds.
-			this.VL_UNIT_BC_ICMS_ST_ESTOQUE_CONV = ((decimal)0.00);
+			this.VL_UNIT_BC_ICMS_ST_ESTOQUE_CONV = Convert.ToDecimal(spedObj.VlUnitBcIcmsStEstoqueConv);
 			this.VL_UNIT_ICMS_ST_ESTOQUE_CONV = Convert.ToDecimal(spedObj.VlUnitIcmsStEstoqueConv);
 			this.VL_UNIT_FCP_ICMS_ST_ESTOQUE_CONV = Convert.ToDecimal(spedObj.VlUnitFcpIcmsStEstoqueConv);
 			this.VL_UNIT_ICMS_ST_CONV_REST = Convert.ToDecimal(spedObj.VlUnitIcmsStConvRest);
