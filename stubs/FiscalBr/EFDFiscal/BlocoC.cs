@@ -985,6 +985,8 @@ namespace FiscalBr.EFDFiscal.BlocoC
         public string CodMod { get; set; }
         public string NrSat { get; set; }
         public DateTime? DtDoc { get; set; }
+        public string DocIni { get; set; }
+        public string DocFim { get; set; }
     }
 
     public class RegistroC870 : RegistroBaseSped

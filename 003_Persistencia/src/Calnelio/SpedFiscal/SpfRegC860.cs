@@ -27,8 +27,8 @@ namespace Persistencia.Calnelio.SpedFiscal
             COD_MOD = Convert.ToString(spedObj.CodMod);
             NR_SAT = Convert.ToString(spedObj.NrSat);
             DT_DOC = spedObj.DtDoc;
-            DOC_INI = string.Empty;
-            DOC_FIM = string.Empty;
+            DOC_INI = Convert.ToString(spedObj.DocIni);
+            DOC_FIM = Convert.ToString(spedObj.DocFim);
         }
     }
 }
