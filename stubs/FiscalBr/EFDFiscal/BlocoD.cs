@@ -164,6 +164,7 @@ namespace FiscalBr.EFDFiscal.BlocoD
         public string CodMunDest { get; set; }
         public string Otm { get; set; }
         public string IndNatFrt { get; set; }
+        public decimal? VlLiqFrt { get; set; }
         public decimal? VlGris { get; set; }
         public decimal? VlPdg { get; set; }
         public decimal? VlOut { get; set; }

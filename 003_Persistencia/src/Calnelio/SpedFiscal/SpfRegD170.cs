@@ -46,8 +46,8 @@ namespace Persistencia.Calnelio.SpedFiscal
 			OTM = System.Convert.ToString(spedObj.Otm);
 			IND_NAT_FRT = System.Convert.ToString(spedObj.IndNatFrt);
 			
-			// VL_LIQ_FRT is always set to 0 and never read from spedObj, unlike the other amounts.
-			decimal n=0;
+			// VL_LIQ_FRT is read from spedObj like the other amounts.
+			decimal n=System.Convert.ToDecimal(spedObj.VlLiqFrt);
 			
 			VL_LIQ_FRT = new decimal?(n);
 			// Convert.ToDecimal turns a null source value into 0, so these columns hold 0 rather
