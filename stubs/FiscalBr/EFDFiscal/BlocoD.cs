@@ -342,6 +342,7 @@ namespace FiscalBr.EFDFiscal.BlocoD
         public decimal? VlBcIcms { get; set; }
         public decimal? VlIcms { get; set; }
         public decimal? VlPis { get; set; }
+        public decimal? VlCofins { get; set; }
         public string CodCta { get; set; }
     }
 

@@ -47,7 +47,7 @@ namespace Persistencia.Calnelio.SpedFiscal
             VL_BC_ICMS = Convert.ToDecimal(spedObj.VlBcIcms);
             VL_ICMS = Convert.ToDecimal(spedObj.VlIcms);
             VL_PIS = Convert.ToDecimal(spedObj.VlPis);
-            VL_COFINS = Convert.ToDecimal(0);
+            VL_COFINS = Convert.ToDecimal(spedObj.VlCofins);
             COD_CTA = Convert.ToString(spedObj.CodCta);
         }
     }
