@@ -65,10 +65,10 @@ namespace Persistencia.Calnelio.SpedFiscal
             this.SUB = Convert.ToString(spedObj.Sub);
             this.NUM_DOC = Convert.ToString(spedObj.NumDoc);
             this.CHV_CTE = Convert.ToString(spedObj.ChvCte);
-            // Convert.ToDateTime of a null object gives DateTime.MinValue, not null. So DT_DOC and
-            // DT_A_P are never null when built here, despite being nullable.
-            this.DT_DOC = Convert.ToDateTime(spedObj.DtDoc);
-            this.DT_A_P = Convert.ToDateTime(spedObj.DtAP);
+            // Convert.ToDateTime of a null object gives DateTime.MinValue, not null, so a null
+            // source date is kept as null in these nullable columns instead of being converted.
+            this.DT_DOC = spedObj.DtDoc == null ? (DateTime?)null : Convert.ToDateTime(spedObj.DtDoc);
+            this.DT_A_P = spedObj.DtAP == null ? (DateTime?)null : Convert.ToDateTime(spedObj.DtAP);
             this.TP_CT_E = Convert.ToString(spedObj.TpCte);
             this.CHV_CTE_REF = Convert.ToString(spedObj.ChvCteRef);
             // Convert.ToDecimal of a null object gives 0. So the nullable amounts built here hold

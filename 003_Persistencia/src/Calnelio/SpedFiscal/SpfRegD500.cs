@@ -72,10 +72,10 @@ namespace Persistencia.Calnelio.SpedFiscal
             Series = System.Convert.ToString(spedObj.Ser);
             SUB = System.Convert.ToString(spedObj.Sub);
             NUM_DOC = System.Convert.ToString(spedObj.NumDoc);
-            // Convert.ToDateTime on a null object yields DateTime.MinValue, not null, so these
-            // nullable dates end up holding MinValue instead of null after this constructor.
-            DT_DOC = System.Convert.ToDateTime(spedObj.DtDoc);
-            ServiceDate = System.Convert.ToDateTime(spedObj.DtAP);
+            // Convert.ToDateTime on a null object yields DateTime.MinValue, not null, so a null
+            // source date is kept as null in these nullable columns instead of being converted.
+            DT_DOC = spedObj.DtDoc == null ? (System.DateTime?)null : System.Convert.ToDateTime(spedObj.DtDoc);
+            ServiceDate = spedObj.DtAP == null ? (System.DateTime?)null : System.Convert.ToDateTime(spedObj.DtAP);
             // Convert.ToDecimal turns a null source into 0, so a missing amount is stored as zero
             // and can't be told apart from a real zero value afterwards.
             VL_DOC = System.Convert.ToDecimal(spedObj.VlDoc);
