@@ -416,11 +416,15 @@ namespace FiscalBr.EFDFiscal.BlocoD
         public string CodClass { get; set; }
         public decimal? Qtd { get; set; }
         public string Unid { get; set; }
+        public decimal? VlItem { get; set; }
+        public decimal? VlDesc { get; set; }
         public string CstIcms { get; set; }
         public string Cfop { get; set; }
         public decimal? VlBcIcms { get; set; }
         public decimal? AliqIcms { get; set; }
         public decimal? VlIcms { get; set; }
+        public decimal? VlBcIcmsSt { get; set; }
+        public decimal? VlIcmsSt { get; set; }
         public string IndRec { get; set; }
         public string CodPart { get; set; }
         public decimal? VlPis { get; set; }

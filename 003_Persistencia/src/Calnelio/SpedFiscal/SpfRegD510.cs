@@ -53,17 +53,16 @@ namespace Persistencia.Calnelio.SpedFiscal
             // quantity and a zero quantity are stored the same way.
             QTD = Convert.ToDecimal(spedObj.Qtd);
             UNID = Convert.ToString(spedObj.Unid);
-            // These four amounts are always stored as zero, whatever the source item holds, so the
-            // stored record never carries the item value, discount or substitution-tax figures.
-            VL_ITEM = 0;
-            VL_DESC = 0;
+            // The item value, discount and substitution-tax amounts are read from the source item.
+            VL_ITEM = Convert.ToDecimal(spedObj.VlItem);
+            VL_DESC = Convert.ToDecimal(spedObj.VlDesc);
             CST_ICMS = Convert.ToString(spedObj.CstIcms);
             CFOP = Convert.ToString(spedObj.Cfop);
             VL_BC_ICMS = Convert.ToDecimal(spedObj.VlBcIcms);
             ALIQ_ICMS = Convert.ToDecimal(spedObj.AliqIcms);
             VL_ICMS = Convert.ToDecimal(spedObj.VlIcms);
-            VL_BC_ICMS_ST = 0;
-            VL_ICMS_ST = 0;
+            VL_BC_ICMS_ST = Convert.ToDecimal(spedObj.VlBcIcmsSt);
+            VL_ICMS_ST = Convert.ToDecimal(spedObj.VlIcmsSt);
             IND_REC = Convert.ToString(spedObj.IndRec);
             COD_PART = Convert.ToString(spedObj.CodPart);
             VL_PIS = Convert.ToDecimal(spedObj.VlPis);
