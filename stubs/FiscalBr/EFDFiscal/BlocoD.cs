@@ -452,6 +452,8 @@ namespace FiscalBr.EFDFiscal.BlocoD
         public decimal? VlOpr { get; set; }
         public decimal? VlBcIcms { get; set; }
         public decimal? VlIcms { get; set; }
+        public decimal? VlBcIcmsSt { get; set; }
+        public decimal? VlIcmsSt { get; set; }
         public decimal? VlRedBc { get; set; }
         public string CodObs { get; set; }
     }

@@ -44,9 +44,9 @@ namespace Persistencia.Calnelio.SpedFiscal
 			this.VL_OPR = Convert.ToDecimal(spedObj.VlOpr);
 			this.VL_BC_ICMS = Convert.ToDecimal(spedObj.VlBcIcms);
 			this.VL_ICMS = Convert.ToDecimal(spedObj.VlIcms);
-			// These two totals are always set to zero here, whatever the parsed record holds.
-			this.VL_BC_ICMS_ST = 0m;
-			this.VL_ICMS_ST = 0m;
+			// These two totals are taken from the parsed record.
+			this.VL_BC_ICMS_ST = Convert.ToDecimal(spedObj.VlBcIcmsSt);
+			this.VL_ICMS_ST = Convert.ToDecimal(spedObj.VlIcmsSt);
 			this.VL_RED_BC = Convert.ToDecimal(spedObj.VlRedBc);
 			this.COD_OBS = Convert.ToString(spedObj.CodObs);
 		}
