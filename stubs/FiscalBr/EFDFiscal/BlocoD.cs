@@ -487,6 +487,8 @@ namespace FiscalBr.EFDFiscal.BlocoD
         public string CodItem { get; set; }
         public decimal? Qtd { get; set; }
         public string Unid { get; set; }
+        public decimal? VlItem { get; set; }
+        public decimal? VlDesc { get; set; }
         public string CstIcms { get; set; }
         public string Cfop { get; set; }
         public decimal? AliqIcms { get; set; }

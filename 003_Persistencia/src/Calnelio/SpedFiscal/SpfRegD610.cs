@@ -50,10 +50,9 @@ namespace Persistencia.Calnelio.SpedFiscal
             // not null. The other Convert.ToDecimal fields behave the same way.
             QTD = Convert.ToDecimal(spedObj.Qtd);
             UNID = Convert.ToString(spedObj.Unid);
-            // Constants, not mapped from spedObj. These columns hold 0 on every row this
-            // constructor builds.
-            VL_ITEM = 0;
-            VL_DESC = 0;
+            // Item value and discount are mapped from spedObj like the other decimal fields.
+            VL_ITEM = Convert.ToDecimal(spedObj.VlItem);
+            VL_DESC = Convert.ToDecimal(spedObj.VlDesc);
             CST_ICMS = Convert.ToString(spedObj.CstIcms);
             CFOP = Convert.ToString(spedObj.Cfop);
             ALIQ_ICMS = Convert.ToDecimal(spedObj.AliqIcms);
