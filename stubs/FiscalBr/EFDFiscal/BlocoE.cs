@@ -179,6 +179,8 @@ namespace FiscalBr.EFDFiscal.BlocoE
         public decimal? VlOutCredDifal { get; set; }
         public decimal? VlSldDevAntDifal { get; set; }
         public decimal? VlDeducoesDifal { get; set; }
+        public decimal? VlRecol { get; set; }
+        public decimal? VlSldCredTransportar { get; set; }
         public decimal? DebEspDifal { get; set; }
         public decimal? VlSldCredAntFcp { get; set; }
         public decimal? VlTotDebFcp { get; set; }
@@ -186,6 +188,7 @@ namespace FiscalBr.EFDFiscal.BlocoE
         public decimal? VlTotCredFcp { get; set; }
         public decimal? VlOutCredFcp { get; set; }
         public decimal? VlSldDevAntFcp { get; set; }
+        public decimal? VlDeducoesFcp { get; set; }
         public decimal? VlRecolFCP { get; set; }
         public decimal? VlSldCredTransportarFcp { get; set; }
         public decimal? DebEspFcp { get; set; }

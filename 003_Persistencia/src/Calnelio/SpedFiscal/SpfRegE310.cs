@@ -60,11 +60,10 @@ namespace Persistencia.Calnelio.SpedFiscal
 			this.VL_OUT_CRED_DIFAL = Convert.ToDecimal(spedObj.VlOutCredDifal);
 			this.VL_SLD_DEV_ANT_DIFAL = Convert.ToDecimal(spedObj.VlSldDevAntDifal);
 			this.VL_DEDUCOES_DIFAL = Convert.ToDecimal(spedObj.VlDeducoesDifal);
-			// VL_RECOL, VL_SLD_CRED_TRANSPORTAR and VL_DEDUCOES_FCP are always set to 0 here,
-			// whatever the parsed entry holds. Any other value must be assigned after
-			// construction.
-			this.VL_RECOL = 0;
-			this.VL_SLD_CRED_TRANSPORTAR = 0;
+			// VL_RECOL, VL_SLD_CRED_TRANSPORTAR and VL_DEDUCOES_FCP are taken from the parsed
+			// entry like the other amounts.
+			this.VL_RECOL = Convert.ToDecimal(spedObj.VlRecol);
+			this.VL_SLD_CRED_TRANSPORTAR = Convert.ToDecimal(spedObj.VlSldCredTransportar);
 			this.DEB_ESP_DIFAL = Convert.ToDecimal(spedObj.DebEspDifal);
 			this.VL_SLD_CRED_ANT_FCP = Convert.ToDecimal(spedObj.VlSldCredAntFcp);
 			this.VL_TOT_DEB_FCP = Convert.ToDecimal(spedObj.VlTotDebFcp);
@@ -72,7 +71,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 			this.VL_TOT_CRED_FCP = Convert.ToDecimal(spedObj.VlTotCredFcp);
 			this.VL_OUT_CRED_FCP = Convert.ToDecimal(spedObj.VlOutCredFcp);
 			this.VL_SLD_DEV_ANT_FCP = Convert.ToDecimal(spedObj.VlSldDevAntFcp);
-			this.VL_DEDUCOES_FCP = 0;
+			this.VL_DEDUCOES_FCP = Convert.ToDecimal(spedObj.VlDeducoesFcp);
 			this.VL_RECOL_FCP = Convert.ToDecimal(spedObj.VlRecolFCP);
 			this.VL_SLD_CRED_TRANSPORTAR_FCP = Convert.ToDecimal(spedObj.VlSldCredTransportarFcp);
 			this.DEB_ESP_FCP = Convert.ToDecimal(spedObj.DebEspFcp);
