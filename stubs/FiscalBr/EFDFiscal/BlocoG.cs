@@ -44,6 +44,7 @@ namespace FiscalBr.EFDFiscal.BlocoG
     {
         public RegistroG126() : base("G126") { }
         public DateTime? DtIni { get; set; }
+        public DateTime? DtFin { get; set; }
         public string NumParc { get; set; }
         public decimal? VlParcPass { get; set; }
         public decimal? VlTribOc { get; set; }

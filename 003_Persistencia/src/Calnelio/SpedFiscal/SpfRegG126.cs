@@ -35,9 +35,8 @@ namespace Persistencia.Calnelio.SpedFiscal
 
 			REG = Convert.ToString(spedObj.Reg);
 			DT_INI = Convert.ToDateTime(spedObj.DtIni);
-			// DT_FIN is always set to DateTime.MinValue here and is not read from spedObj. That
-			// value lies outside the range of SQL Server's datetime type.
-			DT_FIN = DateTime.MinValue;
+			// DT_FIN is read from spedObj in the same way as DT_INI.
+			DT_FIN = Convert.ToDateTime(spedObj.DtFin);
 			NUM_PARC = Convert.ToString(spedObj.NumParc);
 			VL_PARC_PASS = Convert.ToDecimal(spedObj.VlParcPass);
 			VL_TRIB_OC = Convert.ToDecimal(spedObj.VlTribOc);
