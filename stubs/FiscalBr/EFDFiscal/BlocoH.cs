@@ -39,6 +39,7 @@ namespace FiscalBr.EFDFiscal.BlocoH
     {
         public RegistroH020() : base("H020") { }
         public string CstIcms { get; set; }
+        public decimal? BcIcms { get; set; }
         public decimal? VlIcms { get; set; }
     }
 

@@ -31,7 +31,7 @@ namespace Persistencia.Calnelio.SpedFiscal
             HASH = hash;
             REG = Convert.ToString(spedObj.Reg);
             CST_ICMS = Convert.ToString(spedObj.CstIcms);
-            decimal baseICMS = 0;
+            decimal baseICMS = Convert.ToDecimal(spedObj.BcIcms);
             BL_ICMS = baseICMS;
             VL_ICMS = Convert.ToDecimal(spedObj.VlIcms);
 
