@@ -42,6 +42,7 @@ namespace FiscalBr.EFDFiscal.BlocoK
     public class RegistroK215 : RegistroBaseSped
     {
         public RegistroK215() : base("K215") { }
+        public string CodItemDes { get; set; }
         public decimal? QtdDes { get; set; }
     }
 

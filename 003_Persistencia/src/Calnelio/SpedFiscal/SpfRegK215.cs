@@ -22,7 +22,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 			LINHA = linha;
 			HASH = hash;
 			REG = Convert.ToString(spedObj.Reg);
-			COD_ITEM_DEST = string.Empty;
+			COD_ITEM_DEST = Convert.ToString(spedObj.CodItemDes);
 			QTD_DES = Convert.ToDecimal(spedObj.QtdDes);
 		}
 	}
