@@ -52,6 +52,7 @@ namespace FiscalBr.EFDFiscal.BlocoK
         public DateTime? DtMov { get; set; }
         public string CodItemOri { get; set; }
         public string CodItemDest { get; set; }
+        public decimal? QtdOri { get; set; }
         public decimal? QtdDest { get; set; }
     }
 

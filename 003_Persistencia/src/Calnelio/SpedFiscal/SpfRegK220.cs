@@ -29,8 +29,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 			DT_MOV = Convert.ToDateTime(spedObj.DtMov);
 			COD_ITEM_ORI = Convert.ToString(spedObj.CodItemOri);
 			COD_ITEM_DEST = Convert.ToString(spedObj.CodItemDest);
-			decimal temp = new decimal();
-			QTD_ORI = temp;
+			QTD_ORI = Convert.ToDecimal(spedObj.QtdOri);
 			QTD_DEST = Convert.ToDecimal(spedObj.QtdDest);
 		}
 	}
