@@ -99,6 +99,7 @@ namespace FiscalBr.EFDFiscal.BlocoK
         public string CodItem { get; set; }
         public DateTime? DtSaida { get; set; }
         public decimal? QtdSaida { get; set; }
+        public DateTime? DtRet { get; set; }
         public decimal? QtdRet { get; set; }
     }
 

@@ -41,7 +41,7 @@ namespace Persistencia.Calnelio.SpedFiscal
             COD_ITEM = Convert.ToString(spedObj.CodItem);
             DT_SAIDA = Convert.ToDateTime(spedObj.DtSaida);
             QTD_SAIDA = Convert.ToDecimal(spedObj.QtdSaida);
-            DT_RET = DateTime.MinValue;
+            DT_RET = spedObj.DtRet;
             QTD_RET = Convert.ToDecimal(spedObj.QtdRet);
 
         }
