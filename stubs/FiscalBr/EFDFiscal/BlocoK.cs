@@ -134,6 +134,7 @@ namespace FiscalBr.EFDFiscal.BlocoK
     public class RegistroK280 : RegistroBaseSped
     {
         public RegistroK280() : base("K280") { }
+        public DateTime? DtEst { get; set; }
         public string CodItem { get; set; }
         public decimal? QtdCorPos { get; set; }
         public decimal? QtdCorNeg { get; set; }

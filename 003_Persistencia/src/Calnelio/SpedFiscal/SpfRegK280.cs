@@ -33,8 +33,8 @@ namespace Persistencia.Calnelio.SpedFiscal
             LINHA = linha;
             HASH = hash;
             REG = Convert.ToString(spedObj.Reg);
-            // DT_EST is always set to DateTime.MinValue here and is not read from spedObj.
-            DT_EST = DateTime.MinValue;
+            // DT_EST is read from spedObj.
+            DT_EST = spedObj.DtEst;
             COD_ITEM = Convert.ToString(spedObj.CodItem);
             // Convert.ToDecimal turns a null quantity into 0, so these fields are never null when
             // built this way.
