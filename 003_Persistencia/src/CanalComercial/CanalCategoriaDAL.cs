@@ -522,7 +522,7 @@ namespace Persistencia.CanalComercial
                     "   (rtrim(Nome) + ' <' + rtrim(Id) + '>') " +
                     " as Nome, " +
                     "   Id as Id " +
-                    " from Canais " +
+                    " from CanaisCategorias " +
                     " where Canal = '" + idCanal.Trim().Replace("'", "''") + "' " +
                     " order by Id ";
                 PesquisaDAL.Pesquisar(msql, ds, null);
