@@ -117,8 +117,8 @@ namespace Persistencia.CanalComercial
                             // derivation reads its secondary code.
                             ProdutoDAL.Ler(canpro.Produto);
                             // IdProduto is the product's secondary code when there is one, and its
-                            // main code otherwise. Alterar later locates the row by this value,
-                            // not by Produto.Codigo.
+                            // main code otherwise. Alterar locates the row by Produto.Codigo,
+                            // not by this value.
                             canpro.IdProduto = string.IsNullOrEmpty(canpro.Produto.Secundario.CodigoSecundario) ? canpro.Produto.Codigo : canpro.Produto.Secundario.CodigoSecundario;
                             CanalCategoriaDAL.Ler(canpro.Categoria);
                             CanalMarcaDAL.Ler(canpro.Marca);
@@ -311,7 +311,7 @@ namespace Persistencia.CanalComercial
             }
 
             //Verificar se existe
-            if (!Existe(canpro.IdCanal, canpro.IdProduto))
+            if (!Existe(canpro.IdCanal, canpro.Produto.Codigo))
             {
                 throw new Exception("CanalProdutoDAL - Não existe o produto do canal.");
             }
@@ -356,7 +356,7 @@ namespace Persistencia.CanalComercial
                         cmd.Connection = conn;
                         cmd.Parameters.Clear();
                         cmd.Parameters.Add(new SqlParameter("@Canal", canpro.IdCanal));
-                        cmd.Parameters.Add(new SqlParameter("@Produto", canpro.IdProduto));
+                        cmd.Parameters.Add(new SqlParameter("@Produto", canpro.Produto.Codigo));
                         cmd.Parameters.Add(new SqlParameter("@IdNoCanal", canpro.IdNoCanal));
                         cmd.Parameters.Add(new SqlParameter("@Nome", canpro.Nome));
                         cmd.Parameters.Add(new SqlParameter("@Descricao", canpro.Descricao));
@@ -821,7 +821,8 @@ where
                 cmd.Parameters.AddRange(listaParametrosSaldo.ToArray());
                 // All updates go in one batch, sent as a single round trip with no explicit
                 // transaction around it.
-                cmd.ExecuteNonQuery();
+                if (listaSaldosQuery.Count > 0)
+                    cmd.ExecuteNonQuery();
 
                 // The log lists the order's identifiers and every product whose balance was
                 // changed, separated by semicolons.

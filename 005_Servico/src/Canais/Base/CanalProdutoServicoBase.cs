@@ -88,7 +88,7 @@ namespace Servico.Canais.Base
                     return false;
 
                 //ALTERA O ID DA API NO BANCO DE DADOS
-                bool gravado = AlteraIdProdutoNoCanalBancoDados(canalProduto.IdProduto, RetornaIdProdutoNoCanal(produtoApi));
+                bool gravado = AlteraIdProdutoNoCanalBancoDados(canalProduto.Produto.Codigo, RetornaIdProdutoNoCanal(produtoApi));
 
                 return sucesso & gravado;
             }
@@ -1021,7 +1021,7 @@ namespace Servico.Canais.Base
                     IncluiCategoriaBancoDados(canalProduto.Categoria);
 
                 // Upsert. An existing product row is altered; otherwise a new one is inserted.
-                bool existe = ExisteProdutoBancoDados(canalProduto.IdProduto);
+                bool existe = ExisteProdutoBancoDados(canalProduto.Produto.Codigo);
                 bool sucessoGravar = false;
                 if (existe)
                     sucessoGravar = AlteraProdutoBancoDados(canalProduto);
