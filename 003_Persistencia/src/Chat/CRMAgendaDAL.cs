@@ -177,13 +177,13 @@ where CRMAgendas.Id = @Id ";
     @Motivo, 
     @Origem,
     @ConvidadosLista
-) ";
+); select cast(scope_identity() as int) ";
 
                         Parametrizar(command, agenda);
-                        command.ExecuteNonQuery();
-                        // The log entry is written only after ExecuteNonQuery returns without
+                        object novoId = command.ExecuteScalar();
+                        // The log entry is written only after ExecuteScalar returns without
                         // throwing. A failed insert therefore leaves no "INCL" record.
-                        Cadastro.LoggDAL.Incluir("CRMAgenda", agenda.Id.ToString(), "INCL", "");
+                        Cadastro.LoggDAL.Incluir("CRMAgenda", Convert.ToString(novoId), "INCL", "");
 
                     }
                     catch (Exception ex)
