@@ -230,15 +230,9 @@ namespace Persistencia.Chat
                                           "    @Acao," +
                                           "    @Categoria," +
                                           "    @Avaliacao" +
-                                          ")";
+                                          "); select cast(SCOPE_IDENTITY() as int) as NovoNumero ";
 
                     Parametrizar(command, atendimento);
-
-                    command.ExecuteNonQuery();
-
-                    Persistencia.Cadastro.LoggDAL.Incluir("CRMAtendimento", atendimento.Id.ToString(), "INCL", "");
-
-                    command.CommandText = " select Ident_Current('CRMAtendimentos') as NovoNumero ";
 
                     using (SqlDataReader reader = command.ExecuteReader())
                     {
@@ -247,6 +241,8 @@ namespace Persistencia.Chat
                             atendimento.Id = int.Parse(reader["NovoNumero"].ToString());
                         }
                     }
+
+                    Persistencia.Cadastro.LoggDAL.Incluir("CRMAtendimento", atendimento.Id.ToString(), "INCL", "");
                 }
                 catch (Exception e)
                 {
