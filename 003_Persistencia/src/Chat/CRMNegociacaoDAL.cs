@@ -49,6 +49,7 @@ namespace Persistencia.Chat
                             existe = true;
                             negociacao.Id = int.Parse(registro["Id"].ToString());
                             negociacao.Prospect.Id = int.Parse(registro["Prospect"].ToString());
+                            negociacao.Data = DateTime.Parse(registro["Data"].ToString());
 
                             negociacao.Situacao = registro["Situacao"].ToString().Trim();
                             negociacao.Status = registro["Status"].ToString().Trim();
@@ -185,10 +186,10 @@ namespace Persistencia.Chat
                             Parametrizar(command, negociacao);
                             command.ExecuteNonQuery();
 
-                            // Ident_Current returns the last identity value generated for the
-                            // table, and that value becomes the key of the follow-up row inserted
+                            // @@IDENTITY returns the last identity value generated on this
+                            // connection, and that value becomes the key of the follow-up row inserted
                             // next, so it must be read before the follow-up insert.
-                            command.CommandText = "select Ident_Current('CRMNegociacoes'); ";
+                            command.CommandText = "select @@IDENTITY; ";
                             negociacao.Id = Convert.ToInt32(command.ExecuteScalar());
 
                             sql = " insert into CRMFollowUps ( \r\n" +
