@@ -218,13 +218,11 @@ namespace Persistencia.Chat
                                       "     @Assunto, \r\n" +
                                       "     @Detalhamento, \r\n" +
                                       "     @Prioridade \r\n" +
-                                      " )";
+                                      " ); select Scope_Identity(); ";
                             command.CommandText = sql;
                             Parametrizar(command, os);
-                            command.ExecuteNonQuery();
 
                             // lê Id numérico
-                            command.CommandText = "select Ident_Current('CRMOS'); ";
                             os.Id = Convert.ToInt32(command.ExecuteScalar());
 
                             // inclui apontamento inicial
