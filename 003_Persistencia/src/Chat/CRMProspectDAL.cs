@@ -196,16 +196,15 @@ namespace Persistencia.Chat
      @Consultor, 
      @ConsultoresLista,
      @Origem
-) ";
+); select cast(SCOPE_IDENTITY() as int) ";
 
                             command.CommandText = sql;
                             Parametrizar(command, prospect);
-                            command.ExecuteNonQuery();
+                            object novoId = command.ExecuteScalar();
                             trans.Commit();
-                            // The Id passed to the audit entry is whatever the caller set on
-                            // prospect.Id; the insert's column list has no Id and nothing reads
-                            // back the value the database assigns.
-                            Persistencia.Cadastro.LoggDAL.Incluir("CRMProspect", prospect.Id.ToString(), "INCL", "");
+                            // The Id passed to the audit entry is the value the database assigns,
+                            // read back after the insert, since the column list has no Id.
+                            Persistencia.Cadastro.LoggDAL.Incluir("CRMProspect", Convert.ToString(novoId), "INCL", "");
                         }
 
                         catch (Exception ex)
