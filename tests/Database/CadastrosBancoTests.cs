@@ -220,6 +220,36 @@ namespace Tests.Database
         }
 
         [Fact]
+        public void Usuario_IncluidoEntraComASenhaDada()
+        {
+            const string remove = "delete from Usuarios where Codigo = @Codigo; delete from Logg where Tabela = 'Usuario' and Codigo = @Codigo";
+            Executa(remove, "TSTU01");
+            var novo = new Usuario
+            {
+                Codigo = "TSTU01",
+                Nome = "Usuario de Teste",
+                CodRegraSeguranca = "ADM",
+                Senha = "teste1",
+                DataValidadeSenha = DateTime.Today.AddDays(30),
+                Liberacao = "G",
+                EMail = "",
+                Conexao = "",
+                Funcao = "",
+                FiliaisRestritasLista = "",
+            };
+            try
+            {
+                Assert.Equal("", UsuarioDAL.Incluir(novo));
+
+                Assert.NotNull(new UsuarioServico().Login("TSTU01", "teste1"));
+            }
+            finally
+            {
+                Executa(remove, "TSTU01");
+            }
+        }
+
+        [Fact]
         public void ParcelamentoExpresso_TaxasSomam100()
         {
             // The seeded cash condition AVDIN is of type "E"; the caller gives the day offsets.
