@@ -250,6 +250,28 @@ namespace Tests.Database
         }
 
         [Fact]
+        public void Operacao_AlteradaGravaOFatorDeComissao()
+        {
+            const string remove = "delete from Operacoes where Codigo = @Codigo; delete from Logg where Tabela = 'Operacao' and Codigo = @Codigo";
+            Executa(remove, "TSTOP1");
+            var operacao = new Operacao { Id = "TSTOP1", Nome = "Operacao de Teste", Fato = "SAI", Transacao = "VENDAREV", XComissao = 1, NaturezaOperacao = "Venda", NaturezaFinanceira = "01" };
+            try
+            {
+                Assert.Equal("", OperacaoDAL.Incluir(operacao));
+                operacao.XComissao = 2.5m;
+                Assert.Equal("", OperacaoDAL.Alterar(operacao));
+
+                var lida = new Operacao { Id = "TSTOP1" };
+                Assert.Equal("", OperacaoDAL.Ler(lida));
+                Assert.Equal(2.5m, lida.XComissao);
+            }
+            finally
+            {
+                Executa(remove, "TSTOP1");
+            }
+        }
+
+        [Fact]
         public void ParcelamentoExpresso_TaxasSomam100()
         {
             // The seeded cash condition AVDIN is of type "E"; the caller gives the day offsets.
