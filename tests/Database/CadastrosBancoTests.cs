@@ -2,8 +2,10 @@ using System;
 using System.Linq;
 using Microsoft.Data.SqlClient;
 using Modelo.Cadastro;
+using Modelo.Chat;
 using Modelo.Configuracao;
 using Persistencia.Cadastro;
+using Persistencia.Chat;
 using Persistencia.Configuracao;
 using Servico.Cadastro;
 using Xunit;
@@ -284,6 +286,36 @@ namespace Tests.Database
             Assert.Equal("", PedidoDAL.ConsistirSomaTaxasParcela(parcelas));
             Assert.All(parcelas, p => Assert.Equal("", PedidoDAL.ConsistirTaxaParcela(p.Taxa.ToString())));
             Assert.Equal(100m, parcelas.Sum(p => p.Valor));
+        }
+
+        [Fact]
+        public void NegociacaoCRM_LidaComASuaData()
+        {
+            Executa("delete from CRMAtividades where Id = @Codigo; insert into CRMAtividades (Id, Nome, Categoria) values (@Codigo, 'Teste', '')", "TSTATV");
+            var prospect = new CRMProspect { Nome = "Prospect de Teste", Telefone = "1133334444", Contato = "", EMail = "", Ficha = "" };
+            prospect.Clifor.Codigo = "0000";
+            prospect.Atividade.Id = "TSTATV";
+            prospect.Territorio.Codigo = "";
+            prospect.Origem.Codigo = "LOJ";
+            var negociacao = new CRMNegociacao { Data = new DateTime(2020, 3, 4), Detalhamento = "Primeiro contato" };
+            negociacao.Consultor.Codigo = "ADMIN";
+            try
+            {
+                CRMProspectDAL.Incluir(prospect);
+                negociacao.Prospect.Id = Convert.ToInt32(Consulta("select max(Id) from CRMProspects where Nome = 'Prospect de Teste'", ""));
+                CRMNegociacaoDAL.Incluir(negociacao);
+
+                var lida = new CRMNegociacao { Id = negociacao.Id };
+                Assert.Equal("", CRMNegociacaoDAL.Ler(lida));
+                Assert.Equal(new DateTime(2020, 3, 4), lida.Data);
+            }
+            finally
+            {
+                Executa("delete from CRMFollowUps where Negociacao in (select Id from CRMNegociacoes where Detalhamento = @Codigo)", "Primeiro contato");
+                Executa("delete from CRMNegociacoes where Detalhamento = @Codigo", "Primeiro contato");
+                Executa("delete from CRMProspects where Nome = @Codigo", "Prospect de Teste");
+                Executa("delete from CRMAtividades where Id = @Codigo", "TSTATV");
+            }
         }
     }
 }
