@@ -317,5 +317,29 @@ namespace Tests.Database
                 Executa("delete from CRMAtividades where Id = @Codigo", "TSTATV");
             }
         }
+
+        [Fact]
+        public void CondicoesPagamento_AlteracoesLidasUmaVezEListaVaziaSemCondicao()
+        {
+            // The seeded condition 3060 (two instalments) changed after the last log number read.
+            long inicio = Convert.ToInt64(Consulta("select coalesce(max(Numero), 0) from Logg where Tabela = @Codigo", "CPG"));
+            LoggDAL.Incluir("CPG", "3060", "ALTE");
+            try
+            {
+                var lista = CPGDAL.ListaAPartir(inicio, out long ate);
+                var cpg = Assert.Single(lista);
+                Assert.Equal(("3060", 2), (cpg.Codigo, cpg.Parcelas.Count));
+                Assert.True(ate > inicio);
+
+                // the next run starts after it and finds nothing
+                Assert.Empty(CPGDAL.ListaAPartir(ate, out long depois));
+                Assert.Equal(ate, depois);
+                Assert.Empty(CPGDAL.Lista(new System.Collections.Generic.List<string> { "NAOHA" }));
+            }
+            finally
+            {
+                Executa("delete from Logg where Tabela = @Codigo and Numero > " + inicio, "CPG");
+            }
+        }
     }
 }
