@@ -503,7 +503,7 @@ namespace Persistencia.Cadastro
 						command.ExecuteNonQuery();
 
 						//Logar
-						LoggDAL.Incluir("Natureza", antiga.Trim(), "ALTE", "");
+						LoggDAL.Incluir("Natureza", antiga.Trim(), "ALTE", "", command);
 
 						// The delete comes last so that no row still points at the old code when
 						// it is removed. This path checks permission and logs as Excluir does.
@@ -518,7 +518,7 @@ namespace Persistencia.Cadastro
 							command.ExecuteNonQuery();
 
 							//Logar
-							LoggDAL.Incluir("Natureza", antiga.Trim(), "EXCL", "");
+							LoggDAL.Incluir("Natureza", antiga.Trim(), "EXCL", "", command);
 						}
 						trans.Commit();
 					}
