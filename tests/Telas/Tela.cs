@@ -7,6 +7,10 @@ using System.Windows.Forms;
 using Tests.Database;
 using Xunit;
 
+// Mono's type loader can crash when test collections start loading the program's assemblies
+// on several threads at once, so the collections run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests.Telas
 {
     /// <summary>
