@@ -354,10 +354,10 @@ namespace Persistencia.Cofiguracao
 						string strSql = "";
 						strSql += " select ";
 						strSql += "  Filial as Filial, ";
-						// Conteudo is selected without DECOMPRESS, so the list holds the stored
-						// compressed value, not the text that Ler returns. DataValidade is not
+						// Conteudo is selected with DECOMPRESS, so the list holds the same text
+						// that Ler returns. DataValidade is not
 						// selected and keeps the object's default.
-						strSql += "  Conteudo as Conteudo, ";
+						strSql += "  cast(decompress(Conteudo) as nvarchar(max)) as Conteudo, ";
 						strSql += "  Senha as Senha, ";
 						strSql += "  Caminho as Caminho ";
 						strSql += " from Certificados ";
