@@ -131,7 +131,7 @@ namespace Persistencia.Cofiguracao
 
             // This check and the insert below run on separate connections with no transaction. Two
             // concurrent inserts can both pass the check.
-            if (SeExiste(tributacao.Id))
+            if (SeExiste(tributacao.Id.Trim()))
             {
                 throw new Exception("TributacaoDAL - Já existe a tributação.");
             }
@@ -157,7 +157,7 @@ namespace Persistencia.Cofiguracao
                         // The code is stored uppercased, but SeExiste above searched with the
                         // original casing. Whether "a1" and "A1" collide depends on the column
                         // collation.
-                        command.Parameters.Add(new SqlParameter("@Codigo", tributacao.Id.ToUpper()));
+                        command.Parameters.Add(new SqlParameter("@Codigo", tributacao.Id.Trim().ToUpper()));
                         command.Parameters.Add(new SqlParameter("@Nome", tributacao.Nome));
                         command.ExecuteNonQuery();
 
