@@ -169,8 +169,7 @@ namespace Persistencia.Cofiguracao
         public static string Incluir(TributacaoPDV tributacao, SqlCommand command)
         {
             // The caller owns the connection, the transaction and the command. Parameters are
-            // added and never cleared, so a second call on the same command would add a duplicate
-            // @Id.
+            // cleared before they are added, so the same command can be reused across calls.
             try
             {
                 string cmd = "insert into TributacoesPDV ( " +
@@ -184,6 +183,7 @@ namespace Persistencia.Cofiguracao
 
                 // The Id is stored uppercased. Atualizar compares Ids without regard to case, so
                 // "a1" and "A1" are treated as the same entry.
+                command.Parameters.Clear();
                 command.Parameters.Add(new SqlParameter("@Id", tributacao.Id.ToUpper()));
                 command.Parameters.Add(new SqlParameter("@Nome", tributacao.Nome));
                 command.ExecuteNonQuery();
@@ -261,6 +261,7 @@ namespace Persistencia.Cofiguracao
 
                 // The Id is uppercased in the filter, so the row must already be stored in
                 // uppercase, or the collation must ignore case.
+                command.Parameters.Clear();
                 command.Parameters.Add(new SqlParameter("@Id", tributacao.Id.ToUpper()));
                 command.Parameters.Add(new SqlParameter("@Nome", tributacao.Nome));
                 command.ExecuteNonQuery();
@@ -331,6 +332,7 @@ namespace Persistencia.Cofiguracao
                 command.CommandText = " delete from TributacoesPDV where Id = @Id ";
                 // The Id is used as given, with no trim and no uppercase. Atualizar passes Ids
                 // read back from the table, so they match the stored values exactly.
+                command.Parameters.Clear();
                 command.Parameters.Add(new SqlParameter("@Id", tributacao.Id));
                 command.ExecuteNonQuery();
             }
@@ -383,8 +385,7 @@ namespace Persistencia.Cofiguracao
                     using (SqlCommand command = connection.CreateCommand())
                     {
                         // Every insert, update and delete below reuses this one command. Each
-                        // helper adds parameters without clearing them, so the parameter
-                        // collection keeps growing during the sync.
+                        // helper clears the parameters before adding its own.
                         command.Transaction = transaction;
 
                         bool bExiste = false;
