@@ -916,11 +916,13 @@ order by 1 desc";
                 using (SqlCommand cmd = cn.CreateCommand())
                 {
                     cn.Open();
+                    SqlTransaction tr = cn.BeginTransaction();
+                    cmd.Transaction = tr;
                     try
                     {
                         // Every existing configuration row is removed, so the insert below leaves
-                        // a single row. The delete and the insert run as separate statements on
-                        // the same connection.
+                        // a single row. The delete and the insert run in one transaction, so a
+                        // failed insert leaves the old rows in place.
                         string sql = $" delete from BrindesConfiguracoes ";
                         cmd.CommandText = sql;
                         cmd.ExecuteNonQuery();
@@ -953,6 +955,7 @@ order by 1 desc";
                         cmd.Parameters.Add(new SqlParameter("@PerfisLista", configuracao.PerfisLista.Trim()));
 
                         cmd.ExecuteNonQuery();
+                        tr.Commit();
                         LoggDAL.Incluir("BrindeConfiguracao", "", "INCL", "");
                     }
                     catch (Exception ex)
