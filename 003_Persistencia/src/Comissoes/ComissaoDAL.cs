@@ -207,18 +207,17 @@ namespace Persistencia.Comissoes
             {
                 // apagar comissões anteriores que não são de regras manuais
                 comando = "";
-                // The bounds are passed as dates at midnight. With a datetime column, rows on the
-                // final day after 00:00 fall outside the range. For example, DataFinal 31/01 keeps
-                // a row at 31/01 10:00.
+                // The range runs from midnight of the first day up to, but not including, midnight
+                // after the final day, so rows at any time on the final day are covered.
                 comando += " delete from Comissoes ";
-                comando += "  where Data between @DataInicial and @DataFinal ";
+                comando += "  where Data >= @DataInicial and Data < @DataFinal ";
                 // Rows with Regra MANUAL survive recalculation. An entry whose rule is spelled
                 // MANUAL in any letter case is treated as manually entered.
                 comando += "    and upper(Regra) <> 'MANUAL' ";
                 command.CommandText = comando;
                 command.Parameters.Clear();
                 command.Parameters.Add(new SqlParameter("@DataInicial", apuracao.DataInicial.Date));
-                command.Parameters.Add(new SqlParameter("@DataFinal", apuracao.DataFinal.Date));
+                command.Parameters.Add(new SqlParameter("@DataFinal", apuracao.DataFinal.Date.AddDays(1)));
                 command.ExecuteNonQuery();
 
                 // inserir apuração

@@ -727,7 +727,7 @@ namespace Persistencia.Configuracao
                 comando += Util.GetWhere("Vendedores.Tipo", lst);
             }
 
-            comando += " and MV.DataEmissao between '" + apuracao.DataInicial.ToString("yyyyMMdd") + "' and '" + apuracao.DataFinal.ToString("yyyyMMdd") + "' ";
+            comando += " and MV.DataEmissao >= '" + apuracao.DataInicial.ToString("yyyyMMdd") + "' and MV.DataEmissao < '" + apuracao.DataFinal.AddDays(1).ToString("yyyyMMdd") + "' ";
             comando += " order by MV.Seq ";
             try
             {
@@ -770,7 +770,7 @@ namespace Persistencia.Configuracao
             {
                 comando += Util.GetWhere("Contas.Vendedor", lst);
             }
-            comando += $" and DataPagamento between '" + apuracao.DataInicial.ToString("yyyyMMdd") + "' and '" + apuracao.DataFinal.ToString("yyyyMMdd") + "' ";
+            comando += $" and DataPagamento >= '" + apuracao.DataInicial.ToString("yyyyMMdd") + "' and DataPagamento < '" + apuracao.DataFinal.AddDays(1).ToString("yyyyMMdd") + "' ";
             comando += " order by 1 ";
             try
             {
@@ -813,7 +813,7 @@ namespace Persistencia.Configuracao
             {
                 comando += Util.GetWhere("PedidosClifor.Vendedor", lst);
             }
-            comando += $" and Data between '" + apuracao.DataInicial.ToString("yyyyMMdd") + "' and '" + apuracao.DataFinal.ToString("yyyyMMdd") + "' ";
+            comando += $" and Data >= '" + apuracao.DataInicial.ToString("yyyyMMdd") + "' and Data < '" + apuracao.DataFinal.AddDays(1).ToString("yyyyMMdd") + "' ";
             comando += " order by Numero ";
             try
             {
