@@ -565,10 +565,11 @@ namespace Persistencia.Comissoes
 
                             // The delete must come before the insert, or the copied rows would
                             // collide with the destination's existing keys.
-                            string sql = " delete from ComissoesMetas where Vendedor = @Destino ";
+                            string sql = " delete from ComissoesMetas where Vendedor = @Destino and Vendedor <> @Origem ";
                             command.CommandText = sql;
 
                             command.Parameters.Clear();
+                            command.Parameters.Add(new SqlParameter("@Origem", origem.Trim()));
                             command.Parameters.Add(new SqlParameter("@Destino", destino.Trim()));
 
                             command.ExecuteNonQuery();
@@ -588,7 +589,7 @@ namespace Persistencia.Comissoes
                             sql += " PercentualBonus, ";
                             sql += " DiasUteisMeta ";
                             sql += " from ComissoesMetas ";
-                            sql += " where Vendedor = @Origem ";
+                            sql += " where Vendedor = @Origem and Vendedor <> @Destino ";
 
                             command.CommandText = sql;
 
