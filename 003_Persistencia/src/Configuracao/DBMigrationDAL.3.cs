@@ -36,6 +36,7 @@ namespace Persistencia.Configuracao
                            "    add constraint FKContratosItensOrcamento\r\n" +
                            "\tforeign key (Orcamento)\r\n" +
                            "\treferences PcpOrcamentos(Numero);\r\n\r\n" +
+                           "update MV set NFeResultado = '' where NFeResultado is null;\r\n" +
                            "alter table MV alter column NFeResultado char(04) not null;\r\n\r\n" +
                            "update Empresas set Versao = 112; \r\n";
 
