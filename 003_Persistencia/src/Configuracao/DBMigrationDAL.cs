@@ -202,7 +202,7 @@ namespace Persistencia.Configuracao
                            	Canal varchar(16) not null, 
                                Produto varchar(25) not null, 
                            	IdNoCanal varchar(60) not null,
-                               Nome varchar(100) not null, 
+                               Nome varchar(120) not null, 
                            	Descricao varchar(max) not null,
                            	Categoria varchar(16) not null,
                            	Marca varchar(16) not null,
