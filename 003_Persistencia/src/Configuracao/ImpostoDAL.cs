@@ -880,10 +880,9 @@ from Impostos ";
                         cmd.Parameters.Add(new SqlParameter("@Antiga", antiga.Trim()));
                         cmd.ExecuteNonQuery();
 
-                        // In this table the WHERE clause compares CodTributacao, not CodImposto,
-                        // with the old code. Rows are matched by a different column from the one
-                        // being set.
-                        cmd.CommandText = "update RegrasTributacoesImpostos set CodImposto = @Nova where CodTributacao = @Antiga ";
+                        // In this table the WHERE clause compares CodImposto with the old code.
+                        // Rows are matched by the same column as the one being set.
+                        cmd.CommandText = "update RegrasTributacoesImpostos set CodImposto = @Nova where CodImposto = @Antiga ";
                         cmd.Parameters.Clear();
                         cmd.Parameters.Add(new SqlParameter("@Nova", nova.ToUpper().Trim()));
                         cmd.Parameters.Add(new SqlParameter("@Antiga", antiga.Trim()));
