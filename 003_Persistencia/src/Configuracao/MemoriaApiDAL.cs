@@ -298,11 +298,15 @@ namespace Persistencia.Configuracao
 
         /// <summary>
         /// Validation runs inside the open transaction, so a validation failure disposes the
-        /// transaction without committing. There is no permission check or existence check here; an
-        /// update that matches no row still commits and logs.
+        /// transaction without committing. Permission is checked first, but there is no existence
+        /// check here; an update that matches no row still commits and logs.
         /// </summary>
         public static void Alterar(MemoriaApi memoria)
         {
+            if (!Cadastro.PermissaoDAL.PodeOperar(Modelo.Cadastro.Comum.RegraSeguranca, "Tabelas", "ALTE"))
+            {
+                throw new Exception("MemoriaApiDAL  - Operação negada.");
+            }
             string consistir = "";
             try
             {
