@@ -123,11 +123,13 @@ namespace Persistencia.Configuracao
             {
                 throw new Exception("MemoriaDAL - Erros detectados. \n" + alert);
             }
+            string valorNovo = memoria.Valor;
             Ler(memoria);
             if (!memoria.Existe)
             {
                 throw new Exception("MemoriaDAL - Não existe.");
             }
+            memoria.Valor = valorNovo;
             using (var con = new SqlConnection(RegraNegocio.Conexao))
             {
                 using (var command = con.CreateCommand())
