@@ -903,10 +903,10 @@ namespace Persistencia.Configuracao
                         decimal valorTotal = 0;
                         foreach (Conta parcela in nota.Parcelas)
                         {
-                            TimeSpan qtdeDias = conta.DataVencimento.Subtract(conta.DataEmissao);
+                            TimeSpan qtdeDias = parcela.DataVencimento.Subtract(parcela.DataEmissao);
                             int dias = (int)qtdeDias.TotalDays;
-                            vezesDias = vezesDias + ((decimal)dias * conta.Valor);
-                            valorTotal += conta.Valor;
+                            vezesDias = vezesDias + ((decimal)dias * parcela.Valor);
+                            valorTotal += parcela.Valor;
                         }
                         if (valorTotal != 0)
                         {
@@ -924,6 +924,7 @@ namespace Persistencia.Configuracao
                             regra.RazaoPrecoTabela = Math.Round(item.Valor / item.Quantidade / item.PrecoUnitTabela, 8);
                         };
                         regra.ProdutoTipo = item.Produto.Tipo;
+                        regra.Qualidade = item.Qualidade;
                         regra.Fato = nota.Fato;
                         Integrar(regra, item, item.Produto);
 
