@@ -877,13 +877,13 @@ namespace Persistencia.Configuracao
                             // The first row takes what truncation leaves of 100 percent: 33.34,
                             // 33.33 and 33.33 for max = 3.
                             parcelas[0].Taxa += 100 - parcelas[0].Taxa * max;
-                            // When truncation leaves a gap, the first row's Valor and ValorBruto
-                            // are overwritten. The closing check after the switch then adjusts
-                            // Valor again against the ValorBruto total.
+                            // When truncation leaves a gap, it is added to the first row's Valor
+                            // and ValorBruto, so the closing check after the switch finds the
+                            // ValorBruto total already matching.
                             if (acumulado != TotalOriginal)
                             {
-                                parcelas[0].Valor = TotalOriginal - acumulado;
-                                parcelas[0].ValorBruto = TotalOriginal - acumulado;
+                                parcelas[0].Valor += TotalOriginal - acumulado;
+                                parcelas[0].ValorBruto += TotalOriginal - acumulado;
                             }
                             break;
                         }
