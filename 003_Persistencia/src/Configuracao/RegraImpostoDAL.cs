@@ -1646,7 +1646,7 @@ namespace Persistencia.Configuracao
                         {
                             if (agrega.CodImposto == "ICMS")
                             {
-                                agrega.VrBase += vrIPI + vrPIS + vrCOFINS;
+                                agrega.VrBase += agrega.VrRedBase + vrIPI + vrPIS + vrCOFINS;
                                 if (RegraNegocio.ArredondaImpostos == "S")
                                 {
                                     vrAux = decimal.Round(agrega.VrBase * agrega.Aliquota / 100, 2);
@@ -1665,6 +1665,8 @@ namespace Persistencia.Configuracao
                                     agrega.VrRedImposto = vrAux - agrega.Valor;
                                     agrega.VrRedImposto = decimal.Truncate(agrega.VrRedImposto * 100) / 100;
                                 }
+                                vrICMS = agrega.Valor;
+                                vrBICMS = agrega.VrBase;
                             }
                         }
                         break;
@@ -1784,10 +1786,10 @@ namespace Persistencia.Configuracao
                     case "CBS":
                         imposto.VrBase = regra.Valor;
 
-                        // For CBS, IBS, IS and IPIZF the reduction comes off the rate in points,
+                        // For CBS, IBS, IS and IPIZF the reduction comes off the rate as a percentage,
                         // not off the base. For example, a rate of 8.8 with a reduction of 60
-                        // becomes 8.2. The stored Aliquota is changed.
-                        imposto.Aliquota = imposto.Aliquota - (1 * (imposto.PercReducao / 100));
+                        // becomes 3.52. The stored Aliquota is changed.
+                        imposto.Aliquota = imposto.Aliquota - (imposto.Aliquota * (imposto.PercReducao / 100));
 
                         if (RegraNegocio.ArredondaImpostos == "S")
                         {
@@ -1810,7 +1812,7 @@ namespace Persistencia.Configuracao
                     case "IBS":
                         imposto.VrBase = regra.Valor;
 
-                        imposto.Aliquota = imposto.Aliquota - (1 * (imposto.PercReducao / 100));
+                        imposto.Aliquota = imposto.Aliquota - (imposto.Aliquota * (imposto.PercReducao / 100));
 
                         if (RegraNegocio.ArredondaImpostos == "S")
                         {
@@ -1828,7 +1830,7 @@ namespace Persistencia.Configuracao
                     case "IS":
                         imposto.VrBase = regra.Valor;
 
-                        imposto.Aliquota = imposto.Aliquota - (1 * (imposto.PercReducao / 100));
+                        imposto.Aliquota = imposto.Aliquota - (imposto.Aliquota * (imposto.PercReducao / 100));
 
                         if (RegraNegocio.ArredondaImpostos == "S")
                         {
@@ -1846,7 +1848,7 @@ namespace Persistencia.Configuracao
                     case "IPIZF":
                         imposto.VrBase = regra.Valor;
 
-                        imposto.Aliquota = imposto.Aliquota - (1 * (imposto.PercReducao / 100));
+                        imposto.Aliquota = imposto.Aliquota - (imposto.Aliquota * (imposto.PercReducao / 100));
 
                         if (RegraNegocio.ArredondaImpostos == "S")
                         {

@@ -1630,15 +1630,15 @@ where Regra = @Regra
                         ii = imposto.Valor;
                         // After II, every ICMS entry already in the list has IPI, PIS and COFINS
                         // added to its base, and its value is recalculated. This only includes
-                        // those amounts if they were calculated before II. The base added to here
-                        // is the already reduced ICMS base.
+                        // those amounts if they were calculated before II. The reduction taken
+                        // off the ICMS base is added back first, so it is reduced only once.
                         foreach (MVImposto ic in regra.Impostos)
                         {
                             if (ic.CodImposto == "ICMS")
                             {
                                 // The totals used here are whatever earlier cases in this loop
                                 // have set. Taxes that come after II in the list count as 0.
-                                ic.VrBase += ipi + pis + cofins;
+                                ic.VrBase += ic.VrRedBase + ipi + pis + cofins;
                                 if (RegraNegocio.ArredondaImpostos == "S")
                                 {
                                     // Rounded mode.
@@ -1660,6 +1660,8 @@ where Regra = @Regra
                                     ic.VrRedImposto = o3 - ic.Valor;
                                     ic.VrRedImposto = Math.Truncate(ic.VrRedImposto * 100) / 100;
                                 }
+                                icms = ic.Valor;
+                                baseICMS = ic.VrBase;
                             }
                         }
                         break;
