@@ -415,9 +415,10 @@ where RegrasNegocios.Codigo = @Codigo ";
                             comando.Parameters.Clear();
                             comando.Parameters.Add(new SqlParameter("@Codigo", regra.Codigo));
                             comando.Parameters.Add(new SqlParameter("@Grupo", regra.Grupo));
-                            // This executes whatever text was built above, including the empty
-                            // text when Grupo is "".
-                            comando.ExecuteNonQuery(); //executa o comando no banco dados
+                            // This executes the text built above, and is skipped when Grupo is ""
+                            // because no text was built.
+                            if (!sql.Equals(""))
+                                comando.ExecuteNonQuery(); //executa o comando no banco dados
 
                             //--------------------------------------------------------------------------
                             // instrução de insert
@@ -445,7 +446,8 @@ where RegrasNegocios.Codigo = @Codigo ";
                             comando.Parameters.Add(new SqlParameter("@Codigo", regra.Codigo));
                             comando.Parameters.Add(new SqlParameter("@Grupo", regra.Grupo));
                             comando.Parameters.Add(new SqlParameter("@Valor", regra.Valor));
-                            comando.ExecuteNonQuery(); //executa o comando no banco dados
+                            if (!sql.Equals(""))
+                                comando.ExecuteNonQuery(); //executa o comando no banco dados
                         } // using comando
 
                         trans.Commit();         // Efetua as alterações no banco de dados
