@@ -354,6 +354,7 @@ namespace Persistencia.Configuracao
                                         sql += " COFINS, ";
                                         sql += " CabOutros, ";
                                         sql += " Outros, ";
+                                        sql += " Margem, ";
                                         sql += " FatoLista, ";
                                         sql += " AgenteLista, ";
                                         sql += " TipoNotaLista, ";
@@ -406,6 +407,7 @@ namespace Persistencia.Configuracao
                                         sql += " @COFINS, ";
                                         sql += " @CabOutros, ";
                                         sql += " @Outros, ";
+                                        sql += " @Margem, ";
                                         sql += " @FatoLista, ";
                                         sql += " @AgenteLista, ";
                                         sql += " @TipoNotaLista, ";
@@ -499,6 +501,7 @@ namespace Persistencia.Configuracao
                         sql += " CabCOFINS = @CabCOFINS, ";
                         sql += " Outros = @Outros, ";
                         sql += " CabOutros = @CabOutros, ";
+                        sql += " Margem = @Margem, ";
 
                         sql += " FatoLista = @FatoLista, ";
                         sql += " AgenteLista = @AgenteLista, ";
@@ -787,8 +790,7 @@ namespace Persistencia.Configuracao
 
         /// <summary>
         /// Clears the command first, so it can be reused. It adds every parameter used by both the
-        /// insert and the update. Margem is added even though the insert and update text shown do
-        /// not name it.
+        /// insert and the update, Margem included.
         /// </summary>
         public static void Parametrizar(Microsoft.Data.SqlClient.SqlCommand command, RegraPreco regra)
         {
@@ -883,6 +885,10 @@ namespace Persistencia.Configuracao
             if (regra.CodTributacaoLista.Trim().Equals(""))
             {
                 regra.CodTributacaoLista = "*";
+            }
+            if (regra.FornecedorLista.Trim().Equals(""))
+            {
+                regra.FornecedorLista = "*";
             }
             if (regra.GrupoImpostoLista.Trim().Equals(""))
             {
@@ -1126,6 +1132,7 @@ namespace Persistencia.Configuracao
                                   " where Validade >= getdate() " +
                                   "" +
                                   "        and (@Fato in (select value from string_split(FatoLista, ','))    or (RTRIM(FatoLista) = '*')) " +
+                                  "        and (@GrupoPreco in (select value from string_split(GrupoPrecoLista, ','))    or (RTRIM(GrupoPrecoLista) = '*')) " +
                                   "        and (@Filial in (select value from string_split(FilialLista, ','))    or (RTRIM(FilialLista) = '*')) " +
                                   "        and (@CodTributacao in (select value from string_split(CodTributacaoLista, ','))    or (RTRIM(CodTributacaoLista) = '*')) " +
                                   "        and (@NCM in (select value from string_split(NCMLista, ','))    or (RTRIM(NCMLista) = '*'))  " +
@@ -1185,7 +1192,8 @@ namespace Persistencia.Configuracao
                                   "  where TabPrecosClifor.Clifor    = @Clifor \r\n" +
                                   "    and TabPrecosProdutos.Produto  = @Produto \r\n" +
                                   "    and TabPrecosProdutos.TabPreco = TabPrecosClifor.TabPreco \r\n" +
-                                  "    and TabPrecosProdutos.ValidadeInicio <= getDate()";
+                                  "    and TabPrecosProdutos.ValidadeInicio <= getDate()\r\n" +
+                                  " order by TabPrecosProdutos.ValidadeInicio desc";
                     command.CommandText = sqlPrec;
                     command.Parameters.Clear();
                     command.Parameters.Add(new Microsoft.Data.SqlClient.SqlParameter("@Clifor", regra.IdAgente));
@@ -1400,8 +1408,8 @@ namespace Persistencia.Configuracao
                     string Filial = listaFiliais != null && listaFiliais.Count > 0 ? string.Join(',', listaFiliais) : "";
                     string Fato = listaFatos != null && listaFatos.Count > 0 ? string.Join(',', listaFatos) : "";
 
-                    string whereConcatenadoAux1 = Util.StringVaziaNulaEmBranco(Filial) ? "" : " and (@Filial in (select value from string_split(FilialLista, ',')) or (RTRIM(FilialLista) = '*'))  ";
-                    string whereConcatenadoAux2 = Util.StringVaziaNulaEmBranco(Fato)   ? "" : " and (@Fato in (select value from string_split(FatoLista, ',')) or (RTRIM(FatoLista) = '*')) ";
+                    string whereConcatenadoAux1 = Util.StringVaziaNulaEmBranco(Filial) ? "" : " and (exists (select value from string_split(@Filial, ',') where value in (select value from string_split(FilialLista, ','))) or (RTRIM(FilialLista) = '*'))  ";
+                    string whereConcatenadoAux2 = Util.StringVaziaNulaEmBranco(Fato)   ? "" : " and (exists (select value from string_split(@Fato, ',') where value in (select value from string_split(FatoLista, ','))) or (RTRIM(FatoLista) = '*')) ";
                     string sql = $"select   \r\n    Codigo as {nameof(RegraPrecoAPI.Codigo)},\r\n    Ordem as {nameof(RegraPrecoAPI.Ordem)},\r\n    Nome as {nameof(RegraPrecoAPI.Nome)},\r\n    PrecoBase as {nameof(RegraPrecoAPI.PrecoBase)},\r\n    XCorrecao as {nameof(RegraPrecoAPI.FatorCorrecaoPreco)},\r\n    XMaximo as {nameof(RegraPrecoAPI.FatorAcrescimoPreco)},\r\n    XMinimo as {nameof(RegraPrecoAPI.FatorDescontoMaximo)},\r\n    coalesce(TabPrecos, '') as {nameof(RegraPrecoAPI.TabelaPrecoCodigo)},\r\n    Validade as {nameof(RegraPrecoAPI.Validade)},\r\n    AgenteLista as {nameof(RegraPrecoAPI.AgenteLista)},\r\n    GrPrecoAgenteLista as {nameof(RegraPrecoAPI.GrupoPrecoAgenteLista)},\r\n    NCMLista as {nameof(RegraPrecoAPI.NCMLista)},\r\n    EstadoDestinoLista as {nameof(RegraPrecoAPI.EstadoDestinoLista)},\r\n    ProdutoLista as {nameof(RegraPrecoAPI.ProdutoLista)},\r\n    VendedorLista as {nameof(RegraPrecoAPI.VendedorLista)},\r\n    TerritorioLista as {nameof(RegraPrecoAPI.TerritorioLista)},\r\n    TipoProdutoLista as {nameof(RegraPrecoAPI.TipoProdutoLista)}\r\nfrom RegrasPrecos\r\nwhere \r\n    Validade >= getdate() \r\n    {whereConcatenadoAux1}\r\n    {whereConcatenadoAux2}                        \r\norder by Ordem, Codigo ";
 
                     List<RegraPrecoAPI> regras = new List<RegraPrecoAPI>();
