@@ -819,9 +819,9 @@ namespace Persistencia.Configuracao
         {
           // The note's Qualidade is weighted by item value. Example: item A has Valor 200 and
           // Qualidade 10, item B has Valor 100 and Qualidade 40. Then somaDespesas = 20 + 40 = 60,
-          // and the result is (300 - 60) / 300 * 100 = 80. When the total value is 0, the result
+          // and the result is 60 / 300 * 100 = 20. When the total value is 0, the result
           // stays 0.
-          nota.Qualidade = ((somaValor - somaDespesas) / somaValor * 100);
+          nota.Qualidade = (somaDespesas / somaValor * 100);
         }
       }
       catch (Exception error)
