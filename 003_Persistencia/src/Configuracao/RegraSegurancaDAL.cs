@@ -226,7 +226,7 @@ namespace Persistencia.Configuracao
 										  AtualizarPermissoes(regra, command);
 										  transaction.Commit();
 
-										  Persistencia.Cadastro.LoggDAL.Incluir("RegraSeguranca", regra.Codigo, "INCL", "");
+										  Persistencia.Cadastro.LoggDAL.Incluir("RegraSeguranca", regra.Codigo, "ALTE", "");
 									 }
 									 catch (Exception e)
 									 {
