@@ -996,6 +996,7 @@ where Regra = @Regra
                          "   and (@CFOP in (select value from string_split(CFOPLista, ','))             or (RTRIM(CFOPLista) = '*')) \r\n" +
                          "   and (@NCM in (select value from string_split(NCMLista, ','))               or (RTRIM(NCMLista) = '*')) \r\n" +
                          "   and (@Cest in (select value from string_split(CestLista, ','))             or (RTRIM(CestLista) = '*')) \r\n" +
+                         "   and (@GrupoImposto in (select value from string_split(GrupoImpostoLista, ',')) or (RTRIM(GrupoImpostoLista) = '*')) \r\n" +
                          "   and (@Destinacao in (select value from string_split(DestinacaoLista, ',')) or (RTRIM(DestinacaoLista) = '*')) \r\n" +
                          " order by Id ";
                     command.CommandText = st;
@@ -1006,6 +1007,7 @@ where Regra = @Regra
                     command.Parameters.Add(new SqlParameter("@CFOP", regra.CodCFOP.Trim()));
                     command.Parameters.Add(new SqlParameter("@NCM", regra.CodNCM.Trim()));
                     command.Parameters.Add(new SqlParameter("@Cest", regra.CodCest.Trim()));
+                    command.Parameters.Add(new SqlParameter("@GrupoImposto", regra.CodGrupoImposto.Trim()));
                     command.Parameters.Add(new SqlParameter("@Destinacao", regra.Destinacao.Trim()));
                     using (SqlDataReader reader = command.ExecuteReader())
                     {
@@ -1755,13 +1757,13 @@ where Regra = @Regra
                                 // Valor before the second step.
                                 imposto.Valor = Math.Round((imposto.VrBase * imposto.Aliquota) / 100, 2);
                                 // Rounded mode.
-                                imposto.Valor = Math.Round(((imposto.Valor - imposto.Valor) * 100) / 100, 2);
+                                imposto.Valor = Math.Round(((imposto.Valor - icms) * 100) / 100, 2);
                             }
                             else
                             {
                                 imposto.Valor = Math.Truncate(imposto.VrBase * imposto.Aliquota) / 100;
                                 // Truncating mode.
-                                imposto.Valor = Math.Truncate(((imposto.Valor - imposto.Valor) * 100)) / 100;
+                                imposto.Valor = Math.Truncate(((imposto.Valor - icms) * 100)) / 100;
                             }
                         }
                         // DIFAL is floored at 0.
