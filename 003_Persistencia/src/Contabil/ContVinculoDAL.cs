@@ -215,6 +215,7 @@ namespace Persistencia.Contabil
                         // already existed. Incluir throws when a link for the same species, plan
                         // and agent exists, whatever its synthetic account.
                         Incluir(vinculo);
+                        ret = vinculo.CodConta;
                     }
                 }
                 catch (Exception ex)
@@ -222,8 +223,7 @@ namespace Persistencia.Contabil
                     throw new Exception("ContVinculoDAL - Falha na leitura de conta sintética vinculada. "+ex.Message);
                 }
 
-                // On the automatic path, ret holds the result of the last ContContaDAL.Ler call,
-                // not the new account code; the code is in vinculo.CodConta.
+                // On the automatic path, ret holds the new account code, as in vinculo.CodConta.
                 return ret;
             }
         }
@@ -481,10 +481,11 @@ namespace Persistencia.Contabil
         {
 
             // ReadUncommitted hints allow dirty reads so the list does not wait on locks. The join
-            // to ContContas is not restricted by plan.
+            // to ContContas matches on plan as well as code.
             string com = "select \r\n   ContContasVinculadas.Plano, \r\n   ContContasVinculadas.Agente, \r\n   case \r\n     when ContContasVinculadas.Especie = 'CLIFOR' then (select Clifor.Nome from Clifor where Clifor.Codigo = ContContasVinculadas.Agente) \r\n     when ContContasVinculadas.Especie = 'BEM' then (select PatBens.Descricao from PatBens where PatBens.Codigo = ContContasVinculadas.Agente) \r\n     when ContContasVinculadas.Especie = 'CCAIXA' then (select CaixaContas.Nome from CaixaContas where CaixaContas.Codigo = ContContasVinculadas.Agente) \r\n     when ContContasVinculadas.Especie = 'CCUSTO' then (select CCustos.Nome from CCustos where CCustos.Codigo = ContContasVinculadas.Agente) \r\n     when ContContasVinculadas.Especie = 'FILIAL' then (select Filiais.Nome from Filiais where Filiais.Codigo = ContContasVinculadas.Agente) \r\n     when ContContasVinculadas.Especie = 'NATUREZA' then (select Naturezas.Nome from Naturezas where Naturezas.Id = ContContasVinculadas.Agente) \r\n   else ContContasVinculadas.Agente  \r\n   end as 'AgenteNome', \r\n   ContContasVinculadas.Conta,  \r\n   ContContas.Nome as 'ContaNome'\r\nfrom ContContasVinculadas (ReadUncommitted), ContContas (ReadUncommitted) ";
             com = com + " where ContContasVinculadas.Especie = '" + vinculo.ToUpper().Trim().Replace("'", "''") + "' ";
             com += "   and ContContas.Codigo            = ContContasVinculadas.Conta ";
+            com += "   and ContContas.Plano             = ContContasVinculadas.Plano ";
 
             return com;
         }
