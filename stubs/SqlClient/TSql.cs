@@ -1,6 +1,6 @@
 // Stand-in for Microsoft.Data.SqlClient: turns the T-SQL the data layer sends into PostgreSQL.
 // Own code written from the callers' SQL. It splits a batch into statements and, in each, rewrites
-// [name], N'..', table hints, TOP n (UPDATE TOP n too), CONVERT/CAST types, SCOPE_IDENTITY(), OUTPUT INSERTED,
+// [name], N'..', table hints (UPDLOCK as FOR UPDATE), TOP n (UPDATE TOP n too), CONVERT/CAST types, SCOPE_IDENTITY(), OUTPUT INSERTED,
 // the date-part words of DATEADD/DATEDIFF/DATEPART, isnull, IIF, LIKE (case-insensitive as SQL Server's
 // default collation, as are the text columns: citext), COUNT (int, as SQL Server) and the T-SQL DDL
 // types and computed columns; @name parameters become $n.
@@ -266,6 +266,7 @@ namespace Microsoft.Data.SqlClient
         static List<Token> Normalizar(List<Token> t)
         {
             var r = new List<Token>();
+            bool trava = false;
             for (int i = 0; i < t.Count; i++)
             {
                 var k = t[i];
@@ -286,11 +287,15 @@ namespace Microsoft.Data.SqlClient
                 if ((k.E("WITH") && i + 2 < t.Count && t[i + 1].E("(") && Dicas.Contains(t[i + 2].Texto))
                     || (k.E("(") && i + 1 < t.Count && Dicas.Contains(t[i + 1].Texto) && r.Count > 0 && ENome(r[r.Count - 1])))
                 {
-                    i = Fecha(t, k.E("(") ? i : i + 1);
+                    int f = Fecha(t, k.E("(") ? i : i + 1);
+                    trava |= t.Skip(i).Take(f - i).Any(x => x.E("UPDLOCK") || x.E("XLOCK"));
+                    i = f;
                     continue;
                 }
                 r.Add(k);
             }
+            // SELECT ... WITH (UPDLOCK): the rows read stay locked until the transaction ends
+            if (trava && r.Count > 0 && r[0].E("SELECT")) { r.Add(N("FOR")); r.Add(N("UPDATE")); }
             return r;
         }
 

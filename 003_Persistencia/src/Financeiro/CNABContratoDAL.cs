@@ -866,7 +866,7 @@ namespace Persistencia.Financeiro
                             string cmdText = "";
                             cmdText += " select  ";
                             cmdText += " NumeroExterno ";
-                            cmdText += " from CNABCONTRATOS ";
+                            cmdText += " from CNABCONTRATOS with (updlock, rowlock) ";
                             cmdText += " where Codigo = @Codigo ";
 
                             Command.CommandText = cmdText;
@@ -944,7 +944,7 @@ namespace Persistencia.Financeiro
                             string cmdText = "";
                             cmdText += " select  ";
                             cmdText += " NumeroRemessa ";
-                            cmdText += " from CNABCONTRATOS ";
+                            cmdText += " from CNABCONTRATOS with (updlock, rowlock) ";
                             cmdText += " where Codigo = @Codigo ";
 
                             Command.CommandText = cmdText;
