@@ -781,7 +781,7 @@ namespace Persistencia.Financeiro
 
                 try
                 {
-                    string sql = "select coalesce((CaixaContas.Saldo + \r\n   (select sum(CaixaLancamentos.Valor) \r\n      from CaixaLancamentos, CaixaContas  \r\n     where CaixaContas.Codigo = @Codigo \r\n       and CaixaLancamentos.Fato = 'SAQ' \r\n       and CaixaLancamentos.Caixa = CaixaContas.Codigo \r\n       and CaixaLancamentos.Data < @Data \r\n   ) - \r\n   (select sum(CaixaLancamentos.Valor) \r\n      from CaixaLancamentos, CaixaContas  \r\n     where CaixaContas.Codigo = @Codigo \r\n       and CaixaLancamentos.Fato = 'DEP' \r\n       and CaixaLancamentos.Caixa = CaixaContas.Codigo \r\n       and CaixaLancamentos.Data < @Data \r\n   )  \r\n), 0)  \r\nfrom CaixaContas \r\nwhere CaixaContas.Codigo = @Codigo ";
+                    string sql = "select coalesce((CaixaContas.Saldo + \r\n   (select coalesce(sum(CaixaLancamentos.Valor), 0) \r\n      from CaixaLancamentos, CaixaContas  \r\n     where CaixaContas.Codigo = @Codigo \r\n       and CaixaLancamentos.Fato = 'SAQ' \r\n       and CaixaLancamentos.Caixa = CaixaContas.Codigo \r\n       and CaixaLancamentos.Data >= @Data \r\n   ) - \r\n   (select coalesce(sum(CaixaLancamentos.Valor), 0) \r\n      from CaixaLancamentos, CaixaContas  \r\n     where CaixaContas.Codigo = @Codigo \r\n       and CaixaLancamentos.Fato = 'DEP' \r\n       and CaixaLancamentos.Caixa = CaixaContas.Codigo \r\n       and CaixaLancamentos.Data >= @Data \r\n   )  \r\n), 0)  \r\nfrom CaixaContas \r\nwhere CaixaContas.Codigo = @Codigo ";
                     sqlCommand.CommandText = sql;
                     sqlCommand.Parameters.Clear();
                     sqlCommand.Parameters.Add(new SqlParameter("@Codigo", conta));
