@@ -264,12 +264,13 @@ where Contas.Numero in (" + string.Join(", ", listaIDsContas) + @")
                                     if (item.DataVencimento < DateTime.Now.Date)
                                         item.Atraso = (int)DateTime.Now.Date.Subtract(item.DataVencimento).TotalDays;
 
-                                    // Fine is a flat percentage of Valor. Interest is a percentage
+                                    // Fine is a flat percentage of Valor, added only when Atraso
+                                    // is above 0. Interest is a percentage
                                     // per day of delay. Valor 100, PercMulta 2, PercJuros 0.1 and
                                     // Atraso 10 give 100 + 2 + 1 = 103.00. The result is truncated
                                     // to 2 places, not rounded. VrCorrigido is only set for open
                                     // bills.
-                                    item.VrCorrigido = (Modelo._Util.Util.Truncar((item.Valor + (item.Valor * item.PercMulta / 100) + (item.Valor * item.PercJuros / 100 * item.Atraso)), 2));
+                                    item.VrCorrigido = (Modelo._Util.Util.Truncar((item.Valor + (item.Atraso > 0 ? (item.Valor * item.PercMulta / 100) : 0m) + (item.Valor * item.PercJuros / 100 * item.Atraso)), 2));
                                 }
                                 else
                                 {
