@@ -259,7 +259,7 @@ where Contas.Numero = @Numero
                                 resultado = DateTime.Now.Date.Subtract(conta.DataVencimento);
                                 conta.Atraso = (int)resultado.TotalDays;
                             }
-                            conta.VrCorrigido = Util.Truncar((conta.Valor + (conta.Valor * (conta.PercMulta / 100))) + ((conta.Valor * (conta.PercJuros / 100)) * conta.Atraso), 2);
+                            conta.VrCorrigido = Util.Truncar((conta.Valor + (conta.Atraso > 0 ? (conta.Valor * (conta.PercMulta / 100)) : 0m)) + ((conta.Valor * (conta.PercJuros / 100)) * conta.Atraso), 2);
                         }
                         else
                         {

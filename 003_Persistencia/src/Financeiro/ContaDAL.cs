@@ -203,8 +203,9 @@ namespace Persistencia.Financeiro
                             // (not rounded) to 2 decimals. For example, Valor 1000, PercMulta 2
                             // and PercJuros 0.1 with 10 days late gives 1000 + 20 + 1 × 10 =
                             // 1030.00. VrCorrigido is only assigned for open installments;
-                            // otherwise it keeps whatever value the object already held.
-                            conta.VrCorrigido = Util.Truncar(conta.Valor + (conta.Valor * conta.PercMulta) / 100 +
+                            // otherwise it keeps whatever value the object already held. The
+                            // fine is added only when Atraso is above 0.
+                            conta.VrCorrigido = Util.Truncar(conta.Valor + (conta.Atraso > 0 ? (conta.Valor * conta.PercMulta) / 100 : 0m) +
                                                  (conta.Valor * (conta.PercJuros) / 100) * (decimal)conta.Atraso, 2);
                         }
                         else
