@@ -345,6 +345,8 @@ namespace Persistencia.Financeiro
                         command.Transaction = oTransaction;
                         Quitacao(lan, command);
                         oTransaction.Commit();
+                        Cadastro.LoggDAL.Incluir("CaixaLancamento", lan.Id.ToString(), "INCL", lan.Fato + " " + lan.Valor.ToString("N2") + " Caixa " + lan.Caixa.Nome);
+                        foreach (Conta conta in lan.Contas) Cadastro.LoggDAL.Incluir("Contas", conta.Numero.ToString(), "ALTE", "");
                         Cadastro.LoggDAL.Incluir("Contas", "Lista", "QUIT", "");
                     }
                 }
@@ -360,7 +362,7 @@ namespace Persistencia.Financeiro
         {
             try
             {
-                String m = CaixaLancamentoDAL.Incluir(lan);
+                String m = CaixaLancamentoDAL.Incluir(lan, command);
                 if (m != "")
                 {
                     throw new Exception(m);
@@ -375,11 +377,30 @@ namespace Persistencia.Financeiro
                     {
                         conta.Situacao = "A";
                     }
-                    m = Alterar(conta);
+                    m = Consistir(conta);
+                    if (m != "")
+                    {
+                        throw new Exception("ContaDAL - Erros detectados.\n" + m);
+                    }
+                    if (!Existe(conta.Numero))
+                    {
+                        throw new Exception("ContaDAL - Não existe a conta.");
+                    }
+                    Conta aux = new Conta();
+                    aux.Numero = conta.Numero;
+                    Ler(aux, command);
+                    m = Alterar(conta, command);
                     if (m != "")
                     {
                         throw new Exception(m);
                     }
+                    // inclui anotação
+                    ContaAnotacao anotacao = new ContaAnotacao(conta);
+                    anotacao.SituacaoAnterior = aux.Situacao;
+                    anotacao.MotivoAnterior = aux.Motivo;
+                    anotacao.DataVencimentoAnterior = aux.DataVencimento;
+                    anotacao.ValorAnterior = aux.Valor;
+                    Incluir(anotacao, command);
                 }
             }
             catch (Exception ex)
