@@ -571,8 +571,8 @@ namespace Persistencia.Financeiro
             txtCommand = txtCommand + " and Contas.DataVencimento between '" + dataInferior.ToString("yyyyMMdd") + "' and '" + dataSuperior.ToString("yyyyMMdd") + "' ";
             if (saqueDeposito)
             {
-                // This branch adds only cash entries with SeqOrigem = 0. The union has no date
-                // filter on CaixaLancamentos, so entries of every date are included. Plain "union"
+                // This branch adds only cash entries with SeqOrigem = 0. Entries are limited to
+                // the same date range as the accounts. Plain "union"
                 // also removes identical rows across both sets.
                 txtCommand = txtCommand
                             + "union\r\n\r\n"
@@ -594,6 +594,7 @@ namespace Persistencia.Financeiro
                             + "   '' as DataEmissaoNota \r\n" 
                             + " from CaixaLancamentos (ReadUncommitted)\r\n"
                             + "where CaixaLancamentos.SeqOrigem = 0\r\n"
+                            + "  and CaixaLancamentos.Data between '" + dataInferior.ToString("yyyyMMdd") + "' and '" + dataSuperior.ToString("yyyyMMdd") + "' \r\n"
                             ;
 
             }
@@ -633,7 +634,7 @@ namespace Persistencia.Financeiro
             txtCommand += "       end as DataPagamento, ";
             // Prazo is the number of days from issue to due date. For example, issued on the 1st
             // and due on the 31st of the same month gives 30. A null DataEmissao gives null here,
-            // and int.Parse would then fail on the empty string.
+            // and Prazo is then left unset.
             txtCommand += "       datediff(DAY, DataEmissao, DataVencimento)  as Prazo, ";
             txtCommand += "       DataVencimento, ";
             txtCommand += "       coalesce((select trim(str(MV.Seq)) + ' [' + rtrim(MV.Filial) + ' ' + rtrim(MV.Serie) + ' ' + trim(str(MV.Numero) + ']') from MV where MV.Seq = Contas.SeqNota), '') as SeqNota, ";
@@ -689,7 +690,7 @@ namespace Persistencia.Financeiro
                 novo.DataPagamento = DateTime.Parse(dr["DataPagamento"].ToString());
                 novo.DataVencimento = DateTime.Parse(dr["DataVencimento"].ToString());
                 novo.VrPago = decimal.Parse(dr["VrPago"].ToString());
-                novo.Prazo = int.Parse(dr["Prazo"].ToString());
+                if (dr["Prazo"] != DBNull.Value) novo.Prazo = int.Parse(dr["Prazo"].ToString());
                 novo.Nota = dr["SeqNota"].ToString();
                 novo.Clifor.Codigo = dr["Clifor"].ToString();
                 novo.Clifor.Nome = dr["CliforNome"].ToString();
