@@ -259,7 +259,7 @@ end";
                         }
                     case "DataPagamento":
                         {
-                            string valor = @"format(Contas.DataPagamento, 'dd/MM/yyyy')";
+                            string valor = @"isnull(format(Contas.DataPagamento, 'dd/MM/yyyy'), '')";
                             orderbys.Add("Contas.DataPagamento");
                             selects.Add("'Pagamento: ' + " + valor);
                             titulos.Add("'Pagamento'");
