@@ -28,10 +28,9 @@ namespace Persistencia.Financeiro
 
             try
             {
-                // Contains is case-sensitive, so a code that Listar passes in as
-                // "FmCartaCobranca..." still gets the upper-case prefix added. Example:
-                // "FmCartaCobrancaX" becomes "FMCARTACOBRANCAFmCartaCobrancaX".
-                if (!modelo.Codigo.Contains("FMCARTACOBRANCA"))
+                // The check ignores case, so a code that Listar passes in as
+                // "FmCartaCobranca..." keeps its prefix and does not get a second one.
+                if (modelo.Codigo.IndexOf("FMCARTACOBRANCA", StringComparison.OrdinalIgnoreCase) < 0)
                     modelo.Codigo = "FMCARTACOBRANCA" + modelo.Codigo;
 
                 var m = new Memoria();
@@ -93,8 +92,8 @@ namespace Persistencia.Financeiro
         }
 
         /// <summary>
-        /// Counts the saved rows for the standard-variant prefix. GravarBeldario also calls this, so
-        /// that check looks at the "FmCartaCobranca" rows, not the "CartaCobNovo" ones.
+        /// Counts the saved rows for the standard-variant prefix. GravarBeldario uses its own check
+        /// for the "CartaCobNovo" rows.
         /// </summary>
         public static bool VerSeExiste(string codigoModelo)
         {
@@ -292,7 +291,7 @@ namespace Persistencia.Financeiro
 
             try
             {
-                if (!modelo.Codigo.Contains("CARTACOBNOVO"))
+                if (modelo.Codigo.IndexOf("CARTACOBNOVO", StringComparison.OrdinalIgnoreCase) < 0)
                 {
                     modelo.Codigo = "CARTACOBNOVO" + modelo.Codigo;
                 }
@@ -403,7 +402,7 @@ namespace Persistencia.Financeiro
             if (modelo == null || Util.StringVaziaNulaEmBranco(modelo.Codigo))
                 return "Erro ao consistir campos do modelo";
 
-            if (VerSeExiste(modelo.Codigo))
+            if (VerSeExisteBeldario(modelo.Codigo))
             {
                 ExcluirBeldario(modelo.Codigo);
             }
@@ -427,6 +426,18 @@ namespace Persistencia.Financeiro
             }
 
             return retorno;
+        }
+
+        private static bool VerSeExisteBeldario(string codigoModelo)
+        {
+            using (var conexao = new SqlConnection(RegraNegocio.Conexao))
+            using (var comando = conexao.CreateCommand())
+            {
+                conexao.Open();
+                comando.CommandText = @"select count(Funcionalidade) from recentes where funcionalidade = @Funcionalidade";
+                comando.Parameters.Add(new SqlParameter("@Funcionalidade", "CartaCobNovo" + codigoModelo));
+                return (int)comando.ExecuteScalar() > 0;
+            }
         }
 
         public static string ExcluirBeldario(string codigoModelo)
