@@ -79,6 +79,8 @@ namespace Persistencia.Fiscal
                     using (SqlCommand cmd = conn.CreateCommand())
                     {
                         conn.Open();
+                        using SqlTransaction tran = conn.BeginTransaction();
+                        cmd.Transaction = tran;
                         string sql = "";
                         sql += " delete from InventarioProdutos where Data = @Data and Filial = @Filial and Produto = @Produto";
 
@@ -120,6 +122,7 @@ namespace Persistencia.Fiscal
                         cmd.Parameters.Add(new SqlParameter("@CustoMedio", inventarioProdutos.CustoMedio));
 
                         cmd.ExecuteNonQuery();
+                        tran.Commit();
                     }
                     return "";
                 }

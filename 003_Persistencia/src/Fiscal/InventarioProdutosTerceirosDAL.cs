@@ -72,6 +72,8 @@ namespace Persistencia.Fiscal
             using (SqlCommand cmd = conn.CreateCommand())
             {
                 conn.Open();
+                using SqlTransaction tran = conn.BeginTransaction();
+                cmd.Transaction = tran;
                 try
                 {
                     string sql = "";
@@ -115,6 +117,7 @@ namespace Persistencia.Fiscal
                     cmd.Parameters.Add(new SqlParameter("@CustoMedio", inventarioProdutosTerceiros.CustoMedio));
 
                     cmd.ExecuteNonQuery();
+                    tran.Commit();
                 }
                 catch (Exception ex)
                 {
