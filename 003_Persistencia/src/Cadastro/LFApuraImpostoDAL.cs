@@ -103,13 +103,13 @@ namespace Persistencia.Cadastro
 				// whether it is the first.
 				t += "Where 1 = 1 ";
 				if (dataRef.HasValue) t += " and Data = @Data ";
-				if (filial != "") t += " and Filial = @Filial ";
-				if (tipoImposto != "") t += " and  TipoImposto = @TipoImposto ";
+				if (!string.IsNullOrEmpty(filial)) t += " and Filial = @Filial ";
+				if (!string.IsNullOrEmpty(tipoImposto)) t += " and  TipoImposto = @TipoImposto ";
 				t += "Order by Filial, Data, TipoImposto, UF";
 				command.CommandText = t;
 				if (dataRef.HasValue) _ = command.Parameters.Add(new SqlParameter("@Data", dataRef));
-				if (filial != "") command.Parameters.Add(new SqlParameter("@Filial", filial));
-				if (tipoImposto != "") command.Parameters.Add(new SqlParameter("@TipoImposto", tipoImposto));
+				if (!string.IsNullOrEmpty(filial)) command.Parameters.Add(new SqlParameter("@Filial", filial));
+				if (!string.IsNullOrEmpty(tipoImposto)) command.Parameters.Add(new SqlParameter("@TipoImposto", tipoImposto));
 				SqlDataReader reader;
 				using (reader = command.ExecuteReader())
 				{

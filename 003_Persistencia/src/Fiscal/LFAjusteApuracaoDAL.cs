@@ -114,9 +114,9 @@ namespace Persistencia.Fiscal
                     if (dataRef != null)
                         cmd += " and Data = @Data ";
 
-                    if (filial != "")
+                    if (!string.IsNullOrEmpty(filial))
                         cmd += " and Filial = @Filial ";
-                    if (tipoImposto != "")
+                    if (!string.IsNullOrEmpty(tipoImposto))
                         cmd += " and  TipoImposto = @TipoImposto ";
 
                     // Ordering by Filial, Data, TipoImposto, UF groups each branch's adjustments
@@ -129,9 +129,9 @@ namespace Persistencia.Fiscal
                     // every placeholder in the text has a matching parameter.
                     if (dataRef != null)
                         cmd += command.Parameters.Add(new SqlParameter("@Data", dataRef));
-                    if (filial != "")
+                    if (!string.IsNullOrEmpty(filial))
                         command.Parameters.Add(new SqlParameter("@Filial", filial));
-                    if (tipoImposto != "")
+                    if (!string.IsNullOrEmpty(tipoImposto))
                         command.Parameters.Add(new SqlParameter("@TipoImposto", tipoImposto));
 
                     using (SqlDataReader dr1 = command.ExecuteReader())
@@ -161,16 +161,14 @@ namespace Persistencia.Fiscal
 
         public static string Incluir(LFAjusteApuracao local)
         {
+            // Truncation happens before VerSeExiste, so the existence check and the insert look at
+            // the same key.
+            local.Data = new DateTime(local.Data.Year, local.Data.Month, 1);
             // A duplicate key throws here, while validation failures are returned as a message;
             // callers must handle both outcomes.
             if (VerSeExiste(local) > 0) throw new Exception("LFAjusteApuracaoDAL - Já existe.");
             string m = Consistir(local);
             if (m != "") return m;
-
-            // Truncation happens after VerSeExiste, so the existence check runs with the caller's
-            // untruncated date; only a first-of-month date makes the check and the insert look at
-            // the same key.
-            local.Data = new DateTime(local.Data.Year, local.Data.Month, 1);
 
             using (SqlConnection connection = new SqlConnection(RegraNegocio.Conexao))
             {
@@ -201,15 +199,14 @@ namespace Persistencia.Fiscal
         public static string Alterar(LFAjusteApuracao local)
         {
             string m = "";
+            // Truncation comes before VerSeExiste and Consistir, so those and the update all use
+            // the first of the month.
+            local.Data = new DateTime(local.Data.Year, local.Data.Month, 1);
             // Alterar and Excluir return a message instead of throwing when the row is missing,
             // unlike Incluir on a duplicate.
             if (VerSeExiste(local) == 0) return "Não existe.";
             m = Consistir(local);
             if (m != "") return m;
-
-            // Truncation comes after VerSeExiste and Consistir, so those see the untruncated date
-            // while the update uses the first of the month.
-            local.Data = new DateTime(local.Data.Year, local.Data.Month, 1);
 
             using (SqlConnection connection = new SqlConnection(RegraNegocio.Conexao))
             {
