@@ -390,11 +390,19 @@ namespace Persistencia.Fiscal
                                 {
                                     if (diferente)  // se for diferente, alterar,
                                     {
+                                        if (!PermissaoDAL.PodeOperar(Comum.RegraSeguranca, "Tabelas", "ALTE"))
+                                        {
+                                            throw new System.Exception("LFCodAjusteApuracaoDAL - Operação negada.");
+                                        }
                                         LFCodAjusteApuracaoDAL.Alterar(novo, command);
                                     }
                                 }
                                 if (!achou)  // se não achou, inserir
                                 {
+                                    if (!PermissaoDAL.PodeOperar(Comum.RegraSeguranca, "Tabelas", "INCL"))
+                                    {
+                                        throw new System.Exception("LFCodAjusteApuracaoDAL - Operação negada.");
+                                    }
                                     LFCodAjusteApuracaoDAL.Incluir(novo, command);
                                 }
                             } // fim foreach novo
@@ -417,6 +425,14 @@ namespace Persistencia.Fiscal
                                 } // fim foreach
                                 if (!achou)
                                 {
+                                    if (!UtilPersistencia.PodeExcluir("LFCodAjusteApuracao", velho.Codigo, null))
+                                    {
+                                        throw new System.Exception("LFCodAjusteApuracaoDAL - Não pode ser excluído - Há referência em outra tabela. ");
+                                    }
+                                    if (!PermissaoDAL.PodeOperar(Comum.RegraSeguranca, "Tabelas", "EXCL"))
+                                    {
+                                        throw new System.Exception("LFCodAjusteApuracaoDAL - Operação negada.");
+                                    }
                                     LFCodAjusteApuracaoDAL.Excluir(velho, command);
                                 }
                             } // fim foreach banco
