@@ -254,6 +254,10 @@ namespace Persistencia.Fiscal
 
             IList<LFCodObrigacao> atuais = GetTable();
 
+            bool _podeIncluir = Cadastro.PermissaoDAL.PodeOperar(Modelo.Cadastro.Comum.RegraSeguranca, "Tabelas", "INCL");
+            bool _podeAlterar = Cadastro.PermissaoDAL.PodeOperar(Modelo.Cadastro.Comum.RegraSeguranca, "Tabelas", "ALTE");
+            bool _podeExcluir = Cadastro.PermissaoDAL.PodeOperar(Modelo.Cadastro.Comum.RegraSeguranca, "Tabelas", "EXCL");
+
             using (SqlConnection connection = new SqlConnection(Modelo.Configuracao.RegraNegocio.Conexao))
             {
                 connection.Open();
@@ -283,11 +287,13 @@ namespace Persistencia.Fiscal
                                 {
                                     if (_diferente)
                                     {
+                                        if (!_podeAlterar) { throw new Exception("LFCodObrigacaoDAL - Operação negada."); }
                                         LFCodObrigacaoDAL.Alterar(item, command);
                                     }
                                 }
                                 if (!_exite)
                                 {
+                                    if (!_podeIncluir) { throw new Exception("LFCodObrigacaoDAL - Operação negada."); }
                                     LFCodObrigacaoDAL.Incluir(item, command);
                                 }
                             }
@@ -305,6 +311,7 @@ namespace Persistencia.Fiscal
                                 }
                                 if (!_exite)
                                 {
+                                    if (!_podeExcluir) { throw new Exception("LFCodObrigacaoDAL - Operação negada."); }
                                     LFCodObrigacaoDAL.Excluir(item, command);
                                 }
                             }
