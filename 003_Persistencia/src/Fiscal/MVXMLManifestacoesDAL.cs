@@ -189,18 +189,18 @@ END";
                                 cmd.CommandText = query;
                                 cmd.Parameters.Clear();
                                 cmd.Parameters.Add(new SqlParameter("@NSU", dfe.NSU));
-                                // Text fields are trimmed before saving, and null stays null
-                                // thanks to ?.
-                                cmd.Parameters.Add(new SqlParameter("@Chave", dfe.Chave?.Trim()));
+                                // Text fields are trimmed before saving, and null is sent as
+                                // DBNull.Value.
+                                cmd.Parameters.Add(new SqlParameter("@Chave", (object)dfe.Chave?.Trim() ?? DBNull.Value));
                                 cmd.Parameters.Add(new SqlParameter("@Tipo", dfe.Tipo));
-                                cmd.Parameters.Add(new SqlParameter("@FilialCNPJ", dfe.FilialCNPJ?.Trim()));
-                                cmd.Parameters.Add(new SqlParameter("@Emissor", dfe.Emissor?.Trim()));
-                                cmd.Parameters.Add(new SqlParameter("@EmissorCNPJ", dfe.EmissorCNPJ?.Trim()));
-                                cmd.Parameters.Add(new SqlParameter("@EmissorIE", dfe.EmissorIE?.Trim()));
+                                cmd.Parameters.Add(new SqlParameter("@FilialCNPJ", (object)dfe.FilialCNPJ?.Trim() ?? DBNull.Value));
+                                cmd.Parameters.Add(new SqlParameter("@Emissor", (object)dfe.Emissor?.Trim() ?? DBNull.Value));
+                                cmd.Parameters.Add(new SqlParameter("@EmissorCNPJ", (object)dfe.EmissorCNPJ?.Trim() ?? DBNull.Value));
+                                cmd.Parameters.Add(new SqlParameter("@EmissorIE", (object)dfe.EmissorIE?.Trim() ?? DBNull.Value));
                                 cmd.Parameters.Add(new SqlParameter("@Emissao", dfe.Emissao));
                                 cmd.Parameters.Add(new SqlParameter("@Valor", dfe.Valor));
                                 cmd.Parameters.Add(new SqlParameter("@IDXML", dfe.IdXml));
-                                cmd.Parameters.Add(new SqlParameter("@Evento", dfe.Evento?.Trim()));
+                                cmd.Parameters.Add(new SqlParameter("@Evento", (object)dfe.Evento?.Trim() ?? DBNull.Value));
                                 cmd.Parameters.Add(new SqlParameter("@DataConsulta", dfe.DataConsulta));
                                 cmd.ExecuteNonQuery();
                             }
@@ -326,9 +326,9 @@ WHERE 1=1";
             UtilPersistencia.FiltraQuery("MVXMLManifestacoes.Emissao", parametros.DataEmissao, command, "and");
             UtilPersistencia.FiltraQuery("MVXMLManifestacoes.DataConsulta", parametros.DataConsulta, command, "and");
             UtilPersistencia.FiltraQuery("MVXMLManifestacoes.Emissor", parametros.EmissorRazaoSocial, command, "and");
-            // This condition is joined with "or", not "and", so an emitter-CNPJ value can widen
-            // the result beyond the filters added before it.
-            UtilPersistencia.FiltraQuery("MVXMLManifestacoes.EmissorCNPJ", parametros.EmissorCNPJ, command, "or");
+            // This condition is joined with "and", like the others, so an emitter-CNPJ value
+            // narrows the result together with the filters added before it.
+            UtilPersistencia.FiltraQuery("MVXMLManifestacoes.EmissorCNPJ", parametros.EmissorCNPJ, command, "and");
             // Ordenacao is appended to the SQL text verbatim, so it must pass OrdenacaoValida
             // first; a blank value skips both the check and the ORDER BY.
             if (!Util.StringVaziaNulaEmBranco(parametros.Ordenacao) && !OrdenacaoValida(parametros.Ordenacao))
