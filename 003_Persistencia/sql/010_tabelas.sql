@@ -1335,7 +1335,8 @@ CREATE TABLE LFValoresDeclaratorios (
     Codigo VARCHAR(MAX) NULL,
     Data DATETIME NULL,
     Descricao VARCHAR(MAX) NULL,
-    Valor DECIMAL(18,4) NULL
+    Valor DECIMAL(18,4) NULL,
+    Filial VARCHAR(MAX) NULL
 );
 
 CREATE TABLE LoginsUsuarios (

@@ -937,7 +937,7 @@ namespace Persistencia.Fiscal
                 bool adicionar = true;
                 for (int a = 0; a < tabLinhas.Rows.Count; a++)
                 {
-                    if (tabLinhas.Rows[a]["Tipo"].ToString().Equals("0150"))
+                    if (tabLinhas.Rows[a]["Tipo"].ToString().Equals("0450"))
                     {
                         if (tabLinhas.Rows[a]["Variavel"].ToString().Equals(sped.Item.Produto.Codigo.Trim()))
                         {
@@ -1007,7 +1007,7 @@ namespace Persistencia.Fiscal
                         registro += "|" + bean.Grau.ToString();
                         registro += "|" + bean.Codigo;
                         registro += "|" + bean.Nome.Trim();
-                        registro += "|" + sped.ContaCreditos.Trim();
+                        registro += "|" + sped.ContaReceitas.Trim();
                         registro += "|";
                         registro += "|";
                         tabLinhas.Rows.Add("0Y" + sped.Nota.Filial.CNPJ.Trim(), "0500", "0", "0500", registro);
@@ -1989,9 +1989,9 @@ namespace Persistencia.Fiscal
                             if (variavel.Equals(key))
                             {
                                 string[] reg = tabLinhas.Rows[a]["Registro"].ToString().Split('|');
-                                a_vrBase = decimal.Parse(reg[1]);
-                                a_fcp = decimal.Parse(reg[2]);
-                                a_fcpRed = decimal.Parse(reg[3]);
+                                a_vrBase = decimal.Parse(reg[2]);
+                                a_fcp = decimal.Parse(reg[3]);
+                                a_fcpRed = decimal.Parse(reg[4]);
                                 tabLinhas.Rows.RemoveAt(a);
                                 break;
                             }
@@ -2053,11 +2053,11 @@ namespace Persistencia.Fiscal
                         if (variavel.Equals(key))
                         {
                             string[] reg = tabLinhas.Rows[a]["Registro"].ToString().Split('|');
-                            numeroInicial = int.Parse(reg[4]);
-                            numeroFinal = int.Parse(reg[5]);
-                            vr_icms = decimal.Parse(reg[6]);
-                            vr_pis = decimal.Parse(reg[7]);
-                            vr_cofins = decimal.Parse(reg[8]);
+                            numeroInicial = int.Parse(reg[5]);
+                            numeroFinal = int.Parse(reg[6]);
+                            vr_icms = decimal.Parse(reg[8]);
+                            vr_pis = decimal.Parse(reg[9]);
+                            vr_cofins = decimal.Parse(reg[10]);
                             tabLinhas.Rows.RemoveAt(a);
                             break;
                         }
@@ -2156,10 +2156,10 @@ namespace Persistencia.Fiscal
                             if (variavel.Equals(indicativo))
                             {
                                 string[] linSintegra = tabLinhas.Rows[a]["Registro"].ToString().Split('|');
-                                vr_contabil = decimal.Parse(linSintegra[3]);
-                                vr_total = decimal.Parse(linSintegra[4]);
-                                vr_icms_valor = decimal.Parse(linSintegra[5]);
-                                vr_icms_baseoutras = decimal.Parse(linSintegra[6]);
+                                vr_contabil = decimal.Parse(linSintegra[5]);
+                                vr_total = decimal.Parse(linSintegra[6]);
+                                vr_icms_valor = decimal.Parse(linSintegra[7]);
+                                vr_icms_baseoutras = decimal.Parse(linSintegra[8]);
                                 tabLinhas.Rows.RemoveAt(a);
                                 break;
                             }
@@ -2201,19 +2201,19 @@ namespace Persistencia.Fiscal
                 {
                     if (tabLinhas.Rows[a]["Tipo"].ToString().Equals("C300"))
                     {
-                        if (tabLinhas.Rows[a]["Cont"].ToString().Equals("C320"))
+                        if (tabLinhas.Rows[a]["Cont"].ToString().Equals("C321"))
                         {
                             string variavel = tabLinhas.Rows[a]["Variavel"].ToString().Trim();
                             if (variavel.Equals(indicativo))
                             {
                                 string[] linSintegra = tabLinhas.Rows[a]["Registro"].ToString().Split('|');
-                                quantidade = decimal.Parse(linSintegra[2]);
-                                total = decimal.Parse(linSintegra[4]);
-                                desconto = decimal.Parse(linSintegra[5]);
-                                basecalculoIcms = decimal.Parse(linSintegra[6]);
-                                icmsValor = decimal.Parse(linSintegra[7]);
-                                pisValor = decimal.Parse(linSintegra[8]);
-                                cofinsValor = decimal.Parse(linSintegra[9]);
+                                quantidade = decimal.Parse(linSintegra[3]);
+                                total = decimal.Parse(linSintegra[5]);
+                                desconto = decimal.Parse(linSintegra[6]);
+                                basecalculoIcms = decimal.Parse(linSintegra[7]);
+                                icmsValor = decimal.Parse(linSintegra[8]);
+                                pisValor = decimal.Parse(linSintegra[9]);
+                                cofinsValor = decimal.Parse(linSintegra[10]);
                                 tabLinhas.Rows.RemoveAt(a);
                                 break;
                             }
@@ -2231,7 +2231,7 @@ namespace Persistencia.Fiscal
 
                 string registro = "|C321";
                 registro += "|" + sped.Item.Produto.Codigo.Trim();
-                registro += "|" + sped.Item.QuantidadeReal.ToString("N3");
+                registro += "|" + quantidade.ToString("N3");
                 registro += "|" + sped.Item.Unidade.Trim();
                 registro += "|" + total.ToString("N2");
                 registro += "|" + desconto.ToString("N2");
@@ -2544,6 +2544,7 @@ namespace Persistencia.Fiscal
                 contaRegD++;
             }
 
+            sped.Filial = sped.Nota.Filial;
             hsD010.Add(sped.Filial.CNPJ);
             if (hsD010.Count > contHsD)
             {
@@ -3093,7 +3094,7 @@ namespace Persistencia.Fiscal
             {
                 pmes = "0" + pmes;
             }
-            string anoMes = (data.Year * 100).ToString("N") + pmes;
+            string anoMes = data.Year.ToString() + pmes;
             string wsql = "";
             wsql += " select ";
             wsql += "   LFApuraImpostos.TipoImposto, ";
@@ -3101,7 +3102,7 @@ namespace Persistencia.Fiscal
             wsql += "   LFApuraImpostos.SaldoCredorAnt, ";
             wsql += "   LFApuraImpostos.DebitosExtraPur ";
             wsql += "   from LFApuraImpostos ";
-            wsql += "   where LFApuraImpostos.Data = " + anoMes;
+            wsql += "   where LFApuraImpostos.Data = '" + anoMes + "01' ";
             wsql += "   and LFApuraImpostos.Filial = '" + filial.Trim().Replace("'", "''") + "'  ";
             DataSet ds = new DataSet();
             PesquisaDAL.Pesquisar(wsql, ds);
@@ -3116,7 +3117,7 @@ namespace Persistencia.Fiscal
             {
                 pmes = "0" + pmes;
             }
-            string anoMes = (data.Year * 100).ToString("N") + pmes;
+            string anoMes = data.Year.ToString() + pmes;
             string wsql = "";
             wsql += " select ";
             wsql += "   LFAjustesApuracao.TipoImposto, ";
@@ -3126,7 +3127,7 @@ namespace Persistencia.Fiscal
             wsql += "   LFAjustesApuracao.Valor, ";
             wsql += "   LFAjustesApuracao.UF ";
             wsql += "  from LFAjustesApuracao";
-            wsql += " where LFAjustesApuracao.Data = " + anoMes;
+            wsql += " where LFAjustesApuracao.Data = '" + anoMes + "01' ";
 
             DataSet ds = new DataSet();
             PesquisaDAL.Pesquisar(wsql, ds);
@@ -3144,7 +3145,7 @@ namespace Persistencia.Fiscal
             wsql += " LFValoresDeclaratorios.Valor ";
             wsql += " from LFValoresDeclaratorios";
             wsql += " where LFValoresDeclaratorios.Data = '" + data.ToString("yyyyMMdd") + "' ";
-            wsql += "   and MV.Filial = '" + filial.Trim().Replace("'", "''") + "'  ";
+            wsql += "   and LFValoresDeclaratorios.Filial = '" + filial.Trim().Replace("'", "''") + "'  ";
 
             DataSet ds = new DataSet();
             PesquisaDAL.Pesquisar(wsql, ds);

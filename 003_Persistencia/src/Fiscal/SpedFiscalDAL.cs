@@ -3602,7 +3602,7 @@ namespace Persistencia.Fiscal {
             anoMes = "0" + anoMes;
          }
 
-         string competencia = ((data.Year * 100).ToString("N") + anoMes);
+         string competencia = (data.Year.ToString() + anoMes);
 
          string dn = "";
 
@@ -3614,7 +3614,7 @@ namespace Persistencia.Fiscal {
          dn += "   LFApuraImpostos.SaldoCredorAnt, ";
          dn += "   LFApuraImpostos.DebitosExtraPur ";
          dn += "   from LFApuraImpostos ";
-         dn += "   where LFApuraImpostos.Data = " + competencia;
+         dn += "   where LFApuraImpostos.Data = " + QuotedStr(competencia + "01");
          dn += "   and LFApuraImpostos.Filial = " + QuotedStr(filial.Trim()) + "  ";
 
          #endregion sql
@@ -3665,7 +3665,7 @@ namespace Persistencia.Fiscal {
          dn += " LFValoresDeclaratorios.Valor ";
          dn += " from LFValoresDeclaratorios";
          dn += " where LFValoresDeclaratorios.Data = " + QuotedStr(data.ToString("yyyyMMdd")) + " ";
-         dn += "   and MV.Filial = " + QuotedStr(filial.Trim()) + "  ";
+         dn += "   and LFValoresDeclaratorios.Filial = " + QuotedStr(filial.Trim()) + "  ";
 
          #endregion sql
 
