@@ -161,8 +161,8 @@ namespace Persistencia.Producao
                comm.Transaction = transaction;
                try
                {
-                  // If produto.Exames is empty, nothing is deleted, nothing is inserted, and the
-                  // log call receives an empty code.
+                  // If produto.Exames is empty, nothing is inserted and the delete runs after the
+                  // loop, using produto.Codigo.
                   foreach (PcpCQExameProduto exame in produto.Exames)
                   {
                      string texto = "";
@@ -239,6 +239,17 @@ namespace Persistencia.Producao
                      // Holds the last item's product code, used only for the single audit entry
                      // after commit.
                      produtoParaLogg = exame.CodProduto;
+                  }
+                  if (apaga)
+                  {
+                     comm.CommandText =
+                         " delete from PcpCQExamesProdutos " +
+                         " where Produto = @CodProduto ";
+                     comm.Connection = conn;
+                     comm.Parameters.Clear();
+                     comm.Parameters.Add(new SqlParameter("@CodProduto", produto.Codigo.Trim()));
+                     comm.ExecuteNonQuery();
+                     produtoParaLogg = produto.Codigo;
                   }
                   // Delete and inserts commit together. If anything throws first, the disposed
                   // transaction rolls back and the old exams remain.
