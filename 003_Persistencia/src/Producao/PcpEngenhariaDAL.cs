@@ -1479,10 +1479,10 @@ namespace Persistencia.Producao
                { 
                   if( x != 0 )
                   {
-                     // Batch count is whole batches plus one, even on an exact multiple:
-                     // quantidade 200 with Quantitativo 100 gives (int)2 + 1 = 3 batches, so an
-                     // input of 5 becomes 15.
-                     int bat = (int) ( quantidade/ x ) + 1;
+                     // Batch count is the number of whole batches, rounded up on a remainder:
+                     // quantidade 200 with Quantitativo 100 gives 2 batches, so an input of 5
+                     // becomes 10; quantidade 250 gives 3 batches.
+                     int bat = (int) Math.Ceiling( quantidade/ x );
                      item.Quantidade = item.Quantidade * bat ;  
                   }
                }
