@@ -108,12 +108,12 @@ namespace Persistencia.WMS {
                     command.ExecuteNonQuery();
                 }
 
-                // The new balance is worked out in memory and written as an absolute value. For
-                // example, with balance 10 and quantity -3, Saldo is written as 7.
+                // The quantity is added to the stored balance by the database itself. For
+                // example, with balance 10 and quantity -3, Saldo becomes 7.
                 saldo += quantidade;
 
                 comandoSql = "update ProdutosCCustos set \r\n" +
-                             "      Saldo = @Saldo \r\n" +
+                             "      Saldo = Saldo + @Quantidade \r\n" +
                              "where Produto = @Produto \r\n" +
                              "  and CCusto = @CCusto ";
 
@@ -121,7 +121,7 @@ namespace Persistencia.WMS {
                 command.Parameters.Clear();
                 command.Parameters.Add(new SqlParameter("@Produto", produto.Trim()));
                 command.Parameters.Add(new SqlParameter("@CCusto", ccusto.Trim()));
-                command.Parameters.Add(new SqlParameter("@Saldo", saldo));
+                command.Parameters.Add(new SqlParameter("@Quantidade", quantidade));
                 command.ExecuteNonQuery();
 
             } catch (Exception e) {
