@@ -810,7 +810,7 @@ namespace Servico.API.CalteTorAPI
 
             try
             {
-                if (!PodeAcessar()) return false;
+                if (!PodeAlterar()) return false;
                 return CalteTorAPIDAL.AlterarConfiguracaoUsuario(configUsuario);
             }
             catch (Exception ex)
@@ -982,7 +982,7 @@ namespace Servico.API.CalteTorAPI
 
             try
             {
-                if (!PodeAcessar()) return false;
+                if (!PodeAlterar()) return false;
                 return CalteTorAPIDAL.AlterarConfiguracaoEmpresaUsuario(configEmpresa);
             }
             catch (Exception ex)
@@ -1050,7 +1050,7 @@ namespace Servico.API.CalteTorAPI
 
             try
             {
-                if (!PodeAcessar()) return false;
+                if (!PodeAlterar()) return false;
                 return CalteTorAPIDAL.AlterarConfiguracaoEmpresa(configEmpresa);
             }
             catch (Exception ex)
