@@ -105,7 +105,7 @@ namespace Servico.API.V1
                 cliente.Vendedor.Codigo = codigoVendedor;
                 cliente.Vendedor.Nome = codigoVendedor;
 
-                cliente.Codigo = Util.StringVaziaNulaEmBranco() ? servicoCliFor.GeraCodigoCliente() : cliente.Codigo;
+                cliente.Codigo = Util.StringVaziaNulaEmBranco(cliente.Codigo) ? servicoCliFor.GeraCodigoCliente() : cliente.Codigo;
 
                 cliente.CodCentralizadora = cliente.Codigo;
 
@@ -118,6 +118,7 @@ namespace Servico.API.V1
                     if (Util.StringVaziaNulaEmBranco(codigoMunicipio) || mServico.Notificacoes.TemErros())
                     {
                         Notificacoes.AdicionaErro(mServico.Notificacoes.ExibeErros, metodo);
+                        return null;
                     }
 
                     cliente.Secundario.CodigoMunicipio = codigoMunicipio;
