@@ -162,7 +162,7 @@ namespace Servico.API.V1
                 Modelo.Cadastro.MV mv = ConverteMVInternaAPIEmMV(mvAPI, out decimal somaCustosItens);
                 Modelo.Cadastro.CliFor cliente = LeCliente(codigoCliente);
 
-                if (cliente == null)
+                if (mv == null || cliente == null)
                 {
                     return null;
                 }
@@ -218,7 +218,7 @@ namespace Servico.API.V1
                     return 0;
                 }
 
-                GravarSeriesProdutos(mv);
+                if (!GravarSeriesProdutos(mv)) return 0;
 
                 bool r = GravaMV(mv);
 
@@ -255,7 +255,7 @@ namespace Servico.API.V1
                     return 0;
                 }
 
-                GravarSeriesProdutos(mv);
+                if (!GravarSeriesProdutos(mv)) return 0;
 
                 bool r = GravaMV(mv);
 
@@ -292,7 +292,7 @@ namespace Servico.API.V1
                     return 0;
                 }
 
-                GravarSeriesProdutos(mvNovo);
+                if (!GravarSeriesProdutos(mvNovo)) return 0;
 
                 // The key is built with the fixed "EINSOLLAREL" prefix plus the request's
                 // NumeroInterno, in the same "origem.numero" form that
@@ -346,7 +346,11 @@ namespace Servico.API.V1
                             Persistencia.Cadastro.MVDAL.GetProximoNumero(mvExistente);
 
                             //Grava a nota de entrada com o valor ajustado
-                            GravaMV(mvExistente, true);
+                            if (!GravaMV(mvExistente, true))
+                            {
+                                ExcluirSeriesProdutos(mvNovo);
+                                return 0;
+                            }
                             idMVEntrada = mvExistente.Seq;
                         }
                     }
@@ -463,10 +467,8 @@ namespace Servico.API.V1
                 }
                 else
                 {
-                    // On failure the serials of both movements are deleted, including the exit's
-                    // serials, which this method never wrote.
+                    // On failure only the entry's serials, which this method wrote, are deleted.
                     ExcluirSeriesProdutos(mvEntradaInterna);
-                    ExcluirSeriesProdutos(mvSaidaInterna);
                 }
 
                 avisos += resultado ? $"Produção do produto cód. {mvAPIProducao.CodigoProdutoProducao} gravada com sucesso.{Environment.NewLine}Id de Entrada: {mvEntradaInterna.Seq}. Id de Saída: {mvSaidaInterna.Seq}." : "Ocorreu um ou mais erros no registro da produção do produto código " + mvAPIProducao.CodigoProdutoProducao + ".";
@@ -590,17 +592,16 @@ namespace Servico.API.V1
 
                 for (int i = 0; i < mvAPI.Itens.Count; i++)
                 {
-                        // A product that cannot be read, or that has no cost for the branch, only
-                        // records an error and is skipped, so the movement can come back with
-                        // fewer items than requested. Callers that don't check TemErros will save
-                        // it that way.
+                        // A product that cannot be read, or that has no cost for the branch,
+                        // records an error and the conversion returns null, so no movement is
+                        // built with fewer items than requested.
                         MVInternaItemAPI mvInt = mvAPI.Itens[i];
                         Modelo.Cadastro.Produto produto = servicoProduto.Ler(mvInt.Codigo);
 
                         if (produto == null)
                         {
                             AdicionaErro(servicoProduto.ExibeErros(), idErro);
-                            continue;
+                            return null;
                         }
 
                         produto = servicoProduto.ConsisteCustoFilial(produto, filialCodigo);
@@ -608,7 +609,7 @@ namespace Servico.API.V1
                         if (produto == null)
                         {
                             AdicionaErro(servicoProduto.ExibeErros(), idErro);
-                            continue;
+                            return null;
                         }
 
                         var produtoFilial = produto.ProdutosFiliais.FirstOrDefault(pf => pf.CodFilial == filialCodigo);
@@ -686,9 +687,9 @@ namespace Servico.API.V1
                 {
                     // Item
                     item.CodVendedor = nota.Vendedor.Codigo;
-                    item.Proporcao = item.Produto.Secundario.Proporcao;
+                    item.Proporcao = item.Produto.Secundario?.Proporcao ?? 1;
                     item.Quantidade = item.Quantidade;
-                    item.Proporcao = item.Produto.Secundario.Proporcao;
+                    item.Proporcao = item.Produto.Secundario?.Proporcao ?? 1;
                     // QuantidadeReal is quantity times the secondary proportion, truncated to
                     // eight places; for example 2.5 times 0.4 gives 1.
                     item.QuantidadeReal = Util.Truncar(item.Quantidade * item.Proporcao, 8);
@@ -1521,19 +1522,20 @@ namespace Servico.API.V1
                         /*Tenta gravar cada linha dos ids*/
                         try
                         {
-                            // Each serial is included independently. A rejected one is added to
-                            // the undo list, but serials already included stay in place; callers
-                            // undo those with ExcluirSeriesProdutos when the movement is not
-                            // saved.
+                            // Each serial is included independently. An included one is added to
+                            // the undo list, and the list is removed again if any serial is
+                            // rejected; callers undo the rest with ExcluirSeriesProdutos when the
+                            // movement is not saved.
                             string r = Persistencia.Cadastro.ProdutoSerieDAL.Incluir(produtoSerie);
 
                             if (!Util.StringVaziaNulaEmBranco(r))
                             {
                                 AdicionaErro($"Erro ao gravar série {produtoSerie} do produto {codProduto} - MV {mv.Seq}.{Environment.NewLine}{r}", idErro);
-                                produtosSeriesNovos.Add(produtoSerie);
                                 resultado = false;
                                 continue;
                             }
+
+                            produtosSeriesNovos.Add(produtoSerie);
                         }
                         catch (Exception e)
                         {
@@ -1546,11 +1548,11 @@ namespace Servico.API.V1
                 /*Rollback se der erro*/
                 foreach (Modelo.Cadastro.ProdutoSerie serie in produtosSeriesNovos)
                 {
-                    // Every entry in the undo list also exists in the full list, so each rejected
-                    // serial is passed to ExcluiSerieProduto.
+                    // Every entry in the undo list also exists in the full list, so when any
+                    // serial was rejected each included serial is passed to ExcluiSerieProduto.
                     int indexLinha = produtosSeriesOriginais.FindIndex(x => x.CodProduto == serie.CodProduto && x.CodSerie == serie.CodSerie);
 
-                    if (indexLinha > -1)
+                    if (!resultado && indexLinha > -1)
                         ExcluiSerieProduto(serie);
                 }
 
