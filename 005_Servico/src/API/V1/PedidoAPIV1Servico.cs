@@ -298,16 +298,15 @@ namespace Servico.API.V1
                     servicoPedido.CarregaRegraQualidadeItem(item, pedido);
 
 
-                    // The item is written back at the slot given by its number; a number larger
-                    // than the list length appends a copy, and the loop, which reads Count on
-                    // every pass, then goes on to process that copy as well.
-                    if (item.Item > pedido.Itens.Count)
+                    // The item is written back at its own position in the list, whatever its
+                    // number, so gaps or an unordered numbering neither duplicate nor lose lines.
+                    if (i >= pedido.Itens.Count)
                     {
                         pedido.Itens.Add(item);
                     }
                     else
                     {
-                        pedido.Itens[item.Item - 1] = item;
+                        pedido.Itens[i] = item;
                     }
                 }
 
