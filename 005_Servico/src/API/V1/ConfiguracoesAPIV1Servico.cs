@@ -116,12 +116,12 @@ namespace Servico.API.V1
         /// <summary>
         /// Answers an empty PessoaAPI, not null, when no "Filial" change-log entry exists after
         /// ultimoNumeroProcessado, so the caller can tell "no change" from a failure.
-        /// ultimoNumeroAtualizar stays 0 in that case.
+        /// ultimoNumeroAtualizar keeps ultimoNumeroProcessado in that case.
         /// </summary>
         public PessoaAPI LerEmpresaAPartir(long ultimoNumeroProcessado, out long ultimoNumeroAtualizar)
         {
             string metodo = "LerEmpresaAPartir";
-            ultimoNumeroAtualizar = 0;
+            ultimoNumeroAtualizar = ultimoNumeroProcessado;
             if (Modelo._Util.Util.StringVaziaNulaEmBranco(UsuarioContexto.EmpresaCNPJ))
             {
                 Notificacoes.AdicionaErro("Parametro CNPJ não pode ser nulo ou em branco.");

@@ -836,7 +836,7 @@ namespace Servico.API.V1
         public List<CodigoNomeModelo> ListarCategoriasEmUsoAPartir(long ultimoNumeroProcessado, out long ultimoNumeroAtualizar)
         {
             string nomeMetodo = "ListarCategoriasEmUsoAPartir";
-            ultimoNumeroAtualizar = 0;
+            ultimoNumeroAtualizar = ultimoNumeroProcessado;
 
             try
             {
@@ -981,7 +981,7 @@ namespace Servico.API.V1
         public List<CodigoNomeModelo> ListarMarcasEmUsoAPartir(long ultimoNumeroProcessado, out long ultimoNumeroAtualizar)
         {
             string nomeMetodo = "ListarMarcasEmUsoAPartir";
-            ultimoNumeroAtualizar = 0;
+            ultimoNumeroAtualizar = ultimoNumeroProcessado;
 
             try
             {
