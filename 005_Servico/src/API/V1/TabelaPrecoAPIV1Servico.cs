@@ -161,6 +161,8 @@ namespace Servico.API.V1
 
             try
             {
+                if (!PodeAcessar()) return null;
+
                 //busca numero ultimo logg presente na tabela de LOGGs
                 ultimoNumeroAtualizar = ServicoLogg.LerUltimoNumeroLogg();
 
@@ -181,10 +183,12 @@ namespace Servico.API.V1
 
             try
             {
+                if (!PodeAcessar()) return null;
+
                 //busca numero ultimo logg presente na tabela de LOGGs
                 ultimoNumeroAtualizar = ServicoLogg.LerUltimoNumeroLogg();
 
-                var tabelas = servico.ListarTabelasPrecoAPIAPartir(ultimoNumeroProcessado, null);
+                var tabelas = servico.ListarTabelasPrecoAPIAPartir(ultimoNumeroProcessado, parametrosPesquisa);
                 return tabelas;
             }
             catch (Exception ex)
