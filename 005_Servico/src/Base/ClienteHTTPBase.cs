@@ -559,6 +559,7 @@ namespace Servico.Base
             if (Util.StringVaziaNulaEmBranco(autorizacao))
             {
                 AdicionaErro($"O valor de autorizacao {autorizacao} não pode ser nulo ou em branco. {Environment.NewLine}ConfiguraAutenticacaoBasicBearer");
+                return;
             }
 
             // The "Basic | Bearer" placeholder default and null both become "Basic"; any other
