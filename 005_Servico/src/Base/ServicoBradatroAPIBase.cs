@@ -405,7 +405,7 @@ namespace Servico.Base
             catch (Exception ex)
             {
                 Notificacoes.AdicionaErro(ex, identificador);
-                return null;
+                return new Permissao();
             }
         }
 

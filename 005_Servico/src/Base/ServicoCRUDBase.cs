@@ -35,8 +35,7 @@ namespace Servico.Base
         {
             Notificacoes = new NotificacaoServico(programa, gravaLogErro, gravaLogAlerta, gravaLogSucesso);
             ProgramaExecucao = programa;
-            // CarregaPermissoes returns null when the permission lookup throws, so the later Pode*
-            // and SemPermissao checks would then dereference a null Permissoes.
+            // CarregaPermissoes returns a default Permissao when the permission lookup throws.
             Permissoes = CarregaPermissoes(programa);
             PersistenciaEntidade = persistenciaBase;
             // nameof yields the literal "NomeClasse", not the name of the concrete class.
@@ -170,8 +169,8 @@ namespace Servico.Base
             }
         }
         /// <summary>
-        /// Entities that fail Valida are skipped without setting erro, so the result can be true
-        /// while some items were not inserted; Valida's own messages stay in Notificacoes.
+        /// Entities that fail Valida are skipped and set erro, so the result is false when some
+        /// items were not inserted; Valida's own messages stay in Notificacoes.
         /// </summary>
         public bool Incluir(System.Collections.Generic.List<T> lista)
         {
@@ -199,6 +198,7 @@ namespace Servico.Base
                         T entidade = lista[i];
                         if (!Valida(entidade))
                         {
+                            erro = true;
                         }
                         else
                         {
@@ -389,7 +389,7 @@ namespace Servico.Base
                 catch (System.Exception ex)
                 {
                     Notificacoes.AdicionaErro(ex, identificador);
-                    return null;
+                    return new Permissao();
                 }
             }
         }
@@ -431,7 +431,7 @@ namespace Servico.Base
                 catch (System.Exception ex)
                 {
                     Notificacoes.AdicionaErro(ex, identificador);
-                    return null;
+                    return new Permissao();
                 }
             }
         }
