@@ -162,7 +162,7 @@ namespace Servico.Base
             }
         }
         /// <summary>
-        /// Items that fail Valida are skipped silently and do not make the result false. Items
+        /// Items that fail Valida are skipped and make the result false. Items
         /// already persisted stay when a later one throws.
         /// </summary>
         public bool Incluir(System.Collections.Generic.List<T> lista)
@@ -187,6 +187,7 @@ namespace Servico.Base
                         T entidade = lista[i];
                         if (!Valida(entidade))
                         {
+                            erro = true;
                         }
                         else
                         {
@@ -326,7 +327,7 @@ namespace Servico.Base
         #region "Permissoes"
 
         /// <summary>
-        /// Returns null if the lookup throws, and every later permission check depends on
+        /// Returns a default Permissao if the lookup throws, and every later permission check depends on
         /// Permissoes not being null.
         /// </summary>
         private Permissao CarregaPermissoes(string programa)
@@ -350,7 +351,7 @@ namespace Servico.Base
                 catch (System.Exception ex)
                 {
                     Notificacoes.AdicionaErro(ex, identificador);
-                    return null;
+                    return new Permissao();
                 }
             }
         }
