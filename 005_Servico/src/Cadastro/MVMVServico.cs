@@ -632,9 +632,9 @@ namespace Servico.Cadastro
         {
             // The observation must start with "PV" followed by the order number and then a ';'.
             // For example, "PV123;..." gives 123.
-            string saux = mv.Observacao.Substring(2, mv.Observacao.IndexOf(';') - 2);
             try
             {
+                string saux = mv.Observacao.Substring(2, mv.Observacao.IndexOf(';') - 2);
                 int idPedido = Convert.ToInt32(saux);
                 Pedido ped = new Pedido();
                 ped.Id = idPedido;
@@ -910,9 +910,8 @@ namespace Servico.Cadastro
                 clifor.NomeReduzido = nomeReduzidi;
                 clifor.CNPJ = cnpj;
                 clifor.Secundario.Logradouro = ((zeusNFE.infNFe.emit.enderEmit.xLgr).ToString()) ?? "";
-                // The house number must be numeric. Values like "S/N" throw and end as "Erro ao
-                // carregar cliente".
-                clifor.Secundario.Numero = int.Parse(((zeusNFE.infNFe.emit.enderEmit.nro).ToString()) ?? "0");
+                // A house number that is not numeric, like "S/N", is stored as 0.
+                clifor.Secundario.Numero = int.TryParse(((zeusNFE.infNFe.emit.enderEmit.nro).ToString()) ?? "0", out int numero) ? numero : 0;
                 clifor.Secundario.Bairro = ((zeusNFE.infNFe.emit.enderEmit.xBairro).ToString()) ?? "";
                 clifor.Secundario.Cidade = ((zeusNFE.infNFe.emit.enderEmit.xMun).ToString()) ?? "";
                 clifor.Secundario.CodigoMunicipio = (zeusNFE.infNFe.emit.enderEmit.cMun).ToString() ?? "";
@@ -1808,20 +1807,20 @@ namespace Servico.Cadastro
         public DateTime ConsiteDataVencimentoPorTipoPagamento(NFe.Classes.Informacoes.Pagamento.FormaPagamento formaPagamento, DateTime dataEdmissao)
         {
             DateTime data = dataEdmissao;
-            // The dates are counted from the current clock. Credit card and store credit give
-            // today plus 30 days, debit card gives tomorrow, and every other type gives today.
+            // The dates are counted from the given emission date. Credit card and store credit give
+            // that date plus 30 days, debit card gives the next day, and every other type gives the date itself.
             switch (formaPagamento)
             {
                 case NFe.Classes.Informacoes.Pagamento.FormaPagamento.fpCartaoCredito:
                 case NFe.Classes.Informacoes.Pagamento.FormaPagamento.fpCreditoEmLoja:
-                    data = DateTime.Now.AddDays(30);
+                    data = dataEdmissao.AddDays(30);
                     break;
 
                 case NFe.Classes.Informacoes.Pagamento.FormaPagamento.fpCartaoDebito:
-                    data = DateTime.Now.AddDays(1);
+                    data = dataEdmissao.AddDays(1);
                     break;
                 default:
-                    data = DateTime.Now;
+                    data = dataEdmissao;
                     break;
             }
             return data;
