@@ -124,9 +124,8 @@ namespace Servico.Cadastro
             catch (Exception ex)
             {
                 Notificacoes.AdicionaErro(ex, metodo);
-                // On an exception, the exception text is returned in place of a code, so a caller
-                // receives a non-null string even though the lookup failed.
-                return ex.Message;
+                // On an exception, null is returned, as on the other failure paths.
+                return null;
             }
         }
     }
