@@ -19,9 +19,9 @@ namespace Servico.Cadastro
     public class ProdutoServico : ServicoCRUDBase2<Produto>, IProdutoServico
     {
         /// <summary>
-        /// bancoConexao is accepted but not passed to the base class.
+        /// bancoConexao is passed to the base class.
         /// </summary>
-        public ProdutoServico(string tela = "FmProdutos", BancoStringConexao bancoConexao = null) : base(tela, null) { }
+        public ProdutoServico(string tela = "FmProdutos", BancoStringConexao bancoConexao = null) : base(tela, bancoConexao) { }
 
         internal override string PersistenciaIncluir(Produto entidade)
         {
