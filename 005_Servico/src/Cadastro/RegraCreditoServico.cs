@@ -76,7 +76,8 @@ namespace Servico.Cadastro
                 // Reuses the coded listing, so the access check runs a second time and its errors
                 // are recorded under that method's name.
                 var listaRegras = ListarRegrasCredito(codigos);
-                return listaRegras ?? new List<RegraCredito>();
+                if (listaRegras == null) ultimoNumeroAtualizar = 0;
+                return listaRegras;
             }
             catch (Exception e)
             {
@@ -150,7 +151,8 @@ namespace Servico.Cadastro
                     return new List<CatCredito>();
 
                 var listaRegras = ListarCategoriasCredito(codigos);
-                return listaRegras ?? new List<CatCredito>();
+                if (listaRegras == null) ultimoNumeroAtualizar = 0;
+                return listaRegras;
             }
             catch (Exception e)
             {
@@ -202,7 +204,8 @@ namespace Servico.Cadastro
                     return new List<CondicaoPagamento>();
 
                 var listaCPG = ListarCondicoesPagamentos(codigos);
-                return listaCPG ?? new List<CondicaoPagamento>();
+                if (listaCPG == null) ultimoNumeroAtualizar = 0;
+                return listaCPG;
             }
             catch (Exception e)
             {
