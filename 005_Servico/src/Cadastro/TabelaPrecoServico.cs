@@ -253,6 +253,8 @@ namespace Servico.Cadastro
         {
             string metodo = "ListarTabelasPrecoAPIAPartir";
 
+            if (!PodeAcessar()) return null;
+
             try
             {
                 // The filtros argument is not applied here; updated tables are taken from the
