@@ -254,7 +254,7 @@ namespace Servico.Cadastro
                         return false;
                     }
                 }
-                else if (!usuario.Liberacao.Equals("G"))
+                if (!usuario.Liberacao.Equals("G"))
                 {
                     Notificacoes.AdicionaErro("Usuário sem permissão. ");
                     return false;
