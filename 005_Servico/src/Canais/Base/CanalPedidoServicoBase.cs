@@ -299,12 +299,15 @@ namespace Servico.Canais.Base
                 if (clienteImportado == null || pedido.Filial == null || pedido.Operacao == null || pedido.Natureza == null || pedido.Vendedor == null || pedido.Transportadora == null) return null;
 
                 this.servicoPedido.ConsisteDescontosDeducoes(pedido);
-                if (this.Notificacoes.TemErros()) return null;
+                if (this.servicoPedido.TemErros())
+                {
+                    this.AdicionaErro($"Ocorreu um ou mais erros na conversão do pedido {pedido.NumeroExterno}.{Environment.NewLine}{this.servicoPedido.ExibeErros()}");
+                    return null;
+                }
 
                 // Item numbers left at 0 get their position plus one, so the first item becomes 1.
-                // The item is then written back at index Item - 1, so an explicit item number that
-                // differs from the position overwrites the item at that slot, or is appended when
-                // it is beyond the count.
+                // The item is then written back at its own position in the list, whatever its
+                // item number.
                 for (var item = 0; item < pedido.Itens.Count; item++)
                 {
                     var pedidoItem = pedido.Itens[item];
@@ -326,13 +329,13 @@ namespace Servico.Canais.Base
 
                     this.servicoPedido.CarregaRegraQualidadeItem(pedidoItem, pedido);
 
-                    if (pedidoItem.Item > pedido.Itens.Count)
+                    if (item >= pedido.Itens.Count)
                     {
                         pedido.Itens.Add(pedidoItem);
                     }
                     else
                     {
-                        pedido.Itens[pedidoItem.Item - 1] = pedidoItem;
+                        pedido.Itens[item] = pedidoItem;
                     }
                 }
 

@@ -554,6 +554,7 @@ namespace Servico.Ferramentas.Neogrid
 
             try
             {
+                int errosAnteriores = Notificacoes.ListaErros.Count;
                 // This converts PedidoNeogrid to Pedido, so the order text is already mapped into
                 // the sales order here. Every field set below overrides that mapping.
                 Modelo.Cadastro.Pedido pedidoTag = (Modelo.Cadastro.Pedido)pedidoNeogrid;
@@ -586,7 +587,7 @@ namespace Servico.Ferramentas.Neogrid
                     return null;
 
                 // None of the vendor, carrier, payment term or address results are checked for
-                // null here. Instead, the TemErros() check below stops conversion if any of their
+                // null here. Instead, the error check below stops conversion if any of their
                 // loads recorded an error.
                 pedidoTag.Vendedor = ConsisteCarregaVendedorBanco(Cliente);
                 pedidoTag.Transportadora = ConsisteCarregaTransportadoraBanco(Cliente);
@@ -600,10 +601,9 @@ namespace Servico.Ferramentas.Neogrid
                 bool bloqueiaPedido = RetornaBloqueioPedido(Cliente);
                 ConsisteLiberacaoPedido(pedidoTag, bloqueiaPedido);
 
-                // Errors added anywhere in this instance count here, including those from earlier
-                // orders in the same run. One failed order can therefore make the later orders
-                // return null too.
-                if (TemErros()) return null;
+                // Only errors added while converting this order count here, not those of earlier
+                // orders in the same run.
+                if (Notificacoes.ListaErros.Count > errosAnteriores) return null;
 
                 /* Itens do Pedidos */
                 PedidoServico servico = new PedidoServico(NomeServico);
@@ -618,7 +618,7 @@ namespace Servico.Ferramentas.Neogrid
 
                     item.CodAlternativo = item.Produto.Codigo;
                     // This reads pedidoTag.Vendedor.Codigo, which would throw if the vendor failed
-                    // to load. It only gets here when TemErros() was false above.
+                    // to load. It only gets here when no error was added above.
                     item.CodVendedor = pedidoTag.Vendedor.Codigo;
                     item.DataPrevEntrega = pedidoTag.DataPrevEntrega;
                     servico.CarregaCFOPItem(item, pedidoTag);
@@ -628,16 +628,15 @@ namespace Servico.Ferramentas.Neogrid
                     servico.ConsisteFaixaPrecoItem(item);
                     servico.CarregaRegraQualidadeItem(item, pedidoTag); ;
 
-                    // Item numbers are 1-based. An item numbered past the list is appended, and
-                    // any other item overwrites its own slot. Example: in a 3-item list, item 2
-                    // replaces index 1.
-                    if (item.Item > pedidoTag.Itens.Count)
+                    // The item is written back at its own position in the list, whatever its item
+                    // number.
+                    if (i >= pedidoTag.Itens.Count)
                     {
                         pedidoTag.Itens.Add(item);
                     }
                     else
                     {
-                        pedidoTag.Itens[item.Item - 1] = item;
+                        pedidoTag.Itens[i] = item;
                     }
                 }
 
