@@ -695,10 +695,9 @@ namespace Servico.Canais.Base
 
                     j++;
 
-                    // This is a substring match on the stored internal code, not an exact match on
-                    // the prefix. A prefix such as "1" also matches an internal code like "10.20".
-                    // A prefix that sits anywhere inside a stored code is also counted as a match.
-                    M.Comercial.CanalCategoria? parecido = Canal.Categorias.FirstOrDefault(x => x.CategoriaInterna.Contains(codigosCategoriaSubCategoriaVerificar));
+                    // Matches a stored internal code that equals the prefix or starts with the
+                    // prefix followed by a dot. A prefix such as "1" does not match "10.20".
+                    M.Comercial.CanalCategoria? parecido = Canal.Categorias.FirstOrDefault(x => x.CategoriaInterna == codigosCategoriaSubCategoriaVerificar || x.CategoriaInterna.StartsWith(codigosCategoriaSubCategoriaVerificar + "."));
 
                     if (parecido != null)
                     {
