@@ -96,11 +96,10 @@ namespace Servico.Canais.Wave
             // An unavailable or empty category list counts as the category not existing.
             if (listaCategoriasApi == null || listaCategoriasApi.Count == 0)
                 return false;
-            // Category and subcategory are matched separately by name, so true is returned even
-            // when the subcategory exists only under a different category; SubCategorias must hold
-            // at least one item.
+            // Category and subcategory are matched by name, and the subcategory must exist under
+            // that same category; SubCategorias must hold at least one item.
             bool existeCategoria = listaCategoriasApi.Exists(x => x.NmCategoria == categoriaApi.NmCategoria);
-            bool existeSubcategoria = listaCategoriasApi.Exists(x => x.SubCategorias.Exists(z => z.NmSubCategoria == categoriaApi.SubCategorias[0].NmSubCategoria));
+            bool existeSubcategoria = listaCategoriasApi.Exists(x => x.NmCategoria == categoriaApi.NmCategoria && x.SubCategorias.Exists(z => z.NmSubCategoria == categoriaApi.SubCategorias[0].NmSubCategoria));
             return existeCategoria && existeSubcategoria;
         }
         public override async Task<bool> ExisteMarcaApiNaApiAsync(WaveProdutoMarca marcaApi)
