@@ -177,9 +177,9 @@ namespace Servico.Ferramenta.Email.Modelo
                 this.AdicionaDestinatario(tarefa.Executor.EMail?.Trim());
                 this.AdicionaDestinatarioNome(tarefa.Executor.Nome);
                 this.AdicionaComCopia("gestor@fornecedor.example");
-                this.AdicionaComCopiaNome("Gestor");
+                this.AdicionaComCopiaNome("gestor@fornecedor.example");
                 this.AdicionaComCopiaOCulta("suporte@fornecedor.example");
-                this.AdicionaComCopiaOCultaNome("Suporte");
+                this.AdicionaComCopiaOCultaNome("suporte@fornecedor.example");
                 this.AdicionaMensagem(mensagem);
                 // No attachments for task notices; this resets the path list to empty.
                 this.AdicionaAnexos();
@@ -455,9 +455,9 @@ namespace Servico.Ferramenta.Email.Modelo
             this.AdicionaDestinatario(this.Destinatario);
             this.AdicionaDestinatarioNome(this.DestinatarioNome);
             this.AdicionaComCopia(this.ComCopia);
-            this.AdicionaComCopiaNome(this.ComCopiaNome);
+            this.AdicionaComCopiaNome(this.ComCopia);
             this.AdicionaComCopiaOCulta(this.ComCopiaOCulta);
-            this.AdicionaComCopiaOCultaNome(this.ComCopiaOCultaNome);
+            this.AdicionaComCopiaOCultaNome(this.ComCopiaOCulta);
             this.AdicionaMensagem(this.Mensagem);
             return !this.TemNotificacoes;
         }
@@ -702,6 +702,7 @@ namespace Servico.Ferramenta.Email.Modelo
                     stringList2.Add(mail.Split('@')[0]);
                 }
                 valor = string.Join(";", stringList2);
+                this.ComCopiaNome = valor;
             }
             else
                 this.ComCopiaNome = valor.Split('@')[0]?.Trim();
@@ -777,6 +778,7 @@ namespace Servico.Ferramenta.Email.Modelo
                     stringList2.Add(mail.Split('@')[0]);
                 }
                 valor = string.Join(";", stringList2);
+                this.ComCopiaOCultaNome = valor;
             }
             else
                 this.ComCopiaOCultaNome = valor.Split('@')[0]?.Trim();
