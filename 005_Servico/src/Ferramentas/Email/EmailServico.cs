@@ -22,7 +22,7 @@ namespace Servico.Ferramentas.Email
         /// Shared by every caller and every thread, because it is static. Envia replaces it at the
         /// start of each send.
         /// </summary>
-        public static List<string> ListaNotificacoes { get; private set; }
+        public static List<string> ListaNotificacoes { get; private set; } = new List<string>();
 
         /// <summary>
         /// Only builds the message. Sending goes through the static Envia overloads.
@@ -104,7 +104,7 @@ namespace Servico.Ferramentas.Email
                 // The token paragraph is added only when the user has a token.
                 if (!Util.StringVaziaNulaEmBranco(usuario.Token))
                 {
-                    mensagem += "Para configurar o aplicativo, utilize o token abaixo - copie e cole na tela \"Scanear Configuração\", acessível através da tela \"Configurações API\" > botão \"Importar Configuração\"." +
+                    mensagem += "\r\n\r\n Para configurar o aplicativo, utilize o token abaixo - copie e cole na tela \"Scanear Configuração\", acessível através da tela \"Configurações API\" > botão \"Importar Configuração\"." +
                         "\r\n    " + usuario.Token;
                 }
 
