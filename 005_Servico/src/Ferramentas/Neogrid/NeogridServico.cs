@@ -666,10 +666,9 @@ namespace Servico.Ferramentas.Neogrid
                 if (!Modelo._Util.Util.StringVaziaNulaEmBranco(pedidoNeogrid.Cabecalho.CNPJLocalEntrega)
                     && pedidoNeogrid.Cabecalho.CNPJLocalEntrega != pedidoNeogrid.Cabecalho.CNPJCliente)
                 {
-                    // CarregaCliforBanco adds an error when the CNPJ is not found, even though the
-                    // code continues with the client address. That error makes the TemErros()
-                    // check in the conversion reject the order.
-                    Modelo.Cadastro.CliFor clienteEntrega = CarregaCliforBanco(pedidoNeogrid.Cabecalho.CNPJLocalEntrega);
+                    // The register is read directly, so a CNPJ that is not found adds no error and
+                    // the code continues with the client address.
+                    Modelo.Cadastro.CliFor clienteEntrega = new CliForServico(NomeServico).LerPorCNPJ(pedidoNeogrid.Cabecalho.CNPJLocalEntrega);
                     if (clienteEntrega == null)
                     {
                         AdicionaInformacao("Não foi possível localizar o endereço do cliente informado - cnpj " + pedidoNeogrid.Cabecalho.CNPJLocalEntrega + ".");
@@ -901,7 +900,7 @@ namespace Servico.Ferramentas.Neogrid
         public bool RetornaBloqueioPedido(Modelo.Cadastro.CliFor cliente)
         {
             //Liberação Pedido de venda: N = não bloqueia (verde), S = bloqueia crédito (laranja), F = bloqueia crédito e financeiro (vermelho) 
-            bool bloqueiaPedidoOrigem = (configuracoes.Clientes.FirstOrDefault(x => x.CentralizadoraCodigo == cliente.CodCentralizadora)?.BloqueiaPedido ?? false);
+            bool bloqueiaPedidoOrigem = (configuracoes.Clientes.FirstOrDefault(x => x.CentralizadoraCodigo == cliente.CodCentralizadora)?.BloqueiaPedido ?? bloqueiaPedidoDefault);
             // bloqueiaPedidoOrigem is a bool passed to a string-emptiness helper. What that check
             // does with it depends on the helper's overload.
             return (Modelo._Util.Util.StringVaziaNulaEmBranco(bloqueiaPedidoOrigem) ? bloqueiaPedidoDefault : bloqueiaPedidoOrigem);
