@@ -1591,7 +1591,7 @@ namespace Servico.Fiscal
                 // The key is the infNFe Id without its "NFe" prefix. This comparison is
                 // case-sensitive.
                 retorno.ChaveNFE = nfe.NFe.infNFe.Id.ToString().Replace("NFe", "");
-                retorno.Observacao = nfe?.NFe?.infNFe?.infAdic?.infCpl.ToString() ?? "";
+                retorno.Observacao = nfe?.NFe?.infNFe?.infAdic?.infCpl?.ToString() ?? "";
                 retorno.Desconto = nfe.NFe.infNFe.total.ICMSTot.vDesc;
                 retorno.Valor = nfe.NFe.infNFe.total.ICMSTot.vNF;
                 retorno.VrMercadoria = nfe.NFe.infNFe.total.ICMSTot.vProd;
@@ -1627,7 +1627,7 @@ namespace Servico.Fiscal
                 }
 
                 string retornoEmitente_Razao = nfe.NFe.infNFe.emit.xNome.ToString() ?? "";
-                string retornoEmitente_Fantasia = nfe.NFe.infNFe.emit?.xFant.ToString() ?? "";
+                string retornoEmitente_Fantasia = nfe.NFe.infNFe.emit?.xFant?.ToString() ?? "";
                 string retornoEmitente_CNPJCPF = !Util.StringVaziaNulaEmBranco(nfe.NFe.infNFe.emit.CPF) ? nfe.NFe.infNFe.emit.CPF : nfe.NFe.infNFe.emit.CNPJ;
                 string retornoEmitente_INSC = nfe.NFe.infNFe.emit.IE.ToString() ?? "";
                 string retornoEmitente_End = nfe.NFe.infNFe.emit.enderEmit.xLgr.ToString() ?? "";
@@ -1638,7 +1638,7 @@ namespace Servico.Fiscal
                 string retornoEmitente_UF = nfe.NFe.infNFe.emit.enderEmit.UF.ToString() ?? "";
                 string retornoEmitente_CEP = nfe.NFe.infNFe.emit.enderEmit.CEP.ToString() ?? "";
                 string retornoEmitente_CodigoPais = nfe.NFe.infNFe.emit.enderEmit.cPais.ToString() ?? "";
-                string retornoEmitente_Fone = nfe.NFe.infNFe.emit.enderEmit.fone.ToString() ?? "";
+                string retornoEmitente_Fone = nfe.NFe.infNFe.emit.enderEmit.fone?.ToString() ?? "";
 
 
                 string retornoRemetente_CnpjCpf = !Util.StringVaziaNulaEmBranco(nfe.NFe.infNFe.dest.CPF) ? nfe.NFe.infNFe.dest.CPF : nfe.NFe.infNFe.dest.CNPJ;
@@ -1653,7 +1653,7 @@ namespace Servico.Fiscal
                 string retornoDestinatario_UF = nfe.NFe.infNFe.dest.enderDest.UF.ToString() ?? "";
                 string retornoDestinatario_CEP = nfe.NFe.infNFe.dest.enderDest.CEP.ToString() ?? "";
                 string retornoDestinatario_CodigoPais = nfe.NFe.infNFe.dest.enderDest.cPais.ToString() ?? "";
-                string retornoDestinatario_Fone = nfe.NFe.infNFe.dest.enderDest.fone.ToString() ?? "";
+                string retornoDestinatario_Fone = nfe.NFe.infNFe.dest.enderDest.fone?.ToString() ?? "";
 
                 string retornoTransportadora_ModFrete = nfe.NFe.infNFe.transp.modFrete.ToString();
                 int retornoTransportadora_Qtd = nfe.NFe.infNFe.transp.vol.Count > 0 ? Util.ConverteParaInteiro((nfe.NFe.infNFe.transp.vol[0].qVol).ToString()) : 0;
@@ -1911,7 +1911,7 @@ namespace Servico.Fiscal
             try
             {
                 // Builds the row used to relink a stored document to an MV.
-                MVXML mvxml = new MVXML(idMV, idMV);
+                MVXML mvxml = new MVXML(idMVXML, idMV);
                 return AlterarIdNota(mvxml);
             }
             catch (Exception ex)
