@@ -525,6 +525,7 @@ namespace TortaVio.Cadastro
                 tempEndereco.PontoReferencia = CmPontoReferenciaSecundario.Text.Trim();
                 tempEndereco.HorarioEntrega = CmHorarioEntregaSecundario.Text.Trim();
                 tempEndereco.TelefoneOutros = CmTelefoneSecundario.Text.Trim();
+                tempEndereco.EMail = CmEMailSecundario.Text.Trim();
                 tempEndereco.CNPJ = CmCNPJSecundario.Text.Trim();
                 tempEndereco.CodigoMunicipio = CmMunicipioSecundario.Text.Trim();
                 tempEndereco.Contato = CmContatoSecundario.Text.Trim();
