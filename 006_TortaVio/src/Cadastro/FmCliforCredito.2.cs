@@ -285,6 +285,14 @@ namespace TortaVio.Cadastro
                     else
                         MessageBox.Show(retorno, "Erro na alteração", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
+                else
+                {
+                    retorno = CliforDAL.Incluir(clifor);
+                    if (retorno.Equals(""))
+                        MessageBox.Show("Incluído", "Confirmação", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    else
+                        MessageBox.Show(retorno, "Erro na inclusão", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
                 CmSair.Focus();
             }
             catch (Exception erro)
