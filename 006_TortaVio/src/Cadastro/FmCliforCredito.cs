@@ -459,7 +459,7 @@ namespace TortaVio.Cadastro
         }
 
         /// <summary>
-        /// The error text reads SelectedValue without a null guard, while the check above uses one.
+        /// The error text reads SelectedValue with a null guard, as the check above does.
         /// It is only reached when the check fails.
         /// </summary>
         private void cmTerritorio_Leave(object sender, EventArgs e)
@@ -468,7 +468,7 @@ namespace TortaVio.Cadastro
             string erro = CliforDAL.ConsistirTerritorio(CmTerritorio.SelectedValue?.ToString() ?? "");
             if (!erro.Equals(""))
             {
-                CmErro.SetError(CmTerritorio, "Território Inválido. " + CmTerritorio.SelectedValue.ToString());
+                CmErro.SetError(CmTerritorio, "Território Inválido. " + CmTerritorio.SelectedValue?.ToString());
                 return;
             }
 
@@ -487,23 +487,22 @@ namespace TortaVio.Cadastro
         private void cmGrupoPrecos_Leave(object sender, EventArgs e)
         {
             CmErro.SetError(CmGrupoPrecos, "");
-            // SelectedValue is read without a null check, so this combo must have an item selected
-            // when focus leaves it.
-            string erro = CliforDAL.ConsistirGrupoPrecos(CmGrupoPrecos.SelectedValue.ToString());
+            // When no item is selected, an empty string is passed to the check.
+            string erro = CliforDAL.ConsistirGrupoPrecos(CmGrupoPrecos.SelectedValue?.ToString() ?? "");
             if (!erro.Equals(""))
             {
-                CmErro.SetError(CmGrupoPrecos, "Grupo de Preços Inválido. " + CmGrupoPrecos.SelectedValue.ToString());
+                CmErro.SetError(CmGrupoPrecos, "Grupo de Preços Inválido. " + CmGrupoPrecos.SelectedValue?.ToString());
                 return;
             }
         }
         private void cmCategoriaCredito_Leave(object sender, EventArgs e)
         {
             CmErro.SetError(CmCategoriaCredito, "");
-            // Like the price group, this assumes a selected item and reads SelectedValue directly.
-            string erro = CliforDAL.ConsistirCategoriaCredito(CmCategoriaCredito.SelectedValue.ToString());
+            // Like the price group, an empty string is passed to the check when no item is selected.
+            string erro = CliforDAL.ConsistirCategoriaCredito(CmCategoriaCredito.SelectedValue?.ToString() ?? "");
             if (!erro.Equals(""))
             {
-                CmErro.SetError(CmCategoriaCredito, "Categoria de Crédito Inválida. " + CmCategoriaCredito.SelectedValue.ToString());
+                CmErro.SetError(CmCategoriaCredito, "Categoria de Crédito Inválida. " + CmCategoriaCredito.SelectedValue?.ToString());
                 return;
             }
         }
@@ -637,9 +636,8 @@ namespace TortaVio.Cadastro
         private void CmPerfil_Leave(object sender, EventArgs e)
         {
             CmErro.SetError(CmPerfil, "");
-            // Requires a selected profile; a null SelectedValue here would throw instead of
-            // showing an error.
-            string erro = CliforDAL.ConsistirPerfil(CmPerfil.SelectedValue.ToString());
+            // When no profile is selected, an empty string is passed to the check.
+            string erro = CliforDAL.ConsistirPerfil(CmPerfil.SelectedValue?.ToString() ?? "");
             if (!erro.Equals(""))
             {
                 CmErro.SetError(CmPerfil, "Perfil inválido.");
@@ -672,9 +670,8 @@ namespace TortaVio.Cadastro
         private void cmHabilitacaoSituacao_Leave(object sender, EventArgs e)
         {
             CmErro.SetError(CmHabilitacaoSituacao, "");
-            // Requires a selected authorisation status, since SelectedValue is read without a null
-            // check.
-            string erro = CliforDAL.ConsistirHabilitacaoSituacao(CmHabilitacaoSituacao.SelectedValue.ToString());
+            // When no authorisation status is selected, an empty string is passed to the check.
+            string erro = CliforDAL.ConsistirHabilitacaoSituacao(CmHabilitacaoSituacao.SelectedValue?.ToString() ?? "");
             if (!erro.Equals(""))
             {
                 CmErro.SetError(CmHabilitacaoSituacao, "Habilitacao Situação Inválida.");
