@@ -125,9 +125,9 @@ namespace TortaVio.Cadastro
                             GridCodigos.Rows[i].Cells["Tipo"].Value = produto.Secundarios[i].TipoNome.Trim();
                             GridCodigos.Rows[i].Cells["Unidade"].Value = produto.Secundarios[i].Unidade.Trim();
                             GridCodigos.Rows[i].Cells["Proporcao"].Value = produto.Secundarios[i].Proporcao.ToString("N4");
-                            GridCodigos.Rows[i].Cells["PDV"].Value = produto.Secundario.VaiParaCupom;
-                            GridCodigos.Rows[i].Cells["Palm"].Value = produto.Secundario.VaiParaMobile;
-                            GridCodigos.Rows[i].Cells["EComm"].Value = produto.Secundario.VaiParaECommerce;
+                            GridCodigos.Rows[i].Cells["PDV"].Value = produto.Secundarios[i].VaiParaCupom;
+                            GridCodigos.Rows[i].Cells["Palm"].Value = produto.Secundarios[i].VaiParaMobile;
+                            GridCodigos.Rows[i].Cells["EComm"].Value = produto.Secundarios[i].VaiParaECommerce;
                             GridCodigos.Rows[i].Cells["Altura"].Value = produto.Secundarios[i].Altura.ToString();
                             GridCodigos.Rows[i].Cells["Largura"].Value = produto.Secundarios[i].Largura.ToString();
                             GridCodigos.Rows[i].Cells["Profundidade"].Value = produto.Secundarios[i].Profundidade.ToString();
