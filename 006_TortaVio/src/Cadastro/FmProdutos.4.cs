@@ -616,10 +616,8 @@ namespace TortaVio.Cadastro
                     }
                 }
 
-                // This clears the message set by the two "PRC" checks just above, so a
-                // principal-code mismatch is rejected (gravar is false) but its message does not
-                // stay on screen unless the type check also fails.
-                CmErro.SetError(CmTipoSecundario, "");
+                // The message set by the two "PRC" checks just above stays on screen unless the
+                // type check also fails.
                 ok = Persistencia.Cadastro.ProdutoDAL.ConsistirAlternativoTipo(tipo);
                 if (ok != "")
                 {
