@@ -316,9 +316,9 @@ namespace TortaVio.Cadastro
                                 p1.Preco = item.PrecoNovo;
                                 p1.PrecoMinimo = item.PrecoMinimoNovo;
                                 p1.ValidadeInicio = item.ValidadeInicio;
-                                // The error text returned by Editar replaces erro but is not
-                                // checked, and gravarPreco is still set, so "Atualizado." appears
-                                // even if this edit reported a failure.
+                                // Editar returns "" or throws; a failure ends in the catch below,
+                                // so "Atualizado." does not appear and the remaining entries are
+                                // not written.
                                 erro = TabelaPrecoDAL.Editar(p1);                                
                                 gravarPreco = true;
                             }
