@@ -66,7 +66,7 @@ namespace TortaVio.Cadastro
        MVItens.Nome, 
        convert(decimal(12,4), MVItens.Quantidade) as Quantidade, 
        convert(decimal(12,4), MVItens.QuantidadeReal) as QReal, 
-       convert(decimal(12,4), (MVItens.Valor / MVItens.QuantidadeReal)) as PrecoUnit, 
+       convert(decimal(12,4), (MVItens.Valor / NULLIF(MVItens.QuantidadeReal, 0))) as PrecoUnit, 
        MVItens.Valor, 
        MVItens.PedidoItem, 
        case 

@@ -336,7 +336,7 @@ namespace TortaVio.Pedidos
                 "       MVItens.Nome, \r\n" +
                 "       convert(decimal(12,4), MVItens.Quantidade) as Quantidade, \r\n" +
                 "       convert(decimal(12,4), MVItens.QuantidadeReal) as QReal, \r\n" +
-                "       convert(decimal(12,4), (MVItens.Valor / MVItens.QuantidadeReal)) as PrecoUnit, \r\n" +
+                "       convert(decimal(12,4), (MVItens.Valor / NULLIF(MVItens.QuantidadeReal, 0))) as PrecoUnit, \r\n" +
                 "       MVItens.Valor, \r\n" +
                 "       MVItens.PedidoItem, \r\n" +
                 "       case \r\n" +
