@@ -209,18 +209,17 @@ namespace TortaVio.Cadastro
         int id = int.Parse(CmIdImagem.Text.Trim());
         // Removing inside foreach is allowed here only because the loop breaks right after the
         // first removal; continuing to iterate would throw for a modified collection.
-        foreach (Modelo.Cadastro.ProdutoImagem pi in produto.Imagens)
+        foreach (Modelo.Cadastro.ProdutoImagem pi in imagens)
         {
           if (pi.Imagem.Id == id)
           {
-            produto.Imagens.Remove(pi);
+            imagens.Remove(pi);
             break;
           }
         }
         MostraImagens();
 
-        // The main-picture check runs on the imagens list, not on produto.Imagens that the removal
-        // above touched.
+        // The main-picture check runs on the imagens list, the same list the removal above touched.
         int resp = Persistencia.Cadastro.ProdutoDAL.VerificaPrincipal(imagens);
         if (resp == 0) { MessageBox.Show(Name + " - Não há imagem definida como principal.", "*", MessageBoxButtons.OK, MessageBoxIcon.Warning); }
         if (resp > 1) { MessageBox.Show(Name + " - Há mais de uma imagem definida como principal.", "*", MessageBoxButtons.OK, MessageBoxIcon.Warning); }
@@ -277,7 +276,7 @@ namespace TortaVio.Cadastro
       if (produto == null || produto.Imagens == null || produto.Imagens.Count == 0)
       {
         listaImagensProduto = new List<Modelo.Cadastro.ProdutoImagem>();
-        produto.Imagens = new List<Modelo.Cadastro.ProdutoImagem>();
+        if (produto != null) produto.Imagens = new List<Modelo.Cadastro.ProdutoImagem>();
       }
       else
       {
