@@ -97,7 +97,7 @@ namespace TortaVio.CanaisComerciais.BradatroApi.Admin
     {
         public BradatroAPIEndpointURL Http { get; set; } = new BradatroAPIEndpointURL("http://localhost:5272");
 
-        public BradatroAPIEndpointURL Https { get; set; } = new BradatroAPIEndpointURL("http://localhost:7272");
+        public BradatroAPIEndpointURL Https { get; set; } = new BradatroAPIEndpointURL("https://localhost:7272");
 
         /// <summary>
         /// System.Text.Json uses this public parameterless constructor when deserializing, because
