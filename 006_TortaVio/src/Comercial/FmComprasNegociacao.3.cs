@@ -324,14 +324,13 @@ namespace TortaVio.Comercial
                 divisor2 = HUNDRED / (HUNDRED - margemBrutaNumerator);
             }
 
-            // Multiplies the four factors together, so a zero in any one of them makes this zero
-            // and leaves the sale price undivided. Example: 2 × 3 × 1 × 1 / 100 = 0.06, so a price
-            // of 100 becomes 100 / 0.94 ≈ 106.38.
-            decimal creditosPercent = CmCreditoImposto * CmDebitoImpsoto * CmAcrescimo * CmDesconto / HUNDRED;
+            // Adds the four factors together as one fraction. Example: (2 + 3 + 1 + 1) / 100 = 0.07,
+            // so a price of 100 becomes 100 / 0.93 ≈ 107.53.
+            decimal creditosPercent = (CmCreditoImposto + CmDebitoImpsoto + CmAcrescimo + CmDesconto) / HUNDRED;
 
             decimal valor = CmPVenda;
 
-            // Skips the division when the product is exactly 1, because 1 - 1 would divide by
+            // Skips the division when the sum is exactly 1, because 1 - 1 would divide by
             // zero.
             if (creditosPercent != 1)
             {
