@@ -45,7 +45,7 @@ namespace TortaVio.Comercial
 
             Mem.Memorias.Add(new Modelo.Cadastro.Tupla { C1 = "Prazo", C2 = StTipo });
 
-            Mem.Memorias.Add(new Modelo.Cadastro.Tupla { C1 = "PrazoPadrao", C2 = CmPrazoPadrao.Text.Trim() });
+            Mem.Memorias.Add(new Modelo.Cadastro.Tupla { C1 = "PrazoPadrao", C2 = CmDias.Text.Trim() });
 
             // Saves the choices under the user code and form name before closing, so they are
             // written only when this button is used.

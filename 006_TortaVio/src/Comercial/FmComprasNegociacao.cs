@@ -353,7 +353,7 @@ namespace TortaVio.Comercial
                     }
                     if (tupla.C1 == "PrazoPadrao")
                     {
-                        CmPrazoPadrao.Text = tupla.C2;
+                        CmDias.Text = tupla.C2;
                     }
                 }
             }
@@ -626,7 +626,7 @@ namespace TortaVio.Comercial
                 GridProdutos.DataSource = null;
                 GridProdutos.DataSource = produtos;
                 GridReposicao.DataSource = null;
-                GridReposicao.DataSource = produtos;
+                GridReposicao.DataSource = reposicoes;
             }
             catch (Exception ex)
             {
