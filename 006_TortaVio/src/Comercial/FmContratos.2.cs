@@ -504,9 +504,8 @@ namespace TortaVio.Comercial
                     contratoitem.Produto.Nome = CmServicoNome.Text.Trim();
                     contratoitem.Descricao = CmServicoNome.Text.Trim();
                     contratoitem.CodVendedor = CmVendedores.SelectedValue?.ToString() ?? "";
-                    // The item's cost center is taken from the contract combo CmCCusto, not from
-                    // CmCCustoItem, even though only CmCCustoItem was validated above.
-                    contratoitem.CCusto.Codigo = CmCCusto.SelectedValue?.ToString() ?? "";
+                    // The item's cost center is taken from CmCCustoItem, as validated above.
+                    contratoitem.CCusto.Codigo = CmCCustoItem.SelectedValue?.ToString() ?? "";
                     // Quantity and price are truncated to 8 decimal places, not rounded; for
                     // example 1.123456789 becomes 1.12345678.
                     contratoitem.Quantidade = Modelo._Util.Util.Truncar(decimal.Parse(CmQuantidade.Text), 8);
