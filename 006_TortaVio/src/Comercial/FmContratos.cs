@@ -371,7 +371,7 @@ namespace TortaVio.Comercial
                     CmEditarItem.Text = "Editar Item";
                     // This enables the contract-level Excluir button, not CmExcluirItem, and it
                     // only comes on when an existing item is found.
-                    CmExcluir.Enabled = true;
+                    if (permissao.Excluir == "S") CmExcluir.Enabled = true;
                     break;
                 }
             }
@@ -443,9 +443,10 @@ namespace TortaVio.Comercial
                 regra.Cest = produto.CodCest;
                 Persistencia.Configuracao.RegraCFOPDAL.Integrar(regra);
                 // An empty CFOP after Integrar means no rule applied, and the current selection is
-                // kept. This selection is then replaced by item.CodCFOP a few lines below.
+                // kept. The rule's code is also stored in item.CodCFOP, which is selected a few lines below.
                 if (regra.CFOP.Codigo != "")
                 {
+                    item.CodCFOP = regra.CFOP.Codigo;
                     CmCFOP.SelectedValue = regra.CFOP.Codigo;
                 }
                 item.Quantidade = 1;
