@@ -200,7 +200,7 @@ public partial class FmMapaCompras : Form
                         querySQL += "   where Produtos.Codigo = ProdutosFiliais.Produto ";
                         querySQL += stringFiliais3;
                         querySQL += " ) as Minimo, ";
-                        querySQL += " (select coalesce(sum(ProdutosFiliais.QMaxima), 0) ";
+                        querySQL += " (select coalesce(nullif(sum(ProdutosFiliais.QMaxima), 0), 999999999) ";
                         querySQL += "    from ProdutosFiliais (ReadUncommitted) ";
                         querySQL += "   where Produtos.Codigo = ProdutosFiliais.Produto ";
                         querySQL += stringFiliais3;
@@ -309,14 +309,14 @@ public partial class FmMapaCompras : Form
                             bool chk = false;
                             for (int i = 0; i < reposicoes.Count; i++)
                             {
-                                if (reposicoes[i].Similar > 0)
+                                if (reposicoes[i].Similar > 0 && reposicoes[i].Assimilado != "S")
                                 {
                                     ProdutoSimilarDAL.GetTable(reposicoes[i].Produto);
                                     for (int j = 0; j < reposicoes[i].Produto.Similares.Count; j++)
                                     {
                                         for (int k = i + 1; k < reposicoes.Count; k++)
                                         {
-                                            if (reposicoes[i].Produto.Similares[j].CodSimilar == reposicoes[k].Produto.Codigo)
+                                            if (reposicoes[i].Produto.Similares[j].CodSimilar == reposicoes[k].Produto.Codigo && reposicoes[k].Assimilado != "S")
                                             {
                                                 reposicoes[i].Saldo += reposicoes[k].Saldo;
                                                 reposicoes[i].SaldoKg += reposicoes[k].Saldo * reposicoes[k].Produto.Peso;
