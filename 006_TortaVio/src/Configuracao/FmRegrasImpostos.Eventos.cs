@@ -49,6 +49,9 @@ namespace TortaVio.Configuracao
                 }
 
                 lDataSet.Dispose();
+                // The form shows its tax lines in the formula grid, so it is loaded again here.
+                listaImpostos = ImpostoDAL.GetTable();
+                CmListaFormulas.DataSource = listaImpostos;
             }
             catch (Exception excecao)
             {
