@@ -53,7 +53,7 @@ public partial class FmImportaExcel : Form
                                 continue;
                             }
                         }
-                        lcValor += NCMDAL.ConsistirNome(lRange.Cells[lcLinha, 2].Value.ToString());
+                        lcValor += NCMDAL.ConsistirNome((lRange.Cells[lcLinha, 2].Value ?? "").ToString());
 
                         if (!lcValor.Equals(""))
                         {
@@ -63,7 +63,7 @@ public partial class FmImportaExcel : Form
                         var lNCM = new NCM
                         {
                             Codigo = lRange.Cells[lcLinha, 1].Value.ToString().Trim(),
-                            Nome = lRange.Cells[lcLinha, 2].Value.ToString().Trim(),
+                            Nome = (lRange.Cells[lcLinha, 2].Value ?? "").ToString().Trim(),
                             AliquotaImpostoOrigem = lGenerico.AliquotaImpostoOrigem,
                             Natureza = lGenerico.Natureza,
                             CCT = lGenerico.CCT

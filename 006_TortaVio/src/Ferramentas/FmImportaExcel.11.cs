@@ -62,7 +62,7 @@ namespace TortaVio.Ferramentas
                                 }
                             }
 
-                            texto += Persistencia.Cadastro.CestDAL.ConsistirDescricao(oRng.Cells[i, 3].Value.ToString());
+                            texto += Persistencia.Cadastro.CestDAL.ConsistirDescricao(Convert.ToString((object)oRng.Cells[i, 3].Value));
 
                             if (!texto.Equals(""))
                             {
