@@ -94,9 +94,13 @@ public partial class FmImportaExcel : Form
                         string retorno = "";
                         string codigo = ConverteString(range.Cells[linha, colCodigo].Value.ToString());
                         // ConsistirCodigo returns an empty string for a valid code. Only then is
-                        // existence checked. A row with an invalid code still goes on to be built
-                        // and saved.
+                        // existence checked. A row with an invalid code is logged and skipped.
                         retorno += ProdutoDAL.ConsistirCodigo(codigo);
+                        if (retorno != "")
+                        {
+                            CmObs.AppendText(string.Concat(new object[] { "Falha na Linha: ", linha, " - ", retorno, "\r\n" }));
+                            continue;
+                        }
                         if (retorno == "")
                         {
                             // Existe gets the raw cell text, not the converted code that is saved.
