@@ -74,13 +74,12 @@ namespace TortaVio.Ferramentas
                                 }
                             }
 
-                            // From here on the code calls Value.ToString() without a null check.
-                            // An empty code, name, brand, location, price, unit or NCM cell
-                            // throws, and the outer catch stops the whole import at that row.
+                            // From here on an empty name, brand, location, price, unit or NCM
+                            // cell is read as an empty string and left to the checks below.
                             string xcodigo = Intervalo.Cells[linha, Col_Codigo].Value.ToString();
                             ret += Persistencia.Cadastro.ProdutoDAL.ConsistirCodigo(xcodigo);
 
-                            string xnome = Intervalo.Cells[linha, Col_Nome].Value.ToString();
+                            string xnome = Convert.ToString((object)Intervalo.Cells[linha, Col_Nome].Value);
                             if (xnome.Length > 60)
                             {
                                 xnome = xnome.Substring(0, 60);
@@ -101,13 +100,13 @@ namespace TortaVio.Ferramentas
                                 ret += Persistencia.Cadastro.ProdutoDAL.ConsistirFornecedor(Intervalo.Cells[linha, Col_Fornecedor].Value.ToString());
                             }
 
-                            string xmarca = Intervalo.Cells[linha, Col_Marca].Value.ToString().Trim();
+                            string xmarca = Convert.ToString((object)Intervalo.Cells[linha, Col_Marca].Value).Trim();
                             ret += Persistencia.Cadastro.ProdutoDAL.ConsistirMarca(xmarca);
 
-                            string xendereco = Intervalo.Cells[linha, Col_Endereco].Value.ToString().Trim();
+                            string xendereco = Convert.ToString((object)Intervalo.Cells[linha, Col_Endereco].Value).Trim();
                             ret += Persistencia.Cadastro.ProdutoDAL.ConsistirEndereco(xendereco);
 
-                            string xpreco_venda = Intervalo.Cells[linha, Col_PrecoVenda].Value.ToString();
+                            string xpreco_venda = Convert.ToString((object)Intervalo.Cells[linha, Col_PrecoVenda].Value);
                             decimal xpreco_venda1 = 0;
                             // The value is parsed only when ConsistirNum returns no error.
                             // Otherwise xpreco_venda1 stays 0 and the raw text goes to
@@ -123,9 +122,9 @@ namespace TortaVio.Ferramentas
 
                             ret += Persistencia.Cadastro.ProdutoDAL.ConsistirNome(xnome);
 
-                            ret += Persistencia.Cadastro.ProdutoDAL.ConsistirUnidade(Intervalo.Cells[linha, Col_Unidade].Value.ToString());
+                            ret += Persistencia.Cadastro.ProdutoDAL.ConsistirUnidade(Convert.ToString((object)Intervalo.Cells[linha, Col_Unidade].Value));
 
-                            ret += Persistencia.Cadastro.ProdutoDAL.ConsistirNCM(Intervalo.Cells[linha, Col_NCM].Value.ToString());
+                            ret += Persistencia.Cadastro.ProdutoDAL.ConsistirNCM(Convert.ToString((object)Intervalo.Cells[linha, Col_NCM].Value));
 
                             // Any non-empty message rejects the row. Valid rows are saved
                             // immediately, so rows before a later error are already saved.
@@ -138,7 +137,7 @@ namespace TortaVio.Ferramentas
                                 produto = new Modelo.Cadastro.Produto();
                                 produto.Codigo = xcodigo.Trim();
                                 produto.Nome = xnome;
-                                produto.Unidade = Intervalo.Cells[linha, Col_Unidade].Value.ToString();
+                                produto.Unidade = Convert.ToString((object)Intervalo.Cells[linha, Col_Unidade].Value);
                                 // These fixed values are used because the spreadsheet has no
                                 // columns for category, CEST or tax code.
                                 produto.Categoria.Id = "00";
@@ -148,7 +147,7 @@ namespace TortaVio.Ferramentas
                                 {
                                     produto.CodMarca = "SEMMARCA";
                                 }
-                                produto.NCM.Codigo = Intervalo.Cells[linha, Col_NCM].Value.ToString();
+                                produto.NCM.Codigo = Convert.ToString((object)Intervalo.Cells[linha, Col_NCM].Value);
                                 if (Intervalo.Cells[linha, Col_Texto] != null && Intervalo.Cells[linha, Col_Texto].Value != null)
                                 {
                                     produto.Texto = Intervalo.Cells[linha, Col_Texto].Value.ToString();
@@ -168,7 +167,14 @@ namespace TortaVio.Ferramentas
                                 produto.Secundario.Unidade = produto.Unidade;
 
                                 ret = Persistencia.Cadastro.ProdutoDAL.Incluir(produto);
-                                CmProgressoGravados.Increment(1);
+                                if (ret != "")
+                                {
+                                    CmObs.AppendText("Linha: " + linha.ToString() + " - " + ret + "\r\n");
+                                }
+                                else
+                                {
+                                    CmProgressoGravados.Increment(1);
+                                }
                             }
                         }
                     }
