@@ -90,15 +90,14 @@ namespace TortaVio.Ferramentas
                                 {
                                     codigonome = range.Cells[i, nome].Value.ToString().Trim();
                                 }
-                                // Throws when the name cell is empty, because codigonome is then
-                                // null.
-                                if (codigonome.Length > 60)
+                                // The name is cut to 60 characters when the cell holds one.
+                                if (codigonome != null && codigonome.Length > 60)
                                 {
                                     codigonome = codigonome.Substring(0, 60);
                                 }
                                 campo += ProdutoDAL.ConsistirNome(codigonome);
                                 step++;
-                                // From here every cell except the tax cell must hold a value. An
+                                // From here every cell except the tax and shelf-life cells must hold a value. An
                                 // empty one throws, and the catch below ends the whole import, not
                                 // just this row.
                                 campo += ProdutoDAL.ConsistirNomeExtra(range.Cells[i, nomeextra].Value.ToString().Trim());
@@ -122,11 +121,19 @@ namespace TortaVio.Ferramentas
                                 step++;
                                 campo += ProdutoDAL.ConsistirPesoBruto(range.Cells[i, peso].Value.ToString().Trim());
                                 step++;
-                                // GTIN is checked a second time here, and this call fails when the
-                                // EAN cell was empty even though the other branch above allowed
-                                // it.
-                                campo += ProdutoDAL.ConsistirGTIN(codigo_ean.Trim());
+                                // GTIN is checked a second time here when the EAN cell holds a
+                                // value.
+                                if (codigo_ean != null)
+                                {
+                                    campo += ProdutoDAL.ConsistirGTIN(codigo_ean.ToString().Trim());
+                                }
                                 step++;
+                                int dias = 0;
+                                string textoValidade = Convert.ToString((object)range.Cells[i, validade].Value);
+                                if (!int.TryParse(textoValidade.Trim(), out dias))
+                                {
+                                    campo += "Dias de validade inválido. ";
+                                }
                                 if (!campo.Equals(""))
                                 {
                                     CmObs.AppendText("Linha: " + i + " - " + campo + "\r\n");
@@ -166,16 +173,14 @@ namespace TortaVio.Ferramentas
                                     // Gross weight reuses the net weight column.
                                     pro.PesoBruto = Decimal.Parse(range.Cells[i, peso].Value.ToString().Trim());
                                     step++;
-                                    pro.GTIN = codigo_ean;
+                                    pro.GTIN = codigo_ean?.ToString();
                                     step++;
-                                    // The shelf-life column is parsed here only, never checked
-                                    // beforehand, so text there stops the import after earlier
-                                    // rows were already saved.
-                                    pro.DiasValidade = int.Parse(range.Cells[i, validade].Value.ToString().Trim());
+                                    // The shelf-life value was parsed with the checks above.
+                                    pro.DiasValidade = dias;
                                     step++;
                                     pro.CodCest = "0000000";
                                     pro.CodTributacao = "SEMCOD";
-                                    pro.NomeExtra = codigonome;
+                                    pro.NomeExtra = range.Cells[i, nomeextra].Value.ToString().Trim();
                                     // The secondary record points to the product itself, with the
                                     // same code as both principal and secondary.
                                     pro.Secundario.CodigoSecundario = pro.Codigo;
@@ -184,10 +189,17 @@ namespace TortaVio.Ferramentas
                                     pro.Secundario.Tipo = "PRC";
                                     pro.Secundario.GTIN = pro.GTIN;
                                     pro.Secundario.Unidade = pro.Unidade;
-                                    // The text returned by Incluir is stored in campo but not
-                                    // shown.
+                                    // The text returned by Incluir is listed in CmObs when the
+                                    // save fails.
                                     campo = ProdutoDAL.Incluir(pro);
-                                    CmProgressoGravados.Increment(1);
+                                    if (!string.IsNullOrEmpty(campo))
+                                    {
+                                        CmObs.AppendText("Linha: " + i + " - " + campo + "\r\n");
+                                    }
+                                    else
+                                    {
+                                        CmProgressoGravados.Increment(1);
+                                    }
                                 }
                             }
                         }
