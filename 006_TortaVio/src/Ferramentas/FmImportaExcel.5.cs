@@ -52,10 +52,10 @@ public partial class FmImportaExcel : Form
                         CmProgresso.Increment(1);
                         string strMensagem = "";
                         // Only column 1 was checked for a value. An empty cell in any other column
-                        // makes .Value null, so ToString throws and the outer catch ends the whole
-                        // import.
+                        // makes .Value null, which is read as an empty string and left to the
+                        // validators.
                         strMensagem += Persistencia.Cadastro.ProdutoDAL.ConsistirCodigo(excelRange.Cells[i_linha, COD_PRODUTO].Value.ToString());
-                        string n_Nome = excelRange.Cells[i_linha, DS_PRODUTO].Value.ToString();
+                        string n_Nome = (excelRange.Cells[i_linha, DS_PRODUTO].Value ?? "").ToString();
                         // The name is cut to 60 characters before it is validated, so an overlong
                         // name is shortened instead of rejected.
                         if (n_Nome.Length > 60)
@@ -63,10 +63,10 @@ public partial class FmImportaExcel : Form
                             n_Nome = n_Nome.Substring(0, 60);
                         }
                         strMensagem += Persistencia.Cadastro.ProdutoDAL.ConsistirNome(n_Nome);
-                        strMensagem += Persistencia.Cadastro.ProdutoDAL.ConsistirUnidade(excelRange.Cells[i_linha, UN_MEDIDA].Value.ToString());
-                        strMensagem += Persistencia.Cadastro.ProdutoDAL.ConsistirPrecoVenda1(excelRange.Cells[i_linha, PRECO].Value.ToString());
-                        strMensagem += Persistencia.Cadastro.ProdutoDAL.ConsistirNCM(excelRange.Cells[i_linha, CODIGO_NCM].Value.ToString());
-                        strMensagem += Persistencia.Cadastro.ProdutoDAL.ConsistirCest(excelRange.Cells[i_linha, CEST].Value.ToString());
+                        strMensagem += Persistencia.Cadastro.ProdutoDAL.ConsistirUnidade((excelRange.Cells[i_linha, UN_MEDIDA].Value ?? "").ToString());
+                        strMensagem += Persistencia.Cadastro.ProdutoDAL.ConsistirPrecoVenda1((excelRange.Cells[i_linha, PRECO].Value ?? "").ToString());
+                        strMensagem += Persistencia.Cadastro.ProdutoDAL.ConsistirNCM((excelRange.Cells[i_linha, CODIGO_NCM].Value ?? "").ToString());
+                        strMensagem += Persistencia.Cadastro.ProdutoDAL.ConsistirCest((excelRange.Cells[i_linha, CEST].Value ?? "").ToString());
 
                         // Each validator returns an empty string when its value passes, so any
                         // text here means the row is rejected.
@@ -82,9 +82,9 @@ public partial class FmImportaExcel : Form
 
                             pptr_produto.Nome = n_Nome;
 
-                            pptr_produto.Unidade = (string)excelRange.Cells[i_linha, UN_MEDIDA].Value.ToString();
-                            pptr_produto.NCM.Codigo = (string)excelRange.Cells[i_linha, CODIGO_NCM].Value.ToString();
-                            pptr_produto.CodCest = (string)excelRange.Cells[i_linha, CEST].Value.ToString();
+                            pptr_produto.Unidade = (string)(excelRange.Cells[i_linha, UN_MEDIDA].Value ?? "").ToString();
+                            pptr_produto.NCM.Codigo = (string)(excelRange.Cells[i_linha, CODIGO_NCM].Value ?? "").ToString();
+                            pptr_produto.CodCest = (string)(excelRange.Cells[i_linha, CEST].Value ?? "").ToString();
                             // This parses with the current culture and relies on
                             // ConsistirPrecoVenda1 having accepted the same text.
                             decimal ptrPreco = decimal.Parse(excelRange.Cells[i_linha, PRECO].Value.ToString());
