@@ -45,7 +45,7 @@ namespace TortaVio.Ferramentas
                             bool jaCadastrada = mensagem.Equals("") && Persistencia.Cadastro.ProdutoCategoriaDAL.Existe((string)usedRange.Cells[linha, 1].Value.ToString());
                             if (!jaCadastrada)
                             {
-                                mensagem = (string)(mensagem + Persistencia.Cadastro.ProdutoCategoriaDAL.ConsistirNome((string)usedRange.Cells[linha, 2].Value.ToString()));
+                                mensagem = (string)(mensagem + Persistencia.Cadastro.ProdutoCategoriaDAL.ConsistirNome(Convert.ToString((object)usedRange.Cells[linha, 2].Value)));
                                 if (mensagem.Equals(""))
                                 {
                                     ProdutoCategoria item = new ProdutoCategoria();
