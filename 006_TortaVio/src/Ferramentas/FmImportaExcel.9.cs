@@ -62,7 +62,7 @@ namespace TortaVio.Ferramentas
                             string s = "";
 
                             string id = excRange.Cells[i, 1].Value.ToString();
-                            string nome = excRange.Cells[i, 2].Value.ToString();
+                            string nome = Convert.ToString((object)excRange.Cells[i, 2].Value);
 
                             s += ProdutoMarcaDAL.ConsistirCodigo(id);
 
