@@ -34,10 +34,10 @@ namespace TortaVio.Ferramentas
             
             // Keys match case-sensitively anywhere in a segment, the first match wins, and a
             // missing key leaves an empty string. "Data Source = srv01 " gives "srv01".
-            this.Instancia = lista.FirstOrDefault(x => x.Contains("Data Source"))?.ToString()?.Split("=")[1]?.Trim() ?? "";
-            this.Banco = lista.FirstOrDefault(x => x.Contains("Initial Catalog"))?.ToString()?.Split("=")[1]?.Trim() ?? "";
-            this.Usuario = lista.FirstOrDefault(x => x.Contains("User ID"))?.ToString()?.Split("=")[1]?.Trim() ?? "";
-            this.Senha = lista.FirstOrDefault(x => x.Contains("Password"))?.ToString()?.Split("=")[1]?.Trim() ?? "";
+            this.Instancia = lista.FirstOrDefault(x => x.Contains("Data Source"))?.ToString()?.Split("=", 2)[1]?.Trim() ?? "";
+            this.Banco = lista.FirstOrDefault(x => x.Contains("Initial Catalog"))?.ToString()?.Split("=", 2)[1]?.Trim() ?? "";
+            this.Usuario = lista.FirstOrDefault(x => x.Contains("User ID"))?.ToString()?.Split("=", 2)[1]?.Trim() ?? "";
+            this.Senha = lista.FirstOrDefault(x => x.Contains("Password"))?.ToString()?.Split("=", 2)[1]?.Trim() ?? "";
         }
 
         /// <summary>
