@@ -271,7 +271,7 @@ namespace TortaVio.Movimentacao
                 for (int i = 0; i < produto.Componentes.Count; i++)
                 {
                     PedidoItem P1 = new PedidoItem();
-                    P1.Produto.Codigo = produto.Componentes[i].CodProduto;
+                    P1.Produto.Codigo = produto.Componentes[i].CodComponente;
                     ProdutoDAL.Ler(P1.Produto);
                     RegraPrecoDAL.Integrar(pedido, P1);
                     produto.Componentes[i].CustoMedio = P1.PrecoUnitTabela;
@@ -279,10 +279,10 @@ namespace TortaVio.Movimentacao
                     soma += produto.Componentes[i].Valor;
                     if (pedItem.Produto.Natureza == "M")
                     {
-                        // This stock lookup passes the kit's own code rather than the component
-                        // code, so every component receives the same balance.
+                        // This stock lookup passes the component code, so each component
+                        // receives its own balance.
                         produto.Componentes[i].Saldo = ProdutoDAL.GetDisponivel(RegraNegocio.SaldoVerificacao, 
-                            pedItem.Produto.Codigo, CmFilial.SelectedValue?.ToString(),
+                            produto.Componentes[i].CodComponente, CmFilial.SelectedValue?.ToString(),
                             CmCCustos.SelectedValue?.ToString());
                     }
                 }
