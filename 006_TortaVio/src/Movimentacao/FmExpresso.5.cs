@@ -168,7 +168,7 @@ namespace TortaVio.Movimentacao
                 Item.PrecoUnitTabela = (Item.PrecoUnitTabela * Produto.Secundario.Proporcao);
                 Item.PrecoUnitTabelaMin = (Item.PrecoUnitTabelaMin * Produto.Secundario.Proporcao);
                 Item.PrecoUnitTabelaMax = (Item.PrecoUnitTabelaMax * Produto.Secundario.Proporcao);
-                TbPrecoMinimo.Text = (Item.PrecoUnitTabelaMin * Produto.Secundario.Proporcao * (1 + variacao / 100)).ToString();
+                TbPrecoMinimo.Text = (Item.PrecoUnitTabelaMin * (1 + variacao / 100)).ToString();
 
                 if (pedido.Fato == "SAI")
                 {
