@@ -422,6 +422,7 @@ namespace TortaVio.Movimentacao
                 else
                 {
                     MessageBox.Show(this.Name+" - Erro detectado na gravação da nota.\n" + retorno, "Erro.", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
                 }
                 CmTab.SelectedTab = TabAbaItens;
                 // NFCE is always emitted, whatever the checkbox says. If the emission screen
