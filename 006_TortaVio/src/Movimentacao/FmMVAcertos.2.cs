@@ -119,6 +119,9 @@ namespace TortaVio.Movimentacao
                 // passed, so no lookup runs with a code already known to be bad.
                 if (mens == "")
                 {
+                    nota.Natureza.Id = CmNatureza.SelectedValue?.ToString() ?? "";
+                    nota.Operacao.Id = CmOperacao.SelectedValue?.ToString() ?? "";
+                    nota.Vendedor.Codigo = CmVendedores.SelectedValue?.ToString() ?? "";
                     // NaturezaDAL.Ler reports with a bool, unlike the other two readers, which
                     // return message text, so its message is built here.
                     if (!NaturezaDAL.Ler(nota.Natureza)) mens = mens + "Não existe a natureza: " + nota.Natureza.Id;
@@ -349,13 +352,15 @@ namespace TortaVio.Movimentacao
                 // Whatever state the nota object holds after the tax dialog closes is what gets
                 // saved.
                 erro = MVDAL.AlterarImposto(nota);
+                if (erro.Equals(""))
+                    MessageBox.Show(this.Name + " - Ajuste de impostos realizado.", "*", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                else
+                    MessageBox.Show(this.Name + " - Falha na alteração de impostos de nota.\n" + erro, "Falha", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             catch (Exception ex)
             {
                 MessageBox.Show(this.Name + " - Falha na alteração de impostos de nota.\n" + ex.Message, "Falha", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-
-            MessageBox.Show(this.Name + " - Ajuste de impostos realizado.", "*", MessageBoxButtons.OK, MessageBoxIcon.Information);
 
             BtSair.Focus();
         }
@@ -461,7 +466,7 @@ namespace TortaVio.Movimentacao
                     // The new CEP goes onto the nota at once, ahead of the save in
                     // CmAcertarNota_Click.
                     nota.EnderecoEntrega.CEP = cep.Id.Trim();
-                    string rota = RotaDAL.GetRotaCEP(nota.Agente.EnderecoEntrega.CEP).Trim();
+                    string rota = RotaDAL.GetRotaCEP(nota.EnderecoEntrega.CEP).Trim();
                     if (!rota.Equals(""))
                     {
                         // A route is selected only when the CEP maps to one. Otherwise the current
