@@ -234,7 +234,7 @@ namespace TortaVio.Movimentacao
             // 
             // CmDataEntrada
             // 
-            this.CmDataEntrada.CustomFormat = "dd/MM/yyyy hh:mm";
+            this.CmDataEntrada.CustomFormat = "dd/MM/yyyy HH:mm";
             this.CmDataEntrada.Font = new Font("Microsoft Sans Serif", 9F);
             this.CmDataEntrada.Format = DateTimePickerFormat.Custom;
             this.CmDataEntrada.Location = new Point(821, 81);
