@@ -466,11 +466,15 @@ namespace TortaVio.Movimentacao
                 }
 
                 // The branch check runs last, after the whole note is on screen. A rejected branch
-                // flags CmFilial and moves focus to Sair, but leaves the fields and the enabled
-                // buttons as they are.
+                // flags CmFilial, disables the change buttons and moves focus to Sair, but leaves
+                // the fields as they are.
                 if (Persistencia.Cadastro.MVDAL.ConsistirFilial(nota.Filial.Codigo) != "")
                 {
                     CmErro.SetError(CmFilial, "Filial inválida ou restrita. ");
+                    BtAjustarServico.Enabled = false;
+                    BtAjustarImpostos.Enabled = false;
+                    BtExcluir.Enabled = false;
+                    BtAcertarNota.Enabled = false;
                     this.BtSair.Focus();
                     return;
                 }
