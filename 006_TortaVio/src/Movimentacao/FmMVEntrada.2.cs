@@ -146,8 +146,8 @@ namespace TortaVio.Movimentacao
 
                 FmMVPesq tela = new FmMVPesq(p, false);
                 tela.ShowDialog();
-                // PesquisaColuna1 is not cleared before this search, unlike the other lookups. A
-                // value left over from an earlier search may therefore land in the field.
+                // The search dialog clears PesquisaColuna1 as it opens, so only a value chosen in
+                // this search lands in the field.
                 if (Comum.PesquisaColuna1 != "")
                 {
                     CmCopiada.Text = Comum.PesquisaColuna1;
