@@ -159,12 +159,12 @@ namespace TortaVio.Movimentacao
                                 nota.Transportadora.PesoBruto = qtd;
                                 nota.Transportadora.PesoLiquido = qtd;
                                 break;
-                            // A TON quantity is divided by 1000 and truncated to two decimals,
-                            // e.g. 12345.678 becomes 12.34. Volume, litre and MMBTU lines are
-                            // ignored.
+                            // A TON quantity is converted to kilograms (times 1000) and truncated
+                            // to two decimals, e.g. 12.345678 becomes 12345.67. Volume, litre and
+                            // MMBTU lines are ignored.
                             case "TON":
-                                nota.Transportadora.PesoBruto = Util.Truncar(qtd / 1000, 2);
-                                nota.Transportadora.PesoLiquido = Util.Truncar(qtd / 1000, 2);
+                                nota.Transportadora.PesoBruto = Util.Truncar(qtd * 1000, 2);
+                                nota.Transportadora.PesoLiquido = Util.Truncar(qtd * 1000, 2);
                                 break;
                             case "UNIDADE":
                                 nota.Transportadora.Volumes = Util.ConverteParaInteiro(qtd);
