@@ -216,9 +216,9 @@ namespace TortaVio.Movimentacao
 
                 CST cstIcmr = new CST();
                 cstIcmr.CodImposto = "ICMR";
-                // The code comes from the ICMS CST, not from a separate ST field. Its "icmr"
-                // replace only changes the text when the enum name contains that substring.
-                cstIcmr.Codigo = icmsXML.CST.ToString().Replace("icmr", "");
+                // The code comes from the ICMS CST, not from a separate ST field. The enum name
+                // loses its "Cst" prefix, as for the ICMS entry.
+                cstIcmr.Codigo = icmsXML.CST.ToString().Replace("Cst", "");
                 cstIcmr.EntSai = "S";
                 CSTDAL.Ler(cstIcmr);
                 icmrItem.CodCST = cstIcmr.ContraPartida;
