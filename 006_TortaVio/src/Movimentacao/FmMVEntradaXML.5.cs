@@ -36,6 +36,7 @@ namespace TortaVio.Movimentacao
 
                 //Atualizando o custo na nota antes de prosseguir...
                 int linha = 0;
+                decimal?[] novosPrecos = new decimal?[nota.Itens.Count];
                 // The loop index doubles as a grid row index, so nota.Itens and GridItens must
                 // stay in the same order and count; a grid with fewer rows throws, and the outer
                 // catch reports it.
@@ -66,9 +67,11 @@ namespace TortaVio.Movimentacao
                         // An empty or null PrecoTotal cell reaches decimal.Parse as "" and throws,
                         // which ends the whole step in the outer catch.
                         item.Valor = decimal.Parse(GridItens.Rows[linha].Cells["PrecoTotal"].Value?.ToString() ?? "");
-                        // Stores the price per stock unit, for example VrUnit 120 with Proporcao
-                        // 12 gives 10; a Proporcao of 0 throws a DivideByZeroException here.
-                        item.Produto.UltPrecoEntrada = item.VrUnit / item.Proporcao;
+                        // Keeps the price per stock unit, for example VrUnit 120 with Proporcao
+                        // 12 gives 10, to be stored as the last entry price after the price
+                        // warnings below; a Proporcao of 0 keeps the last entry price.
+                        if (item.Proporcao != 0)
+                            novosPrecos[linha] = item.VrUnit / item.Proporcao;
 
                         if (nota.IdPedido != 0)
                         {
@@ -275,8 +278,8 @@ namespace TortaVio.Movimentacao
                                 evento.ShowDialog();
                             }
                         }
-                        // The lot dialog signals cancel through the shared Comum.Prosseguir flag,
-                        // so the flag must be set to true before a dialog that may clear it.
+                        // The lot dialog sets the shared Comum.Prosseguir flag as it closes: true
+                        // when the lots were confirmed, false when it was left.
                         if (Modelo.Cadastro.Comum.Prosseguir == false)
                         {
                             CmSair.Focus();
@@ -348,6 +351,8 @@ namespace TortaVio.Movimentacao
 
                 }
 
+                for (int i = 0; i < nota.Itens.Count; i++)
+                    if (novosPrecos[i].HasValue) nota.Itens[i].Produto.UltPrecoEntrada = novosPrecos[i].Value;
                 nota.Filial.Codigo = CmFilial.SelectedValue?.ToString() ?? "";
                 Persistencia.Cadastro.FilialDAL.Ler(nota.Filial);
                 nota.Numero = int.Parse(CmNumero.Text);
