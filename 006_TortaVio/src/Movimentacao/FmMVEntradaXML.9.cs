@@ -693,8 +693,13 @@ namespace TortaVio.Movimentacao
             {
                 Pedido pedido = new Pedido();
                 // The order id is taken from the order field, not from this one, so the order must
-                // be typed first. A non-numeric order id makes int.Parse throw here.
-                pedido.Id = int.Parse(CmVinculoPedido.Text);
+                // be typed first. A non-numeric order id is reported on the order field.
+                if (!int.TryParse(CmVinculoPedido.Text, out int idPedido))
+                {
+                    CmErro.SetError(CmVinculoPedido, "Id de pedido inválido.");
+                    return;
+                }
+                pedido.Id = idPedido;
                 var erConsist = PedidoDAL.Ler(pedido);
                 if (erConsist != "")
                 {
