@@ -331,7 +331,11 @@ namespace TortaVio.Movimentacao
             // CarregaDANFE runs only after every saved default and the branch have been applied
             // and carregado is set. A document handed to the constructor is therefore read against
             // the user's branch, buyer and operation, not against empty combos.
-            if (conteudoXMLPassado.Trim() != "") CarregaDANFE(conteudoXMLPassado);
+            if (conteudoXMLPassado.Trim() != "")
+            {
+                retorno = CarregaDANFE(conteudoXMLPassado);
+                if (retorno != "") MessageBox.Show(Name + " - " + retorno, "Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
         /// <summary>
