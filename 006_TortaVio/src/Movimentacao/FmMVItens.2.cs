@@ -191,10 +191,9 @@ namespace TortaVio.Movimentacao
                                 {
                                     CmErro.SetError(CmDisponibilidade, "");
                                     // The check compares the balance, which is in base units after
-                                    // QuantidadeReal was subtracted for the other lines, with the
-                                    // typed Quantidade. So the two sides can be in different units
-                                    // when the proportion is not 1.
-                                    if (n < p.Quantidade)
+                                    // QuantidadeReal was subtracted for the other lines, with this
+                                    // item's QuantidadeReal, so both sides are in base units.
+                                    if (n < p.QuantidadeReal)
                                     {
                                         CmErro.SetError(CmDisponibilidade, "Quantidade maior que a disponibilidade.");
                                         serr1 = false;
@@ -215,11 +214,11 @@ namespace TortaVio.Movimentacao
 
                     if (nota.Fato == "SAI")
                     {
-                        if (p.VrUnit < p.PrecoUnitTabela)
+                        if (p.VrUnit < p.PrecoUnitTabela * produtos.Secundario.Proporcao)
                         {
                             if (Modelo.Configuracao.RegraNegocio.PrecoAlteracao != "S")
                             {
-                                CmErro.SetError(CmVrUnitario, "Preço não pode ser menor que o definido pela tabela " + p.PrecoUnitTabela);
+                                CmErro.SetError(CmVrUnitario, "Preço não pode ser menor que o definido pela tabela " + (p.PrecoUnitTabela * produtos.Secundario.Proporcao));
                                 serr1 = false;
                             }
                         }
@@ -227,9 +226,8 @@ namespace TortaVio.Movimentacao
 
 
                     // Table prices are scaled by the secondary proportion only after the "SAI"
-                    // minimum-price check. That check therefore compares the typed unit price with
-                    // the unscaled table price, while the tolerance checks below use the scaled
-                    // values.
+                    // minimum-price check. That check therefore scales the table price itself,
+                    // while the tolerance checks below use the scaled values.
                     p.PrecoUnitTabela = p.PrecoUnitTabela * produtos.Secundario.Proporcao;
                     p.PrecoUnitTabelaMin = p.PrecoUnitTabelaMin * produtos.Secundario.Proporcao;
                     p.PrecoUnitTabelaMax = p.PrecoUnitTabelaMax * produtos.Secundario.Proporcao;
