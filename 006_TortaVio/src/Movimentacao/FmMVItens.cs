@@ -409,6 +409,9 @@ namespace TortaVio.Movimentacao
                     {
                         mVItem = this.nota.Itens[i];
                         RegraPrecoDAL.Integrar(this.nota, mVItem);
+                        mVItem.PrecoUnitTabela *= produto.Secundario.Proporcao;
+                        mVItem.PrecoUnitTabelaMin *= produto.Secundario.Proporcao;
+                        mVItem.PrecoUnitTabelaMax *= produto.Secundario.Proporcao;
                     }
                     break;
                 }
