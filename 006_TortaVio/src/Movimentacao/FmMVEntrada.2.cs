@@ -52,11 +52,12 @@ namespace TortaVio.Movimentacao
                 // A zero id means no copy was requested, so the form is left as it is.
                 if (seq > 0)
                 {
-                    // MVDAL.Ler fills the existing nota object in place, keyed by Seq. The form
-                    // works on that same instance from here on.
-                    nota.Seq = seq;
+                    // MVDAL.Ler fills a separate object, keyed by Seq, so a failed read leaves the
+                    // current note as it is. The form works on the copy from here on.
+                    MV copia = new MV();
+                    copia.Seq = seq;
 
-                    string mensagem = Persistencia.Cadastro.MVDAL.Ler(nota);
+                    string mensagem = Persistencia.Cadastro.MVDAL.Ler(copia);
                     if (mensagem != "")
                     {
                         CmErro.SetError(CmCopiada, "Não existe a nota a ser copiada");
@@ -65,6 +66,7 @@ namespace TortaVio.Movimentacao
 
                     else
                     {
+                        nota = copia;
                         // The fact code is forced to "ENT" before FmMVCopia opens, so the copy
                         // dialog sees this as an incoming invoice whatever the source invoice's
                         // fact was. It is set again after the dialog because the dialog received
@@ -223,9 +225,8 @@ namespace TortaVio.Movimentacao
         {
             CmErro.SetError(this.CmId, "");
 
-            // This checks the number text, but the error is shown on CmId and the parse below
-            // reads CmId.Text.
-            if (!Util.ConsistirNum(this.CmNumeracao.Text).Equals(""))
+            // This checks CmId, which the parse below reads.
+            if (!Util.ConsistirNum(this.CmId.Text).Equals(""))
             {
                 CmErro.SetError(this.CmId, "Nota inválido. ");
                 CmVoltar.Focus();

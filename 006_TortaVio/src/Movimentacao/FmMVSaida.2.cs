@@ -62,11 +62,11 @@ public partial class FmMVSaida : Form
         {
             return;
         }
-        // Replaces the form's current invoice object before reading, so a failed read still leaves
-        // nota pointing at the new, partly filled object.
-        nota = new MV();
-        nota.Seq = num;
-        string text = MVDAL.Ler(nota);
+        // Reads into a separate object, so a failed read leaves the form's current invoice as it
+        // is.
+        MV copia = new MV();
+        copia.Seq = num;
+        string text = MVDAL.Ler(copia);
         // MVDAL.Ler signals success with an empty string; any other text means the invoice was not
         // loaded.
         if (text != "")
@@ -75,6 +75,7 @@ public partial class FmMVSaida : Form
             CmVoltar.Focus();
             return;
         }
+        nota = copia;
         // Forces the copy to be treated as an outgoing invoice before the copy dialog sees it,
         // whatever type the source invoice had.
         nota.Fato = "SAI";
@@ -138,8 +139,8 @@ public partial class FmMVSaida : Form
             selecao.FatoSAI = true;
             FmMVPesq fmMVPesq = new FmMVPesq(selecao, false);
             fmMVPesq.ShowDialog();
-            // The search field is not cleared before this dialog opens, unlike the other F1
-            // handlers, so a value left from an earlier search can be copied in.
+            // The search dialog clears the search field as it opens, so a value left from an
+            // earlier search is not copied in.
             if (!Comum.PesquisaColuna1.Equals(""))
             {
                 CmCopiada.Text = Comum.PesquisaColuna1;
@@ -175,8 +176,8 @@ public partial class FmMVSaida : Form
             return;
         }
         CmErro.SetError(CmId, "");
-        // Checks CmNumero but parses CmId below, so a non-numeric CmId will throw here.
-        if (!Util.ConsistirNum(CmNumero.Text).Equals(""))
+        // Checks CmId before it is parsed below.
+        if (!Util.ConsistirNum(CmId.Text).Equals(""))
         {
             CmErro.SetError(CmId, "Id inválido. ");
             return;
@@ -208,7 +209,7 @@ public partial class FmMVSaida : Form
     private void CmNumeracao_Enter(object? sender, EventArgs e)
     {
         CmErro.SetError(CmId, "");
-        if (!Util.ConsistirNum(CmNumero.Text).Equals(""))
+        if (!Util.ConsistirNum(CmId.Text).Equals(""))
         {
             CmErro.SetError(CmId, "Número inválido. ");
             CmVoltar.Focus();
