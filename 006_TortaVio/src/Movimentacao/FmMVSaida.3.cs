@@ -500,7 +500,7 @@ private async void Confirmar()
             CmST.Text = this.nota.ST.ToString("N2");
             CmISS.Text = this.nota.ISS.ToString("N2");
             CmPIS.Text = this.nota.PIS.ToString("N2");
-            CmCOFINS.Text = this.nota.PIS.ToString("N2");
+            CmCOFINS.Text = this.nota.COFINS.ToString("N2");
             CmFCP.Text = this.nota.FCP.ToString("N2");
             CmDifal.Text = this.nota.Difal.ToString("N2");
             CmMercadoria.Text = this.nota.VrMercadoria.ToString("N2");
