@@ -435,7 +435,7 @@ namespace TortaVio.Movimentacao
             // 
             // CmDataSaida
             // 
-            this.CmDataSaida.CustomFormat = "dd/MM/yyyy hh:mm";
+            this.CmDataSaida.CustomFormat = "dd/MM/yyyy HH:mm";
             this.CmDataSaida.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F);
             this.CmDataSaida.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
             this.CmDataSaida.Location = new System.Drawing.Point(377, 173);
