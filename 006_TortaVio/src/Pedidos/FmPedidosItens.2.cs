@@ -124,7 +124,7 @@ namespace TortaVio.Pedidos
 
         private void CmEditar_Enter(object sender, EventArgs e)
         {
-            if (Modelo._Util.Util.ConsistirNum(TbItem.Text, 1, 0, 9999999) != "")
+            if (Modelo._Util.Util.ConsistirNum(TbItem.Text, 0, 0, 9999999) != "")
             {
                 CmErro.SetError(TbItem, "Número de item inválido.");
                 TbItem.Focus();
@@ -150,7 +150,7 @@ namespace TortaVio.Pedidos
             try
             {
                 CmErro.SetError(TbItem, "");
-                if (Modelo._Util.Util.ConsistirNum(TbItem.Text, 1, 0, 9999999) != "")
+                if (Modelo._Util.Util.ConsistirNum(TbItem.Text, 0, 0, 9999999) != "")
                 {
                     CmErro.SetError(TbItem, "Número de item inválido.");
                     TbItem.Focus();
@@ -268,15 +268,15 @@ namespace TortaVio.Pedidos
                     ok = false;
                 }
 
-                // Proportion and Multiplo here come from the product already held by the item. The
-                // product just read is only assigned further down.
-                decimal qtdade_proporcao = item.Produto.Secundario.Proporcao;
+                // Proportion and Multiplo here come from the product just read, which is only
+                // assigned to the item further down.
+                decimal qtdade_proporcao = produto.Secundario.Proporcao;
                 decimal qped = decimal.Parse(CmQuantidade.Text);
                 decimal qcanc = decimal.Parse(CmQCancelada.Text);
                 // Real quantity is (ordered − cancelled) × product proportion, rounded to the
                 // product's Multiplo decimal places. For example, 10 ordered, 2 cancelled and
                 // proportion 0.5 with Multiplo 0 gives 4.
-                decimal qreal = Decimal.Round(((qped - qcanc) * qtdade_proporcao), (int)item.Produto.Multiplo);
+                decimal qreal = Decimal.Round(((qped - qcanc) * qtdade_proporcao), (int)produto.Multiplo);
                 decimal qaentregar = qped - qcanc - item.QExpedida;
                 decimal preco = decimal.Parse(CmPreco.Text);
                 decimal dppercent = decimal.Parse(CmDescontoPerc.Text);

@@ -316,7 +316,7 @@ namespace TortaVio.Pedidos
             // Here the item number must be a whole number from 0 to 9999999, while CmProduto_Leave
             // allows only 1 and up with no decimal rule. An item 0 passes this check but is
             // rejected when leaving the product field.
-            string r = Util.ConsistirNum(TbItem.Text, 1, 0m, 9999999m);
+            string r = Util.ConsistirNum(TbItem.Text, 0, 0m, 9999999m);
             if (r != "")
             {
                 CmErro.SetError(TbItem, "Número de item inválido.");
