@@ -154,7 +154,7 @@ namespace TortaVio.Pedidos
             } // Itens.For
 
             
-            bok = PegarDespesasEDeducoes();
+            bok = PegarDespesasEDeducoes() && bok;
 
             if (CmAjustarImpostos.Checked)
             {
