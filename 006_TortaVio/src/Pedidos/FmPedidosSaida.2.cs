@@ -403,6 +403,7 @@ namespace TortaVio.Pedidos
                 if (pedido.Crud == "INCL")
                 {
                     pedido.CPG.Codigo = CmCPGInicial.SelectedValue?.ToString() ?? Generico.CPG;
+                    Persistencia.Cadastro.CPGDAL.Ler(pedido.CPG);
                     pedido.Transportadora.Codigo = CmTransportadoraInicial.Text.Trim();
                     pedido.EnderecoEntrega = clifor.Endereco;
                 }
