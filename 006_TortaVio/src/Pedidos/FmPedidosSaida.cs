@@ -361,6 +361,7 @@ namespace TortaVio.Pedidos
                     if (pedido.Fato != "SAI")
                     {
                         CmErro.SetError(CmId, "O pedido não é de saída. ");
+                        CmAvancar.Enabled = false;
                         BTVoltar.Focus();
                         return;
                     }
@@ -432,8 +433,9 @@ namespace TortaVio.Pedidos
                 else
                 {
 
-                    // No record was found. Without the include right, Advance stays disabled even
-                    // for a new order.
+                    // No record was found. Advance comes back on for a new order, after an order
+                    // that turned it off; without the include right it stays disabled.
+                    CmAvancar.Enabled = true;
                     if (permissao.Incluir != "S")
                     {
                         CmAvancar.Enabled = false;
@@ -443,6 +445,7 @@ namespace TortaVio.Pedidos
                     if (pedido.Id != 0)
                     {
                         CmErro.SetError(CmId, "Não existe pedido com este id. ");
+                        CmAvancar.Enabled = false;
                         BTVoltar.Focus();
                         return;
                     }
@@ -490,6 +493,8 @@ namespace TortaVio.Pedidos
                 if (pedido.Status != "A")
                 {
                     CmErro.SetError(CmId, "O pedido não está aberto. ");
+                    CmAvancar.Enabled = false;
+                    CmExcluir.Enabled = false;
                     BTVoltar.Focus();
                     return;
                 }
