@@ -49,9 +49,9 @@ namespace TortaVio.Producao {
                         item.QuantidadeConsumidaPrevista = Util.Arredondar((componente.Quantidade * quantidade) / componente.Batelada, comp.Multiplo);
                         item.Produto.CustoMedio = comp.CustoMedio;
                         item.Peso = item.QuantidadeConsumidaPrevista * item.Produto.Peso;
-                        // The expected cost starts as the component's average cost. The editing
-                        // handlers later recompute it as unit cost × quantity.
-                        item.CustoPrevisto = comp.CustoMedio;
+                        // The expected cost starts as the component's average cost × quantity. The
+                        // editing handlers later recompute it as unit cost × quantity.
+                        item.CustoPrevisto = Util.Truncar(comp.CustoMedio * item.QuantidadeConsumidaPrevista, 8);
                         insumos.Add(item);
                     }
                 }
