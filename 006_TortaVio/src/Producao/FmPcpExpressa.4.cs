@@ -477,7 +477,7 @@ namespace TortaVio.Producao
             this.CmTextoRetorno.Size = new System.Drawing.Size(570, 21);
             this.CmTextoRetorno.TabIndex = 10;
             this.cmTip.SetToolTip(this.CmTextoRetorno, "\r\n");
-            this.CmTextoRetorno.Leave += new System.EventHandler(this.CmQuantidadeRetorno_Leave);
+            this.CmQuantidadeRetorno.Leave += new System.EventHandler(this.CmQuantidadeRetorno_Leave);
             // 
             // label29
             // 

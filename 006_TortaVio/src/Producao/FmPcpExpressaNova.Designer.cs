@@ -481,7 +481,7 @@ namespace TortaVio.Producao
             CmTextoRetorno.Size = new Size(570, 21);
             CmTextoRetorno.TabIndex = 10;
             cmTip.SetToolTip(CmTextoRetorno, "\r\n");
-            CmTextoRetorno.Leave += CmQuantidadeRetorno_Leave;
+            CmQuantidadeRetorno.Leave += CmQuantidadeRetorno_Leave;
             // 
             // label29
             // 
