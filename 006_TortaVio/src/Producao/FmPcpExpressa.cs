@@ -290,7 +290,7 @@ namespace TortaVio.Producao
             var summaryColumn1 = new GridSummaryColumn();
             // The footer counts materials by product code and sums planned cost and weight.
             summaryColumn1.Name = "Produto.Codigo";
-            summaryColumn1.SummaryType = Syncfusion.Data.SummaryType.DoubleAggregate;
+            summaryColumn1.SummaryType = Syncfusion.Data.SummaryType.CountAggregate;
             summaryColumn1.Format = "{Count}";
             summaryColumn1.MappingName = "Produto.Codigo";
 

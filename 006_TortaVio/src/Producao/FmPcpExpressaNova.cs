@@ -277,7 +277,7 @@ namespace TortaVio.Producao
 
 			GridSummaryColumn SomaProduto = new GridSummaryColumn();
 			SomaProduto.Name = "Produto.Codigo";
-			SomaProduto.SummaryType = Syncfusion.Data.SummaryType.DoubleAggregate;
+			SomaProduto.SummaryType = Syncfusion.Data.SummaryType.CountAggregate;
 			SomaProduto.Format = "{Count}";
 			SomaProduto.MappingName = "Produto.Codigo";
 
