@@ -454,6 +454,13 @@ namespace TortaVio.Producao
                 // the optional returns entry. The ids shown to the user and the cost adjustment
                 // above rely on that order.
                 msgErro = MVDAL.Incluir(entradas);
+                if (msgErro != "")
+                {
+                    MessageBox.Show(Name + " - Erro na gravação das notas\n " + msgErro, "Erro", MessageBoxButtons.OK,
+                                       MessageBoxIcon.Error);
+                    BtSair.Focus();
+                    return;
+                }
                 // The Seq values are read after Incluir, so they are only meaningful once the
                 // notes have been written.
                 string idEntrada = entradas[0].Seq.ToString();
@@ -465,8 +472,8 @@ namespace TortaVio.Producao
                 {
                     idEntradaRetorno = entradas[2].Seq.ToString();
                 }
-                // The result of Linkar replaces the result of Incluir, so an error message from
-                // Incluir is not what decides the order update below.
+                // Linkar runs only after a successful Incluir, and its result decides the order
+                // update below.
                 msgErro = MVDAL.Linkar(entradas);
                 string atualizacaoPedido = "";
                 if (msgErro == "")

@@ -468,6 +468,12 @@ namespace TortaVio.Producao
                 // returns receipt. The index lookups above and the Seq reads below depend on this
                 // order.
                 Msg = Persistencia.Cadastro.MVDAL.Incluir(lNotas);
+                if (Msg != "")
+                {
+                    System.Windows.Forms.MessageBox.Show(this.Name + " - Erro na gravação das notas\n " + Msg, "Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    BtSair.Focus();
+                    return;
+                }
                 // Seq is read after Incluir, so the ids shown in the final message are the ones
                 // Incluir assigned.
                 string e1 = lNotas[0].Seq.ToString();
@@ -478,7 +484,7 @@ namespace TortaVio.Producao
                 {
                     e3 = lNotas[2].Seq.ToString();
                 }
-                // Linkar overwrites the result of Incluir, so only the link step's message decides
+                // Linkar runs only after a successful Incluir, and the link step's message decides
                 // whether the order is updated.
                 Msg = Persistencia.Cadastro.MVDAL.Linkar(lNotas);
                 string RetAlteraPedido = "";
