@@ -694,9 +694,8 @@ namespace TortaVio.Producao
                                     // into a single row, so its previewed and real quantities
                                     // accumulate instead of producing duplicate lines.
                                     it.QuantidadeConsumidaPrevista = it.QuantidadeConsumidaPrevista + Util.Arredondar(ei.Quantidade * q, it.Produto.Multiplo);
-                                    // The real consumption starts equal to the planned one for
-                                    // merged items, but new items below only get the planned value
-                                    // set.
+                                    // The real consumption starts equal to the planned one, for
+                                    // merged items as for new items below.
                                     it.QuantidadeConsumidaReal = it.QuantidadeConsumidaReal + Util.Arredondar(ei.Quantidade * q, it.Produto.Multiplo);
                                     achou = true;
                                 }
@@ -719,6 +718,7 @@ namespace TortaVio.Producao
                             // 0.3 per unit times q 2.5 gives 0.75 before rounding to that
                             // multiple.
                             item.QuantidadeConsumidaPrevista = Util.Arredondar(ei.Quantidade * q, item.Produto.Multiplo);
+                            item.QuantidadeConsumidaReal = item.QuantidadeConsumidaPrevista;
                             // Weight of the row is planned quantity times the unit weight read
                             // from the product record; it feeds the Peso sum in the grid footer.
                             item.Peso = item.QuantidadeConsumidaPrevista * item.Produto.Peso;

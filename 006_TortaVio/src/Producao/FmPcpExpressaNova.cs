@@ -307,15 +307,16 @@ namespace TortaVio.Producao
             if (Util.ConsistirNum(CmOS.Text, 0, 0, 999999) != "")
             {
                 CmErro.SetError(CmOS, "Número da OS  inválido.");
+                return;
             }
-            // When the origin is work order, the range error set above is cleared, and the order's
+            // When the origin is work order, any earlier error is cleared, and the order's
             // product and quantity fill the form.
             if (CmOrigemOS.Checked)
             {
                  CmErro.SetError(CmOS, "");
                 PcpOS p = new PcpOS();
-                // int.Parse throws if the text is not numeric, and the range check above does not
-                // stop this line from running.
+                // The range check above returns on non-numeric text, so int.Parse sees a valid
+                // number here.
                 p.Id = int.Parse(CmOS.Text);
                 string retorno = PcpOSDAL.Ler(p);
                 if (retorno != "")
@@ -679,6 +680,7 @@ namespace TortaVio.Producao
 							// which is read from the product record just above. This is why
 							// ProdutoDAL.Ler must run before this line.
 							x.QuantidadeConsumidaPrevista = Util.Arredondar(i.Quantidade * Multiplo, x.Produto.Multiplo);
+							x.QuantidadeConsumidaReal = x.QuantidadeConsumidaPrevista;
                             // Weight is planned quantity times the unit weight of the product.
                             // Example: 10 units at 0.35 give 3.5. The "Peso" summary column adds
                             // these up.
