@@ -431,10 +431,9 @@ namespace TortaVio.Producao
                                 // Produto.Secundario.Proporcao across all phases. Example: 2 in
                                 // one phase and 3 in another, proportion 1, gives 5.
                                 requisitar += a.QuantidadeConsumidaPrevista * a.Produto.Secundario.Proporcao;
-                                // This multiplies the running requisitar, not this insumo's own
-                                // share, so earlier phases are counted again. With 2 then 3 at
-                                // cost 10, custoTotal is 20 + 50 = 70.
-                                custoTotal += a.Produto.CustoMedio * requisitar;
+                                // This multiplies this insumo's own share, so each phase is
+                                // counted once. With 2 then 3 at cost 10, custoTotal is 20 + 30 = 50.
+                                custoTotal += a.Produto.CustoMedio * (a.QuantidadeConsumidaPrevista * a.Produto.Secundario.Proporcao);
                                 // Code, name, unit, balance and cost are overwritten on every
                                 // match, so the row shows the values from the last phase holding
                                 // the product.
@@ -447,9 +446,9 @@ namespace TortaVio.Producao
                                 // QuantidadeOriginal, summed over phases. It is negative when the
                                 // plan shrank.
                                 requisitar_anterior += a.QuantidadeConsumidaPrevista - a.QuantidadeOriginal;
-                                // Like custoTotal, this applies the running sum, and it uses the
-                                // cost of the last phase seen.
-                                custo_adicional += requisitar_anterior * custo;
+                                // Like custoTotal, this applies this insumo's own difference, and
+                                // it uses the cost of the last phase seen.
+                                custo_adicional += (a.QuantidadeConsumidaPrevista - a.QuantidadeOriginal) * custo;
                             }
                         }
                     }
@@ -515,10 +514,9 @@ namespace TortaVio.Producao
                     {
                         sumCusto += (item.CustoPrevisto);
 
-                        // This divides by the planned quantity, so an "E" insumo with
-                        // QuantidadeConsumidaPrevista of zero throws DivideByZeroException and
-                        // aborts the whole display.
-                        decimal custoUnitario = item.CustoPrevisto / item.QuantidadeConsumidaPrevista;
+                        // This divides by the planned quantity; an "E" insumo with
+                        // QuantidadeConsumidaPrevista of zero shows a unit cost of zero.
+                        decimal custoUnitario = item.QuantidadeConsumidaPrevista != 0 ? item.CustoPrevisto / item.QuantidadeConsumidaPrevista : 0;
                         decimal diferenca = item.QuantidadeConsumidaPrevista - item.QuantidadeOriginal;
 
                         ListViewItem itemDetalhe = new ListViewItem(item.Produto.Codigo);
