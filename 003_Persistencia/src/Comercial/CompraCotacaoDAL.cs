@@ -52,7 +52,7 @@ namespace Persistencia.Comercial
                 //inicializar produtos
                 cotacao.Fornecedores.Clear();
                 cotacao.Produtos.Clear();
-                cotacao.Fornecedores.Clear();
+                cotacao.Propostas.Clear();
                 using (SqlDataReader dr = command.ExecuteReader())
                 {
                     while (dr.Read())
