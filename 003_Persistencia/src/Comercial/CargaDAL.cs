@@ -1559,7 +1559,7 @@ namespace Persistencia.Comercial
       if (parametros.AtivaPaginacao)
       {
         // Paging needs an order by, so a default one is added when none was given.
-        if (Util.StringVaziaNulaEmBranco(ordenacao)) command.CommandText += " order by Clifor.Nome ";
+        if (Util.StringVaziaNulaEmBranco(ordenacao)) command.CommandText += " order by Cargas.Id ";
         command.CommandText = UtilPersistencia.InserePaginacaoQuery(command.CommandText, parametros.PaginaAtual, parametros.ItensPorPagina);
       }
 
