@@ -786,7 +786,7 @@ where Id = @Id";
                      // this contract.
                      cm.CommandText = " delete from ContratosNotasTerceirosParcelas ";
                      cm.CommandText += "  where NotaTerceiro in ";
-                     cm.CommandText += "  (select top 1 cnt.Id ";
+                     cm.CommandText += "  (select cnt.Id ";
                      cm.CommandText += "    from ContratosNotasTerceiros cnt ";
                      cm.CommandText += "   where cnt.Contrato = @Id) ";
                      cm.Parameters.Clear();
@@ -795,7 +795,7 @@ where Id = @Id";
 
                      cm.CommandText = " delete from ContratosNotasTerceirosItens ";
                      cm.CommandText += "  where NotaTerceiro in ";
-                     cm.CommandText += "  (select top 1 cnt.Id ";
+                     cm.CommandText += "  (select cnt.Id ";
                      cm.CommandText += "    from ContratosNotasTerceiros cnt ";
                      cm.CommandText += "   where cnt.Contrato = @Id) ";
                      cm.Parameters.Clear();
@@ -1764,6 +1764,10 @@ where Id = @Id";
                   {
                      erro = "";
                   }
+                  else
+                  {
+                     erro = "Orçamento já utilizado em outro contrato. " + x + System.Environment.NewLine;
+                  }
                }
                catch (Exception ex)
                {
@@ -1972,6 +1976,7 @@ where Id = @Id";
                comando += "   where MV.Status = 'N' ";
                comando += "     and MV.TipoNota = 'R' ";
                comando += "     and MV.Fato = 'ENT' ";
+               comando += "     and MVSeries.SeqItem = MVItens.Seq ";
                // The date is written into the SQL text as yyyyMMdd. SQL Server reads that form the
                // same way under any language or date-format setting.
                comando += "     and MV.DataSaida < '" + item.DataUltimoFaturamento.ToString("yyyyMMdd") + "' ";
@@ -1992,6 +1997,7 @@ where Id = @Id";
                comando += "   where MV.Status = 'N' ";
                comando += "     and MV.TipoNota = 'R' ";
                comando += "     and MV.Fato = 'SAI' ";
+               comando += "     and MVSeries.SeqItem = MVItens.Seq ";
                comando += "     and MV.DataSaida = '" + item.DataUltimoFaturamento.ToString("yyyyMMdd") + "' ";
                comando += "     and MVItens.SeqNota = MV.Seq ";
                comando += "     and MVItens.Produto = @CodProduto ";
@@ -2021,6 +2027,7 @@ where Id = @Id";
                   {
                      quantidade = decimal.Parse(dr["quantidade"].ToString());
                   }
+                  dr.Close();
 
                   // The starting count is scaled by days before the per-movement loop. This keeps
                   // both parts of the result in the same unit-days measure.
@@ -2030,8 +2037,8 @@ where Id = @Id";
     MV.Fato, 
     MV.DataEmissao, 
     MVItens.Quantidade 
-  from MV, MVItens, MVClifor, MVSerie 
- where MV.Estatus = 'N' 
+  from MV, MVItens, MVClifor, MVSeries 
+ where MV.Status = 'N' 
    and MV.TipoNota = 'R' 
    and MV.Fato in ('SAI', 'ENT') ";
                   // The window includes both ends, from the item's last billing date through the
@@ -2043,7 +2050,7 @@ where Id = @Id";
     and MVItens.Produto = @CodProduto 
     and MVClifor.SeqNota = MV.Seq 
     and MVClifor.Clifor = @Clifor 
-    and MVSerie.SeqItem = MVItens.Seq 
+    and MVSeries.SeqItem = MVItens.Seq 
     and MVSeries.Serie in (select ContratosSeries.Serie 
                              from ContratosSeries 
                             where ContratosSeries.Contrato = @Contrato 
@@ -2054,6 +2061,7 @@ where Id = @Id";
                   cm.CommandText = comando;
                   cm.Parameters.Clear();
                   cm.Parameters.Add(new SqlParameter("@Contrato", contrato.Id));
+                  cm.Parameters.Add(new SqlParameter("@Filial", contrato.Filial.Codigo));
                   cm.Parameters.Add(new SqlParameter("@DataEmissao", mv.DataEmissao));
                   cm.Parameters.Add(new SqlParameter("@CodProduto", item.ProdutoLocado.Codigo));
                   cm.Parameters.Add(new SqlParameter("@Clifor", contrato.Cliente.Codigo));
