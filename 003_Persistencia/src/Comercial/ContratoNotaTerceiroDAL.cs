@@ -356,6 +356,7 @@ namespace Persistencia.Comercial
                         {
                             string sql = "update ContratosNotasTerceiros  set \r\n" +
 "   Contrato = @Contrato,\r\n" +
+"   Item = @Item,\r\n" +
 "   Serie = @Serie,\r\n" +
 "   Numero = @Numero, \r\n" +
 "   DataEmissao = @DataEmissao, \r\n" +
