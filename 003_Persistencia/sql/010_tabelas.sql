@@ -2377,7 +2377,7 @@ CREATE TABLE PatBens (
     Responsavel VARCHAR(MAX) NULL,
     DataResponsavel DATETIME NULL,
     MotivoBaixa VARCHAR(MAX) NULL,
-    VrCompra VARCHAR(MAX) NULL,
+    VrCompra DECIMAL(18,4) NULL,
     Grafico VARCHAR(MAX) NULL
 );
 

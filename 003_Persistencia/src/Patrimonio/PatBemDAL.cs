@@ -43,9 +43,9 @@ namespace Persistencia.Patrimonio
                     sql += " Caracteristica, ";
                     sql += " Observacao, ";
                     sql += " CCusto, ";
-                    // A NULL insurer reads back as the first code in Seguradoras, so a record
-                    // saved without an insurer shows one after it is read.
-                    sql += " coalesce(Seguradora, (select top 1 Codigo from Seguradoras)) as Seguradora, ";
+                    // A NULL insurer reads back as an empty code, so a record saved without an
+                    // insurer stays without one after it is read.
+                    sql += " coalesce(Seguradora, '') as Seguradora, ";
                     sql += " VrSegurado, ";
                     sql += " VrPremio, ";
                     sql += " DataVencimentoSeguro, ";
@@ -57,6 +57,7 @@ namespace Persistencia.Patrimonio
                     // gets a value. Consistir later checks that date again on update.
                     sql += " coalesce(DataBaixa, '1900-01-01') as DataBaixa, ";
                     sql += " coalesce(MotivoBaixa, '') as MotivoBaixa, ";
+                    sql += " VrCompra, ";
                     sql += " VrVenda, ";
                     sql += " Grafico ";
                     sql += " from PatBens ";
@@ -88,8 +89,7 @@ namespace Persistencia.Patrimonio
                             bem.Observacao = dr["Observacao"].ToString();
                             bem.CodCCusto = dr["CCusto"].ToString();
                             bem.CodSeguradora = dr["Seguradora"].ToString();
-                            // The values are parsed with the current culture. VrCompra is not read
-                            // here, so it keeps whatever the caller set.
+                            // The values are parsed with the current culture.
                             bem.VrSegurado = decimal.Parse(dr["VrSegurado"].ToString());
                             bem.VrPremio = decimal.Parse(dr["VrPremio"].ToString());
                             bem.DataVencimentoSeguro = DateTime.Parse(dr["DataVencimentoSeguro"].ToString());
@@ -99,6 +99,7 @@ namespace Persistencia.Patrimonio
                             bem.NomeFornecedor = dr["NomeFornecedor"].ToString();
                             bem.DataBaixa = DateTime.Parse(dr["DataBaixa"].ToString());
                             bem.CodMotivoBaixa = dr["MotivoBaixa"].ToString();
+                            bem.VrCompra = decimal.Parse(dr["VrCompra"].ToString());
                             bem.VrVenda = decimal.Parse(dr["VrVenda"].ToString());
                             bem.Imagem = dr["Grafico"].ToString();
                         }
@@ -516,8 +517,7 @@ namespace Persistencia.Patrimonio
         {
             string msgErro = "";
 
-            // An empty insurer is allowed. It is stored as NULL and Ler later substitutes the
-            // first insurer code it finds.
+            // An empty insurer is allowed. It is stored as NULL and Ler reads it back as empty.
             if (seguradora != "")
             {
                 if (PatSeguradoraDAL.Consistir(seguradora) != "")
