@@ -76,7 +76,7 @@ namespace Persistencia.WMS
 
                 q = "";
                 q += " update WMSEnderecosProdutos set ";
-                q += "  Saldo = @Saldo ";
+                q += "  Saldo = Saldo + @Saldo ";
                 q += "  where Produto = @Produto ";
                 q += "    and Endereco = @Endereco ";
 
@@ -84,7 +84,7 @@ namespace Persistencia.WMS
                 command.Parameters.Clear();
                 command.Parameters.Add(new SqlParameter("@Produto", produto.Codigo.Trim()));
                 command.Parameters.Add(new SqlParameter("@Endereco", endereco.Codigo.Trim()));
-                command.Parameters.Add(new SqlParameter("@Saldo", fluxo));
+                command.Parameters.Add(new SqlParameter("@Saldo", quantidade));
 
                 command.ExecuteNonQuery();
             }
@@ -162,7 +162,7 @@ namespace Persistencia.WMS
 
                 q = "";
                 q += " update WMSEnderecosLotes set ";
-                q += "  Saldo = @Saldo ";
+                q += "  Saldo = Saldo + @Saldo ";
                 q += "  where Produto = @Produto ";
                 q += "    and Lote = @Lote ";
                 q += "    and Endereco = @Endereco ";
@@ -172,7 +172,7 @@ namespace Persistencia.WMS
                 command.Parameters.Add(new SqlParameter("@Produto", lote.CodProduto.Trim()));
                 command.Parameters.Add(new SqlParameter("@Lote", lote.CodLote.Trim()));
                 command.Parameters.Add(new SqlParameter("@Endereco", endereco.Codigo.Trim()));
-                command.Parameters.Add(new SqlParameter("@Saldo", fluxo));
+                command.Parameters.Add(new SqlParameter("@Saldo", quantidade));
 
                 command.ExecuteNonQuery();
             }

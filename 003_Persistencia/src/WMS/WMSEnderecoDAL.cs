@@ -477,7 +477,7 @@ namespace Persistencia.WMS
 
                 comando = "";
                 comando += " update WMSEnderecosProdutos set ";
-                comando += "  Saldo = @Saldo ";
+                comando += "  Saldo = Saldo + @Saldo ";
                 comando += "  where Produto = @Produto ";
                 comando += "    and Endereco = @Endereco ";
 
@@ -485,7 +485,7 @@ namespace Persistencia.WMS
                 command.Parameters.Clear();
                 command.Parameters.Add(new SqlParameter("@Produto", produto.Codigo.Trim()));
                 command.Parameters.Add(new SqlParameter("@Endereco", endereco.Codigo.Trim()));
-                command.Parameters.Add(new SqlParameter("@Saldo", saldo));
+                command.Parameters.Add(new SqlParameter("@Saldo", quantidade));
                 command.ExecuteNonQuery();
             }
             catch (Exception ex)
@@ -572,7 +572,7 @@ namespace Persistencia.WMS
 
                 comando = "";
                 comando += " update WMSEnderecosLotes set ";
-                comando += "  Saldo = @Saldo ";
+                comando += "  Saldo = Saldo + @Saldo ";
                 comando += "  where Produto = @Produto ";
                 comando += "    and Lote = @Lote ";
                 comando += "    and Endereco = @Endereco ";
@@ -582,7 +582,7 @@ namespace Persistencia.WMS
                 command.Parameters.Add(new SqlParameter("@Produto", lote.CodProduto.Trim()));
                 command.Parameters.Add(new SqlParameter("@Lote", lote.CodLote.Trim()));
                 command.Parameters.Add(new SqlParameter("@Endereco", endereco.Codigo.Trim()));
-                command.Parameters.Add(new SqlParameter("@Saldo", saldo));
+                command.Parameters.Add(new SqlParameter("@Saldo", quantidade));
                 command.ExecuteNonQuery();
 
             }
