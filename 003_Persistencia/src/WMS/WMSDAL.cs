@@ -349,11 +349,10 @@ namespace Persistencia.WMS
             string erros = "";
             try
             {
-                // Both location codes are checked even when one of them is empty. A source-only or
-                // destination-only movement therefore depends on how VerSeExiste treats an empty
-                // code.
-                erros += ConsistirEnderecoSaida(mv.EnderecoSaida.Codigo);
-                erros += ConsistirEnderecoEntrada(mv.EnderecoEntrada.Codigo);
+                // An empty location code is not checked, so a movement may have only a source or
+                // only a destination.
+                if (!mv.EnderecoSaida.Codigo.Equals("")) erros += ConsistirEnderecoSaida(mv.EnderecoSaida.Codigo);
+                if (!mv.EnderecoEntrada.Codigo.Equals("")) erros += ConsistirEnderecoEntrada(mv.EnderecoEntrada.Codigo);
                 erros += ConsistirProduto(mv.Produto.Codigo);
                 erros += ConsistirQuantidade(mv.Quantidade.ToString());
                 for (int i = 0; i < mv.Lotes.Count; i++)

@@ -780,8 +780,8 @@ namespace Persistencia.WMS
 
             try
             {
-                erro += ConsistirEnderecoSaida(mv.EnderecoSaida.Codigo);
-                erro += ConsistirEnderecoEntrada(mv.EnderecoEntrada.Codigo);
+                if (!mv.EnderecoSaida.Codigo.Equals("")) erro += ConsistirEnderecoSaida(mv.EnderecoSaida.Codigo);
+                if (!mv.EnderecoEntrada.Codigo.Equals("")) erro += ConsistirEnderecoEntrada(mv.EnderecoEntrada.Codigo);
                 erro += ConsistirProduto(mv.Produto.Codigo);
                 erro += ConsistirQuantidade(mv.Quantidade.ToString());
 
