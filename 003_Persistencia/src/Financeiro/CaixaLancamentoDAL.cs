@@ -652,12 +652,10 @@ namespace Persistencia.Financeiro
         sql += " Especie = @Especie, ";
         sql += " Tic = @Tic, ";
         sql += " Natureza = @Natureza, ";
-        sql += " DataBatimento = @DataBatimento, ";
-        sql += " DataCompensacao = @DataCompensacao, ";
         sql += " CCusto = @CCusto, ";
-        // The update leaves Data, Fato, Caixa, Valor, CodOrigem, SeqOrigem and Usuario as they
-        // are. Parametrizar still binds every parameter, and the unused ones are ignored by SQL
-        // Server.
+        // The update leaves Data, Fato, Caixa, Valor, CodOrigem, SeqOrigem, Usuario and the
+        // reconciliation and clearing dates as they are. Parametrizar still binds every
+        // parameter, and the unused ones are ignored by SQL Server.
         sql += " SeqPedido = @SeqPedido ";
         sql += " where Numero = @Numero ";
 
@@ -1096,8 +1094,8 @@ namespace Persistencia.Financeiro
       command.Parameters.Add(new SqlParameter("@Especie", lancamento.CodEspecie.Trim()));
       command.Parameters.Add(new SqlParameter("@Tic", lancamento.Tic.Trim()));
       command.Parameters.Add(new SqlParameter("@Natureza", lancamento.CodNatureza.Trim()));
-      // The reconciliation and clearing dates are always written as NULL, on alteration too. The
-      // readers turn NULL into 1900-01-01.
+      // The reconciliation and clearing dates are written as NULL on insert; the update leaves
+      // them as they are. The readers turn NULL into 1900-01-01.
       command.Parameters.Add(new SqlParameter("@DataBatimento", System.DBNull.Value));
       command.Parameters.Add(new SqlParameter("@DataCompensacao", System.DBNull.Value));
       command.Parameters.Add(new SqlParameter("@CodOrigem", lancamento.CodOrigem.Trim()));
@@ -1176,8 +1174,8 @@ namespace Persistencia.Financeiro
        || (selecao.DataSup - DateTime.Now.AddYears(30)).Days != 0)
       {
         where = where +
-          " and ( CaixaLancamentos.Data between '" + selecao.DataEmissaoInf.ToString("yyyyMMdd") +
-          "' and '" + selecao.DataEmissaoSup.ToString("yyyyMMdd") + "') ";
+          " and ( CaixaLancamentos.Data between '" + selecao.DataInf.ToString("yyyyMMdd") +
+          "' and '" + selecao.DataSup.ToString("yyyyMMdd") + "') ";
       }
 
       return where;
