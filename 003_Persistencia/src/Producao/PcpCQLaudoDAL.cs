@@ -329,18 +329,18 @@ namespace Persistencia.Producao
                                     {
                                         cmd.ExecuteNonQuery();
                                     }
+                                    // Incluir apontamento no lote
+                                    ProdutoLoteApontamento ape = new ProdutoLoteApontamento();
+                                    ape.CodProduto = produto.Codigo.Trim();
+                                    ape.CodLote = laudo.Lote.CodLote.Trim();
+                                    ape.Data = DateTime.Now;
+                                    ape.Evento = "LD";
+                                    ape.Descricao = "Laudo " + laudo.Id.ToString() + " de " + laudo.Data.ToString("dd/MM/yyyy") + " " + laudo.Resultado;
+                                    ape.Quantidade = 0;
+                                    // The same command is passed along, so this event joins the open
+                                    // transaction and is rolled back with it.
+                                    ProdutoLoteDAL.Apontamentos(ape, cmd);
                                 }
-                                // Incluir apontamento no lote
-                                ProdutoLoteApontamento ape = new ProdutoLoteApontamento();
-                                ape.CodProduto = produto.Codigo.Trim();
-                                ape.CodLote = laudo.Lote.CodLote.Trim();
-                                ape.Data = DateTime.Now;
-                                ape.Evento = "LD";
-                                ape.Descricao = "Laudo " + laudo.Id.ToString() + " de " + laudo.Data.ToString("dd/MM/yyyy") + " " + laudo.Resultado;
-                                ape.Quantidade = 0;
-                                // The same command is passed along, so this event joins the open
-                                // transaction and is rolled back with it.
-                                ProdutoLoteDAL.Apontamentos(ape, cmd);
 
 
                                 mSql = "";
