@@ -174,6 +174,7 @@ namespace Persistencia.Producao
                                     // A stored unit price of zero is replaced by the product's
                                     // PrecoVenda1, so the item value below is never computed from
                                     // a zero price unless that field is zero too.
+                                    Persistencia.Cadastro.ProdutoDAL.Ler(item.Produto);
                                     if (item.VrUnitario == 0) item.VrUnitario = item.Produto.PrecoVenda1;
                                             
                                     // Item value is (Quantidade - QuantidadeTerc) * VrUnitario,
@@ -187,7 +188,6 @@ namespace Persistencia.Producao
                                     if (item.Produto.Natureza == "M") orcamento.VrPecas += item.Valor;
                                     if (item.Produto.Natureza == "S") orcamento.VrServico += item.Valor;
 
-                                    Persistencia.Cadastro.ProdutoDAL.Ler(item.Produto);
                                     orcamento.Itens.Add(item);
                                 }
                             }
