@@ -94,5 +94,32 @@ namespace Tests.Telas
                 foreach (var produto in produtos) Tela.RemoveProduto(produto.Codigo);
             }
         }
+
+        /// <summary>Deleting a contract removes the items and instalments of each of its
+        /// third-party notes, not only of the first.</summary>
+        [Fact]
+        public void Excluir_ApagaItensEParcelasDeTodasAsNotasDeTerceiros()
+        {
+            Limpa();
+            CadastrosBancoTests.Executa("insert into Contratos (Id, Filial, Clifor, Status) values (990301, '01', '1', 'A'); " +
+                "insert into ContratosNotasTerceiros (Contrato, Item, Serie, Numero) values (990301, 1, '1', 6), (990301, 1, '1', 7); " +
+                "insert into ContratosNotasTerceirosItens (NotaTerceiro, Item, Produto) select Id, 1, 'P1' from ContratosNotasTerceiros where Contrato = 990301; " +
+                "insert into ContratosNotasTerceirosParcelas (NotaTerceiro, Parcela, Valor) select Id, 1, 10 from ContratosNotasTerceiros where Contrato = 990301", "");
+            string primeira = CadastrosBancoTests.Consulta("select min(Id) from ContratosNotasTerceiros where Contrato = 990301", "").ToString();
+            string ultima = CadastrosBancoTests.Consulta("select max(Id) from ContratosNotasTerceiros where Contrato = 990301", "").ToString();
+            try
+            {
+                Assert.Equal("", global::Persistencia.Comercial.ContratoDAL.Excluir(new Contrato { Id = 990301 }));
+                Assert.Equal("0", CadastrosBancoTests.Consulta("select (select count(*) from ContratosNotasTerceirosItens where NotaTerceiro between " + primeira + " and " + ultima +
+                    ") + (select count(*) from ContratosNotasTerceirosParcelas where NotaTerceiro between " + primeira + " and " + ultima + ")", "").ToString());
+            }
+            finally
+            {
+                CadastrosBancoTests.Executa("delete from ContratosNotasTerceirosItens where NotaTerceiro between " + primeira + " and " + ultima +
+                    "; delete from ContratosNotasTerceirosParcelas where NotaTerceiro between " + primeira + " and " + ultima +
+                    "; delete from ContratosNotasTerceiros where Contrato = 990301", "");
+                Limpa();
+            }
+        }
     }
 }
