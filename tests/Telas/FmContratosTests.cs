@@ -95,6 +95,39 @@ namespace Tests.Telas
             }
         }
 
+        /// <summary>A third-party note moved to another item of its contract on the notes screen is
+        /// saved with that item.</summary>
+        [Fact]
+        public void NotaDeTerceiro_GravaOItemAlterado()
+        {
+            Limpa();
+            CadastrosBancoTests.Executa("insert into Contratos (Id, Filial, Clifor, Status) values (990301, '01', '1', 'A'); " +
+                "insert into ContratosItens (Contrato, Item) values (990301, 1), (990301, 2); " +
+                "insert into ContratosNotasTerceiros (Contrato, Item, Serie, Numero, DataEmissao, Fornecedor, Valor, Observacao) " +
+                "values (990301, 1, '1', 5, getdate(), '1', 0, '')", "");
+            string id = CadastrosBancoTests.Consulta("select Id from ContratosNotasTerceiros where Contrato = 990301", "").ToString();
+            try
+            {
+                using var fm = new FmContratosNotasTerceiros();
+                // the dialog's fields carry no names, so they are found by their fields
+                TextBox Campo(string nome) => (TextBox)fm.GetType().GetField(nome, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fm);
+                Tela.Abre(fm, () =>
+                {
+                    Campo("TbId").Text = id;
+                    Tela.Evento(fm, "BtLer_Click");
+                    Campo("TbItem").Text = "2";
+                    Tela.Evento(fm, "BtGravar_Click");
+                }, "Nota gravada.");
+                Assert.Equal("2", CadastrosBancoTests.Consulta("select Item from ContratosNotasTerceiros where Id = @Codigo", id).ToString());
+                fm.Close();
+            }
+            finally
+            {
+                CadastrosBancoTests.Executa("delete from ContratosNotasTerceiros where Contrato = 990301; delete from ContratosItens where Contrato = 990301", "");
+                Limpa();
+            }
+        }
+
         /// <summary>Deleting a contract removes the items and instalments of each of its
         /// third-party notes, not only of the first.</summary>
         [Fact]
