@@ -128,6 +128,23 @@ namespace Tests.Telas
             }
         }
 
+        /// <summary>A budget already used by an item of another contract is reported; the
+        /// contract's own items do not count.</summary>
+        [Fact]
+        public void OrcamentoDeOutroContrato_EhApontado()
+        {
+            CadastrosBancoTests.Executa("insert into ContratosItens (Contrato, Item, Orcamento) values (990302, 1, 990303)", "");
+            try
+            {
+                Assert.NotEqual("", global::Persistencia.Comercial.ContratoDAL.ConsistirOrcamentoDuplicidade(new Contrato { Id = 990301 }, "990303"));
+                Assert.Equal("", global::Persistencia.Comercial.ContratoDAL.ConsistirOrcamentoDuplicidade(new Contrato { Id = 990302 }, "990303"));
+            }
+            finally
+            {
+                CadastrosBancoTests.Executa("delete from ContratosItens where Contrato = 990302", "");
+            }
+        }
+
         /// <summary>Deleting a contract removes the items and instalments of each of its
         /// third-party notes, not only of the first.</summary>
         [Fact]
