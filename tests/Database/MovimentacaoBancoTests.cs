@@ -75,6 +75,15 @@ namespace Tests.Database
         }
 
         [Fact]
+        public void RegraImposto_CBSComReducaoDe60PorCentoPagaOs40PorCentoRestantesDaAliquota()
+        {
+            var regra = new Modelo.Configuracao.RegraImposto { Valor = 1000m };
+            regra.Impostos.Add(new MVImposto { CodImposto = "CBS", Aliquota = 8.8m, PercReducao = 60m });
+            RegraImpostoDAL.Calcular(regra);
+            Assert.Equal((3.52m, 35.2m), (regra.Impostos[0].Aliquota, regra.Impostos[0].Valor));
+        }
+
+        [Fact]
         public void Ler_NCMComOCCTESeuCSTRT_CSTComSuaRegraFiscal()
         {
             var ncm = new NCM { Codigo = "22021000" };
