@@ -84,6 +84,16 @@ namespace Tests.Database
         }
 
         [Fact]
+        public void RegraImposto_ImportacaoComII_ReduzABaseDoICMSUmaSoVez()
+        {
+            var regra = new Modelo.Configuracao.RegraImposto { Valor = 1000m };
+            regra.Impostos.Add(new MVImposto { CodImposto = "ICMS", Aliquota = 18m, PercReducao = 50m });
+            regra.Impostos.Add(new MVImposto { CodImposto = "II", Aliquota = 10m });
+            RegraImpostoDAL.Calcular(regra);
+            Assert.Equal((500m, 90m), (regra.Impostos[0].VrBase, regra.Impostos[0].Valor));
+        }
+
+        [Fact]
         public void Ler_NCMComOCCTESeuCSTRT_CSTComSuaRegraFiscal()
         {
             var ncm = new NCM { Codigo = "22021000" };
