@@ -75,6 +75,34 @@ namespace Tests.Database
         }
 
         [Fact]
+        public void RegraPreco_DeUmGrupoDePrecosNaoValeParaProdutoDeOutroGrupo()
+        {
+            CadastrosBancoTests.Executa("insert into RegrasPrecos (Codigo, Ordem, Nome, PrecoBase, XCorrecao, XMinimo, XMinimoBloqueio, XMaximo, Decimais, Margem, Validade, " +
+                "FatoLista, AgenteLista, TipoNotaLista, GrPrecoAgenteLista, NCMLista, UsuarioLista, DestinacaoLista, FilialLista, EstadoOrigemLista, EstadoDestinoLista, OperacaoLista, " +
+                "CategoriaLista, ProdutoLista, NaturezaLista, VendedorLista, TerritorioLista, GrupoPrecoLista, TipoProdutoLista, FornecedorProdutoLista, CodTributacaoLista, GrupoImpostosAgenteLista) " +
+                "values (@Codigo, 1, 'Atacado', 'PVD2', 1, 0.001, 0.001, 999, 2, 0, '2099-12-31', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', '*', 'ATAC', '*', '*', '*', '*')", "TSTRP1");
+            try
+            {
+                var nota = new MV { Fato = "SAI", TipoNota = "N", Agente = Cliente() };
+                nota.Filial.Codigo = "01";
+                FilialDAL.Ler(nota.Filial);
+                nota.Operacao.Id = "VENDA";
+                nota.Natureza.Id = "01";
+                var item = new MVItem();
+                item.Produto.Codigo = "TSTRP1";
+                item.Produto.GrupoPreco.Id = "VAREJO";
+                item.Produto.PrecoVenda1 = 10m;
+                item.Produto.PrecoVenda2 = 8m;
+                RegraPrecoDAL.Integrar(nota, item);
+                Assert.Equal(("", 10m), (item.CodTabelaPreco, item.PrecoUnitTabela));
+            }
+            finally
+            {
+                CadastrosBancoTests.Executa("delete from RegrasPrecos where Codigo = @Codigo", "TSTRP1");
+            }
+        }
+
+        [Fact]
         public void RegraImposto_CBSComReducaoDe60PorCentoPagaOs40PorCentoRestantesDaAliquota()
         {
             var regra = new Modelo.Configuracao.RegraImposto { Valor = 1000m };
