@@ -289,6 +289,17 @@ namespace Tests.Database
         }
 
         [Fact]
+        public void ParcelamentoExpresso_PrimeiraParcelaBrutaComASuaParteMaisOResto()
+        {
+            var cpg = new CondicaoPagamento { Codigo = "AVDIN", ValorDebito = 200m, CondicaoExpressa = new[] { 0, 30, 60 } };
+            var parcelas = new System.Collections.Generic.List<Modelo.Financeiro.Conta>();
+
+            Assert.True(RegraCreditoDAL.Calcular(cpg, parcelas));
+
+            Assert.Equal(new[] { 66.68m, 66.66m, 66.66m }, parcelas.Select(p => p.ValorBruto));
+        }
+
+        [Fact]
         public void NegociacaoCRM_LidaComASuaData()
         {
             Executa("delete from CRMAtividades where Id = @Codigo; insert into CRMAtividades (Id, Nome, Categoria) values (@Codigo, 'Teste', '')", "TSTATV");
