@@ -53,6 +53,17 @@ public class NotaFiscalXmlTests
     }
 
     [Fact]
+    public void NoteWithoutTradeNamePhonesOrAdditionalInfoStillBecomesAMovement()
+    {
+        string xml = Xml().Replace("<xFant>EMIT</xFant>", "").Replace("<fone>1133334444</fone>", "").Replace("<fone>19</fone>", "")
+            .Replace("<infAdic><infCpl>OBS</infCpl></infAdic>", "");
+        MV mv = new MVXMLServico().ConverteXMLParaMV(xml);
+
+        Assert.NotNull(mv);
+        Assert.Equal((1234, Chave, ""), (mv.Numero, mv.ChaveNFE, mv.Observacao));
+    }
+
+    [Fact]
     public void BranchOfTheNoteIsTheEmitterWhenBothPartiesAreBranchesAndNoneRefusesIt()
     {
         var servico = new MVMVServico();
