@@ -22,4 +22,16 @@ public class MensagemEmailTests
         Assert.False(msg.AdicionaDestinatario("cliente.exemplo.com"));
         Assert.False(new MensagemEmail("", "Corpo").ValidaDados());
     }
+
+    [Fact]
+    public void TaskNoticeToItsExecutorCarriesNoNotice()
+    {
+        var tarefa = new global::Modelo.Chat.CRMOS { Id = 7, Detalhamento = "Trocar a impressora" };
+        tarefa.Executor.Nome = "Ana";
+        tarefa.Executor.EMail = "ana@exemplo.com.br";
+
+        var msg = new MensagemEmail(tarefa);
+        Assert.False(msg.TemNotificacoes, msg.Notificacoes);
+        Assert.True(msg.ValidaDados(), msg.Notificacoes);
+    }
 }
