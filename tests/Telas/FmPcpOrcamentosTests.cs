@@ -349,5 +349,32 @@ namespace Tests.Telas
                 Tela.RemoveProduto(produto.Codigo);
             }
         }
+
+        [Fact]
+        public void Ler_ItemDeServicoSomaEmVrServico()
+        {
+            var produto = Tela.Produto("TSTM37", "Servico do orcamento");
+            CadastrosBancoTests.Executa("update Produtos set Natureza = 'S' where Codigo = @Codigo", produto.Codigo);
+            var orcamento = new PcpOrcamento { CodFilial = "01", ProdutoNome = produto.Nome, Quantidade = 1, CodCCusto = "01", CodVendedor = "01", Descricao = "Servico", VrUnitario = 6 };
+            orcamento.Produto.Codigo = produto.Codigo;
+            orcamento.Cliente.Codigo = "1";
+            orcamento.Condicao.Codigo = "AVDIN";
+            orcamento.Modelo.Codigo = "ORCAMENTO";
+            var item = new PcpOrcamentoItem { ProdutoNome = produto.Nome, Quantidade = 3, QuantidadeOriginal = 3, VrUnitario = 2 };
+            item.Produto.Codigo = produto.Codigo;
+            orcamento.Itens.Add(item);
+            try
+            {
+                PcpOrcamentoDAL.Incluir(orcamento);
+                var lido = new PcpOrcamento { Id = orcamento.Id };
+                PcpOrcamentoDAL.Ler(lido);
+                Assert.Equal((0m, 6m), (lido.VrPecas, lido.VrServico));
+            }
+            finally
+            {
+                Remove(produto.Codigo);
+                Tela.RemoveProduto(produto.Codigo);
+            }
+        }
     }
 }
