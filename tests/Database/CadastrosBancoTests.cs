@@ -252,6 +252,38 @@ namespace Tests.Database
         }
 
         [Fact]
+        public void Usuario_BloqueadoNaoEntra()
+        {
+            const string remove = "delete from Usuarios where Codigo = @Codigo; delete from Logg where Tabela = 'Usuario' and Codigo = @Codigo";
+            Executa(remove, "TSTU02");
+            var novo = new Usuario
+            {
+                Codigo = "TSTU02",
+                Nome = "Usuario Bloqueado",
+                CodRegraSeguranca = "ADM",
+                Senha = "teste2",
+                DataValidadeSenha = DateTime.Today.AddDays(30),
+                Liberacao = "B",
+                EMail = "",
+                Conexao = "",
+                Funcao = "",
+                FiliaisRestritasLista = "",
+            };
+            try
+            {
+                Assert.Equal("", UsuarioDAL.Incluir(novo));
+
+                var servico = new UsuarioServico();
+                Assert.Null(servico.Login("TSTU02", "teste2"));
+                Assert.Contains("Usuário sem permissão", servico.Notificacoes.ExibeErros);
+            }
+            finally
+            {
+                Executa(remove, "TSTU02");
+            }
+        }
+
+        [Fact]
         public void Operacao_AlteradaGravaOFatorDeComissao()
         {
             const string remove = "delete from Operacoes where Codigo = @Codigo; delete from Logg where Tabela = 'Operacao' and Codigo = @Codigo";
