@@ -88,4 +88,15 @@ public class NotaFiscalXmlTests
             Comum.ListaFiliaisCNPJ = anteriores;
         }
     }
+
+    [Fact]
+    public void CardInstalmentsOfAnEarlierNoteFallDueFromItsEmissionDate()
+    {
+        var servico = new MVMVServico();
+        var emissao = servico.RetornaDataEmissaoNFE(servico.ConverteConteudoXMLParaZeusNfeProc(Xml()).NFe);
+
+        Assert.Equal(new DateTime(2024, 1, 15), emissao.Date);
+        Assert.Equal(emissao.AddDays(30), servico.ConsiteDataVencimentoPorTipoPagamento(NFe.Classes.Informacoes.Pagamento.FormaPagamento.fpCartaoCredito, emissao));
+        Assert.Equal(emissao.AddDays(1), servico.ConsiteDataVencimentoPorTipoPagamento(NFe.Classes.Informacoes.Pagamento.FormaPagamento.fpCartaoDebito, emissao));
+    }
 }
