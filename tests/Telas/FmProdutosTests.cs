@@ -100,5 +100,33 @@ namespace Tests.Telas
                 Tela.RemoveProduto("TSTP02");
             }
         }
+
+        /// <summary>The movement statement lists a note line whose real quantity is zero (its unit
+        /// price left blank) and the product's other lines.</summary>
+        [Fact]
+        public void Extrato_ListaALinhaDeQuantidadeRealZero()
+        {
+            Tela.Produto("TSTP03", "Produto do extrato");
+            CadastrosBancoTests.Executa("insert into MV (Seq, Filial, Fato, TipoNota, Status, ChaveNFe, DataEmissao) values (990403, '01', 'SAI', 'N', 'N', '', convert(date, getdate())); " +
+                "insert into MVItens (SeqNota, Item, Produto, Quantidade, Proporcao, QuantidadeReal, Valor) values (990403, 1, @Codigo, 2, 1, 2, 10), (990403, 2, @Codigo, 1, 0, 0, 5)", "TSTP03");
+            try
+            {
+                using var fm = new FmProdutos();
+                Tela.Abre(fm, () =>
+                {
+                    Tela.Controle<TextBox>(fm, "CmCodigo").Text = "TSTP03";
+                    Tela.Evento(fm, "CmCodigo_Leave");
+                    Tela.Evento(fm, "BtPesquisarExtrato_Click");
+                });
+                var linhas = (System.Data.DataTable)Tela.Controle<Syncfusion.WinForms.DataGrid.SfDataGrid>(fm, "GridExtrato").DataSource;
+                Assert.Equal(2, linhas.Rows.Count);
+                fm.Close();
+            }
+            finally
+            {
+                CadastrosBancoTests.Executa("delete from MVItens where SeqNota = 990403; delete from MV where Seq = 990403", "");
+                Tela.RemoveProduto("TSTP03");
+            }
+        }
     }
 }
