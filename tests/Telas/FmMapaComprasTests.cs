@@ -35,6 +35,28 @@ namespace Tests.Telas
             }
         }
 
+        /// <summary>A product with a minimum in its branches and no maximum (0, as every new
+        /// product's branch rows start) is suggested for restocking up to that minimum.</summary>
+        [Fact]
+        public void Calcular_SugereOMinimoDoProdutoSemMaximo()
+        {
+            var produto = Tela.Produto("TSTM95", "Produto sem máximo");
+            CadastrosBancoTests.Executa("update ProdutosFiliais set QMinima = 5 where Produto = @Codigo", produto.Codigo);
+            try
+            {
+                using var fm = new FmMapaCompras();
+                Tela.Abre(fm, () => Tela.Evento(fm, "CmCalcular_Click"));
+                var grid = Tela.Controle<SfDataGrid>(fm, "GridReposicao");
+                var giro = grid.View.Records.Select(r => (ProdutoGiro)r.Data).Single(g => g.Produto.Codigo == produto.Codigo);
+                Assert.True(giro.ARepor >= 5m, giro.ARepor.ToString());
+                fm.Close();
+            }
+            finally
+            {
+                Tela.RemoveProduto(produto.Codigo);
+            }
+        }
+
         /// <summary>The detail of a product sold today (2 units) counts its own sales since the
         /// first day of the month six months back, whatever other products there are.</summary>
         [Fact]
