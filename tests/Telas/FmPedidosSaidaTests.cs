@@ -69,6 +69,34 @@ namespace Tests.Telas
             }
         }
 
+        /// <summary>A closed order is shown with Avançar and Excluir off; a new order (0) typed after
+        /// it can be advanced again.</summary>
+        [Fact]
+        public void Numero_PedidoFechadoNaoAvancaEONovoAvanca()
+        {
+            var produto = Grava();
+            CadastrosBancoTests.Executa("update Pedidos set Status = 'F' where Numero = @Codigo", Numero.ToString());
+            try
+            {
+                using var fm = new FmPedidosSaida();
+                Tela.Abre(fm, () =>
+                {
+                    Tela.Controle<TextBox>(fm, "CmId").Text = Numero.ToString();
+                    Tela.Evento(fm, "CmPedido_Leave");
+                    Assert.Equal((false, false), (Tela.Controle<Button>(fm, "CmAvancar").Enabled, Tela.Controle<Button>(fm, "CmExcluir").Enabled));
+                    Tela.Controle<TextBox>(fm, "CmId").Text = "0";
+                    Tela.Evento(fm, "CmPedido_Leave");
+                    Assert.True(Tela.Controle<Button>(fm, "CmAvancar").Enabled);
+                });
+                fm.Close();
+            }
+            finally
+            {
+                Limpa();
+                Tela.RemoveProduto(produto.Codigo);
+            }
+        }
+
         [Fact]
         public void Itens_MostraOsItensDoPedido()
         {
