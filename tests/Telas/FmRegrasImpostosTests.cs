@@ -63,6 +63,35 @@ namespace Tests.Telas
             }
         }
 
+        /// <summary>When the formula editor closes, the formula list shows the formulas saved
+        /// while it was open.</summary>
+        [Fact]
+        public void Formulas_AoFecharOEditorListaAFormulaNova()
+        {
+            var imposto = new Imposto { Codigo = "TSTM1", Descricao = "Imposto novo", CodRegraFiscal = "TSTM1" };
+            Limpa(new RegraImposto { Codigo = "TSTM1" }, imposto);
+            CadastrosBancoTests.Executa("insert into RegrasFiscais (Codigo, Nome) values (@Codigo, 'Regra fiscal de teste')", "TSTM1");
+            try
+            {
+                using var fm = new FmRegrasImpostos();
+                Tela.Abre(fm, () => Tela.Dialogos(() => Tela.Evento(fm, "CmFormulas_Click"), new Dictionary<string, Action<Form>>
+                {
+                    ["FmImpostos"] = editor =>
+                    {
+                        ImpostoDAL.Incluir(imposto);
+                        editor.Close();
+                    }
+                }));
+                var formulas = Tela.Controle<SfDataGrid>(fm, "CmListaFormulas");
+                Assert.Contains(formulas.View.Records, r => ((Imposto)r.Data).Descricao == "Imposto novo");
+                fm.Close();
+            }
+            finally
+            {
+                Limpa(new RegraImposto { Codigo = "TSTM1" }, imposto);
+            }
+        }
+
         [Fact]
         public void Gravar_IncluiARegraNovaComAsListasQueATelaNaoTem()
         {
