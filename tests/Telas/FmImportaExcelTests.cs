@@ -189,6 +189,20 @@ namespace Tests.Telas
         }
 
         [Fact]
+        public void NCM_LinhaSemNomeDeixadaDeForaEAsOutrasImportadas()
+        {
+            // A row with a code but no name is left out; the rows around it are still saved.
+            Importa("CmNCM", new[] { new[] { "Codigo", "Nome" }, new[] { "TSTNCM3", "NCM com nome" }, new[] { "TSTNCM4", "" },
+                new[] { "TSTNCM5", "NCM depois" } },
+                () => CadastrosBancoTests.Executa("delete from NCM where Codigo in (@Codigo, 'TSTNCM4', 'TSTNCM5')", "TSTNCM3"), fm =>
+                {
+                    Assert.True(NCMDAL.Existe("TSTNCM3"));
+                    Assert.True(NCMDAL.Existe("TSTNCM5"));
+                    Assert.False(NCMDAL.Existe("TSTNCM4"));
+                }, "Importação Feita");
+        }
+
+        [Fact]
         public void Cest_ImportaCodigoDescricaoEDuplaComONCM()
         {
             // A code with dots is refused by the CEST's own check and left out without a word.
