@@ -247,6 +247,24 @@ namespace Tests.Telas
                 }, "Importação Feita");
         }
 
+        [Fact]
+        public void ProdutoNorvale_GuardaONomeExtraDaColunaFEApontaALinhaSemNome()
+        {
+            var extra = ProdutoNorvale("7891000100042", "Biscoito importado", "UNID");
+            extra[5] = "Nome extra da planilha";
+            var semNome = ProdutoNorvale("7891000100066", "", "UNID");
+            semNome[5] = "Sem nome";
+            Importa("CmProdutosMitra", new[] { new[] { "GTIN" }, extra, semNome, ProdutoNorvale("7891000100073", "Cafe importado", "UNID") },
+                () => Array.ForEach(new[] { "0001", "0002", "0003" }, Tela.RemoveProduto), fm =>
+                {
+                    var produto = new Produto { Codigo = "0001" };
+                    Assert.Equal("", ProdutoDAL.Ler(produto));
+                    Assert.Equal(("Biscoito importado", "Nome extra da planilha"), (produto.Nome, produto.NomeExtra));
+                    Assert.Equal("Cafe importado", CadastrosBancoTests.Consulta("select Nome from Produtos where Codigo = @Codigo", "0002"));
+                    Assert.Contains("Linha: 3 - Nome inválido.", Tela.Controle<RichTextBox>(fm, "CmObs").Text);
+                }, "Importação Feita");
+        }
+
         /// <summary>An account row in the Plano layout the README names: Tipo in column 4, Conta in 8, the name in 12.</summary>
         static string[] Conta(string conta, string nome) =>
             new[] { "1", "03", "", "S", "", "", "", conta, "", "", "", nome, "", "", "", "", "", "", "", "", "1" };
