@@ -201,6 +201,41 @@ namespace Tests.Telas
             }
         }
 
+        /// <summary>A kit typed in the product field shows in the Kit tab each component's own balance and price, not the kit's.</summary>
+        [Fact]
+        public void Kit_NoCampoProduto_CadaComponenteComSeuSaldoEPreco()
+        {
+            var agua = Tela.Produto("TSTN33", "Agua do kit digitado");
+            var suco = Tela.Produto("TSTN34", "Suco do kit digitado");
+            var kit = Tela.Produto("TSTN35", "Kit digitado");
+            kit.Componentes.Add(new ProdutoComposicao { CodProduto = kit.Codigo, CodComponente = agua.Codigo, Quantidade = 3 });
+            kit.Componentes.Add(new ProdutoComposicao { CodProduto = kit.Codigo, CodComponente = suco.Codigo, Quantidade = 1 });
+            global::Persistencia.Cadastro.ProdutoDAL.AtualizacaoComponentes(kit);
+            CadastrosBancoTests.Executa("update Produtos set Saldo = 7, PrecoVenda1 = 10 where Codigo = @Codigo; update Produtos set Saldo = 5 where Codigo = 'TSTN33'", kit.Codigo);
+            try
+            {
+                using var fm = new FmExpresso();
+                Tela.Abre(fm, () => Tela.NaCultura(() =>
+                {
+                    Tela.Controle<TextBox>(fm, "CmItem").Text = "1";
+                    Tela.Evento(fm, "CmItem_Leave");
+                    Tela.Controle<TextBox>(fm, "CmProduto").Text = kit.Codigo;
+                    Tela.Evento(fm, "CmProduto_Leave");
+                }));
+                var componentes = (System.Collections.Generic.List<ProdutoComposicao>)Tela.Controle<SfDataGrid>(fm, "GrKit").DataSource;
+                Assert.Equal(new[] { ("TSTN33", 5m, 6m), ("TSTN34", 0m, 2m) },
+                    componentes.Select(c => (c.CodComponente.Trim(), c.Saldo, c.Valor)).OrderBy(c => c));
+                fm.Close();
+            }
+            finally
+            {
+                CadastrosBancoTests.Executa("delete from ProdutosComposicoes where Produto = @Codigo", kit.Codigo);
+                Tela.RemoveProduto(agua.Codigo);
+                Tela.RemoveProduto(suco.Codigo);
+                Tela.RemoveProduto(kit.Codigo);
+            }
+        }
+
         /// <summary>The seeded manager GER1 is enabled with its password only.</summary>
         [Fact]
         public void Gerente_SenhaErradaRecusadaECertaHabilita()
