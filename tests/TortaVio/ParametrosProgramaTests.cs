@@ -40,4 +40,12 @@ public class ParametrosProgramaTests
         Assert.Equal("Data Source=srv01;Initial Catalog=db;Persist Security Info=True;User ID=;Password=p;MultipleActiveResultSets=True",
             conexao.ToString());
     }
+
+    [Fact]
+    public void ConnectionPasswordWithAnEqualsSignIsKeptWhole()
+    {
+        var p = new ParametrosPrograma("Tela=FmProdutos;Usuario=ADM;Senha=x;Data Source=srv01;Initial Catalog=db;User ID=u;Password=a=b");
+
+        Assert.Equal("Data Source=srv01;Initial Catalog=db;User ID=u;Password=a=b", p.StringConexao);
+    }
 }
