@@ -55,6 +55,36 @@ namespace Tests.Telas
             }
         }
 
+        /// <summary>A new delivery CEP typed in selects the route of that CEP.</summary>
+        [Fact]
+        public void NovoCEPDeEntrega_SelecionaARotaDoCEP()
+        {
+            var produto = Tela.Produto("TSTN36", "Produto do novo CEP");
+            var nota = FmMVSaidaTests.Nota("SAI", produto);
+            Database.CadastrosBancoTests.Executa("delete from RotasCEPs where Inicio = '02000000'; delete from CEP where CEP = @Codigo; " +
+                "insert into CEP (CEP, Logradouro, Cidade, Bairro, UF, Pais, CoDMunicipio) values (@Codigo, 'Rua Nova', 'Sao Paulo', 'Norte', 'SP', 'BRASIL', '3550308'); " +
+                "insert into RotasCEPs (Rota, Inicio, Fim) values ('01', '02000000', '02999999')", "02002000");
+            try
+            {
+                using var fm = new FmMVAcertos(nota.Seq);
+                Tela.Abre(fm, () =>
+                {
+                    Tela.Evento(fm, "CmNota_Leave");
+                    Tela.Controle<ComboBox>(fm, "CbRota").SelectedValue = "Z";
+                    Tela.Controle<TextBox>(fm, "TbEntregaCEP").Text = "02002000";
+                    Tela.Evento(fm, "TbEntregaCEP_Leave");
+                }, "Atualizar o restante do endereço");
+                Assert.Equal("01", Tela.Controle<ComboBox>(fm, "CbRota").SelectedValue);
+                fm.Close();
+            }
+            finally
+            {
+                Database.CadastrosBancoTests.Executa("delete from RotasCEPs where Inicio = '02000000'; delete from CEP where CEP = @Codigo", "02002000");
+                FmMVSaidaTests.Remove(nota);
+                Tela.RemoveProduto(produto.Codigo);
+            }
+        }
+
         /// <summary>A sale made on FmMVSaida keeps its client's address (and route) and is adjusted without retyping it.</summary>
         [Fact]
         public void NotaDaSaida_AcertadaComOEnderecoDoCliente()
