@@ -51,6 +51,44 @@ namespace Tests.Telas
         }
 
         [Fact]
+        public void Numero_ResumoCustaOInsumoDeCadaFaseUmaVez()
+        {
+            var produto = Tela.Produto("TSTM37", "Insumo em duas fases");
+            CadastrosBancoTests.Executa("update Produtos set CustoMedio = 10 where Codigo = @Codigo", produto.Codigo);
+            var os = new PcpOS { Nome = "OS de teste", Descricao = "", CodFilial = "01", Quantidade = 3, Status = "IN" };
+            os.Produto.Codigo = produto.Codigo;
+            // the same input in two phases: 2 and 3 at average cost 10
+            foreach (var (codigo, quantidade) in new[] { ("01", 2m), ("02", 3m) })
+            {
+                var fase = new PcpOSFase { CodFase = codigo, Nome = "Fase " + codigo, Descricao = "Fase", Quantidade = 3, CodCCusto = "01", Destino = "E", Status = "IN" };
+                fase.Produto.Codigo = produto.Codigo;
+                var insumo = new PcpOSInsumo { CodCCusto = "01", Texto = "Insumo do teste", QuantidadeConsumidaPrevista = quantidade };
+                insumo.Produto.Codigo = produto.Codigo;
+                fase.Insumos.Add(insumo);
+                os.Fases.Add(fase);
+            }
+            PcpOSDAL.Incluir(os);
+            try
+            {
+                using var fm = new FmPcpOS();
+                Tela.Abre(fm, () =>
+                {
+                    Tela.Controle<TextBox>(fm, "CmId").Text = os.Id.ToString();
+                    Tela.Evento(fm, "CmNumero_Leave");
+                });
+                var resumo = Tela.Controle<ListView>(fm, "CmResumo").Items.Cast<ListViewItem>().Single();
+                Assert.Equal((5m).ToString("0.0000"), resumo.SubItems[2].Text);
+                Assert.Equal((50m).ToString("0.0000"), resumo.SubItems[5].Text);
+                fm.Close();
+            }
+            finally
+            {
+                PcpOSDAL.Excluir(os);
+                Tela.RemoveProduto(produto.Codigo);
+            }
+        }
+
+        [Fact]
         public void Copiar_DaOrdemConcluidaGravaUmaOrdemNova()
         {
             var produto = Tela.Produto("TSTM35", "Produto da copia");
