@@ -11,5 +11,8 @@ namespace Tests.Telas
 
         [Fact]
         public void OrigemOS_ProduzAOrdemComOCustoDosInsumos() => FmPcpExpressaTests.ProduzDaOS(() => new FmPcpExpressaNova(), "TSTM09");
+
+        [Fact]
+        public void OrigemComposicao_CustaOInsumoPelaQuantidade() => FmPcpExpressaTests.CustaAComposicao(() => new FmPcpExpressaNova(), "TSTM43", "TSTM44");
     }
 }

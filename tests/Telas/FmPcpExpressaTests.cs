@@ -54,5 +54,39 @@ namespace Tests.Telas
 
         [Fact]
         public void OrigemOS_ProduzAOrdemComOCustoDosInsumos() => ProduzDaOS(() => new FmPcpExpressa(), "TSTM08");
+
+        /// <summary>An input taken from the product's composition costs its average cost times the quantity it uses (either quick production screen).</summary>
+        internal static void CustaAComposicao(Func<Form> tela, string codigo, string codigoInsumo)
+        {
+            var insumo = Tela.Produto(codigoInsumo, "Insumo da composicao");
+            Tests.Database.CadastrosBancoTests.Executa("update Produtos set CustoMedio = 3 where Codigo = @Codigo", insumo.Codigo);
+            var produto = Tela.Produto(codigo, "Produto da composicao");
+            produto.Componentes.Add(new Modelo.Cadastro.ProdutoComposicao { CodProduto = produto.Codigo, CodComponente = insumo.Codigo, Quantidade = 2, Batelada = 1 });
+            global::Persistencia.Cadastro.ProdutoDAL.AtualizacaoComponentes(produto);
+            try
+            {
+                using var fm = tela();
+                Tela.Abre(fm, () =>
+                {
+                    Tela.Controle<RadioButton>(fm, "CmOrigemComposicao").Checked = true;
+                    Tela.Controle<TextBox>(fm, "CmCodigoProduto").Text = produto.Codigo;
+                    Tela.Controle<TextBox>(fm, "CmQuantPlanejada").Text = "1";
+                    Tela.Evento(fm, "BtBuscar_Click");
+                });
+                var item = (PcpOSInsumo)Tela.Controle<SfDataGrid>(fm, "GridInsumos").View.Records.Single().Data;
+                // 2 at average cost 3
+                Assert.Equal((insumo.Codigo, 2m, 6m), (item.Produto.Codigo, item.QuantidadeConsumidaPrevista, item.CustoPrevisto));
+                fm.Close();
+            }
+            finally
+            {
+                Tests.Database.CadastrosBancoTests.Executa("delete from ProdutosComposicoes where Produto = @Codigo", produto.Codigo);
+                Tela.RemoveProduto(produto.Codigo);
+                Tela.RemoveProduto(insumo.Codigo);
+            }
+        }
+
+        [Fact]
+        public void OrigemComposicao_CustaOInsumoPelaQuantidade() => CustaAComposicao(() => new FmPcpExpressa(), "TSTM38", "TSTM39");
     }
 }
