@@ -125,5 +125,37 @@ namespace Tests.Telas
                 Remove();
             }
         }
+
+        /// <summary>
+        /// A unit price more than three times the product's last entry price (5 against 1) is
+        /// questioned before the entry is recorded.
+        /// </summary>
+        [Fact]
+        public void Id_Avancar_PrecoMuitoAcimaDaUltimaEntradaAvisa()
+        {
+            var servico = Prepara();
+            CadastrosBancoTests.Executa("update Produtos set UltPrecoEntrada = 1 where Codigo = @Codigo", "TSTN06");
+            try
+            {
+                using var fm = new FmMVEntradaXML(servico.LerPorChave(Chave).Id);
+                Tela.Abre(fm, () => Tela.Dialogos(() =>
+                {
+                    Tela.Evento(fm, "CmId_Leave");
+                    Tela.Controle<DateTimePicker>(fm, "CmDataEntrada").Value = new DateTime(2024, 1, 15);
+                    Tela.Evento(fm, "CmAvancar_Click");
+                }, new()
+                {
+                    ["FmMVFinanceiro"] = d => Tela.Evento(d, "BtAvancar_Click"),
+                    ["FmMVFechamento"] = d => Tela.Evento(d, "BtConfirmar_Click"),
+                }), "alta variação", "Nota Gravada");
+                fm.Close();
+            }
+            finally
+            {
+                var id = servico.LerPorChave(Chave).IdNota;
+                if (id != 0) FmMVSaidaTests.Remove(new MVMVServico().Le(id));
+                Remove();
+            }
+        }
     }
 }
