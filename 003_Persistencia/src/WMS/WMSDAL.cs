@@ -19,7 +19,6 @@ namespace Persistencia.WMS
         {
             SqlDataReader reader = null;
             string q = "";
-            decimal fluxo = 0;
             try
             {
                 q += " select top 1 ";
@@ -38,7 +37,6 @@ namespace Persistencia.WMS
                 while (reader.Read())
                 {
                     achou = true;
-                    fluxo = decimal.Parse(reader["Saldo"].ToString());
                 }
                 // The reader must be closed before the same command runs the insert or update. A
                 // command cannot run a new statement while its reader is still open.
@@ -72,8 +70,6 @@ namespace Persistencia.WMS
                 // Quantidade is signed, so the same method both debits and credits. For example, a
                 // balance of 5 with a quantity of -3 becomes 2. No floor is applied, so a debit
                 // larger than the balance leaves a negative balance.
-                fluxo += quantidade;
-
                 q = "";
                 q += " update WMSEnderecosProdutos set ";
                 q += "  Saldo = Saldo + @Saldo ";
@@ -106,7 +102,6 @@ namespace Persistencia.WMS
         {
             SqlDataReader reader = null;
             string q = "";
-            decimal fluxo = 0;
             try
             {
                 q += " select top 1 ";
@@ -127,7 +122,6 @@ namespace Persistencia.WMS
                 while (reader.Read())
                 {
                     achou = true;
-                    fluxo = decimal.Parse(reader["Saldo"].ToString());
                 }
                 if (reader != null) reader.Close();
 
@@ -158,7 +152,6 @@ namespace Persistencia.WMS
                 // from closing it a second time.
                 reader = null;
 
-                fluxo += quantidade;
 
                 q = "";
                 q += " update WMSEnderecosLotes set ";

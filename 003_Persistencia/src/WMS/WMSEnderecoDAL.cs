@@ -417,7 +417,6 @@ namespace Persistencia.WMS
         {
             SqlDataReader reader = null;
             string comando = "";
-            decimal saldo = 0;
 
             try
             {
@@ -437,7 +436,6 @@ namespace Persistencia.WMS
                 while (reader.Read())
                 {
                     enc = true;
-                    saldo = decimal.Parse(reader["Saldo"].ToString());
                 }
 
                 // The reader must be closed before the same command runs the insert or update
@@ -473,8 +471,6 @@ namespace Persistencia.WMS
                 }
 
                 // New balance = previous + quantidade. For example, 30 + (-10) = 20.
-                saldo = saldo + quantidade;
-
                 comando = "";
                 comando += " update WMSEnderecosProdutos set ";
                 comando += "  Saldo = Saldo + @Saldo ";
@@ -511,7 +507,6 @@ namespace Persistencia.WMS
         {
             SqlDataReader reader = null;
             string comando = "";
-            decimal saldo = 0;
 
             try
             {
@@ -533,7 +528,6 @@ namespace Persistencia.WMS
                 while (reader.Read())
                 {
                     enc = true;
-                    saldo = decimal.Parse(reader["Saldo"].ToString());
                 }
 
                 if (reader != null)
@@ -568,7 +562,6 @@ namespace Persistencia.WMS
                 // The reader was already closed above. Clearing the reference keeps the finally
                 // block from closing it a second time.
                 reader = null;
-                saldo = saldo + quantidade;
 
                 comando = "";
                 comando += " update WMSEnderecosLotes set ";
