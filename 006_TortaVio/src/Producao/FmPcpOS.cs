@@ -169,6 +169,7 @@ namespace TortaVio.Producao
                 CmErro.SetError(CmId, "");
                 // A fresh PcpOS replaces the previous one, so phases and inputs from an order
                 // shown before are not carried into this one.
+                PcpOS anterior = os;
                 os = new PcpOS();
                 os.Id = int.Parse(CmId.Text);
                 CmTabFase.Show();
@@ -192,6 +193,9 @@ namespace TortaVio.Producao
                     if (os.Id != 0)
                     {
                         MessageBox.Show("Não existe OS com este número.\nPara incluir uma nova OS use o número zero.", "Erro.", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        os = anterior;
+                        CmGravar.Enabled = false;
+                        CmExcluir.Enabled = false;
                         CmSair.Focus();
                         return;
                     }
@@ -602,7 +606,7 @@ namespace TortaVio.Producao
                 tela.ShowDialog();
                 if (!Modelo.Cadastro.Comum.PesquisaColuna1.Equals(""))
                 {
-                    CmFaseCCustos.Text = Modelo.Cadastro.Comum.PesquisaColuna1;
+                    CmFaseCCustos.SelectedValue = Modelo.Cadastro.Comum.PesquisaColuna1;
                 }
             }
         }
