@@ -183,9 +183,8 @@ namespace TortaVio._Util
                         // the template expects.
                         report.RegisterData(new[] { cteProc }, "cteProc", 20);
                         report.GetDataSource("cteProc").Enabled = true;
-                        // The cancelled mark is always false here, even when estaCancelada is
-                        // true.
-                        report.SetParameterValue("DoocumentoCancelado", false);
+                        // The cancelled mark follows estaCancelada.
+                        report.SetParameterValue("DoocumentoCancelado", estaCancelada);
                         report.SetParameterValue("Desenvolvedor", "Bradatro Sistemas");
                         report.SetParameterValue("QuebrarLinhasObservacao", false);
                         report.Prepare();
@@ -634,21 +633,20 @@ namespace TortaVio._Util
                         // Each leaf becomes "grandparent.parent.name=>value", for example
                         // "valores.vServPrest.vServ=>150.00". Lookups match any substring of this
                         // key, so only the last three levels of a path can ever be matched. A leaf
-                        // directly under the root has no grandparent, so Parent.Parent is null
-                        // here, the exception is swallowed below and the method returns null.
-                        sendo.Add(element.Parent.Parent.Name.LocalName + "." + element.Parent.Name.LocalName + "." + element.Name.LocalName + "=>" + element.Value.ToString());
+                        // directly under the root has no grandparent, so that level is left empty.
+                        sendo.Add(element.Parent.Parent?.Name.LocalName + "." + element.Parent.Name.LocalName + "." + element.Name.LocalName + "=>" + element.Value.ToString());
                     }
                 }
 
                 return sendo;
 
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
-                // Any parse failure yields null rather than an empty list. Both NFS-e mappers then
-                // iterate null in GetTagStr, so bad XML surfaces as an exception from DanfeNfse or
-                // DanfeNfseOld, not as an empty report.
-                return null;
+                // Any parse failure shows its message and yields an empty list, so bad XML
+                // surfaces as an empty report from DanfeNfse or DanfeNfseOld.
+                MessageBox.Show(ex.Message, "Erro");
+                return new List<string>();
             }
         }
 
@@ -764,7 +762,7 @@ namespace TortaVio._Util
             nfse.Servico.Valores.ValorServicos = GetTagDouble(tags, "valores.vServPrest.vServ");
             nfse.Servico.Valores.ValorPis = GetTagDouble(tags, "tribFed.piscofins.vPis");
             nfse.Servico.Valores.ValorCofins = GetTagDouble(tags, "tribFed.piscofins.vCofins");
-            nfse.Servico.Valores.ValorIr = GetTagDouble(tags, "valores.tribFed.vRetIRRF");
+            nfse.Servico.Valores.ValorIr = GetTagDouble(tags, "trib.tribFed.vRetIRRF");
             nfse.Servico.Valores.ValorInss = GetTagDouble(tags, "trib.tribFed.vRetCP");
             nfse.Servico.Valores.ValorCsll = GetTagDouble(tags, "trib.tribFed.vRetCSLL");
             nfse.Servico.Valores.ValorDeducoes = GetTagDouble(tags, "valores.vDedRed.vDR");
