@@ -1455,7 +1455,8 @@ namespace TortaVio._Util
             {
                 using FileStream fs = new(caminhoLocal, FileMode.Open, FileAccess.Read);
                 // The image is decoded while the FileStream is open.
-                Image imagem = Image.FromStream(fs);
+                using Image origem = Image.FromStream(fs);
+                Image imagem = new Bitmap(origem);
                 componente.Image = imagem;
             }
             catch (Exception)
@@ -1743,7 +1744,7 @@ namespace TortaVio._Util
         {
             TextBox limpaTB = (TextBox)textBox;
 
-            if (StringSomenteNumeros(limpaTB.Text))
+            if (!StringSomenteNumeros(limpaTB.Text))
             {
                 limpaTB.Text = "";
                 limpaTB.Focus();
@@ -2093,7 +2094,7 @@ namespace TortaVio._Util
                         {
                             parentField = props.Find(propriedade, true);
                             row[propriedade] =
-                                parentField.GetValue(record.Data) ?? DBNull.Value;
+                                parentField?.GetValue(record.Data) ?? DBNull.Value;
                             continue;
                         }
                     }
@@ -2898,18 +2899,31 @@ namespace TortaVio._Util
         {
             // The loading screen runs its own message loop on a separate thread, so it stays
             // painted while metodoExecutar blocks the caller's thread.
-            new Thread(() => new Ferramentas.FmCarregando(mensagem).ShowDialog()).Start();
-            metodoExecutar();
-
-            var fm = new Ferramentas.FmCarregando(mensagem);
-            // The screen belongs to the other thread, so it is found by name in
-            // Application.OpenForms and closed through Invoke on its own thread. If the form has
-            // not been registered yet, fm is null and nothing is closed.
-            fm = (Ferramentas.FmCarregando)Application.OpenForms["FmCarregando"];
-            fm?.Invoke(new ThreadStart(delegate
+            using ManualResetEventSlim telaExibida = new(false);
+            new Thread(() =>
             {
-                fm.Close();
-            }));
+                var tela = new Ferramentas.FmCarregando(mensagem);
+                tela.Shown += (s, e) => telaExibida.Set();
+                tela.ShowDialog();
+            }).Start();
+            try
+            {
+                metodoExecutar();
+            }
+            finally
+            {
+                telaExibida.Wait();
+
+                var fm = new Ferramentas.FmCarregando(mensagem);
+                // The screen belongs to the other thread, so it is found by name in
+                // Application.OpenForms and closed through Invoke on its own thread. It is looked
+                // up only after the form has been shown.
+                fm = (Ferramentas.FmCarregando)Application.OpenForms["FmCarregando"];
+                fm?.Invoke(new ThreadStart(delegate
+                {
+                    fm.Close();
+                }));
+            }
 
         }
 
