@@ -51,6 +51,34 @@ namespace Tests.Telas
         }
 
         [Fact]
+        public void Numero_InexistenteDepoisDeUmaOrdemNaoGravaNemExclui()
+        {
+            var produto = Tela.Produto("TSTM42", "Produto da OS");
+            var os = Tela.OS(produto);
+            try
+            {
+                using var fm = new FmPcpOS();
+                Tela.Abre(fm, () =>
+                {
+                    Tela.Controle<TextBox>(fm, "CmNome").Focus();
+                    Tela.Controle<TextBox>(fm, "CmId").Text = os.Id.ToString();
+                    Tela.Evento(fm, "CmNumero_Leave");
+                    Tela.Controle<TextBox>(fm, "CmId").Text = (os.Id + 1000).ToString();
+                    Tela.Evento(fm, "CmNumero_Leave");
+                }, "Não existe OS");
+                // the earlier order's header and phases stay shown, so saving would store them as a new order without phases
+                Assert.False(Tela.Controle<Button>(fm, "CmGravar").Enabled);
+                Assert.False(Tela.Controle<Button>(fm, "CmExcluir").Enabled);
+                fm.Close();
+            }
+            finally
+            {
+                PcpOSDAL.Excluir(os);
+                Tela.RemoveProduto(produto.Codigo);
+            }
+        }
+
+        [Fact]
         public void Numero_ResumoCustaOInsumoDeCadaFaseUmaVez()
         {
             var produto = Tela.Produto("TSTM37", "Insumo em duas fases");
