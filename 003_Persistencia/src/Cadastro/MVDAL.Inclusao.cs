@@ -1061,94 +1061,94 @@ namespace Persistencia.Cadastro
 
                             // Each installment becomes a new Conta, open by default (Situacao and
                             // Motivo "A"). Only the fields copied below come from the installment.
-                            Conta _contador = new Conta();
-                            _contador.Situacao = "A";
-                            _contador.Motivo = "A";
-                            _contador.Liberacao = titulo.Liberacao;
-                            _contador.Caixa = titulo.Caixa;
-                            _contador.CaixaDestino = titulo.CaixaDestino;
+                            Conta conta = new Conta();
+                            conta.Situacao = "A";
+                            conta.Motivo = "A";
+                            conta.Liberacao = titulo.Liberacao;
+                            conta.Caixa = titulo.Caixa;
+                            conta.CaixaDestino = titulo.CaixaDestino;
 
                             // An installment already settled ("L") is stored as paid ("P"), with
                             // its paid amount and its payment and clearing dates.
                             if (titulo.Situacao == "L")
                             {
-                                _contador.Situacao = "L";
-                                _contador.Motivo = "P";
-                                _contador.VrPago = titulo.VrPago;
-                                _contador.DataPagamento = titulo.DataPagamento;
-                                _contador.DataCompetencia = nota.DataCompetencia;
-                                _contador.DataCompensacao = titulo.DataCompensacao;
+                                conta.Situacao = "L";
+                                conta.Motivo = "P";
+                                conta.VrPago = titulo.VrPago;
+                                conta.DataPagamento = titulo.DataPagamento;
+                                conta.DataCompetencia = nota.DataCompetencia;
+                                conta.DataCompensacao = titulo.DataCompensacao;
                             }
 
-                            _contador.Clifor.Codigo = nota.Agente.Codigo;
-                            _contador.CodVendedor = nota.Vendedor.Codigo;
-                            _contador.Filial.Codigo = nota.Filial.Codigo;
-                            _contador.SeqMV = nota.Seq;
-                            _contador.CCusto.Codigo = nota.CodCCusto;
-                            _contador.Valor = titulo.Valor;
+                            conta.Clifor.Codigo = nota.Agente.Codigo;
+                            conta.CodVendedor = nota.Vendedor.Codigo;
+                            conta.Filial.Codigo = nota.Filial.Codigo;
+                            conta.SeqMV = nota.Seq;
+                            conta.CCusto.Codigo = nota.CodCCusto;
+                            conta.Valor = titulo.Valor;
                             // ValorOriginal and DataVencOriginal start equal to the current value
                             // and due date.
-                            _contador.ValorOriginal = titulo.Valor;
-                            _contador.DataVencimento = titulo.DataVencimento;
-                            _contador.DataCompetencia = nota.DataCompetencia;
-                            _contador.DataEmissao = nota.DataEmissao;
-                            _contador.DataVencOriginal = titulo.DataVencimento;
+                            conta.ValorOriginal = titulo.Valor;
+                            conta.DataVencimento = titulo.DataVencimento;
+                            conta.DataCompetencia = nota.DataCompetencia;
+                            conta.DataEmissao = nota.DataEmissao;
+                            conta.DataVencOriginal = titulo.DataVencimento;
 
-                            _contador.Natureza.Id = nota.Natureza.Id; ;
+                            conta.Natureza.Id = nota.Natureza.Id; ;
 
-                            _contador.CodCarteira = titulo.CodCarteira;
-                            _contador.Especie.Codigo = titulo.Especie.Codigo;
-                            _contador.EspecieQuitacao.Codigo = titulo.EspecieQuitacao.Codigo;
+                            conta.CodCarteira = titulo.CodCarteira;
+                            conta.Especie.Codigo = titulo.Especie.Codigo;
+                            conta.EspecieQuitacao.Codigo = titulo.EspecieQuitacao.Codigo;
 
-                            _contador.DescIncondicional = titulo.DescIncondicional;
+                            conta.DescIncondicional = titulo.DescIncondicional;
                             // The finance title always gets zero commission. The commission stays
                             // on the invoice header.
-                            _contador.Comissao = 0;
-                            _contador.PercJuros = titulo.PercJuros;
-                            _contador.DiasPermanencia = titulo.DiasPermanencia;
-                            _contador.TaxaAdminist = titulo.TaxaAdminist;
-                            _contador.VrVariacao = titulo.VrVariacao;
-                            _contador.FormaReajuste = titulo.FormaReajuste;
-                            _contador.Indice = titulo.Indice;
-                            _contador.VrIndexado = titulo.VrIndexado;
-                            _contador.VrDespesas = titulo.VrDespesas;
-                            _contador.PercMulta = titulo.PercMulta;
-                            _contador.CodigoBarra = titulo.CodigoBarra;
-                            _contador.Remessa = titulo.Remessa;
+                            conta.Comissao = 0;
+                            conta.PercJuros = titulo.PercJuros;
+                            conta.DiasPermanencia = titulo.DiasPermanencia;
+                            conta.TaxaAdminist = titulo.TaxaAdminist;
+                            conta.VrVariacao = titulo.VrVariacao;
+                            conta.FormaReajuste = titulo.FormaReajuste;
+                            conta.Indice = titulo.Indice;
+                            conta.VrIndexado = titulo.VrIndexado;
+                            conta.VrDespesas = titulo.VrDespesas;
+                            conta.PercMulta = titulo.PercMulta;
+                            conta.CodigoBarra = titulo.CodigoBarra;
+                            conta.Remessa = titulo.Remessa;
 
-                            _contador.Parcela = titulo.Parcela;
-                            _contador.Numero = titulo.Numero;
+                            conta.Parcela = titulo.Parcela;
+                            conta.Numero = titulo.Numero;
 
-                            _contador.CodUsuario = nota.CodUsuario;
-                            _contador.Texto = titulo.Texto;
+                            conta.CodUsuario = nota.CodUsuario;
+                            conta.Texto = titulo.Texto;
 
                             // Prazo is the number of whole days from emission to due date.
                             // Emission on 1 March with due date 31 March gives 30, and the int
                             // cast drops any fraction of a day.
-                            System.TimeSpan diff = _contador.DataVencimento.Subtract(nota.DataEmissao);
-                            _contador.Prazo = (int)diff.TotalDays;
+                            System.TimeSpan diff = conta.DataVencimento.Subtract(nota.DataEmissao);
+                            conta.Prazo = (int)diff.TotalDays;
 
                             // ENT creates a payable ("P") and SAI creates a receivable ("R"). For
                             // any other fact the Conta is built but never stored.
                             if (nota.Fato == "ENT")
                             {
-                                _contador.Essencia = "P";
+                                conta.Essencia = "P";
 
                                 // Messages returned by ContaDAL pile up in msgRetorno, which is
                                 // returned to the caller at the end.
-                                msgRetorno += Financeiro.ContaDAL.Incluir(_contador, command);
+                                msgRetorno += Financeiro.ContaDAL.Incluir(conta, command);
                             }
 
                             if (nota.Fato == "SAI")
                             {
-                                _contador.Essencia = "R";
+                                conta.Essencia = "R";
 
-                                msgRetorno += Financeiro.ContaDAL.Incluir(_contador, command);
+                                msgRetorno += Financeiro.ContaDAL.Incluir(conta, command);
                             }
 
                             // The number held by the Conta after the insert is copied back to the
                             // installment, so the caller sees it.
-                            titulo.Numero = _contador.Numero;
+                            titulo.Numero = conta.Numero;
                         }
                         catch (Exception ex)
                         {
