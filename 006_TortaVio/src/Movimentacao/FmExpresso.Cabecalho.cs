@@ -447,12 +447,12 @@ namespace TortaVio.Movimentacao
         /// </summary>
         private void CmCliente_KeyDown(object sender, KeyEventArgs e)
         {
-            string fir;
+            string tecla;
 
-            fir = e.KeyCode.ToString().Trim();
+            tecla = e.KeyCode.ToString().Trim();
 
             PesquisaColuna1 = "";
-            if (fir == "F1")
+            if (tecla == "F1")
             {
                 FmCliforPesq pesq = new FmCliforPesq();
                 _ = pesq.ShowDialog();

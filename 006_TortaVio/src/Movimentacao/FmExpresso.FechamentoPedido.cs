@@ -670,8 +670,8 @@ namespace TortaVio.Movimentacao
             {
                 DataRow dr = dtResult.Rows[x];
 
-                string vRcone = dr["Fato"].ToString().Trim() + " " + dr["Serie"].ToString().Trim() + " " + dr["Numero"].ToString();
-                ListViewItem lin = new ListViewItem(vRcone);
+                string cabecalho = dr["Fato"].ToString().Trim() + " " + dr["Serie"].ToString().Trim() + " " + dr["Numero"].ToString();
+                ListViewItem lin = new ListViewItem(cabecalho);
                 lin.SubItems.Add(dr["DataEmissaoEditada"].ToString());
                 lin.SubItems.Add(dr["PrevEnt"].ToString());
                 lin.SubItems.Add(dr["Vendedor"].ToString());

@@ -27,19 +27,19 @@ namespace TortaVio.Movimentacao
                     return;
                 }
 
-                int umero = int.Parse(CmItem.Text.Trim());
+                int numero = int.Parse(CmItem.Text.Trim());
                 bool Existe = false;
                 PedidoItem Item = new PedidoItem();
                 for (int i = 0; i < pedido.Itens.Count; i++)
                 {
-                    if (pedido.Itens[i].Item == umero)
+                    if (pedido.Itens[i].Item == numero)
                     {
                         Item = pedido.Itens[i];
                         Existe = true;
                     }
                 }
 
-                Item.Item = umero;
+                Item.Item = numero;
                 bool ok = true;
 
                 CmErro.SetError(CmProduto, "");
@@ -367,10 +367,10 @@ namespace TortaVio.Movimentacao
                     return;
                 }
 
-                int umero = int.Parse(CmItem.Text.Trim());
+                int numero = int.Parse(CmItem.Text.Trim());
                 for (int i = 0; i < pedido.Itens.Count; i++)
                 {
-                    if (pedido.Itens[i].Item == umero)
+                    if (pedido.Itens[i].Item == numero)
                     {
                         if (pedido.Itens[i].Seq != 0)
                         {
