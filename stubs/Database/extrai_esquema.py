@@ -1,8 +1,8 @@
 #!/usr/bin/env python3
 # Tool for the database stand-in: lists the tables and columns that the data layer's SQL names
-# (003_Persistencia/src's SqlClient and PesquisaDAL files, the other parts' SqlClient files) and types each
+# (Persistencia/src's SqlClient and PesquisaDAL files, the other parts' SqlClient files) and types each
 # column from how the code writes it (SqlDbType of the parameter that fills it) or reads it (Convert.ToX / X.Parse of reader["col"]).
-# Prints T-SQL DDL for every table but those named as arguments. 003_Persistencia/sql/010_tabelas.sql
+# Prints T-SQL DDL for every table but those named as arguments. Persistencia/sql/010_tabelas.sql
 # is its output (below a 3-line header) for the arguments:
 #   Empresas Filiais FiliaisEstados Usuarios RegrasSeguranca Menus MenusItens Clifor Produtos
 #   ProdutosFiliais Logg INFORMATION_SCHEMA sys PesquisaDAL ProdutosDisponiveis
@@ -11,7 +11,7 @@
 import re, sys, os, collections
 
 RAIZ = os.path.join(os.path.dirname(os.path.abspath(__file__)), '..', '..')
-PASTAS = ['003_Persistencia/src', '005_Servico/src', '006_TortaVio/src', '004_Relatorio/src']
+PASTAS = ['Persistencia/src', 'Servico/src', 'TortaVio/src', 'Relatorio/src']
 
 PALAVRAS = set('''select from where and or not in is null as on join inner left right outer full cross insert into values update
 set delete top distinct order by group having union all exists case when then else end like between asc desc with nolock readuncommitted rowlock updlock holdlock

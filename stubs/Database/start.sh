@@ -2,7 +2,7 @@
 # Database stand-in: starts a local PostgreSQL (in place of SQL Server) on localhost:55432, in a folder
 # this script makes (initdb on first use), as Debian's postgres user (initdb/postgres refuse root),
 # with its socket in that folder. Creates role and database tortavio (password tortavio) when missing
-# and loads 003_Persistencia/sql/*.sql through the SqlClient stand-in (Carga.exe).
+# and loads Persistencia/sql/*.sql through the SqlClient stand-in (Carga.exe).
 # Starts nothing when the server already runs. --reset drops the database and loads it again; so
 # does a change in the schema files or the stand-in's translation since the last load.
 # Folder: $TORTAVIO_PGDIR, default /tmp/tortavio-pg; port: $TORTAVIO_PGPORT, default 55432.
@@ -39,7 +39,7 @@ psql_pg() { como_pg "'$bin/psql' -h '$dir' -p $porta -U postgres -v ON_ERROR_STO
 if [ -z "$(psql_pg "-d postgres -c \"select 1 from pg_roles where rolname = 'tortavio'\"")" ]; then
   psql_pg "-d postgres -c \"create role tortavio login password 'tortavio'\""
 fi
-marca="$(cat "$raiz"/003_Persistencia/sql/*.sql "$raiz"/stubs/SqlClient/TSql.cs "$raiz"/stubs/SqlClient/Preparo.cs | md5sum | cut -d' ' -f1)"
+marca="$(cat "$raiz"/Persistencia/sql/*.sql "$raiz"/stubs/SqlClient/TSql.cs "$raiz"/stubs/SqlClient/Preparo.cs | md5sum | cut -d' ' -f1)"
 [ "$(cat "$dir/carga.md5" 2>/dev/null)" = "$marca" ] || reset=1
 if [ -n "$reset" ]; then
   psql_pg "-d postgres -c 'set client_min_messages = warning' -c 'drop database if exists tortavio with (force)'"
@@ -53,6 +53,6 @@ if [ -z "$(psql_pg "-d postgres -c \"select 1 from pg_database where datname = '
     dotnet build "$aqui/Carga.csproj" -nologo -v q >"$dir/carga-build.log" 9>&- || { cat "$dir/carga-build.log"; exit 1; }
   fi
   mono "$exe" "Data Source=localhost,$porta;Initial Catalog=tortavio;User ID=tortavio;Password=tortavio" \
-    $(ls "$raiz"/003_Persistencia/sql/*.sql | sort) 9>&-
+    $(ls "$raiz"/Persistencia/sql/*.sql | sort) 9>&-
   echo "$marca" > "$dir/carga.md5"
 fi

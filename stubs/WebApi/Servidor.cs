@@ -1,4 +1,4 @@
-// Stand-in for the remote web APIs that 001_DfeClient calls, which can't be had here: the DF-e API
+// Stand-in for the remote web APIs that DfeClient calls, which can't be had here: the DF-e API
 // (Comum.UrlApiDFE and UrlApiManifestacao, port 9000: NF-e and NFS-e emission and print, the tax
 // register and GTIN lookups, distribution of received documents), the bank slip API
 // (UrlApiBoleto, 9100) and the postal code API (UrlApiCEP, 9200). It answers only the routes the

@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Web API stand-in: starts WebApi.exe (stand-in for the DF-e, bank slip and CEP APIs the program
 # calls) in the background under mono, on localhost:9000 (DF-e), 9100 (bank slips) and 9200 (CEP),
-# the addresses 006_TortaVio/app.config names; builds it first when it is missing or older than
+# the addresses TortaVio/app.config names; builds it first when it is missing or older than
 # its sources or data files. Starts nothing when port 9000 already answers.
 # Folder: $TORTAVIO_APIDIR, default /tmp/tortavio-api. NF-e XML files put in its recebidas/ are the
 # received documents it distributes; it writes autorizadas/, danfe/, eventos/, webapi.log and

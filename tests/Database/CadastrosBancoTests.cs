@@ -14,7 +14,7 @@ namespace Tests.Database
 {
     /// <summary>
     /// The program's services and data layer against the database that stubs/Database/start.sh
-    /// starts (schema and seed of 003_Persistencia/sql), through the SqlClient stand-in.
+    /// starts (schema and seed of Persistencia/sql), through the SqlClient stand-in.
     /// </summary>
     [Collection("Banco")]
     public class CadastrosBancoTests

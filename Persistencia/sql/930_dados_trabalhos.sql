@@ -67,7 +67,7 @@ VALUES ('000001', '000', 'Situações tributadas integralmente pelo IBS e CBS', 
 UPDATE NCM SET CCT = '000001' WHERE Codigo = '22021000';
 
 -- Print: a form layout and model for quotes (ORCAMENTO) and for work orders (ORDEM); the layout is
--- the blank placeholder shipped as 006_TortaVio/RPT/<origin>/*.frx.
+-- the blank placeholder shipped as TortaVio/RPT/<origin>/*.frx.
 INSERT INTO ModelosLayoutes (Codigo, Nome, Origem, Tipo, Descricao, Conteudo)
 VALUES ('ORCAMENTO', 'Orçamento', 'ORCAMENTO', 'F', '',
         compress('<?xml version="1.0" encoding="utf-8"?><Report><ReportPage Name="Page1"/></Report>')),
@@ -116,7 +116,7 @@ VALUES ('VendaServ', 'Venda de serviço', 'SAI', 'VENDASERV', 1, 'Venda', '01');
 -- a note has the groups its pre-validation asks of a branch outside the Simples, and the ISS (5 %) of a service note
 -- (operation VendaServ); the municipalities the CEP service answers; the NCM and CEST the
 -- GTIN service answers; a layout and model for work order phases (FASE; blank placeholder
--- 006_TortaVio/RPT/FASE/Fase.frx); and ADMIN's default order model, as Modelos Seleção > Padrão stores it.
+-- TortaVio/RPT/FASE/Fase.frx); and ADMIN's default order model, as Modelos Seleção > Padrão stores it.
 INSERT INTO Impostos (Codigo, Descricao, TipoImposto, Aliquota, FlagAliquotas, PercRedBase, PercAgregado, CST, DestacaNF,
     FlagSomaNota, FlagCredDeb, FlagSomaICMS, FlagSomaICMR, FlagSomaIPI, FlagSomaISS, FlagSomaRed, RegraFiscal,
     PercAproveitamento, ModalidadeBC, FlagDifal, FlagFCP, CodEnquadramentoIPI, MotivoDesoneraICMS, FlagSomaDescBaseST)

@@ -43,7 +43,7 @@ INSERT INTO Estados (Sigla, Nome, AliquotaInterestadual) SELECT 'MG', 'Minas Ger
 INSERT INTO CPG (Codigo, Nome, Tipo, PercNegociacao, PercEntrada, NumPrestacoes, DiaVencimento, TaxaCredito, XComissao, Status, ValorMinimo)
 SELECT 'AVDIN', 'A vista em dinheiro', 'E', 0, 0, 1, 1, 0, 1, 'A', 0 WHERE NOT EXISTS (SELECT 1 FROM CPG WHERE Codigo = 'AVDIN');
 -- Print: a form layout and model for orders (PEDIDO); the layout is the blank placeholder shipped as
--- 006_TortaVio/RPT/PEDIDO/Pedido.frx.
+-- TortaVio/RPT/PEDIDO/Pedido.frx.
 INSERT INTO ModelosLayoutes (Codigo, Nome, Origem, Tipo, Descricao, Conteudo)
 VALUES ('PEDIDO', 'Pedido', 'PEDIDO', 'F', '',
         compress('<?xml version="1.0" encoding="utf-8"?><Report><ReportPage Name="Page1"/></Report>'));
