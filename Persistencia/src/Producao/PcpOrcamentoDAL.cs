@@ -524,7 +524,7 @@ namespace Persistencia.Producao
                             // Numero is assigned by the database, so the insert returns its new
                             // value, stored in the model before the items and the note are written
                             // with it.
-                            orcamento.Id = (int)Convert.ToInt32(command.ExecuteScalar());
+                            orcamento.Id = Convert.ToInt32(command.ExecuteScalar());
 
                             // Items and the note share the command, and therefore the transaction,
                             // so a failure in either leaves no header row either: the transaction
