@@ -384,5 +384,31 @@ namespace Tests.Database
                 Executa("delete from Logg where Tabela = @Codigo and Numero > " + inicio, "CPG");
             }
         }
+
+        [Fact]
+        public void Permissoes_RegraSemInclusaoNaoInclui()
+        {
+            const string remove = "delete from Permissoes where Regra = @Codigo; delete from RegrasSeguranca where Codigo = @Codigo; " +
+                "delete from Logg where Tabela = 'Permissao' and Codigo = @Codigo + ' Tabelas'";
+            Executa(remove, "TSTR");
+            Executa("insert into RegrasSeguranca (Codigo, Nome, Liberacao, Conexao, Menu) values (@Codigo, 'Consulta', 'G', '', '01'); " +
+                "insert into Permissoes (Regra, Funcionalidade, Incluir, Alterar, Excluir, Acessar) values (@Codigo, 'Permissoes', 'N', 'S', 'N', 'S')", "TSTR");
+            // as the login of a user of that rule leaves them
+            Comum.UsuarioLiberacao = "G";
+            Comum.RegraSeguranca = "TSTR";
+            try
+            {
+                var nova = new Permissao { CodRegraSeguranca = "TSTR", CodFuncionalidade = "Tabelas", Incluir = "S", Alterar = "S", Excluir = "S", Acessar = "S" };
+                Assert.Contains("Operação negada", Assert.Throws<Exception>(() => PermissaoDAL.Incluir(nova)).Message);
+                Assert.False(PermissaoDAL.VerSeExiste("TSTR", "Tabelas"));
+                Assert.True(PermissaoDAL.PodeOperar("TSTR", "Permissoes", "ALTE"));
+            }
+            finally
+            {
+                Comum.UsuarioLiberacao = "T";
+                Comum.RegraSeguranca = "ADM";
+                Executa(remove, "TSTR");
+            }
+        }
     }
 }

@@ -307,7 +307,19 @@ namespace Persistencia.Cadastro
 
         public static Boolean PodeOperar(String regra, String funcionalidade, String operacao)
         {
-            return true;
+            if (Modelo.Cadastro.Comum.UsuarioLiberacao == "T")
+            {
+                return true;
+            }
+            Permissao permissao = new Permissao();
+            Ler(regra, funcionalidade, permissao);
+            switch (operacao)
+            {
+                case "INCL": return permissao.Incluir == "S";
+                case "ALTE": return permissao.Alterar == "S";
+                case "EXCL": return permissao.Excluir == "S";
+                default: return permissao.Acessar == "S";
+            }
         }
 
         public static List<Permissao> GetTable(RegraSeguranca regra)
