@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Security.Claims;
+using Microsoft.AspNetCore.Http;
 using Microsoft.Data.SqlClient;
 using Modelo.Cadastro;
 using Modelo.Chat;
@@ -7,6 +9,7 @@ using Modelo.Configuracao;
 using Persistencia.Cadastro;
 using Persistencia.Chat;
 using Persistencia.Configuracao;
+using Servico.API.V1;
 using Servico.Cadastro;
 using Xunit;
 
@@ -55,6 +58,21 @@ namespace Tests.Database
                 comando.Parameters.AddWithValue("@Codigo", codigo);
                 return comando.ExecuteScalar();
             }
+        }
+
+        /// <summary>A web API request of a user (code and role) of the company whose database is this one.</summary>
+        internal static IHttpContextAccessor Requisicao(string codigo, string funcao)
+        {
+            RegraNegocio.UsuarioCalteTorAPI = RegraNegocio.SenhaCalteTorAPI = "tortavio";
+            var claims = new[] { "EmpresaNome", "EmpresaFilialCodigo", "EmpresaCNPJ", "EmpresaEmail", "EmpresaDataCadastro", "EmpresaStatus",
+                "ConfiguracaoCliforCarteira", "ConfiguracaoCliforCategoriaCredito", "ConfiguracaoCliforGrupoPreco", "ConfiguracaoCliforGrupoImposto",
+                "ConfiguracaoPedidoOPeracao", "ConfiguracaoPedidoFato", "ConfiguracaoPedidoNatureza", "ConfiguracaoPedidoCentroCusto", "ConfiguracaoPedidoTipo",
+                "ConfiguracaoTabelaPrecoPadrao", "ConfiguracaoInativaProdutoSemPreco", "ConfiguracaoProdutosPrecosTabelaPrecos", "ConfiguracaoExportaParaMobile",
+                "ConfiguracaoExportaParaEcommerce", "ConfiguracaoExportaParaNFCE" }.Select(nome => new Claim(nome, "")).ToList();
+            claims.Add(new Claim("EmpresaBancoNome", new SqlConnectionStringBuilder(Conexao).DataSource + ";tortavio"));
+            claims.Add(new Claim("UsuarioCodigo", codigo));
+            claims.Add(new Claim("UsuarioFuncao", funcao));
+            return new HttpContextAccessor { HttpContext = new DefaultHttpContext { User = new ClaimsPrincipal(new ClaimsIdentity(claims)) } };
         }
 
         [Fact]
@@ -408,6 +426,27 @@ namespace Tests.Database
                 Comum.UsuarioLiberacao = "T";
                 Comum.RegraSeguranca = "ADM";
                 Executa(remove, "TSTR");
+            }
+        }
+
+        [Fact]
+        public void ClientesPdv_AlteradosDoVendedorEPosicaoAvanca()
+        {
+            long inicio = Convert.ToInt64(Consulta("select coalesce(max(Numero), 0) from Logg where Tabela = @Codigo", "Clifor"));
+            LoggDAL.Incluir("Clifor", "1", "ALTE");
+            LoggDAL.Incluir("Clifor", "0000", "ALTE");
+            try
+            {
+                var servico = new ClientePdvAPIV1Servico(new CliForServico(), Requisicao("0000", "VENDEDOR"), null, new LoggServico());
+
+                var lista = servico.ListarAPartirLogg(inicio, out long ate);
+
+                Assert.Equal(new[] { "0000" }, lista.Select(c => c.Codigo));
+                Assert.True(ate > inicio);
+            }
+            finally
+            {
+                Executa("delete from Logg where Tabela = @Codigo and Numero > " + inicio, "Clifor");
             }
         }
     }

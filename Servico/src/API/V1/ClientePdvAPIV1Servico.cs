@@ -88,10 +88,9 @@ namespace Servico.API.V1
                 if (!PodeAcessar())
                     return null;
 
-                // This path returns terminal models straight from the service. It skips
-                // parametrosCliente and the filter in ConverteCliente, and it leaves
-                // ultimoNumeroAtualizar at ultimoNumeroProcessado.
-                var listaClientes = servico.ListarPdvAPartirLogg(ultimoNumeroProcessado);
+                // The same salesperson filter and ConverteCliente filter as the full listing. The
+                // new position comes from the service.
+                var listaClientes = servico.ListarAPartirLogg(ultimoNumeroProcessado, out ultimoNumeroAtualizar, parametrosCliente);
 
                 if (servico.Notificacoes.TemErros())
                 {
@@ -99,7 +98,7 @@ namespace Servico.API.V1
                     return null;
                 }
 
-                return listaClientes;
+                return ConverteCliente(listaClientes);
             }
             catch (Exception ex)
             {
