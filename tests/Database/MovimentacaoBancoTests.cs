@@ -159,5 +159,25 @@ namespace Tests.Database
                 BrindeDAL.EditarConfiguracao(configuracao);
             }
         }
+
+        [Fact]
+        public void Producao_SemDireitoDeIncluirNadaGrava()
+        {
+            // a user whose menu has no movement screen
+            Comum.UsuarioLiberacao = "G";
+            try
+            {
+                var servico = new global::Servico.API.V1.MvAPIV1Servico(null, null, null, null, null, null, CadastrosBancoTests.Requisicao("0000", "VENDEDOR"), null, null);
+                var producao = new Modelo.API.V1.Cadastro.MVInternaAPI { CodigoProdutoProducao = "TSTP01", QuantidadeProdutoProducao = 1, Origem = "TST" };
+                producao.Itens.Add(new Modelo.API.V1.Cadastro.MVInternaItemAPI { Codigo = "TSTP02", Quantidade = 1 });
+
+                Assert.False(servico.GravarProducao(producao, out _));
+                Assert.Contains("sem permissão para INCLUIR", servico.Notificacoes.ExibeErros);
+            }
+            finally
+            {
+                Comum.UsuarioLiberacao = "T";
+            }
+        }
     }
 }

@@ -384,6 +384,8 @@ namespace Servico.API.V1
 
             try
             {
+                if (!this.PodeIncluir()) return false;
+
                 if (mvAPIProducao == null)
                 {
                     AdicionaErro("Movimentação em branco ou nula.", idErro);
