@@ -35,11 +35,11 @@ namespace Servico.API.V1
             this.servico = servico;
 
             // Administrators get an unfiltered customer search. Any other user is filtered by
-            // their own code as salesperson, using the GreaterThanOrEqual operator.
+            // their own code as salesperson, using the Equals operator.
             if (EnumRegraAcesso.ADMINISTRADOR.ToString() == UsuarioContexto.Funcao)
                 parametrosCliente = new ParametrosPesquisaClifor();
             else
-                parametrosCliente = ParametrosPesquisaClifor.FIltrarPorCodigoVendedor(UsuarioContexto.Codigo, EnumSQLClausulaOperador.GreaterThanOrEqual);
+                parametrosCliente = ParametrosPesquisaClifor.FIltrarPorCodigoVendedor(UsuarioContexto.Codigo, EnumSQLClausulaOperador.Equals);
         }
 
         /// <summary>
