@@ -404,6 +404,17 @@ public class ApisWebTests : IDisposable
         Assert.Equal((Result.Falha, "Boleto recusado. Campo obrigatório ausente ou inválido: Cedente.Agencia"), (recusado.Resultado, recusado.Erro));
     }
 
+    [Fact]
+    public void Boleto_OPagadorEOBeneficiarioDoSantanderGuardamCPFeCNPJ()
+    {
+        var pagador = new Modelo.API.Santander.PayerSantanderAPI();
+        Assert.Equal("", pagador.ConsisteAdicionaDocumento("39053344705", "CPF"));
+        Assert.Equal(39053344705L, pagador.DocumentNumber);
+        var beneficiario = new Modelo.API.Santander.BeneficiarySantanderAPI();
+        Assert.Equal("", beneficiario.ConsisteAdicionaDocumento(Filial));
+        Assert.Equal(11222333000181L, beneficiario.DocumentNumber);
+    }
+
     /// <summary>FmCarregandoBoleto on the accounts, as the sale screens open it after a note, until it closes.</summary>
     static void Boletos(List<int> contas, string aviso = "Boletos gerados")
     {

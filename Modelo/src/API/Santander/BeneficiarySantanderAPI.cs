@@ -17,7 +17,7 @@ namespace Modelo.API.Santander
         { get; set; } = "";
         public string DocumentType
         { get; set; } = "";
-        public int DocumentNumber
+        public long DocumentNumber
         { get; set; } = 0;
         private List<string> ListaErros
         { get; set; } = new List<string>();
@@ -62,7 +62,7 @@ namespace Modelo.API.Santander
                 string mensagem = "Documento inválido - acima de 15 caracteres.";
                 return AdicionaErro(mensagem);
             }
-            this.DocumentNumber = Modelo._Util.Util.ConverteParaInteiro(documento);
+            this.DocumentNumber = Modelo._Util.Util.ConverteParaInteiro64(documento);
             // The type depends only on length: 14 or more characters means CNPJ, fewer means CPF.
             // It is set even when the numeric conversion then fails.
             this.DocumentType = documento.Length >= 14 ? "CNPJ" : "CPF";

@@ -20,7 +20,7 @@ namespace Modelo.API.Santander
         public string DocumentType { get; set; } = "";
 
         /// <summary>CPF / ou documento CNPJ do pagador</summary>
-        public int DocumentNumber { get; set; } = 0;
+        public long DocumentNumber { get; set; } = 0;
 
         /// <summary>Logradouro (RUA) do pagador</summary>
         public string Address { get; set; } = "";
@@ -91,9 +91,7 @@ namespace Modelo.API.Santander
                 return AdicionaErro(mensagem);
             }
 
-            // DocumentNumber is an int, so a document longer than about 10 digits cannot fit and
-            // yields zero, which is then reported as invalid.
-            this.DocumentNumber = Util.ConverteParaInteiro(documento);
+            this.DocumentNumber = Util.ConverteParaInteiro64(documento);
 
             // The type is set before the zero check, so it stays set even when the number is
             // rejected.
