@@ -19,8 +19,8 @@ namespace Modelo.Cadastro
         public DateTime Validade { get; set; }
         public static object EntSais = new[]
         {
-            new { Codigo = "Entrada", Nome = "E" },
-            new { Codigo = "Saída", Nome = "S" }
+            new { Codigo = "E", Nome = "Entrada" },
+            new { Codigo = "S", Nome = "Saída" }
         };
         /// <summary>
         /// Validation of EntSai codes goes through this array, not through EntSais.
@@ -32,8 +32,8 @@ namespace Modelo.Cadastro
         };
         public static object Tributados = new[]
         {
-            new { Codigo = "Sim", Nome = "S" },
-            new { Codigo = "Não", Nome = "N" }
+            new { Codigo = "S", Nome = "Sim" },
+            new { Codigo = "N", Nome = "Não" }
         };
         /// <summary>
         /// Accepted Tributado codes. Tributados is for display only.
