@@ -7,15 +7,14 @@ namespace Modelo.Cadastro
       Formato = "";
       Ordem = 0;
       SubFuncao = "";
-      SubFuncoes = [];
     }
 
     public string Formato { get; set; }
     public int Ordem { get; set; }
     public string SubFuncao { get; set; }
     /// <summary>
-    /// Static, so this list is shared by all instances, and every new instance resets it to empty.
+    /// Static, so this list is shared by all instances.
     /// </summary>
-    static public Tupla[] SubFuncoes;
+    static public Tupla[] SubFuncoes = [];
   }
 }
