@@ -207,8 +207,8 @@ namespace Modelo.Cadastro
             CodRegra = "";
             ModalidadeBC = imposto.ModalidadeBC; // 0 MVA, 1 Pauta, 2 Preço Máximo, 3 Vlr Operação
             ModalidadeBCNome = imposto.ModalidadeBCNome;
-            // Takes the configured CST code, not a separate origin field.
-            OrigemFiscal = imposto.CodCST;
+            // A configured tax has no origin: as in the empty constructor, until the product's is set.
+            OrigemFiscal = "0";
             STFlagDevido = "N";
             FlagDifal = imposto.FlagDifal;
             FlagFCP = imposto.FlagFCP;
