@@ -116,59 +116,58 @@ namespace Modelo.Cadastro
         /// </summary>
         public static explicit operator MVImpostoImpressao(MVImposto converter)
         {
-            // This new instance already holds the constructor defaults, so the assignments below
-            // set the same values again.
             MVImpostoImpressao retorno = new MVImpostoImpressao();
 
-            // CodImposto is the only value read from the source. Every other field gets the fixed
-            // value assigned below.
+            // Every field is read from the source tax line.
             retorno.ImpostosCodigo = converter.CodImposto;
-            retorno.ImpostosFlagDevido = "N";
-            retorno.ImpostosSeq = 0;
-            retorno.ImpostosSeqItem = 0;
-            retorno.ImpostosCodCFOP = Modelo.Cadastro.Generico.CfopEntDentro;
-            retorno.ImpostosVrBase = decimal.Zero;
-            retorno.ImpostosValor = decimal.Zero;
-            retorno.ImpostosAliquota = decimal.Zero;
-            retorno.ImpostosPercRedBase = decimal.Zero;
-            retorno.ImpostosPercAgregado = decimal.Zero;
-            retorno.ImpostosDestacaNF = "S";
-            retorno.ImpostosDestacaNFNome = "Sim";
-            retorno.ImpostosFlagSomaNota = "N";
-            retorno.ImpostosFlagCredDeb = "N";
-            retorno.ImpostosFlagSomaRed = "N";
-            retorno.ImpostosFlagSomaRedNome = "Neutro";
-            retorno.ImpostosVrRedBase = decimal.Zero;
-            retorno.ImpostosVrAgregado = decimal.Zero;
-            retorno.ImpostosVrRedImposto = decimal.Zero;
-            retorno.ImpostosVrDesoneracao = decimal.Zero;
+            retorno.ImpostosFlagDevido = converter.FlagDevido;
+            retorno.ImpostosSeq = converter.Seq;
+            retorno.ImpostosSeqItem = converter.SeqItem;
+            retorno.ImpostosCodCFOP = converter.CodCFOP;
+            retorno.ImpostosVrBase = converter.VrBase;
+            retorno.ImpostosValor = converter.Valor;
+            retorno.ImpostosAliquota = converter.Aliquota;
+            retorno.ImpostosPercRedBase = converter.PercReducao;
+            retorno.ImpostosPercAgregado = converter.MVA;
+            retorno.ImpostosDestacaNF = converter.DestacaNF;
+            retorno.ImpostosDestacaNFNome = converter.DestacaNFNome;
+            retorno.ImpostosFlagSomaNota = converter.FlagSomaNota;
+            retorno.ImpostosFlagSomaNotaNome = converter.FlagSomaNotaNome;
+            retorno.ImpostosFlagCredDeb = converter.FlagCredDeb;
+            retorno.ImpostosFlagCredDebNome = converter.FlagCredDebNome;
+            retorno.ImpostosFlagSomaRed = converter.FlagSomaRed;
+            retorno.ImpostosFlagSomaRedNome = converter.FlagSomaRedNome;
+            retorno.ImpostosVrRedBase = converter.VrRedBase;
+            retorno.ImpostosVrAgregado = converter.VrAgregado;
+            retorno.ImpostosVrRedImposto = converter.VrRedImposto;
+            retorno.ImpostosVrDesoneracao = converter.VrDesoneracao;
             retorno.ImpostosCodRegraFiscal = "";
-            // Replaced by 100 further down; the later value wins.
+            // Replaced further down; the later value wins.
             retorno.ImpostosPercAproveitamento = decimal.Zero;
-            retorno.ImpostosCodRegra = "";
-            retorno.ImpostosModalidadeBC = "3"; // 0 MVA, 1 Pauta, 2 Preço Máximo, 3 Vlr Operação
-            retorno.ImpostosModalidadeBCNome = "Vr Operação";
-            retorno.ImpostosOrigemFiscal = "0";
-            retorno.ImpostosSTFlagDevido = "N";
-            retorno.ImpostosFlagDifal = "N";
-            retorno.ImpostosFlagFCP = "N";
-            retorno.ImpostosVrSTRetidoEntrada = decimal.Zero;
+            retorno.ImpostosCodRegra = converter.CodRegra;
+            retorno.ImpostosModalidadeBC = converter.ModalidadeBC; // 0 MVA, 1 Pauta, 2 Preço Máximo, 3 Vlr Operação
+            retorno.ImpostosModalidadeBCNome = converter.ModalidadeBCNome;
+            retorno.ImpostosOrigemFiscal = converter.OrigemFiscal;
+            retorno.ImpostosSTFlagDevido = converter.STFlagDevido;
+            retorno.ImpostosFlagDifal = converter.FlagDifal;
+            retorno.ImpostosFlagFCP = converter.FlagFCP;
+            retorno.ImpostosVrSTRetidoEntrada = converter.VrSTRetidoEntrada;
 
             //Nota Operação
-            retorno.ImpostosCodCST = "10";
-            retorno.ImpostosFlagSomaICMS = "N";
-            retorno.ImpostosFlagSomaICMSNome = "Não";
-            retorno.ImpostosFlagSomaICMR = "N";
-            retorno.ImpostosFlagSomaICMRNome = "Não";
-            retorno.ImpostosFlagSomaIPI = "N";
-            retorno.ImpostosFlagSomaIPINome = "Não";
-            retorno.ImpostosFlagSomaISS = "N";
-            retorno.ImpostosFlagSomaISSNome = "Não";
-            retorno.ImpostosCodRegraFiscal = "LF11";
-            retorno.ImpostosPercAproveitamento = new decimal(100);
-            retorno.ImpostosCodEnquadramentoIPI = "";
-            retorno.ImpostosMotivoDesoneracao = "";
-            retorno.ImpostosFlagSomaDescBaseST = "N";
+            retorno.ImpostosCodCST = converter.CodCST;
+            retorno.ImpostosFlagSomaICMS = converter.FlagSomaICMS;
+            retorno.ImpostosFlagSomaICMSNome = converter.FlagSomaICMSNome;
+            retorno.ImpostosFlagSomaICMR = converter.FlagSomaICMR;
+            retorno.ImpostosFlagSomaICMRNome = converter.FlagSomaICMRNome;
+            retorno.ImpostosFlagSomaIPI = converter.FlagSomaIPI;
+            retorno.ImpostosFlagSomaIPINome = converter.FlagSomaIPINome;
+            retorno.ImpostosFlagSomaISS = converter.FlagSomaISS;
+            retorno.ImpostosFlagSomaISSNome = converter.FlagSomaISSNome;
+            retorno.ImpostosCodRegraFiscal = converter.CodRegraFiscal;
+            retorno.ImpostosPercAproveitamento = converter.PercAproveitamento;
+            retorno.ImpostosCodEnquadramentoIPI = converter.CodEnquadramentoIPI;
+            retorno.ImpostosMotivoDesoneracao = converter.MotivoDesoneracao;
+            retorno.ImpostosFlagSomaDescBaseST = converter.FlagSomaDescBaseST;
 
             return retorno;
         }
