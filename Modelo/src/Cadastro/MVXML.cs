@@ -274,7 +274,7 @@ namespace Modelo.Cadastro
         /// <param name="codigoFilial">Recebe o código da Filial</param>
         /// <param name="idMV">Recebe idMV do Mestre Venda Xml</param>
         /// <param name="idMVXML">Recebe a identificação do Mestre Venda Xml</param>
-        public MVXML(string conteudoXml, string codigoFilial, int idMV = 0, int idMVXML = 0){
+        public MVXML(string conteudoXml, string codigoFilial, int idMV, int idMVXML = 0){
             // With an empty or null content every field keeps its default, including the filial
             // code and ids passed in.
             if (String.IsNullOrEmpty(conteudoXml))
