@@ -164,6 +164,23 @@ namespace Tests.Database
         }
 
         [Fact]
+        public void FichaFinanceira_AtrasoDoTituloPagoDepoisDoVencimento()
+        {
+            ContaEmAberto(8);
+            CadastrosBancoTests.Executa("update Contas set Situacao = 'F', Motivo = 'P', DataPagamento = dateadd(day, -3, getdate()) where Clifor = @Codigo", "TST003");
+            try
+            {
+                var linha = Assert.Single(CliforDAL.GetFicha("TST003").Tables[0].Rows.Cast<System.Data.DataRow>());
+
+                Assert.Equal(5, Convert.ToInt32(linha["Atraso"]));
+            }
+            finally
+            {
+                RemoveContaEmAberto();
+            }
+        }
+
+        [Fact]
         public void CargaGrupo_LeOsGrupos()
         {
             global::Persistencia.Properties.Settings.Default.Conexão = CadastrosBancoTests.Conexao;
