@@ -166,10 +166,11 @@ namespace Persistencia.Cadastro
 
                 if ((parametros.FatoSTF == true) || (parametros.FatoETF == true))
                 {
-                    joins += "        LEFT JOIN mvtransferencias                ON mvtransferencias.seqnota = mv.seq ";
+                    joins += "        LEFT JOIN mvtransferencias                ON mvtransferencias.seqnota = mv.seq " +
+                        "        LEFT JOIN filiais filiaistransf                ON filiaistransf.codigo = mvtransferencias.filial ";
 
                     case_codigo += "          WHEN mv.fato IN ( 'STF', 'ETF' ) THEN mvtransferencias.filial ";
-                    case_nome += "                    WHEN mv.fato IN ( 'STF', 'ETF' ) THEN filiais.nome ";
+                    case_nome += "                    WHEN mv.fato IN ( 'STF', 'ETF' ) THEN filiaistransf.nome ";
                 }
 
                 if ((parametros.FatoSIN == true) || (parametros.FatoEIN == true))
