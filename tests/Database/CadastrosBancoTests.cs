@@ -183,6 +183,25 @@ namespace Tests.Database
         }
 
         [Fact]
+        public void Especie_AtualizacaoQueFalhaNaoGravaNada()
+        {
+            Executa("delete from Especies where Codigo = @Codigo", "TSE1");
+            var nova = new Especie { Codigo = "TSE1", Nome = "Especie de teste" };
+            var especies = EspecieDAL.GetTable().Where(x => EspecieDAL.Consistir(x) == "").ToList();
+            especies.Add(nova);
+            especies.Add(nova);
+            try
+            {
+                Assert.Throws<Exception>(() => EspecieDAL.Atualizar(especies));
+                Assert.False(EspecieDAL.Existe("TSE1"));
+            }
+            finally
+            {
+                Executa("delete from Especies where Codigo = @Codigo", "TSE1");
+            }
+        }
+
+        [Fact]
         public void Produto_GravadoLidoDeVolta()
         {
             Executa("delete from Produtos where Codigo = @Codigo", "TSTP01");

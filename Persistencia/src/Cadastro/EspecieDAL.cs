@@ -140,7 +140,7 @@ namespace Persistencia.Cadastro
         /// Returns true only when at least one row has this code. Any database error surfaces as an
         /// exception, not as false.
         /// </summary>
-        public static bool Existe(string codigo)
+        public static bool Existe(string codigo, SqlTransaction oTrans = null)
         {
             bool Retorno = true;
 
@@ -148,7 +148,8 @@ namespace Persistencia.Cadastro
             {
                 Con.Open();
                 SqlCommand oCmd = Con.CreateCommand();
-                oCmd.Connection = Con;
+                oCmd.Connection = oTrans?.Connection ?? Con;
+                oCmd.Transaction = oTrans;
                 try
                 {
                     oCmd.CommandText = "select count(*) from Especies where Codigo = @Codigo ";
@@ -361,7 +362,7 @@ namespace Persistencia.Cadastro
                                 {
                                     if (alterou)
                                     {
-                                        Alterar(item);
+                                        Alterar(item, oTrans);
                                     }
                                 }
 
@@ -369,7 +370,7 @@ namespace Persistencia.Cadastro
                                 // inserts it and the second throws because Existe now finds it.
                                 if (!achou)
                                 {
-                                    Incluir(item);
+                                    Incluir(item, oTrans);
                                 }
                             }
 
@@ -388,7 +389,7 @@ namespace Persistencia.Cadastro
                                 }
                                 if (!achou)
                                 {
-                                    Excluir(item);
+                                    Excluir(item, oTrans);
                                 }
                             }
                             oTrans.Commit();
@@ -410,7 +411,7 @@ namespace Persistencia.Cadastro
         /// Validates, refuses an existing code, then inserts. FlagPagamento and FlagRecebimento are
         /// always stored as 'S', whatever the object holds.
         /// </summary>
-        public static string Incluir(Especie especie)
+        public static string Incluir(Especie especie, SqlTransaction oTrans = null)
         {
             string Retorno = Consistir(especie);
             // Validation messages are not passed on; the caller only sees that errors were
@@ -420,7 +421,7 @@ namespace Persistencia.Cadastro
                 throw new Exception("EspecieDAL - Erros detectados.");
             }
 
-            if (Existe(especie.Codigo))
+            if (Existe(especie.Codigo, oTrans))
             {
                 throw new Exception("EspecieDAL - Já existe a espécie a incluir.");
             }
@@ -432,6 +433,8 @@ namespace Persistencia.Cadastro
                     try
                     {
                         con.Open();
+                        cmd.Connection = oTrans?.Connection ?? con;
+                        cmd.Transaction = oTrans;
                         cmd.CommandText = " insert into Especies ( \r\n" +
                                           "     Codigo, \r\n" +
                                           "     MeioPagamento, \r\n" +
@@ -482,7 +485,7 @@ namespace Persistencia.Cadastro
         /// Updates every editable column of an existing code. The code itself cannot change here;
         /// use the overload taking old and new codes to move records.
         /// </summary>
-        public static string Alterar(Especie especie)
+        public static string Alterar(Especie especie, SqlTransaction oTrans = null)
         {
             string Retorno = Consistir(especie);
             if (!Retorno.Equals(""))
@@ -490,7 +493,7 @@ namespace Persistencia.Cadastro
                 throw new Exception("EspecieDAL - Erros detectados.");
             }
 
-            if (!Existe(especie.Codigo))
+            if (!Existe(especie.Codigo, oTrans))
             {
                 throw new Exception("EspecieDAL - Não existe a espécie a alterar.");
             }
@@ -511,7 +514,8 @@ namespace Persistencia.Cadastro
                                           "   FlagCaixa = @FlagCaixa, \r\n" +
                                           "   FlagPDV = @FlagPDV \r\n" +
                                           "where Codigo = @Codigo ";
-                        cmd.Connection = con;
+                        cmd.Connection = oTrans?.Connection ?? con;
+                        cmd.Transaction = oTrans;
                         cmd.Parameters.Clear();
                         cmd.Parameters.Add(new SqlParameter("@Codigo", especie.Codigo));
                         cmd.Parameters.Add(new SqlParameter("@MeioPagamento", especie.MeioPagamento));
@@ -607,11 +611,11 @@ namespace Persistencia.Cadastro
         /// Deletes one type by code after checking that it exists. Records in other tables that
         /// still use the code are not touched.
         /// </summary>
-        public static string Excluir(Especie especie)
+        public static string Excluir(Especie especie, SqlTransaction oTrans = null)
         {
             string Retorno = "";
 
-            if (!Existe(especie.Codigo))
+            if (!Existe(especie.Codigo, oTrans))
             {
                 throw new Exception("EspecieDAL - Não existe a espécie a excluir.");
             }
@@ -623,6 +627,8 @@ namespace Persistencia.Cadastro
                 {
                     try
                     {
+                        cmd.Connection = oTrans?.Connection ?? cn;
+                        cmd.Transaction = oTrans;
                         cmd.CommandText = " delete from Especies where Codigo = @Codigo ";
                         cmd.Parameters.Add(new SqlParameter("@Codigo", especie.Codigo));
                         cmd.ExecuteNonQuery();
