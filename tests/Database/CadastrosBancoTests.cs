@@ -468,5 +468,22 @@ namespace Tests.Database
                 Executa("delete from Logg where Tabela = @Codigo and Numero > " + inicio, "Clifor");
             }
         }
+
+        [Fact]
+        public void Clientes_DoVendedorSoDentroDosOutrosFiltros()
+        {
+            Executa("update Clifor set VendedorLista = @Codigo where Codigo = '1'", "0000");
+            try
+            {
+                var filtros = Modelo.Pesquisa.ParametrosPesquisaClifor.FIltrarPorCodigoVendedor("0000");
+                filtros.Codigo = new Modelo.Pesquisa.ValorClausulaSQL(new System.Collections.Generic.List<string> { "0000" }, Modelo._Util.Enums.EnumSQLClausulaOperador.In);
+
+                Assert.Equal(new[] { "0000" }, CliforDAL.Listar(filtros).Select(c => c.Codigo));
+            }
+            finally
+            {
+                Executa("update Clifor set VendedorLista = null where Codigo = @Codigo", "1");
+            }
+        }
     }
 }

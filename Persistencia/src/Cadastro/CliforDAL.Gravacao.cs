@@ -83,13 +83,14 @@ namespace Persistencia.Cadastro
                 {
                     Object valor = parametros.Vendedor.Valores[i];
                     String paramName = $"@codigo{i}";
-                    // Only the first seller term starts with "and"; the following ones are chained
-                    // with "or".
-                    var andOr = i == 0 ? "and" : "or";
+                    // Only the first seller term starts with "and (", which the loop closes; the
+                    // following ones are chained with "or" inside it.
+                    var andOr = i == 0 ? "and (" : "or";
                     command.CommandText += $"{andOr} Clifor.Vendedor = {paramName} \r\nor {paramName} in \r\n    (select value from string_split(Clifor.VendedorLista, ','))";
 
                     command.Parameters.AddWithValue(paramName, valor);
                 }
+                command.CommandText += ")";
             }
             // The order clause is appended as raw text, so it only passes through once every term
             // has matched the pattern in ValidaOrdenacaoClifor. A term that fails throws instead
