@@ -384,5 +384,25 @@ namespace Tests.Database
                 Executa("delete from Logg where Tabela = @Codigo and Numero > " + inicio, "CPG");
             }
         }
+
+        [Fact]
+        public void CriaCEPCliFor_CriaOCEPComOMunicipioDoCliente()
+        {
+            Executa("insert into Clifor (Codigo, Nome, CEP, Endereco, Bairro, Cidade, Estado, Pais, CodigoMunicipio) " +
+                "values (@Codigo, 'Cliente CEP', '30130000', 'Av Afonso Pena', 'Centro', 'Belo Horizonte', 'MG', 'BRASIL', '3106200')", "TSTCEP");
+            try
+            {
+                CEPDAL.CriaCEPCliFor();
+
+                var cep = new CEP { Id = "30130000" };
+                Assert.Equal("", CEPDAL.Ler(cep));
+                Assert.Equal(("3106200", "Belo Horizonte"), (cep.CodMunicipio, cep.NomeMunicipio));
+            }
+            finally
+            {
+                Executa("delete from CEP where CEP = @Codigo", "30130000");
+                Executa("delete from Clifor where Codigo = @Codigo", "TSTCEP");
+            }
+        }
     }
 }

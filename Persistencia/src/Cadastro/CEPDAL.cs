@@ -450,7 +450,8 @@ namespace Persistencia.Cadastro
                         "\r\n       Cidade, " +
                         "\r\n       Bairro, " +
                         "\r\n       Estado, " +
-                        "\r\n       Pais " +
+                        "\r\n       Pais, " +
+                        "\r\n       CodigoMunicipio " +
                         "\r\n  from Clifor " +
                         "\r\n where Clifor.CEP not in (select CEP from CEP) ";
                     sqlCommand.CommandText = sql;
@@ -476,8 +477,9 @@ namespace Persistencia.Cadastro
                             if (cep.Logradouro == "")
                                 cep.Logradouro = "Indefinido";
 
-                            // CodMunicipio is never set from Clifor, so each row's
-                            // ConsistirMunicipio check runs on the CEP object's default value.
+                            // The municipality code is the one the Clifor row holds (its name is
+                            // Cidade), so each row's ConsistirMunicipio check runs on that code.
+                            cep.CodMunicipio = dr["CodigoMunicipio"].ToString().Trim();
                             consistir = Consistir(cep);
                             if (consistir == "")
                                 lista.Add(cep);
