@@ -1234,7 +1234,8 @@ namespace Persistencia.Cadastro
         }
 
         /// <summary>
-        /// Lists the stock of a cost center that is still free to distribute. That is the balance
+        /// Lists the stock of the address's cost center (its CodCCusto) that is still free to
+        /// distribute; each suggested move enters that center. That is the balance
         /// minus the quantities already held in open maps (Status 'A' with flow NV, CC, SP or AR)
         /// for the same product and center. Example: Saldo 10 with 4 in open maps gives 6. Only
         /// rows with a free amount above zero and products with Lote = 'N' are returned, ordered by
@@ -1283,7 +1284,7 @@ namespace Persistencia.Cadastro
                               " order by 2, 4 ";
                         command.CommandText = sql;
                         command.Parameters.Clear();
-                        command.Parameters.Add(new SqlParameter("@Endereco", endereco.Codigo.Trim()));
+                        command.Parameters.Add(new SqlParameter("@CCusto", endereco.CodCCusto.Trim()));
                         using (SqlDataReader reader = command.ExecuteReader())
                         {
                             while (reader.Read())
@@ -1293,7 +1294,7 @@ namespace Persistencia.Cadastro
                                 // leaves from the given address.
                                 itemMV.Data = DateTime.Now;
                                 itemMV.EnderecoSaida.Codigo = endereco.Codigo;
-                                itemMV.EnderecoEntrada.Codigo = reader["Endereco"].ToString();
+                                itemMV.EnderecoEntrada.CodCCusto = reader["CCusto"].ToString();
                                 itemMV.Produto.Codigo = reader["Codigo"].ToString();
                                 itemMV.Produto.Nome = reader["Nome"].ToString();
                                 itemMV.Quantidade = decimal.Parse(reader["Saldo"].ToString());
