@@ -9,8 +9,8 @@ namespace ServicoTortaVioNeogrid.PadraoNeogrid
     public class CrossdockingNeogrid : MetodosPesquisaConsistenciaStringBase
     {
         public CrossdockingNeogrid(string pedidoNeogridTxt) : base(pedidoNeogridTxt) { }
-        public int EANLocalEntregaCD { get => PesquisaInteiro(2, 13); }
-        public int CNPJLocalEntregaCD { get => PesquisaInteiro(15, 14); }
+        public string EANLocalEntregaCD { get => PesquisaString(2, 13); }
+        public string CNPJLocalEntregaCD { get => PesquisaString(15, 14); }
         public DateTime DataEntregaInicioCD { get => ValidaData(nameof(DataEntregaInicioCD), PesquisaDataHora(29, 12)); }
         public DateTime DataEntregaFimCD { get => ValidaData(nameof(DataEntregaFimCD), PesquisaDataHora(41, 12)); }
         public decimal QuantidadeItemCD { get => PesquisaDecimal(53, 15); }
