@@ -34,9 +34,8 @@ namespace Modelo.Configuracao
         public bool TemColunas { get; set; } = false;
 
         /// <summary>
-        /// The constructors assign the shared ListaTotalizadoresPadrao list, not a copy of it.
-        /// Adding to one model's list therefore changes it for every model, and it is null until
-        /// that static list is set.
+        /// The constructors assign a copy of the shared ListaTotalizadoresPadrao list, so adding to
+        /// one model's list leaves the others alone. It is null until that static list is set.
         /// </summary>
         public List<string> Totalizadores { get; set; }
         public bool TemTotalizadores { get; set; } = false;
@@ -83,7 +82,7 @@ namespace Modelo.Configuracao
             Titulo = "";
             PrimeiroTexto = ""; SegundoTexto = ""; TerceiroTexto = "";
             Colunas = new List<ModelumColuna>();
-            Totalizadores = ListaTotalizadoresPadrao;
+            Totalizadores = ListaTotalizadoresPadrao?.ToList();
             Permissoes = new List<ModelumPermissao>();
         }
 
@@ -101,7 +100,7 @@ namespace Modelo.Configuracao
             Titulo = "";
             PrimeiroTexto = ""; SegundoTexto = ""; TerceiroTexto = "";
             Colunas = new List<ModelumColuna>();
-            Totalizadores = ListaTotalizadoresPadrao;
+            Totalizadores = ListaTotalizadoresPadrao?.ToList();
             Permissoes = new List<ModelumPermissao>();
         }
 
@@ -125,7 +124,7 @@ namespace Modelo.Configuracao
                 Logomarca = new Imagem(),
                 Titulo = "Titulo Modelo", PrimeiroTexto = "Primeiro Texto no modelo", SegundoTexto = "Segundo Texto no modelo", TerceiroTexto = "Terceiro Texto no modelo",
                 Colunas = ModelumColuna.RetornaListaColunasPadraoPorTipoOrigem(v.Origem),
-                Totalizadores = ListaTotalizadoresPadrao,
+                Totalizadores = ListaTotalizadoresPadrao?.ToList(),
                 Permissoes = new List<ModelumPermissao>()
             };     
         }
