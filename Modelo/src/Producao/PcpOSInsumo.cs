@@ -59,10 +59,10 @@ namespace Modelo.Producao
         }
 
         /// <summary>
-        /// Returns the loss as a percentage of whichever of the original quantity and the loss is
-        /// larger; it is 0 when there is no positive loss. For example, original 100 and loss 10
-        /// give 10. Loss 150 and original 50 give 100-(100/150*100), about 33.33. When the original
-        /// quantity is 0 the else branch runs, so there is no division by zero.
+        /// Returns the loss as a percentage of the original quantity; it is 0 when there is no
+        /// positive loss. For example, original 100 and loss 10 give 10, and loss 150 on original
+        /// 50 gives 300. When the original quantity is 0 the else branch runs, so there is no
+        /// division by zero, and the whole planned quantity is loss: 100.
         /// </summary>
         public decimal PercentualPerdaAjuste
         {
@@ -70,7 +70,7 @@ namespace Modelo.Producao
             {
                 if (this.QuantidadePerdaAjuste > 0)
                 {
-                    if (this.QuantidadeOriginal > this.QuantidadePerdaAjuste)
+                    if (this.QuantidadeOriginal > 0)
                     {
                         decimal pp2 = (this.QuantidadeOriginal - this.QuantidadePerdaAjuste) / this.QuantidadeOriginal * 100;
                         pp2 = 100 - pp2;
@@ -79,7 +79,6 @@ namespace Modelo.Producao
                     else
                     {
                         decimal pp2 = (this.QuantidadePerdaAjuste - this.QuantidadeOriginal) / this.QuantidadePerdaAjuste * 100;
-                        pp2 = 100 - pp2;
                         return pp2;
                     }
                 }
