@@ -656,10 +656,11 @@ namespace Persistencia.Cadastro
             }
 
             // CampoOrdenacao is concatenated into the SQL text, not bound as a parameter, so it is
-            // accepted only if it contains letters, digits, underscores, dots, commas, spaces and
-            // square brackets. Any other value is silently ignored and no ordering is added.
+            // accepted only as a comma-separated list of column names (letters, digits, underscores,
+            // dots and square brackets), each optionally followed by asc or desc. Any other value is
+            // silently ignored and no ordering is added.
             if (!Util.StringVaziaNulaEmBranco(parametros.CampoOrdenacao)
-                && Regex.IsMatch(parametros.CampoOrdenacao, @"^[\w\.\,\s\[\]]+$"))
+                && Regex.IsMatch(parametros.CampoOrdenacao, @"^\s*[\w\.\[\]]+(\s+(asc|desc))?(\s*,\s*[\w\.\[\]]+(\s+(asc|desc))?)*\s*$", RegexOptions.IgnoreCase))
             {
                 // This must stay the last thing appended, because a filter added after "order by"
                 // would produce invalid SQL.
