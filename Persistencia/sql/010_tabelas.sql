@@ -7797,7 +7797,8 @@ CREATE TABLE WMSMapas (
     Fluxo VARCHAR(MAX) NULL,
     Data DATETIME NULL,
     Endereco VARCHAR(MAX) NULL,
-    Pedido INT NULL
+    Pedido INT NULL,
+    CCusto VARCHAR(MAX) NULL
 );
 
 CREATE TABLE WMSMapasItens (
