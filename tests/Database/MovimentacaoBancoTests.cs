@@ -10,8 +10,8 @@ namespace Tests.Database
 {
     /// <summary>
     /// The rules an item of a note or an order rests on, against the seeded database: its CFOP rule,
-    /// its taxes, the tax classification of its NCM, a CST's fiscal rule, the CFOPs an entry offers and
-    /// the customer's points read when a sale starts.
+    /// its taxes, the tax classification of its NCM, a CST's fiscal rule, the CFOPs an entry offers,
+    /// the customer's points read when a sale starts and the voiding of a range of note numbers.
     /// </summary>
     [Collection("Banco")]
     public class MovimentacaoBancoTests
@@ -157,6 +157,25 @@ namespace Tests.Database
             finally
             {
                 BrindeDAL.EditarConfiguracao(configuracao);
+            }
+        }
+
+        [Fact]
+        public void Inutilizacao_DeUmaFaixa_RecusaOutraQueCobreSoSuaParteDeCima()
+        {
+            MVInutilizacao Faixa(int ini, int fin) => new() { Filial = "01", Serie = "1", NumeroIni = ini, NumeroFin = fin, Modelo = "55",
+                Justificativa = "Numeracao pulada na emissao", Operacao = "SAIDA" };
+            const string remove = "delete from MVInutilizacoes where Filial = @Codigo and Numero between 990501 and 990510";
+            CadastrosBancoTests.Executa(remove, "01");
+            try
+            {
+                MVInutilizacaoDAL.Incluir(Faixa(990501, 990505));
+                var erro = Assert.Throws<System.Exception>(() => MVInutilizacaoDAL.Incluir(Faixa(990504, 990510)));
+                Assert.Contains("Já existe", erro.Message);
+            }
+            finally
+            {
+                CadastrosBancoTests.Executa(remove, "01");
             }
         }
     }

@@ -104,13 +104,17 @@ namespace Persistencia.Cadastro
 
                     try
                     {
-                        // Only NumeroIni is stored as Numero; NumeroFin is used for the range
-                        // checks but is not written to the table.
+                        // One row is stored for each number from NumeroIni to NumeroFin, so the
+                        // range checks find every voided number.
                         sqlCommand.CommandText = "insert into MVInutilizacoes (Filial, Serie, Numero, Modelo, Data, Justificativa, Operacao, Protocolo ) Values (@Filial, @Serie, @Numero, @Modelo, @Data, @Justificativa, @Operacao, @Protocolo)";
 
                         Parametrizar(sqlCommand, inut);
 
-                        sqlCommand.ExecuteNonQuery();
+                        for (int numero = inut.NumeroIni; numero <= inut.NumeroFin; numero++)
+                        {
+                            sqlCommand.Parameters["@Numero"].Value = numero;
+                            sqlCommand.ExecuteNonQuery();
+                        }
 
                         // The audit entry is written only after the insert succeeds; if the log
                         // call throws, the insert has already been committed, and the caller still
@@ -158,13 +162,14 @@ namespace Persistencia.Cadastro
                         sqlCommand.CommandText = sqlCommand.CommandText + "Protocolo = @Protocolo ";
                         sqlCommand.CommandText = sqlCommand.CommandText + " Where Filial = @Filial ";
                         sqlCommand.CommandText = sqlCommand.CommandText + "  and Serie  = @Serie ";
-                        sqlCommand.CommandText = sqlCommand.CommandText + "  and Numero = @Numero ";
+                        sqlCommand.CommandText = sqlCommand.CommandText + "  and Numero between @Numero and @NumeroFin ";
                         sqlCommand.CommandText = sqlCommand.CommandText + "  and Modelo = @Modelo ";
                         sqlCommand.Connection = sqlConnection;
 
                         // Parametrizar also adds @Data, @Justificativa, @Operacao and @Protocolo,
                         // and the update uses all of them.
                         Parametrizar(sqlCommand, inut);
+                        sqlCommand.Parameters.Add(new SqlParameter("@NumeroFin", inut.NumeroFin));
 
                         sqlCommand.ExecuteNonQuery();
                         LoggDAL.Incluir("Inutilizacao", inut.Filial + "/" + inut.Serie + "/" + inut.NumeroIni.ToString(), "ALTE", "");
@@ -198,16 +203,17 @@ namespace Persistencia.Cadastro
                         sqlCommand.CommandText = "delete from MVInutilizacoes ";
                         sqlCommand.CommandText = sqlCommand.CommandText + "Where Filial = @Filial ";
                         sqlCommand.CommandText = sqlCommand.CommandText + "  and Serie  = @Serie ";
-                        sqlCommand.CommandText = sqlCommand.CommandText + "  and Numero = @Numero ";
+                        sqlCommand.CommandText = sqlCommand.CommandText + "  and Numero between @Numero and @NumeroFin ";
                         sqlCommand.CommandText = sqlCommand.CommandText + "  and Modelo = @Modelo ";
 
                         // The parameter list is cleared before adding, so each call starts with
-                        // exactly these four parameters.
+                        // exactly these five parameters.
                         sqlCommand.Parameters.Clear();
 
                         sqlCommand.Parameters.Add(new SqlParameter("@Filial", inut.Filial));
                         sqlCommand.Parameters.Add(new SqlParameter("@Serie", inut.Serie));
                         sqlCommand.Parameters.Add(new SqlParameter("@Numero", inut.NumeroIni));
+                        sqlCommand.Parameters.Add(new SqlParameter("@NumeroFin", inut.NumeroFin));
                         sqlCommand.Parameters.Add(new SqlParameter("@Modelo", inut.Modelo));
 
                         sqlCommand.ExecuteNonQuery();
