@@ -220,12 +220,12 @@ namespace Tests.Telas
                 }, "Importação Feita");
         }
 
-        /// <summary>A product row in the Produto Norvale layout the README names (columns A to AP).</summary>
+        /// <summary>A product row in the Produto Norvale layout the README names (columns A to BA).</summary>
         static string[] ProdutoNorvale(string gtin, string nome, string unidade)
         {
-            var linha = new string[42];
+            var linha = new string[53];
             for (int i = 0; i < linha.Length; i++) linha[i] = "";
-            (linha[0], linha[2], linha[4], linha[5], linha[6], linha[9], linha[12], linha[16], linha[25], linha[41]) =
+            (linha[0], linha[2], linha[4], linha[5], linha[6], linha[9], linha[12], linha[16], linha[25], linha[52]) =
                 (gtin, "1", nome, nome, unidade, "22021000", "1", "2", "180", "N");
             return linha;
         }
@@ -262,6 +262,20 @@ namespace Tests.Telas
                     Assert.Equal(("Biscoito importado", "Nome extra da planilha"), (produto.Nome, produto.NomeExtra));
                     Assert.Equal("Cafe importado", CadastrosBancoTests.Consulta("select Nome from Produtos where Codigo = @Codigo", "0002"));
                     Assert.Contains("Linha: 3 - Nome inválido.", Tela.Controle<RichTextBox>(fm, "CmObs").Text);
+                }, "Importação Feita");
+        }
+
+        [Fact]
+        public void ProdutoNorvale_GuardaOLoteDaColunaBA()
+        {
+            // Column AP holds the secondary code; the lot flag is column BA.
+            var linha = ProdutoNorvale("7891000100042", "Biscoito importado", "UNID");
+            (linha[41], linha[52]) = ("7891000100059", "S");
+            Importa("CmProdutosMitra", new[] { new[] { "GTIN" }, linha }, () => Tela.RemoveProduto("0001"), fm =>
+                {
+                    var produto = new Produto { Codigo = "0001" };
+                    Assert.Equal("", ProdutoDAL.Ler(produto));
+                    Assert.Equal("S", produto.Lote);
                 }, "Importação Feita");
         }
 

@@ -112,7 +112,7 @@ namespace TortaVio.Ferramentas
                                 step++;
                                 campo += ProdutoDAL.ConsistirNCM(range.Cells[i, ncm].Value.ToString().Trim());
                                 step++;
-                                campo += ProdutoDAL.ConsistirLote(range.Cells[i, secundario].Value.ToString().Trim());
+                                campo += ProdutoDAL.ConsistirLote(range.Cells[i, lote].Value.ToString().Trim());
                                 step++;
                                 if (range.Cells[i, tributacao].Value != null)
                                 {
@@ -163,7 +163,7 @@ namespace TortaVio.Ferramentas
                                     step++;
                                     pro.NCM.Codigo = range.Cells[i, ncm].Value.ToString().Trim();
                                     step++;
-                                    pro.Lote = range.Cells[i, secundario].Value.ToString().Trim();
+                                    pro.Lote = range.Cells[i, lote].Value.ToString().Trim();
                                     step++;
                                     if (range.Cells[i, tributacao].Value != null)
                                     {
