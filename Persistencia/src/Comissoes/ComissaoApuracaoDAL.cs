@@ -826,14 +826,14 @@ order by DataInicial desc ";
                 var query = @"select count(*) 
   from ComissoesApuracoes  
  where DataInicial between @DataInicial and @DataFinal 
-    or DataFinal between @DataFinal and @DataFinal ";
+    or DataFinal between @DataInicial and @DataFinal ";
                 command.CommandText = query;
 
                 command.Parameters.Clear();
                 command.Parameters.Add(new SqlParameter("@DataInicial", dtInicio));
                 command.Parameters.Add(new SqlParameter("@DataFinal", dtFim));
 
-                var existe = command.ExecuteNonQuery();
+                var existe = Convert.ToInt32(command.ExecuteScalar());
 
                 if (existe > 0)
                 {
