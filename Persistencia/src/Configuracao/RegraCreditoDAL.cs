@@ -16,6 +16,7 @@ namespace Persistencia.Configuracao
     public class RegraCreditoDAL
     {
 
+        [ThreadStatic]
         public static string codigoNatureza = "";
 
         /// <summary>
@@ -582,6 +583,7 @@ namespace Persistencia.Configuracao
             return ds;
         }
 
+        [ThreadStatic]
         static string regraEscolhida = "";
 
         /// <summary>
@@ -592,8 +594,8 @@ namespace Persistencia.Configuracao
         {
             try
             {
-                // codigoNatureza is static and shared by every caller. Calcular later stamps it on
-                // each instalment, so it must be set before Calcular runs.
+                // codigoNatureza is static and shared by every caller on this thread. Calcular later
+                // stamps it on each instalment, so it must be set before Calcular runs.
                 codigoNatureza = mv.Natureza.Id;
                 DataSet ds = new DataSet();
                 Modelo.Configuracao.RegraCredito regra = new RegraCredito();
@@ -614,8 +616,8 @@ namespace Persistencia.Configuracao
                 // The parcelas argument is passed on but is not used by the rule selection.
                 ds = RegraCreditoDAL.Integrar(regra, mv.Parcelas);
 
-                // regraEscolhida is static and is only assigned when a rule is found. With no
-                // match, mv receives whatever code the last successful search left there.
+                // regraEscolhida is static per thread and is only assigned when a rule is found. With
+                // no match, mv receives whatever code the last successful search on this thread left there.
                 mv.CodRegraCredito = regraEscolhida;
                 mv.AtrasoBloqueio = regra.AtrasoBloqueio;
 
