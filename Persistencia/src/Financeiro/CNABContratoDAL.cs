@@ -50,10 +50,10 @@ namespace Persistencia.Financeiro
                     cmdText += " MODELOSBOLETOSLASER.CIP as VariacaoCarteiraPadrao";
                     cmdText += " from MODELOSBOLETOSLASER ";
                     // A non-empty Codigo selects by model. Otherwise the carteira parameter is
-                    // used.
+                    // used, through the carteira's default model.
                     if (contrato.Codigo != "")
                     { cmdText += "where MODELOSBOLETOSLASER.Modelo = @Codigo "; }
-                    else { cmdText += "where CNABContratos.Carteira = @Carteira "; }
+                    else { cmdText += "where MODELOSBOLETOSLASER.Modelo = (select Carteiras.ModeloDefault from Carteiras where Carteiras.Codigo = @Carteira) "; }
 
                     Command.CommandText = cmdText;
                     Command.Parameters.Clear();
