@@ -592,13 +592,13 @@ namespace Persistencia.Financeiro
                     // selected, every account is listed.
                     if (selecao.StatusFechado == "S" && selecao.StatusAberto != "S")
                     {
-                        cmd += "  and ((Remetido - Recebido - Aplicado) = 0) ";
+                        cmd += "  and ((abs(Recebido - Remetido) - Aplicado) = 0) ";
                     }
 
 
                     if (selecao.StatusAberto == "S" && selecao.StatusFechado != "S")
                     {
-                        cmd += "  and ((Remetido - Recebido - Aplicado) <> 0) ";
+                        cmd += "  and ((abs(Recebido - Remetido) - Aplicado) <> 0) ";
                     }
 
 
