@@ -5,6 +5,8 @@ namespace Persistencia.Financeiro
     using Modelo.Pesquisa;
     using Microsoft.Data.SqlClient;
     using Modelo._Util;
+    using Modelo._Util.Enums;
+    using Persistencia._Util;
     using System;
     using System.Collections.Generic;
     using System.Linq;
@@ -328,6 +330,11 @@ namespace Persistencia.Financeiro
 			}
 			// The clause starts with "and" because the base query already ends in a where clause.
 			command.CommandText = command.CommandText + $" and Contas.Numero in ({string.Join(",", nomesParametros)}) ";
+
+			// The status, motive and side lists narrow the numbers given; the values go as parameters.
+			UtilPersistencia.FiltraQuery("Contas.Situacao", new ValorClausulaSQL(status, EnumSQLClausulaOperador.In), command);
+			UtilPersistencia.FiltraQuery("Contas.Motivo", new ValorClausulaSQL(motivo, EnumSQLClausulaOperador.In), command);
+			UtilPersistencia.FiltraQuery("Contas.Essencia", new ValorClausulaSQL(posicoes, EnumSQLClausulaOperador.In), command);
 
 
 			#endregion
