@@ -369,6 +369,41 @@ namespace Tests.Database
         }
 
         [Fact]
+        public void Parcelamento_NaturezaDoProprioPedidoComOutroIntegradoAoMesmoTempo()
+        {
+            var pedido = new Pedido();
+            pedido.Natureza.Id = "01";
+            var outro = new Pedido();
+            outro.Natureza.Id = "02";
+            Exception falha = null;
+            RegraCreditoDAL.Integrar(pedido);
+            var requisicao = new System.Threading.Thread(() => { try { RegraCreditoDAL.Integrar(outro); } catch (Exception e) { falha = e; } });
+            requisicao.Start();
+            requisicao.Join();
+            var parcelas = new System.Collections.Generic.List<Modelo.Financeiro.Conta>();
+
+            Assert.True(RegraCreditoDAL.Calcular(new CondicaoPagamento { Codigo = "AVDIN", ValorDebito = 100m, CondicaoExpressa = new[] { 0, 30 } }, parcelas));
+
+            Assert.Null(falha);
+            Assert.All(parcelas, p => Assert.Equal("01", p.Natureza.Id));
+        }
+
+        [Fact]
+        public void ApuracaoComissao_PeriodoQueCobreOFimDeOutraRecusado()
+        {
+            const string remove = "delete from ComissoesApuracoes where DataInicial = '2031-01-01'";
+            Executa(remove + "; insert into ComissoesApuracoes (DataInicial, DataFinal, Origem, Status) values ('2031-01-01', '2031-01-31', @Codigo, 'A')", "V");
+            try
+            {
+                Assert.NotEqual("", global::Persistencia.Comissoes.ComissaoApuracaoDAL.ConsistirCruzamento(new DateTime(2031, 1, 15).ToString(), new DateTime(2031, 2, 15).ToString(), "V"));
+            }
+            finally
+            {
+                Executa(remove, "");
+            }
+        }
+
+        [Fact]
         public void NegociacaoCRM_LidaComASuaData()
         {
             Executa("delete from CRMAtividades where Id = @Codigo; insert into CRMAtividades (Id, Nome, Categoria) values (@Codigo, 'Teste', '')", "TSTATV");

@@ -2,10 +2,13 @@ using System;
 using System.Linq;
 using Modelo.Cadastro;
 using Modelo.Configuracao;
+using Modelo.Financeiro;
+using Modelo.Pesquisa;
 using Persistencia;
 using Persistencia.Cadastro;
 using Persistencia.Calnelio.SpedFiscal;
 using Persistencia.Cofiguracao;
+using Persistencia.Financeiro;
 using Xunit;
 
 namespace Tests.Database
@@ -177,6 +180,67 @@ namespace Tests.Database
             finally
             {
                 RemoveContaEmAberto();
+            }
+        }
+
+        [Fact]
+        public void ContratoCNABV6_LidoPelaCarteira()
+        {
+            const string remove = "delete from MODELOSBOLETOSLASER where Modelo = @Codigo; delete from Carteiras where Codigo = 'T38'";
+            CadastrosBancoTests.Executa(remove + "; insert into Carteiras (Codigo, Nome, Status, ModeloDefault) values ('T38', 'Banco T38', 'A', @Codigo); " +
+                "insert into MODELOSBOLETOSLASER (Modelo, Banco, AGENCIACEDENTE, DIGITOAGENCIA, CONTACOBRANCA, DIGITOCONTA, CODIGOCEDENTE, DIGITOCODIGO, CARTEIRA6, CIP) " +
+                "values (@Codigo, '341', '1234', '5', '67890', '1', '111', '2', '109', '000')", "MT38");
+            try
+            {
+                var contrato = new CNABContrato { Codigo = "", CodCarteira = "T38" };
+
+                Assert.True(CNABContratoDAL.LerV6(contrato));
+                Assert.Equal("MT38", contrato.Codigo);
+                Assert.Equal("1234", contrato.Agencia);
+            }
+            finally
+            {
+                CadastrosBancoTests.Executa(remove, "MT38");
+            }
+        }
+
+        [Fact]
+        public void PainelContaCorrente_FechadaComRecebidoMaiorQueRemetido()
+        {
+            const string remove = "delete from CaixaLancamentos where Numero in (903901, 903902); delete from Contas where Numero = 903903; " +
+                "delete from ContasCorrentesCaixas where Clifor = @Codigo; delete from ContasCorrentesContas where Clifor = @Codigo; delete from Clifor where Codigo = @Codigo";
+            CadastrosBancoTests.Executa(remove + "; insert into Clifor (Codigo, Nome) values (@Codigo, 'Conta corrente'); " +
+                "insert into CaixaLancamentos (Numero, Fato, Valor) values (903901, 'DEP', 300), (903902, 'SAQ', 100); " +
+                "insert into ContasCorrentesCaixas (Clifor, LancamentoCaixa) values (@Codigo, 903901), (@Codigo, 903902); " +
+                "insert into Contas (Numero, Clifor, Valor) values (903903, @Codigo, 200); insert into ContasCorrentesContas (Clifor, Conta) values (@Codigo, 903903)", "TST039");
+            try
+            {
+                var fechadas = new ContaCorrenteSelecao { StatusAberto = "N", StatusFechado = "S" };
+                ContaCorrenteDAL.GetPainel(fechadas);
+
+                Assert.Equal(0m, Assert.Single(fechadas.contas, c => c.Id == "TST039").SaldoAAplicar);
+            }
+            finally
+            {
+                CadastrosBancoTests.Executa(remove, "TST039");
+            }
+        }
+
+        [Fact]
+        public void ListagemContas_SoAsAbertasPedidas()
+        {
+            const string remove = "delete from Contas where Numero in (904001, 904002)";
+            CadastrosBancoTests.Executa(remove + "; insert into Contas (Numero, Clifor, Essencia, Situacao, Motivo, Valor, Especie, Natureza, Carteira, CCusto) values " +
+                "(904001, @Codigo, 'R', 'A', 'A', 10, '01', '01', '000', '101'), (904002, @Codigo, 'R', 'L', 'P', 20, '01', '01', '000', '101')", "0000");
+            try
+            {
+                var abertas = ContaDAL.ContaListagem(new ParametrosPesquisaContas { Numero = "904001,904002", StatusLiquidadaPaga = false, StatusLiquidadaRenegociada = false, StatusLiquidadaCancelada = false });
+
+                Assert.Equal(904001, Assert.Single(abertas).Numero);
+            }
+            finally
+            {
+                CadastrosBancoTests.Executa(remove, "");
             }
         }
 
