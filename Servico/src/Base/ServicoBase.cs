@@ -100,9 +100,8 @@ namespace Servico.Base
             var infos = Notificacoes.ExibeInformacoes;
             if (Util.StringVaziaNulaEmBranco(infos)) return "";
 
-            // Showing information messages runs the same LimpaErros as ExibeErros; what that
-            // removes is decided by NotificacaoServico.
-            LimpaErros();
+            // Showing information messages clears only them; pending errors stay for ExibeErros.
+            Notificacoes.LimpaInformacoes();
             return infos + " - Servico " + NomeServico;
         }
 
@@ -112,6 +111,7 @@ namespace Servico.Base
             if (Util.StringVaziaNulaEmBranco(infos)) return "";
 
             LimpaErros();
+            Notificacoes.LimpaInformacoes();
             return infos + " - Servico " + NomeServico;
         }
     }
