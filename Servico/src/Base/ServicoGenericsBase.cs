@@ -49,12 +49,12 @@ namespace Servico.Base
         /// </summary>
         public ServicoGenericsBase(string programa, PersistenciaBase<T> persistenciaBase, bool ignoraPermissoes = false)
         {
+            Notificacoes = new NotificacaoServico(programa, true, true, true);
             // With ignoraPermissoes set, every action is allowed and no lookup runs. In that case
             // ProgramaExecucao is never set and stays null.
             Permissoes = ignoraPermissoes ? new Permissao(true) : CarregaPermissoes(programa);
             Persistencia = persistenciaBase;
             NomeClasse = "NomeClasse";
-            Notificacoes = new NotificacaoServico(programa, true, true, true);
         }
         #endregion
 
@@ -400,7 +400,7 @@ namespace Servico.Base
             catch (Exception ex)
             {
                 Notificacoes.AdicionaErro(ex, identificador);
-                return null;
+                return new Permissao();
             }
         }
 
