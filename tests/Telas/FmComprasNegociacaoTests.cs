@@ -138,6 +138,28 @@ namespace Tests.Telas
             }
         }
 
+        /// <summary>Leaving the cost centre checks the cost centre chosen, whatever the CFOP holds.</summary>
+        [Fact]
+        public void SairDoCentroDeCusto_ConfereOCentroDeCusto()
+        {
+            using var fm = new FmComprasNegociacao();
+            var erro = (ErrorProvider)fm.GetType().GetField("CmErro", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fm);
+            var ccustos = Tela.Controle<ComboBox>(fm, "CmCCustos");
+            string comCentro = null, semCentro = null;
+            Tela.Abre(fm, () =>
+            {
+                Tela.Controle<ComboBox>(fm, "CmCFOP").SelectedIndex = -1;
+                ccustos.SelectedValue = "01";
+                Tela.Evento(fm, "CmCCustos_Leave");
+                comCentro = erro.GetError(ccustos);
+                ccustos.SelectedIndex = -1;
+                Tela.Evento(fm, "CmCCustos_Leave");
+                semCentro = erro.GetError(ccustos);
+            });
+            Assert.Equal(("", "C Custo Inválido."), (comCentro, semCentro));
+            fm.Close();
+        }
+
         /// <summary>The product detail shows the product's sale price and markup, and hands the
         /// price to the reverse calculation.</summary>
         [Fact]

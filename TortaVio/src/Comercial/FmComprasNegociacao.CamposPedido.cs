@@ -118,8 +118,7 @@ namespace TortaVio.Comercial
         private void CmCCustos_Leave(object sender, EventArgs e)
         {
             CmErro.SetError(CmCCustos, "");
-            // This validates the CFOP combo's value but sets the error on CmCCustos.
-            if (!Persistencia.Cadastro.CFOPDAL.Existe(CmCFOP.SelectedValue?.ToString() ?? ""))
+            if (!Persistencia.Cadastro.CCustoDAL.Existe(CmCCustos.SelectedValue?.ToString() ?? ""))
             {
                 CmErro.SetError(CmCCustos, "C Custo Inválido.");
             }
