@@ -13,7 +13,7 @@ public class ServicoBaseTests
     }
 
     [Fact]
-    public void ShowingInformationKeepsPendingErrorsAndClearsWhatWasShown()
+    public void ExibeInfos_MantemOsErrosPendentesELimpaOQueMostrou()
     {
         var servico = new ServicoBase("Teste");
         servico.Notificacoes.AdicionaErro("Falha na gravação", "Gravar");
@@ -29,7 +29,7 @@ public class ServicoBaseTests
     }
 
     [Fact]
-    public void ServiceWithoutProgramNameDeniesAccessInsteadOfFailing()
+    public void SemNomeDePrograma_NegaOAcessoEmVezDeFalhar()
     {
         var servico = new ServicoGenerico("");
 
