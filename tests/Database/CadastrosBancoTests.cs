@@ -470,6 +470,47 @@ namespace Tests.Database
         }
 
         [Fact]
+        public void ProdutosPdv_ExcluidoChegaInativo()
+        {
+            LoggDAL.Incluir("Produto", "TSTPDV", "INCL", "Produto de teste");
+            long inicio = Convert.ToInt64(Consulta("select max(Numero) from Logg where Codigo = @Codigo", "TSTPDV"));
+            LoggDAL.Incluir("Produto", "TSTPDV", "EXCL", "Produto excluido");
+            try
+            {
+                Assert.Equal("I", Assert.Single(ProdutoDAL.ListarPdv(inicio), p => p.Codigo == "TSTPDV").Status);
+            }
+            finally
+            {
+                Executa("delete from Logg where Codigo = @Codigo", "TSTPDV");
+            }
+        }
+
+        [Fact]
+        public void ProdutosPdv_PosicaoAvanca()
+        {
+            long inicio = Convert.ToInt64(Consulta("select coalesce(max(Numero), 0) from Logg where Tabela = @Codigo", "Produto"));
+            LoggDAL.Incluir("Produto", "TSTPDV", "EXCL", "Produto excluido");
+            try
+            {
+                var requisicao = Requisicao("0000", "VENDEDOR");
+                var identidade = (ClaimsIdentity)requisicao.HttpContext.User.Identity;
+                foreach (var (nome, valor) in new[] { ("EmpresaFilialCodigo", "01"), ("ConfiguracaoTabelaPrecoPadrao", "PV1") })
+                {
+                    identidade.RemoveClaim(identidade.FindFirst(nome));
+                    identidade.AddClaim(new Claim(nome, valor));
+                }
+                var servico = new ProdutoPdvAPIV1Servico(new ProdutoServico(), requisicao, null, new LoggServico());
+
+                Assert.NotNull(servico.ListarAPartirLogg(inicio, out long ate));
+                Assert.True(ate > inicio);
+            }
+            finally
+            {
+                Executa("delete from Logg where Codigo = @Codigo", "TSTPDV");
+            }
+        }
+
+        [Fact]
         public void Clientes_DoVendedorSoDentroDosOutrosFiltros()
         {
             Executa("update Clifor set VendedorLista = @Codigo where Codigo = '1'", "0000");

@@ -81,13 +81,14 @@ namespace Persistencia.Cadastro
                   Coalesce(Produtos.OrigemFiscal + REGRASTRIBUTACOESPDV.CstCofins,'') as CstCofins";
 
             // Zero means a full load. Any other value returns only products logged after that
-            // number. Both branches add one unnamed column after CstCofins: the literal
-            // 'INCL' here, or the logged operation below. Then comes CodigoLog, the main product
+            // number. Both branches add the column Operacao after CstCofins: the literal
+            // 'INCL' here, or the logged operation below; a deleted product ('EXCL') is sent with
+            // Status 'I'. Then comes CodigoLog, the main product
             // code, which the incremental branch takes from the log so a deletion still carries
             // it. That keeps the row shape the same for either branch.
             if (idUltimoProc == 0)
             {
-                query += @" ,'INCL', Produtos.Codigo as CodigoLog ";
+                query += @" ,'INCL' as Operacao, Produtos.Codigo as CodigoLog ";
                 // There is one row per entry in ProdutosCodigos. A product with several codes is
                 // repeated, once for each code, with the main product data.
                 query += "from Produtos inner join ProdutosCodigos on Produtos.Codigo = ProdutosCodigos.CodigoPrincipal ";
@@ -191,7 +192,7 @@ namespace Persistencia.Cadastro
                                 produto.OrigemFiscal = Util.ConverteParaString(datareader["OrigemFiscal"]);
                                 produto.Grade = Util.ConverteParaString(datareader["Grade"]);
                                 produto.Guelta = Util.ConverteParaString(datareader["Guelta"]);
-                                produto.Status = Util.ConverteParaString(datareader["Status"]);
+                                produto.Status = Util.ConverteParaString(datareader["Operacao"]).ToUpper() == "EXCL" ? "I" : Util.ConverteParaString(datareader["Status"]);
                                 produto.Pesavel = Util.ConverteParaString(datareader["Pesavel"]);
                                 produto.Multiplo = Util.ConverteParaDecimal(datareader["Fracao"]);
                                 produto.GTIN = Util.ConverteParaString(datareader["GTIN"]);

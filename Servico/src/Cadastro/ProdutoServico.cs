@@ -331,8 +331,9 @@ namespace Servico.Cadastro
         public List<ProdutoPdv> ListarPdvAPartirLogg(long ultimoNumeroProcessado, out long ultimoNumeroAtualizar, ParametrosPesquisaProduto filtros)
         {
             string nomeMetodo = "ListarPdvAPartirLogg";
-            // Starts equal to the input. The listing below does not pass this value on, so it
-            // comes back unchanged whatever is returned.
+            // Starts equal to the input so that a failed call leaves the caller's log position
+            // unchanged. It moves on to the last log number, read before the listing, once the
+            // listing succeeds.
             ultimoNumeroAtualizar = ultimoNumeroProcessado;
             try
             {
@@ -346,7 +347,10 @@ namespace Servico.Cadastro
 
                 // The data layer receives only the log number. The branch checked above is not
                 // passed through.
-                return ProdutoDAL.ListarPdv(ultimoNumeroProcessado) ?? new List<ProdutoPdv>();
+                long ultimoNumero = LoggDAL.LerUltimoNumeroLogg();
+                var lista = ProdutoDAL.ListarPdv(ultimoNumeroProcessado) ?? new List<ProdutoPdv>();
+                ultimoNumeroAtualizar = ultimoNumero;
+                return lista;
             }
             catch (Exception ex)
             {
