@@ -511,6 +511,23 @@ namespace Tests.Database
         }
 
         [Fact]
+        public void CodigosEstoqueProdutos_SemFiltros()
+        {
+            Tests.Telas.Tela.Produto("TSTPE1", "Produto do estoque");
+            long inicio = Convert.ToInt64(Consulta("select coalesce(max(Numero), 0) from Logg where Tabela = @Codigo", "FmMVSC"));
+            LoggDAL.Incluir("FmMVSC", "TSTPE1", "ALTE", "");
+            try
+            {
+                Assert.Contains("TSTPE1", ProdutoDAL.ListarCodigosEstoqueProdutosAPartirLogg(inicio, out long ate));
+            }
+            finally
+            {
+                Executa("delete from Logg where Tabela = @Codigo and Numero > " + inicio, "FmMVSC");
+                Tests.Telas.Tela.RemoveProduto("TSTPE1");
+            }
+        }
+
+        [Fact]
         public void Clientes_DoVendedorSoDentroDosOutrosFiltros()
         {
             Executa("update Clifor set VendedorLista = @Codigo where Codigo = '1'", "0000");

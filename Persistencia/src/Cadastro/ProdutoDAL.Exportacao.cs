@@ -71,6 +71,7 @@ namespace Persistencia.Cadastro
         public static List<string> ListarCodigosProdutosAPartirLogg(List<string> listaTelasConsultar, long ultimoNumeroProcessado, out long ultimoNumeroAtualizar, ParametrosPesquisaProduto filtros) {
             List<string> codigos = new List<string>();
             ultimoNumeroAtualizar = ultimoNumeroProcessado;
+            filtros = (filtros == null) ? new ParametrosPesquisaProduto() : filtros;
             List<string> parametrosTelas = listaTelasConsultar.Select((x, i) => $"@Tela{i}").ToList();
             string telasConsulta = string.Join(',', parametrosTelas);
             string sqlOrdenacaoOriginal = filtros.Ordenacao;
