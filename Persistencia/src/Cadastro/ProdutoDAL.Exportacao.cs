@@ -328,9 +328,9 @@ namespace Persistencia.Cadastro
             for (int i = 0; i < listaFlagsExportacao.Count; i++) {
                 string flag = listaFlagsExportacao[i];
                 if (i > 0) {
-                    UtilPersistencia.FiltraQuery("ProdutosCodigos." + flag, "S", EnumSQLClausulaOperador.NotEquals, command, "or", "");
+                    UtilPersistencia.FiltraQuery("ProdutosCodigos." + flag, "S", EnumSQLClausulaOperador.Equals, command, "or", "");
                 } else {
-                    UtilPersistencia.FiltraQuery("ProdutosCodigos." + flag, "S", EnumSQLClausulaOperador.NotEquals, command, "", "");
+                    UtilPersistencia.FiltraQuery("ProdutosCodigos." + flag, "S", EnumSQLClausulaOperador.Equals, command, "", "");
                 }
             }
 
@@ -340,7 +340,7 @@ namespace Persistencia.Cadastro
 
             if (!Modelo._Util.Util.StringVaziaNulaEmBranco(parametros.Filial) &&
                 (queryComConsultaSaldoFilial || command.CommandText.ToUpper().Contains("PRODUTOSFILIAIS"))) {
-                UtilPersistencia.FiltraQuery("ProdutosFiliais.Filial", parametros.Filial, EnumSQLClausulaOperador.NotEquals, command, "and", "");
+                UtilPersistencia.FiltraQuery("ProdutosFiliais.Filial", parametros.Filial, EnumSQLClausulaOperador.Equals, command, "and", "");
                 command.CommandText += $@"and (Produtos.FiliaisRestritasLista = ''
         or @FilialRestrita in 
             (select value from string_split(Produtos.FiliaisRestritasLista, ',')))";
