@@ -549,6 +549,30 @@ namespace Tests.Database
         }
 
         [Fact]
+        public void Similares_LigacaoDerivadaComAProporcaoDasOutras()
+        {
+            foreach (var codigo in new[] { "TSTS1", "TSTS2", "TSTS3" }) Tests.Telas.Tela.Produto(codigo, "Similar " + codigo);
+            try
+            {
+                ProdutoSimilarDAL.Incluir(new ProdutoSimilar { CodOriginal = "TSTS1", CodSimilar = "TSTS2", Proporcao = 2, Tipo = "F" });
+                ProdutoSimilarDAL.Incluir(new ProdutoSimilar { CodOriginal = "TSTS1", CodSimilar = "TSTS3", Proporcao = 3, Tipo = "A" });
+
+                var produto = new Produto { Codigo = "TSTS2" };
+                ProdutoSimilarDAL.GetTable(produto);
+                var derivada = Assert.Single(produto.Similares, s => s.CodSimilar == "TSTS3");
+                Assert.Equal((1.5m, "F"), (derivada.Proporcao, derivada.Tipo));
+            }
+            finally
+            {
+                foreach (var codigo in new[] { "TSTS1", "TSTS2", "TSTS3" })
+                {
+                    Executa("delete from ProdutosSimilares where Produto = @Codigo or ProdutoSimilar = @Codigo", codigo);
+                    Tests.Telas.Tela.RemoveProduto(codigo);
+                }
+            }
+        }
+
+        [Fact]
         public void CodigosEstoqueProdutos_DaFilial()
         {
             Tests.Telas.Tela.Produto("TSTPF1", "Produto da filial");

@@ -133,6 +133,18 @@ namespace Persistencia.Cadastro
             GetSimilares(similares, similar.CodOriginal, similar.CodSimilar);
             similares.Add(similar.CodOriginal);
             similares.Add(similar.CodSimilar);
+            // Proporcao (units per one CodOriginal) and Tipo of a code of the group, from its link
+            // to CodOriginal or else through CodSimilar; an 'A' (both) link takes the other's type.
+            (decimal Proporcao, string Tipo) Relacao(string codigo)
+            {
+                if (codigo.Trim() == similar.CodOriginal.Trim()) return (1, "A");
+                if (codigo.Trim() == similar.CodSimilar.Trim()) return (similar.Proporcao, similar.Tipo);
+                ProdutoSimilar ligacao = new ProdutoSimilar { CodOriginal = similar.CodOriginal, CodSimilar = codigo };
+                bool peloSimilar = Ler(ligacao) != "";
+                if (peloSimilar) Ler(ligacao = new ProdutoSimilar { CodOriginal = similar.CodSimilar, CodSimilar = codigo });
+                decimal proporcao = ligacao.CodOriginal.Trim() == codigo.Trim() ? 1 / ligacao.Proporcao : ligacao.Proporcao;
+                return peloSimilar ? (similar.Proporcao * proporcao, similar.Tipo == "A" ? ligacao.Tipo.Trim() : similar.Tipo) : (proporcao, ligacao.Tipo.Trim());
+            }
 
             using (SqlConnection cnn = new SqlConnection(RegraNegocio.Conexao))
             {
@@ -151,9 +163,8 @@ namespace Persistencia.Cadastro
                             {
                                 if (item1 != item2)
                                 {
-                                    // The extra links carry only the two codes, so Proporcao and
-                                    // Tipo are saved with whatever defaults ProdutoSimilar has,
-                                    // not the ratio of the link that was asked for.
+                                    // The extra links take Proporcao and Tipo derived from the
+                                    // links of both codes to CodOriginal (see Relacao).
                                     ProdutoSimilar similar2 = new ProdutoSimilar();
                                     similar2.CodOriginal = item1;
                                     similar2.CodSimilar = item2;
@@ -162,6 +173,9 @@ namespace Persistencia.Cadastro
                                     // stored only once.
                                     if (!Existe(item1, item2))
                                     {
+                                        var (relacao1, relacao2) = (Relacao(item1), Relacao(item2));
+                                        similar2.Proporcao = relacao2.Proporcao / relacao1.Proporcao;
+                                        similar2.Tipo = relacao1.Tipo == "A" ? relacao2.Tipo : relacao1.Tipo;
                                         Incluir(similar2, dCmd);
                                     }
                                 }
