@@ -609,6 +609,29 @@ namespace Tests.Database
         }
 
         [Fact]
+        public void Similares_VistosDoOutroLadoComOsSeusNomes()
+        {
+            foreach (var codigo in new[] { "TSTS4", "TSTS5" }) Tests.Telas.Tela.Produto(codigo, "Similar " + codigo);
+            try
+            {
+                ProdutoSimilarDAL.Incluir(new ProdutoSimilar { CodOriginal = "TSTS4", CodSimilar = "TSTS5" });
+
+                var produto = new Produto { Codigo = "TSTS5" };
+                ProdutoSimilarDAL.GetTable(produto);
+                var similar = Assert.Single(produto.Similares);
+                Assert.Equal(("TSTS4", "Similar TSTS4"), (similar.CodSimilar, similar.NomeSimilar));
+            }
+            finally
+            {
+                foreach (var codigo in new[] { "TSTS4", "TSTS5" })
+                {
+                    Executa("delete from ProdutosSimilares where Produto = @Codigo or ProdutoSimilar = @Codigo", codigo);
+                    Tests.Telas.Tela.RemoveProduto(codigo);
+                }
+            }
+        }
+
+        [Fact]
         public void Clientes_DoVendedorSoDentroDosOutrosFiltros()
         {
             Executa("update Clifor set VendedorLista = @Codigo where Codigo = '1'", "0000");

@@ -455,6 +455,9 @@ namespace Persistencia.Cadastro
                                 string x = similar.CodSimilar;
                                 similar.CodSimilar = similar.CodOriginal;
                                 similar.CodOriginal = x;
+                                x = similar.NomeSimilar;
+                                similar.NomeSimilar = similar.NomeOriginal;
+                                similar.NomeOriginal = x;
                                 if (similar.Proporcao != 0)
                                 {
                                     // Turns the link around so this product always reads as the
