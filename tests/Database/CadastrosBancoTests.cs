@@ -573,6 +573,23 @@ namespace Tests.Database
         }
 
         [Fact]
+        public void TabelaPreco_PrecoDoClienteEmVigor()
+        {
+            Executa("insert into TabPrecosClifor (Clifor, TabPreco) values ('1', @Codigo); " +
+                "insert into TabPrecosProdutos (Produto, TabPreco, ValidadeInicio, Preco, PrecoMinimo) values ('TSTTP', @Codigo, '2020-01-01', 10, 9); " +
+                "insert into TabPrecosProdutos (Produto, TabPreco, ValidadeInicio, Preco, PrecoMinimo) values ('TSTTP', @Codigo, '2099-01-01', 30, 29); " +
+                "insert into TabPrecosProdutos (Produto, TabPreco, ValidadeInicio, Preco, PrecoMinimo) values ('TSTTP', @Codigo, '2024-01-01', 20, 19)", "TSTT");
+            try
+            {
+                Assert.Equal(20m, TabelaPrecoDAL.GetPreco("1", "TSTTP", new DateTime(2025, 6, 1)).Preco);
+            }
+            finally
+            {
+                Executa("delete from TabPrecosClifor where TabPreco = @Codigo; delete from TabPrecosProdutos where TabPreco = @Codigo", "TSTT");
+            }
+        }
+
+        [Fact]
         public void CodigosEstoqueProdutos_DaFilial()
         {
             Tests.Telas.Tela.Produto("TSTPF1", "Produto da filial");

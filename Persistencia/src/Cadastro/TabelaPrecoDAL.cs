@@ -357,10 +357,11 @@ namespace Persistencia.Cadastro
                                  PrecoMinimo
                             from TabPrecosProdutos 
                            where TabPrecosProdutos.Produto = @Codigo 
-                             and TabPrecosProdutos.ValidadeInicio >= @Inicio 
+                             and TabPrecosProdutos.ValidadeInicio <= @Inicio 
                              and TabPrecosProdutos.TabPreco in (select TabPrecosClifor.TabPreco 
                                                                   from TabPrecosClifor 
-                                                                 where TabPrecosClifor.Clifor = @Clifor) ";
+                                                                 where TabPrecosClifor.Clifor = @Clifor) 
+                           order by ValidadeInicio desc";
                     command.CommandText = SQL;
                     command.Parameters.Clear();
                     command.Parameters.Add(new SqlParameter("@Clifor", codClifor));
