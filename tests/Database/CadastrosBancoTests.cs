@@ -505,6 +505,185 @@ namespace Tests.Database
         }
 
         [Fact]
+        public void ProdutosPdv_ExcluidoChegaInativo()
+        {
+            LoggDAL.Incluir("Produto", "TSTPDV", "INCL", "Produto de teste");
+            long inicio = Convert.ToInt64(Consulta("select max(Numero) from Logg where Codigo = @Codigo", "TSTPDV"));
+            LoggDAL.Incluir("Produto", "TSTPDV", "EXCL", "Produto excluido");
+            try
+            {
+                Assert.Equal("I", Assert.Single(ProdutoDAL.ListarPdv(inicio), p => p.Codigo == "TSTPDV").Status);
+            }
+            finally
+            {
+                Executa("delete from Logg where Codigo = @Codigo", "TSTPDV");
+            }
+        }
+
+        [Fact]
+        public void ProdutosPdv_PosicaoAvanca()
+        {
+            long inicio = Convert.ToInt64(Consulta("select coalesce(max(Numero), 0) from Logg where Tabela = @Codigo", "Produto"));
+            LoggDAL.Incluir("Produto", "TSTPDV", "EXCL", "Produto excluido");
+            try
+            {
+                var requisicao = Requisicao("0000", "VENDEDOR");
+                var identidade = (ClaimsIdentity)requisicao.HttpContext.User.Identity;
+                foreach (var (nome, valor) in new[] { ("EmpresaFilialCodigo", "01"), ("ConfiguracaoTabelaPrecoPadrao", "PV1") })
+                {
+                    identidade.RemoveClaim(identidade.FindFirst(nome));
+                    identidade.AddClaim(new Claim(nome, valor));
+                }
+                var servico = new ProdutoPdvAPIV1Servico(new ProdutoServico(), requisicao, null, new LoggServico());
+
+                Assert.NotNull(servico.ListarAPartirLogg(inicio, out long ate));
+                Assert.True(ate > inicio);
+            }
+            finally
+            {
+                Executa("delete from Logg where Codigo = @Codigo", "TSTPDV");
+            }
+        }
+
+        [Fact]
+        public void CodigosEstoqueProdutos_SemFiltros()
+        {
+            Tests.Telas.Tela.Produto("TSTPE1", "Produto do estoque");
+            long inicio = Convert.ToInt64(Consulta("select coalesce(max(Numero), 0) from Logg where Tabela = @Codigo", "FmMVSC"));
+            LoggDAL.Incluir("FmMVSC", "TSTPE1", "ALTE", "");
+            try
+            {
+                Assert.Contains("TSTPE1", ProdutoDAL.ListarCodigosEstoqueProdutosAPartirLogg(inicio, out long ate));
+            }
+            finally
+            {
+                Executa("delete from Logg where Tabela = @Codigo and Numero > " + inicio, "FmMVSC");
+                Tests.Telas.Tela.RemoveProduto("TSTPE1");
+            }
+        }
+
+        [Fact]
+        public void ImagensProduto_ForaDoEcommerce()
+        {
+            var imagem = new Imagem { Origem = "PRODUTO", Nome = "Imagem do teste", Descricao = "", Conteudo = "" };
+            global::Persistencia.Cofiguracao.ImagemDAL.Incluir(imagem);
+            Executa("insert into ProdutosImagens (Produto, FlagPrincipal, Imagem, FlagECommerce, Ordem) values (@Codigo, 'S', " + imagem.Id + ", 'S', 1); " +
+                "insert into ProdutosImagens (Produto, FlagPrincipal, Imagem, FlagECommerce, Ordem) values (@Codigo, 'N', " + imagem.Id + ", 'N', 2)", "TSTIM1");
+            try
+            {
+                var parametros = new Modelo.Pesquisa.ParametrosPesquisaProdutoImagem { Ecommerce = false };
+                parametros.CodigoProduto.DefineValor("TSTIM1");
+
+                Assert.Equal(new[] { false }, ProdutoImagemDAL.LerImagensProduto(parametros).Select(i => i.FlagECommerce));
+            }
+            finally
+            {
+                Executa("delete from ProdutosImagens where Produto = @Codigo", "TSTIM1");
+                Executa("delete from Imagens where Id = " + imagem.Id, "");
+            }
+        }
+
+        [Fact]
+        public void Similares_LigacaoDerivadaComAProporcaoDasOutras()
+        {
+            foreach (var codigo in new[] { "TSTS1", "TSTS2", "TSTS3" }) Tests.Telas.Tela.Produto(codigo, "Similar " + codigo);
+            try
+            {
+                ProdutoSimilarDAL.Incluir(new ProdutoSimilar { CodOriginal = "TSTS1", CodSimilar = "TSTS2", Proporcao = 2, Tipo = "F" });
+                ProdutoSimilarDAL.Incluir(new ProdutoSimilar { CodOriginal = "TSTS1", CodSimilar = "TSTS3", Proporcao = 3, Tipo = "A" });
+
+                var produto = new Produto { Codigo = "TSTS2" };
+                ProdutoSimilarDAL.GetTable(produto);
+                var derivada = Assert.Single(produto.Similares, s => s.CodSimilar == "TSTS3");
+                Assert.Equal((1.5m, "F"), (derivada.Proporcao, derivada.Tipo));
+            }
+            finally
+            {
+                foreach (var codigo in new[] { "TSTS1", "TSTS2", "TSTS3" })
+                {
+                    Executa("delete from ProdutosSimilares where Produto = @Codigo or ProdutoSimilar = @Codigo", codigo);
+                    Tests.Telas.Tela.RemoveProduto(codigo);
+                }
+            }
+        }
+
+        [Fact]
+        public void TabelaPreco_PrecoDoClienteEmVigor()
+        {
+            Executa("insert into TabPrecosClifor (Clifor, TabPreco) values ('1', @Codigo); " +
+                "insert into TabPrecosProdutos (Produto, TabPreco, ValidadeInicio, Preco, PrecoMinimo) values ('TSTTP', @Codigo, '2020-01-01', 10, 9); " +
+                "insert into TabPrecosProdutos (Produto, TabPreco, ValidadeInicio, Preco, PrecoMinimo) values ('TSTTP', @Codigo, '2099-01-01', 30, 29); " +
+                "insert into TabPrecosProdutos (Produto, TabPreco, ValidadeInicio, Preco, PrecoMinimo) values ('TSTTP', @Codigo, '2024-01-01', 20, 19)", "TSTT");
+            try
+            {
+                Assert.Equal(20m, TabelaPrecoDAL.GetPreco("1", "TSTTP", new DateTime(2025, 6, 1)).Preco);
+            }
+            finally
+            {
+                Executa("delete from TabPrecosClifor where TabPreco = @Codigo; delete from TabPrecosProdutos where TabPreco = @Codigo", "TSTT");
+            }
+        }
+
+        [Fact]
+        public void CodigosEstoqueProdutos_DaFilial()
+        {
+            Tests.Telas.Tela.Produto("TSTPF1", "Produto da filial");
+            long inicio = Convert.ToInt64(Consulta("select coalesce(max(Numero), 0) from Logg where Tabela = @Codigo", "FmMVSC"));
+            LoggDAL.Incluir("FmMVSC", "TSTPF1", "ALTE", "");
+            try
+            {
+                var filtros = Modelo.Pesquisa.ParametrosPesquisaProduto.FiltrarPorFilial("01");
+                Assert.Contains("TSTPF1", ProdutoDAL.ListarCodigosEstoqueProdutosAPartirLogg(inicio, out long ate, filtros));
+            }
+            finally
+            {
+                Executa("delete from Logg where Tabela = @Codigo and Numero > " + inicio, "FmMVSC");
+                Tests.Telas.Tela.RemoveProduto("TSTPF1");
+            }
+        }
+
+        [Fact]
+        public void CodigosEstoqueProdutos_QueVaoParaOCupom()
+        {
+            Tests.Telas.Tela.Produto("TSTPC1", "Produto do cupom");
+            long inicio = Convert.ToInt64(Consulta("select coalesce(max(Numero), 0) from Logg where Tabela = @Codigo", "FmMVSC"));
+            LoggDAL.Incluir("FmMVSC", "TSTPC1", "ALTE", "");
+            try
+            {
+                var filtros = new Modelo.Pesquisa.ParametrosPesquisaProduto { ExportaParaNFCE = true };
+                Assert.Contains("TSTPC1", ProdutoDAL.ListarCodigosEstoqueProdutosAPartirLogg(inicio, out long ate, filtros));
+            }
+            finally
+            {
+                Executa("delete from Logg where Tabela = @Codigo and Numero > " + inicio, "FmMVSC");
+                Tests.Telas.Tela.RemoveProduto("TSTPC1");
+            }
+        }
+
+        [Fact]
+        public void Similares_VistosDoOutroLadoComOsSeusNomes()
+        {
+            foreach (var codigo in new[] { "TSTS4", "TSTS5" }) Tests.Telas.Tela.Produto(codigo, "Similar " + codigo);
+            try
+            {
+                ProdutoSimilarDAL.Incluir(new ProdutoSimilar { CodOriginal = "TSTS4", CodSimilar = "TSTS5" });
+
+                var produto = new Produto { Codigo = "TSTS5" };
+                ProdutoSimilarDAL.GetTable(produto);
+                var similar = Assert.Single(produto.Similares);
+                Assert.Equal(("TSTS4", "Similar TSTS4"), (similar.CodSimilar, similar.NomeSimilar));
+            }
+            finally
+            {
+                foreach (var codigo in new[] { "TSTS4", "TSTS5" })
+                {
+                    Executa("delete from ProdutosSimilares where Produto = @Codigo or ProdutoSimilar = @Codigo", codigo);
+                    Tests.Telas.Tela.RemoveProduto(codigo);
+                }
+            }
+        }
+
+        [Fact]
         public void Clientes_DoVendedorSoDentroDosOutrosFiltros()
         {
             Executa("update Clifor set VendedorLista = @Codigo where Codigo = '1'", "0000");

@@ -71,6 +71,7 @@ namespace Persistencia.Cadastro
         public static List<string> ListarCodigosProdutosAPartirLogg(List<string> listaTelasConsultar, long ultimoNumeroProcessado, out long ultimoNumeroAtualizar, ParametrosPesquisaProduto filtros) {
             List<string> codigos = new List<string>();
             ultimoNumeroAtualizar = ultimoNumeroProcessado;
+            filtros = (filtros == null) ? new ParametrosPesquisaProduto() : filtros;
             List<string> parametrosTelas = listaTelasConsultar.Select((x, i) => $"@Tela{i}").ToList();
             string telasConsulta = string.Join(',', parametrosTelas);
             string sqlOrdenacaoOriginal = filtros.Ordenacao;
@@ -327,9 +328,9 @@ namespace Persistencia.Cadastro
             for (int i = 0; i < listaFlagsExportacao.Count; i++) {
                 string flag = listaFlagsExportacao[i];
                 if (i > 0) {
-                    UtilPersistencia.FiltraQuery("ProdutosCodigos." + flag, "S", EnumSQLClausulaOperador.NotEquals, command, "or", "");
+                    UtilPersistencia.FiltraQuery("ProdutosCodigos." + flag, "S", EnumSQLClausulaOperador.Equals, command, "or", "");
                 } else {
-                    UtilPersistencia.FiltraQuery("ProdutosCodigos." + flag, "S", EnumSQLClausulaOperador.NotEquals, command, "", "");
+                    UtilPersistencia.FiltraQuery("ProdutosCodigos." + flag, "S", EnumSQLClausulaOperador.Equals, command, "", "");
                 }
             }
 
@@ -339,7 +340,7 @@ namespace Persistencia.Cadastro
 
             if (!Modelo._Util.Util.StringVaziaNulaEmBranco(parametros.Filial) &&
                 (queryComConsultaSaldoFilial || command.CommandText.ToUpper().Contains("PRODUTOSFILIAIS"))) {
-                UtilPersistencia.FiltraQuery("ProdutosFiliais.Filial", parametros.Filial, EnumSQLClausulaOperador.NotEquals, command, "and", "");
+                UtilPersistencia.FiltraQuery("ProdutosFiliais.Filial", parametros.Filial, EnumSQLClausulaOperador.Equals, command, "and", "");
                 command.CommandText += $@"and (Produtos.FiliaisRestritasLista = ''
         or @FilialRestrita in 
             (select value from string_split(Produtos.FiliaisRestritasLista, ',')))";
