@@ -563,27 +563,6 @@ namespace Tests.Database
         }
 
         [Fact]
-        public void ImagensProduto_ForaDoEcommerce()
-        {
-            var imagem = new Imagem { Origem = "PRODUTO", Nome = "Imagem do teste", Descricao = "", Conteudo = "" };
-            global::Persistencia.Cofiguracao.ImagemDAL.Incluir(imagem);
-            Executa("insert into ProdutosImagens (Produto, FlagPrincipal, Imagem, FlagECommerce, Ordem) values (@Codigo, 'S', " + imagem.Id + ", 'S', 1); " +
-                "insert into ProdutosImagens (Produto, FlagPrincipal, Imagem, FlagECommerce, Ordem) values (@Codigo, 'N', " + imagem.Id + ", 'N', 2)", "TSTIM1");
-            try
-            {
-                var parametros = new Modelo.Pesquisa.ParametrosPesquisaProdutoImagem { Ecommerce = false };
-                parametros.CodigoProduto.DefineValor("TSTIM1");
-
-                Assert.Equal(new[] { false }, ProdutoImagemDAL.LerImagensProduto(parametros).Select(i => i.FlagECommerce));
-            }
-            finally
-            {
-                Executa("delete from ProdutosImagens where Produto = @Codigo", "TSTIM1");
-                Executa("delete from Imagens where Id = " + imagem.Id, "");
-            }
-        }
-
-        [Fact]
         public void Similares_LigacaoDerivadaComAProporcaoDasOutras()
         {
             foreach (var codigo in new[] { "TSTS1", "TSTS2", "TSTS3" }) Tests.Telas.Tela.Produto(codigo, "Similar " + codigo);

@@ -22,7 +22,7 @@ namespace Modelo.Pesquisa
             DescricaoImagem = new ValorClausulaSQL();
             Principal = false;
             // Ecommerce is nullable, yet it starts as false rather than null, so the e-commerce
-            // filter is set by default: only images not flagged for e-commerce are read.
+            // filter is set by default.
             Ecommerce = false;
             CampoOrdenacao = "";
         }

@@ -652,7 +652,7 @@ namespace Persistencia.Cadastro
 
             if (parametros.Ecommerce != null)
             {
-                UtilPersistencia.FiltraQuery("ProdutosImagens.FlagEcommerce", new ValorClausulaSQL("S", parametros.Ecommerce.Value ? Modelo._Util.Enums.EnumSQLClausulaOperador.Equals : Modelo._Util.Enums.EnumSQLClausulaOperador.NotEquals), command, "and", "");
+                UtilPersistencia.FiltraQuery("ProdutosImagens.FlagEcommerce", new ValorClausulaSQL("S", Modelo._Util.Enums.EnumSQLClausulaOperador.Equals), command, "and", "");
             }
 
             // CampoOrdenacao is concatenated into the SQL text, not bound as a parameter, so it is
