@@ -1,5 +1,8 @@
 using System.Globalization;
 using FiscalBr.Common.Sped;
+using FiscalBr.EFDFiscal.Bloco1;
+using FiscalBr.EFDFiscal.BlocoD;
+using FiscalBr.EFDFiscal.BlocoE;
 using FiscalBr.EFDFiscal.BlocoK;
 using Modelo.Configuracao;
 using Persistencia.Calnelio.SpedFiscal;
@@ -43,5 +46,37 @@ public class SpedFiscalRegistroTests
         Assert.Equal(new[] { "", "K200", "31012024", "PROD-001" }, campos.Take(4));
         Assert.Equal(12.5m, decimal.Parse(campos[4], new CultureInfo("pt-BR")));
         Assert.Equal(new[] { "0", "", "" }, campos.Skip(5));
+    }
+
+    // The amounts and the process that an EFD file's 1510, D697 and E112 records carry are the
+    // ones the DAL stores.
+    [Fact]
+    public void Registro1510GravadoGuardaACofins()
+    {
+        RegraNegocio.Conexao = Tests.Database.CadastrosBancoTests.Conexao;
+        long id = SpfReg1510DAL.Incluir(new SpfReg1510(new Registro1510 { NumItem = "1", CodItem = "PROD-001", VlPis = 1.65m, VlCofins = 7.6m }, 1, 77, 5));
+        SpfReg1510 lido = SpfReg1510DAL.Ler(id);
+        SpfReg1510DAL.Excluir(id);
+        Assert.Equal(7.6m, lido.VL_COFIS);
+    }
+
+    [Fact]
+    public void RegistroD697GravadoGuardaBaseEImpostoDaSt()
+    {
+        RegraNegocio.Conexao = Tests.Database.CadastrosBancoTests.Conexao;
+        long id = SpfRegD697DAL.Incluir(new SpfRegD697(new RegistroD697 { Uf = "SP", VlBcIcmsSt = 100m, VlIcmsSt = 18m }, 1, 77, 5));
+        SpfRegD697 lido = SpfRegD697DAL.Ler(id);
+        SpfRegD697DAL.Excluir(id);
+        Assert.Equal((100m, 18m), (lido.VL_BC_ICMS_ST.Value, lido.VL_ICMS_ST.Value));
+    }
+
+    [Fact]
+    public void RegistroE112GravadoGuardaOProcesso()
+    {
+        RegraNegocio.Conexao = Tests.Database.CadastrosBancoTests.Conexao;
+        long id = SpfRegE112DAL.Incluir(new SpfRegE112(new RegistroE112 { NumDa = "1", NumProc = "123", IndProc = "1", Proc = "Mandado de seguranca", TxtCompl = "" }, 1, 77, 5));
+        SpfRegE112 lido = SpfRegE112DAL.Ler(id);
+        SpfRegE112DAL.Excluir(id);
+        Assert.Equal("Mandado de seguranca", lido.PROCESSO);
     }
 }

@@ -267,6 +267,7 @@ namespace FiscalBr.EFDFiscal.Bloco1
         public string IndRec { get; set; }
         public string CodPart { get; set; }
         public decimal? VlPis { get; set; }
+        public decimal? VlCofins { get; set; }
         public string CodCta { get; set; }
     }
 

@@ -543,6 +543,8 @@ namespace FiscalBr.EFDFiscal.BlocoD
     {
         public RegistroD697() : base("D697") { }
         public string Uf { get; set; }
+        public decimal? VlBcIcmsSt { get; set; }
+        public decimal? VlIcmsSt { get; set; }
     }
 
     public class RegistroD990 : RegistroBaseSped

@@ -52,6 +52,7 @@ namespace FiscalBr.EFDFiscal.BlocoE
         public string NumDa { get; set; }
         public string NumProc { get; set; }
         public string IndProc { get; set; }
+        public string Proc { get; set; }
         public string TxtCompl { get; set; }
     }
 

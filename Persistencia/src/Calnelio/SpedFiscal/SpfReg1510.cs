@@ -77,8 +77,7 @@ namespace Persistencia.Calnelio.SpedFiscal
             IND_REC = Convert.ToString(spedObj.IndRec);
             COD_PART = Convert.ToString(spedObj.CodPart);
             VL_PIS = Convert.ToDecimal(spedObj.VlPis);
-            // The source record is not read for this column; it is always stored as zero.
-            VL_COFIS = decimal.Zero;
+            VL_COFIS = Convert.ToDecimal(spedObj.VlCofins);
             COD_CTA = Convert.ToString(spedObj.CodCta);
         }
     }

@@ -65,8 +65,8 @@ namespace Persistencia.Calnelio.SpedFiscal
             this.REG = Convert.ToString(spedObj.Reg);
             this.UF = Convert.ToString(spedObj.Uf);
 
-            VL_BC_ICMS_ST = new decimal();
-            VL_ICMS_ST = new decimal();
+            VL_BC_ICMS_ST = spedObj.VlBcIcmsSt;
+            VL_ICMS_ST = spedObj.VlIcmsSt;
 
         }
         #endregion

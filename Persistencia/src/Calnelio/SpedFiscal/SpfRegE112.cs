@@ -49,9 +49,7 @@ namespace Persistencia.Calnelio.SpedFiscal
 			this.NUM_DA = Convert.ToString(spedObj.NumDa);
 			this.NUM_PROC = Convert.ToString(spedObj.NumProc);
 			this.IND_PROC = Convert.ToString(spedObj.IndProc);
-			// Filled with an empty string and not taken from the parsed entry, so a new row stores
-			// "" rather than NULL.
-			this.PROCESSO = string.Empty;
+			this.PROCESSO = Convert.ToString(spedObj.Proc);
 			this.TXT_COMPL = Convert.ToString(spedObj.TxtCompl);
 		}
 		//---------------------------------------------------------------------------
