@@ -96,4 +96,52 @@ public class SpedFiscalFluxoTests
             Thread.CurrentThread.CurrentCulture = cultura;
         }
     }
+
+    // A third-party entry of three items whose middle one only has an IPI that is not credited
+    // (CST 49): the IPI goes into that item's C170 value and not into the others', in whatever order
+    // the items are read.
+    [Fact]
+    public void Fluxo_EntradaComIpiSoNoItemDoMeio_OsOutrosC170NaoLevamOIpi()
+    {
+        Tela.Prepara();
+        var cultura = Thread.CurrentThread.CurrentCulture;
+        Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
+        var torta = Tela.Produto("TSTH03", "Torta sem IPI");
+        var fatia = Tela.Produto("TSTH04", "Fatia com IPI");
+        CadastrosBancoTests.Executa("insert into RegrasFiscais (Codigo, Nome) values (@Codigo, 'IPI'); insert into RegrasFiscaisItens (RegraFiscal, Imposto, Coluna, TipoValor, FlagSoma) values (@Codigo, 'IPI', 'PTRIB', 'IPI', '+'); " +
+            "insert into CST (Imposto, EntSai, Codigo, Descricao, ContraPartida, Tributado, Validade, RegraFiscal) values ('IPI', 'E', '49', 'Outras entradas', '99', 'N', '2099-12-31', @Codigo)", "TSTIPI");
+        MV nota = null;
+        try
+        {
+            nota = FmMVSaidaTests.Nota("ENT", torta, n =>
+            {
+                n.DataEntSai = DateTime.Today;
+                n.Numero = 991;
+                n.Valor = n.VrMercadoria = 18m;
+                foreach (var produto in new[] { fatia, torta })
+                {
+                    var item = new MVItem { Item = n.Itens.Count + 1, Nome = produto.Nome, Quantidade = 3, QuantidadeReal = 3, VrUnit = 2m, Valor = 6m, CodSecundario = produto.Codigo, CodVendedor = "01" };
+                    item.Produto.Codigo = produto.Codigo;
+                    item.CFOP.Codigo = "1102";
+                    n.Itens.Add(item);
+                }
+                n.Itens[1].Impostos.Add(new MVImposto { CodImposto = "IPI", CodCST = "49", VrBase = 6m, Aliquota = 10m, Valor = 0.6m, CodRegraFiscal = "TSTIPI" });
+            });
+            DateTime fim = DateTime.Today.AddDays(1 - DateTime.Today.Day).AddMonths(1).AddDays(-1);
+            var sped = new SpedFiscal { DataInicial = fim.AddDays(1 - fim.Day), DataFinal = fim, GeraInventario = false, DataSaldo = fim, GeraBlocoK = "N" };
+            sped.Filial.Codigo = "01";
+            FilialDAL.Ler(sped.Filial);
+            var linhas = SpedFiscalDAL.Fluxo(sped).Rows.Cast<DataRow>().Select(r => r["Registro"].ToString()).ToList();
+
+            Assert.Equal(new[] { "6,00", "6,60", "6,00" }, Enumerable.Range(1, 3).Select(i => linhas.Single(l => l.StartsWith("|C170|" + i + "|")).Split('|')[7]));
+        }
+        finally
+        {
+            if (nota != null) FmMVSaidaTests.Remove(nota);
+            CadastrosBancoTests.Executa("delete from CST where RegraFiscal = @Codigo; delete from RegrasFiscaisItens where RegraFiscal = @Codigo; delete from RegrasFiscais where Codigo = @Codigo", "TSTIPI");
+            Tela.RemoveProduto(torta.Codigo);
+            Tela.RemoveProduto(fatia.Codigo);
+            Thread.CurrentThread.CurrentCulture = cultura;
+        }
+    }
 }

@@ -958,6 +958,8 @@ namespace Persistencia.Fiscal {
 
             foreach (MVItem item in sped.Nota.Itens) {
                sped.Item = item;
+               custoSt = 0;
+               custoIpi = 0;
                vlTotProd = vlTotProd + (item.Quantidade * item.VrUnit);
 
                EscrituraDAL.EscrituraSped(sped);
