@@ -144,4 +144,38 @@ public class SpedFiscalFluxoTests
             Thread.CurrentThread.CurrentCulture = cultura;
         }
     }
+
+    // A third-party entry recorded at 09:00 on the last day of last month (as Entradas keeps the time
+    // of day) and paid in cash that day: its C100 has the entry date and the payment indicator 0.
+    [Fact]
+    public void Fluxo_EntradaAVistaNoUltimoDiaComHora_C100ComDataDeEntradaEPagamentoAVista()
+    {
+        Tela.Prepara();
+        var cultura = Thread.CurrentThread.CurrentCulture;
+        Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
+        var torta = Tela.Produto("TSTH05", "Torta a vista");
+        DateTime fim = DateTime.Today.AddDays(-DateTime.Today.Day);
+        MV nota = null;
+        try
+        {
+            nota = FmMVSaidaTests.Nota("ENT", torta, n => { n.Numero = 992; n.DataEmissao = n.DataEntSai = fim.AddHours(9); });
+            CadastrosBancoTests.Executa("insert into Contas (SeqNota, DataVencimento, Valor) select Seq, convert(date, DataEmissao), Valor from MV where Seq = @Codigo", nota.Seq.ToString());
+            var sped = new SpedFiscal { DataInicial = fim.AddDays(1 - fim.Day), DataFinal = fim, GeraInventario = false, DataSaldo = fim, GeraBlocoK = "N" };
+            sped.Filial.Codigo = "01";
+            FilialDAL.Ler(sped.Filial);
+            var c100 = SpedFiscalDAL.Fluxo(sped).Rows.Cast<DataRow>().Select(r => r["Registro"].ToString()).Single(l => l.StartsWith("|C100|0|1|1|55|00|1|992|")).Split('|');
+
+            Assert.Equal((fim.ToString("ddMMyyyy"), "0"), (c100[11], c100[13]));
+        }
+        finally
+        {
+            if (nota != null)
+            {
+                CadastrosBancoTests.Executa("delete from Contas where SeqNota = @Codigo", nota.Seq.ToString());
+                FmMVSaidaTests.Remove(nota);
+            }
+            Tela.RemoveProduto(torta.Codigo);
+            Thread.CurrentThread.CurrentCulture = cultura;
+        }
+    }
 }

@@ -1136,7 +1136,7 @@ namespace Persistencia.Fiscal {
                   linha += "|" + sped.Nota.ChaveNFE.Trim();
                   linha += "|" + sped.Nota.DataEmissao.ToString("ddMMyyyy");
                   // An entry or exit date after the period end is written blank.
-                  if (sped.Nota.DataEntSai > sped.DataFinal) linha += "|";
+                  if (sped.Nota.DataEntSai.Date > sped.DataFinal) linha += "|";
                   else linha += "|" + sped.Nota.DataEntSai.ToString("ddMMyyyy");
                   linha += "|" + sped.Nota.Valor.ToString();
 
@@ -1148,7 +1148,7 @@ namespace Persistencia.Fiscal {
                      pagto = "2";
                   }
                   if (parcelas == 1) {
-                     if (primeiroVencimento == sped.Nota.DataEmissao) {
+                     if (primeiroVencimento.Date == sped.Nota.DataEmissao.Date) {
                         pagto = "0";
                      }
                   }
