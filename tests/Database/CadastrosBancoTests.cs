@@ -546,14 +546,18 @@ namespace Tests.Database
         }
 
         [Fact]
-        public void CodigosEstoqueProdutos_SemFiltros()
+        public void CodigosEstoqueProdutos_SemFiltrosDaFilialEQueVaoParaOCupom()
         {
             Tests.Telas.Tela.Produto("TSTPE1", "Produto do estoque");
             long inicio = Convert.ToInt64(Consulta("select coalesce(max(Numero), 0) from Logg where Tabela = @Codigo", "FmMVSC"));
             LoggDAL.Incluir("FmMVSC", "TSTPE1", "ALTE", "");
             try
             {
-                Assert.Contains("TSTPE1", ProdutoDAL.ListarCodigosEstoqueProdutosAPartirLogg(inicio, out long ate));
+                foreach (var filtros in new[] { null, Modelo.Pesquisa.ParametrosPesquisaProduto.FiltrarPorFilial("01"),
+                    new Modelo.Pesquisa.ParametrosPesquisaProduto { ExportaParaNFCE = true } })
+                {
+                    Assert.Contains("TSTPE1", ProdutoDAL.ListarCodigosEstoqueProdutosAPartirLogg(inicio, out long ate, filtros));
+                }
             }
             finally
             {
@@ -600,42 +604,6 @@ namespace Tests.Database
             finally
             {
                 Executa("delete from TabPrecosClifor where TabPreco = @Codigo; delete from TabPrecosProdutos where TabPreco = @Codigo", "TSTT");
-            }
-        }
-
-        [Fact]
-        public void CodigosEstoqueProdutos_DaFilial()
-        {
-            Tests.Telas.Tela.Produto("TSTPF1", "Produto da filial");
-            long inicio = Convert.ToInt64(Consulta("select coalesce(max(Numero), 0) from Logg where Tabela = @Codigo", "FmMVSC"));
-            LoggDAL.Incluir("FmMVSC", "TSTPF1", "ALTE", "");
-            try
-            {
-                var filtros = Modelo.Pesquisa.ParametrosPesquisaProduto.FiltrarPorFilial("01");
-                Assert.Contains("TSTPF1", ProdutoDAL.ListarCodigosEstoqueProdutosAPartirLogg(inicio, out long ate, filtros));
-            }
-            finally
-            {
-                Executa("delete from Logg where Tabela = @Codigo and Numero > " + inicio, "FmMVSC");
-                Tests.Telas.Tela.RemoveProduto("TSTPF1");
-            }
-        }
-
-        [Fact]
-        public void CodigosEstoqueProdutos_QueVaoParaOCupom()
-        {
-            Tests.Telas.Tela.Produto("TSTPC1", "Produto do cupom");
-            long inicio = Convert.ToInt64(Consulta("select coalesce(max(Numero), 0) from Logg where Tabela = @Codigo", "FmMVSC"));
-            LoggDAL.Incluir("FmMVSC", "TSTPC1", "ALTE", "");
-            try
-            {
-                var filtros = new Modelo.Pesquisa.ParametrosPesquisaProduto { ExportaParaNFCE = true };
-                Assert.Contains("TSTPC1", ProdutoDAL.ListarCodigosEstoqueProdutosAPartirLogg(inicio, out long ate, filtros));
-            }
-            finally
-            {
-                Executa("delete from Logg where Tabela = @Codigo and Numero > " + inicio, "FmMVSC");
-                Tests.Telas.Tela.RemoveProduto("TSTPC1");
             }
         }
 
