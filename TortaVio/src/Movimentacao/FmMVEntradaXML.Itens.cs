@@ -115,27 +115,25 @@ namespace TortaVio.Movimentacao
             for (int i = 0; i < nota.Itens.Count; i++)
             {
                 GridItens.Rows[i].Cells["Item"].Value = (i + 1).ToString();
-                // Every row reads from Itens[0] while the loop runs over the full count, so each
-                // row shows the first item's data.
-                GridItens.Rows[i].Cells["CodFornec"].Value = nota.Itens[0].CodExternoProduto.ToString();
-                GridItens.Rows[i].Cells["DescFornec"].Value = nota.Itens[0].Nome;
-                GridItens.Rows[i].Cells["UnidadeFornec"].Value = nota.Itens[0].Unidade.ToString();
+                GridItens.Rows[i].Cells["CodFornec"].Value = nota.Itens[i].CodExternoProduto.ToString();
+                GridItens.Rows[i].Cells["DescFornec"].Value = nota.Itens[i].Nome;
+                GridItens.Rows[i].Cells["UnidadeFornec"].Value = nota.Itens[i].Unidade.ToString();
                 GridItens.Rows[i].Cells["CEST"].Value = "0000000";
                 GridItens.Rows[i].Cells["GTIN"].Value = string.Empty;
                 GridItens.Rows[i].Cells["NCM"].Value = string.Empty;
-                GridItens.Rows[i].Cells["CodInterno"].Value = nota.Itens[0].CodSecundario;
-                GridItens.Rows[i].Cells["DescInterna"].Value = nota.Itens[0].Nome;
-                GridItens.Rows[i].Cells["QuantFornec"].Value = nota.Itens[0].Quantidade.ToString();
-                GridItens.Rows[i].Cells["UnidLancamento"].Value = nota.Itens[0].Unidade;
-                GridItens.Rows[i].Cells["Proporcao"].Value = nota.Itens[0].Proporcao.ToString();
-                GridItens.Rows[i].Cells["QteMovimentada"].Value = nota.Itens[0].QuantidadeReal.ToString();
-                GridItens.Rows[i].Cells["UnidInterna"].Value = nota.Itens[0].Produto.Unidade;
-                GridItens.Rows[i].Cells["PrecoUnitFornec"].Value = nota.Itens[0].VrUnit.ToString();
-                GridItens.Rows[i].Cells["Desconto"].Value = nota.Itens[0].DescontoParteValor.ToString();
-                GridItens.Rows[i].Cells["PrecoTotal"].Value = nota.Itens[0].Valor.ToString();
-                GridItens.Rows[i].Cells["CFOP"].Value = nota.Itens[0].CFOP.Codigo.ToString();
-                GridItens.Rows[i].Cells["PrecoUnitProp"].Value = nota.Itens[0].VrUnitCalc.ToString();
-                GridItens.Rows[i].Cells["UltPrecoEntrada"].Value = nota.Itens[0].Produto.UltPrecoEntrada.ToString();
+                GridItens.Rows[i].Cells["CodInterno"].Value = nota.Itens[i].CodSecundario;
+                GridItens.Rows[i].Cells["DescInterna"].Value = nota.Itens[i].Nome;
+                GridItens.Rows[i].Cells["QuantFornec"].Value = nota.Itens[i].Quantidade.ToString();
+                GridItens.Rows[i].Cells["UnidLancamento"].Value = nota.Itens[i].Unidade;
+                GridItens.Rows[i].Cells["Proporcao"].Value = nota.Itens[i].Proporcao.ToString();
+                GridItens.Rows[i].Cells["QteMovimentada"].Value = nota.Itens[i].QuantidadeReal.ToString();
+                GridItens.Rows[i].Cells["UnidInterna"].Value = nota.Itens[i].Produto.Unidade;
+                GridItens.Rows[i].Cells["PrecoUnitFornec"].Value = nota.Itens[i].VrUnit.ToString();
+                GridItens.Rows[i].Cells["Desconto"].Value = nota.Itens[i].DescontoParteValor.ToString();
+                GridItens.Rows[i].Cells["PrecoTotal"].Value = nota.Itens[i].Valor.ToString();
+                GridItens.Rows[i].Cells["CFOP"].Value = nota.Itens[i].CFOP.Codigo.ToString();
+                GridItens.Rows[i].Cells["PrecoUnitProp"].Value = nota.Itens[i].VrUnitCalc.ToString();
+                GridItens.Rows[i].Cells["UltPrecoEntrada"].Value = nota.Itens[i].Produto.UltPrecoEntrada.ToString();
             }
 
             this.GridItens.CausesValidation = true;
