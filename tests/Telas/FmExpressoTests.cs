@@ -267,6 +267,37 @@ namespace Tests.Telas
                 Assert.Equal(new[] { ("TSTN17", 3m), ("TSTN18", 1m) }, pedido.Itens.Select(i => (i.Produto.Codigo.Trim(), i.QPedida)).OrderBy(i => i));
             });
 
+        /// <summary>
+        /// An item typed again with a quantity the stock does not cover (acceptance rule N) is
+        /// refused, and the sale keeps the item as it was.
+        /// </summary>
+        [Fact]
+        public void EditarItem_Recusado_VendaFicaComOItemComoEra()
+        {
+            var agua = Tela.Produto("TSTQ06", "Agua da edicao expressa");
+            var aceitacao = Modelo.Configuracao.RegraNegocio.PedAceitacao;
+            try
+            {
+                using var fm = new FmExpresso();
+                Tela.Abre(fm, () => Tela.NaCultura(() =>
+                {
+                    Tela.Controle<TextBox>(fm, "TbCliente").Text = "1";
+                    Tela.Evento(fm, "CmCliente_Leave");
+                    Item(fm, 1, agua.Codigo, "3");
+                    Modelo.Configuracao.RegraNegocio.PedAceitacao = "N";
+                    Item(fm, 1, agua.Codigo, "5");
+                }));
+                var item = (PedidoItem)Tela.Controle<SfDataGrid>(fm, "GridItens").View.Records.Single().Data;
+                Assert.Equal((3m, 6m), (item.QPedida, item.Valor));
+                fm.Close();
+            }
+            finally
+            {
+                Modelo.Configuracao.RegraNegocio.PedAceitacao = aceitacao;
+                Tela.RemoveProduto(agua.Codigo);
+            }
+        }
+
         [Fact]
         public void VendaExpressa_DoisProdutos_NotaGravadaComOEstoqueBaixado()
         {

@@ -79,6 +79,50 @@ namespace Tests.Telas
             ["FmMVFechamento"] = d => Tela.Evento(d, "BtConfirmar_Click"),
         };
 
+        /// <summary>A new outgoing note of client 1, as FmMVSaida hands it over.</summary>
+        static MV NovaNota()
+        {
+            var nota = new MV { Fato = "SAI", TipoNota = "N" };
+            nota.Filial.Codigo = "01";
+            FilialDAL.Ler(nota.Filial);
+            var cliente = new CliFor { Codigo = "1" };
+            CliforDAL.Ler(cliente);
+            nota.Agente = new Agente(cliente);
+            nota.Operacao.Id = "VENDA";
+            nota.Natureza.Id = "01";
+            nota.CodCCusto = "01";
+            return nota;
+        }
+
+        /// <summary>
+        /// An item edited again with a quantity the stock does not cover (negative balance not
+        /// allowed) is refused, and the note keeps the item as it was.
+        /// </summary>
+        [Fact]
+        public void EditarItem_Recusado_NotaFicaComOItemComoEra()
+        {
+            var agua = Tela.Produto("TSTQ01", "Agua da edicao recusada");
+            var saldoNegativo = Modelo.Configuracao.RegraNegocio.SaldoNegativo;
+            try
+            {
+                var nota = NovaNota();
+                using var fm = new FmMVItens { nota = nota, fato = "SAI" };
+                Tela.Abre(fm, () =>
+                {
+                    Item(fm, 1, agua.Codigo, "3", "2");
+                    Modelo.Configuracao.RegraNegocio.SaldoNegativo = "N";
+                    Item(fm, 1, agua.Codigo, "5", "2");
+                });
+                Assert.Equal((3m, 6m), (nota.Itens.Single().Quantidade, nota.Itens.Single().Valor));
+                fm.Close();
+            }
+            finally
+            {
+                Modelo.Configuracao.RegraNegocio.SaldoNegativo = saldoNegativo;
+                Tela.RemoveProduto(agua.Codigo);
+            }
+        }
+
         [Fact]
         public void NovaNota_DoisProdutosViramItensComOCFOPDaRegra()
         {
@@ -86,16 +130,7 @@ namespace Tests.Telas
             var suco = Tela.Produto("TSTN08", "Suco dos itens");
             try
             {
-                // a new outgoing note of client 1, as FmMVSaida hands it over
-                var nota = new MV { Fato = "SAI", TipoNota = "N" };
-                nota.Filial.Codigo = "01";
-                FilialDAL.Ler(nota.Filial);
-                var cliente = new CliFor { Codigo = "1" };
-                CliforDAL.Ler(cliente);
-                nota.Agente = new Agente(cliente);
-                nota.Operacao.Id = "VENDA";
-                nota.Natureza.Id = "01";
-                nota.CodCCusto = "01";
+                var nota = NovaNota();
                 using var fm = new FmMVItens { nota = nota, fato = "SAI" };
                 Tela.Abre(fm, () =>
                 {

@@ -119,6 +119,38 @@ namespace Tests.Telas
         }
 
         /// <summary>
+        /// A line typed and then edited with more cancelled than ordered is refused, and the order
+        /// keeps the line as it was.
+        /// </summary>
+        [Fact]
+        public void Itens_EdicaoRecusada_PedidoFicaComALinhaComoEra()
+        {
+            var produto = Grava();
+            try
+            {
+                var pedido = new Pedido { Id = Numero };
+                Assert.Equal("", PedidoDAL.Ler(pedido));
+                using var fm = new FmPedidosItens(pedido);
+                Tela.Abre(fm, () =>
+                {
+                    Item(fm, produto.Codigo, "3");
+                    Tela.Controle<TextBox>(fm, "TbItem").Text = "2";
+                    Tela.Evento(fm, "CmItem_Leave");
+                    Tela.Controle<TextBox>(fm, "CmQCancelada").Text = "9";
+                    Tela.Evento(fm, "CmEditar_Click");
+                });
+                var linha = pedido.Itens.Last();
+                Assert.Equal((2, 0m, 6m), (linha.Item, linha.QCancelada, linha.Valor));
+                fm.Close();
+            }
+            finally
+            {
+                Limpa();
+                Tela.RemoveProduto(produto.Codigo);
+            }
+        }
+
+        /// <summary>
         /// The program's start loads the business rules of RegrasNegocios: with ProdutoSaldoPedido 'B', the
         /// items step makes a line the stock does not cover a back order.
         /// </summary>

@@ -119,5 +119,11 @@ namespace Modelo.Cadastro
 
         private decimal pedidoItemAtendido = 0;
         public decimal PedidoItemAtendido { get { return this.pedidoItemAtendido; } set { this.pedidoItemAtendido = value; } }
+
+        /// <summary>
+        /// A copy of the line whose values can be changed without changing this one. The product,
+        /// CFOP, CCT and lists are the same objects, so the copy takes new ones instead of changing them.
+        /// </summary>
+        public MVItem Copia() => (MVItem)MemberwiseClone();
     }
 }

@@ -223,6 +223,12 @@ namespace Modelo.Cadastro
             LiberacaoData = DateTime.Now;
         }
 
+        /// <summary>
+        /// A copy of the line whose values can be changed without changing this one. The product,
+        /// CFOP, CCT and lists are the same objects, so the copy takes new ones instead of changing them.
+        /// </summary>
+        public PedidoItem Copia() => (PedidoItem)MemberwiseClone();
+
         public static explicit operator PedidoItem(PedidoItemAPI itemAPI)
         {
             var itemPedido = new PedidoItem();

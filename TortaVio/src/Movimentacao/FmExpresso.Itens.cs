@@ -34,7 +34,7 @@ namespace TortaVio.Movimentacao
                 {
                     if (pedido.Itens[i].Item == numero)
                     {
-                        Item = pedido.Itens[i];
+                        Item = pedido.Itens[i].Copia();
                         Existe = true;
                     }
                 }
@@ -150,8 +150,8 @@ namespace TortaVio.Movimentacao
                     Item.QReal = ((Item.QPedida - Item.QCancelada) * Item.Proporcao);
                     Item.VrUnit = Util.Truncar(decimal.Parse(CmPreco.Text), 8);
 
-                    Item.CFOP.Codigo = (CmCFOPItem.SelectedValue ?? "").ToString();
-                    Item.CCT.Id = (CbCCT.SelectedValue ?? "").ToString();
+                    Item.CFOP = new CFOP { Codigo = (CmCFOPItem.SelectedValue ?? "").ToString() };
+                    Item.CCT = new CCT { Id = (CbCCT.SelectedValue ?? "").ToString() };
 
                     Item.Texto = (TbObservacaoItem.Text).Trim();
                     Item.Tipo = CmTipoItem.SelectedValue?.ToString() ?? "N";
@@ -283,8 +283,8 @@ namespace TortaVio.Movimentacao
                     Item.QDisponivel = Util.Truncar(Disponivel, 8);
                     Item.VrUnit = Util.Truncar(decimal.Parse(CmPreco.Text), 8);
 
-                    Item.CFOP.Codigo = (CmCFOPItem.SelectedValue ?? "").ToString();
-                    Item.CCT.Id = (CbCCT.SelectedValue ?? "").ToString();
+                    Item.CFOP = new CFOP { Codigo = (CmCFOPItem.SelectedValue ?? "").ToString() };
+                    Item.CCT = new CCT { Id = (CbCCT.SelectedValue ?? "").ToString() };
                     Item.FormaEntrega = (CbFormaEntrega.SelectedValue ?? "").ToString();
 
                     Item.Texto = (TbObservacaoItem.Text).Trim();
@@ -300,7 +300,9 @@ namespace TortaVio.Movimentacao
 
                 if (ok)
                 {
+                    // An existing line is edited on a copy, which replaces it only here.
                     if (!Existe) pedido.Itens.Add(Item);
+                    else pedido.Itens[pedido.Itens.FindLastIndex(x => x.Item == numero)] = Item;
                 }
 
                 MostrarItens();

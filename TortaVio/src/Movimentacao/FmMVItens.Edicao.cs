@@ -37,14 +37,14 @@ namespace TortaVio.Movimentacao
 
                 Modelo.Cadastro.MVItem p = new MVItem();
                 p.Item = Int32.Parse(CmItem.Text);
-                // If the number matches an existing line, that object is reused and its fields are
-                // overwritten below. A new MVItem is created only for unused numbers.
+                // If the number matches an existing line, a copy of it is edited below and replaces
+                // the line only when every check passes. A new MVItem is created only for unused numbers.
                 for (int k = 0; k < nota.Itens.Count; k++)
                     if (p.Item == nota.Itens[k].Item)
                     {
                         CmEditar.Text = "Editar Item";
                         CmExcluir.Enabled = true;
-                        p = nota.Itens[k];
+                        p = nota.Itens[k].Copia();
                     }
                 bool serr1 = true;
                 CmErro.SetError(CmProduto, "");
@@ -146,8 +146,8 @@ namespace TortaVio.Movimentacao
                     p.VrUnit = Modelo._Util.Util.Truncar(decimal.Parse(CmVrUnitario.Text), 8);
                     p.DescontoPartePerc = decimal.Parse(CmDescontoPerc.Text);
                     p.DescontoParteValor = decimal.Parse(CmDescontoValor.Text);
-                    p.CFOP.Codigo = CmCFOP.SelectedValue?.ToString() ?? "";
-                    p.CCT.Id = CbCCT.SelectedValue?.ToString() ?? "";
+                    p.CFOP = new Modelo.Cadastro.CFOP { Codigo = CmCFOP.SelectedValue?.ToString() ?? "" };
+                    p.CCT = new Modelo.Cadastro.CCT { Id = CbCCT.SelectedValue?.ToString() ?? "" };
                     p.Texto = CmTexto.Text.Trim();
 
                     // The gross line value is unit price times quantity. The discount (fixed

@@ -159,14 +159,14 @@ namespace TortaVio.Pedidos
                 Modelo.Cadastro.PedidoItem item = new Modelo.Cadastro.PedidoItem();
                 item.Item = int.Parse(TbItem.Text);
                 int i_aux = -1;
-                // When the number matches, item becomes the object already in the list, so the
-                // fields set below land on that entry.
+                // When the number matches, item becomes a copy of the line in the list, which
+                // replaces that line only when every check passes.
                 for (int i = 0; i < pedido.Itens.Count; i++)
                 {
                     if (item.Item == pedido.Itens[i].Item)
                     {
                         i_aux = i;
-                        item = pedido.Itens[i];
+                        item = pedido.Itens[i].Copia();
                     }
                 }
                 bool ok = true;
@@ -364,8 +364,8 @@ namespace TortaVio.Pedidos
                     item.VrUnit = decimal.Parse(CmPreco.Text);
                     item.DescontoPartePerc = decimal.Parse(CmDescontoPerc.Text);
                     item.DescontoParteValor = decimal.Parse(CmDescontoValor.Text);
-                    item.CFOP.Codigo = CmCFOP.SelectedValue?.ToString() ?? "";
-                    item.CCT.Id = CbCCT.SelectedValue?.ToString() ?? "";
+                    item.CFOP = new Modelo.Cadastro.CFOP { Codigo = CmCFOP.SelectedValue?.ToString() ?? "" };
+                    item.CCT = new Modelo.Cadastro.CCT { Id = CbCCT.SelectedValue?.ToString() ?? "" };
                     item.Texto = TbObservacao.Text.Trim();
                     item.NumeroExterno = CmPedidoExterno.Text.Trim();
                     // The external item must parse as an integer. Any other text throws and ends
