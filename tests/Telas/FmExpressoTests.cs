@@ -298,6 +298,41 @@ namespace Tests.Telas
             }
         }
 
+        /// <summary>
+        /// A client code not registered, typed and closed (F6 Pedido, F9 NFe) before leaving the field,
+        /// stops the sale with the read's message: no order or note is recorded for it.
+        /// </summary>
+        [Fact]
+        public void ClienteInexistente_PedidoENotaRecusados()
+        {
+            var agua = Tela.Produto("TSTQ02", "Agua sem cliente");
+            var suco = Tela.Produto("TSTQ03", "Suco sem cliente");
+            Cliente("TSTQ04");
+            try
+            {
+                using var fm = new FmExpresso();
+                Tela.Abre(fm, () => Tela.NaCultura(() =>
+                {
+                    Venda(fm, "TSTQ04", agua.Codigo, suco.Codigo, "3060", null);
+                    Tela.Controle<TextBox>(fm, "TbCliente").Text = "TSTQ05";
+                    Tela.Evento(fm, "CmFecharPedido_Click");
+                    Tela.Evento(fm, "CmFecharNota_Click");
+                }), "Não existe o clifor", "Não existe o clifor");
+                Assert.Null(FmMVSaidaTests.NotaDoProduto("TSTQ02"));
+                Assert.IsNotType<int>(CadastrosBancoTests.Consulta("select max(Pedido) from PedidosClifor where Clifor = @Codigo", "TSTQ05"));
+                fm.Close();
+            }
+            finally
+            {
+                RemovePedido("TSTQ05");
+                var gravada = FmMVSaidaTests.NotaDoProduto("TSTQ02");
+                if (gravada != null) FmMVSaidaTests.Remove(gravada);
+                Tela.RemoveProduto(agua.Codigo);
+                Tela.RemoveProduto(suco.Codigo);
+                CadastrosBancoTests.Executa("delete from Clifor where Codigo = @Codigo", "TSTQ04");
+            }
+        }
+
         [Fact]
         public void VendaExpressa_DoisProdutos_NotaGravadaComOEstoqueBaixado()
         {

@@ -58,14 +58,12 @@ namespace TortaVio.Movimentacao
 
             CliFor cliente = new CliFor();
             cliente.Codigo = TbCliente.Text;
-            // The message from reading the customer is overwritten two lines down. A failed read
-            // does not stop the flow here.
+            // A failed read is reported with the field checks below.
             retorno += CliforDAL.Ler(cliente);
             nota.Agente = new Agente(cliente);
             pedido.Agente = new Agente(cliente);
 
             //Consistir.
-            retorno = "";
             retorno += MVDAL.ConsistirVendedor(CbVendedores.SelectedValue?.ToString() ?? "");
             retorno += MVDAL.ConsistirOperacao("SAI", CmOperacao.SelectedValue?.ToString() ?? "");
             retorno += MVDAL.ConsistirNatureza(CmNatureza.SelectedValue?.ToString() ?? "");

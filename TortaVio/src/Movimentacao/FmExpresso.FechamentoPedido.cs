@@ -60,8 +60,6 @@ namespace TortaVio.Movimentacao
                 cliente.Codigo  = TbCliente.Text;
                 nErro = nErro + Persistencia.Cadastro.CliforDAL.Ler(cliente);
 
-                nErro = "";
-
                 // All field errors are joined into one string, so the user sees every problem in a
                 // single message. Any empty result means the form passed.
                 nErro = nErro  + Persistencia.Cadastro.PedidoDAL.ConsistirVendedor(CbVendedores.SelectedValue?.ToString() ?? "");
