@@ -117,6 +117,45 @@ namespace Tests.Telas
         }
 
         [Fact]
+        public void Insumo_SubstituidoFicaComOCentroDeCustoDaSuaFase()
+        {
+            // the phase works in cost centre 101; the screen opens on 01, the first of the list
+            var produto = Tela.Produto("TSTM46", "Insumo substituido");
+            var os = new PcpOS { Nome = "OS de teste", Descricao = "", CodFilial = "01", Quantidade = 3, Status = "IN" };
+            os.Produto.Codigo = produto.Codigo;
+            var fase = new PcpOSFase { CodFase = "01", Nome = "Montagem", Descricao = "Fase", Quantidade = 3, CodCCusto = "101", Destino = "E", Status = "IN" };
+            fase.Produto.Codigo = produto.Codigo;
+            var insumo = new PcpOSInsumo { CodCCusto = "101", Ordem = "1", Texto = "Insumo do teste", QuantidadeConsumidaPrevista = 6 };
+            insumo.Produto.Codigo = produto.Codigo;
+            fase.Insumos.Add(insumo);
+            os.Fases.Add(fase);
+            PcpOSDAL.Incluir(os);
+            try
+            {
+                using var fm = new FmPcpOS();
+                Tela.Abre(fm, () =>
+                {
+                    Tela.Controle<TextBox>(fm, "CmId").Text = os.Id.ToString();
+                    Tela.Evento(fm, "CmNumero_Leave");
+                    Tela.Controle<TextBox>(fm, "CmInsumoFase").Text = "01";
+                    Tela.Controle<TextBox>(fm, "CmInsumoOrdem").Text = "1";
+                    Tela.Controle<TextBox>(fm, "CmInsumoProduto").Text = produto.Codigo;
+                    Tela.Controle<TextBox>(fm, "CmInsumoQuantidade").Text = "4";
+                    Tela.Evento(fm, "CmInsumoEditar_Click");
+                });
+                var tela = (PcpOS)typeof(FmPcpOS).GetField("os", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(fm);
+                var substituido = tela.Fases.Single().Insumos.Single();
+                Assert.Equal((4m, "101"), (substituido.QuantidadeConsumidaPrevista, substituido.CodCCusto));
+                fm.Close();
+            }
+            finally
+            {
+                PcpOSDAL.Excluir(os);
+                Tela.RemoveProduto(produto.Codigo);
+            }
+        }
+
+        [Fact]
         public void Copiar_DaOrdemConcluidaGravaUmaOrdemNova()
         {
             var produto = Tela.Produto("TSTM35", "Produto da copia");

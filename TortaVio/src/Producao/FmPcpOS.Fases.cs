@@ -343,8 +343,7 @@ namespace TortaVio.Producao
                 ins.Produto.Nome = CmInsumoProdutoNome.Text.Trim();
                 ins.QuantidadeConsumidaPrevista = decimal.Parse(CmInsumoQuantidade.Text);
                 ins.Origem = CmInsumoOrigem.SelectedValue.ToString();
-                // Used only when an existing insumo is replaced. For a new insumo it is
-                // overwritten below with the phase's cost center.
+                // Overwritten below with the cost center of the phase the insumo is put in.
                 ins.CodCCusto = ccustoInicial;
 
                 fase = false;
@@ -365,7 +364,9 @@ namespace TortaVio.Producao
                                 {
                                     fase = true;
                                     // The whole object is swapped in, so values set on the old
-                                    // insumo but not on this form are not kept.
+                                    // insumo but not on this form are not kept; the cost center is
+                                    // that of its own phase.
+                                    ins.CodCCusto = ff1.CodCCusto;
                                     ff1.Insumos[j] = ins;
                                 }
                             }
