@@ -345,9 +345,9 @@ namespace TortaVio.Producao
 
             // Ao passar pelo Desconto, o valor passa a ser moeda;
             CmDesconto_Leave(null, null);
-            // vItemReplaceOrcamento is loaded before the dialog opens. Whatever it holds when the
+            // vItemReplaceOrcamento is cleared before the dialog opens. Whatever it holds when the
             // dialog closes is read as the picked product code.
-            DataModulo.vItemReplaceOrcamento = TbVrServico.Text;
+            DataModulo.vItemReplaceOrcamento = "";
 
             FmPcpProdutosIns fm = new FmPcpProdutosIns(DataModulo);
             fm.CmBuscarInsumos.Visible = false;
