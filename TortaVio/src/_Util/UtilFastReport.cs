@@ -734,9 +734,9 @@ namespace TortaVio._Util
                         }
                     }
 
-                    // The copy count is passed on too. In print modes FastReport may repeat the
-                    // pages already duplicated by the outer loop.
-                    string resultado = CarregaModoExibicao(relatorio, modeloImpressao.Origem, modoExibicao, false, numeroCopias);
+                    // The copies are already pages of their own from the outer loop, so the
+                    // printer is not asked for copies again.
+                    string resultado = CarregaModoExibicao(relatorio, modeloImpressao.Origem, modoExibicao, false);
 
                     return resultado;
                 }
