@@ -389,9 +389,15 @@ namespace Microsoft.Data.SqlClient
                     }
                     if (asPos > 0)
                     {
+                        // char(n) cuts as SQL Server's does, then is citext as the text columns, so a
+                        // CASE can mix it with them (SQL Server's CASE takes varchar over char)
+                        string tipoPg = Tipo(t.GetRange(asPos + 1, fecha - asPos - 1));
+                        bool fixo = tipoPg.StartsWith("char");
                         r.Add(N("CAST")); r.Add(S("("));
+                        if (fixo) { r.Add(N("CAST")); r.Add(S("(")); }
                         r.AddRange(Funcoes(t.GetRange(i + 2, asPos - i - 2)));
-                        r.Add(N("AS")); r.Add(N(Tipo(t.GetRange(asPos + 1, fecha - asPos - 1)))); r.Add(S(")"));
+                        r.Add(N("AS")); r.Add(N(tipoPg)); r.Add(S(")"));
+                        if (fixo) { r.Add(N("AS")); r.Add(N("citext")); r.Add(S(")")); }
                         i = fecha;
                         continue;
                     }
@@ -430,7 +436,7 @@ namespace Microsoft.Data.SqlClient
             return r;
         }
 
-        // CASE ... THEN '' ... THEN <number> END: SQL Server gives 0 (or 1900-01-01) for the '' of a
+        // CASE ... THEN '' (or ' ') ... THEN <number> END: SQL Server gives 0 (or 1900-01-01) for the '' of a
         // non-text CASE; here the '' branches give NULL and sqlclient_vazio turns NULL into the
         // type's blank value.
         static List<Token> CaseVazio(List<Token> t)
@@ -459,13 +465,18 @@ namespace Microsoft.Data.SqlClient
                     }
                     valores.Add((j + 1, f));
                 }
-                bool vazio(int a, int b) => b - a == 1 && corpo[a].Texto == "''";
+                // '' or blanks such as ' ' (a text CASE without '' keeps its ' ', as coalesce(x, ' ') does)
+                bool vazio(int a, int b) => b - a == 1 && corpo[a].Tipo == TipoToken.Texto && corpo[a].Texto.Trim('\'').Trim() == "";
                 bool temVazio = valores.Any(v => vazio(v.ini, v.fim));
                 bool temOutro = valores.Any(v => !(v.fim - v.ini == 1 && corpo[v.ini].Tipo == TipoToken.Texto));
                 if (temVazio && temOutro)
                 {
+                    var brancos = valores.Where(v => vazio(v.ini, v.fim)).Select(v => corpo[v.ini]).ToList();
+                    var branco = brancos.All(k => k.Texto != "''") ? brancos[0] : null;
                     foreach (var v in valores.Where(v => vazio(v.ini, v.fim))) corpo[v.ini] = N("NULL");
-                    r.Add(N("sqlclient_vazio")); r.Add(S("(")); r.Add(t[i]); r.AddRange(corpo); r.Add(t[fim]); r.Add(S(")"));
+                    r.Add(N("sqlclient_vazio")); r.Add(S("(")); r.Add(t[i]); r.AddRange(corpo); r.Add(t[fim]);
+                    if (branco != null) { r.Add(S(",")); r.Add(branco); }
+                    r.Add(S(")"));
                 }
                 else { r.Add(t[i]); r.AddRange(corpo); if (fim < t.Count) r.Add(t[fim]); }
                 i = fim;
