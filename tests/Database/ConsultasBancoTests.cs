@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Modelo.Cadastro;
+using Modelo.Comissao;
 using Modelo.Configuracao;
 using Modelo.Financeiro;
 using Modelo.Pesquisa;
@@ -241,6 +243,65 @@ namespace Tests.Database
             finally
             {
                 CadastrosBancoTests.Executa(remove, "");
+            }
+        }
+
+        const string RemovePedido = "delete from PedidosItens where Pedido = 906701; delete from PedidosTransferencias where Pedido = 906701; delete from Pedidos where Numero = 906701; " +
+            "delete from ProdutosCodigos where Codigo = @Codigo; delete from Produtos where Codigo = @Codigo; delete from Filiais where Codigo = 'T9'";
+
+        /// <summary>Order 906701 of the fact from branch 01, sent to branch T9 (DESTINO), with an open item and one cancelled in full.</summary>
+        static void InserePedido(string fato)
+        {
+            CadastrosBancoTests.Executa(RemovePedido + "; insert into Filiais (Codigo, Nome) values ('T9', 'DESTINO'); " +
+                "insert into Produtos (Codigo, Nome) values (@Codigo, 'Transferido'); insert into ProdutosCodigos (Codigo, CodigoPrincipal) values (@Codigo, @Codigo); " +
+                "insert into Pedidos (Numero, Fato, Filial, Status, Tipo, Destinacao, Data) values (906701, '" + fato + "', '01', 'A', 'N', 'R', getdate()); " +
+                "insert into PedidosTransferencias (Pedido, Filial) values (906701, 'T9'); " +
+                "insert into PedidosItens (Pedido, Item, Produto, QPedida, QCancelada, Status, Valor) values (906701, 1, @Codigo, 10, 0, 'A', 100), (906701, 2, @Codigo, 10, 10, 'A', 100)", "TST067");
+        }
+
+        [Fact]
+        public void ListagensDePedidos_TransferenciaComONomeDaFilialDestino()
+        {
+            InserePedido("STF");
+            try
+            {
+                var parametros = new ParametrosPesquisaPedidoLS { Produto = "TST067", FatoSAI = false, FatoSTF = true };
+                Assert.Equal("DESTINO", Assert.Single(PedidoDAL.ListagemGrid(parametros)).DestinatarioNome);
+                Assert.Equal("DESTINO", Assert.Single(PedidoDAL.Listagem(parametros)).DestinatarioNome);
+                var comissao = new ParametrosPesquisaComissaoSimplificadaPedidos { Produto = "TST067", FatoSAI = false, FatoENT = false };
+                Assert.Equal(new[] { "DESTINO", "DESTINO" }, PedidoDAL.ComissaoSimplificada(comissao, new List<ComissaoVendedorSimplificada>()).Select(p => p.DestinatarioNome));
+                var grade = new ParametrosPesquisaPedidoGrid { NumeroMaior = new ValorClausulaSQL(906702) };
+                Assert.Equal("DESTINO", Assert.Single(PedidoDAL.GridImpressao(grade), p => p.Numero == "906701").DestinatarioNome);
+            }
+            finally
+            {
+                CadastrosBancoTests.Executa(RemovePedido, "TST067");
+            }
+        }
+
+        [Fact]
+        public void ListagensDePedidos_FiltroQueFalhaNaoListaSemFiltro()
+        {
+            var semFim = new List<DateTime> { hoje, new DateTime(9999, 12, 31) };
+
+            Assert.Throws<Exception>(() => PedidoDAL.ListagemGrid(new ParametrosPesquisaPedidoLS { DataEmissao = semFim }));
+            Assert.Throws<Exception>(() => PedidoDAL.Listagem(new ParametrosPesquisaPedidoLS { DataEmissao = semFim }));
+            Assert.Throws<Exception>(() => PedidoDAL.ComissaoSimplificada(new ParametrosPesquisaComissaoSimplificadaPedidos { DataEmissao = semFim }, new List<ComissaoVendedorSimplificada>()));
+        }
+
+        [Fact]
+        public void ComissaoPedidos_StatusDoItemCanceladoNuloDeixaOCanceladoDeFora()
+        {
+            InserePedido("SAI");
+            try
+            {
+                var parametros = new ParametrosPesquisaComissaoSimplificadaPedidos { Produto = "TST067", StatusItemCancelado = null };
+
+                Assert.Equal(1, Assert.Single(PedidoDAL.ComissaoSimplificada(parametros, new List<ComissaoVendedorSimplificada>())).ItemOrdem);
+            }
+            finally
+            {
+                CadastrosBancoTests.Executa(RemovePedido, "TST067");
             }
         }
 

@@ -21,8 +21,8 @@ namespace Persistencia.Cadastro
         #region Comissão Simplificada
         /// <summary>
         /// Builds the commission query on the given command and appends one AND clause per filter.
-        /// Returns the same command, or null if building fails; the caller below ignores the return
-        /// value.
+        /// Returns the same command, or throws if building fails, so the caller below needs no check
+        /// of the return value.
         /// </summary>
         public static SqlCommand MontaCommandComissaoSimplificada(ParametrosPesquisaComissaoSimplificadaPedidos parametros, SqlCommand command)
         {
@@ -59,7 +59,7 @@ SELECT pedidos.numero Numero,
            WHEN pedidos.fato IN ('SIN',
                                  'EIN') THEN ccustos.nome
            WHEN pedidos.fato IN ('STF',
-                                 'ETF') THEN Cast(filiais.nome AS CHAR(40))
+                                 'ETF') THEN Cast(FiliaisTR.nome AS CHAR(40))
        END AS DestinatarioNome,
        CASE
            WHEN pedidos.fato IN ('SAI',
@@ -204,20 +204,19 @@ WHERE 1 = 1";
                 UtilPersistencia.FiltraQuery($"pedidos.tipo", new ValorClausulaSQL(types, EnumSQLClausulaOperador.In), command, "and");
                 UtilPersistencia.FiltraQuery($"pedidos.fato", new ValorClausulaSQL(fatos, EnumSQLClausulaOperador.In), command, "and");
 
-                // Value is read without a HasValue check, so a null StatusItemCancelado throws
-                // here and the catch below returns null. When false, only items with a positive
+                // A null StatusItemCancelado counts as false. When false, only items with a positive
                 // remaining quantity (ordered minus cancelled) are kept, so fully cancelled items
                 // are dropped.
-                if (!parametros.StatusItemCancelado.Value)
+                if (!(parametros.StatusItemCancelado.HasValue && parametros.StatusItemCancelado.Value))
                 {
                     command.CommandText += " and pedidosItens.QPedida - pedidosItens.QCancelada > 0 ";
                 }
 
                 return command;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                return null;
+                throw new Exception($"PedidoDAL - Erro ao montar ComissaoSimplificada.{Environment.NewLine}{ex.Message}");
             }
         }
 
@@ -338,7 +337,7 @@ WHERE 1 = 1";
             }
             catch (Exception ex)
             {
-                // Any failure, including a command left half built, is rethrown as a general
+                // Any failure, including one while building the command, is rethrown as a general
                 // Exception carrying only the message text. The original stack trace is not kept.
                 throw new Exception($"PedidoDAL - Erro ao executar ComissaoSimplificada.{Environment.NewLine}{ex.Message}");
             }

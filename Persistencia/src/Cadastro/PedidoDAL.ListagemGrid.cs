@@ -152,7 +152,7 @@ namespace Persistencia.Cadastro
                             "           WHEN pedidos.fato IN ('SIN'," + Environment.NewLine +
                             "                                 'EIN') THEN ccustos.nome" + Environment.NewLine +
                             "           WHEN pedidos.fato IN ('STF'," + Environment.NewLine +
-                            "                                 'ETF') THEN Cast(filiais.nome AS CHAR(40))" + Environment.NewLine +
+                            "                                 'ETF') THEN Cast(FiliaisTR.nome AS CHAR(40))" + Environment.NewLine +
                             "       END AS DestinatarioNome," + Environment.NewLine +
                             "       CASE" + Environment.NewLine +
                             "           WHEN pedidos.fato IN ('SAI'," + Environment.NewLine +
@@ -242,9 +242,8 @@ namespace Persistencia.Cadastro
         /// </summary>
         public static SqlCommand MontaCommandListagemGrid(ParametrosPesquisaPedidoLS parametros, SqlCommand command)
         {
-            // Any failure while building the command returns null instead of throwing, and
-            // ListagemGrid ignores the return value, so a partly filtered command text can still
-            // be executed.
+            // Any failure while building the command is thrown, so a partly filtered command
+            // text is never executed.
             try
             {
                 // Each group of flags becomes a list of codes for an IN filter; a flag that is
@@ -315,10 +314,10 @@ namespace Persistencia.Cadastro
                 return command;
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
 
-                return null;
+                throw new Exception("PedidoDAL - Erro ao montar Listagem para Grid." + Environment.NewLine + ex.Message);
             }
         }
 
@@ -337,8 +336,7 @@ namespace Persistencia.Cadastro
                 {
                     using (SqlCommand command = conn.CreateCommand())
                     {
-                        // The return value is not checked; if building fails the command keeps
-                        // whatever text was set before the failure.
+                        // Building throws when it fails, so the return value needs no check.
                         MontaCommandListagemGrid(parametros, command);
                         conn.Open();
                         using (var reader = command.ExecuteReader())

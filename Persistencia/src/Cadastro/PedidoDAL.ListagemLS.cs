@@ -175,7 +175,7 @@ SELECT
 	CASE 
 	  WHEN pedidos.fato IN ( 'SAI', 'ENT' ) THEN cliFor.nome 
 	  WHEN pedidos.fato IN ( 'SIN', 'EIN' ) THEN ccustos.nome 
-	  WHEN pedidos.fato IN ( 'STF', 'ETF' ) THEN Cast(filiais.nome AS CHAR(40)) 
+	  WHEN pedidos.fato IN ( 'STF', 'ETF' ) THEN Cast(FiliaisTR.nome AS CHAR(40)) 
 	END
 		AS DestinatarioNome, 
 	CASE 
@@ -338,7 +338,7 @@ WHERE
 
           WHEN pedidos.fato IN ( 'SIN', 'EIN' ) THEN ccustos.nome 
 
-          WHEN pedidos.fato IN ( 'STF', 'ETF' ) THEN Cast(filiais.nome AS CHAR(40)) 
+          WHEN pedidos.fato IN ( 'STF', 'ETF' ) THEN Cast(FiliaisTR.nome AS CHAR(40)) 
 
         END 
 
@@ -656,9 +656,9 @@ WHERE
             }
             catch (Exception exceto)
             {
-                // Any failure while building the filters returns null instead of throwing, so
-                // callers must check for null before executing the command.
-                return null;
+                // Any failure while building the filters is thrown, so a partly filtered command
+                // is never executed.
+                throw new Exception("PedidoDAL - Erro ao montar LS." + System.Environment.NewLine + exceto.Message);
             }
 
         }
