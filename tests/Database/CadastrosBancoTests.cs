@@ -201,6 +201,30 @@ namespace Tests.Database
         }
 
         [Fact]
+        public void Clifor_SemDatasLidoEListado()
+        {
+            Executa("delete from Clifor where Codigo = @Codigo", "TST005");
+            try
+            {
+                Assert.Equal("", CliforDAL.Incluir(NovoCliente("TST005")));
+                Executa("update Clifor set Data = null, DataInclusao = null, DataNascimento = null where Codigo = @Codigo", "TST005");
+
+                var lido = new CliFor { Codigo = "TST005" };
+                CliforDAL.Ler(lido);
+                var filtros = new Modelo.Pesquisa.ParametrosPesquisaClifor();
+                filtros.Codigo = new Modelo.Pesquisa.ValorClausulaSQL(new System.Collections.Generic.List<string> { "TST005" }, Modelo._Util.Enums.EnumSQLClausulaOperador.In);
+                var listado = Assert.Single(CliforDAL.Listar(filtros));
+
+                Assert.Equal(("Cliente de Teste Ltda", new DateTime(1900, 1, 1)), (lido.Nome, lido.DataNascimento));
+                Assert.Equal(new DateTime(1900, 1, 1), listado.DataNascimento);
+            }
+            finally
+            {
+                Executa("delete from Clifor where Codigo = @Codigo", "TST005");
+            }
+        }
+
+        [Fact]
         public void Especie_AtualizacaoQueFalhaNaoGravaNada()
         {
             Executa("delete from Especies where Codigo = @Codigo", "TSE1");

@@ -96,9 +96,9 @@ namespace Persistencia.Cadastro
                     query += "  Clifor.EMail, ";
                     query += "  Clifor.EMailNFe, ";
                     query += "  Clifor.EMailFinanceiro, ";
-                    query += "  Clifor.Data, ";
-                    query += "  Clifor.DataInclusao, ";
-                    query += "  Clifor.DataNascimento, ";
+                    query += "  coalesce(Clifor.Data, '1900-01-01') as Data, ";
+                    query += "  coalesce(Clifor.DataInclusao, '1900-01-01') as DataInclusao, ";
+                    query += "  coalesce(Clifor.DataNascimento, '1900-01-01') as DataNascimento, ";
                     query += "  Clifor.XComissao, ";
                     query += "  Clifor.Texto, ";
                     query += "  Clifor.Arquivo, ";
@@ -185,7 +185,8 @@ namespace Persistencia.Cadastro
                                 modelo.CentralizadoraNome = reader["CentralizadoraNome"]?.ToString().Trim() ?? "";
                                 // A DBNull value turns into "" rather than null, so the ?? "0"
                                 // fallback never applies. A NULL in any column parsed as a number
-                                // or date makes the parse throw, which fails the whole listing.
+                                // makes the parse throw, which fails the whole listing; the dates
+                                // are coalesced to 1900-01-01 in the query.
                                 modelo.Renda = decimal.Parse(reader["Renda"]?.ToString().Trim() ?? "0");
                                 modelo.Compras = int.Parse(reader["Compras"]?.ToString().Trim() ?? "0");
                                 modelo.DiasAtraso = int.Parse(reader["DiasAtraso"]?.ToString().Trim() ?? "0");

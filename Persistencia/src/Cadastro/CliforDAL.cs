@@ -102,9 +102,9 @@ namespace Persistencia.Cadastro
     Clifor.EMail, 
     Clifor.EMailNFe, 
     Clifor.EMailFinanceiro, 
-    Clifor.Data, 
-    Clifor.DataInclusao, 
-    Clifor.DataNascimento, 
+    coalesce(Clifor.Data, '1900-01-01') as Data, 
+    coalesce(Clifor.DataInclusao, '1900-01-01') as DataInclusao, 
+    coalesce(Clifor.DataNascimento, '1900-01-01') as DataNascimento, 
     Clifor.XComissao, 
     Clifor.Texto, 
     Clifor.Arquivo, 
@@ -229,10 +229,9 @@ where Clifor.Codigo = @Codigo ";
                         clifor.Renda = decimal.Parse(reader["Renda"].ToString());
                         clifor.Compras = int.Parse(reader["Compras"].ToString());
                         clifor.DiasAtraso = int.Parse(reader["DiasAtraso"].ToString());
-                        // UltimaCompra and HabilitacaoData are coalesced to 1900-01-01 in the
-                        // query, so DateTime.Parse always gets a date for them. Data, DataInclusao
-                        // and DataNascimento are not coalesced: a null there reaches Parse as an
-                        // empty string and throws.
+                        // UltimaCompra, HabilitacaoData, Data, DataInclusao and DataNascimento
+                        // are coalesced to 1900-01-01 in the query, so DateTime.Parse always gets
+                        // a date for them.
                         clifor.UltimaCompra = DateTime.Parse(reader["UltimaCompra"].ToString());
                         clifor.MorAtraso = int.Parse(reader["MorAtraso"].ToString());
                         clifor.Pessoa = reader["Pessoa"].ToString().Trim();
