@@ -3,6 +3,7 @@ using System.Net.Sockets;
 using System.Text;
 using DfeClient.BradatroApi.Admin;
 using DfeClient.Canal.Base;
+using DfeClient.Canais.MercadoLivre.Pedido;
 using Xunit;
 
 namespace Tests.ClientesApi;
@@ -120,5 +121,22 @@ public class BradatroApiClientTests
         Assert.True(cliente.TemErros());
         Assert.Contains("Erro 400", cliente.ExibeErros());
         Assert.Contains("CNPJ inválido EmpresaCNPJ", cliente.ExibeErros());
+    }
+
+    [Fact]
+    public async Task Pedidos_do_Mercado_Livre_lidos_em_todas_as_paginas_da_busca()
+    {
+        // one order a page, two in all: the answer's paging gives the total, the request the offset
+        using var api = new EndpointLocal((req, corpo) => req.Url.AbsolutePath == "/orders/search"
+            ? (200, $"{{\"results\":[{{\"id\":{1 + int.Parse(req.QueryString["offset"] ?? "0")},\"payments\":[],\"shipping\":{{\"id\":9}}}}]," +
+                $"\"paging\":{{\"total\":2,\"offset\":{req.QueryString["offset"] ?? "0"},\"limit\":1}}}}")
+            : (404, ""));
+        var cliente = new MercadoLivrePedidoClient(new ParametrosConfiguracaoClient { CodigoCanal = "2", NomeCanal = "Mercado Livre", UrlApi = api.Url, TokenChave = "tok", CodigoLoja = "77" });
+
+        await cliente.Listar();
+
+        // each order of the list is then read by its id
+        Assert.Contains("GET /orders/1 Bearer tok", api.Recebidas);
+        Assert.Contains("GET /orders/2 Bearer tok", api.Recebidas);
     }
 }

@@ -129,7 +129,9 @@ public class MercadoLivrePedidoClient : MercadoLivreApiBase<MercadoLivrePedido, 
         }
     }
     /// <summary>
-    /// An empty search result becomes an empty list. Only an exception yields null.
+    /// Reads the search page by page, each from the orders already read, until the paging's
+    /// total is reached or a page comes back empty. An empty search result becomes an empty list.
+    /// Only an exception yields null.
     /// </summary>
     private async Task<List<MercadoLivrePedido>?> ConsultaListaPedidosAPIAsync()
     {
@@ -137,11 +139,17 @@ public class MercadoLivrePedidoClient : MercadoLivreApiBase<MercadoLivrePedido, 
         try
         {
             ConfiguraClientHttp();
-            string urlEndpoint = RetornaUrlEndpoint(EndPointConsultaLista) ?? "";
-            var retornoHttp = await HttpClientConsultaSemParametroAsync(urlEndpoint);
-            var listaConverter = await DeserealizaRespostaApiAsync<MercadoLivreConsultaPedidos>(retornoHttp);
+            List<MercadoLivrePedido> listaPedidos = new();
+            MercadoLivreConsultaPedidos? listaConverter;
+            do
+            {
+                string urlEndpoint = RetornaUrlEndpoint(EndPointConsultaLista + "&offset=" + listaPedidos.Count) ?? "";
+                var retornoHttp = await HttpClientConsultaSemParametroAsync(urlEndpoint);
+                listaConverter = await DeserealizaRespostaApiAsync<MercadoLivreConsultaPedidos>(retornoHttp);
+                listaPedidos.AddRange(listaConverter?.Results ?? new List<MercadoLivrePedido>());
+            } while (listaConverter?.Results?.Count > 0 && listaPedidos.Count < listaConverter.Paging?.Total);
 
-            return listaConverter?.Results ?? new List<MercadoLivrePedido>();
+            return listaPedidos;
         }
         catch (Exception ex)
         {

@@ -3,12 +3,21 @@ namespace Modelo.APIExternas.MercadoLivre.Pedido
     using System.Collections.Generic;
 
     /// <summary>
-    /// Order search response: the query that was run and the orders it returned.
+    /// Order search response: the query that was run, the orders of this page and the paging
+    /// (all orders found, this page's offset and size).
     /// </summary>
     public class MercadoLivreConsultaPedidos
     {
         public string Query { get; set; }
         public List<MercadoLivrePedido> Results { get; set; }
+        public MercadoLivrePaginacaoPedidos Paging { get; set; }
         public MercadoLivreConsultaPedidos() { }
+    }
+
+    public class MercadoLivrePaginacaoPedidos
+    {
+        public int Total { get; set; }
+        public int Offset { get; set; }
+        public int Limit { get; set; }
     }
 }
