@@ -405,11 +405,13 @@ public class ApisWebTests : IDisposable
     }
 
     [Fact]
-    public void Boleto_OPagadorEOBeneficiarioDoSantanderGuardamCPFeCNPJ()
+    public void Boleto_OPagadorEOBeneficiarioDoSantanderGuardamCPFCNPJeCEP()
     {
         var pagador = new Modelo.API.Santander.PayerSantanderAPI();
         Assert.Equal("", pagador.ConsisteAdicionaDocumento("39053344705", "CPF"));
         Assert.Equal(39053344705L, pagador.DocumentNumber);
+        Assert.Equal("", pagador.ConsisteAdicionaCEP("01310100"));
+        Assert.Contains("\"ZipCode\":\"01310100\"", Newtonsoft.Json.JsonConvert.SerializeObject(pagador));
         var beneficiario = new Modelo.API.Santander.BeneficiarySantanderAPI();
         Assert.Equal("", beneficiario.ConsisteAdicionaDocumento(Filial));
         Assert.Equal(11222333000181L, beneficiario.DocumentNumber);

@@ -1,19 +1,23 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
 using System.Data;
 using System.Globalization;
 using System.Threading;
 using Modelo._Util;
 using Modelo._Util.Enums;
+using Modelo.API.Bradatro.CalteTorAPI;
+using Modelo.API.V1;
 using Modelo.Cadastro;
+using Modelo.Marmoraria;
 using Modelo.Pesquisa;
 using Persistencia.Cadastro;
 using Xunit;
 
 namespace Tests.ModeloUtil;
 
-// The shared Util rules that the DAL checks, readers and filters rest on. The program runs in
-// pt-BR, so the culture-dependent cases set it.
+// The shared Util rules that the DAL checks, readers and filters rest on, and the model classes'
+// own conversions and checks. The program runs in pt-BR, so the culture-dependent cases set it.
 public class UtilTests : IDisposable
 {
     private readonly CultureInfo culturaAnterior = Thread.CurrentThread.CurrentCulture;
@@ -221,5 +225,41 @@ public class UtilTests : IDisposable
         Assert.Equal(DBNull.Value, Util.GetDBNull<string>(" "));
         Assert.Equal(DBNull.Value, Util.GetDBNull<DateTime>(Util.PadraoDataEmBrancoInf()));
         Assert.Equal(DBNull.Value, Util.GetDBNull<DateTime?>(null));
+    }
+
+    [Fact]
+    public void ConfiguracoesCalteTor_PelaGradeEDeVoltaGuardamOsItensDaListaDePedidos()
+    {
+        var usuario = new ConfigsEmpresaUsuarioCalteTorAPI { ItensListaPedidos = 8 };
+        var grade = new ConfiguracoesEmpresaCalteTorApiGrid(new ConfigsEmpresaCalteTorAPI(), usuario);
+        Assert.Equal(8, new ConfigsEmpresaUsuarioCalteTorAPI(grade).ItensListaPedidos);
+        Assert.Equal(5, new ConfigsEmpresaUsuarioCalteTorAPI((ConfiguracoesEmpresaCalteTorApiGrid)null).ItensListaPedidos);
+    }
+
+    [Fact]
+    public void PedidoPdv_LevaADataDoProprioPedido()
+    {
+        var pedido = new Pedido { Id = 7, DataPedido = new DateTime(2024, 3, 1, 10, 30, 0) };
+        Assert.Equal(pedido.DataPedido, PedidoPdvAPI.Converter(pedido).Data);
+    }
+
+    [Fact]
+    public void ImpressaoDoItem_PrecoUnitarioComIpiSomaOIpiDeUmaUnidade()
+    {
+        var item = new PedidoItem { VrUnitCalc = 100, Valor = 300, QPedida = 3 };
+        item.Impostos.Add(new MVImposto { CodImposto = "IPI", Valor = 36 });
+        var impressao = PedidoItemImpressao.Converte(item);
+        Assert.Equal(112m, impressao.VrUnitComIPI);
+        Assert.Equal(336m, impressao.ValorComIPI);
+    }
+
+    [Fact]
+    public void OrdemDeServicoMarmoraria_TodoStatusValidoPassaNaValidacao()
+    {
+        foreach (string status in MarmoOS.StatussValidos)
+        {
+            var os = new MarmoOS { Status = status, StatusNome = status, CodModelo = "01", CodCCusto = "101" };
+            Assert.True(Validator.TryValidateObject(os, new ValidationContext(os), null, true), status);
+        }
     }
 }

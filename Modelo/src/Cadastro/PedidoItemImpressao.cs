@@ -215,10 +215,11 @@ namespace Modelo.Cadastro
             pedidoItemConvertido.Proporcao = pedidoItem.Proporcao;
             pedidoItemConvertido.VrUnit = pedidoItem.VrUnit;
             pedidoItemConvertido.VrUnitCalc = pedidoItem.VrUnitCalc;
-            // The first "IPI" tax entry's Valor is added, or 0 when there is none. For example,
-            // VrUnitCalc 100 with an IPI Valor of 12 gives 112. The same amount is added to Valor
-            // on the line below.
-            pedidoItemConvertido.VrUnitComIPI = pedidoItem.VrUnitCalc + (pedidoItem.Impostos.FirstOrDefault(x => x.CodImposto == "IPI")?.Valor ?? 0);
+            // The first "IPI" tax entry's Valor is the whole line's IPI, or 0 when there is none.
+            // Its share per open unit (ordered minus cancelled, as VrUnitCalc) is added here, and
+            // nothing when no quantity is open. For example, VrUnitCalc 100, 3 units and an IPI
+            // Valor of 36 give 112. The whole amount is added to Valor on the line below.
+            pedidoItemConvertido.VrUnitComIPI = pedidoItem.VrUnitCalc + (pedidoItem.QPedida - pedidoItem.QCancelada > 0 ? (pedidoItem.Impostos.FirstOrDefault(x => x.CodImposto == "IPI")?.Valor ?? 0) / (pedidoItem.QPedida - pedidoItem.QCancelada) : 0);
             pedidoItemConvertido.Valor = pedidoItem.Valor;
             pedidoItemConvertido.ValorComIPI = pedidoItem.Valor + (pedidoItem.Impostos.FirstOrDefault(x => x.CodImposto == "IPI")?.Valor ?? 0);
             pedidoItemConvertido.Desconto = pedidoItem.Desconto;

@@ -357,9 +357,9 @@ namespace Modelo.Marmoraria
         [Required]
         public int Orcamento { get; set; }
         /// <summary>
-        /// StringLength allows exactly one character.
+        /// StringLength allows up to 12 characters, the longest of StatussValidos ("Renegociação").
         /// </summary>
-        [Required(ErrorMessage = "Status deve ser informado.", AllowEmptyStrings = false), StringLength(1, MinimumLength = 1)]
+        [Required(ErrorMessage = "Status deve ser informado.", AllowEmptyStrings = false), StringLength(12, MinimumLength = 1)]
         public string Status { get; set; }
         [Required]
         public string StatusNome { get; set; }

@@ -35,7 +35,7 @@ namespace Modelo.API.Santander
         public string State { get; set; } = "";
 
         /// <summary>CEP do pagador</summary>
-        public int ZipCode { get; set; } = 0;
+        public string ZipCode { get; set; } = "";
 
         public PayerSantanderAPI()
         {
@@ -217,11 +217,10 @@ namespace Modelo.API.Santander
                 return AdicionaErro(mensagem);
             }
 
-            // Leading zeros are lost in the int conversion. For example, "01310100" becomes
-            // 1310100.
-            this.ZipCode = Util.ConverteParaInteiro(cep);
+            // Kept as text, so leading zeros stay: "01310100" is sent as "01310100".
+            this.ZipCode = cep;
 
-            if (this.ZipCode == 0)
+            if (Util.ConverteParaInteiro(cep) == 0)
             {
                 var mensagem = "CEP inválido - conversão de " + cep + " para inteiro retornou valor zero.";
 

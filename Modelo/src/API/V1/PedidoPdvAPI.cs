@@ -43,8 +43,7 @@ namespace Modelo.API.V1
         public List<PedidoItemPdvAPI> Items { get; set; }
 
         /// <summary>
-        /// Data is set to the current time, not to the order's own date. ConverterPedido sets it
-        /// again the same way.
+        /// Data is set to the current time; ConverterPedido sets it to the order's own date.
         /// </summary>
         public PedidoPdvAPI()
         {
@@ -94,7 +93,7 @@ namespace Modelo.API.V1
             pedidoPdvAPI.CodCliente = Util.Truncar(ped.Agente.Codigo, 9);
             pedidoPdvAPI.NomeCliente = Util.Truncar(ped.Agente.Nome, 60);
             pedidoPdvAPI.CpfCnpjCliente = Util.Truncar(ped.Agente.CNPJ, 14);
-            pedidoPdvAPI.Data = DateTime.Now;
+            pedidoPdvAPI.Data = ped.DataPedido;
             pedidoPdvAPI.DataAtendimento = null;
             pedidoPdvAPI.Status = Util.Truncar(ped.Status, 1);
             pedidoPdvAPI.Liberacao = Util.Truncar(ped.Liberacao, 1);

@@ -66,8 +66,8 @@ namespace Modelo.API.Bradatro.CalteTorAPI
         }
 
         /// <summary>
-        /// Copies the flags from the grid. ItensListaPedidos, EmpresaCNPJ and
-        /// ListaVendedoresAdicionais are not set here, so the list stays null.
+        /// Copies the flags and list sizes from the grid. EmpresaCNPJ and ListaVendedoresAdicionais
+        /// are not set here, so the list stays null.
         /// </summary>
         public ConfigsEmpresaUsuarioCalteTorAPI(ConfiguracoesEmpresaCalteTorApiGrid configuracoesEmpresaUsuario)
         {
@@ -84,6 +84,7 @@ namespace Modelo.API.Bradatro.CalteTorAPI
             this.PermiteDefinirVendedorNoPedido = configuracoesEmpresaUsuario.PermiteDefinirVendedorNoPedido;
             this.ItensListaProdutos = configuracoesEmpresaUsuario.ItensListaProdutos;
             this.ItensListaClientes = configuracoesEmpresaUsuario.ItensListaClientes;
+            this.ItensListaPedidos = configuracoesEmpresaUsuario.ItensListaPedidos;
             this.Tema = "A";
         }
     }

@@ -22,8 +22,8 @@ namespace Modelo.API.Bradatro.CalteTorAPI
         public string Tema { get; set; }
 
         /// <summary>
-        /// Defaults come from freshly built settings objects. Tema and ItensListaPedidos are not
-        /// copied here, so Tema stays null and ItensListaPedidos stays 0.
+        /// Defaults come from freshly built settings objects. Tema is not copied here, so it stays
+        /// null.
         /// </summary>
         public ConfiguracoesEmpresaCalteTorApiGrid()
         {
@@ -46,11 +46,12 @@ namespace Modelo.API.Bradatro.CalteTorAPI
             PermiteDefinirVendedorNoPedido = cUsuario.PermiteDefinirVendedorNoPedido;
             ItensListaProdutos = cUsuario.ItensListaProdutos;
             ItensListaClientes = cUsuario.ItensListaClientes;
+            ItensListaPedidos = cUsuario.ItensListaPedidos;
         }
 
         /// <summary>
         /// Both arguments are dereferenced, so neither may be null. Tema is copied here, unlike in
-        /// the default constructor. ItensListaPedidos is never copied and stays 0.
+        /// the default constructor.
         /// </summary>
         public ConfiguracoesEmpresaCalteTorApiGrid(ConfigsEmpresaCalteTorAPI configuracoesEmpresa, ConfigsEmpresaUsuarioCalteTorAPI configuracoesEmpresaUsuario)
         {
@@ -68,6 +69,7 @@ namespace Modelo.API.Bradatro.CalteTorAPI
             PermiteDefinirVendedorNoPedido = configuracoesEmpresaUsuario.PermiteDefinirVendedorNoPedido;
             ItensListaProdutos = configuracoesEmpresaUsuario.ItensListaProdutos;
             ItensListaClientes = configuracoesEmpresaUsuario.ItensListaClientes;
+            ItensListaPedidos = configuracoesEmpresaUsuario.ItensListaPedidos;
             Tema = configuracoesEmpresaUsuario.Tema;
         }
     }
