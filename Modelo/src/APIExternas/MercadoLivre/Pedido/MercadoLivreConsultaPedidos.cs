@@ -4,7 +4,7 @@ namespace Modelo.APIExternas.MercadoLivre.Pedido
 
     /// <summary>
     /// Order search response: the query that was run, the orders of this page and the paging
-    /// (all orders found, this page's offset and size).
+    /// (the number of all orders found).
     /// </summary>
     public class MercadoLivreConsultaPedidos
     {
@@ -17,7 +17,5 @@ namespace Modelo.APIExternas.MercadoLivre.Pedido
     public class MercadoLivrePaginacaoPedidos
     {
         public int Total { get; set; }
-        public int Offset { get; set; }
-        public int Limit { get; set; }
     }
 }
