@@ -219,9 +219,11 @@ namespace Modelo.Cadastro
             // Its share per open unit (ordered minus cancelled, as VrUnitCalc) is added here, and
             // nothing when no quantity is open. For example, VrUnitCalc 100, 3 units and an IPI
             // Valor of 36 give 112. The whole amount is added to Valor on the line below.
-            pedidoItemConvertido.VrUnitComIPI = pedidoItem.VrUnitCalc + (pedidoItem.QPedida - pedidoItem.QCancelada > 0 ? (pedidoItem.Impostos.FirstOrDefault(x => x.CodImposto == "IPI")?.Valor ?? 0) / (pedidoItem.QPedida - pedidoItem.QCancelada) : 0);
+            decimal ipi = pedidoItem.Impostos.FirstOrDefault(x => x.CodImposto == "IPI")?.Valor ?? 0;
+            decimal quantidadeAberta = pedidoItem.QPedida - pedidoItem.QCancelada;
+            pedidoItemConvertido.VrUnitComIPI = pedidoItem.VrUnitCalc + (quantidadeAberta > 0 ? ipi / quantidadeAberta : 0);
             pedidoItemConvertido.Valor = pedidoItem.Valor;
-            pedidoItemConvertido.ValorComIPI = pedidoItem.Valor + (pedidoItem.Impostos.FirstOrDefault(x => x.CodImposto == "IPI")?.Valor ?? 0);
+            pedidoItemConvertido.ValorComIPI = pedidoItem.Valor + ipi;
             pedidoItemConvertido.Desconto = pedidoItem.Desconto;
             pedidoItemConvertido.DescontoParteValor = pedidoItem.DescontoParteValor;
             pedidoItemConvertido.DescontoPartePerc = pedidoItem.DescontoPartePerc;
