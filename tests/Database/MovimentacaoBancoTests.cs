@@ -11,7 +11,7 @@ namespace Tests.Database
     /// <summary>
     /// The rules an item of a note or an order rests on, against the seeded database: its CFOP rule,
     /// its taxes, the tax classification of its NCM, a CST's fiscal rule, the CFOPs an entry offers,
-    /// the customer's points read when a sale starts and the voiding of a range of note numbers.
+    /// the customer's points read when a sale starts, the voiding of a range of note numbers and a count's lot adjustment.
     /// </summary>
     [Collection("Banco")]
     public class MovimentacaoBancoTests
@@ -196,6 +196,39 @@ namespace Tests.Database
             finally
             {
                 CadastrosBancoTests.Executa(remove, "01");
+            }
+        }
+
+        [Fact]
+        public void AjusteDeLote_CadaLoteFicaComASuaContagem()
+        {
+            const string remove = "delete from Series where Codigo = 'BAL'; delete from Operacoes where Codigo in ('TSTAE', 'TSTAS'); delete from Naturezas where Id in ('1701', '5101')";
+            CadastrosBancoTests.Executa(remove + "; insert into Series (Codigo, Especie, Federal, Estadual, Municipal, Propria, Terceiro, FiliaisRestritasLista) values ('BAL', 'NFE', 'N', 'N', 'N', 'S', 'N', ''); " +
+                "insert into Operacoes (Codigo, Nome, Fato, Transacao, XComissao, NaturezaOperacao, NaturezaFinanceira) values ('TSTAE', 'Acerto', 'EIN', 'ACERTOENTRADA', 0, 'Acerto', '01'), ('TSTAS', 'Acerto', 'SIN', 'ACERTOSAIDA', 0, 'Acerto', '01'); " +
+                "insert into Naturezas (Id, Nome, Tipo, Grupo) values ('1701', 'Acerto', 'ROP', ''), ('5101', 'Acerto', 'ROP', '')", "");
+            Tests.Telas.Tela.ProdutoComLotes("TSTBL", "Lotes do balanco");
+            CadastrosBancoTests.Executa("update Produtos set Estocavel = 'S', Saldo = 10, CustoMedio = 2 where Codigo = @Codigo; update ProdutosLotes set Entradas = 5 where Produto = @Codigo", "TSTBL");
+            var balanco = new Balanco();
+            balanco.OperacaoEntrada.Id = "TSTAE";
+            balanco.OperacaoSaida.Id = "TSTAS";
+            OperacaoDAL.Ler(balanco.OperacaoEntrada);
+            OperacaoDAL.Ler(balanco.OperacaoSaida);
+            balanco.CFOPEntrada.Codigo = "1102";
+            balanco.CFOPSaida.Codigo = "5102";
+            balanco.Itens.Add(new ContagemItem { CodProduto = "TSTBL", CodLote = "L1", SaldoNaColeta = 5, Contagem = 4 });
+            balanco.Itens.Add(new ContagemItem { CodProduto = "TSTBL", CodLote = "L2", SaldoNaColeta = 5, Contagem = 6 });
+            try
+            {
+                BalancoDAL.AplicacaoLote(balanco);
+
+                Assert.Equal("L1 4.0000, L2 6.0000", CadastrosBancoTests.Consulta("select string_agg(Lote || ' ' || Saldo, ', ' order by Lote) from ProdutosLotes where Produto = @Codigo", "TSTBL"));
+            }
+            finally
+            {
+                Tests.Telas.Tela.RemoveMovimentos("TSTBL");
+                Tests.Telas.Tela.RemoveLotes("TSTBL");
+                Tests.Telas.Tela.RemoveProduto("TSTBL");
+                CadastrosBancoTests.Executa(remove, "");
             }
         }
     }

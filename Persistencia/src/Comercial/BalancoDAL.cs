@@ -978,6 +978,8 @@ namespace Persistencia.Comercial
                 ccusto.Codigo = balanco.CodCCusto;
                 Cadastro.CCustoDAL.Ler(ccusto);
                 notaEntrada.Agente = new Agente(ccusto);
+                notaEntrada.Operacao = balanco.OperacaoEntrada;
+                notaEntrada.Natureza.Id = Generico.NaturezaEntrada;
                 MV notaSaida = new MV();
                 notaSaida.Fato = "SIN";
                 notaSaida.Filial.Codigo = balanco.CodFilial;
@@ -988,6 +990,8 @@ namespace Persistencia.Comercial
                 ccustoSaida.Codigo = balanco.CodCCusto;
                 Cadastro.CCustoDAL.Ler(ccustoSaida);
                 notaSaida.Agente = new Agente(ccustoSaida);
+                notaSaida.Operacao = balanco.OperacaoSaida;
+                notaSaida.Natureza.Id = Generico.NaturezaSaida;
                 MVItem mvitem = new MVItem();
                 mvitem.Produto = produto;
                 mvitem.CodSecundario = mvitem.Produto.Codigo;
@@ -1010,8 +1014,15 @@ namespace Persistencia.Comercial
                 mvitem.PesoBruto = produto.Peso * mvitem.QuantidadeReal;
                 mvitem.PesoLiquido = produto.Peso * mvitem.QuantidadeReal;
                 mvitem.Volume = produto.Volume * mvitem.QuantidadeReal;
-                notaEntrada.Itens[0].Lotes.Clear();
+                // Each document carries its own copy of the line, with its own CFOP and lots.
+                notaSaida.Itens.Add(mvitem);
+                notaSaida.Valor += mvitem.Valor;
+                notaEntrada.Itens.Add(mvitem.Copia());
+                notaEntrada.Valor += mvitem.Valor;
+                notaEntrada.Itens[0].Lotes = new List<MVLote>();
                 notaSaida.Itens[0].Lotes.Clear();
+                notaEntrada.Itens[0].CFOP = balanco.CFOPEntrada;
+                notaSaida.Itens[0].CFOP = balanco.CFOPSaida;
                 // k and j count the lots placed on the inbound and outbound documents. A document
                 // is sent only when its count is above zero.
                 int k = 0;
@@ -1028,20 +1039,16 @@ namespace Persistencia.Comercial
                     if (item.Contagem > item.SaldoNaColeta)
                     {
                         lote.Quantidade = item.Contagem - item.SaldoNaColeta;
-                        notaSaida.Itens[0].Lotes.Add(lote);
-                        j++;
+                        notaEntrada.Itens[0].Lotes.Add(lote);
+                        k++;
                     }
                     else
                     {
                         lote.Quantidade = item.SaldoNaColeta - item.Contagem;
-                        notaEntrada.Itens[0].Lotes.Add(lote);
-                        k++;
+                        notaSaida.Itens[0].Lotes.Add(lote);
+                        j++;
                     }
                 }
-                notaSaida.Itens.Add(mvitem);
-                notaSaida.Valor += mvitem.Valor;
-                notaEntrada.Itens.Add(mvitem);
-                notaEntrada.Valor += mvitem.Valor;
                 try {
                     List<MV> nM = new List<MV>();
                     if (k>0)
