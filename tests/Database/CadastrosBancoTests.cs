@@ -630,6 +630,25 @@ namespace Tests.Database
                 Executa("delete from TabPrecosClifor where TabPreco = @Codigo; delete from TabPrecosProdutos where TabPreco = @Codigo", "TSTT");
             }
         }
+        [Fact]
+        public void TabelaPreco_ImpressaoPaginadaSemOrdenacaoComOPrecoEmVigor()
+        {
+            Tests.Telas.Tela.Produto("TSTTP", "Produto da tabela");
+            Executa("insert into TabPrecos (Codigo, Nome, ValidadeInicio, ValidadeFim) values (@Codigo, 'Tabela de teste', '2020-01-01', '2099-12-31'); " +
+                "insert into TabPrecosProdutos (Produto, TabPreco, ValidadeInicio, Preco, PrecoMinimo) values ('TSTTP', @Codigo, '2020-01-01', 10, 9); " +
+                "insert into TabPrecosProdutos (Produto, TabPreco, ValidadeInicio, Preco, PrecoMinimo) values ('TSTTP', @Codigo, '2024-01-01', 20, 19)", "TSTT");
+            var filtros = new Modelo.Pesquisa.ParametrosPesquisaTabelaPrecos { AtivaPaginacao = true, PaginaAtual = 1, ItensPorPagina = 10 };
+            filtros.FiltroTabelasPrecos("TSTT");
+            try
+            {
+                Assert.Equal(20m, Assert.Single(TabelaPrecoDAL.ListarImpressao(filtros, false)).ProdutoPreco);
+            }
+            finally
+            {
+                Executa("delete from TabPrecos where Codigo = @Codigo; delete from TabPrecosProdutos where TabPreco = @Codigo", "TSTT");
+                Tests.Telas.Tela.RemoveProduto("TSTTP");
+            }
+        }
 
         [Fact]
         public void Similares_VistosDoOutroLadoComOsSeusNomes()

@@ -766,8 +766,9 @@ namespace Persistencia.Cadastro
             // Paginação
             if (parametros.AtivaPaginacao)
             {
+                // The order by above is always there: without a chosen sort the name only ends it.
                 if (Util.StringVaziaNulaEmBranco(parametros.Ordenacao))
-                    command.CommandText += " order by Produtos.Nome ";
+                    command.CommandText += ", Produtos.Nome ";
 
                 command.CommandText = UtilPersistencia.InserePaginacaoQuery(
                     command.CommandText,
