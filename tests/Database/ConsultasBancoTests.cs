@@ -324,5 +324,20 @@ namespace Tests.Database
                 CadastrosBancoTests.Executa("delete from tblGrupo where Nome = @Codigo", "Grupo de teste");
             }
         }
+
+        [Fact]
+        public void SolicitacoesDeCompra_QuantidadeSolicitadaContaAsLiberadas()
+        {
+            const string remove = "delete from ComprasSolicitacoes where Produto = @Codigo";
+            CadastrosBancoTests.Executa(remove + "; insert into ComprasSolicitacoes (Produto, CCusto, Quantidade, Liberacao) values (@Codigo, '101', 3, 'S'), (@Codigo, '101', 2, 'P'), (@Codigo, '101', 7, 'N')", "TSTCS");
+            try
+            {
+                Assert.Equal((5m, 5m), (global::Persistencia.Comercial.CompraSolicitacaoDAL.GetSolicitada("TSTCS"), global::Persistencia.Comercial.CompraSolicitacaoDAL.GetSolicitada("TSTCS", "101")));
+            }
+            finally
+            {
+                CadastrosBancoTests.Executa(remove, "TSTCS");
+            }
+        }
     }
 }

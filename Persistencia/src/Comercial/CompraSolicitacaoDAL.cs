@@ -804,7 +804,7 @@ namespace Persistencia.Comercial
                     {
                         string sql = " select coalesce(sum(ComprasSolicitacoes.Quantidade), 0) \r\n"
                                 + "   from ComprasSolicitacoes\r\n"
-                                + " where (ComprasSolicitacoes.Liberacao = 'L' or ComprasSolicitacoes.Liberacao = 'P')\r\n"
+                                + " where (ComprasSolicitacoes.Liberacao = 'S' or ComprasSolicitacoes.Liberacao = 'P')\r\n"
                                 + "   and ComprasSolicitacoes.Produto = @Produto\r\n"
                                 + "   and (coalesce((select top 1 MVItens.SeqNota\r\n"
                                 + "                    from MVItens\r\n"
@@ -841,7 +841,7 @@ namespace Persistencia.Comercial
                     {
                         string sql = " select coalesce(sum(ComprasSolicitacoes.Quantidade), 0) \r\n"
                                 + "   from ComprasSolicitacoes\r\n"
-                                + " where (ComprasSolicitacoes.Liberacao = 'L' or ComprasSolicitacoes.Liberacao = 'P')\r\n"
+                                + " where (ComprasSolicitacoes.Liberacao = 'S' or ComprasSolicitacoes.Liberacao = 'P')\r\n"
                                 + "   and ComprasSolicitacoes.Produto = @Produto\r\n"
                                 + "   and ComprasSolicitacoes.CCusto = @CCusto\r\n"
                                 + "   and (coalesce((select top 1 MVItens.SeqNota\r\n"
