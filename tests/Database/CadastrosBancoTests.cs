@@ -426,6 +426,21 @@ namespace Tests.Database
                 Executa(remove, "");
             }
         }
+        [Fact]
+        public void ApuracaoComissao_PeriodoDentroDeOutraRecusado()
+        {
+            const string remove = "delete from ComissoesApuracoes where DataInicial = '2031-01-01'";
+            Executa(remove + "; insert into ComissoesApuracoes (DataInicial, DataFinal, Origem, Status) values ('2031-01-01', '2031-01-31', @Codigo, 'A')", "V");
+            try
+            {
+                Assert.NotEqual("", global::Persistencia.Comissoes.ComissaoApuracaoDAL.ConsistirCruzamento(new DateTime(2031, 1, 10).ToString(), new DateTime(2031, 1, 20).ToString(), "V"));
+                Assert.NotEqual("", global::Persistencia.Comissoes.ComissaoApuracaoDAL.ConsistirCruzamentoApuracaoComRetornoDasDatasCruzadas(new DateTime(2031, 1, 10), new DateTime(2031, 1, 20)));
+            }
+            finally
+            {
+                Executa(remove, "");
+            }
+        }
 
         [Fact]
         public void NegociacaoCRM_LidaComASuaData()

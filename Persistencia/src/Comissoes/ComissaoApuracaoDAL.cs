@@ -826,7 +826,8 @@ order by DataInicial desc ";
                 var query = @"select count(*) 
   from ComissoesApuracoes  
  where DataInicial between @DataInicial and @DataFinal 
-    or DataFinal between @DataInicial and @DataFinal ";
+    or DataFinal between @DataInicial and @DataFinal 
+    or @DataInicial between DataInicial and DataFinal ";
                 command.CommandText = query;
 
                 command.Parameters.Clear();
@@ -864,8 +865,8 @@ order by DataInicial desc ";
             try
             {
                 // Only the date part is compared. A stored period counts as overlapping when its
-                // start or its end falls inside the inclusive range. Each match is listed as
-                // "start a end" in short date format.
+                // start or its end falls inside the inclusive range, or the range starts inside it.
+                // Each match is listed as "start a end" in short date format.
                 var dtInicio = inicio.Date;
                 var dtFim = fim.Date;
 
@@ -876,7 +877,8 @@ from
     ComissoesApuracoes  
 where
     DataInicial between @DataInicial and @DataFinal 
-    or DataFinal between @DataInicial and @DataFinal ";
+    or DataFinal between @DataInicial and @DataFinal 
+    or @DataInicial between DataInicial and DataFinal ";
 
                 command.Parameters.Clear();
                 command.Parameters.Add(new SqlParameter("@DataInicial", dtInicio));
