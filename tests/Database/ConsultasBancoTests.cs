@@ -229,6 +229,24 @@ namespace Tests.Database
         }
 
         [Fact]
+        public void AplicadoPedido_ContaDeNotaComDoisItensDoPedidoContaUmaVez()
+        {
+            const string remove = "delete from Contas where Numero = 903904; delete from MVItens where SeqNota = 903905; delete from PedidosItens where Pedido = 903910; " +
+                "delete from ContasCorrentesContas where Clifor = @Codigo; delete from Clifor where Codigo = @Codigo";
+            CadastrosBancoTests.Executa(remove + "; insert into Clifor (Codigo, Nome) values (@Codigo, 'Conta corrente'); insert into Contas (Numero, Clifor, Valor, VrPago, SeqNota) values (903904, @Codigo, 50, 50, 903905); " +
+                "insert into ContasCorrentesContas (Clifor, Conta) values (@Codigo, 903904); insert into PedidosItens (Seq, Pedido) values (903908, 903910), (903909, 903910); " +
+                "insert into MVItens (Seq, SeqNota, PedidoItem) values (903906, 903905, 903908), (903907, 903905, 903909)", "TST039");
+            try
+            {
+                Assert.Equal(50m, ContaCorrenteDAL.GetAplicadoPedido("TST039", 903910));
+            }
+            finally
+            {
+                CadastrosBancoTests.Executa(remove, "TST039");
+            }
+        }
+
+        [Fact]
         public void ListagemContas_SoAsAbertasPedidas()
         {
             const string remove = "delete from Contas where Numero in (904001, 904002)";

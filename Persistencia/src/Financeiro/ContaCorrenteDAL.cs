@@ -854,7 +854,7 @@ from Clifor (ReadUncommitted) ";
 
         /// <summary>
         /// Sums VrPago of this clifor's applied bills whose invoice items come from items of the
-        /// given order. A bill with several such items is counted once per matching item.
+        /// given order. A bill with several such items is counted once.
         /// </summary>
         public static decimal GetAplicadoPedido(string clifor, long pedido)
         {
@@ -872,14 +872,13 @@ from Clifor (ReadUncommitted) ";
                     string cmd = @"select 
 coalesce((select sum(Contas.VrPago) 
            from ContasCorrentesContas (ReadUncommitted), 
-                Contas (ReadUncommitted),
-                MVItens (ReadUncommitted),
-                PedidosItens (ReadUncommitted)
+                Contas (ReadUncommitted)
           where ContasCorrentesContas.Clifor = Clifor.Codigo 
             and Contas.Numero = ContasCorrentesContas.Conta 
-            and MVItens.SeqNota = Contas.SeqNota
-            and PedidosItens.Seq = MVItens.PedidoItem
-            and PedidosItens.Pedido = @Pedido
+            and exists (select 1 from MVItens (ReadUncommitted), PedidosItens (ReadUncommitted)
+                         where MVItens.SeqNota = Contas.SeqNota
+                           and PedidosItens.Seq = MVItens.PedidoItem
+                           and PedidosItens.Pedido = @Pedido)
          ), 0) as Aplicado
 from Clifor (ReadUncommitted) ";
 
