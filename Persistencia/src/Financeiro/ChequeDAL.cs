@@ -1033,10 +1033,16 @@ namespace Persistencia.Financeiro
                                 caixaLanc.Historico = "Depósito referente a compensação de cheques.";
                                 caixaLanc.DataCompensacao = data;
 
-                                // CaixaLancamentoDAL.Incluir is passed only the lancamento, not
-                                // this command or transaction. The links below use the Id it
-                                // assigns to caixaLanc.
-                                CaixaLancamentoDAL.Incluir(caixaLanc);
+                                // The deposit is checked as CaixaLancamentoDAL.Incluir checks
+                                // it, and written on this command and transaction, so it rolls
+                                // back with the cheques. The links below use the Id it assigns
+                                // to caixaLanc.
+                                msgretorno = CaixaLancamentoDAL.Consistir(caixaLanc);
+                                if (msgretorno != "")
+                                {
+                                    throw new Exception("CaixaLancamentoDAL - Erros detectados.\n" + msgretorno);
+                                }
+                                CaixaLancamentoDAL.Incluir(caixaLanc, command);
                             }
 
                             // Incluir as ocorrências.
@@ -1045,10 +1051,11 @@ namespace Persistencia.Financeiro
                                 IncluirOcorrencia(caixaLanc.Id, cheque.Id, command);
                             }
 
-                            // Committing makes the status changes and the links permanent
-                            // together. The log entry is written once for the whole batch, and
-                            // only after the commit.
+                            // Committing makes the status changes, the deposit and the links
+                            // permanent together. The log entries, one for the deposit and one
+                            // for the whole batch, are written only after the commit.
                             oTrans.Commit();
+                            if (caixaLanc.Id != 0) LoggDAL.Incluir("CaixaLancamento", caixaLanc.Id.ToString(), "INCL", caixaLanc.Fato + " " + caixaLanc.Valor.ToString("N2") + " Caixa " + caixaLanc.Caixa.Nome);
                             LoggDAL.Incluir("Cheques", "Lista de cheques compensados", "ALTE", "");
                         }
                     }
