@@ -508,6 +508,27 @@ namespace Tests.Database
         }
 
         [Fact]
+        public void Permissoes_LeituraQueFalhaNegaTudoSemQuebrarOServico()
+        {
+            // a user whose rights are read from the menu, with the database out of reach
+            Comum.UsuarioLiberacao = "G";
+            RegraNegocio.Conexao = "Data Source=localhost,1;Initial Catalog=tortavio;User ID=tortavio;Password=tortavio";
+            try
+            {
+                var servico = new global::Servico.Configuracao.RegraNegocioServico();
+
+                Assert.False(servico.PodeAcessar());
+                Assert.False(servico.PodeIncluir());
+                Assert.Contains("sem permissão para ACESSAR", servico.Notificacoes.ExibeErros);
+            }
+            finally
+            {
+                Comum.UsuarioLiberacao = "T";
+                RegraNegocio.Conexao = Conexao + ";MultipleActiveResultSets=True;";
+            }
+        }
+
+        [Fact]
         public void ClientesPdv_AlteradosDoVendedorEPosicaoAvanca()
         {
             long inicio = Convert.ToInt64(Consulta("select coalesce(max(Numero), 0) from Logg where Tabela = @Codigo", "Clifor"));

@@ -72,7 +72,7 @@ namespace Servico.Base
             catch (Exception ex)
             {
                 AdicionaErro(ex, identificador);
-                return null;
+                return new Permissao();
             }
         }
 
