@@ -1,6 +1,7 @@
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using DfeClient.BoletoClient;
 using DfeClient.BradatroApi.Admin;
 using DfeClient.Canal.Base;
 using DfeClient.Canais.MercadoLivre.Pedido;
@@ -121,6 +122,16 @@ public class BradatroApiClientTests
         Assert.True(cliente.TemErros());
         Assert.Contains("Erro 400", cliente.ExibeErros());
         Assert.Contains("CNPJ inválido EmpresaCNPJ", cliente.ExibeErros());
+    }
+
+    [Fact]
+    public async Task Configuracao_do_banco_que_o_servico_de_boletos_nao_gravou_e_falha()
+    {
+        using var api = new EndpointLocal((req, corpo) => req.Url.AbsolutePath == "/api/boleto/GravaConfiguracao" ? (200, "false") : (404, ""));
+
+        var retorno = await new BoletoClient(api.Url + "/").GravaConfiguracaoBancoAsync(new Modelo.Financeiro.ACBRBoletoCedente { BancoCodigo = "341" });
+
+        Assert.Equal(Result.Falha, retorno.Resultado);
     }
 
     [Fact]

@@ -132,9 +132,13 @@ namespace DfeClient.BoletoClient
                 {
                     try
                     {
-                        // Any body that parses as a JSON boolean yields Ok, whether it is true or
-                        // false.
+                        // A JSON true yields Ok; false, the service's answer when it did not save
+                        // the configuration, yields the failure form.
                         var retornoGrava = await JsonSerializer.DeserializeAsync<bool>(content);
+                        if (!retornoGrava)
+                        {
+                            return new RetornoBoleto("A configuração do banco não foi gravada pelo serviço de boletos.");
+                        }
                         RetornoBoleto retorno = new RetornoBoleto();
                         retorno.Resultado = Result.Ok;
                         return retorno;
