@@ -508,6 +508,32 @@ namespace Tests.Database
         }
 
         [Fact]
+        public void ContaVinculada_FornecedorDoExteriorSemCNPJGanhaAProximaConta()
+        {
+            const string remove = "delete from ContContasVinculadas where Plano = @Codigo; delete from ContContas where Plano = @Codigo; delete from ContPlanos where Codigo = @Codigo; " +
+                "delete from Logg where (Tabela = 'ContConta' and Complemento = @Codigo) or Codigo like 'CLIFOR TST81%' or (Tabela = 'Clifor' and Codigo = 'TST81')";
+            Executa(remove + "; insert into ContPlanos (Codigo) values (@Codigo); insert into ContContas (Plano, Codigo, Nome, Essencia, Tipo, ContaSuperior, Grau, Natureza) " +
+                "values (@Codigo, '2.1.01', 'Fornecedores', 'C', 'S', '2.1', 2, '2')", "T81");
+            // a supplier abroad: its CPF/CNPJ is blank
+            var fornecedor = NovoCliente("TST81");
+            Assert.Equal("", CliforDAL.Incluir(fornecedor));
+            Executa("update Clifor set CNPJ = '', Estado = 'EX' where Codigo = @Codigo", "TST81");
+            try
+            {
+                var vinculo = new Modelo.Contabil.ContVinculo { CodPlano = "T81", CodEspecie = "CLIFOR", CodAgente = "TST81", NomeAgente = "Importadora", CodContaSintetica = "2.1.01", DebCred = "C" };
+                global::Persistencia.Contabil.ContVinculoDAL.LerVinculada(vinculo);
+
+                Assert.Equal("2.1.01.00001", vinculo.CodConta);
+                Assert.True(global::Persistencia.Contabil.ContVinculoDAL.Existe("CLIFOR", "T81", "TST81"));
+            }
+            finally
+            {
+                CliforDAL.Excluir(fornecedor);
+                Executa(remove, "T81");
+            }
+        }
+
+        [Fact]
         public void Permissoes_LeituraQueFalhaNegaTudoSemQuebrarOServico()
         {
             // a user whose rights are read from the menu, with the database out of reach

@@ -138,21 +138,19 @@ namespace Persistencia.Contabil
                     if (!leu)
                     {
                         // Automatic account creation takes one of two paths. When ContabVinculo is
-                        // "C" and the species is CLIFOR, the detail code is derived from the
-                        // agent's CNPJ. Otherwise the next code after the highest existing child
-                        // of the synthetic account is used.
-                        if (RegraNegocio.ContabVinculo == "C" && vinculo.CodEspecie == "CLIFOR")
+                        // "C", the species is CLIFOR and the agent's CNPJ field holds at least the
+                        // nine characters the code is cut from, the detail code is derived from
+                        // it. Otherwise (a foreign supplier's field is blank) the next code after
+                        // the highest existing child of the synthetic account is used.
+                        Modelo.Cadastro.CliFor clifor = new CliFor();
+                        clifor.Codigo = vinculo.CodAgente;
+                        if (RegraNegocio.ContabVinculo == "C" && vinculo.CodEspecie == "CLIFOR" && CliforDAL.Ler(clifor) == "" && clifor.CNPJ.Length >= 9)
                         {
-
-                            Modelo.Cadastro.CliFor clifor = new CliFor();
-                            clifor.Codigo = vinculo.CodAgente;
-                            ret = CliforDAL.Ler(clifor);
 
                             // Takes the account suffix from the first characters of the CNPJ
                             // field: 8 when the trimmed value is longer than 11 characters,
                             // otherwise 9. For example, synthetic "2.1.01" with a CNPJ beginning
-                            // "12345678" gives "2.1.01.12345678". Substring uses the untrimmed
-                            // value, so a field shorter than 8 or 9 characters throws here.
+                            // "12345678" gives "2.1.01.12345678".
                             if (clifor.CNPJ.Trim().Length > 11)
                             {
                                 vinculo.CodConta = vinculo.CodContaSintetica + "." + clifor.CNPJ.Substring(0, 8).Trim();
