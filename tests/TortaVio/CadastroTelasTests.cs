@@ -278,6 +278,50 @@ namespace Tests.TortaVio
         }
 
         [Fact]
+        public void FmClifor_InclusaoComCodigoJaExistente_NaoEDesistenciaDoNovoCodigoNaoGravam()
+        {
+            ClienteComContatos("TSTL06");
+            CadastrosBancoTests.Executa("update Clifor set CNPJ = '44555666000181', Pais = 'BRASIL' where Codigo = @Codigo", "TSTL06");
+            // every question is answered No and every notice closed, as the user who keeps the other client
+            var respostas = new System.Windows.Forms.Timer { Interval = 100 };
+            respostas.Tick += (s, e) =>
+            {
+                foreach (Form caixa in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList())
+                {
+                    Button nao = caixa.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "No");
+                    if (nao != null) nao.PerformClick(); else caixa.Close();
+                }
+            };
+            respostas.Start();
+            try
+            {
+                using (FmClifor fm = new FmClifor())
+                {
+                    fm.Show();
+                    Application.DoEvents();
+                    InformaId(fm, "TbId", "TSTL06", "TbNome");
+                    // a new code, with the data shown; meanwhile another user saves a client under it
+                    InformaId(fm, "TbId", "TSTL07", "TbNome");
+                    CadastrosBancoTests.Executa("update Clifor set Codigo = 'TSTL07', Nome = 'Cliente do outro usuario' where Codigo = @Codigo", "TSTL06");
+                    Controle<TextBox>(fm, "TbNome").Text = "Nome digitado";
+                    Dialogo<global::TortaVio._Util.FmBox>(box => { });
+                    Controle<Button>(fm, "BtGravar").PerformClick();
+                    Application.DoEvents();
+                    fm.Close();
+                }
+                var lido = new CliFor { Codigo = "TSTL07" };
+                Assert.Equal("", global::Persistencia.Cadastro.CliforDAL.Ler(lido));
+                Assert.Equal("Cliente do outro usuario", lido.Nome);
+            }
+            finally
+            {
+                respostas.Stop();
+                RemoveCliente("TSTL06");
+                RemoveCliente("TSTL07");
+            }
+        }
+
+        [Fact]
         public void FmClifor_FuncoesCriaUmTipoDeEnderecoDigitadoNaGrade()
         {
             CadastrosBancoTests.Executa("delete from VariantesTipos where Codigo = @Codigo", "9");

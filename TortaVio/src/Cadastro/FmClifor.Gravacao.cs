@@ -70,15 +70,15 @@ namespace TortaVio.Cadastro
                             f2.Dispose();
                             // On confirm, the new code goes into TbId and the method returns
                             // without saving; the user must press save again, and the lookup above
-                            // then runs against the new code. If the box is cancelled, execution
-                            // falls through and the save proceeds as a change to the existing
-                            // record.
+                            // then runs against the new code. If the box is cancelled, the method
+                            // returns too, so the existing record is not overwritten.
                             if (box.Confirmacao)
                             {
                                 TbId.Text = box.Valor;
                                 BtGravar.Focus();
                                 return;
                             }
+                            return;
                         }
                     }
                 }
