@@ -220,6 +220,15 @@ namespace Tests.Telas
                 }, "Importação Feita");
         }
 
+        [Fact]
+        public void Cest_MesmoCodigoEmVariasLinhasGuardaADuplaDeCadaNCM()
+        {
+            Importa("CmCest", new[] { new[] { "NCM", "Cest", "Descricao" }, new[] { "22021000", "TSTCE3", "Cest repetido" },
+                new[] { "00000000", "TSTCE3", "Cest repetido" } },
+                () => CadastrosBancoTests.Executa("delete from Cest where Codigo = @Codigo; delete from CestNCM where Cest = @Codigo", "TSTCE3"),
+                fm => Assert.True(CestDAL.Existe("TSTCE3", "00000000")), "Importação Feita");
+        }
+
         /// <summary>A product row in the Produto Norvale layout the README names (columns A to BA).</summary>
         static string[] ProdutoNorvale(string gtin, string nome, string unidade)
         {

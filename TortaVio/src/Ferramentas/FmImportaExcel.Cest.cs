@@ -53,12 +53,14 @@ namespace TortaVio.Ferramentas
                             texto += Persistencia.Cadastro.CestDAL.ConsistirCodigo(oRng.Cells[i, 2].Value.ToString());
 
                             // The existence check runs only when the code passes validation. A
-                            // code already in the register skips the row before any insert.
+                            // code already in the register is not included again, but its row still
+                            // adds its link below.
+                            bool achou = false;
                             if (texto.Equals(""))
                             {
                                 if (Persistencia.Cadastro.CestDAL.Existe(oRng.Cells[i, 2].Value.ToString()))
                                 {
-                                    continue;
+                                    achou = true;
                                 }
                             }
 
@@ -84,11 +86,9 @@ namespace TortaVio.Ferramentas
                                 cest.Descricao = cest.Descricao.Substring(0, 512);
                             }
 
-                            bool achou = false;
-
                             // Codes are compared trimmed and case-insensitively against rows
                             // already saved in this run. The first occurrence wins and later
-                            // repeats are skipped without saving or counting.
+                            // repeats are not saved or counted again; each row still adds its link.
                             foreach (Cest c in vRegs)
                             {
                                 if (c.Codigo.Trim().ToUpper().Equals(cest.Codigo.Trim().ToUpper()))
@@ -102,14 +102,14 @@ namespace TortaVio.Ferramentas
                             {
                                 vRegs.Add(cest);
                                 Persistencia.Cadastro.CestDAL.Incluir(cest);
-
-                                // The link between the code and the first-column value is added
-                                // only if that pair is not already registered.
-                                if (!Persistencia.Cadastro.CestDAL.Existe(oRng.Cells[i, 2].Value.ToString().Trim(), oRng.Cells[i, 1].Value.ToString().Trim()))
-                                {
-                                    texto = Persistencia.Cadastro.CestDAL.IncluirDupla(oRng.Cells[i, 2].Value.ToString().Trim(), oRng.Cells[i, 1].Value.ToString().Trim());
-                                }
                                 CmProgressoGravados.Increment(1);
+                            }
+
+                            // The link between the code and the first-column value is added
+                            // only if that pair is not already registered.
+                            if (!Persistencia.Cadastro.CestDAL.Existe(oRng.Cells[i, 2].Value.ToString().Trim(), oRng.Cells[i, 1].Value.ToString().Trim()))
+                            {
+                                texto = Persistencia.Cadastro.CestDAL.IncluirDupla(oRng.Cells[i, 2].Value.ToString().Trim(), oRng.Cells[i, 1].Value.ToString().Trim());
                             }
                         }
                     }
