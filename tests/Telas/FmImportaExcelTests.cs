@@ -125,6 +125,22 @@ namespace Tests.Telas
             }
         }
 
+        [Fact]
+        public void Produtos_LinhaComColunasOpcionaisEmBrancoImportadaComAsSeguintes()
+        {
+            // NomeExtra, CodTributacao, CurvaABC, CodServico, NatRecPISCofins and OrgaoFiscalizador left blank
+            var simples = Produto("TSTP14", "Simples importado", "UNID", "5");
+            foreach (int coluna in new[] { 3, 22, 34, 47, 51, 54 }) simples[coluna - 1] = "";
+            Importa("CmProdutos", new[] { new[] { "Codigo", "Nome" }, simples, Produto("TSTP15", "Depois importado", "UNID", "6") },
+                () => { Tela.RemoveProduto("TSTP14"); Tela.RemoveProduto("TSTP15"); }, fm =>
+                {
+                    var produto = new Produto { Codigo = "TSTP14" };
+                    Assert.Equal("", ProdutoDAL.Ler(produto));
+                    Assert.Equal(("", "", ""), (produto.NomeExtra.Trim(), produto.CurvaABC.Trim(), produto.OrgaoFiscalizador.Trim()));
+                    Assert.True(ProdutoDAL.Existe("TSTP15"));
+                });
+        }
+
         /// <summary>
         /// Writes the rows to a sheet and imports it into the table of the option, from row 2, as the
         /// user does, expecting the notices; then runs the checks on the screen. The rows of the

@@ -143,9 +143,10 @@ public partial class FmImportaExcel : Form
                         };
                         // From here on, an empty cell gives a null Value and ToString throws. The
                         // outer catch then ends the whole import at this row. Rows saved earlier
-                        // remain in the catalog.
+                        // remain in the catalog. The columns the product may leave blank go
+                        // through ConverteString with the raw Value instead, so they may be blank.
                         produto.Nome = range.Cells[linha, colNome].Value.ToString().Trim();
-                        produto.NomeExtra = range.Cells[linha, colNomeExtra].Value.ToString().Trim();
+                        produto.NomeExtra = ConverteString(range.Cells[linha, colNomeExtra].Value);
                         produto.Unidade = range.Cells[linha, colUnidade].Value.ToString();
                         // Convert.ToDecimal parses the text with the current Windows culture. The
                         // decimal separator in the sheet's cell text must therefore match the
@@ -167,7 +168,7 @@ public partial class FmImportaExcel : Form
                         produto.PrecoVenda3 = Convert.ToDecimal(range.Cells[linha, colPrecoVenda3].Value.ToString());
                         produto.PrecoVenda4 = Convert.ToDecimal(range.Cells[linha, colPrecoVenda4].Value.ToString());
                         produto.Categoria.Id = range.Cells[linha, colCategoria].Value.ToString();
-                        produto.CodTributacao = range.Cells[linha, colCodTributacao].Value.ToString();
+                        produto.CodTributacao = ConverteString(range.Cells[linha, colCodTributacao].Value);
                         produto.NCM.Codigo = ncm;
                         produto.OrigemFiscal = range.Cells[linha, colOrigemFiscal].Value.ToString();
                         produto.Natureza = range.Cells[linha, colNatureza].Value.ToString();
@@ -178,7 +179,7 @@ public partial class FmImportaExcel : Form
                         produto.Pecas = range.Cells[linha, colPecas].Value.ToString();
                         produto.WMS = range.Cells[linha, colWMS].Value.ToString();
                         produto.Guelta = range.Cells[linha, colGuelta].Value.ToString();
-                        produto.CurvaABC = range.Cells[linha, colCurvaABC].Value.ToString();
+                        produto.CurvaABC = ConverteString(range.Cells[linha, colCurvaABC].Value);
                         produto.Status = range.Cells[linha, colStatus].Value.ToString();
                         // Texto and the two dates go through converters with the raw Value instead
                         // of ToString, so these columns may be left blank.
@@ -191,14 +192,14 @@ public partial class FmImportaExcel : Form
                         produto.PesoBruto = Convert.ToDecimal(range.Cells[linha, colPesoBruto].Value.ToString());
                         produto.GTIN = gtin;
                         produto.Tipo = range.Cells[linha, colTipo].Value.ToString();
-                        produto.CodServico = range.Cells[linha, colCodServico].Value.ToString();
+                        produto.CodServico = ConverteString(range.Cells[linha, colCodServico].Value);
                         produto.DiasValidade = Convert.ToInt32(range.Cells[linha, colDiasValidade].Value.ToString());
                         produto.MVA = Convert.ToDecimal(range.Cells[linha, colMVA].Value.ToString());
                         produto.QPorEmbalagem = Convert.ToDecimal(range.Cells[linha, colQPorEmbalagem].Value.ToString());
-                        produto.NatRecPISCOFINS = range.Cells[linha, colNatRecPISCOFINS].Value.ToString();
+                        produto.NatRecPISCOFINS = ConverteString(range.Cells[linha, colNatRecPISCOFINS].Value);
                         produto.CustoMedioImp = Convert.ToDecimal(range.Cells[linha, colCustoMedioImp].Value.ToString());
                         produto.CodCest = cest;
-                        produto.OrgaoFiscalizador = range.Cells[linha, colOrgaoFiscalizador].Value.ToString();
+                        produto.OrgaoFiscalizador = ConverteString(range.Cells[linha, colOrgaoFiscalizador].Value);
                         produto.IsencaoST = range.Cells[linha, colIsencaoST].Value.ToString();
                         // The secondary record points to the product itself as its main code, with
                         // type PRC, and repeats name, GTIN and unit.
