@@ -291,6 +291,15 @@ namespace Tests.Telas
         }
 
         [Fact]
+        public void ProdutoNorvale_LinhaSemNomeExtraImportada()
+        {
+            var linha = ProdutoNorvale("7891000100042", "Biscoito importado", "UNID");
+            linha[5] = "";
+            Importa("CmProdutosMitra", new[] { new[] { "GTIN" }, linha }, () => Tela.RemoveProduto("0001"),
+                fm => Assert.True(ProdutoDAL.Existe("0001")), "Importação Feita");
+        }
+
+        [Fact]
         public void ProdutoNorvale_GuardaOLoteDaColunaBA()
         {
             // Column AP holds the secondary code; the lot flag is column BA.

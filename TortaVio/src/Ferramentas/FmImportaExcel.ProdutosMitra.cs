@@ -97,10 +97,10 @@ namespace TortaVio.Ferramentas
                                 }
                                 campo += ProdutoDAL.ConsistirNome(codigonome);
                                 step++;
-                                // From here every cell except the tax and shelf-life cells must hold a value. An
+                                // From here every cell except the extra name, tax and shelf-life cells must hold a value. An
                                 // empty one throws, and the catch below ends the whole import, not
                                 // just this row.
-                                campo += ProdutoDAL.ConsistirNomeExtra(range.Cells[i, nomeextra].Value.ToString().Trim());
+                                campo += ProdutoDAL.ConsistirNomeExtra(Convert.ToString((object)range.Cells[i, nomeextra].Value).Trim());
                                 step++;
                                 campo += ProdutoDAL.ConsistirUnidade(range.Cells[i, unidade].Value.ToString().Trim());
                                 step++;
@@ -180,7 +180,7 @@ namespace TortaVio.Ferramentas
                                     step++;
                                     pro.CodCest = "0000000";
                                     pro.CodTributacao = "SEMCOD";
-                                    pro.NomeExtra = range.Cells[i, nomeextra].Value.ToString().Trim();
+                                    pro.NomeExtra = Convert.ToString((object)range.Cells[i, nomeextra].Value).Trim();
                                     // The secondary record points to the product itself, with the
                                     // same code as both principal and secondary.
                                     pro.Secundario.CodigoSecundario = pro.Codigo;
