@@ -125,6 +125,22 @@ namespace Tests.Telas
             }
         }
 
+        [Fact]
+        public void Produtos_LinhaComColunasOpcionaisEmBrancoImportadaComAsSeguintes()
+        {
+            // NomeExtra, CodTributacao, CurvaABC, CodServico, NatRecPISCofins and OrgaoFiscalizador left blank
+            var simples = Produto("TSTP14", "Simples importado", "UNID", "5");
+            foreach (int coluna in new[] { 3, 22, 34, 47, 51, 54 }) simples[coluna - 1] = "";
+            Importa("CmProdutos", new[] { new[] { "Codigo", "Nome" }, simples, Produto("TSTP15", "Depois importado", "UNID", "6") },
+                () => { Tela.RemoveProduto("TSTP14"); Tela.RemoveProduto("TSTP15"); }, fm =>
+                {
+                    var produto = new Produto { Codigo = "TSTP14" };
+                    Assert.Equal("", ProdutoDAL.Ler(produto));
+                    Assert.Equal(("", "", ""), (produto.NomeExtra.Trim(), produto.CurvaABC.Trim(), produto.OrgaoFiscalizador.Trim()));
+                    Assert.True(ProdutoDAL.Existe("TSTP15"));
+                });
+        }
+
         /// <summary>
         /// Writes the rows to a sheet and imports it into the table of the option, from row 2, as the
         /// user does, expecting the notices; then runs the checks on the screen. The rows of the
@@ -220,6 +236,15 @@ namespace Tests.Telas
                 }, "Importação Feita");
         }
 
+        [Fact]
+        public void Cest_MesmoCodigoEmVariasLinhasGuardaADuplaDeCadaNCM()
+        {
+            Importa("CmCest", new[] { new[] { "NCM", "Cest", "Descricao" }, new[] { "22021000", "TSTCE3", "Cest repetido" },
+                new[] { "00000000", "TSTCE3", "Cest repetido" } },
+                () => CadastrosBancoTests.Executa("delete from Cest where Codigo = @Codigo; delete from CestNCM where Cest = @Codigo", "TSTCE3"),
+                fm => Assert.True(CestDAL.Existe("TSTCE3", "00000000")), "Importação Feita");
+        }
+
         /// <summary>A product row in the Produto Norvale layout the README names (columns A to BA).</summary>
         static string[] ProdutoNorvale(string gtin, string nome, string unidade)
         {
@@ -263,6 +288,15 @@ namespace Tests.Telas
                     Assert.Equal("Cafe importado", CadastrosBancoTests.Consulta("select Nome from Produtos where Codigo = @Codigo", "0002"));
                     Assert.Contains("Linha: 3 - Nome inválido.", Tela.Controle<RichTextBox>(fm, "CmObs").Text);
                 }, "Importação Feita");
+        }
+
+        [Fact]
+        public void ProdutoNorvale_LinhaSemNomeExtraImportada()
+        {
+            var linha = ProdutoNorvale("7891000100042", "Biscoito importado", "UNID");
+            linha[5] = "";
+            Importa("CmProdutosMitra", new[] { new[] { "GTIN" }, linha }, () => Tela.RemoveProduto("0001"),
+                fm => Assert.True(ProdutoDAL.Existe("0001")), "Importação Feita");
         }
 
         [Fact]
