@@ -223,9 +223,9 @@ namespace TortaVio.Producao
                 saida.DataEmissao = DateTime.Parse(CmData.Value.ToString()).Date;
                 saida.DataEntSai = DateTime.Parse(CmData.Value.ToString()).Date;
                 saida.Filial.Codigo = CbFilial.SelectedValue?.ToString() ?? "";
-                FilialDAL.Ler(nota.Filial);
+                FilialDAL.Ler(saida.Filial);
                 saida.Serie.Codigo = CmSerieBaixa.SelectedValue?.ToString();
-                SerieNotaDAL.Ler(nota.Serie);
+                SerieNotaDAL.Ler(saida.Serie);
                 saida.EspecieNota = "NFE";
                 MVDAL.GetProximoNumero(saida);
                 saida.Operacao.Id = CmOperacaoBaixa.SelectedValue?.ToString();
@@ -339,7 +339,7 @@ namespace TortaVio.Producao
                 entradaRetornoServico.Filial.Codigo = CbFilial.SelectedValue?.ToString() ?? "";
                 FilialDAL.Ler(entradaRetornoServico.Filial);
                 entradaRetornoServico.Serie.Codigo = CmSerieEntrada.SelectedValue?.ToString();
-                SerieNotaDAL.Ler(nota.Serie);
+                SerieNotaDAL.Ler(entradaRetornoServico.Serie);
                 entradaRetornoServico.EspecieNota = "NFE";
                 MVDAL.GetProximoNumero(entradaRetornoServico);
                 entradaRetornoServico.Operacao.Id = CmOperacaoEntrada.SelectedValue?.ToString();

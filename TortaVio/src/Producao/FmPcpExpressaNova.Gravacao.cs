@@ -219,11 +219,9 @@ namespace TortaVio.Producao
                 mvSaidaInsumos.DataEmissao = DateTime.Parse(CmData.Value.ToString()).Date;
                 mvSaidaInsumos.DataEntSai = DateTime.Parse(CmData.Value.ToString()).Date;
                 mvSaidaInsumos.Filial.Codigo = CbFilial.SelectedValue?.ToString() ?? "";
-                // This reads the receipt note's filial and series again, not the issue note's.
-                // Both use the same filial code.
-                Persistencia.Cadastro.FilialDAL.Ler(mvEntrada.Filial);
+                Persistencia.Cadastro.FilialDAL.Ler(mvSaidaInsumos.Filial);
                 mvSaidaInsumos.Serie.Codigo = CmSerieBaixa.SelectedValue?.ToString();
-                Persistencia.Cadastro.SerieNotaDAL.Ler(mvEntrada.Serie);
+                Persistencia.Cadastro.SerieNotaDAL.Ler(mvSaidaInsumos.Serie);
                 mvSaidaInsumos.EspecieNota = "NFE";
                 Persistencia.Cadastro.MVDAL.GetProximoNumero(mvSaidaInsumos);
                 mvSaidaInsumos.Operacao.Id = CmOperacaoBaixa.SelectedValue?.ToString();
@@ -341,7 +339,7 @@ namespace TortaVio.Producao
                 mvRetorno.Filial.Codigo = CbFilial.SelectedValue?.ToString() ?? "";
                 Persistencia.Cadastro.FilialDAL.Ler(mvRetorno.Filial);
                 mvRetorno.Serie.Codigo = CmSerieEntrada.SelectedValue?.ToString();
-                Persistencia.Cadastro.SerieNotaDAL.Ler(mvEntrada.Serie);
+                Persistencia.Cadastro.SerieNotaDAL.Ler(mvRetorno.Serie);
                 mvRetorno.EspecieNota = "NFE";
                 Persistencia.Cadastro.MVDAL.GetProximoNumero(mvRetorno);
                 mvRetorno.Operacao.Id = CmOperacaoEntrada.SelectedValue?.ToString();
