@@ -305,6 +305,43 @@ namespace Tests.Telas
         }
 
         [Fact]
+        public void BuscarInsumos_QuantidadeInvalidaNaoApagaOsItens()
+        {
+            var produto = Tela.Produto("TSTM47", "Bolo da quantidade");
+            var orcamento = new PcpOrcamento { CodFilial = "01", ProdutoNome = produto.Nome, Quantidade = 1, CodCCusto = "01", CodVendedor = "01", Descricao = "Quantidade", VrUnitario = 6, Valor = 6 };
+            orcamento.Produto.Codigo = produto.Codigo;
+            orcamento.Cliente.Codigo = "1";
+            orcamento.Condicao.Codigo = "AVDIN";
+            orcamento.Modelo.Codigo = "ORCAMENTO";
+            var item = new PcpOrcamentoItem { ProdutoNome = produto.Nome, Quantidade = 3, QuantidadeOriginal = 3, VrUnitario = 2, Valor = 6 };
+            item.Produto.Codigo = produto.Codigo;
+            orcamento.Itens.Add(item);
+            try
+            {
+                PcpOrcamentoDAL.Incluir(orcamento);
+                using var fm = new FmPcpOrcamentos();
+                Tela.Abre(fm, () =>
+                {
+                    Tela.Controle<TextBox>(fm, "CmId").Text = orcamento.Id.ToString();
+                    Tela.Evento(fm, "CmId_Leave");
+                    Tela.Controle<TextBox>(fm, "CmQuantidade").Text = "x";
+                    Tela.Evento(fm, "CmBuscarInsumos_Click");
+                    Tela.Controle<TextBox>(fm, "CmQuantidade").Text = "1";
+                    Tela.Evento(fm, "CmGravar_Click");
+                }, "Alterado " + orcamento.Id);
+                var lido = new PcpOrcamento { Id = orcamento.Id };
+                PcpOrcamentoDAL.Ler(lido);
+                Assert.Equal(3m, lido.Itens.Single().Quantidade);
+                fm.Close();
+            }
+            finally
+            {
+                Remove(produto.Codigo);
+                Tela.RemoveProduto(produto.Codigo);
+            }
+        }
+
+        [Fact]
         public void Imprimir_LayoutSemModeloDizPorQue()
         {
             CadastrosBancoTests.Executa("insert into ModelosLayoutes (Codigo, Nome, Origem, Tipo) values (@Codigo, 'Layout sem modelo', 'ORCAMENTO', 'F')", "TSTM33");

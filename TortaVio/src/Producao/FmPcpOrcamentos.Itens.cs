@@ -15,9 +15,6 @@ namespace TortaVio.Producao
         private void CmBuscarInsumos_Click(object sender, EventArgs e)
         {
             CmErro.SetError(CmQuantidade, "");
-            // The item list is rebuilt from scratch. Lines entered by hand are lost whenever the
-            // inputs are fetched again.
-            orcamento.Itens.Clear();
             var resposta = Persistencia.Producao.PcpOrcamentoDAL.ConsistirQuantidade(CmQuantidade.Text);
             if (resposta != "")
             {
@@ -25,6 +22,9 @@ namespace TortaVio.Producao
             }
             else
             {
+                // The item list is rebuilt from scratch. Lines entered by hand are lost whenever the
+                // inputs are fetched again.
+                orcamento.Itens.Clear();
                 // The text passed ConsistirQuantidade just above, so it is parsed directly here.
                 decimal quantidade = decimal.Parse(CmQuantidade.Text);
                 // A zero or negative quantity is treated as one unit, which keeps the scaling
