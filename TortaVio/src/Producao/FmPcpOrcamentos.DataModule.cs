@@ -710,15 +710,18 @@ namespace TortaVio.Producao
                     DataModulo.GravarCX = false;
                     return;
                 }
-                // CmId is expected in the form "estação:número". The part before the colon becomes
+                // CmId in the form "estação:número" gives the key: the part before the colon becomes
                 // EstacaoWorkId and the part after becomes DataBancoOrcamento. For example,
-                // "12:345" gives station 12 and number 345. Text without a colon makes IndexOf
-                // return -1, so Substring(0, -1) throws.
-                vOrcamento.EstacaoWorkId = Convert.ToInt32(CmId.Text.Substring(0, CmId.Text.IndexOf(":")));
-                // The length argument is the total length minus the colon position minus one,
-                // which is everything after the colon. For "12:345" that is 6 - 2 - 1 = 3
-                // characters, so "345". Convert.ToInt16 limits this number to 32767.
-                vOrcamento.DataBancoOrcamento = Convert.ToInt16(CmId.Text.Substring(CmId.Text.IndexOf(":") + 1, CmId.Text.Length - CmId.Text.IndexOf(":") - 1));
+                // "12:345" gives station 12 and number 345. Text without a colon (a number, or
+                // "DDV" from "F") keeps the key already held.
+                if (CmId.Text.Contains(":"))
+                {
+                    vOrcamento.EstacaoWorkId = Convert.ToInt32(CmId.Text.Substring(0, CmId.Text.IndexOf(":")));
+                    // The length argument is the total length minus the colon position minus one,
+                    // which is everything after the colon. For "12:345" that is 6 - 2 - 1 = 3
+                    // characters, so "345". Convert.ToInt16 limits this number to 32767.
+                    vOrcamento.DataBancoOrcamento = Convert.ToInt16(CmId.Text.Substring(CmId.Text.IndexOf(":") + 1, CmId.Text.Length - CmId.Text.IndexOf(":") - 1));
+                }
                 if (Orcamento != null)
                 {
                     vOrcamento.Id = Orcamento.Tables[0].Rows[0].Field<int>("Id");
