@@ -26,8 +26,8 @@ namespace TortaVio._Util
     {
         /// <summary>
         /// Static and shared by every call. It is set per printed object in
-        /// ConsisteDadosColunasEIdentificadorImpressao and read in the error message of
-        /// GeraRelatorioModelo, so it holds the last object processed.
+        /// ConsisteDadosColunasEIdentificadorImpressao and read in the error message and the file
+        /// name of GeraRelatorioModelo, so it holds the last object processed.
         /// </summary>
         public static string identificadorImpressao = "";
         public static List<string> listaErros = new List<string>();
@@ -736,7 +736,7 @@ namespace TortaVio._Util
 
                     // The copies are already pages of their own from the outer loop, so the
                     // printer is not asked for copies again.
-                    string resultado = CarregaModoExibicao(relatorio, modeloImpressao.Origem, modoExibicao, false);
+                    string resultado = CarregaModoExibicao(relatorio, modeloImpressao.Origem, modoExibicao, false, 1, modeloImpressao.Origem + "-" + identificadorImpressao);
 
                     return resultado;
                 }
@@ -868,7 +868,7 @@ namespace TortaVio._Util
         /// Renderiza o modo de exibição do relatório
         /// </summary>
         /// <param name="modoExibicao">Enumerador para definição do modo</param>
-        public static string CarregaModoExibicao(FastReport.Report relatorio, string idRelatorio, EnumGeracaoFastReport modoExibicao, bool pdfEditavel = false, int numeroCopias = 1)
+        public static string CarregaModoExibicao(FastReport.Report relatorio, string idRelatorio, EnumGeracaoFastReport modoExibicao, bool pdfEditavel = false, int numeroCopias = 1, string nomeArquivo = null)
         {
             string nomeFuncao = "CarregaModoExibicao";
 
@@ -886,17 +886,17 @@ namespace TortaVio._Util
                         break;
 
                     case EnumGeracaoFastReport.PDF:
-                        // The file name is the report id plus the current date. Files generated on
-                        // the same day for the same id share a name.
-                        destino = GeraPDF(relatorio, idRelatorio, idRelatorio + "-" + DateTime.Now.ToString("yyyyMMdd"), pdfEditavel);
+                        // The file name is the given name (else the report id) plus the current
+                        // date. Files generated on the same day for the same name share it.
+                        destino = GeraPDF(relatorio, idRelatorio, (nomeArquivo ?? idRelatorio) + "-" + DateTime.Now.ToString("yyyyMMdd"), pdfEditavel);
                         break;
 
                     case EnumGeracaoFastReport.JPG:
-                        destino = GeraJPG(relatorio, idRelatorio, idRelatorio + "-" + DateTime.Now.ToString("yyyyMMdd"));
+                        destino = GeraJPG(relatorio, idRelatorio, (nomeArquivo ?? idRelatorio) + "-" + DateTime.Now.ToString("yyyyMMdd"));
                         break;
 
                     case EnumGeracaoFastReport.ZPL:
-                        destino = GeraZPL(relatorio, idRelatorio, idRelatorio + "-" + DateTime.Now.ToString("yyyyMMdd"));
+                        destino = GeraZPL(relatorio, idRelatorio, (nomeArquivo ?? idRelatorio) + "-" + DateTime.Now.ToString("yyyyMMdd"));
                         break;
 
                     case EnumGeracaoFastReport.IMPRESSAO:
@@ -1591,7 +1591,7 @@ namespace TortaVio._Util
                     PedidoImpressao pedido = (PedidoImpressao)objetoCompletoImprimir;
                     dadosGridFiltrar = ConverteListaParaTable(pedido.Itens);
 
-                    identificadorImpressao = $"{pedido.NumeroInterno}-{pedido.DestinatarioCNPJ}";
+                    identificadorImpressao = $"{pedido.Numero}-{pedido.DestinatarioCNPJ}";
 
                     // A template with no columns gets the default order item columns. These are
                     // written back into the template object and used afterwards.
