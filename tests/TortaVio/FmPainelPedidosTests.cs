@@ -160,6 +160,50 @@ namespace Tests.TortaVio
         }
 
         [Fact]
+        public void PromoverOrcamentos_UmBloqueadoPorCreditoAindaGravaOPedidoDosPromovidosAntes()
+        {
+            // quote 990002 (paid at sight) and quote 990003 with an instalment of 20000 in 30 days, beyond client 1's limit of 10000
+            Tests.Telas.Tela.Produto(Codigo, "Produto do painel");
+            CadastrosBancoTests.Executa("delete from PedidosParcelas where Pedido = 990003; delete from PedidosItens where Pedido = 990003; " +
+                "delete from PedidosClifor where Pedido = 990003; delete from Pedidos where Numero = 990003; " +
+                "update Pedidos set Natureza = '01', Operacao = 'VENDA', CPG = 'AVDIN', Transportadora = '0000', Destinacao = 'R', Origem = 'LOJ', CiFob = '9' " +
+                "where Numero = 990002; update PedidosClifor set Vendedor = '01' where Pedido = 990002; " +
+                "update PedidosItens set Vendedor = '01', CFOP = '5102', FormaEntrega = 'BALCAO' where Pedido = 990002; " +
+                "insert into PedidosParcelas (Pedido, Parcela, DataVenc, Valor, Situacao, Especie, Carteira, Natureza, DescIncond, XComissao, TaxaPermanencia, " +
+                "DiasPermanencia, TaxaAdminist, VrVariacao, FormaReajuste, Indice, VrIndexado, VrDespesas, PercMulta) values " +
+                "(990002, 1, getdate(), 50, 'A', '01', '000', '01', 0, 1, 0, 0, 0, 0, 'NN', '', 0, 0, 0), " +
+                "(990003, 1, dateadd(day, 30, getdate()), 20000, 'A', '01', '000', '01', 0, 1, 0, 0, 0, 0, 'NN', '', 0, 0, 0); " +
+                "insert into Pedidos (Numero, Tipo, Status, Fato, Liberacao, Data, LiberacaoData, DataPrevEntrega, CCusto, Filial, Valor, Desconto, " +
+                "Deducoes, DespesaDentro, DespesaFora, DespesaComercial, Razao, Qualidade) select 990003, Tipo, Status, Fato, Liberacao, Data, LiberacaoData, " +
+                "DataPrevEntrega, CCusto, Filial, 20000, 0, 0, 0, 0, 0, 1, 0 from Pedidos where Numero = 990002; " +
+                "insert into PedidosClifor (Pedido, Clifor, Numero, TaxaEntrega) values (990003, '1', 0, 0); " +
+                "insert into PedidosItens (Seq, Pedido, Item, Produto, Nome, Unidade, QPedida, QReal, QExpedida, QCancelada, Valor, Tipo, Status, " +
+                "QFaturada, PrecoUnit, PrecoUnitTab, PrecoUnitTabMin, PrecoUnitTabMax, Desconto, DescontoParteValor, DescontoPartePerc, DescontoCred, " +
+                "VrNeutralizado, Proporcao, Custo, CustoMedio, CustoVenda, Qualidade, NumeroExterno, Ordem, LiberacaoData, DataPrevEntrega) values " +
+                "(9900031, 990003, 1, @Codigo, 'Produto do painel', 'UNID', 1, 1, 0, 0, 20000, 'C', 'A', 0, 10, 10, 10, 10, 0, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, getdate(), getdate())", Codigo);
+            try
+            {
+                using (FmPainelPedidos fm = new FmPainelPedidos())
+                    Tests.Telas.Tela.Abre(fm, () =>
+                    {
+                        Controle<TabControl>(fm, "Tab").SelectedTab = Controle<TabPage>(fm, "AbaOrcamento");
+                        foreach (PedidoPainel linha in Linhas<PedidoPainel>(fm, "GridOrcamentos").Where(i => i.PedidoId >= 990002)) linha.Marcado = "S";
+                        Tests.Telas.Tela.Evento(fm, "CmPromoverOrcamento_Click");
+                    }, "Cliente bloqueado por limite");
+                // the line of 990002 was promoted and its order saved with it; 990003 stays a quote
+                string tipo = (string)CadastrosBancoTests.Consulta("select Tipo from PedidosItens where Seq = 9900021", Codigo);
+                Assert.NotEqual("C", tipo);
+                Assert.Equal(tipo, CadastrosBancoTests.Consulta("select Tipo from Pedidos where Numero = 990002", Codigo));
+                Assert.Equal("C", CadastrosBancoTests.Consulta("select Tipo from Pedidos where Numero = 990003", Codigo));
+            }
+            finally
+            {
+                CadastrosBancoTests.Executa("delete from PedidosParcelas where Pedido = 990003; delete from PedidosItens where Pedido = 990003; " +
+                    "delete from PedidosApontamentos where Pedido = 990003; delete from PedidosClifor where Pedido = 990003; delete from Pedidos where Numero = 990003", Codigo);
+            }
+        }
+
+        [Fact]
         public void Emitir_ImprimeOPedidoEscolhidoNoModeloEscolhido()
         {
             // the FastReport stand-in's window shows what was printed

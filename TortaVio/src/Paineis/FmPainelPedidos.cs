@@ -528,15 +528,15 @@ namespace TortaVio.Paineis
                                 if (stub.Debito > stub.LimiteCredito)
                                 {
                                     MessageBox.Show(this.Name + " - Cliente bloqueado por limite da categoria de crédito.", "*", MessageBoxButtons.OK, MessageBoxIcon.Stop);
-                                    // This return leaves the whole loop, not just this item. Items
+                                    // This break leaves the whole loop, not just this item. Items
                                     // promoted earlier in the same run stay promoted, and the
-                                    // header update loop below is not reached for their orders.
-                                    return;
+                                    // header update loop below still saves their orders.
+                                    break;
                                 }
                                 if (stub.Atraso > stub.AtrasoPendente)
                                 {
                                     MessageBox.Show(this.Name + " - Cliente bloqueado por atraso pela categoria de crédito.", "*", MessageBoxButtons.OK, MessageBoxIcon.Stop);
-                                    return;
+                                    break;
                                 }
                             }
 
