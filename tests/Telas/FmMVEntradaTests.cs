@@ -79,6 +79,46 @@ namespace Tests.Telas
             }
         }
 
+        /// <summary>An entry that serves a purchase order (its instalment kept) is recorded with the payment condition chosen on the screen.</summary>
+        [Fact]
+        public void AtendendoPedido_GravaACondicaoDePagamentoEscolhida()
+        {
+            var agua = Tela.Produto("TSTN13", "Agua do pedido de compra");
+            const string remove = "delete from PedidosParcelas where Pedido = 990611; delete from PedidosItens where Pedido = 990611; " +
+                "delete from PedidosApontamentos where Pedido = 990611; delete from PedidosClifor where Pedido = 990611; delete from Pedidos where Numero = 990611";
+            CadastrosBancoTests.Executa(remove + "; insert into Pedidos (Numero, Tipo, Status, Fato, Liberacao, Data, LiberacaoData, DataPrevEntrega, CCusto, Filial, " +
+                "Natureza, Operacao, CPG, Transportadora, CiFob, NumeroExterno, Valor, Desconto, Deducoes, DespesaDentro, DespesaFora, DespesaComercial, Razao, Qualidade) values " +
+                "(990611, 'N', 'A', 'ENT', 'S', getdate(), getdate(), getdate(), '01', '01', '01', 'COMPRA', 'AVDIN', '0000', '9', 0, 6, 0, 0, 0, 0, 0, 1, 0); " +
+                "insert into PedidosClifor (Pedido, Clifor, Numero, TaxaEntrega, Vendedor) values (990611, '1', 0, 0, '01'); " +
+                "insert into PedidosItens (Seq, Pedido, Item, Produto, Nome, Unidade, QPedida, QReal, QExpedida, QCancelada, QFaturada, PrecoUnit, " +
+                "PrecoUnitTab, PrecoUnitTabMin, PrecoUnitTabMax, Valor, Desconto, DescontoParteValor, DescontoPartePerc, DescontoCred, VrNeutralizado, " +
+                "Proporcao, Custo, CustoMedio, CustoVenda, Qualidade, NumeroExterno, Ordem, LiberacaoData, DataPrevEntrega, Tipo, Status, Vendedor, CFOP, CodAlternativo) values " +
+                "(9906111, 990611, 1, 'TSTN13', 'Agua', 'UNID', 3, 3, 0, 0, 0, 2, 2, 2, 2, 6, 0, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, getdate(), getdate(), 'N', 'A', '01', '1102', 'TSTN13'); " +
+                "insert into PedidosParcelas (Pedido, Parcela, DataVenc, Valor, Situacao, Especie, Carteira, Natureza, DescIncond, XComissao, TaxaPermanencia, " +
+                "DiasPermanencia, TaxaAdminist, VrVariacao, FormaReajuste, Indice, VrIndexado, VrDespesas, PercMulta) values " +
+                "(990611, 1, dateadd(day, 30, getdate()), 6, 'A', '01', '000', '01', 0, 1, 0, 0, 0, 0, 'NN', '', 0, 0, 0)", "");
+            try
+            {
+                using var fm = new FmMVEntrada();
+                Tela.Abre(fm, () =>
+                {
+                    Tela.Controle<ComboBox>(fm, "CmCPGInicial").SelectedValue = "3060";
+                    Tela.Controle<TextBox>(fm, "CmPedido").Text = "990611";
+                    Tela.Dialogos(() => Tela.Evento(fm, "CmPedido_Leave"), new() { ["FmMVPedidos"] = d => Tela.Evento(d, "BtConfirmar_Click") });
+                    Entrada(fm, FmMVItensTests.Respostas(d => { }));
+                }, "Id da Nota");
+                Assert.Equal("3060", CadastrosBancoTests.Consulta("select CPG from MV where Seq = (select max(SeqNota) from MVItens where Produto = @Codigo)", agua.Codigo));
+                fm.Close();
+            }
+            finally
+            {
+                var gravada = FmMVSaidaTests.NotaDoProduto(agua.Codigo);
+                if (gravada != null) FmMVSaidaTests.Remove(gravada);
+                CadastrosBancoTests.Executa(remove, "");
+                Tela.RemoveProduto(agua.Codigo);
+            }
+        }
+
         /// <summary>Avançar with no item says so and goes back to the items step (where Voltar gives up the entry).</summary>
         [Fact]
         public void SemItens_VoltaAosItens()

@@ -135,7 +135,7 @@ namespace TortaVio.Movimentacao
                 local += VendedorDAL.Ler(nota.Vendedor);
                 local += SerieNotaDAL.Ler(nota.Serie);
                 nota.EspecieNota = nota.Serie.Especie;
-                nota.CPG.Codigo = Generico.CPG;
+                if (nota.IdPedido == 0) nota.CPG.Codigo = Generico.CPG;
                 nota.Tic = CmTic.Text;
                 local += FilialDAL.Ler(nota.Filial);
                 CliFor filtro = new Modelo.Cadastro.CliFor();
