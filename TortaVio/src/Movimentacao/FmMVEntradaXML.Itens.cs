@@ -198,18 +198,16 @@ namespace TortaVio.Movimentacao
                                         d.OperacaoNome,
                                         d.Valor.ToString("N2")});
                 this.CmDeducoes.Items.Add(d1);
+            }
 
-
-                // This inner loop runs once per deduction for each expense. The variable x is not
-                // used; each added line repeats the current deduction's fields.
-                foreach (Modelo.Cadastro.MVDespesa x in nota.Despesas)
-                {
-                    ListViewItem d2 = new ListViewItem(new string[]{
-                                        d.Tipo,
-                                        d.OperacaoNome,
-                                        d.Valor.ToString("N2")});
-                    this.CmDeducoes.Items.Add(d2);
-                }
+            // Expense rows have no operation, so that column is left empty.
+            foreach (Modelo.Cadastro.MVDespesa x in nota.Despesas)
+            {
+                ListViewItem d2 = new ListViewItem(new string[]{
+                                    x.Codigo,
+                                    "",
+                                    x.Valor.ToString("N2")});
+                this.CmDeducoes.Items.Add(d2);
             }
         }
 
